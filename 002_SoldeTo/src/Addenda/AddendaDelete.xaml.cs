@@ -1,0 +1,214 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using SoldeTo.Common;
+using Microsoft.Office.Interop.Word;
+using CheckBox = System.Windows.Controls.CheckBox;
+using ContentControl = Microsoft.Office.Interop.Word.ContentControl;
+
+namespace SoldeTo.Addenda
+{
+    /// <summary>
+    /// Interaction logic for AddendaDelete.xaml
+    /// </summary>
+    public partial class AddendaDelete : VelvirenWindow
+    {
+
+        public class ForAllSectionClass
+        {
+            public string name;
+            public Microsoft.Office.Interop.Word.Range section;
+        }
+
+
+        public class AllOfAddendumClass
+        {
+            /// <summary>
+            /// A name added twice keeps both entries, but lookup returns only the first one added.
+            /// Later entries with that name are never reached.
+            /// </summary>
+            private List<AddendaDelete.ForAllSectionClass> all_sections = new List<AddendaDelete.ForAllSectionClass>();
+            public AddendaDelete.ForAllSectionClass this[string i]
+            {
+                get
+                {
+                    foreach (AddendaDelete.ForAllSectionClass a in all_sections)
+                    {
+                        if (i == a.name)
+                        {
+                            return a;
+                        }
+                    }
+                    // Unknown names give null, so a caller dereferencing .section on an unmatched
+                    // name throws.
+                    return null;
+                }
+                set
+                {
+                    value.name = i;
+                    all_sections.Add(value);
+                }
+            }
+        }
+
+        public AddendaDelete.AllOfAddendumClass AllAddendums;
+        public AddendaOptions AddendaOptions;
+
+        public AddendaDelete()
+        {
+            this.AllAddendums = new AddendaDelete.AllOfAddendumClass();
+            this.AddendaOptions = new AddendaOptions();
+            this.InitializeComponent();
+            bool isChecked = SettingsManager.GetSettingAsBool("AddendaReNumberCheckedByDefault", "Sections", true);
+            this.ReNumberAddenda.IsChecked = new bool?(isChecked);
+            Document activeDocument = ThisAddIn.Instance.Application.ActiveDocument;
+            foreach (ContentControl item in activeDocument.ContentControls)
+            {
+                // Only content controls titled "Addenda title" are listed. The first paragraph of
+                // each is used as the label and the key.
+                if (item.Title == "Addenda title" && item.Range.Paragraphs[1] != null)
+                {
+                    Range range = item.Range.Paragraphs[1].Range;
+                    AddendaDelete.ForAllSectionClass forAllSectionClass = new AddendaDelete.ForAllSectionClass();
+                    CheckBox checkBox = new CheckBox();
+                    // Control characters are stripped so the checkbox text equals the lookup key
+                    // used when OK is pressed.
+                    string text = range.Text.Replace("\r", string.Empty).Replace("\n", string.Empty).Replace("\t", string.Empty).Replace("\f", string.Empty);
+                    checkBox.Content = text;
+                    this.ListOfAddendums.Items.Add(checkBox);
+                    forAllSectionClass.section = range.Sections[1].Range;
+                    this.AllAddendums[text] = forAllSectionClass;
+                }
+            }
+            // Options are loaded here and read only when OK is pressed.
+            this.AddendaOptions.LoadOptionsFromRegistry();
+        }
+
+        private void OK_Click(object sender, RoutedEventArgs e)
+        {
+            // Wrap all addendum delete changes in a single undo transaction
+            using (new Util.DocumentUndoTransaction("Addenda Delete"))
+            {
+                try
+                {
+                    Document activeDocument = ThisAddIn.Instance.Application.ActiveDocument;
+                    bool? isChecked;
+                    // Items are all the checkboxes added in the constructor. An unset state counts
+                    // as not ticked.
+                    foreach (object item in (IEnumerable)this.ListOfAddendums.Items)
+                    {
+                        isChecked = ((CheckBox)item).IsChecked;
+                        if (isChecked.HasValue)
+                        {
+                            isChecked = ((CheckBox)item).IsChecked;
+                            if (isChecked.GetValueOrDefault())
+                            {
+                                // The duplicate keeps the section's full extent for the bookmark
+                                // scan. The stored range is changed by the moves that follow.
+                                Range range = this.AllAddendums[(string)((CheckBox)item).Content].section.Duplicate;
+                                Range section = this.AllAddendums[(string)((CheckBox)item).Content].section;
+                                object unit = Microsoft.Office.Interop.Word.WdUnits.wdCharacter;
+                                object step = (object)-1;
+                                // Both moves act on the stored range. This one pulls the end back
+                                // one character, leaving the section's final character out of the
+                                // deletion.
+                                section.MoveEnd(ref unit, ref step);
+                                Range section2 = this.AllAddendums[(string)((CheckBox)item).Content].section;
+                                step = Microsoft.Office.Interop.Word.WdUnits.wdCharacter;
+                                unit = (object)-1;
+                                // This one pulls the start back one character, so the deleted span
+                                // takes in the character just before the appendix section.
+                                section2.MoveStart(ref step, ref unit);
+                                if (this.AddendaOptions.DeleteHighlightsIsChecked)
+                                {
+                                    // Only bookmarks named with the "Addenda" prefix inside the
+                                    // appendix are matched. Every hyperlink in the document is
+                                    // checked against each one.
+                                    foreach (Bookmark item2 in (IEnumerable)range.Bookmarks)
+                                    {
+                                        if (item2.Name.StartsWith("Addenda"))
+                                        {
+                                            foreach (Microsoft.Office.Interop.Word.Hyperlink item3 in activeDocument.Hyperlinks)
+                                            {
+                                                if (item3.SubAddress == item2.Name)
+                                                {
+                                                    item3.TextToDisplay = string.Concat("[ The Following Addendum was Deleted: ", item3.TextToDisplay, " ]");
+                                                    item3.Range.HighlightColorIndex = Microsoft.Office.Interop.Word.WdColorIndex.wdDarkYellow;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                                // After the start moved back, the range can span the previous
+                                // section as well. Each later section in it takes the first
+                                // section's page setup before the range is deleted.
+                                if (this.AllAddendums[(string)((CheckBox)item).Content].section.Sections.Count > 1)
+                                {
+                                    ThisAddIn.Instance.Application.ScreenUpdating = false;
+                                    try
+                                    {
+                                        if (ThisAddIn.Instance.IsFunctionForLogging("ScreenUpdating"))
+                                        {
+                                            Logger.Log("Disabled Screen Updating (AddendaDelete.xaml.cs > OK_Click)");
+                                        }
+                                        Section section3 = this.AllAddendums[(string)((CheckBox)item).Content].section.Sections.First;
+                                        // Sections.Count is read again on every pass.
+                                        for (int i = 2; i <= this.AllAddendums[(string)((CheckBox)item).Content].section.Sections.Count; i++)
+                                        {
+                                            Section section4 = this.AllAddendums[(string)((CheckBox)item).Content].section.Sections[i];
+                                            Utils.SetSectionHeaderFooterProperties(section4.Headers, true, false, false);
+                                            Utils.SetSectionHeaderFooterProperties(section4.Footers, true, false, false);
+                                            Utils.CopySectionPageSetup(section3, section4);
+                                        }
+                                    }
+                                    catch (Exception exception)
+                                    {
+                                        // Errors in the loop are logged here, so the lines that
+                                        // turn screen updating back on still run.
+                                        Logger.LogException(exception);
+                                    }
+                                    ThisAddIn.Instance.Application.ScreenUpdating = true;
+                                    if (ThisAddIn.Instance.IsFunctionForLogging("ScreenUpdating"))
+                                    {
+                                        Logger.Log("Enabled Screen Updating (AddendaDelete.xaml.cs > OK_Click)");
+                                    }
+                                }
+                                Range section5 = this.AllAddendums[(string)((CheckBox)item).Content].section;
+                                object missing = System.Type.Missing;
+                                object missing2 = System.Type.Missing;
+                                section5.Delete(ref missing, ref missing2);
+                            }
+                        }
+                    }
+                    // Renumbering runs once, after all ticked appendices are deleted, so it sees
+                    // the final document.
+                    isChecked = this.ReNumberAddenda.IsChecked;
+                    if (isChecked.HasValue)
+                    {
+                        isChecked = this.ReNumberAddenda.IsChecked;
+                        if (isChecked.GetValueOrDefault())
+                        {
+                            Utils.UpdateAddendaIndexes();
+                            Utils.UpdateAddendaCrossReferences();
+                        }
+                    }
+                }
+                catch (Exception exception2)
+                {
+                    // Any error stops the remaining deletions. The transaction is still disposed
+                    // and the dialog still closes.
+                    Logger.LogException(exception2);
+                }
+            }
+            this.Close();
+        }
+
+        private void Cancel_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+    }
+}

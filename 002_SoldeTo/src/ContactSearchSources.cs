@@ -1,0 +1,12 @@
+namespace SoldeTo
+{
+    /// <summary>
+    /// Which contact stores a search queries.
+    /// </summary>
+    public enum ContactSearchSources
+    {
+        OutlookOnly,
+        OutlookAndInterAction,
+        InterActionOnly
+    }
+}

@@ -1,0 +1,12 @@
+namespace SoldeTo
+{
+    /// <summary>
+    /// Layout choices for a generated cover page.
+    /// </summary>
+    public enum CoverPageType
+    {
+        MultiParty,
+        Window,
+        FirmCustom
+    }
+}

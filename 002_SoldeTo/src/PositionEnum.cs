@@ -1,0 +1,12 @@
+namespace SoldeTo
+{
+    /// <summary>
+    /// Where inserted content goes relative to the document and cursor.
+    /// </summary>
+    public enum PositionEnum
+    {
+        InsertAtBeginning,
+        InsertAtCursor,
+        InsertAtEnd
+    }
+}

@@ -1,0 +1,706 @@
+using SoldeTo.Addenda;
+using SoldeTo.Common;
+using SoldeTo.Common.General;
+using SoldeTo.Common.Language;
+using SoldeTo.MultiLanguage;
+using SoldeTo.TaskPaneControls;
+using SoldeTo.Util;
+using SoldeTo.Windows;
+using SoldeTo.Windows.ParagraphNumbering;
+using SoldeTo.Windows.ParagraphNumbering.Util;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Word;
+using Microsoft.WindowsAPICodePack.Dialogs;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Application = Microsoft.Office.Interop.Word.Application;
+using ComboBoxItem = System.Windows.Controls.ComboBoxItem;
+using CustomTaskPane = Microsoft.Office.Tools.CustomTaskPane;
+using Document = Microsoft.Office.Interop.Word.Document;
+using Range = Microsoft.Office.Interop.Word.Range;
+using Task = System.Threading.Tasks.Task;
+
+namespace SoldeTo
+{
+	public partial class Ribbon : IRibbonExtensibility
+	{
+		private sealed partial class RibbonCommands
+		{
+			/// <summary>
+			/// Prints only the page holding the insertion point. Returns silently when no document
+			/// is active.
+			/// </summary>
+			internal void PrintCurrentPage()
+			{
+				Document object2 = ThisAddIn.Instance.Application.ActiveDocument;
+				if (object2 == null)
+				{
+					return;
+				}
+				object reference = Missing.Value;
+				object reference2 = Missing.Value;
+				// PrintOut takes eighteen optional ref parameters. Only Range is set; the rest are
+				// Missing so Word keeps its own defaults.
+				object reference3 = WdPrintOutRange.wdPrintCurrentPage;
+				object reference4 = Missing.Value;
+				object reference5 = Missing.Value;
+				object reference6 = Missing.Value;
+				object reference7 = Missing.Value;
+				object reference8 = Missing.Value;
+				object reference9 = Missing.Value;
+				object reference10 = Missing.Value;
+				object reference11 = Missing.Value;
+				object reference12 = Missing.Value;
+				object reference13 = Missing.Value;
+				object reference14 = Missing.Value;
+				object reference15 = Missing.Value;
+				object reference16 = Missing.Value;
+				object reference17 = Missing.Value;
+				object reference18 = Missing.Value;
+				((_Document)object2).PrintOut(ref reference, ref reference2, ref reference3, ref reference4, ref reference5, ref reference6, ref reference7, ref reference8, ref reference9, ref reference10, ref reference11, ref reference12, ref reference13, ref reference14, ref reference15, ref reference16, ref reference17, ref reference18);
+			}
+
+			internal void InsertPromptSymbols()
+			{
+				if (!Login.AssureLogin(OperationType.PromptSymbol).HasValue)
+				{
+					return;
+				}
+				Style orCreatePromptStyle = Utils.GetOrCreatePromptStyle();
+				// The setting is compared case-insensitively with "true". A missing setting means
+				// false, so the selection is kept and insertion happens after it.
+				bool flag = SettingsManager.GetSetting("DeleteSelOnInsert", "PromptBullets")?.ToLower() == "true";
+				Range range = ThisAddIn.Instance.Application.ActiveWindow.Selection.Range;
+				object direction;
+				if (flag)
+				{
+					// Clearing the text replaces the selection. Otherwise the range is collapsed
+					// to its end and the selection stays in the document.
+					range.Text = "";
+				}
+				else
+				{
+					direction = WdCollapseDirection.wdCollapseEnd;
+					range.Collapse(ref direction);
+				}
+				range.Select();
+				// The space is inserted and styled before the symbols. This gives the range a
+				// prompt-styled anchor to insert into.
+				ThisAddIn.Instance.Application.ActiveWindow.Selection.InsertAfter(" ");
+				Selection selection = ThisAddIn.Instance.Application.ActiveWindow.Selection;
+				object promptStyle = orCreatePromptStyle;
+				selection.set_Style(ref promptStyle);
+				bool firstUse = PromptSymbol.FirstUse;
+				List<PromptSymbol> promptSymbols = PromptSymbol.GetPromptSymbols();
+				AddPromptSymbols(range, promptSymbols);
+				// On first use the symbols are inserted, deleted and inserted again. The first
+				// pass can run before the symbol list is set up, so only the second pass is kept.
+				if (firstUse)
+				{
+					object obj = Missing.Value;
+					object reference = Missing.Value;
+					range.Delete(ref obj, ref reference);
+					AddPromptSymbols(range, promptSymbols);
+				}
+				// Re-applies the prompt style when inserting the symbols left the range with a
+				// different style. Styles are compared by localized name.
+				if ((range.get_Style() as Style).NameLocal != orCreatePromptStyle.NameLocal)
+				{
+					direction = orCreatePromptStyle;
+					range.set_Style(ref direction);
+				}
+				selection = ThisAddIn.Instance.Application.ActiveWindow.Selection;
+				direction = WdCollapseDirection.wdCollapseEnd;
+				selection.Collapse(ref direction);
+				// Collapses past the symbols and resets character formatting, so text typed next
+				// does not carry the prompt style.
+				ThisAddIn.Instance.Application.ActiveWindow.Selection.Font.Reset();
+			}
+
+			internal bool IsCustomRecipientBlockOrCopy(ContentControl x)
+			{
+				if (!(x.Title == "Custom Recipient Block"))
+				{
+					return x.Title == "Custom Recipient Block - Copy";
+				}
+				return true;
+			}
+
+			internal bool IsCustomRecipientBlockCopy(ContentControl x)
+			{
+				return x.Title == "Custom Recipient Block - Copy";
+			}
+
+			internal bool IsCustomRecipientBlock(ContentControl x)
+			{
+				return x.Title == "Custom Recipient Block";
+			}
+
+			internal bool IsCopiedRecipientBlock(ContentControl x)
+			{
+				return x.Title == "Custom Recipient Block - Copy";
+			}
+
+			internal bool IsRecipientContentControl(ContentControl x)
+			{
+				return x.Tag == "LX-TEMPLATE" && (x.Title == "To" || x.Title == "To (Company)" || x.Title == "To (Fax Number)" || x.Title == "To (Phone Number)");
+			}
+
+			/// <summary>
+			/// Sets one font name and size across document styles. Settings in the "Tools" section
+			/// can exempt styles by name, or by the name of their base style.
+			/// </summary>
+			internal void ApplyDocumentFont()
+			{
+				if (!Login.AssureLogin(OperationType.FAE).HasValue)
+				{
+					return;
+				}
+				// The numbering toolbar is hidden while the modal dialog is open and restored
+				// afterwards, whether or not the user confirms.
+				ParagraphNumberingToolbarManager.Instance.EnsureWindowIsHidden();
+				DocumentFontDialog documentFontDialog = new DocumentFontDialog();
+				documentFontDialog.ShowDialog();
+				ParagraphNumberingToolbarManager.Instance.RestoreWindowIfNecessary();
+				if (documentFontDialog.Ok)
+				{
+					string fontName = (documentFontDialog.FontComboBox.SelectedItem as ComboBoxItem).Content as string;
+					// The size list holds whole numbers only. int.Parse throws if an entry is not
+					// an integer.
+					int size = int.Parse((documentFontDialog.SizeComboBox.SelectedItem as ComboBoxItem).Content as string);
+					List<string> source = new List<string>();
+					string text = SettingsManager.GetSetting("KeepDocumentFontSize", "Tools");
+					List<string> list;
+					// The size lists are parsed when the setting exists, even if it is blank. The
+					// name lists below are parsed only when the setting holds non-whitespace text.
+					if (text != null)
+					{
+						text = text.ToLower();
+						// Entries are lower-cased, split on commas and trimmed, then unescaped.
+						// For example, "Body Text, Quote" becomes ["body text", "quote"] and
+						// matches the lower-cased style names below.
+						list = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
+					}
+					else
+					{
+						list = source.ToList();
+					}
+					List<string> source2 = new List<string>();
+					string text2 = SettingsManager.GetSetting("KeepDocumentFontSizeBaseStyles", "Tools");
+					List<string> list2;
+					if (text2 != null)
+					{
+						text2 = text2.ToLower();
+						list2 = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text2.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
+					}
+					else
+					{
+						list2 = source2.ToList();
+					}
+					List<string> source3 = new List<string>();
+					string text3 = SettingsManager.GetSetting("KeepDocumentFontName", "Tools");
+					List<string> list3;
+					if (!string.IsNullOrWhiteSpace(text3))
+					{
+						text3 = text3.ToLower();
+						list3 = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text3.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
+					}
+					else
+					{
+						list3 = source3.ToList();
+					}
+					List<string> source4 = new List<string>();
+					string text4 = SettingsManager.GetSetting("KeepDocumentFontNameBaseStyles", "Tools");
+					List<string> list4;
+					if (!string.IsNullOrWhiteSpace(text4))
+					{
+						text4 = text4.ToLower();
+						list4 = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text4.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
+					}
+					else
+					{
+						list4 = source4.ToList();
+					}
+					// The styles are copied into a list first, so setting fonts does not walk the
+					// live COM collection while it changes.
+					List<Style> styles = new List<Style>(ThisAddIn.Instance.Application.ActiveDocument.Styles.Cast<Style>());
+					bool? isChecked = documentFontDialog.AllStyles.IsChecked;
+					if (isChecked.GetValueOrDefault())
+					{
+						foreach (Style item in styles)
+						{
+							string text5 = item.NameLocal?.ToLower();
+							Style style = item.get_BaseStyle() as Style;
+							string text6 = style?.NameLocal?.ToLower();
+							// Styles with no base style are skipped entirely, so base styles
+							// themselves are never changed here.
+							if (text5 == null || style == null || text6 == null)
+							{
+								continue;
+							}
+							// A style counts as a heading when its own name, or its base style's
+							// name, starts with "heading". Headings keep their size but may still
+							// get the new font name.
+							bool notHeading = text5.IndexOf("heading") != 0 && text6.IndexOf("heading") != 0;
+							// Size exemptions skip the whole style, including its font name. Name
+							// exemptions below only prevent the name change.
+							if (list.Contains(text5) || list2.Contains(text5) || list2.Contains(text6))
+							{
+								continue;
+							}
+							// Only character, linked and paragraph styles are changed. Table and
+							// list styles are left alone.
+							if (item.Type != WdStyleType.wdStyleTypeCharacter && item.Type != WdStyleType.wdStyleTypeLinked && item.Type != WdStyleType.wdStyleTypeParagraph && item.Type != WdStyleType.wdStyleTypeParagraphOnly)
+							{
+								continue;
+							}
+							if (!list3.Contains(text5) && !list4.Contains(text5) && !list4.Contains(text6))
+							{
+								item.Font.Name = fontName;
+								Utils.SetNumberingFontName(item, fontName);
+							}
+							if (notHeading)
+							{
+								item.Font.Size = size;
+								Utils.SetNumberingFontSize(item, size);
+							}
+						}
+					}
+					else
+					{
+						foreach (Style item2 in styles)
+						{
+							string text7 = item2.NameLocal?.ToLower();
+							Style style3 = item2.get_BaseStyle() as Style;
+							string text8 = style3?.NameLocal?.ToLower();
+							if (text7 == null || style3 == null || text8 == null)
+							{
+								continue;
+							}
+							bool notHeading2 = text7.IndexOf("heading") != 0 && text8.IndexOf("heading") != 0;
+							if (list.Contains(text7) || list2.Contains(text7) || list2.Contains(text8))
+							{
+								continue;
+							}
+							if (item2.Type != WdStyleType.wdStyleTypeCharacter && item2.Type != WdStyleType.wdStyleTypeLinked && item2.Type != WdStyleType.wdStyleTypeParagraph && item2.Type != WdStyleType.wdStyleTypeParagraphOnly)
+							{
+								continue;
+							}
+							// When "all styles" is not checked, only Normal and the styles based
+							// directly on it are changed. The check uses the localized name, so it
+							// works in non-English Word.
+							if (!(text7 == Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal).ToLower()) && !(text8 == Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal).ToLower()))
+							{
+								continue;
+							}
+							if (!list3.Contains(text7) && !list4.Contains(text7) && !list4.Contains(text8))
+							{
+								item2.Font.Name = fontName;
+								Utils.SetNumberingFontName(item2, fontName);
+							}
+							if (notHeading2)
+							{
+								item2.Font.Size = size;
+								Utils.SetNumberingFontSize(item2, size);
+							}
+						}
+					}
+				}
+			}
+
+			internal string TrimFontSizeEntry(string str)
+			{
+				return str.Trim();
+			}
+
+			internal string TrimFontSizeBaseStyleEntry(string str)
+			{
+				return str.Trim();
+			}
+
+			internal string TrimFontNameEntry(string str)
+			{
+				return str.Trim();
+			}
+
+			internal string TrimFontNameBaseStyleEntry(string str)
+			{
+				return str.Trim();
+			}
+
+			internal bool IsDoubleEntry(KeyValuePair<string, string> kv)
+			{
+				return kv.Key == "double";
+			}
+
+			internal void RunAddendumCommand()
+			{
+				if (Login.AssureLogin(OperationType.Addendum).HasValue)
+				{
+					Application application = ThisAddIn.Instance.Application;
+					// The temporary command bar is created in Normal.dot. It runs built-in control
+					// 775 and is deleted straight away.
+					application.CustomizationContext = application.NormalTemplate;
+					CommandBar commandBar = application.CommandBars.Add("InfoTemp");
+					commandBar.Controls.Add(MsoControlType.msoControlButton, 775).Execute();
+					Utils.SetAddendaHyperlinkUnderline();
+					commandBar.Delete();
+					// Marks Normal as saved so that adding and deleting the temporary bar does not
+					// trigger a save prompt on exit.
+					application.NormalTemplate.Saved = true;
+				}
+			}
+
+			internal void UpdateAddenda()
+			{
+				if (Login.AssureLogin(OperationType.UpdateAddenda).HasValue)
+				{
+					AddendaOptions options = new AddendaOptions();
+					options.LoadOptionsFromRegistry();
+					Utils.UpdateNumeberedAddenda();
+					Utils.UpdateAddendaIndexes();
+					Utils.UpdateAddendaCrossReferences();
+					// Fields are updated after the addenda are renumbered, so references pick up
+					// the new numbers. A field that fails to update is skipped so the rest still
+					// update.
+					foreach (Field field in ThisAddIn.Instance.Application.ActiveDocument.Fields)
+					{
+						try
+						{
+							field.Update();
+						}
+						catch
+						{
+						}
+					}
+				}
+			}
+
+			internal void ToggleBookmarks()
+			{
+				if (!Login.AssureLogin(OperationType.ShowHideBookmarks).HasValue)
+				{
+					return;
+				}
+				Document activeDocument = ThisAddIn.Instance.Application.ActiveDocument;
+				if (activeDocument.ActiveWindow.View.ShowBookmarks)
+				{
+					activeDocument.ActiveWindow.View.ShowBookmarks = false;
+				}
+				else
+				{
+					activeDocument.ActiveWindow.View.ShowBookmarks = true;
+				}
+			}
+
+			internal void ShowClosingAgenda()
+			{
+				if (Login.AssureLogin(OperationType.ClosingAgenda).HasValue)
+				{
+					Application application = ThisAddIn.Instance.Application;
+					ParagraphNumberingToolbarManager.Instance.EnsureWindowIsHidden();
+					if (application.Documents.Count >= 1)
+					{
+						new Insert_Closing_Agenda().ShowDialog();
+					}
+					else
+					{
+						new VelvirenInformationWindow(LanguageManager.GetTranslation(1127, "There is no document open.")).ShowDialog();
+					}
+					ParagraphNumberingToolbarManager.Instance.RestoreWindowIfNecessary();
+				}
+			}
+
+			internal void DeleteEmptyLastSection()
+			{
+				if (!Login.AssureLogin(OperationType.EmptySectionDelete).HasValue)
+				{
+					return;
+				}
+				Document activeDocument = ThisAddIn.Instance.Application.ActiveDocument;
+				// A document with a single section is never changed.
+				if (activeDocument.Sections.Count > 1)
+				{
+					Section section = activeDocument.Sections[activeDocument.Sections.Count];
+					// A section holding only whitespace, such as its closing paragraph mark,
+					// counts as empty.
+					if (string.IsNullOrWhiteSpace(section.Range.Text))
+					{
+						// The empty section is linked to the previous one and the page setup is
+						// copied. Removing the break then leaves the merged text laid out as
+						// before.
+						Utils.SectionSetLinkToPrevious(section);
+						Section section2 = activeDocument.Sections[activeDocument.Sections.Count - 1];
+						Utils.CopySectionPageSetup(section2, section);
+						Range range = section2.Range.Duplicate;
+						range.Collapse(WdCollapseDirection.wdCollapseEnd);
+						// Steps back one character from the end of the second-to-last section. The
+						// break is deleted only if that character is the section break "\f".
+						range.MoveStart(WdUnits.wdCharacter, -1);
+						if (range.Text == "\f")
+						{
+							range.Delete();
+						}
+					}
+				}
+			}
+
+			internal void UpdateDates()
+			{
+				if (!Login.AssureLogin(OperationType.ContentUpdate).HasValue)
+				{
+					return;
+				}
+				string resource = MLanguageUtil.GetResource(MLanguageResourceEnum.DateCultureID);
+				Document activeDocument = ThisAddIn.Instance.Application.ActiveDocument;
+				int num = 0;
+				// Only DATE and CREATEDATE fields are rewritten.
+				foreach (Field item in from x in activeDocument.Fields.Cast<Field>()
+					where x.Type == WdFieldType.wdFieldDate || x.Type == WdFieldType.wdFieldCreateDate
+					select x)
+				{
+					item.Update();
+					num++;
+					string text2 = item.Code.Text;
+					// The format is taken from the first to the last quote in the field code. For
+					// DATE \@ "d MMMM yyyy" that gives d MMMM yyyy. A field with no quoted format
+					// keeps Word's own updated result.
+					int num2 = text2.IndexOf('"');
+					int num3 = text2.LastIndexOf('"');
+					if (num2 < 0 || num3 <= num2)
+					{
+						continue;
+					}
+					string dateTimeFormat = text2.Substring(num2 + 1, num3 - num2 - 1);
+					// Word's "am/pm" becomes .NET's "tt". The rest of the picture is assumed to
+					// share .NET format syntax.
+					dateTimeFormat = dateTimeFormat.Replace("am/pm", "tt");
+					item.Result.Text = DateTime.Now.ToString(dateTimeFormat, CultureInfo.CreateSpecificCulture(resource));
+				}
+				foreach (ContentControl item2 in DocumentUtils.GetAllContentControls(activeDocument).Where((ContentControl x) => x.Title == "Date"))
+				{
+					// Both tag spellings are accepted. Date pickers use their own display format,
+					// and rich-text controls use the default date format.
+					if (item2.Tag == "LX-Template" || item2.Tag == "LX-TEMPLATE")
+					{
+						if (item2.Type == WdContentControlType.wdContentControlDate)
+						{
+							num++;
+							item2.DateCalendarType = WdCalendarType.wdCalendarWestern;
+							string dateTimeFormat2 = item2.DateDisplayFormat.Replace("am/pm", "tt");
+							BaseUtils.UpdateContentControl(item2, DateTime.Now.ToString(dateTimeFormat2, CultureInfo.CreateSpecificCulture(resource)));
+						}
+						if (item2.Type == WdContentControlType.wdContentControlRichText)
+						{
+							num++;
+							BaseUtils.UpdateContentControl(item2, DateTime.Now.ToString(Utils.GetDefaultDateFormat(), CultureInfo.CreateSpecificCulture(resource)));
+						}
+					}
+				}
+				// The counter covers fields and controls together. The message appears only when
+				// neither was found.
+				if (num == 0)
+				{
+					new VelvirenInformationWindow(LanguageManager.GetTranslation(233, "No date found to update.")).ShowDialog();
+				}
+			}
+
+			internal void ShowOnlineHelpGuide()
+			{
+				AdminPanelWebApi.AssureLogin(OperationType.OnlineHelpGuide);
+				CustomTaskPane customTaskPane = TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new OnlineHelpGuide());
+				// Each help command creates a fresh pane 375 pixels wide.
+				customTaskPane.Width = 375;
+				customTaskPane.Visible = true;
+			}
+
+			internal void ShowHelpDownloads()
+			{
+				AdminPanelWebApi.AssureLogin(OperationType.HelpDownloads);
+				CustomTaskPane customTaskPane = TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new HelpDownloads());
+				customTaskPane.Width = 375;
+				customTaskPane.Visible = true;
+			}
+
+			internal void ShowHelpVideos()
+			{
+				AdminPanelWebApi.AssureLogin(OperationType.HelpVideos);
+				CustomTaskPane customTaskPane = TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new HelpVideos());
+				customTaskPane.Width = 375;
+				customTaskPane.Visible = true;
+			}
+
+			internal void ExportNumberingSchemes()
+			{
+				Dictionary<string, string> dictionary = new Dictionary<string, string>();
+				using (new LoadingWindowWrapper(true))
+				{
+					ParagraphNumberingSchemeManager.Instance.SyncWithListTemplatesFromDocument(true);
+					foreach (object activeDocumentParagraphNumberingScheme in ParagraphNumberingSchemeManager.Instance.ActiveDocumentParagraphNumberingSchemes)
+					{
+						if (activeDocumentParagraphNumberingScheme is ParagraphNumberingScheme paragraphNumberingScheme)
+						{
+							// The undo stack is cleared before each scheme is synced, since
+							// syncing changes the document.
+							ThisAddIn.Instance.Application.ActiveDocument.UndoClear();
+							paragraphNumberingScheme.SyncOnlyDifferences = true;
+							ParagraphNumberingSchemeManager.SyncParagraphNumberingLevelsWithListTemplate(paragraphNumberingScheme, paragraphNumberingScheme.ToSync);
+							// Schemes are keyed by name, so when two share a name the later one
+							// overwrites the earlier and only one file is written.
+							dictionary[paragraphNumberingScheme.Name] = JsonConvert.SerializeObject(paragraphNumberingScheme, Newtonsoft.Json.Formatting.Indented, new JsonSerializerSettings
+							{
+								NullValueHandling = NullValueHandling.Ignore
+							});
+						}
+					}
+				}
+				CommonOpenFileDialog commonOpenFileDialog = new CommonOpenFileDialog();
+				commonOpenFileDialog.IsFolderPicker = true;
+				if (commonOpenFileDialog.ShowDialog() != CommonFileDialogResult.Ok)
+				{
+					return;
+				}
+				int num = 0;
+				foreach (KeyValuePair<string, string> item in dictionary)
+				{
+					try
+					{
+						// File names come straight from scheme names. A write failure is logged
+						// and counted as not created, and the loop goes on with the other schemes.
+						File.WriteAllText(commonOpenFileDialog.FileName + "\\" + item.Key + ".json", BaseUtils.RemoveUnicodeControlCharacters(item.Value));
+						num++;
+					}
+					catch (Exception e)
+					{
+						Common.Logger.Log("Could not save numbering scheme json with name " + item.Key);
+						Common.Logger.LogException(e);
+					}
+				}
+				new VelvirenInformationWindow($"Schemes found: {dictionary.Count}. \r\nJSON files created: {num}.", "Schemes extracted").ShowDialog();
+			}
+		}
+
+		private sealed class PrinterRestoreState
+		{
+			public string currentActivePrinter;
+
+			internal async Task RestorePrinterAsync()
+			{
+				try
+				{
+					// Errors when restoring the printer are ignored. Nothing is actually awaited.
+					Globals.ThisAddIn.Application.ActivePrinter = currentActivePrinter;
+				}
+				catch (Exception)
+				{
+				}
+			}
+		}
+
+		private sealed class InformEnabledCheck
+		{
+			public IRibbonControl control;
+
+			public Ribbon ribbon;
+
+			internal bool IsInformEnabled()
+			{
+				ThisAddIn instance = ThisAddIn.Instance;
+				if (instance == null || !instance.startupCompleted)
+				{
+					return false;
+				}
+				if (control?.Id == null)
+				{
+					return false;
+				}
+				if (!ribbon.GetVisible(control.Id))
+				{
+					return false;
+				}
+				// The inform flag is fetched once per ribbon and cached. Later calls reuse it
+				// without asking the web API again.
+				if (!ribbon.hasInformEnabled.HasValue)
+				{
+					ribbon.hasInformEnabled = AdminPanelWebApi.GetHasInform();
+				}
+				return ribbon.hasInformEnabled.Value;
+			}
+		}
+
+		private sealed class FromInformCheck
+		{
+			public Ribbon ribbon;
+
+			public IRibbonControl control;
+
+			internal bool IsFromInform()
+			{
+				ThisAddIn instance = ThisAddIn.Instance;
+				if (instance == null || !instance.startupCompleted || !ribbon.HasInformEnabled(control) || !ribbon.HasDocumentOpen())
+				{
+					return false;
+				}
+				return DocumentPropertyUtil.ReadProperty("FromInFORM") == "True";
+			}
+		}
+
+		private sealed class InformRowExpandedCheck
+		{
+			public Ribbon ribbon;
+
+			public IRibbonControl control;
+
+			internal bool IsRowNotExpanded()
+			{
+				ThisAddIn instance = ThisAddIn.Instance;
+				if (instance == null || !instance.startupCompleted || !ribbon.HasInformEnabled(control) || !ribbon.HasDocumentOpen())
+				{
+					return false;
+				}
+				// The row is treated as not expanded whenever the property is absent, whatever its
+				// value would be when present.
+				return DocumentPropertyUtil.ReadProperty("LX-INFORM-ROWEXPANDED") == null;
+			}
+		}
+
+		private sealed class DesignButtonCheck
+		{
+			public Ribbon ribbon;
+
+			public IRibbonControl control;
+
+			internal bool IsDesignButtonVisible()
+			{
+				ThisAddIn instance = ThisAddIn.Instance;
+				if (instance == null || !instance.startupCompleted)
+				{
+					return false;
+				}
+				if (!ribbon.GetVisible(control))
+				{
+					return false;
+				}
+				// When admin-only is set, non-admins never see the button. Admins, and everyone
+				// when the setting is off, see it as long as the control is visible.
+				if (SettingsManager.GetSettingAsBool("ShowDesignButtonForAdmins", "General") && !AdminPanelWebApi.IsCurrentUserAdmin())
+				{
+					return false;
+				}
+				return true;
+			}
+		}
+
+		private sealed partial class ControlContext
+		{
+			public IRibbonControl control;
+
+			public Ribbon ribbon;
+		}
+	}
+}

@@ -1,0 +1,14 @@
+namespace SoldeTo.Windows
+{
+    /// <summary>
+    /// Style used to render a sequential number.
+    /// </summary>
+    public enum SequentialNumberFormat
+    {
+        Numeric,
+        AlphaUpper,
+        AlphaLower,
+        RomanUpper,
+        RomanLower
+    }
+}

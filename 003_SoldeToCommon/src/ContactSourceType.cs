@@ -1,0 +1,13 @@
+namespace SoldeTo.Common
+{
+    /// <summary>
+    /// default(ContactSourceType) is CurrentAuthor, so an unset source reads that way.
+    /// </summary>
+    public enum ContactSourceType
+    {
+        CurrentAuthor,
+        OtherAccounts,
+        Personal,
+        Shared
+    }
+}

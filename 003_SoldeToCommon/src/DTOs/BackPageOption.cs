@@ -1,0 +1,13 @@
+namespace SoldeTo.Common.DTOs
+{
+    /// <summary>
+    /// Choices for handling a back page: append, separate document, ask, or never insert.
+    /// </summary>
+    public enum BackPageOption
+    {
+        Append,
+        SeparateDoc,
+        Ask,
+        NeverInsert
+    }
+}

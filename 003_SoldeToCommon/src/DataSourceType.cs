@@ -1,0 +1,13 @@
+namespace SoldeTo.Common
+{
+    public enum DataSourceType
+    {
+        /// <summary>
+        /// None is zero, the default when no source is set.
+        /// </summary>
+        None,
+        MatterSphere,
+        MatterMasterMSSQL,
+        MatterMasterMySql
+    }
+}

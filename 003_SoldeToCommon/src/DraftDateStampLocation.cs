@@ -1,0 +1,12 @@
+namespace SoldeTo.Common
+{
+    public enum DraftDateStampLocation
+    {
+        /// <summary>
+        /// Where the draft stamp goes; zero is the top.
+        /// </summary>
+        Top = 0,
+        Left = 1,
+        Right = 2,
+    }
+}

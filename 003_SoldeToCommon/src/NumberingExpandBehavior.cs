@@ -1,0 +1,12 @@
+namespace SoldeTo.Common
+{
+    public enum NumberingExpandBehavior
+    {
+        /// <summary>
+        /// Zero, the default for the type, expands all levels.
+        /// </summary>
+        ExpandAll = 0,
+        ExpandDefault = 1,
+        CollapseAll = 2,
+    }
+}

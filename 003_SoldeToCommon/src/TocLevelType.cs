@@ -1,0 +1,13 @@
+namespace SoldeTo.Common
+{
+    public enum TocLevelType
+    {
+        /// <summary>
+        /// Zero covers every level; None is 3, not the default value.
+        /// </summary>
+        All = 0,
+        Toc1 = 1,
+        Toc2to9 = 2,
+        None = 3
+    }
+}

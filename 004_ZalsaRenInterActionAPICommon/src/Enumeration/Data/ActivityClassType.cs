@@ -1,0 +1,11 @@
+// AUTO-GENERATED FILE - DO NOT EDIT
+namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
+{
+    [System.Serializable]
+    public enum ActivityClassType
+    {
+        Activity = 0,
+        Appointment = 1,
+        Document = 2,
+    }
+}

@@ -1,0 +1,10 @@
+// AUTO-GENERATED FILE - DO NOT EDIT
+namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
+{
+    [System.Serializable]
+    public enum DatabaseContainerIndicator
+    {
+        Table = 0,
+        Column = 1,
+    }
+}

@@ -1,0 +1,11 @@
+// AUTO-GENERATED FILE - DO NOT EDIT
+namespace ZalsaRen.InterAction.API.Common.Enumeration
+{
+    public enum DataChangeManagementResultIndicator
+    {
+        NoDataChangeManagementResult = 0,
+        Accept = 100,
+        Review = 101,
+        Submit = 102,
+    }
+}

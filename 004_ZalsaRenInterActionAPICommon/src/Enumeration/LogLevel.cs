@@ -1,0 +1,12 @@
+// AUTO-GENERATED FILE - DO NOT EDIT
+namespace ZalsaRen.InterAction.API.Common.Enumeration
+{
+    public enum LogLevel
+    {
+        Error = 1,
+        Warning = 2,
+        Information = 3,
+        Debug = 4,
+        Developer = 5,
+    }
+}

@@ -1,0 +1,10 @@
+// AUTO-GENERATED FILE - DO NOT EDIT
+namespace ZalsaRen.InterAction.API.Common.Enumeration
+{
+    public enum NoteTypeIndicator
+    {
+        None = 0,
+        RetrieveHasNotesIndicator = 1,
+        RetrieveNotes = 2,
+    }
+}

@@ -1,0 +1,17 @@
+// AUTO-GENERATED FILE - DO NOT EDIT
+namespace ZalsaRen.InterAction.API.Common.Enumeration
+{
+    [System.Flags]
+    public enum PhoneFlags
+    {
+        None = 0,
+        Business = 1,
+        Business2 = 2,
+        AlternateBusiness = 4,
+        Home = 8,
+        AlternateHome = 16,
+        Other = 32,
+        Primary = 64,
+        All = 127,
+    }
+}

@@ -1,0 +1,11 @@
+// AUTO-GENERATED FILE - DO NOT EDIT
+namespace ZalsaRen.InterAction.API.Common.Enumeration
+{
+    public enum UserGroupingType
+    {
+        User = 0,
+        Group = 1,
+        All = 2,
+        SystemAdministrator = 3,
+    }
+}

@@ -1,0 +1,19 @@
+using ZalsaRen.InterAction.API.DotNet.Exceptions;
+
+namespace ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions
+{
+    /// <summary>
+    /// Child class for project returnoption used for <see cref="Domain.Projects.OpportunityProject"/>.
+    /// </summary>
+    public class OpportunityReturnOptions : ProjectReturnOptions
+    {
+        /// <summary>
+        /// Adds nothing to the project base, so a separate type stays available for opportunity
+        /// projects.
+        /// </summary>
+        public OpportunityReturnOptions ()
+        : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.DotNet.Manager.Cache;
+using ZalsaRen.InterAction.API.DotNet.Manager.Search;
+using ZalsaRen.InterAction.API.Transport.Requests;
+
+namespace ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria
+{
+    /// <summary>
+    /// Only the id and the inactive flag are available, and both are cache criteria.
+    /// </summary>
+    public class PhoneTypeSearchCriteria : CacheSearchCriteria<PhoneTypeSearchCriteriaData>, IBasicActiveCriteria, IBasicIdCriteria
+    {
+        #region Properties
+
+        /// <summary>
+        /// Gets or sets the id.
+        /// </summary>
+        /// <value>The id.</value>
+        [CacheCriteria]
+        public DomainId Id { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether to include inactive items.
+        /// </summary>
+        /// <value><c>true</c> if include inactive items; otherwise, <c>false</c>.</value>
+        [CacheCriteria]
+        public bool? IncludeInactive { get; set; }
+
+        #endregion
+        /// <summary>
+        /// Populates the transport query fields.
+        /// </summary>
+        /// <param name="transportQueryFields">The fields.</param>
+        protected override void PopulateTransportQueryFields(PhoneTypeSearchCriteriaData transportQueryFields)
+        {
+            transportQueryFields.Id = GetValueAsString(this.Id);
+            transportQueryFields.IncludeInactive = this.IncludeInactive;
+        }
+
+        /// <summary>
+        /// Provides easy criteria creation for PhoneTypeSearchCriteria.
+        /// </summary>
+        public static class EasyCriteria
+        {
+            /// <summary>
+            /// Creates a criteria that will search active items only.
+            /// </summary>
+            public static PhoneTypeSearchCriteria Active { get { return new PhoneTypeSearchCriteria(); } }
+
+            /// <summary>
+            /// Creates a criteria that will search active and inactive items.
+            /// </summary>
+            public static PhoneTypeSearchCriteria All 
+            { 
+                get 
+                { 
+                    // Setting IncludeInactive to true is what makes this preset differ from
+                    // Active.
+                    return new PhoneTypeSearchCriteria { IncludeInactive = true }; 
+                } 
+            }
+        }
+    }
+}

@@ -1,0 +1,277 @@
+namespace ZalsaRen.InterAction.API.Transport.Requests
+{
+    /// <summary>
+    /// Maps country names to three-letter ISO 3166-1 alpha-3 codes. The fields are static strings,
+    /// so they are read without creating an instance. Several names share one code, so a reverse
+    /// lookup from code to name is ambiguous.
+    /// </summary>
+    public class CountryCode
+    {
+        public static string Afghanistan = "AFG";
+        public static string Albania = "ALB";
+        public static string Algeria = "DZA";
+        public static string AmericanSamoa = "ASM";
+        public static string Andorra = "AND";
+        public static string Angola = "AGO";
+        public static string Anguilla = "AIA";
+        public static string Antarctica = "ATA";
+        public static string AntiguaAndBarbuda = "ATG";
+        public static string Argentina = "ARG";
+        public static string Armenia = "ARM";
+        public static string Aruba = "ABW";
+        public static string Australia = "AUS";
+        public static string Austria = "AUT";
+        public static string Azerbaijan = "AZE";
+        public static string Bahamas = "BHS";
+        public static string Bahrain = "BHR";
+        public static string Bangladesh = "BGD";
+        public static string Barbados = "BRB";
+        public static string Belgium = "BEL";
+        public static string Belize = "BLZ";
+        public static string Benin = "BEN";
+        public static string Bermuda = "BMU";
+        public static string Bhutan = "BTN";
+        public static string Bolivia = "BOL";
+        public static string BosniaAndHerzegovina = "BIH";
+        public static string Botswana = "BWA";
+        public static string Brazil = "BRA";
+        public static string BritishIndianOceanTerritory = "IOT";
+        public static string BritishVirginIslands = "VGB";
+        public static string BruneiDarussalam = "BRN";
+        public static string Bulgaria = "BGR";
+        public static string BurkinaFaso = "BFA";
+        public static string Burundi = "BDI";
+        public static string Cambodia = "KHM";
+        public static string Cameroon = "CMR";
+        public static string Canada = "CAN";
+        public static string CapeVerde = "CPV";
+        public static string CaymanIslands = "CYM";
+        public static string CentralAfricanRepublic = "CAF";
+        public static string Chad = "TCD";
+        public static string Chile = "CHL";
+        public static string China = "CHN";
+        public static string ChristmasIsland = "CXR";
+        /// <summary>
+        /// CocosIslands and KeelingIslands both hold "CCK". A code-to-name lookup cannot tell them
+        /// apart.
+        /// </summary>
+        public static string CocosIslands = "CCK";
+        public static string KeelingIslands = "CCK";
+        public static string Colombia = "COL";
+        public static string Comoros = "COM";
+        public static string Congo = "COG";
+        public static string CookIslands = "COK";
+        public static string CostaRica = "CRI";
+        public static string Croatia = "HRV";
+        public static string Cuba = "CUB";
+        public static string Cyprus = "CYP";
+        public static string CzechRepublic = "CZE";
+        public static string Denmark = "DNK";
+        public static string Djibouti = "DJI";
+        public static string Dominica = "DMA";
+        public static string DominicanRepublic = "DOM";
+        public static string Ecuador = "ECU";
+        public static string Egypt = "EGY";
+        public static string ElSalvador = "SLV";
+        public static string EquatorialGuinea = "GNQ";
+        public static string Eritrea = "ERI";
+        public static string Estonia = "EST";
+        public static string Ethiopia = "ETH";
+        public static string FalklandIslands = "FLK";
+        public static string FaeroeIslands = "FRO";
+        /// <summary>
+        /// Micronesia and FederatedStatesOf both hold "FSM", so the pair names a single country.
+        /// </summary>
+        public static string Micronesia = "FSM";
+        public static string FederatedStatesOf = "FSM";
+        public static string Fiji = "FJI";
+        public static string Finland = "FIN";
+        public static string France = "FRA";
+        public static string FrenchGuiana = "GUF";
+        public static string FrenchPolynesia = "PYF";
+        public static string FrenchSouthernTerritories = "ATF";
+        public static string Gabon = "GAB";
+        public static string Gambia = "GMB";
+        public static string Georgia = "GEO";
+        public static string Germany = "DEU";
+        public static string Ghana = "GHA";
+        public static string Gibraltar = "GIB";
+        public static string Greece = "GRC";
+        public static string Greenland = "GRL";
+        public static string Grenada = "GRD";
+        public static string Guadeloupe = "GLP";
+        public static string Guam = "GUM";
+        public static string Guatemala = "GTM";
+        public static string Guinea = "GIN";
+        public static string GuineaBissau = "GNB";
+        public static string Guyana = "GUY";
+        public static string Haiti = "HTI";
+        public static string Honduras = "HND";
+        public static string Hungary = "HUN";
+        public static string Iceland = "ISL";
+        public static string Indonesia = "IDN";
+        public static string India = "IND";
+        public static string Iran = "IRN";
+        public static string Iraq = "IRQ";
+        public static string Ireland = "IRL";
+        public static string Israel = "ISR";
+        public static string Italy = "ITA";
+        public static string CotedIvoire = "CIV";
+        public static string Jamaica = "JAM";
+        public static string Japan = "JPN";
+        public static string Jordan = "JOR";
+        public static string Kazakhstan = "KAZ";
+        public static string Kenya = "KEN";
+        public static string Kiribati = "KIR";
+        public static string Kuwait = "KWT";
+        public static string Kyrgyzstan = "KGZ";
+        public static string Laos = "LAO";
+        public static string Latvia = "LVA";
+        public static string Lebanon = "LBN";
+        public static string Lesotho = "LSO";
+        public static string Liberia = "LBR";
+        public static string Libya = "LBY";
+        public static string Liechtenstein = "LIE";
+        public static string Lithuania = "LTU";
+        public static string Luxembourg = "LUX";
+        public static string Macau = "MAC";
+        public static string Macedonia = "MKD";
+        public static string Madagascar = "MDG";
+        public static string Maldives = "MDV";
+        public static string Mali = "MLI";
+        public static string Malta = "MLT";
+        public static string Malawi = "MWI";
+        public static string Malaysia = "MYS";
+        public static string MarshallIslands = "MHL";
+        public static string Martinique = "MTQ";
+        public static string Mauritania = "MRT";
+        public static string Mauritius = "MUS";
+        public static string Mayotte = "MYT";
+        public static string Mexico = "MEX";
+        public static string RepublicOfMoldova = "MDA";
+        public static string Monaco = "MCO";
+        public static string Mongolia = "MNG";
+        public static string Montserrat = "MSR";
+        public static string Morocco = "MAR";
+        public static string Mozambique = "MOZ";
+        public static string Myanmar = "MMR";
+        public static string Namibia = "NAM";
+        public static string Nauru = "NRU";
+        public static string Nepal = "NPL";
+        public static string Netherlands = "NLD";
+        public static string NewCaledonia = "NCL";
+        public static string NewZealand = "NZL";
+        public static string Nicaragua = "NIC";
+        public static string Niger = "NER";
+        public static string Nigeria = "NGA";
+        public static string Niue = "NIU";
+        public static string NorfolkIsland = "NFK";
+        public static string NorthernMarianaIslands = "MNP";
+        public static string Norway = "NOR";
+        public static string Oman = "OMN";
+        public static string Palau = "PLW";
+        public static string Pakistan = "PAK";
+        public static string Panama = "PAN";
+        public static string PapuaNewGuinea = "PNG";
+        public static string Paraguay = "PRY";
+        public static string Peru = "PER";
+        public static string Philippines = "PHL";
+        public static string Pitcairn = "PCN";
+        public static string Poland = "POL";
+        public static string Portugal = "PRT";
+        public static string PuertoRico = "PRI";
+        public static string Qatar = "QAT";
+        public static string Reunion = "REU";
+        public static string Romania = "ROU";
+        public static string Russia = "RUS";
+        public static string Rwanda = "RWA";
+        public static string SaintHelena = "SHN";
+        public static string SaintKittsAndNevis = "KNA";
+        /// <summary>
+        /// This name is abbreviated, unlike SaintKittsAndNevis and the other Saint entries. Search
+        /// for both spellings when looking up by name.
+        /// </summary>
+        public static string StLucia = "LCA";
+        public static string SaintPierreAndMiquelon = "SPM";
+        public static string SaintVincentAndTheGrenadines = "VCT";
+        public static string SanMarino = "SMR";
+        public static string SaoTomeAndPrincipe = "STP";
+        public static string SaudiArabia = "SAU";
+        public static string Senegal = "SEN";
+        public static string Serbia = "SRB";
+        public static string Seychelles = "SYC";
+        public static string SierraLeone = "SLE";
+        public static string Singapore = "SGP";
+        public static string Slovakia = "SVK";
+        public static string Slovenia = "SVN";
+        public static string SolomonIslands = "SLB";
+        public static string FederalRepublicOfSomalia = "SOM";
+        public static string SouthAfrica = "ZAF";
+        public static string SouthGeorgiaAndSouthSandwichIslands = "SGS";
+        public static string Spain = "ESP";
+        public static string SriLanka = "LKA";
+        public static string Sudan = "SDN";
+        public static string Suriname = "SUR";
+        public static string SvalbardAndJanMayen = "SJM";
+        public static string Swaziland = "SWZ";
+        public static string Sweden = "SWE";
+        public static string Switzerland = "CHE";
+        public static string Syria = "SYR";
+        public static string Taiwan = "TWN";
+        public static string Tajikistan = "TJK";
+        public static string Tanzania = "TZA";
+        public static string Thailand = "THA";
+        public static string Togo = "TGO";
+        public static string Tokelau = "TKL";
+        public static string Tonga = "TON";
+        public static string TrinidadAndTobago = "TTO";
+        public static string Tunisia = "TUN";
+        public static string Turkey = "TUR";
+        public static string Turkmenistan = "TKM";
+        public static string TurksAndCaicosIslands = "TCA";
+        public static string Tuvalu = "TUV";
+        public static string Uganda = "UGA";
+        public static string Ukraine = "UKR";
+        public static string UnitedArabEmirates = "ARE";
+        public static string UnitedKingdom = "GBR";
+        public static string UnitedStatesOfAmerica = "USA";
+        public static string Uruguay = "URY";
+        public static string Uzbekistan = "UZB";
+        public static string Vanuatu = "VUT";
+        public static string Venezuela = "VEN";
+        public static string Vietnam = "VNM";
+        public static string USVirginIslands = "VIR";
+        public static string WallisAndFutuna = "WLF";
+        public static string WesternSahara = "ESH";
+        public static string Samoa = "WSM";
+        public static string Yemen = "YEM";
+        public static string DemocraticRepublicOfCongo = "COD";
+        public static string Zambia = "ZMB";
+        public static string Zimbabwe = "ZWE";
+        /// <summary>
+        /// The entries from here down are not in alphabetical order. Search the whole class before
+        /// adding a name, so that no duplicate field is declared.
+        /// </summary>
+        public static string Belarus = "BLR";
+        public static string HongKong = "HKG";
+        public static string NorthKorea = "PRK";
+        public static string SouthKorea = "KOR";
+        public static string Vatican = "VAT";
+        public static string TimorLeste = "TLS";
+        public static string UnitedStatesMinorOutlyingIslands = "UMI";
+        public static string Montenegro = "MNE";
+        public static string Guernsey = "GGY";
+        public static string IsleOfMan = "IMN";
+        public static string Jersey = "JEY";
+        public static string SaintBarthelemy = "BLM";
+        public static string SaintMartin = "MAF";
+        public static string PalestinianTerritory = "PSE";
+        public static string Bonaire = "BES";
+        public static string StMaarten = "SXM";
+        public static string Curacao = "CUW";
+        public static string SouthSudan = "SSD";
+        public static string AlandIslands = "ALA";
+        public static string BouvetIsland = "BVT";
+        public static string HeardIslandAndMcDonaldIslands = "HMD";
+    }
+}

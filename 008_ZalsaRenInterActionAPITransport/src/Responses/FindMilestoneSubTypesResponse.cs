@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+using ZalsaRen.InterAction.API.Transport.Objects.Milestones;
+
+namespace ZalsaRen.InterAction.API.Transport.Responses
+{
+    /// <summary>
+    /// Wire contract for the milestone subtype search, with an optional total count.
+    /// </summary>
+    [DataContract(Name = "FindMilestoneSubTypesResponse", Namespace = "http://www.crm-platform.example/v1.0/API/Transport")]
+    public class FindMilestoneSubTypesResponse : BaseResponse
+    {
+        [DataMember(Order = 1, IsRequired = false)]
+        public List<MilestoneSubTypeData> MilestoneSubTypes { get; set; }
+        [DataMember(Order = 1, IsRequired = false)]
+        public int? TotalCount { get; set; }
+
+        /// <summary>
+        /// Returns null rather than zero when MilestoneSubTypes is unset.
+        /// </summary>
+        public override int? GetItemCount()
+        {
+            return MilestoneSubTypes?.Count;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+using System.CodeDom.Compiler;
+
+namespace ZalsaRen.InterAction.API.Transport.Responses
+{
+    /// <summary>
+    /// Data transfer object class for Server Cache refresh response
+    /// </summary>
+    [GeneratedCodeAttribute("System.Runtime.Serialization", "3.0.0.0")]
+    [DataContractAttribute(Name = "RefreshServerCacheResponse", Namespace = "http://www.interaction.com/v1.0/API/Transport")]
+    public class RefreshServerCacheResponse : BaseResponse
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+using System.CodeDom.Compiler;
+
+namespace ZalsaRen.InterAction.API.Transport.Responses
+{
+    /// <summary>
+    /// Data transfer object class for response to send anonymous relationship inquiry request
+    /// </summary>
+    [GeneratedCodeAttribute("System.Runtime.Serialization", "3.0.0.0")]
+    [DataContractAttribute(Name = "SendAnonymousRelationshipInquiryResponse", Namespace = "http://www.interaction.com/v1.0/API/Transport")]
+
+    public class SendAnonymousRelationshipInquiryResponse : BaseResponse
+    {
+    }
+}

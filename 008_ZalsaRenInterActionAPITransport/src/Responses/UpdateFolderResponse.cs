@@ -1,0 +1,14 @@
+using System.CodeDom.Compiler;
+using System.Runtime.Serialization;
+
+namespace ZalsaRen.InterAction.API.Transport.Responses
+{
+    /// <summary>
+    /// Data transfer object class for update folder response
+    /// </summary>
+    [GeneratedCodeAttribute("System.Runtime.Serialization", "3.0.0.0")]
+    [DataContractAttribute(Name = "UpdateFolderResponse", Namespace = "http://www.interaction.com/v1.0/API/Transport")]
+    public class UpdateFolderResponse : BaseResponse
+    {
+    }
+}

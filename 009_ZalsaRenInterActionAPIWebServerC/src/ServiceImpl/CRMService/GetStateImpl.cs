@@ -1,0 +1,17 @@
+namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
+{
+    using Core.Exceptions;
+    using Core.Helpers;
+    using Core.Translators.CoreObject;
+    using Core.Validators;
+    using Transport.Requests;
+    using Transport.Responses;
+    using Validators;
+
+	/// <summary>
+	/// This class has no members.
+	/// </summary>
+	internal class GetStateImpl
+	{
+    }
+}

@@ -1,0 +1,23 @@
+using ZalsaRen.InterAction.API.Common.ServiceModel;
+using ZalsaRen.InterAction.API.Data.DataSets;
+using System.ServiceModel;
+using System.ServiceModel.Description;
+
+namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ConfigurationService
+{
+    public class DefaultMetadataMaxSizeTranslator : BindingConfigRowTranslator
+    {
+        public DefaultMetadataMaxSizeTranslator(Data.DataSets.BindingConfigDataSet.BindingConfigRow row)
+            : base(row)
+        {
+        }
+
+        public override void TranslateValue()
+        {
+            if (Common.ServiceModel.EndpointBindingMetadata.GetInstance().DefaultBinding == Common.ServiceModel.EndpointBindingMetadata.BindingType.WebHttpBinding)
+            {
+                Common.ServiceModel.EndpointBindingMetadata.GetInstance().WebHttpBindingDefaults.MaxReceivedMessageSize = long.Parse(m_row.Value);
+            }
+        }
+    }
+}

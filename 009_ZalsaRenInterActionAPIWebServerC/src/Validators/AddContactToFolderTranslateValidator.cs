@@ -1,0 +1,18 @@
+using ZalsaRen.InterAction.API.Core.Validators;
+using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddContactToFolderImpl;
+
+namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
+{
+      public class AddContactToFolderTranslateValidator : BaseTranslateValidator
+      {
+            public void Validate(Parameters parameters)
+            {
+                  // Both ids are optional here, unlike the multi-contact folder request where they
+                  // are required.
+                  ValidateDomainIdArgument(parameters.FirmContactId, "ContactId",
+                        Interface.Foundation.Common.DomainId.IdType.CompanyContactId, RequiredIndicator.Optional);
+                  ValidateDomainIdArgument(parameters.FolderId, "FolderId",
+                        Interface.Foundation.Common.DomainId.IdType.AddressBookId, RequiredIndicator.Optional);
+            }
+      }
+}
