@@ -14,7 +14,7 @@ using System.Security.Authentication;
 namespace LordeTro.Installer.CustomAction
 {
     [RunInstaller(true)]
-    public class CustomAction : Installer
+    public partial class CustomAction : System.Configuration.Install.Installer
     {
         private string logFile;
         private IContainer components;
