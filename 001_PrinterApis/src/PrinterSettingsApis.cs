@@ -75,7 +75,7 @@ namespace PrinterApis
             {
                 //Failed to obtain the printer handle.
 
-                if (WinApis.GetLastError() == (int)ERROR.ERROR_ACCESS_DENIED)
+                if (WinApis.GetLastError() == WinErrors.ERROR_ACCESS_DENIED)
                 {
                     errorMessage = "Access denied -- See the article for more info.";
                 }
@@ -161,7 +161,7 @@ namespace PrinterApis
             Marshal.StructureToPtr(dm, pDevModeOutput, true);
 
             // Merge printer settings with devmode.
-            iRet = WinApis.DocumentProperties(IntPtr.Zero, hPrinter, printerName, pinfo.pDevMode, pinfo.pDevMode, DEVMODEfModes.DM_IN_BUFFER | DEVMODEfModes.DM_OUT_BUFFER);
+            iRet = WinApis.DocumentProperties(IntPtr.Zero, hPrinter, printerName, pDevModeOutput, pDevModeOutput, DEVMODEfModes.DM_IN_BUFFER | DEVMODEfModes.DM_OUT_BUFFER);
 
             // Check the result to the call.
             if (iRet < 0)
@@ -279,7 +279,7 @@ namespace PrinterApis
             if (iRet == 0 || hPrinter.ToInt64() == 0)
             {
                 //Failed to obtain the printer handle.
-                if (WinApis.GetLastError() == (int)ERROR.ERROR_ACCESS_DENIED)
+                if (WinApis.GetLastError() == WinErrors.ERROR_ACCESS_DENIED)
                 {
                     errorMessage = "Access denied -- See the article for more info.";
                 }
@@ -383,7 +383,7 @@ namespace PrinterApis
             if (iRetval == 0 || hPrinter.ToInt64() == 0)
             {
                 //Failed to obtain the printer handle.
-                if (WinApis.GetLastError() == (int)ERROR.ERROR_ACCESS_DENIED)
+                if (WinApis.GetLastError() == WinErrors.ERROR_ACCESS_DENIED)
                 {
                     errorMessage = "Access denied -- See the article for more info.";
                 }
@@ -471,7 +471,7 @@ namespace PrinterApis
             if (iRetval == 0 || hPrinter.ToInt64() == 0)
             {
                 //Failed to obtain the printer handle.
-                if (WinApis.GetLastError() == (int)ERROR.ERROR_ACCESS_DENIED)
+                if (WinApis.GetLastError() == WinErrors.ERROR_ACCESS_DENIED)
                 {
                     errorMessage = "Access denied -- See the article for more info.";
                 }
@@ -560,7 +560,7 @@ namespace PrinterApis
             if (iRetval == 0 || hPrinter.ToInt64() == 0)
             {
                 //Failed to obtain the printer handle.
-                if (WinApis.GetLastError() == (int)ERROR.ERROR_ACCESS_DENIED)
+                if (WinApis.GetLastError() == WinErrors.ERROR_ACCESS_DENIED)
                 {
                     errorMessage = "Access denied -- See the article for more info.";
                 }

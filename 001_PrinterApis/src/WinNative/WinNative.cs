@@ -46,6 +46,7 @@ namespace PrinterApis.WinNative
         /// The Win32 error code for a buffer that is too small for the requested data.
         /// </summary>
         public const Int32 ERROR_INSUFFICIENT_BUFFER = 122;
+        public const Int32 ERROR_ACCESS_DENIED = 5;
     }
 
     /// <summary>
