@@ -1,0 +1,86 @@
+// Stands in for Word's ContentControls and ContentControl (Microsoft.Office.Interop.Word): a control is a
+// pair of marks in the story around its content; its title, tag and type ride on the opening mark.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+
+namespace Microsoft.Office.Interop.Word
+{
+    public class ContentControls : IEnumerable
+    {
+        private readonly Range range;
+        internal ContentControls(Range range) { this.range = range; }
+
+        private List<ContentControl> Items => range.Story.Pairs(Story.CcStart, Story.CcEnd)
+            .Where(p => p[0] >= range.Start && p[1] < range.End).Select(p => new ContentControl(range.Story, p[0], p[1])).ToList();
+
+        public int Count => Items.Count;
+        public ContentControl this[object Index] => Items[Convert.ToInt32(Index) - 1];
+
+        /// <summary>Wraps the range (or the range the collection came from) in a new control.</summary>
+        public ContentControl Add(WdContentControlType Type = WdContentControlType.wdContentControlRichText, object Range = null)
+        {
+            var at = Range as Range ?? range;
+            int s = at.Start, e = at.End;
+            at.Story.Replace(e, e, Story.CcEnd.ToString());
+            at.Story.Replace(s, s, Story.CcStart.ToString());
+            var cc = new ContentControl(at.Story, s, e + 1);
+            at.Story.Set(s, s + 1, "cc.Type", Type);
+            if (e == s) cc.ShowingPlaceholderText = true;
+            return cc;
+        }
+
+        public IEnumerator GetEnumerator() => Items.GetEnumerator();
+    }
+
+    public class ContentControl
+    {
+        private readonly Span span;
+        internal ContentControl(Story story, int open, int close) { span = new Span(story, open, close + 1); }
+
+        private Story Story => span.Story;
+        internal bool Removed() => span.End - span.Start < 2 || Story.Chars[span.Start] != Story.CcStart || Story.Chars[span.End - 1] != Story.CcEnd;
+        private void Check() { if (Removed()) throw new COMException("The object has been deleted.", unchecked((int)0x800A16A2)); }
+        private object Get(string key) { Check(); return Story.Get(span.Start, "cc." + key, null); }
+        private void Set(string key, object value) { Check(); Story.Fmt[span.Start]["cc." + key] = value; }
+
+        public string ID => Get("Id") as string ?? (string)(Story.Fmt[span.Start]["cc.Id"] = Guid.NewGuid().GetHashCode().ToString());
+        public string Title { get => Get("Title") as string; set => Set("Title", value); }
+        public string Tag { get => Get("Tag") as string; set => Set("Tag", value); }
+        public WdContentControlType Type { get => (WdContentControlType)(Get("Type") ?? WdContentControlType.wdContentControlRichText); set => Set("Type", value); }
+        public string DateDisplayFormat { get => Get("DateFormat") as string; set => Set("DateFormat", value); }
+        public bool LockContentControl { get => Get("Lock") as bool? ?? false; set => Set("Lock", value); }
+        public bool LockContents { get => Get("LockContents") as bool? ?? false; set => Set("LockContents", value); }
+
+        /// <summary>True until text is put in the control; set again when its text is removed.</summary>
+        public bool ShowingPlaceholderText
+        {
+            get { Check(); return span.End - span.Start == 2 || (Get("Placeholder") as bool? ?? false) && Story.TextOf(span.Start + 1, span.End - 1) == PlaceholderText; }
+            internal set => Set("Placeholder", value);
+        }
+        private string PlaceholderText => Get("PlaceholderText") as string ?? "";
+        public void SetPlaceholderText(object BuildingBlock = null, object Range = null, object Text = null)
+        {
+            Set("PlaceholderText", Text as string ?? "");
+            if (span.End - span.Start == 2) { this.Range.Text = Text as string ?? ""; Set("Placeholder", true); }
+        }
+
+        public Range Range { get { Check(); return new Range(Story, span.Start + 1, span.End - 1); } }
+        public ContentControl ParentContentControl =>
+            Story.Pairs(Story.CcStart, Story.CcEnd).Where(p => p[0] < span.Start && p[1] >= span.End).OrderByDescending(p => p[0])
+                .Select(p => new ContentControl(Story, p[0], p[1])).FirstOrDefault();
+
+        /// <summary>Removes the control; its text stays unless DeleteContents is true.</summary>
+        public void Delete(bool DeleteContents = false)
+        {
+            Check();
+            if (LockContentControl) throw new COMException("This content control cannot be deleted.");
+            if (DeleteContents) { Story.Replace(span.Start, span.End, ""); return; }
+            int s = span.Start, e = span.End;
+            Story.Replace(e - 1, e, "");
+            Story.Replace(s, s + 1, "");
+        }
+    }
+}

@@ -1,0 +1,79 @@
+// Stands in for Word's Styles and Style (Microsoft.Office.Interop.Word): the named styles of a document,
+// each with its own font and paragraph settings.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+
+namespace Microsoft.Office.Interop.Word
+{
+    public class Styles : IEnumerable
+    {
+        private readonly List<Style> items = new List<Style>();
+        internal Styles() { Add("Normal"); Add("Default Paragraph Font", WdStyleType.wdStyleTypeCharacter); Add("Table Normal", WdStyleType.wdStyleTypeTable); }
+
+        public int Count => items.Count;
+        public Style this[object Index] => Resolve(Index);
+
+        public Style Add(string Name, object Type = null)
+        {
+            if (Find(Name) != null) throw new COMException("A style with this name already exists.");
+            var s = new Style(this, Name, Opt.Get(Type, WdStyleType.wdStyleTypeParagraph));
+            items.Add(s);
+            return s;
+        }
+
+        internal Style Find(string name) => items.FirstOrDefault(s => string.Equals(s.NameLocal, name, StringComparison.OrdinalIgnoreCase));
+
+        internal Style Resolve(object style)
+        {
+            if (style is Style s) return s;
+            if (style is WdBuiltinStyle b) style = BuiltinName(b);
+            if (style is int i && i < 0) style = BuiltinName((WdBuiltinStyle)i);
+            if (style is int n) return items[n - 1];
+            return Find(style as string) ?? throw new COMException("The requested member of the collection does not exist.");
+        }
+
+        private static string BuiltinName(WdBuiltinStyle b)
+        {
+            switch (b)
+            {
+                case WdBuiltinStyle.wdStyleNormal: return "Normal";
+                case WdBuiltinStyle.wdStyleNormalTable: return "Table Normal";
+                case WdBuiltinStyle.wdStyleDefaultParagraphFont: return "Default Paragraph Font";
+                default: return b.ToString().Substring(7);
+            }
+        }
+
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    /// <summary>Gives the Style property next to the get_Style/set_Style methods that Word's interop offers both of.</summary>
+    public abstract class StyleHolder
+    {
+        public object Style { get => ReadStyle(); set => WriteStyle(value); }
+        internal abstract object ReadStyle();
+        internal abstract void WriteStyle(object style);
+    }
+
+    public class Style
+    {
+        private readonly Styles styles;
+        internal readonly Props FontProps = new Props();
+        private readonly Props paraProps = new Props();
+        private object baseStyle;
+
+        internal Style(Styles styles, string name, WdStyleType type) { this.styles = styles; NameLocal = name; Type = type; }
+
+        public string NameLocal { get; set; }
+        public WdStyleType Type { get; }
+        public Font Font => new Font(FontProps);
+        public ParagraphFormat ParagraphFormat { get => new ParagraphFormat(paraProps); set => value?.CopyTo(new ParagraphFormat(paraProps)); }
+        internal bool HasParagraphValue(string key) => paraProps.ContainsKey(key);
+
+        public object get_BaseStyle() => baseStyle == null ? "" : (object)styles.Resolve(baseStyle);
+        public void set_BaseStyle(ref object style) => baseStyle = style is string s && s.Length == 0 ? null : styles.Resolve(style);
+        public override string ToString() => NameLocal;
+    }
+}
