@@ -7,6 +7,7 @@ namespace SoldeTo.Common
     {
         Local,
         Outlook,
-        InterAction
+        InterAction,
+        GraphAPI = 3
     }
 }

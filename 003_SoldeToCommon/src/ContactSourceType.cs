@@ -8,6 +8,9 @@ namespace SoldeTo.Common
         CurrentAuthor,
         OtherAccounts,
         Personal,
-        Shared
+        Shared,
+        SharedContacts = Shared,
+        CurrentDocumentAuthor = CurrentAuthor,
+        Default = CurrentAuthor
     }
 }

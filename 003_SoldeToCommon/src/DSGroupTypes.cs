@@ -8,6 +8,10 @@ namespace SoldeTo.Common
         Other,
         Recipient,
         CC,
-        BCC
+        BCC,
+        SingleValues = 4,
+        MultiValues = 5,
+        MultiValueCC = 6,
+        MultiValueBCC = 7
     }
 }

@@ -19,6 +19,9 @@ namespace SoldeTo.Common
         Fax,
         Email,
         Phone,
-        Mobile
+        Mobile,
+        Address1 = AddressLine1,
+        Address2 = AddressLine2,
+        CompanyName = Company
     }
 }

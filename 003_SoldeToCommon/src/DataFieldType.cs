@@ -12,6 +12,9 @@ namespace SoldeTo.Common
         Client,
         Contact,
         CourtName,
-        MultiLineText
+        MultiLineText,
+        SingleLine = Text,
+        MultiLine = MultiLineText,
+        Court = CourtName
     }
 }

@@ -8,6 +8,11 @@ namespace SoldeTo.Common
         None,
         MatterSphere,
         MatterMasterMSSQL,
-        MatterMasterMySql
+        MatterMasterMySql,
+        NONE = None,
+        MatterMasterSQL = 4,
+        MatterMasterXML = 5,
+        DbOnit = 6,
+        Filemaker = 7
     }
 }

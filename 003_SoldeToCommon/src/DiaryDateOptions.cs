@@ -12,5 +12,19 @@ namespace SoldeTo.Common
         DocumentAndAppointment = 4,
         DocumentTaskAndAppointment = 5,
         TaskAndAppointment = 6,
+        OnlyInsertInDoc = DocumentOnly,
+        OnlyCreateOutlookTask = TaskOnly,
+        OnlyCreateOutlookAppointment = AppointmentOnly,
+        CreateOutlookTaskAndInsertInDoc = DocumentAndTask,
+        CreateOutlookAppointmentAndInsertInDoc = DocumentAndAppointment,
+        CreateOutlookTaskAndOutlookAppointmentAndInsertInDoc = DocumentTaskAndAppointment,
+        CreateOutlookAppointmentAndOutlookTask = TaskAndAppointment,
+        Memo = DocumentOnly,
+        CreateTask = TaskOnly,
+        CreateAppointment = AppointmentOnly,
+        MemoWithTask = DocumentAndTask,
+        MemoWithAppointment = DocumentAndAppointment,
+        MemoWithTaskAndAppointment = DocumentTaskAndAppointment,
+        CreateTaskAndAppointment = TaskAndAppointment
     }
 }

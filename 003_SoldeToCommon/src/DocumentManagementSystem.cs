@@ -10,6 +10,8 @@ namespace SoldeTo.Common
         NetDocuments = 2,
         OpenText = 3,
         ProLaw = 4,
-        Worldox = 5
+        Worldox = 5,
+        IManage = iManage,
+        OpenTextEDocs = OpenText
     }
 }

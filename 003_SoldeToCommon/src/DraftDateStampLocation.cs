@@ -8,5 +8,8 @@ namespace SoldeTo.Common
         Top = 0,
         Left = 1,
         Right = 2,
+        LeftMargin = Left,
+        RightMargin = Right,
+        TopMargin = Top
     }
 }

@@ -9,5 +9,7 @@ namespace SoldeTo.Common
         FirstPage = 1, 
         SecondPagePlus = 2,
         AllPages = 3,
+        FirstPages = FirstPage,
+        Primary = SecondPagePlus
     }
 }

@@ -9,5 +9,6 @@ namespace SoldeTo.Common
         Business = 1,
         Home = 2,
         Other = 3,
+        Work = Business
     }
 }

@@ -8,5 +8,7 @@ namespace SoldeTo.Common
         ExpandAll = 0,
         ExpandDefault = 1,
         CollapseAll = 2,
+        COLLAPSE_ALL = CollapseAll,
+        EXPAND_ALL = ExpandAll
     }
 }

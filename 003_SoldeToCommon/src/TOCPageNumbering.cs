@@ -7,6 +7,9 @@ namespace SoldeTo.Common
         /// </summary>
         AllPages = -1,
         SkipFirstPage = 0,
-        NoPageNumbering = 1
+        NoPageNumbering = 1,
+        EVERY_PAGE = AllPages,
+        SKIP_FIRST_PAGE = SkipFirstPage,
+        NONE = NoPageNumbering
     }
 }

@@ -9,5 +9,9 @@ namespace SoldeTo.Common
         SameUser = 1,
         DifferentUser = 2,
         Public = 3,
+        DoesNotExist = NotExists,
+        ExistsFullyLoaded = 4,
+        ExistsPartiallyLoaded = 5,
+        ExistsNotLoaded = 6
     }
 }

@@ -17,5 +17,20 @@ namespace SoldeTo.Common
         ClosingAgendaIndexes = 10,
         ClosingAgendaLabels = 11,
         Exhibit = 12,
+        Blank = BlankDocument,
+        Letters = Letter,
+        Label = Labels,
+        LETTERHEAD = Letterhead,
+        ExhibitTemplate = Exhibit,
+        RecordBook = ClosingAgendaIndexes,
+        FileLabels = ClosingAgendaLabels,
+        Other = 13,
+        Normal = 14,
+        Finance = 15,
+        AOS = 16,
+        MultiPrintLabel = 17,
+        AddressLabel = 18,
+        FrenchGeneralVersionOne = 19,
+        IW_Letterhead = 20
     }
 }

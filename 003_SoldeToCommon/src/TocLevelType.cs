@@ -8,6 +8,10 @@ namespace SoldeTo.Common
         All = 0,
         Toc1 = 1,
         Toc2to9 = 2,
-        None = 3
+        None = 3,
+        ALL = All,
+        NONE = None,
+        TOC1 = Toc1,
+        TOC2_9 = Toc2to9
     }
 }

@@ -12,6 +12,7 @@ namespace SoldeTo.Common
         [Display(Name = "Current Author")]
         CurrentAuthor,
         [Display(Name = "Current Assistant")]
-        CurrentAssistant
+        CurrentAssistant,
+        Unassigned = Unnasigned
     }
 }

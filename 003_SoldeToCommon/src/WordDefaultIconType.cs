@@ -9,5 +9,9 @@ namespace SoldeTo.Common
         Question,
         Warning,
         Error,
+        Critical = Error,
+        ErrorIcon = Error,
+        ERROR = Error,
+        Stop = Error
     }
 }

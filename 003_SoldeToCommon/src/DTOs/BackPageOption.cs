@@ -8,6 +8,10 @@ namespace SoldeTo.Common.DTOs
         Append,
         SeparateDoc,
         Ask,
-        NeverInsert
+        NeverInsert,
+        AppendResumeOnNewPage = Append,
+        InsertOnSeperateDocument = SeparateDoc,
+        AlwaysAskMeFirst = Ask,
+        DontInsert = NeverInsert
     }
 }

@@ -1,6 +1,5 @@
 using SoldeTo.Common.DTOs;
 using SoldeTo.Common.Models;
-using Interface.Foundation.Common;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Win32;

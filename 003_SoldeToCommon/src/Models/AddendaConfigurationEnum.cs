@@ -8,6 +8,9 @@ namespace SoldeTo.Common.Models
         None = -1,
         ManualOnly = 0,
         CurrentParagraph = 1,
-        PrecedingParagraph = 2
+        PrecedingParagraph = 2,
+        SelectionNotInNumericParagraph = ManualOnly,
+        SelectionInNumericParagraph = CurrentParagraph,
+        SelectionNotInNumericParagraphWithNumericParagraphPreceding = PrecedingParagraph
     }
 }

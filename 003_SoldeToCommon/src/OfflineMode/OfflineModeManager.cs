@@ -4,12 +4,6 @@ using System.Linq;
 using System.Xml.Linq;
 using Newtonsoft.Json;
 using System.IO;
-using Interface.Foundation.Common;
-using Interface.Foundation;
-using Interface.Foundation.Common.Document;
-using Interface.Foundation.Common.Template;
-using Interface.Foundation.TemplateMiseEnPlace.TemplateData;
-using Interface.IManage.Foundation.Common;
 using System.Web;
 
 namespace SoldeTo.Common.OfflineMode

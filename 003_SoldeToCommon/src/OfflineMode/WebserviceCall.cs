@@ -9,7 +9,6 @@ namespace SoldeTo.Common.OfflineMode
 	using System.Threading;
 	using System.Threading.Tasks;
 	using System.Web;
-	using SoldeTo.Common.Extensions;
 	using SoldeTo.Common.General;
 
 	using Newtonsoft.Json;

@@ -5,7 +5,6 @@ namespace SoldeTo.Common.OfflineMode
 	using System.Linq;
 	using System.Net;
 	using System.Runtime.Serialization;
-	using SoldeTo.Common.Extensions;
 
 	using Newtonsoft.Json;
 

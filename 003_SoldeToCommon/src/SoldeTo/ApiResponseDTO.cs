@@ -28,5 +28,15 @@ namespace SoldeTo
         }
     }
 
+    /// <summary>
+    /// The result of an API call with a typed payload.
+    /// </summary>
+    public class ApiResponseDTO<T>
+    {
+        public int StatusCode { get; set; }
+        public string Message { get; set; }
+        public T Data { get; set; }
+    }
+
     #endregion
 }

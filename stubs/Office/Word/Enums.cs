@@ -22,4 +22,5 @@ namespace Microsoft.Office.Interop.Word
     public enum WdOutlineLevel { wdOutlineLevel1 = 1, wdOutlineLevel2, wdOutlineLevel3, wdOutlineLevel4, wdOutlineLevel5, wdOutlineLevel6, wdOutlineLevel7, wdOutlineLevel8, wdOutlineLevel9, wdOutlineLevelBodyText }
     public enum WdSaveOptions { wdDoNotSaveChanges = 0, wdSaveChanges = -1, wdPromptToSaveChanges = -2 }
     public enum WdListType { wdListNoNumbering = 0, wdListListNumOnly = 1, wdListBullet = 2, wdListSimpleNumbering = 3, wdListOutlineNumbering = 4, wdListMixedNumbering = 5, wdListPictureBullet = 6 }
+    public enum WdLanguageID { wdLanguageNone = 0, wdEnglishUS = 1033, wdFrench = 1036, wdFrenchCanadian = 3084, wdEnglishCanadian = 4105, wdSwissFrench = 4108 }
 }

@@ -40,6 +40,8 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public Font Font => new Font(this);
+        /// <summary>The proofing language of the text; new documents are in US English.</summary>
+        public WdLanguageID LanguageID { get => (WdLanguageID)Story.Get(Start, "F.LanguageID", WdLanguageID.wdEnglishUS); set => Story.Set(Start, End, "F.LanguageID", value); }
         public ParagraphFormat ParagraphFormat { get => new ParagraphFormat(this); set => value?.CopyTo(new ParagraphFormat(this)); }
         public Paragraphs Paragraphs => new Paragraphs(Story, Start, End);
         public ContentControls ContentControls => new ContentControls(this);

@@ -1,0 +1,9 @@
+namespace SoldeTo.Common.DTOs
+{
+    /// <summary>
+    /// Court-form options of a document.
+    /// </summary>
+    public class InformOptions
+    {
+    }
+}

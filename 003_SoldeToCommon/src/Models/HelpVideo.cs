@@ -1,0 +1,9 @@
+namespace SoldeTo.Common.Models
+{
+    /// <summary>
+    /// One help video of a category.
+    /// </summary>
+    public class HelpVideo
+    {
+    }
+}
