@@ -893,6 +893,15 @@ namespace ZalsaRen.InterAction.API.Common
         }
 
         /// <summary>
+        /// Project custom field definitions that carry account plan revenue.
+        /// </summary>
+        public static class CustomFieldDefinitionId
+        {
+            public static readonly DomainId Revenue = new DomainId(12);
+            public static readonly DomainId RevenueGoal = new DomainId(13);
+        }
+
+        /// <summary>
         /// The ids are not contiguous: 2, 5, 12, 13 and 16 to 20 are not defined here.
         /// </summary>
         public static class ProjectRoleId
@@ -913,6 +922,11 @@ namespace ZalsaRen.InterAction.API.Common
             public static readonly DomainId ClientTeamMember = new DomainId(22);
             public static readonly DomainId StrategicContact = new DomainId(23);
             public static readonly DomainId ClientTeamLeader = new DomainId(24);
+            public static readonly DomainId TeamMember = new DomainId(25);
+            public static readonly DomainId MarketingManager = new DomainId(26);
+            public static readonly DomainId BusinessDevelopmentManager = new DomainId(27);
+            public static readonly DomainId RelationshipOwner = new DomainId(28);
+            public static readonly DomainId PracticeGroupPartner = new DomainId(29);
         }
     }
 }

@@ -478,7 +478,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(MatterClient)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId) InterActionConstants.MatterRoleId.Client
+            Id = (DomainId) InterActionConstants.ProjectRoleId.Client
         };
 
         /// <summary>
@@ -488,7 +488,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(MatterClients)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.Client
+            Id = (DomainId)InterActionConstants.ProjectRoleId.Client
         };
 
         /// <summary>
@@ -498,7 +498,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(MatterHandlingAttorney)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ManagedBy
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ManagedBy
         };
 
         /// <summary>
@@ -508,7 +508,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(MatterHandlingAttorneys)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ManagedBy
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ManagedBy
         };
 
         /// <summary>
@@ -518,7 +518,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(MatterAdministrator)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ProjectAdministrator
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ProjectAdministrator
         };
 
         /// <summary>
@@ -528,7 +528,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(MatterAdministrators)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ProjectAdministrator
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ProjectAdministrator
         };
 
         /// <summary>
@@ -538,7 +538,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(EngagementAdministrator)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ProjectAdministrator
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ProjectAdministrator
         };
 
         /// <summary>
@@ -548,7 +548,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(EngagementAdministrators)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ProjectAdministrator
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ProjectAdministrator
         };
 
         /// <summary>
@@ -558,7 +558,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(EngagementClient)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.Client
+            Id = (DomainId)InterActionConstants.ProjectRoleId.Client
         };
 
         /// <summary>
@@ -568,7 +568,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(EngagementClients)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.Client
+            Id = (DomainId)InterActionConstants.ProjectRoleId.Client
         };
 
         /// <summary>
@@ -578,7 +578,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(EngagementManagedBy)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ManagedBy
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ManagedBy
         };
 
         /// <summary>
@@ -588,7 +588,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(EngagementManagedByPlural)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ManagedBy
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ManagedBy
         };
 
         /// <summary>
@@ -598,7 +598,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(OpportunityManagedBy)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ManagedBy
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ManagedBy
         };
 
         /// <summary>
@@ -608,7 +608,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(OpportunityManagedByPlural)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ManagedBy
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ManagedBy
         };
 
         /// <summary>
@@ -618,7 +618,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(OpportunityAdministrator)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ProjectAdministrator
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ProjectAdministrator
         };
 
         /// <summary>
@@ -628,7 +628,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(OpportunityAdministrators)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ProjectAdministrator
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ProjectAdministrator
         };
 
         /// <summary>
@@ -638,7 +638,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(OpportunityProspectClient)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.Client
+            Id = (DomainId)InterActionConstants.ProjectRoleId.Client
         };
 
         /// <summary>
@@ -648,7 +648,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(OpportunityProspectClients)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.Client
+            Id = (DomainId)InterActionConstants.ProjectRoleId.Client
         };
 
         /// <summary>
@@ -658,7 +658,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanClient)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.Client
+            Id = (DomainId)InterActionConstants.ProjectRoleId.Client
         };
 
         /// <summary>
@@ -668,7 +668,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanClients)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.Client
+            Id = (DomainId)InterActionConstants.ProjectRoleId.Client
         };
 
         /// <summary>
@@ -678,7 +678,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanManagedBy)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ManagedBy
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ManagedBy
         };
 
         /// <summary>
@@ -688,7 +688,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanManagedByPlural)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ManagedBy
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ManagedBy
         };
 
         /// <summary>
@@ -698,7 +698,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanAdministrator)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ProjectAdministrator
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ProjectAdministrator
         };
 
         /// <summary>
@@ -708,7 +708,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanAdministrators)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ProjectAdministrator
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ProjectAdministrator
         };
 
         /// <summary>
@@ -718,7 +718,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanTeamMember)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.TeamMember
+            Id = (DomainId)InterActionConstants.ProjectRoleId.TeamMember
         };
 
         /// <summary>
@@ -728,7 +728,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanTeamMembers)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.TeamMember
+            Id = (DomainId)InterActionConstants.ProjectRoleId.TeamMember
         };
 
         /// <summary>
@@ -738,7 +738,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanStrategicContact)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId) InterActionConstants.MatterRoleId.StrategicContact
+            Id = (DomainId) InterActionConstants.ProjectRoleId.StrategicContact
         };
 
         /// <summary>
@@ -748,7 +748,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanStrategicContacts)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.StrategicContact
+            Id = (DomainId)InterActionConstants.ProjectRoleId.StrategicContact
         };
 
         /// <summary>
@@ -758,7 +758,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanMarketingManager)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId) InterActionConstants.MatterRoleId.MarketingManager
+            Id = (DomainId) InterActionConstants.ProjectRoleId.MarketingManager
         };
 
         /// <summary>
@@ -768,7 +768,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanMarketingManagers)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.MarketingManager
+            Id = (DomainId)InterActionConstants.ProjectRoleId.MarketingManager
         };
 
         /// <summary>
@@ -778,7 +778,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanBusDevManager)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.BusinessDevelopmentManager
+            Id = (DomainId)InterActionConstants.ProjectRoleId.BusinessDevelopmentManager
         };
 
         /// <summary>
@@ -788,7 +788,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanBusDevManagers)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.BusinessDevelopmentManager
+            Id = (DomainId)InterActionConstants.ProjectRoleId.BusinessDevelopmentManager
         };
 
         /// <summary>
@@ -798,7 +798,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanRelationshipOwner)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.RelationshipOwner
+            Id = (DomainId)InterActionConstants.ProjectRoleId.RelationshipOwner
         };
 
         /// <summary>
@@ -808,7 +808,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanRelationshipOwners)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.RelationshipOwner
+            Id = (DomainId)InterActionConstants.ProjectRoleId.RelationshipOwner
         };
 
         /// <summary>
@@ -818,7 +818,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanPracticeGroupPartner)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.PracticeGroupPartner
+            Id = (DomainId)InterActionConstants.ProjectRoleId.PracticeGroupPartner
         };
 
         /// <summary>
@@ -828,7 +828,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(AccountPlanPracticeGroupPartners)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.PracticeGroupPartner
+            Id = (DomainId)InterActionConstants.ProjectRoleId.PracticeGroupPartner
         };
 
       #endregion ProjectRoleType Tokens
@@ -956,7 +956,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(Client)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.Client
+            Id = (DomainId)InterActionConstants.ProjectRoleId.Client
         };
 
         /// <summary>
@@ -966,7 +966,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(ManagedBy)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ManagedBy
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ManagedBy
         };
 
         /// <summary>
@@ -976,7 +976,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(ProjectAdministrator)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.ProjectAdministrator
+            Id = (DomainId)InterActionConstants.ProjectRoleId.ProjectAdministrator
         };
 
         /// <summary>
@@ -986,7 +986,7 @@ namespace ZalsaRen.InterAction.API.Common
         {
             TokenValue = "$(TeamMember)",
             NomenclatureType = NomenclatureType.ProjectRoleType,
-            Id = (DomainId)InterActionConstants.MatterRoleId.TeamMember
+            Id = (DomainId)InterActionConstants.ProjectRoleId.TeamMember
         };
 
       #endregion General ProjectRoleType Tokens

@@ -1,5 +1,4 @@
 using ZalsaRen.InterAction.API.Common.Exceptions;
-using ALBEVO.Common.FacadeCommon.Exceptions;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 
 namespace ZalsaRen.InterAction.API.Common.AdvancedSearch

@@ -1,6 +1,5 @@
 using ZalsaRen.InterAction.API.Common.Exceptions;
 using ZalsaRen.InterAction.API.Common.Enumeration;
-using ALBEVO.Common.FacadeCommon.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1012,15 +1012,6 @@ namespace ZalsaRen.InterAction.API.Common.AdvancedSearch
     }
     #endregion
 
-    /// <summary>
-    /// Implemented by each creator so that a text attribute name can be resolved without knowing
-    /// the creator's type.
-    /// </summary>
-    public interface ISearchExpressionCreator
-    {
-        SearchAttribute GetAttribute(string AttributeName);
-    }
-
     #region Compound SearchExpression
     /// <summary>
     /// Combines expressions with one logical operator. Every public overload copies its input into

@@ -698,7 +698,7 @@ namespace ZalsaRen.InterAction.API.Common.AdvancedSearch
                     Interface.Foundation.Common.GlobalDateTime dt = default(Interface.Foundation.Common.GlobalDateTime);
                     foreach (string v in strValues)
                     {                       
-                        isConverted = Interface.Foundation.Common.GlobalDateTime.TryParse(v, ref dt);
+                        isConverted = Interface.Foundation.Common.GlobalDateTime.TryParse(v, out dt);
                         if (!isConverted)
                         {
                             throw new Exceptions.ErrorCodeWithParametersCommonException(ErrorCode.InvalidSearchValue, new Object[] { searchAttribute, searchOperator });

@@ -42,5 +42,6 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         Appointment = 36,
         ActivityClassIndicator = 37,
         User = 38,
+        NotSet = -1,
     }
 }

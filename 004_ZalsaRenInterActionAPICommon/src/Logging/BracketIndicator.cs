@@ -13,6 +13,9 @@ namespace ZalsaRen.InterAction.API.Common.Logging
         /// <summary>
         /// Records Do Not Contain Brackets
         /// </summary>
-        DoNotUseBrackets = 1
+        DoNotUseBrackets = 1,
+
+        Yes = UseBrackets, Square = UseBrackets, WithBrackets = UseBrackets, Curly = UseBrackets, CurlyBrackets = UseBrackets,
+        DoubleQuote = UseBrackets, None = DoNotUseBrackets
      }
 }

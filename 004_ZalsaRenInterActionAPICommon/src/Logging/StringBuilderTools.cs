@@ -7,7 +7,7 @@ namespace ZalsaRen.InterAction.API.Common.Logging
     /// <summary>
     /// Class used to append variou name value pairs to a single string.
     /// </summary>
-    public class StringBuilderTools
+    public static class StringBuilderTools
     {
         /// <summary>
         /// Append a value to a StringBuilder.
@@ -16,7 +16,7 @@ namespace ZalsaRen.InterAction.API.Common.Logging
         /// <param name="obj">value to be appended.</param>
         /// <param name="objectName">Name to be appended.</param>
         /// <param name="useBrackets"> Indicates whether brackets should or should not be used to bracket the value object.</param>
-        public static void Append(StringBuilder builder, object obj, string objectName, BracketIndicator useBrackets)
+        public static void Append(this StringBuilder builder, object obj, string objectName, BracketIndicator useBrackets = BracketIndicator.UseBrackets)
         {
             // A separator is added only when the builder already has text, so the first pair has
             // no leading comma. Text appended by other code also triggers it.
@@ -59,7 +59,7 @@ namespace ZalsaRen.InterAction.API.Common.Logging
         /// <param name="obj">value to be appended.</param>
         /// <param name="objectName">Name to be appended.</param>
         /// <param name="useBrackets"> Indicates whether brackets should or should not be used to bracket the value object.</param>
-        public static void Append(StringBuilder builder, bool? obj, string objectName, BracketIndicator useBrackets)
+        public static void Append(this StringBuilder builder, bool? obj, string objectName, BracketIndicator useBrackets = BracketIndicator.UseBrackets)
         {
             if (builder.Length != 0)
             {
@@ -99,7 +99,7 @@ namespace ZalsaRen.InterAction.API.Common.Logging
         /// <param name="obj">value to be appended.</param>
         /// <param name="objectName">Name to be appended.</param>
         /// <param name="useBrackets"> Indicates whether brackets should or should not be used to bracket the value object.</param>
-        public static void Append<T>(StringBuilder builder, T? obj, string objectName, BracketIndicator useBrackets) where T : struct
+        public static void Append<T>(this StringBuilder builder, T? obj, string objectName, BracketIndicator useBrackets = BracketIndicator.UseBrackets) where T : struct
         {
             if (builder.Length != 0)
             {
@@ -138,7 +138,7 @@ namespace ZalsaRen.InterAction.API.Common.Logging
         /// <param name="obj">value to be appended.</param>
         /// <param name="objectName">Name to be appended.</param>
         /// <param name="useBrackets"> Indicates whether brackets should or should not be used to bracket the value object.</param>
-        public static void Append<T>(StringBuilder builder, T obj, string objectName, BracketIndicator useBrackets)
+        public static void Append<T>(this StringBuilder builder, T obj, string objectName, BracketIndicator useBrackets = BracketIndicator.UseBrackets)
         {
             if (builder.Length != 0)
             {
@@ -179,7 +179,7 @@ namespace ZalsaRen.InterAction.API.Common.Logging
         /// <param name="listName">Name of the list.</param>
         /// <param name="objectName">Name to be appended.</param>
         /// <param name="useBracketsForObject"> Indicates whether brackets should or should not be used to bracket the value object.</param>
-        public static void AppendList<T>(StringBuilder builder, IList<T> objects, string listName, string objectName, BracketIndicator useBracketsForObject)
+        public static void AppendList<T>(this StringBuilder builder, IList<T> objects, string listName, string objectName, BracketIndicator useBracketsForObject = BracketIndicator.UseBrackets)
         {
             if (builder.Length != 0)
             {
@@ -237,13 +237,6 @@ namespace ZalsaRen.InterAction.API.Common.Logging
 
                 builder.Append("}");
             }
-        }
-
-        /// <summary>
-        ///  stringBuilderTools
-        /// </summary>
-        public StringBuilderTools()
-        {
         }
     }
 }
