@@ -115,6 +115,10 @@ namespace ZalsaRen.InterAction.API.Common
         /// </summary>
         public static readonly Int32 Success = 0;
 
+        public static readonly Int32 NoError = Success;
+
+        public static readonly Int32 NotSet = Success;
+
         public static readonly Int32 AppDefaultValueNullOrEmpty = 100;
 
         public static readonly Int32 AppSettingsNotFoundInConfigFile = 101;

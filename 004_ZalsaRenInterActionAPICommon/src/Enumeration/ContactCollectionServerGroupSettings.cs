@@ -5,5 +5,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
     {
         AddToServerGroup = 0,
         RemoveFromAnyServerGroup = 1,
+
+        UseFirmDefaultServerGroup = 2,
     }
 }

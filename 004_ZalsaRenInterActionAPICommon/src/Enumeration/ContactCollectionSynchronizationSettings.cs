@@ -6,5 +6,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         NoAction = 0,
         EnableSynchronization = 1,
         DisableSynchronization = 2,
+
+        None = NoAction, DoNothing = NoAction, DoNotSynchronizeInformation = DisableSynchronization,
     }
 }

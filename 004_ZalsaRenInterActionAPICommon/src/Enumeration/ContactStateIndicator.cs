@@ -17,5 +17,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         ContactSourcedInEngagement = 200,
         ContactSourcedInOpportunity = 300,
         ContactSourcedInAccountPlan = 400,
+
+        Complete = 500,
     }
 }

@@ -7,5 +7,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         Accept = 100,
         Review = 101,
         Submit = 102,
+
+        ApplyWarning = Accept, ReviewWarning = Review, SubmitWarning = Submit,
     }
 }

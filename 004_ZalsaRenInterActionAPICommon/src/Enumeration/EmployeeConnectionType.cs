@@ -19,5 +19,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
     {
         CoworkersKnow = 0,
         CoworkersAndIKnow = 1,
+
+        Connections = 2,
     }
 }

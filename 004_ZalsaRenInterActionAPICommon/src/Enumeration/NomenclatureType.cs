@@ -34,5 +34,8 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         /// or for projects belonging to a particular Project Type.
         /// </summary>
         ProjectCustomDef = 6,
+
+        CONSTANT = ProjectConstant, Constants = ProjectConstant, MODULE = ProjectModule, Module = ProjectModule,
+        ProjectRole = ProjectRoleType, ROLETYPE = ProjectRoleType, Role = ProjectRoleType,
     }
 }

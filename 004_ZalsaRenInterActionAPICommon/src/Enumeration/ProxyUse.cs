@@ -5,5 +5,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
     {
         ProxiesFor = 0,
         IsAProxyFor = 1,
+
+        Other = 2, Proxy = 3, UPAccess = 4,
     }
 }

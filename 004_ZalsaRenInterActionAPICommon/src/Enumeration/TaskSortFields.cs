@@ -14,5 +14,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         ManagedBy = 8,
         AssociatedContacts = 9,
         ActionPlan = 10,
+
+        Subject = DisplayName,
     }
 }

@@ -16,6 +16,8 @@ namespace ZalsaRen.InterAction.API.Common.Logging
         DoNotUseBrackets = 1,
 
         Yes = UseBrackets, Square = UseBrackets, WithBrackets = UseBrackets, Curly = UseBrackets, CurlyBrackets = UseBrackets,
-        DoubleQuote = UseBrackets, None = DoNotUseBrackets
+        DoubleQuote = UseBrackets, None = DoNotUseBrackets,
+
+        Brackets = UseBrackets, DoNotLog = DoNotUseBrackets
      }
 }

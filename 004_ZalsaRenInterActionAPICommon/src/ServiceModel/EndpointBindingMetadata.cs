@@ -19,7 +19,9 @@ namespace ZalsaRen.InterAction.API.Common.ServiceModel
         {
             BasicHttp,
             WsHttp,
-            WebHttp
+            WebHttp,
+
+            BasicHttpBinding = BasicHttp, WebHttpBinding = WebHttp
         }
 
         private static EndpointBindingMetadata m_instance;

@@ -25,7 +25,9 @@ namespace ZalsaRen.InterAction.API.Common.ServiceModel
             /// <summary>
             /// A RESTful web service running as the Configuration Service
             /// </summary>
-            ConfigurationServer
+            ConfigurationServer,
+
+            Configuration = ConfigurationClient, Unspecified = Default, SSO = 3
         }
 
         /// <summary>

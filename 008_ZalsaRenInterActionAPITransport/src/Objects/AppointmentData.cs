@@ -6,7 +6,7 @@ namespace ZalsaRen.InterAction.API.Transport.Objects
     /// Appointments are a type of activity that are displayed on your InterAction calendar.
     /// </summary>
     [DataContract(Name = "AppointmentData", Namespace = TransportData.Constants.NamespaceData)]
-    public class AppointmentData : TransportData.TransportDataObject
+    public class AppointmentData : TransportDataObject
     {
         #region Properties
 

@@ -8,7 +8,7 @@ namespace ZalsaRen.InterAction.API.Transport.Objects
     /// ContactAlertData keeps the activity/appointment data returned in AlertEventsResponse
     /// </summary>
     [DataContract(Name = "ContactAlertData", Namespace = TransportData.Constants.NamespaceData60)]
-    public class ContactAlertData : TransportData.TransportDataObject
+    public class ContactAlertData : TransportDataObject
     {
         /// <summary>
         /// This class uses the NamespaceData60 namespace rather than NamespaceData. Changing it

@@ -6,7 +6,7 @@ namespace ZalsaRen.InterAction.API.Transport.Objects {
   /// WebNotes.
   /// </summary>
   [DataContract(Name="ContactCategoryData", Namespace=TransportData.Constants.NamespaceData60)]
-  public class ContactCategoryData:TransportData.TransportDataObject {
+  public class ContactCategoryData:TransportDataObject {
     /// <summary>
     /// Gets or sets the category system ID.
     /// </summary>

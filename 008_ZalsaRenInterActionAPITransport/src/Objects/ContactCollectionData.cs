@@ -7,7 +7,7 @@ namespace ZalsaRen.InterAction.API.Transport.Objects {
   /// the contacts in that group.
   /// </summary>
   [DataContract(Name="ContactCollectionData", Namespace=TransportData.Constants.NamespaceData60)]
-  public class ContactCollectionData:TransportData.TransportDataObject {
+  public class ContactCollectionData:TransportDataObject {
     /// <summary>
     /// Gets or sets the contact collection system ID.
     /// </summary>

@@ -6,7 +6,7 @@ namespace ZalsaRen.InterAction.API.Transport.Objects {
   /// A common contact data object used to create, update and view all contacts.
   /// </summary>
   [DataContract(Name="ContactData", Namespace=TransportData.Constants.NamespaceData)]
-  public class ContactData:TransportData.TransportDataObject {
+  public class ContactData:TransportDataObject {
     #region Properties
     /// <summary>
     /// EmitDefaultValue is false on these members, so null strings, null lists and null objects are

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using ZalsaRen.InterAction.API.TransportData;
 
 namespace ZalsaRen.InterAction.API.Transport.Objects
 {

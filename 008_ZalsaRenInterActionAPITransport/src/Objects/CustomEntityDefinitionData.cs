@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using ZalsaRen.InterAction.API.Common.Transport.DataContracts.Interface;
 
 namespace ZalsaRen.InterAction.API.Transport.Objects
 {

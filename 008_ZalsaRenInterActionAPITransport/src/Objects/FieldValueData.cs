@@ -6,7 +6,7 @@ namespace ZalsaRen.InterAction.API.Transport.Objects
     /// Contains select list value data.
     /// </summary>
     [DataContract(Name="FieldValueData",Namespace=TransportData.Constants.NamespaceData)]
-    public class FieldValueData : TransportData.TransportDataObject
+    public class FieldValueData : TransportDataObject
     {
         /// <summary>
         /// Gets or sets the value of the ID.

@@ -6,7 +6,7 @@ namespace ZalsaRen.InterAction.API.Transport.Objects
     /// Represents flag data for the specified contact and folder.
     /// </summary>
     [DataContract(Name = "FlagData", Namespace = TransportData.Constants.NamespaceData)]
-    public class FlagData : TransportData.TransportDataObject
+    public class FlagData : TransportDataObject
     {
 
         #region Properties

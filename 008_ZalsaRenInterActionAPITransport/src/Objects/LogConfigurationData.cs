@@ -1,4 +1,3 @@
-using ZalsaRen.InterAction.API.TransportData;
 using System;
 using System.Runtime.Serialization;
 

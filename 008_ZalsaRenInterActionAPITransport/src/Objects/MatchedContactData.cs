@@ -8,7 +8,7 @@ namespace ZalsaRen.InterAction.API.Transport.Objects
   /// fields that match an Exchange contact.
   /// </summary>
   [DataContract(Name = "MatchedContactData", Namespace = TransportData.Constants.NamespaceData61)]
-  public class MatchedContactData : TransportData.TransportDataObject
+  public class MatchedContactData : TransportDataObject
   {
     #region Properties
     /// <summary>

@@ -5,7 +5,7 @@ namespace ZalsaRen.InterAction.API.Transport.Objects {
   /// Pairs one project ID with that project's access rights. Either member may be null when absent.
   /// </summary>
   [DataContract(Name = "MyProjectAccessRightsData", Namespace = TransportData.Constants.NamespaceData)]
-  public class MyProjectAccessRightsData : TransportData.TransportDataObject {
+  public class MyProjectAccessRightsData : TransportDataObject {
 
     [DataMember(IsRequired = false, Order = 1)]
     public string ProjectId { get; set; }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using ZalsaRen.InterAction.API.TransportData;
 
 namespace ZalsaRen.InterAction.API.Transport.Objects
 {

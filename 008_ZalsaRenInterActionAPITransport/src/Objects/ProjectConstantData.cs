@@ -6,7 +6,7 @@ namespace ZalsaRen.InterAction.API.Transport.Objects
     /// Order 1 without IsRequired leaves every member optional, so an absent member stays null.
     /// </summary>
     [DataContract(Name="ProjectConstantData", Namespace=TransportData.Constants.NamespaceData)]
-    public class ProjectConstantData : TransportData.TransportDataObject
+    public class ProjectConstantData : TransportDataObject
     {
         [DataMember(Order = 1)]
         public string ProjectTypeId { get; set; }

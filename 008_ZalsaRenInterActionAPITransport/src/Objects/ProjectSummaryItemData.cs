@@ -1,6 +1,4 @@
 using ZalsaRen.InterAction.API.Common;
-using ZalsaRen.InterAction.API.Common.Extensions;
-using ZalsaRen.InterAction.API.Transport.Contracts;
 using System.Runtime.Serialization;
 
 namespace ZalsaRen.InterAction.API.Transport.Objects

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using ZalsaRen.InterAction.API.Common.User;
 using ZalsaRen.InterAction.API.Transport.Objects;
 
 namespace ZalsaRen.InterAction.API.Transport.Requests

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ZalsaRen.InterAction.API.Common.QueryFramework;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using System.Runtime.Serialization;
 

@@ -1,10 +1,8 @@
 using System.Linq;
-using ZalsaRen.InterAction.API.Common.User;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using System.Runtime.Serialization;
 using System.Text;
 using ZalsaRen.InterAction.API.Common.Logging;
-using ZalsaRen.InterAction.API.Common.QueryFramework;
 
 namespace ZalsaRen.InterAction.API.Transport.Requests{
 /// <summary>

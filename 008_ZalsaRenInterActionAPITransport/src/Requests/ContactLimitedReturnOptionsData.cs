@@ -1,6 +1,7 @@
 using System.Runtime.Serialization;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Transport.Objects;
+using Enumeration = ZalsaRen.InterAction.API.Common.Enumeration;
 
 namespace ZalsaRen.InterAction.API.Transport.Requests
 {

@@ -110,7 +110,9 @@ namespace ZalsaRen.InterAction.API.Transport.Requests
 			/// <summary>
 			/// Returns everything.
 			/// </summary>
-			All = ushort.MaxValue
+			All = ushort.MaxValue,
+
+			AllCoWorkers = CoWorkers, PersonalCoWorkers = 1 << 13, MutualConnections = 1 << 14
 		}
 	}
 	#endregion ContactSummaryReturnOptionsData

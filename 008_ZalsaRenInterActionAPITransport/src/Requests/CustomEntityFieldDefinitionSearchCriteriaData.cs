@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using ZalsaRen.InterAction.API.Common.QueryFramework;
 using ZalsaRen.InterAction.API.Transport.Objects;
 
 namespace ZalsaRen.InterAction.API.Transport.Requests

@@ -1,6 +1,4 @@
-using ZalsaRen.InterAction.API.Common.QueryFramework;
 using ZalsaRen.InterAction.API.Transport.Objects;
-using ZalsaRen.InterAction.API.Transport.Objects.Message;
 using System.Runtime.Serialization;
 
 namespace ZalsaRen.InterAction.API.Transport.Requests

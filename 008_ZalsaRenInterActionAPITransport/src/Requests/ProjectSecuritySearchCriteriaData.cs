@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ZalsaRen.InterAction.API.Common.QueryFramework;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using System.Runtime.Serialization;
 

@@ -1,5 +1,4 @@
 using ZalsaRen.InterAction.API.Common;
-using ZalsaRen.InterAction.API.Transport.Contracts;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using System.Runtime.Serialization;
 
@@ -51,7 +50,9 @@ namespace ZalsaRen.InterAction.API.Transport.Requests
 
             Won,
 
-            Lost
+            Lost,
+
+            OnlyOpen = Open, All = Close, AllWon = Won, AllLost = Lost
         }
     }
 }

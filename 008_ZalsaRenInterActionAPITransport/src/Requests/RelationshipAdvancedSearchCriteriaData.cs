@@ -1,6 +1,5 @@
 using System.Linq;
 using ZalsaRen.InterAction.API.Common.Logging;
-using ZalsaRen.InterAction.API.Common.QueryFramework;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using System.Runtime.Serialization;
 using System.Text;

@@ -7,5 +7,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         Person = 0,
         Company = 1,
         Unknown = 2,
+
+        COMPANY = Company, Corporate = Company, Firm = 3,
     }
 }

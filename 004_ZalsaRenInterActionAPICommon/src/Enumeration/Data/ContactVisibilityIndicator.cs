@@ -8,5 +8,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         Confidential = 1,
         Personal = 2,
         Business = 3,
+
+        FirmUserScope = 4, Public = 5, Both = 6,
     }
 }

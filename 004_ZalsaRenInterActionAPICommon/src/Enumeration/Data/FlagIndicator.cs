@@ -15,5 +15,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         Purple = 8,
         Black = 9,
         Grey = 10,
+
+        None = NotFlagged, Off = NotFlagged, Default = Red, On = Red, SNred = DarkBlue,
     }
 }

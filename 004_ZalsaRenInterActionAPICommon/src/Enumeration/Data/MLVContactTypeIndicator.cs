@@ -7,5 +7,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         NotMLV = 0,
         Primary = 1,
         Alternate = 2,
+
+        None = NotMLV, AlternateLanguage = Alternate, Unknown = 3,
     }
 }
