@@ -71,8 +71,10 @@ namespace ZalsaRen.InterAction.API.Common
                 // unparseable claims.
                 var payloadJson = Encoding.UTF8.GetString(Base64UrlDecode(claims));
 
-                var jsConverter = new System.ServiceModel.Dispatcher.JsonQueryStringConverter();
-                var payload = (Claims)jsConverter.ConvertStringToValue(payloadJson, typeof(Claims));
+                // Read with the JSON data contract serializer (Mono's JsonQueryStringConverter
+                // converts only simple types).
+                var jsSerializer = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(Claims));
+                var payload = (Claims)jsSerializer.ReadObject(new System.IO.MemoryStream(Encoding.UTF8.GetBytes(payloadJson)));
 
                 if (payload != null)
                 {

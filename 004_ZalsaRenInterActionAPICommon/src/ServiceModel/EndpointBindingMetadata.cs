@@ -131,8 +131,6 @@ namespace ZalsaRen.InterAction.API.Common.ServiceModel
                         m_instance = new EndpointBindingMetadata();
                     }
                 }
-
-                m_instance = new EndpointBindingMetadata();
             }            
 
             return m_instance;
