@@ -106,6 +106,8 @@ namespace Api.Tests
             Assert.Equal(ErrorCode.InputIdNotFoundInDatabase, read.ErrorCode);
             Assert.Equal("FindPhoneTypes", read.PerformanceData.Method.Name);
             Assert.Contains("<Name>Mobile</Name>", response.ToString());
+            Assert.Equal("FromDateTime=[2026-01-02], ToDateTime=[<null>]",
+                new ZalsaRen.InterAction.API.Transport.Requests.SimpleDateRangeData { FromDate = "2026-01-02" }.ToString());
         }
     }
 }
