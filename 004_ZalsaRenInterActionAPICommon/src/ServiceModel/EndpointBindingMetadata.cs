@@ -19,7 +19,9 @@ namespace ZalsaRen.InterAction.API.Common.ServiceModel
         {
             BasicHttp,
             WsHttp,
-            WebHttp
+            WebHttp,
+
+            BasicHttpBinding = BasicHttp, WebHttpBinding = WebHttp
         }
 
         private static EndpointBindingMetadata m_instance;
@@ -129,8 +131,6 @@ namespace ZalsaRen.InterAction.API.Common.ServiceModel
                         m_instance = new EndpointBindingMetadata();
                     }
                 }
-
-                m_instance = new EndpointBindingMetadata();
             }            
 
             return m_instance;
