@@ -17,7 +17,7 @@ namespace Microsoft.Office.Interop.Word
             if (own != null) return own.TryGetValue(key, out var v) ? (T)v : dflt;
             int end = Math.Max(range.End, range.Start + 1);
             var values = Enumerable.Range(range.Start, Math.Min(end, range.Story.Length) - range.Start)
-                .Where(i => !Story.IsMark(range.Story.Chars[i])).Select(i => range.Story.Get(i, "F." + key, null) ?? StyleValue(i, key)).Distinct().ToList();
+                .Where(i => !Story.IsMark(range.Story.Chars[i])).Select(i => range.Story.Get(i, "F." + key, null) ?? StyleValue(i, key) ?? dflt).Distinct().ToList();
             if (values.Count > 1) return Opt.Get<T>((int)WdConstants.wdUndefined, dflt);
             return values.Count == 0 || values[0] == null ? dflt : (T)values[0];
         }
