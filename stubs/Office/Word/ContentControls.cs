@@ -24,6 +24,8 @@ namespace Microsoft.Office.Interop.Word
         {
             var at = Range as Range ?? range;
             int s = at.Start, e = at.End;
+            // Around whole paragraphs the control closes before the last paragraph mark.
+            if (e > s && at.Story.Chars[e - 1] == '\r') e--;
             at.Story.Replace(e, e, Story.CcEnd.ToString());
             at.Story.Replace(s, s, Story.CcStart.ToString());
             var cc = new ContentControl(at.Story, s, e + 1);
@@ -38,7 +40,7 @@ namespace Microsoft.Office.Interop.Word
     public class ContentControl
     {
         private readonly Span span;
-        internal ContentControl(Story story, int open, int close) { span = new Span(story, open, close + 1); }
+        internal ContentControl(Story story, int open, int close) { span = new Span(story, open, close + 1, true); }
 
         private Story Story => span.Story;
         internal bool Removed() => span.End - span.Start < 2 || Story.Chars[span.Start] != Story.CcStart || Story.Chars[span.End - 1] != Story.CcEnd;

@@ -33,7 +33,7 @@ namespace Microsoft.Office.Interop.Word
     public class InlineShape
     {
         private readonly Span span;
-        internal InlineShape(Story story, int pos) { span = new Span(story, pos, pos + 1); }
+        internal InlineShape(Story story, int pos) { span = new Span(story, pos, pos + 1, true); }
         public Range Range => new Range(span.Story, span.Start, span.End);
         public string SourceFullName => span.Story.Get(span.Start, "pic.File", null) as string;
         public void Delete() => span.Story.Replace(span.Start, span.End, "");

@@ -18,7 +18,9 @@ namespace Microsoft.Office.Interop.Word
     {
         internal Story Story;
         internal int Start, End;
-        internal Span(Story story, int start, int end) { Story = story; Start = start; End = end; story.Track(this); }
+        /// <summary>Set for a span that begins and ends with its own marks: text put at either edge stays outside.</summary>
+        internal bool Marked;
+        internal Span(Story story, int start, int end, bool marked = false) { Story = story; Start = start; End = end; Marked = marked; story.Track(this); }
     }
 
     internal sealed class Story
@@ -99,8 +101,8 @@ namespace Microsoft.Office.Interop.Word
             foreach (var w in spans)
             {
                 if (!w.TryGetTarget(out var sp)) continue;
-                if (sp.Start >= e && sp.Start > s) sp.Start += delta; else if (sp.Start > s) sp.Start = s;
-                if (sp.End >= e && (sp.End > s || e == s)) sp.End += delta; else if (sp.End > s) sp.End = s + n;
+                if (sp.Start >= e && (sp.Start > s || sp.Marked)) sp.Start += delta; else if (sp.Start > s) sp.Start = s;
+                if (sp.Marked ? sp.End > e || sp.End == e && e > s : sp.End >= e && (sp.End > s || e == s)) sp.End += delta; else if (sp.End > s) sp.End = s + n;
             }
             if (Doc != null) Doc.Saved = false;
         }

@@ -39,7 +39,7 @@ namespace Microsoft.Office.Interop.Word
     public class Table
     {
         private readonly Span span;
-        internal Table(Story story, int open, int close, int level) { span = new Span(story, open, close + 1); NestingLevel = level; }
+        internal Table(Story story, int open, int close, int level) { span = new Span(story, open, close + 1, true); NestingLevel = level; }
         private Story Story => span.Story;
         private object Get(string key, object dflt) => Story.Get(span.Start, "t." + key, dflt);
         private void Set(string key, object value) => Story.Fmt[span.Start]["t." + key] = value;
