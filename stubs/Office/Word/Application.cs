@@ -19,8 +19,6 @@ namespace Microsoft.Office.Interop.Word
         public Document ActiveDocument { get; private set; }
         public Window ActiveWindow => ActiveDocument == null ? null : WindowOf(ActiveDocument);
         public bool ScreenUpdating { get; set; } = true;
-        public bool Visible { get; set; } = true;
-        public string Version => "16.0";
         public COMAddIns COMAddIns { get; }
 
         internal Window WindowOf(Document doc)
@@ -30,17 +28,6 @@ namespace Microsoft.Office.Interop.Word
         }
 
         internal void Activate(Document doc) => ActiveDocument = doc;
-
-        internal void Remove(Document doc)
-        {
-            Documents.Items.Remove(doc); windows.Remove(doc);
-            if (ActiveDocument == doc) ActiveDocument = Documents.Items.LastOrDefault();
-        }
-
-        public void Quit(object SaveChanges = null, object OriginalFormat = null, object RouteDocument = null)
-        {
-            foreach (var d in Documents.Items.ToList()) d.Close(SaveChanges);
-        }
     }
 
     public class Window
@@ -50,7 +37,5 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>The range last scrolled into view.</summary>
         public Range VisibleRange { get; private set; }
         public void ScrollIntoView(object obj, object Start = null) => VisibleRange = (obj as Range)?.Duplicate;
-        public void SetFocus() => Document.Activate();
-        public void Activate() => Document.Activate();
     }
 }

@@ -30,7 +30,6 @@ namespace Microsoft.Office.Interop.Word
             at.Story.Replace(s, s, Story.CcStart.ToString());
             var cc = new ContentControl(at.Story, s, e + 1);
             at.Story.Set(s, s + 1, "cc.Type", Type);
-            if (e == s) cc.ShowingPlaceholderText = true;
             return cc;
         }
 
@@ -48,37 +47,19 @@ namespace Microsoft.Office.Interop.Word
         private object Get(string key) { Check(); return Story.Get(span.Start, "cc." + key, null); }
         private void Set(string key, object value) { Check(); Story.Fmt[span.Start]["cc." + key] = value; }
 
-        public string ID => Get("Id") as string ?? (string)(Story.Fmt[span.Start]["cc.Id"] = Guid.NewGuid().GetHashCode().ToString());
         public string Title { get => Get("Title") as string; set => Set("Title", value); }
         public string Tag { get => Get("Tag") as string; set => Set("Tag", value); }
         public WdContentControlType Type { get => (WdContentControlType)(Get("Type") ?? WdContentControlType.wdContentControlRichText); set => Set("Type", value); }
-        public string DateDisplayFormat { get => Get("DateFormat") as string; set => Set("DateFormat", value); }
-        public bool LockContentControl { get => Get("Lock") as bool? ?? false; set => Set("Lock", value); }
-        public bool LockContents { get => Get("LockContents") as bool? ?? false; set => Set("LockContents", value); }
 
-        /// <summary>True until text is put in the control; set again when its text is removed.</summary>
-        public bool ShowingPlaceholderText
-        {
-            get { Check(); return span.End - span.Start == 2 || (Get("Placeholder") as bool? ?? false) && Story.TextOf(span.Start + 1, span.End - 1) == PlaceholderText; }
-            internal set => Set("Placeholder", value);
-        }
-        private string PlaceholderText => Get("PlaceholderText") as string ?? "";
-        public void SetPlaceholderText(object BuildingBlock = null, object Range = null, object Text = null)
-        {
-            Set("PlaceholderText", Text as string ?? "");
-            if (span.End - span.Start == 2) { this.Range.Text = Text as string ?? ""; Set("Placeholder", true); }
-        }
+        /// <summary>A control without text shows its placeholder.</summary>
+        public bool ShowingPlaceholderText { get { Check(); return span.End - span.Start == 2; } }
 
         public Range Range { get { Check(); return new Range(Story, span.Start + 1, span.End - 1); } }
-        public ContentControl ParentContentControl =>
-            Story.Pairs(Story.CcStart, Story.CcEnd).Where(p => p[0] < span.Start && p[1] >= span.End).OrderByDescending(p => p[0])
-                .Select(p => new ContentControl(Story, p[0], p[1])).FirstOrDefault();
 
         /// <summary>Removes the control; its text stays unless DeleteContents is true.</summary>
         public void Delete(bool DeleteContents = false)
         {
             Check();
-            if (LockContentControl) throw new COMException("This content control cannot be deleted.");
             if (DeleteContents) { Story.Replace(span.Start, span.End, ""); return; }
             int s = span.Start, e = span.End;
             Story.Replace(e - 1, e, "");

@@ -63,7 +63,6 @@ namespace Microsoft.Office.Interop.Word
         public ContentControls ContentControls => Content.ContentControls;
         public Bookmarks Bookmarks => new Bookmarks(this);
         public Sections Sections => new Sections(this);
-        public InlineShapes InlineShapes => Content.InlineShapes;
         public Window ActiveWindow => Application.WindowOf(this);
         public PageSetup PageSetup => SectionObjects[0].PageSetup;
 
@@ -150,15 +149,7 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public void Activate() => Application.Activate(this);
         public void Save() { if (Path.Length > 0) File.WriteAllText(FullName, Main.TextOf(0, Main.Length)); Saved = true; }
-        public void SaveAs(string FileName) { Path = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(FileName)); Name = System.IO.Path.GetFileName(FileName); Save(); }
-        public void Close(object SaveChanges = null, object OriginalFormat = null, object RouteDocument = null)
-        {
-            if (Opt.Get(SaveChanges, WdSaveOptions.wdPromptToSaveChanges) == WdSaveOptions.wdSaveChanges) Save();
-            Application.Remove(this);
-        }
-        public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument) => Close(SaveChanges, OriginalFormat, RouteDocument);
     }
 
     public class Documents : IEnumerable
@@ -176,7 +167,6 @@ namespace Microsoft.Office.Interop.Word
             application.Activate(doc);
             return doc;
         }
-        public Document Add(ref object Template, ref object NewTemplate, ref object DocumentType, ref object Visible) => Add(Template, NewTemplate, DocumentType, Visible);
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
     }
 

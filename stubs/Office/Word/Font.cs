@@ -34,13 +34,5 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public int Hidden { get => Get("Hidden", 0); set => Set("Hidden", value); }
-        public int Bold { get => Get("Bold", 0); set => Set("Bold", value); }
-        public int Italic { get => Get("Italic", 0); set => Set("Italic", value); }
-        public int AllCaps { get => Get("AllCaps", 0); set => Set("AllCaps", value); }
-        public int SmallCaps { get => Get("SmallCaps", 0); set => Set("SmallCaps", value); }
-        public WdUnderline Underline { get => Get("Underline", WdUnderline.wdUnderlineNone); set => Set("Underline", value); }
-        public string Name { get => Get("Name", "Calibri"); set => Set("Name", value); }
-        public float Size { get => Get("Size", 11f); set => Set("Size", value); }
-        public WdColor Color { get => Get("Color", WdColor.wdColorAutomatic); set => Set("Color", value); }
     }
 }

@@ -44,10 +44,8 @@ namespace Microsoft.Office.Interop.Word
         public ParagraphFormat Format { get => new ParagraphFormat(range); set => value?.CopyTo(new ParagraphFormat(range)); }
         public WdParagraphAlignment Alignment { get => Format.Alignment; set => Format.Alignment = value; }
         public float SpaceAfter { get => Format.SpaceAfter; set => Format.SpaceAfter = value; }
-        public float SpaceBefore { get => Format.SpaceBefore; set => Format.SpaceBefore = value; }
         public float LineSpacing { get => Format.LineSpacing; set => Format.LineSpacing = value; }
         public WdLineSpacing LineSpacingRule { get => Format.LineSpacingRule; set => Format.LineSpacingRule = value; }
-        public int OutlineLevel => (int)Format.OutlineLevel;
 
         private int Mark => Math.Max(range.Start, range.End - 1);
 
@@ -86,7 +84,6 @@ namespace Microsoft.Office.Interop.Word
         private readonly Props own;
         internal ParagraphFormat(Range range) { this.range = range; }
         internal ParagraphFormat(Props own) { this.own = own; }
-        public ParagraphFormat() { own = new Props(); }
 
         private T Get<T>(string key, T dflt)
         {
@@ -108,7 +105,7 @@ namespace Microsoft.Office.Interop.Word
 
         internal void CopyTo(ParagraphFormat target)
         {
-            foreach (var key in new[] { "Alignment", "SpaceAfter", "SpaceBefore", "LineSpacing", "LineSpacingRule", "LeftIndent", "RightIndent", "FirstLineIndent", "OutlineLevel", "KeepWithNext", "KeepTogether" })
+            foreach (var key in new[] { "Alignment", "SpaceAfter", "SpaceBefore", "LineSpacing", "LineSpacingRule" })
             {
                 var v = Get<object>(key, null);
                 if (v != null) target.Set(key, v);
@@ -120,11 +117,5 @@ namespace Microsoft.Office.Interop.Word
         public float SpaceBefore { get => Get("SpaceBefore", 0f); set => Set("SpaceBefore", value); }
         public float LineSpacing { get => Get("LineSpacing", 12f); set => Set("LineSpacing", value); }
         public WdLineSpacing LineSpacingRule { get => Get("LineSpacingRule", WdLineSpacing.wdLineSpaceSingle); set => Set("LineSpacingRule", value); }
-        public float LeftIndent { get => Get("LeftIndent", 0f); set => Set("LeftIndent", value); }
-        public float RightIndent { get => Get("RightIndent", 0f); set => Set("RightIndent", value); }
-        public float FirstLineIndent { get => Get("FirstLineIndent", 0f); set => Set("FirstLineIndent", value); }
-        public WdOutlineLevel OutlineLevel { get => Get("OutlineLevel", WdOutlineLevel.wdOutlineLevelBodyText); set => Set("OutlineLevel", value); }
-        public int KeepWithNext { get => Get("KeepWithNext", 0); set => Set("KeepWithNext", value); }
-        public int KeepTogether { get => Get("KeepTogether", 0); set => Set("KeepTogether", value); }
     }
 }

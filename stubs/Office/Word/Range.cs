@@ -234,7 +234,6 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public bool InRange(Range Range) => Range != null && Range.Story == Story && Start >= Range.Start && End <= Range.End;
-        public bool InStory(Range Range) => Range != null && Range.Story == Story;
         public void Select() { if (Application != null) Application.SelectedRange = Duplicate; }
     }
 

@@ -109,7 +109,6 @@ namespace Microsoft.Office.Interop.Word
             var rows = Layout();
             var text = string.Join("\r", rows.Select(r => string.Join(sep, r.Select(c => Story.Chars.ToString(c[0], c[1] - c[0])))));
             int s = span.Start;
-            var fmt = Story.Fmt.Skip(s).Take(text.Length).Select(p => p.Clone()).ToList();
             Story.Replace(s, span.End, text + "\r");
             return new Range(Story, s, s + text.Length + 1);
         }
@@ -155,7 +154,6 @@ namespace Microsoft.Office.Interop.Word
         private Props Props => table.Range.Story.Fmt[table.Range.Start];
         public float PreferredWidth { get => Props.TryGetValue("t.Width" + index, out var v) ? (float)v : 0f; set => Props["t.Width" + index] = value; }
         public WdPreferredWidthType PreferredWidthType { get => Props.TryGetValue("t.WidthType" + index, out var v) ? (WdPreferredWidthType)v : WdPreferredWidthType.wdPreferredWidthAuto; set => Props["t.WidthType" + index] = value; }
-        public float Width { get => PreferredWidth; set => PreferredWidth = value; }
     }
 
     public class Cells : IEnumerable
@@ -175,11 +173,9 @@ namespace Microsoft.Office.Interop.Word
         public int ColumnIndex { get; }
         public int NestingLevel => table.NestingLevel;
         public Row Row => new Row(table, RowIndex);
-        public Column Column => new Column(table, ColumnIndex);
         /// <summary>The cell's text with its end-of-cell mark, as Word gives it.</summary>
         public Range Range => new Range(span.Story, span.Start, span.End);
         public float TopPadding { get => (float)span.Story.Get(span.End - 1, "c.TopPadding", 0f); set => span.Story.Fmt[span.End - 1]["c.TopPadding"] = value; }
-        public float BottomPadding { get => (float)span.Story.Get(span.End - 1, "c.BottomPadding", 0f); set => span.Story.Fmt[span.End - 1]["c.BottomPadding"] = value; }
     }
 
     public class Borders
