@@ -125,7 +125,7 @@ namespace SoldeTo.Common
         MultiPrint_PrintAddressLabel,
         MultiPrint_PrintPDF,
         MultiPrint_PrintForceSpecial,
-        //MultiPrint - Print End,
+        //MultiPrint - Print End
         PromptSymbol = Insert_Prompt,
         FAE = Document_Font,
         Addendum = Addenda_Insert,
