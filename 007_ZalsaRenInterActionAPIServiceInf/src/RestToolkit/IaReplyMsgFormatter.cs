@@ -10,7 +10,6 @@ using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authentication;
 using System.Reflection;
 using ZalsaRen.InterAction.API.Core.Logging;
-using ZalsaRen.InterAction.API.Common.Encoding.Compression;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 
 namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit

@@ -3,7 +3,6 @@ using System.Linq;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.Text;
-using ZalsaRen.InterAction.API.Transport.CFScriptWrapping;
 using System.Reflection;
 using System.ServiceModel.Channels;
 using ZalsaRen.InterAction.API.Transport.Objects;

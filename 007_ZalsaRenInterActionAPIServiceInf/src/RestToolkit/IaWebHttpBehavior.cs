@@ -1,0 +1,265 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Reflection;
+using System.Runtime.Serialization.Json;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
+using System.ServiceModel.Web;
+using System.Xml;
+using ZalsaRen.InterAction.API.Common.Exceptions;
+using ZalsaRen.InterAction.API.Core;
+using ZalsaRen.InterAction.API.Core.Logging;
+using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authentication;
+
+namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
+{
+    /// <summary>
+    /// The REST endpoint behavior of the server (and of the client channel): JSON formatters with the
+    /// x-ln reply headers, help pages, a 404 page for unknown URIs and faults as 400 with a JSON
+    /// BaseServiceServerFault body.
+    /// </summary>
+    public class IaWebHttpBehavior : WebHttpBehavior
+    {
+        protected override IDispatchMessageFormatter GetReplyDispatchFormatter(OperationDescription operationDescription, ServiceEndpoint endpoint)
+        {
+            return new IaReplyMsgFormatter(base.GetReplyDispatchFormatter(operationDescription, endpoint));
+        }
+
+        protected override IDispatchMessageFormatter GetRequestDispatchFormatter(OperationDescription operationDescription, ServiceEndpoint endpoint)
+        {
+            IDispatchMessageFormatter formatter = base.GetRequestDispatchFormatter(operationDescription, endpoint);
+            return new DeferredFaultFormatter(new IaDispatchMessageFormatter(formatter, formatter));
+        }
+
+        public override void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
+        {
+            base.ApplyDispatchBehavior(endpoint, endpointDispatcher);
+
+            DispatchRuntime runtime = endpointDispatcher.DispatchRuntime;
+            for (int i = 0; i < runtime.MessageInspectors.Count; i++)
+            {
+                runtime.MessageInspectors[i] = new DeferredFaultInspector(runtime.MessageInspectors[i]);
+            }
+            var selector = new IaOperationSelector(new IaHelpOperationSelector(endpoint, runtime.OperationSelector), runtime.OperationSelector);
+            runtime.OperationSelector = selector;
+            runtime.MessageInspectors.Insert(0, selector);
+
+            var helpOperation = new DispatchOperation(runtime, IaHelpInvoker.OperationName, null, null)
+            {
+                Invoker = new StreamReplyInvoker(new IaHelpInvoker(endpoint)),
+                DeserializeRequest = false,
+                SerializeReply = false
+            };
+            runtime.Operations.Add(helpOperation);
+            runtime.UnhandledDispatchOperation.Invoker = new UnexpectedUriOperation();
+        }
+
+        protected override void AddServerErrorHandlers(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
+        {
+            endpointDispatcher.ChannelDispatcher.ErrorHandlers.Add(new IaErrorHandler());
+        }
+
+        private const string DeferredFaultKey = "IaDeferredFault";
+
+        /// <summary>
+        /// A request refused by a message inspector (HMAC) is failed when its arguments are read, where every
+        /// host (Mono's included, which drops inspector exceptions) hands the exception to the error handler.
+        /// </summary>
+        private class DeferredFaultInspector : IDispatchMessageInspector
+        {
+            private readonly IDispatchMessageInspector m_Inner;
+
+            public DeferredFaultInspector(IDispatchMessageInspector inner)
+            {
+                m_Inner = inner;
+            }
+
+            public object AfterReceiveRequest(ref Message request, System.ServiceModel.IClientChannel channel, System.ServiceModel.InstanceContext instanceContext)
+            {
+                try
+                {
+                    return m_Inner.AfterReceiveRequest(ref request, channel, instanceContext);
+                }
+                catch (Exception ex)
+                {
+                    request.Properties[DeferredFaultKey] = ex;
+                    return null;
+                }
+            }
+
+            public void BeforeSendReply(ref Message reply, object correlationState)
+            {
+                m_Inner.BeforeSendReply(ref reply, correlationState);
+            }
+        }
+
+        private class DeferredFaultFormatter : IDispatchMessageFormatter
+        {
+            private readonly IDispatchMessageFormatter m_Inner;
+
+            public DeferredFaultFormatter(IDispatchMessageFormatter inner)
+            {
+                m_Inner = inner;
+            }
+
+            public void DeserializeRequest(Message message, object[] parameters)
+            {
+                object fault;
+                if (message.Properties.TryGetValue(DeferredFaultKey, out fault))
+                {
+                    // Mono passes only invocation exceptions on to the error handlers.
+                    throw new TargetInvocationException((Exception)fault);
+                }
+                m_Inner.DeserializeRequest(message, parameters);
+            }
+
+            public Message SerializeReply(MessageVersion messageVersion, object[] parameters, object result)
+            {
+                return m_Inner.SerializeReply(messageVersion, parameters, result);
+            }
+        }
+
+        /// <summary>
+        /// Re-reads a raw reply (bytes in a Binary element) through the web message encoder, so the reply is
+        /// in the raw form every WCF host, Mono's included, can write.
+        /// </summary>
+        private class StreamReplyInvoker : IOperationInvoker
+        {
+            private static readonly MessageEncoder RawEncoder = new WebMessageEncodingBindingElement { ContentTypeMapper = new RawContentTypeMapper() }.CreateMessageEncoderFactory().Encoder;
+            private readonly IOperationInvoker m_Inner;
+
+            public StreamReplyInvoker(IOperationInvoker inner)
+            {
+                m_Inner = inner;
+            }
+
+            public bool IsSynchronous => true;
+
+            public object[] AllocateInputs() => m_Inner.AllocateInputs();
+
+            public object Invoke(object instance, object[] inputs, out object[] outputs)
+            {
+                var reply = (Message)m_Inner.Invoke(instance, inputs, out outputs);
+                object format;
+                if (!reply.Properties.TryGetValue(WebBodyFormatMessageProperty.Name, out format) || ((WebBodyFormatMessageProperty)format).Format != WebContentFormat.Raw)
+                {
+                    return reply;
+                }
+                byte[] body;
+                using (XmlDictionaryReader reader = reply.GetReaderAtBodyContents())
+                {
+                    body = reader.ReadElementContentAsBase64();
+                }
+                string contentType = WebOperationContext.Current.OutgoingResponse.ContentType;
+                Message rawReply = RawEncoder.ReadMessage(new MemoryStream(body), int.MaxValue, contentType);
+                var httpResponse = (HttpResponseMessageProperty)reply.Properties[HttpResponseMessageProperty.Name];
+                httpResponse.Headers[HttpResponseHeader.ContentType] = contentType;
+                rawReply.Properties[WebBodyFormatMessageProperty.Name] = format;
+                rawReply.Properties[HttpResponseMessageProperty.Name] = httpResponse;
+                return rawReply;
+            }
+
+            public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state) => throw new NotSupportedException();
+
+            public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result) => throw new NotSupportedException();
+        }
+
+        private class RawContentTypeMapper : WebContentTypeMapper
+        {
+            public override WebContentFormat GetMessageFormatForContentType(string contentType) => WebContentFormat.Raw;
+        }
+
+        /// <summary>
+        /// Help URIs first, then the endpoint's own routes. It also runs as the first message inspector, so the
+        /// properties selection puts on the message (UriMatched, HelpDescription) are there for the HMAC
+        /// inspector on hosts that select the operation after the inspectors (Mono); the choice is made once.
+        /// </summary>
+        private class IaOperationSelector : IDispatchOperationSelector, IDispatchMessageInspector
+        {
+            private const string SelectedOperationKey = "IaSelectedOperation";
+            private const string UriMatchedKey = "UriMatched";
+            private readonly IDispatchOperationSelector m_Help;
+            private readonly IDispatchOperationSelector m_Routes;
+
+            public IaOperationSelector(IDispatchOperationSelector help, IDispatchOperationSelector routes)
+            {
+                m_Help = help;
+                m_Routes = routes;
+            }
+
+            public string SelectOperation(ref Message message)
+            {
+                object selected;
+                if (message.Properties.TryGetValue(SelectedOperationKey, out selected))
+                {
+                    return (string)selected;
+                }
+                string operation = m_Help.SelectOperation(ref message) ?? m_Routes.SelectOperation(ref message);
+                message.Properties[SelectedOperationKey] = operation;
+                object uriMatched;
+                if (message.Properties.TryGetValue(UriMatchedKey, out uriMatched) && !(uriMatched is bool))
+                {
+                    // Mono marks a matched URI with an object, the .NET Framework with true.
+                    message.Properties[UriMatchedKey] = true;
+                }
+                return operation;
+            }
+
+            public object AfterReceiveRequest(ref Message request, System.ServiceModel.IClientChannel channel, System.ServiceModel.InstanceContext instanceContext)
+            {
+                SelectOperation(ref request);
+                return null;
+            }
+
+            public void BeforeSendReply(ref Message reply, object correlationState)
+            {
+            }
+        }
+
+        /// <summary>
+        /// An exception carrying an error code becomes a 400 reply whose JSON body is a BaseServiceServerFault,
+        /// the form the client reads back; administrators are notified as configured.
+        /// </summary>
+        private class IaErrorHandler : IErrorHandler
+        {
+            public bool HandleError(Exception error)
+            {
+                return true;
+            }
+
+            public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
+            {
+                if (error is TargetInvocationException && error.InnerException != null)
+                {
+                    error = error.InnerException;
+                }
+                var errorCode = error as IHasSimpleErrorText;
+                var errorWithParameters = error as IHasErrorTextWithParameters;
+                var detail = new BaseServiceServerFault
+                {
+                    ErrorCode = errorCode != null ? errorCode.ErrorCode : errorWithParameters != null ? errorWithParameters.ErrorCode : Common.ErrorCode.NotSet,
+                    ErrorMessage = error.Message,
+                    RequestId = CoreRequest.CurrentInstance != null ? CoreRequest.CurrentInstance.RequestId : Guid.Empty.ToString(),
+                    ExceptionHandled = error
+                };
+
+                fault = Message.CreateMessage(version, null, detail, new DataContractJsonSerializer(typeof(BaseServiceServerFault)));
+                fault.Properties.Add(WebBodyFormatMessageProperty.Name, new WebBodyFormatMessageProperty(WebContentFormat.Json));
+                var httpResponse = new HttpResponseMessageProperty { StatusCode = HttpStatusCode.BadRequest };
+                httpResponse.Headers[HttpResponseHeader.ContentType] = "application/json";
+                fault.Properties.Add(HttpResponseMessageProperty.Name, httpResponse);
+
+                try
+                {
+                    BehaviorHelper.NotifyAdminAboutError(detail);
+                }
+                catch (Exception ex)
+                {
+                    Logger.LogException("NotifyAdminAboutError", detail.RequestId, ex);
+                }
+            }
+        }
+    }
+}

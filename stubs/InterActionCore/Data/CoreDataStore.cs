@@ -1,0 +1,72 @@
+// Stands in for the database of the application-server core: application defaults, user accounts and
+// log settings are read once from InterActionCore.data (beside this assembly) and then held in memory.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Interface.Foundation.Common;
+
+namespace ZalsaRen.InterAction.API.Data
+{
+    public static class CoreDataStore
+    {
+        public const string DataFileName = "InterActionCore.data";
+
+        private static readonly object m_Lock = new object();
+        private static Dictionary<string, Dictionary<string, string>> m_Sections;
+
+        /// <summary>Folder of this assembly where it was loaded from (not its shadow copy).</summary>
+        public static string Directory => Path.GetDirectoryName(new Uri(typeof(CoreDataStore).Assembly.CodeBase).LocalPath);
+
+        public static Dictionary<DomainId, string> AppDefaults { get; } = new Dictionary<DomainId, string>();
+
+        /// <summary>Account name (lower case) to user id and password.</summary>
+        public static Dictionary<string, Tuple<DomainId, string>> Users { get; } = new Dictionary<string, Tuple<DomainId, string>>();
+
+        public static string GetSetting(string section, string key)
+        {
+            Load();
+            Dictionary<string, string> values;
+            string value;
+            return m_Sections.TryGetValue(section, out values) && values.TryGetValue(key, out value) ? value : null;
+        }
+
+        public static void Load()
+        {
+            lock (m_Lock)
+            {
+                if (m_Sections != null)
+                {
+                    return;
+                }
+                m_Sections = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
+                string path = Path.Combine(Directory, DataFileName);
+                Dictionary<string, string> current = null;
+                foreach (string rawLine in File.ReadAllLines(path))
+                {
+                    string line = rawLine.Trim();
+                    if (line.Length == 0 || line.StartsWith("#"))
+                    {
+                        continue;
+                    }
+                    if (line.StartsWith("["))
+                    {
+                        current = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                        m_Sections[line.Trim('[', ']')] = current;
+                        continue;
+                    }
+                    int equals = line.IndexOf('=');
+                    current[line.Substring(0, equals).Trim()] = line.Substring(equals + 1).Trim();
+                }
+                foreach (var pair in m_Sections["AppDefaults"])
+                {
+                    AppDefaults[DomainId.Parse(pair.Key)] = pair.Value;
+                }
+                foreach (var pair in m_Sections["Users"])
+                {
+                    string[] idAndPassword = pair.Value.Split(new[] { ',' }, 2);
+                    Users[pair.Key.ToLowerInvariant()] = Tuple.Create(DomainId.Parse(idAndPassword[0].Trim()), idAndPassword[1].Trim());
+                }
+            }
+        }
+    }
+}

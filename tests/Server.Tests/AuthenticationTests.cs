@@ -1,0 +1,156 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Serialization.Json;
+using System.ServiceModel;
+using System.ServiceModel.Web;
+using Interface.Foundation.Common;
+using Xunit;
+using ZalsaRen.InterAction.API.Common;
+using ZalsaRen.InterAction.API.Core;
+using ZalsaRen.InterAction.API.Core.Directors;
+using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors;
+using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authentication;
+using ZalsaRen.InterAction.API.ServiceInfrastructure.Provider;
+using ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit;
+using AuthProvider = ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.AuthenticationProvider.AuthenticationProvider;
+
+namespace Server.Tests
+{
+    [ServiceContract]
+    public interface IAccountService
+    {
+        [OperationContract]
+        [WebInvoke(Method = "GET", UriTemplate = "/Account/{name}", ResponseFormat = WebMessageFormat.Json)]
+        string GetAccount(string name);
+    }
+
+    /// <summary>Answers with the account of the session the HMAC inspector opened for the call.</summary>
+    public class AccountService : IAccountService
+    {
+        public string GetAccount(string name)
+        {
+            return CoreSessionCache.Instance.GetByToken(BehaviorHelper.GetCurrentIdentity().SessionToken).AccountName;
+        }
+    }
+
+    /// <summary>A REST host set up as the server does: app defaults from the core, HMAC provider, REST behavior.</summary>
+    public sealed class ServerFixture : IDisposable
+    {
+        public readonly WebServiceHost Host;
+        public readonly string BaseAddress;
+
+        public ServerFixture()
+        {
+            var director = new ApplicationDefaultDirector(new CoreRequest(new CoreSession()));
+            InfrastructureProviders.AppDefaultDirector = director;
+            InfrastructureProviders.GetAppDefault = (id, throwIfNull) => director.GetHiddenAppDefaultValue(id);
+            BehaviorConstants.HmacKeyForClient = director.GetHiddenAppDefaultValue(InterActionConstants.ApplicationDefaultId.APIHMACKey);
+            BehaviorConstants.APIPublicKeyForClient = director.GetHiddenAppDefaultValue(InterActionConstants.ApplicationDefaultId.APIPublicKeyForEncryption);
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            BaseAddress = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/AccountService.svc";
+            listener.Stop();
+
+            Host = new WebServiceHost(typeof(AccountService), new Uri(BaseAddress));
+            Host.AddServiceEndpoint(typeof(IAccountService), new WebHttpBinding(), "").Behaviors.Add(new IaWebHttpBehavior());
+            AuthProvider.CreateAuthenticationProviders(Host);
+            Host.Open();
+        }
+
+        public void Dispose()
+        {
+            Host.Close();
+        }
+    }
+
+    public class AuthenticationTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture m_Server;
+
+        public AuthenticationTests(ServerFixture server)
+        {
+            m_Server = server;
+        }
+
+        private HttpWebResponse Send(string relativeUrl, Action<WebHeaderCollection> addHeaders)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(m_Server.BaseAddress + relativeUrl);
+            addHeaders(request.Headers);
+            try
+            {
+                return (HttpWebResponse)request.GetResponse();
+            }
+            catch (WebException ex) when (ex.Response != null)
+            {
+                return (HttpWebResponse)ex.Response;
+            }
+        }
+
+        private static void SignedHeaders(WebHeaderCollection headers, string relativeUrl, string user, string password, DateTime timestamp, string signedUser = null)
+        {
+            string stamp = timestamp.ToString(BehaviorConstants.UniversalDateTimeFormat);
+            headers["x-ln-username"] = user;
+            headers["x-ln-password"] = AuthHelper.EncryptForTransport(password);
+            headers["x-ln-authtype"] = "InterActionLogin";
+            headers["x-ln-timestamp"] = stamp;
+            headers["x-ln-authentication"] = ClientBehaviorHelper.GenerateSignature("GET " + relativeUrl, signedUser ?? user, stamp);
+        }
+
+        private static int FaultCode(HttpWebResponse response)
+        {
+            Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
+            using (Stream body = response.GetResponseStream())
+            {
+                return ((BaseServiceServerFault)new DataContractJsonSerializer(typeof(BaseServiceServerFault)).ReadObject(body)).ErrorCode;
+            }
+        }
+
+        [Fact]
+        public void SignedRequestOpensSessionForTheUser()
+        {
+            var response = Send("/Account/me", h => SignedHeaders(h, "/account/me", "jsmith", "Welcome1", DateTime.Now));
+
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Equal("\"jsmith\"", new StreamReader(response.GetResponseStream()).ReadToEnd());
+        }
+
+        [Fact]
+        public void RefusedRequestsCarryTheirErrorCode()
+        {
+            // signature made for another user
+            Assert.Equal(ErrorCode.AuthenticateInvalidLogin, FaultCode(Send("/Account/me", h => SignedHeaders(h, "/account/me", "jsmith", "Welcome1", DateTime.Now, "mjones"))));
+            // timestamp older than the session timeout (20 minutes)
+            Assert.Equal(ErrorCode.InvalidSessionToken, FaultCode(Send("/Account/me", h => SignedHeaders(h, "/account/me", "jsmith", "Welcome1", DateTime.Now.AddMinutes(-30)))));
+            // signed, but without the timestamp header
+            Assert.Equal(ErrorCode.InvalidAuthHeaders, FaultCode(Send("/Account/me", h => { SignedHeaders(h, "/account/me", "jsmith", "Welcome1", DateTime.Now); h.Remove("x-ln-timestamp"); })));
+            // right signature, wrong password
+            Assert.Equal(ErrorCode.AuthenticateInvalidLogin, FaultCode(Send("/Account/me", h => SignedHeaders(h, "/account/me", "jsmith", "Spring2024", DateTime.Now))));
+        }
+
+        [Fact]
+        public void PasswordEncryptedForTransportIsDecryptedWithThePrivateKey()
+        {
+            string encrypted = AuthHelper.EncryptForTransport("Welcome1");
+            var decrypt = typeof(AuthHelper).GetMethod("DecryptForTransport", BindingFlags.NonPublic | BindingFlags.Static);
+
+            Assert.NotEqual("Welcome1", encrypted);
+            Assert.Equal("Welcome1", decrypt.Invoke(null, new object[] { encrypted }));
+        }
+
+        [Fact]
+        public void HelpPageDescribesTheOperationsOfAResource()
+        {
+            var response = Send("/Account/help", h => { });
+            string page = new StreamReader(response.GetResponseStream()).ReadToEnd();
+
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains("<h3>GetAccount</h3>", page);
+            Assert.Contains("/Account/{name}", page);
+            Assert.Contains("<td>GET</td>", page);
+        }
+    }
+}
