@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using System.ServiceModel;
 using System.ServiceModel.Web;
@@ -11,6 +12,7 @@ using Xunit;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Directors;
+using ZalsaRen.InterAction.API.ServiceInfrastructure;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authentication;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.Provider;
@@ -25,6 +27,18 @@ namespace Server.Tests
         [OperationContract]
         [WebInvoke(Method = "GET", UriTemplate = "/Account/{name}", ResponseFormat = WebMessageFormat.Json)]
         string GetAccount(string name);
+
+        [OperationContract]
+        [IaWebInvoke(UriTemplate = "/Account/search?query={criteria}")]
+        [WebInvoke(Method = "POST", UriTemplate = "/Account/search", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        string FindAccount(AccountCriteria criteria);
+    }
+
+    [DataContract]
+    public class AccountCriteria
+    {
+        [DataMember]
+        public string Name { get; set; }
     }
 
     /// <summary>Answers with the account of the session the HMAC inspector opened for the call.</summary>
@@ -33,6 +47,11 @@ namespace Server.Tests
         public string GetAccount(string name)
         {
             return CoreSessionCache.Instance.GetByToken(BehaviorHelper.GetCurrentIdentity().SessionToken).AccountName;
+        }
+
+        public string FindAccount(AccountCriteria criteria)
+        {
+            return criteria.Name + " for " + GetAccount(null);
         }
     }
 
@@ -76,17 +95,24 @@ namespace Server.Tests
             m_Server = server;
         }
 
-        private HttpWebResponse Send(string relativeUrl, Action<WebHeaderCollection> addHeaders)
+        /// <summary>Status and body of the reply; the connection is released.</summary>
+        private Tuple<HttpStatusCode, string> Send(string relativeUrl, Action<WebHeaderCollection> addHeaders)
         {
             var request = (HttpWebRequest)WebRequest.Create(m_Server.BaseAddress + relativeUrl);
             addHeaders(request.Headers);
+            HttpWebResponse response;
             try
             {
-                return (HttpWebResponse)request.GetResponse();
+                response = (HttpWebResponse)request.GetResponse();
             }
             catch (WebException ex) when (ex.Response != null)
             {
-                return (HttpWebResponse)ex.Response;
+                response = (HttpWebResponse)ex.Response;
+            }
+            using (response)
+            using (var reader = new StreamReader(response.GetResponseStream()))
+            {
+                return Tuple.Create(response.StatusCode, reader.ReadToEnd());
             }
         }
 
@@ -100,13 +126,11 @@ namespace Server.Tests
             headers["x-ln-authentication"] = ClientBehaviorHelper.GenerateSignature("GET " + relativeUrl, signedUser ?? user, stamp);
         }
 
-        private static int FaultCode(HttpWebResponse response)
+        private static int FaultCode(Tuple<HttpStatusCode, string> response)
         {
-            Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
-            using (Stream body = response.GetResponseStream())
-            {
-                return ((BaseServiceServerFault)new DataContractJsonSerializer(typeof(BaseServiceServerFault)).ReadObject(body)).ErrorCode;
-            }
+            Assert.Equal(HttpStatusCode.BadRequest, response.Item1);
+            var serializer = new DataContractJsonSerializer(typeof(BaseServiceServerFault));
+            return ((BaseServiceServerFault)serializer.ReadObject(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(response.Item2)))).ErrorCode;
         }
 
         [Fact]
@@ -114,8 +138,8 @@ namespace Server.Tests
         {
             var response = Send("/Account/me", h => SignedHeaders(h, "/account/me", "jsmith", "Welcome1", DateTime.Now));
 
-            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-            Assert.Equal("\"jsmith\"", new StreamReader(response.GetResponseStream()).ReadToEnd());
+            Assert.Equal(HttpStatusCode.OK, response.Item1);
+            Assert.Equal("\"jsmith\"", response.Item2);
         }
 
         [Fact]
@@ -132,6 +156,16 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void SearchAcceptsTheGetFormWithJsonInTheQuery()
+        {
+            string url = "/Account/search?query=" + Uri.EscapeDataString("{\"Name\":\"Smith\"}");
+            var response = Send(url, h => SignedHeaders(h, Uri.UnescapeDataString(url).ToLowerInvariant(), "jsmith", "Welcome1", DateTime.Now));
+
+            Assert.Equal(HttpStatusCode.OK, response.Item1);
+            Assert.Equal("\"Smith for jsmith\"", response.Item2);
+        }
+
+        [Fact]
         public void PasswordEncryptedForTransportIsDecryptedWithThePrivateKey()
         {
             string encrypted = AuthHelper.EncryptForTransport("Welcome1");
@@ -145,9 +179,9 @@ namespace Server.Tests
         public void HelpPageDescribesTheOperationsOfAResource()
         {
             var response = Send("/Account/help", h => { });
-            string page = new StreamReader(response.GetResponseStream()).ReadToEnd();
+            string page = response.Item2;
 
-            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Equal(HttpStatusCode.OK, response.Item1);
             Assert.Contains("<h3>GetAccount</h3>", page);
             Assert.Contains("/Account/{name}", page);
             Assert.Contains("<td>GET</td>", page);

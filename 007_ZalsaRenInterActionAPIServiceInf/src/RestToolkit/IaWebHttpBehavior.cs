@@ -30,7 +30,8 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
         protected override IDispatchMessageFormatter GetRequestDispatchFormatter(OperationDescription operationDescription, ServiceEndpoint endpoint)
         {
             IDispatchMessageFormatter formatter = base.GetRequestDispatchFormatter(operationDescription, endpoint);
-            return new DeferredFaultFormatter(new IaDispatchMessageFormatter(formatter, formatter));
+            IDispatchMessageFormatter getFormatter = GetIaWebInvoke(operationDescription) != null ? new QueryFormatter(operationDescription) : formatter;
+            return new DeferredFaultFormatter(new IaDispatchMessageFormatter(formatter, getFormatter));
         }
 
         public override void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
@@ -43,6 +44,15 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
                 runtime.MessageInspectors[i] = new DeferredFaultInspector(runtime.MessageInspectors[i]);
             }
             var selector = new IaOperationSelector(new IaHelpOperationSelector(endpoint, runtime.OperationSelector), runtime.OperationSelector);
+            foreach (OperationDescription operation in endpoint.Contract.Operations)
+            {
+                IaWebInvokeAttribute getForm = GetIaWebInvoke(operation);
+                if (getForm != null)
+                {
+                    selector.GetForms.Add(Tuple.Create(new UriTemplate(getForm.UriTemplate), operation.Name));
+                }
+            }
+            selector.BaseAddress = endpoint.ListenUri;
             runtime.OperationSelector = selector;
             runtime.MessageInspectors.Insert(0, selector);
 
@@ -62,6 +72,49 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
         }
 
         private const string DeferredFaultKey = "IaDeferredFault";
+        private const string UriTemplateMatchResultsKey = "UriTemplateMatchResults";
+
+        private static IaWebInvokeAttribute GetIaWebInvoke(OperationDescription operation)
+        {
+            MethodInfo method = operation.SyncMethod ?? operation.DeclaringContract.ContractType.GetMethod(operation.Name);
+            return method == null ? null : (IaWebInvokeAttribute)Attribute.GetCustomAttribute(method, typeof(IaWebInvokeAttribute), true);
+        }
+
+        /// <summary>
+        /// Reads the arguments of the [IaWebInvoke] GET form from the matched URI: simple values as they are,
+        /// others as JSON.
+        /// </summary>
+        private class QueryFormatter : IDispatchMessageFormatter
+        {
+            private readonly OperationDescription m_Operation;
+            private readonly QueryStringConverter m_Converter = new QueryStringConverter();
+
+            public QueryFormatter(OperationDescription operation)
+            {
+                m_Operation = operation;
+            }
+
+            public void DeserializeRequest(Message message, object[] parameters)
+            {
+                var match = (UriTemplateMatch)message.Properties[UriTemplateMatchResultsKey];
+                foreach (MessagePartDescription part in m_Operation.Messages[0].Body.Parts)
+                {
+                    string value = match.BoundVariables[part.Name];
+                    if (value == null)
+                    {
+                        continue;
+                    }
+                    parameters[part.Index] = m_Converter.CanConvert(part.Type)
+                        ? m_Converter.ConvertStringToValue(value, part.Type)
+                        : new DataContractJsonSerializer(part.Type).ReadObject(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(value)));
+                }
+            }
+
+            public Message SerializeReply(MessageVersion messageVersion, object[] parameters, object result)
+            {
+                throw new NotSupportedException();
+            }
+        }
 
         /// <summary>
         /// A request refused by a message inspector (HMAC) is failed when its arguments are read, where every
@@ -180,6 +233,8 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
         {
             private const string SelectedOperationKey = "IaSelectedOperation";
             private const string UriMatchedKey = "UriMatched";
+            public readonly System.Collections.Generic.List<Tuple<UriTemplate, string>> GetForms = new System.Collections.Generic.List<Tuple<UriTemplate, string>>();
+            public Uri BaseAddress;
             private readonly IDispatchOperationSelector m_Help;
             private readonly IDispatchOperationSelector m_Routes;
 
@@ -196,7 +251,7 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
                 {
                     return (string)selected;
                 }
-                string operation = m_Help.SelectOperation(ref message) ?? m_Routes.SelectOperation(ref message);
+                string operation = m_Help.SelectOperation(ref message) ?? SelectGetForm(message) ?? m_Routes.SelectOperation(ref message);
                 message.Properties[SelectedOperationKey] = operation;
                 object uriMatched;
                 if (message.Properties.TryGetValue(UriMatchedKey, out uriMatched) && !(uriMatched is bool))
@@ -205,6 +260,26 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
                     message.Properties[UriMatchedKey] = true;
                 }
                 return operation;
+            }
+
+            private string SelectGetForm(Message message)
+            {
+                var http = message.Properties[HttpRequestMessageProperty.Name] as HttpRequestMessageProperty;
+                if (http == null || http.Method != "GET")
+                {
+                    return null;
+                }
+                foreach (var getForm in GetForms)
+                {
+                    UriTemplateMatch match = getForm.Item1.Match(BaseAddress, message.Headers.To);
+                    if (match != null && match.QueryParameters.Count > 0)
+                    {
+                        message.Properties[UriTemplateMatchResultsKey] = match;
+                        message.Properties[UriMatchedKey] = true;
+                        return getForm.Item2;
+                    }
+                }
+                return null;
             }
 
             public object AfterReceiveRequest(ref Message request, System.ServiceModel.IClientChannel channel, System.ServiceModel.InstanceContext instanceContext)
