@@ -30,6 +30,13 @@ namespace ZalsaRen.InterAction.API.Data
             return m_Sections.TryGetValue(section, out values) && values.TryGetValue(key, out value) ? value : null;
         }
 
+        public static Dictionary<string, string> GetSection(string section)
+        {
+            Load();
+            Dictionary<string, string> values;
+            return m_Sections.TryGetValue(section, out values) ? values : new Dictionary<string, string>();
+        }
+
         public static void Load()
         {
             lock (m_Lock)

@@ -1,0 +1,31 @@
+// Stands in for the core's ServerObjectTranslator (ZalsaRen.InterAction.API.Core.Translators): core models
+// to 008 transport objects and back; each area adds its overloads to this partial class.
+using System.Collections.Generic;
+using System.Linq;
+using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Core.Logging;
+using ZalsaRen.InterAction.API.Transport.Objects;
+
+namespace ZalsaRen.InterAction.API.Core.Translators
+{
+    public static partial class ServerObjectTranslator
+    {
+        public static LogConfigurationData Translate(LogConfigurationDirector.LogConfigurationModel model)
+        {
+            return new LogConfigurationData
+            {
+                Id = model.Id.ToString(),
+                ApplicationId = model.ApplicationId.ToString(),
+                MachineIPMask = model.MachineIPMask,
+                Priority = model.Priority.ToString(),
+                ExpirationDateTime = model.ExpirationDateTime.HasValue ? new GlobalDateTime(model.ExpirationDateTime.Value).ToString() : null,
+                Editable = model.Editable
+            };
+        }
+
+        public static List<LogConfigurationData> TranslateToTransportList(List<LogConfigurationDirector.LogConfigurationModel> models)
+        {
+            return models.Select(Translate).ToList();
+        }
+    }
+}
