@@ -37,6 +37,22 @@ namespace ZalsaRen.InterAction.API.Data
             return m_Sections.TryGetValue(section, out values) ? values : new Dictionary<string, string>();
         }
 
+        public static DateTime LoadedAt { get; private set; }
+
+        public static string DataFilePath => Path.Combine(Directory, DataFileName);
+
+        /// <summary>Reads the data file again, as the core re-reads changed tables.</summary>
+        public static void Reload()
+        {
+            lock (m_Lock)
+            {
+                m_Sections = null;
+                AppDefaults.Clear();
+                Users.Clear();
+                Load();
+            }
+        }
+
         public static void Load()
         {
             lock (m_Lock)
@@ -45,10 +61,10 @@ namespace ZalsaRen.InterAction.API.Data
                 {
                     return;
                 }
+                LoadedAt = DateTime.Now;
                 m_Sections = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
-                string path = Path.Combine(Directory, DataFileName);
                 Dictionary<string, string> current = null;
-                foreach (string rawLine in File.ReadAllLines(path))
+                foreach (string rawLine in File.ReadAllLines(DataFilePath))
                 {
                     string line = rawLine.Trim();
                     if (line.Length == 0 || line.StartsWith("#"))

@@ -12,5 +12,9 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         }
 
         public ApplicationDefaultDirector ApplicationDefaultDirector => new ApplicationDefaultDirector(m_Request);
+
+        public VersionChecksDirector VersionCheckDirector => new VersionChecksDirector(m_Request);
+
+        public ServerCacheDirector ServerCacheDirector => new ServerCacheDirector(m_Request);
     }
 }

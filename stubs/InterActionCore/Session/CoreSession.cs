@@ -30,6 +30,11 @@ namespace ZalsaRen.InterAction.API.Core
 
         public string ClientIPAddress { get; set; }
 
+        /// <summary>Version texts read by the version checks (RetrieveDatabaseVersionRows).</summary>
+        public string DatabaseVersion { get; set; }
+
+        public string AppServerVersion { get; set; }
+
         public DomainId ProxyForUserId { get; private set; }
 
         public UserModel User => Token != null ? new UserModel { Id = UserIDAsDomainId, AccountName = AccountName } : null;
@@ -76,6 +81,16 @@ namespace ZalsaRen.InterAction.API.Core
             ProxyForUserId = UserIDAsDomainId;
             UserIDAsDomainId = userId;
             AccountName = CoreDataStore.Users.First(u => u.Value.Item1 == userId).Key;
+        }
+
+        /// <summary>Reads the signed-in account again, so changes to it take effect.</summary>
+        public void Prepare()
+        {
+            var account = CoreDataStore.Users.FirstOrDefault(u => u.Value.Item1 == UserIDAsDomainId);
+            if (account.Key != null)
+            {
+                AccountName = account.Key;
+            }
         }
 
         public void CloseSession()

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Core.Logging;
+using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Transport.Objects;
 
 namespace ZalsaRen.InterAction.API.Core.Translators
@@ -21,6 +22,24 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 ExpirationDateTime = model.ExpirationDateTime.HasValue ? new GlobalDateTime(model.ExpirationDateTime.Value).ToString() : null,
                 Editable = model.Editable
             };
+        }
+
+        public static VersionSpecificStartupOperationData Translate(VersionSpecificStartupOperationModel model)
+        {
+            return new VersionSpecificStartupOperationData
+            {
+                Id = model.Id.ToString(),
+                Operation = model.Operation,
+                OperationData1 = model.OperationData1,
+                OperationData2 = model.OperationData2,
+                OperationData3 = model.OperationData3,
+                OperationData4 = model.OperationData4
+            };
+        }
+
+        public static List<VersionSpecificStartupOperationData> TranslateToTransportList(List<VersionSpecificStartupOperationModel> models)
+        {
+            return models.Select(Translate).ToList();
         }
 
         public static List<LogConfigurationData> TranslateToTransportList(List<LogConfigurationDirector.LogConfigurationModel> models)
