@@ -19,6 +19,8 @@ namespace ZalsaRen.InterAction.API.Data
 
         public static Dictionary<DomainId, string> AppDefaults { get; } = new Dictionary<DomainId, string>();
 
+        public static Dictionary<DomainId, string> AppDefaultNames { get; } = new Dictionary<DomainId, string>();
+
         /// <summary>Account name (lower case) to user id and password.</summary>
         public static Dictionary<string, Tuple<DomainId, string>> Users { get; } = new Dictionary<string, Tuple<DomainId, string>>();
 
@@ -48,6 +50,7 @@ namespace ZalsaRen.InterAction.API.Data
             {
                 m_Sections = null;
                 AppDefaults.Clear();
+                AppDefaultNames.Clear();
                 Users.Clear();
                 Load();
             }
@@ -82,7 +85,10 @@ namespace ZalsaRen.InterAction.API.Data
                 }
                 foreach (var pair in m_Sections["AppDefaults"])
                 {
-                    AppDefaults[DomainId.Parse(pair.Key)] = pair.Value;
+                    string[] idAndName = pair.Key.Split(new[] { ' ' }, 2);
+                    DomainId id = DomainId.Parse(idAndName[0]);
+                    AppDefaults[id] = pair.Value;
+                    AppDefaultNames[id] = idAndName.Length > 1 ? idAndName[1].Trim() : idAndName[0];
                 }
                 foreach (var pair in m_Sections["Users"])
                 {

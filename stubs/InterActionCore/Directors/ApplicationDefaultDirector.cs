@@ -1,5 +1,6 @@
-// Stands in for the core's ApplicationDefaultDirector: application defaults by id, held in memory and
-// filled from the [AppDefaults] section of InterActionCore.data.
+// Stands in for the core's ApplicationDefaultDirector: application defaults by id and name, held in memory
+// and filled from the [AppDefaults] section of InterActionCore.data; the application-server account values
+// come from its [AppServer] section.
 using System.Collections.Generic;
 using System.Linq;
 using Interface.Foundation.Common;
@@ -22,7 +23,12 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         public ApplicationDefaultModel GetApplicationDefault(DomainId id)
         {
             string value;
-            return CoreDataStore.AppDefaults.TryGetValue(id, out value) ? new ApplicationDefaultModel { Id = id, Value = value } : null;
+            return CoreDataStore.AppDefaults.TryGetValue(id, out value) ? new ApplicationDefaultModel { Id = id, Name = CoreDataStore.AppDefaultNames[id], Value = value } : null;
+        }
+
+        public ApplicationDefaultModel GetAppDefaultById(DomainId id)
+        {
+            return GetApplicationDefault(id);
         }
 
         public string GetHiddenAppDefaultValue(DomainId id)
@@ -30,9 +36,24 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return GetApplicationDefault(id)?.Value;
         }
 
-        public List<ApplicationDefaultModel> FindApplicationDefaults(IEnumerable<DomainId> ids)
+        /// <summary>All defaults matching the criteria (id, name exactly or as a prefix); all of them without criteria.</summary>
+        public List<ApplicationDefaultModel> FindApplicationDefaults(ApplicationDefaultSearchCriteriaModel criteria)
         {
-            return ids.Select(GetApplicationDefault).Where(model => model != null).ToList();
+            return CoreDataStore.AppDefaults.Keys.Select(GetApplicationDefault)
+                .Where(model => criteria == null
+                    || ((criteria.Id == null || model.Id == criteria.Id)
+                        && (criteria.Name == null || (criteria.StartsWithSearch ? model.Name.StartsWith(criteria.Name, System.StringComparison.OrdinalIgnoreCase) : model.Name.Equals(criteria.Name, System.StringComparison.OrdinalIgnoreCase)))))
+                .ToList();
+        }
+
+        public string GetClientAccountNumber()
+        {
+            return CoreDataStore.GetSetting("AppServer", "ClientAccountNumber");
+        }
+
+        public string GetDatabaseMode()
+        {
+            return CoreDataStore.GetSetting("AppServer", "DatabaseMode");
         }
     }
 }

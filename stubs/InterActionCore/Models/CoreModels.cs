@@ -1,6 +1,7 @@
 // Stands in for the core's models (ZalsaRen.InterAction.API.Core.Models) used by the server start-up and
 // sessions.
 using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Transport.Requests;
 
 namespace ZalsaRen.InterAction.API.Core.Models
 {
@@ -8,7 +9,27 @@ namespace ZalsaRen.InterAction.API.Core.Models
     {
         public DomainId Id { get; set; }
 
+        public string Name { get; set; }
+
         public string Value { get; set; }
+
+        public string DatabaseValue => Value;
+    }
+
+    public class ApplicationDefaultSearchCriteriaModel
+    {
+        public ApplicationDefaultSearchCriteriaModel(ApplicationDefaultSearchCriteriaData data)
+        {
+            Id = string.IsNullOrEmpty(data.Id) ? null : DomainId.Parse(data.Id);
+            Name = string.IsNullOrEmpty(data.Name) ? null : data.Name;
+            StartsWithSearch = data.StartsWithSearch ?? false;
+        }
+
+        public DomainId Id { get; }
+
+        public string Name { get; }
+
+        public bool StartsWithSearch { get; }
     }
 
     public class UserModel

@@ -24,6 +24,16 @@ namespace ZalsaRen.InterAction.API.Core.Translators
             };
         }
 
+        public static ApplicationDefaultData Translate(ApplicationDefaultModel model)
+        {
+            return new ApplicationDefaultData { Id = model.Id.ToString(), Name = model.Name, DatabaseValue = model.DatabaseValue };
+        }
+
+        public static List<ApplicationDefaultData> TranslateToTransportList(List<ApplicationDefaultModel> models)
+        {
+            return models.Select(Translate).ToList();
+        }
+
         public static VersionSpecificStartupOperationData Translate(VersionSpecificStartupOperationModel model)
         {
             return new VersionSpecificStartupOperationData
