@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Interface.Foundation.Common;
 
 namespace ZalsaRen.InterAction.API.Data
@@ -21,8 +22,14 @@ namespace ZalsaRen.InterAction.API.Data
 
         public static Dictionary<DomainId, string> AppDefaultNames { get; } = new Dictionary<DomainId, string>();
 
-        /// <summary>Account name (lower case) to user id and password.</summary>
-        public static Dictionary<string, Tuple<DomainId, string>> Users { get; } = new Dictionary<string, Tuple<DomainId, string>>();
+        /// <summary>User accounts by account name (lower case).</summary>
+        public static Dictionary<string, UserAccount> Users { get; } = new Dictionary<string, UserAccount>();
+
+        public static UserAccount FindUser(DomainId id)
+        {
+            Load();
+            return Users.Values.FirstOrDefault(user => user.Id == id);
+        }
 
         public static string GetSetting(string section, string key)
         {
@@ -92,10 +99,33 @@ namespace ZalsaRen.InterAction.API.Data
                 }
                 foreach (var pair in m_Sections["Users"])
                 {
-                    string[] idAndPassword = pair.Value.Split(new[] { ',' }, 2);
-                    Users[pair.Key.ToLowerInvariant()] = Tuple.Create(DomainId.Parse(idAndPassword[0].Trim()), idAndPassword[1].Trim());
+                    string[] values = pair.Value.Split(',').Select(v => v.Trim()).ToArray();
+                    Users[pair.Key.ToLowerInvariant()] = new UserAccount
+                    {
+                        AccountName = pair.Key,
+                        Id = DomainId.Parse(values[0]),
+                        Password = values[1],
+                        FirstName = values[2],
+                        LastName = values[3],
+                        FirmContactId = DomainId.Parse(values[4]),
+                        ActsForIds = values[5].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(id => DomainId.Parse(id.Trim())).ToList(),
+                        Locale = values[6]
+                    };
                 }
             }
         }
+    }
+
+    /// <summary>A row of the [Users] section.</summary>
+    public class UserAccount
+    {
+        public DomainId Id { get; set; }
+        public string AccountName { get; set; }
+        public string Password { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public DomainId FirmContactId { get; set; }
+        public List<DomainId> ActsForIds { get; set; }
+        public string Locale { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 // Stands in for the core's models (ZalsaRen.InterAction.API.Core.Models) used by the server start-up and
 // sessions.
 using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Data;
 using ZalsaRen.InterAction.API.Transport.Requests;
 
 namespace ZalsaRen.InterAction.API.Core.Models
@@ -35,7 +36,65 @@ namespace ZalsaRen.InterAction.API.Core.Models
     public class UserModel
     {
         public DomainId Id { get; set; }
-
         public string AccountName { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public DomainId FirmContactId { get; set; }
+        public DomainId ContactCollectionId { get; set; }
+        public string Locale { get; set; }
+
+        public static UserModel From(UserAccount account)
+        {
+            return account == null ? null : new UserModel
+            {
+                Id = account.Id,
+                AccountName = account.AccountName,
+                FirstName = account.FirstName,
+                LastName = account.LastName,
+                FirmContactId = account.FirmContactId,
+                ContactCollectionId = account.Id,
+                Locale = account.Locale
+            };
+        }
+    }
+
+    public class UserSearchCriteriaModel
+    {
+        public UserSearchCriteriaModel()
+        {
+        }
+
+        public UserSearchCriteriaModel(UserSearchCriteriaData data)
+        {
+            Id = string.IsNullOrEmpty(data.Id) ? null : DomainId.Parse(data.Id);
+            AccountName = data.AccountName;
+            FirstName = data.FirstName;
+            LastName = data.LastName;
+            ContactId = string.IsNullOrEmpty(data.ContactId) ? null : DomainId.Parse(data.ContactId);
+            StartsWithSearch = data.StartsWithSearch ?? false;
+            IncludeProcessSpecificUsers = data.IncludeProcessSpecificUsers ?? false;
+        }
+
+        public DomainId Id { get; set; }
+        public string AccountName { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public DomainId ContactId { get; set; }
+        public bool StartsWithSearch { get; set; }
+        public bool IncludeProcessSpecificUsers { get; set; }
+    }
+
+    public class UserReturnOptionsModel
+    {
+        public UserReturnOptionsModel()
+        {
+        }
+
+        public UserReturnOptionsModel(UserReturnOptionsData data)
+        {
+            IncludeContact = data.IncludeContact ?? false;
+        }
+
+        public bool IncludeContact { get; set; }
     }
 }

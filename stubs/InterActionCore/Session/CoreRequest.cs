@@ -1,6 +1,7 @@
 // Stands in for the core's request context (ZalsaRen.InterAction.API.Core.CoreRequest): the session a
 // call runs under, its request id, and the directors of the core stand-in (see CoreDirectors).
 using System;
+using ZalsaRen.InterAction.API.Core.Controllers;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Models;
 
@@ -20,6 +21,7 @@ namespace ZalsaRen.InterAction.API.Core
             Session = session;
             RequestId = requestId;
             Directors = new CoreDirectors(this);
+            Controllers = new CoreControllers(this);
             m_CurrentInstance = this;
         }
 
@@ -34,6 +36,8 @@ namespace ZalsaRen.InterAction.API.Core
         public string RequestId { get; }
 
         public CoreDirectors Directors { get; }
+
+        public CoreControllers Controllers { get; }
 
         public UserModel User => Session?.User;
     }

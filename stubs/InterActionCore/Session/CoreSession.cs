@@ -35,41 +35,43 @@ namespace ZalsaRen.InterAction.API.Core
 
         public string AppServerVersion { get; set; }
 
-        public DomainId ProxyForUserId { get; private set; }
-
-        public UserModel User => Token != null ? new UserModel { Id = UserIDAsDomainId, AccountName = AccountName } : null;
+        public UserModel User => Token != null ? UserModel.From(CoreDataStore.FindUser(UserIDAsDomainId)) : null;
 
         public override void OpenSession(string userName, string password)
         {
-            Tuple<DomainId, string> account = FindAccount(userName);
-            if (account == null || account.Item2 != password)
+            UserAccount account = FindAccount(userName);
+            if (account == null || account.Password != password)
             {
                 HandleInvalidLogin("Invalid user name or password for '" + userName + "'.");
             }
-            Start(userName, account.Item1);
+            Start(account.AccountName, account.Id);
         }
 
         public void OpenSessionForKnownUser(string accountName)
         {
-            Tuple<DomainId, string> account = FindAccount(accountName);
+            UserAccount account = FindAccount(accountName);
             if (account == null)
             {
                 HandleInvalidLogin("No InterAction user for account '" + accountName + "'.");
             }
-            Start(accountName, account.Item1);
+            Start(account.AccountName, account.Id);
         }
 
         public void OpenSessionForKnownUser(DomainId userId)
         {
-            CoreDataStore.Load();
-            var account = CoreDataStore.Users.FirstOrDefault(u => u.Value.Item1 == userId);
-            Start(account.Key ?? userId.ToString(), userId);
+            UserAccount account = CoreDataStore.FindUser(userId);
+            Start(account != null ? account.AccountName : userId.ToString(), userId);
         }
 
+        /// <summary>Whether the signed-in user may act for the given user.</summary>
         public bool CanProxyFor(DomainId userId)
         {
-            return Token != null && CoreDataStore.Users.Values.Any(u => u.Item1 == userId);
+            UserAccount self = Token != null ? CoreDataStore.FindUser(ProxyForUserId ?? UserIDAsDomainId) : null;
+            return self != null && self.ActsForIds.Contains(userId);
         }
+
+        /// <summary>The user the session was opened for while it acts for another; null otherwise.</summary>
+        public DomainId ProxyForUserId { get; private set; }
 
         /// <summary>The session then acts as the given user.</summary>
         public void ProxyFor(DomainId userId)
@@ -78,18 +80,18 @@ namespace ZalsaRen.InterAction.API.Core
             {
                 throw new SimpleErrorCodeException(ErrorCode.InvalidProxyTarget);
             }
-            ProxyForUserId = UserIDAsDomainId;
+            ProxyForUserId = ProxyForUserId ?? UserIDAsDomainId;
             UserIDAsDomainId = userId;
-            AccountName = CoreDataStore.Users.First(u => u.Value.Item1 == userId).Key;
+            AccountName = CoreDataStore.FindUser(userId).AccountName;
         }
 
         /// <summary>Reads the signed-in account again, so changes to it take effect.</summary>
         public void Prepare()
         {
-            var account = CoreDataStore.Users.FirstOrDefault(u => u.Value.Item1 == UserIDAsDomainId);
-            if (account.Key != null)
+            UserAccount account = CoreDataStore.FindUser(UserIDAsDomainId);
+            if (account != null)
             {
-                AccountName = account.Key;
+                AccountName = account.AccountName;
             }
         }
 
@@ -109,10 +111,10 @@ namespace ZalsaRen.InterAction.API.Core
             throw new SimpleErrorCodeException(ErrorCode.AuthenticateInvalidLogin, new InterActionServerException(message));
         }
 
-        private static Tuple<DomainId, string> FindAccount(string accountName)
+        private static UserAccount FindAccount(string accountName)
         {
             CoreDataStore.Load();
-            Tuple<DomainId, string> account;
+            UserAccount account;
             return accountName != null && CoreDataStore.Users.TryGetValue(accountName.ToLowerInvariant(), out account) ? account : null;
         }
 

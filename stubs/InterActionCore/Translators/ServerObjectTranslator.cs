@@ -24,6 +24,27 @@ namespace ZalsaRen.InterAction.API.Core.Translators
             };
         }
 
+        public static UserData Translate(UserModel model)
+        {
+            return new UserData
+            {
+                Id = model.Id.ToString(),
+                AccountName = model.AccountName,
+                FirstName = model.FirstName,
+                LastName = model.LastName,
+                DisplayName = model.FirstName + " " + model.LastName,
+                FirmContactId = model.FirmContactId.DualId.IsEmpty() ? null : model.FirmContactId.ToString(),
+                ContactCollectionId = model.ContactCollectionId.ToString(),
+                UserLocale = model.Locale,
+                IsActive = true
+            };
+        }
+
+        public static List<UserData> TranslateToTransportList(List<UserModel> models)
+        {
+            return models.Select(Translate).ToList();
+        }
+
         public static ApplicationDefaultData Translate(ApplicationDefaultModel model)
         {
             return new ApplicationDefaultData { Id = model.Id.ToString(), Name = model.Name, DatabaseValue = model.DatabaseValue };
