@@ -45,6 +45,26 @@ namespace ZalsaRen.InterAction.API.Core.Translators
             return models.Select(Translate).ToList();
         }
 
+        public static GroupData Translate(GroupModel model)
+        {
+            return new GroupData { Id = model.Id.ToString(), Name = model.Name, EmailAddress = model.EmailAddress, IsActive = true, UserIds = model.UserIds.Select(id => id.ToString()).ToList() };
+        }
+
+        public static List<GroupData> TranslateToTransportList(List<GroupModel> models)
+        {
+            return models.Select(Translate).ToList();
+        }
+
+        public static UserDefaultData Translate(UserDefaultModel model)
+        {
+            return new UserDefaultData { UserId = model.UserId.ToString(), UserDefaultId = model.UserDefaultId.ToString(), Name = model.Name, Value = model.Value };
+        }
+
+        public static List<UserDefaultData> TranslateToTransportList(IList<UserDefaultModel> models)
+        {
+            return models.Select(Translate).ToList();
+        }
+
         public static ApplicationDefaultData Translate(ApplicationDefaultModel model)
         {
             return new ApplicationDefaultData { Id = model.Id.ToString(), Name = model.Name, DatabaseValue = model.DatabaseValue };
