@@ -1,0 +1,56 @@
+// Stands in for the core's reference-data translators (ZalsaRen.InterAction.API.Core.Translators): countries
+// with their states, states and languages to 008 transport objects.
+using System.Collections.Generic;
+using System.Linq;
+using ZalsaRen.InterAction.API.Core.Models;
+using ZalsaRen.InterAction.API.Transport.Objects;
+
+namespace ZalsaRen.InterAction.API.Core.Translators
+{
+    public class CountryTranslator
+    {
+        /// <summary>Country models to country transport objects (the type arguments name the two).</summary>
+        public List<TData> TranslateToTransportList<TModel, TData>(IEnumerable<TModel> models)
+        {
+            return models.Cast<CountryModel>().Select(ServerObjectTranslator.Translate).Cast<TData>().ToList();
+        }
+    }
+
+    public static partial class ServerObjectTranslator
+    {
+        public static CountryData Translate(CountryModel model)
+        {
+            return new CountryData
+            {
+                Id = model.Id.ToString(),
+                Name = model.Name,
+                ISOCode = model.ISOCode,
+                StateNomenclature = model.StateNomenclature,
+                PostalCodeNomenclature = model.PostalCodeNomenclature,
+                HasStates = model.HasStates,
+                States = model.States == null ? null : model.States.Select(Translate).ToList(),
+                IsActive = model.IsActive
+            };
+        }
+
+        public static StateData Translate(StateModel model)
+        {
+            return new StateData { Id = model.Id.ToString(), CountryId = model.CountryId.ToString(), Name = model.Name, Abbreviation = model.Abbreviation, IsActive = model.IsActive };
+        }
+
+        public static List<StateData> TranslateToTransportList(IList<StateModel> models)
+        {
+            return models.Select(Translate).ToList();
+        }
+
+        public static LanguageData Translate(LanguageModel model)
+        {
+            return new LanguageData { Id = model.Id.ToString(), ISOCode = model.ISOCode, EnglishName = model.EnglishName, LocalName = model.LocalName, IsActive = model.IsActive };
+        }
+
+        public static List<LanguageData> TranslateToTransportList(IList<LanguageModel> models)
+        {
+            return models.Select(Translate).ToList();
+        }
+    }
+}
