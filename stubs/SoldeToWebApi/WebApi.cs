@@ -135,6 +135,7 @@ namespace SoldeToWebApi
                 case "GetCompanyLocationAddressGraphicUrl":
                     return Found(store.Find("locations", Int(q, "locationId") ?? -1)?["AddressGraphicUrl"], "graphic");
                 case "GetCompanyLanguages":
+                    return Ok(store.List("languages").ToDictionary(l => (string)l["Id"], l => (string)l["Name"]));
                 case "GetMLanguages":
                     return Ok(store.List("languages"));
 
@@ -178,7 +179,10 @@ namespace SoldeToWebApi
 
                 // Settings and company data.
                 case "GetCompanySettings":
-                    return Ok(store.Object("settings"));
+                    {
+                        var byLanguage = store.Object("settings");
+                        return Found(byLanguage[q["languageId"] ?? "0"], "settings");
+                    }
                 case "GetCustomSetting":
                     return Found(store.Object("customSettings")[(q["customerCode"] ?? "") + "/" + q["settingName"]], "setting");
                 case "UpdateCustomSetting":
@@ -216,6 +220,7 @@ namespace SoldeToWebApi
                 case "GetSigningLinePreviews":
                     return Ok(SigningLines(q));
                 case "GetSigningLineHash":
+                    if (!SigningLines(q).HasValues) return Ok(null);
                     using (var sha = SHA1.Create())
                         return Ok(BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(SigningLines(q).ToString()))).Replace("-", ""));
                 case "GetHelpDownloadList":
@@ -243,10 +248,10 @@ namespace SoldeToWebApi
             return Ok(true);
         }
 
-        JArray SigningLines(NameValueCollection q)
+        /// <summary>Preview images (name to base64) of the language's signing lines.</summary>
+        JObject SigningLines(NameValueCollection q)
         {
-            var byLanguage = store.Object("signingLines");
-            return (byLanguage[q["languageId"] ?? "0"] ?? byLanguage["0"]) as JArray ?? new JArray();
+            return store.Object("signingLines")[q["languageId"] ?? "0"] as JObject ?? new JObject();
         }
 
         /// <summary>The first file of a multipart/form-data body, and its file name.</summary>
