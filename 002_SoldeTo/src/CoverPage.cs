@@ -1,4 +1,3 @@
-using SoldeTo.PowerTyping;
 using Microsoft.Office.Interop.Word;
 using System.Runtime.InteropServices.WindowsRuntime;
 

@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace SoldeTo
 {
-	public class RunInHeadingDefinition : INotifyPropertyChanged
+	public abstract partial class RunInHeadingDefinition : INotifyPropertyChanged
 	{
 		private bool isChanged = false;
 		private string font;
@@ -156,6 +156,6 @@ namespace SoldeTo
 		public int OutlineLevel { get; set; }
 
 		[JsonIgnore]
-		private RunInHeadingDefinition BaseStyle { get => this.baseStyle; set => this.baseStyle = value; }
+		protected RunInHeadingDefinition BaseStyle { get => this.baseStyle; set => this.baseStyle = value; }
 	}
 }

@@ -5,6 +5,7 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Threading;
+using SoldeTo.Util;
 
 namespace SoldeTo
 {

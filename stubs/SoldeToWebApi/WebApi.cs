@@ -86,7 +86,7 @@ namespace SoldeToWebApi
                         return r;
                     }).Where(x => x["FirstName"] != null));
                 case "SetFavouriteAuthorACompany":
-                    return SetFavourite(q, "ACompanyId", "aCompanyId");
+                    return SetFavourite(q, "CurrentACompanyId", "aCompanyId");
                 case "SetFavouriteAuthorOfficeLocation":
                     return SetFavourite(q, "OfficeLocationId", "locationId");
                 case "SetFavouriteAuthorLanguage":
@@ -127,13 +127,16 @@ namespace SoldeToWebApi
                 case "GetACompanies":
                     return Ok(store.List("companies").Select(c => new JObject { ["Id"] = c["Id"], ["Name"] = c["Name"], ["IsDefault"] = c["IsDefault"] ?? false }));
                 case "GetACompany":
-                    return Found(store.Find("companies", Int(q, "aCompanyId") ?? -1), "company");
+                    return Found(store.Find("companies", Int(q, "id") ?? -1), "company");
                 case "GetAddress":
-                    return Found(store.Find("locations", Int(q, "locationId") ?? -1), "location");
+                    return Found(store.Find("locations", Int(q, "id") ?? -1), "location");
                 case "GetAddresses":
                     return Ok(store.List("locations").Where(l => Matches(l, "Type", Int(q, "type"))));
-                case "GetCompanyLocationAddressGraphicUrl":
-                    return Found(store.Find("locations", Int(q, "locationId") ?? -1)?["AddressGraphicUrl"], "graphic");
+                case "GetCompanyLocationAddressGraphic":
+                    {
+                        var graphic = (string)store.Find("locations", Int(q, "locationId") ?? -1)?["AddressGraphic"];
+                        return graphic == null ? Fail(404, "graphic not found") : new Reply(200, Convert.FromBase64String(graphic));
+                    }
                 case "GetCompanyLanguages":
                     return Ok(store.List("languages").ToDictionary(l => (string)l["Id"], l => (string)l["Name"]));
                 case "GetMLanguages":
@@ -232,8 +235,56 @@ namespace SoldeToWebApi
                     }
                 case "GetHelpVideos":
                     return Ok(store.Object("helpVideos"));
+                case "PreCache":
+                    return PreCache(q);
             }
             return Fail(404, "unknown method " + method);
+        }
+
+        /// <summary>
+        /// The answers of a method for every stored item, as the offline cache keeps them
+        /// (MethodWebserviceResponses), keyed by the parameters the add-in sends for each.
+        /// </summary>
+        Reply PreCache(NameValueCollection q)
+        {
+            string method = q["method"];
+            string authKey = q["authKey"] ?? "";
+            var responses = new JArray();
+            void Add(params string[] keyValues)
+            {
+                var query = new NameValueCollection { ["authKey"] = authKey };
+                var parameters = new JArray(new JObject { ["Key"] = "authKey", ["Value"] = authKey });
+                for (int i = 0; i + 1 < keyValues.Length; i += 2)
+                {
+                    query[keyValues[i]] = keyValues[i + 1];
+                    parameters.Add(new JObject { ["Key"] = keyValues[i], ["Value"] = keyValues[i + 1] });
+                }
+                var reply = Call(method, query, new byte[0]);
+                if (reply.Status == 200 && reply.Body is JObject body)
+                    responses.Add(new JObject { ["MethodName"] = method, ["Parameters"] = parameters, ["Content"] = body.ToString(Newtonsoft.Json.Formatting.None) });
+            }
+            switch (method)
+            {
+                case "GetAuthor":
+                    foreach (var a in store.List("authors")) Add("authorId", (string)a["Id"]);
+                    break;
+                case "GetAuthorLocations":
+                    foreach (var a in store.List("authors")) Add("authorId", (string)a["Id"]);
+                    break;
+                case "GetAddress":
+                    foreach (var l in store.List("locations")) Add("id", (string)l["Id"], "languageId", "0");
+                    break;
+                case "GetACompany":
+                    foreach (var c in store.List("companies")) Add("id", (string)c["Id"], "languageId", "0");
+                    break;
+                case "GetAuthors":
+                    Add("type", "0");
+                    break;
+                case "GetAddresses":
+                    foreach (var type in store.List("locations").Select(l => (string)l["Type"]).Where(t => t != null).Distinct()) Add("type", type);
+                    break;
+            }
+            return Ok(new JObject { ["MethodName"] = method, ["Responses"] = responses });
         }
 
         static string FullName(JObject a) => string.Join(" ", new[] { (string)a["FirstName"], (string)a["LastName"] }.Where(x => !string.IsNullOrEmpty(x)));

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.ComponentModel;
 using System.Windows.Data;
 using System.Collections;
-using SoldeTo.Common.Helpers;
 using System.Runtime.CompilerServices;
 using SoldeTo.Common.Models;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
-using Gma.System.MouseKeyHook;
 using SoldeTo.Common;
-using SoldeTo.Common.Google.Analytics;
 using SoldeTo.Common.OfflineMode;
 using Microsoft.Office.Interop.Word;
 using RestSharp;

@@ -6,7 +6,7 @@ namespace SoldeTo.Common.DTOs
     /// An author as the web API returns it, with contact details and the company worked out for
     /// the document.
     /// </summary>
-    public class AuthorWithPathsDTO
+    public partial class AuthorWithPathsDTO
     {
         public int Id { get; set; }
         public string FirstName { get; set; }

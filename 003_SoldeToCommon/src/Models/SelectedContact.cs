@@ -6,7 +6,7 @@ namespace SoldeTo.Common.Models
     /// <summary>
     /// A contact picked as a recipient.
     /// </summary>
-    public class SelectedContact
+    public partial class SelectedContact
     {
         public string DispayName { get; set; }
         public string City { get; set; }

@@ -16,7 +16,7 @@ namespace SoldeTo
     /// WebserviceCall, so its answer is cached for offline use. Calls for the user carry the auth
     /// key the sign-in stored.
     /// </summary>
-    public static class AdminPanelWebApi
+    public static partial class AdminPanelWebApi
     {
         private const string AUTH_KEY_REG_VALUE = "AuthKey";
 
@@ -36,9 +36,8 @@ namespace SoldeTo
         private static T Get<T>(string methodName, List<WSParameter> parameters)
         {
             var call = new WebserviceCall(methodName, parameters);
-            call.Execute();
-            var content = call.Response?.Content?.ToString();
-            return string.IsNullOrWhiteSpace(content) ? default(T) : JsonConvert.DeserializeObject<T>(content);
+            call.Execute(useApiResponse: true);
+            return DataAs<T>(call.Response?.ContentAsApiResponseDTO);
         }
 
         public static Dictionary<int, Dictionary<int, string>> DownLoadTranslations()
@@ -66,8 +65,8 @@ namespace SoldeTo
                 return null;
             }
             var call = new WebserviceCall("AssureLogin", WithAuthKey(new WSParameter("operationType", ((int)operation).ToString())));
-            var response = call.ExecuteOnlineOnly();
-            return response != null && response.StatusCode == HttpStatusCode.OK && int.TryParse(response.Content, out int userId) ? userId : (int?)null;
+            call.ExecuteOnlineOnly(useApiResponse: true);
+            return DataAs<int?>(call.Response?.ContentAsApiResponseDTO);
         }
 
         public static void PreCacheSimpleWebMethod(string methodName, bool useByteArr = false, bool useApiResponse = false, bool withoutParameters = false)
@@ -83,8 +82,8 @@ namespace SoldeTo
         public static string PreCacheWebMethod(string methodName, DateTime? lastUpdate)
         {
             var call = new WebserviceCall("PreCache", WithAuthKey(new WSParameter("method", methodName), new WSParameter("lastUpdate", lastUpdate?.ToString("o") ?? "")));
-            var response = call.ExecuteOnlineOnly();
-            return response != null && response.StatusCode == HttpStatusCode.OK ? response.Content : null;
+            call.ExecuteOnlineOnly(useApiResponse: true);
+            return DataAs<Newtonsoft.Json.Linq.JToken>(call.Response?.ContentAsApiResponseDTO)?.ToString();
         }
 
         public static AuthorWithPathsDTO GetCurrentAuthor()
@@ -107,7 +106,7 @@ namespace SoldeTo
             return Get<Dictionary<int, int?>>("GetUserLicenseCompaniesFromAuthorIds", WithAuthKey(new WSParameter("authorIds", string.Join(",", authorIds))));
         }
 
-        public static ACompanyWithPathsDTO GetCompanyDetails(int companyId, MsoLanguageID languageId)
+        public static ACompanyWithPathsDTO GetCompanyDetails(int companyId, MsoLanguageID languageId = MsoLanguageID.msoLanguageIDNone)
         {
             return Get<ACompanyWithPathsDTO>("GetACompany", WithAuthKey(new WSParameter("id", companyId.ToString()), new WSParameter("languageId", ((int)languageId).ToString())));
         }

@@ -6,7 +6,7 @@ using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class Application
+    public partial class Application
     {
         private readonly Dictionary<Document, Window> windows = new Dictionary<Document, Window>();
         internal int DocumentCounter;
@@ -43,7 +43,7 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    public class Window
+    public partial class Window
     {
         internal Window(Document document) { Document = document; }
         public Document Document { get; }

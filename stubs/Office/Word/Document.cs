@@ -11,7 +11,7 @@ using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class Document
+    public partial class Document
     {
         internal readonly Story Main;
         internal readonly List<Bookmark> BookmarkList = new List<Bookmark>();
@@ -116,6 +116,7 @@ namespace Microsoft.Office.Interop.Word
             int before = Main.Chars.ToString(0, at.Start).Count(c => c == Story.SectionBreak);
             at.Text = Story.SectionBreak.ToString();
             AddSectionObject(before + 1);
+            SectionObjects[before + 1].PageSetup.SectionStart = type == WdBreakType.wdSectionBreakContinuous ? WdSectionStart.wdSectionContinuous : WdSectionStart.wdSectionNewPage;
         }
 
         public WdProtectionType ProtectionType => protection;

@@ -8,7 +8,7 @@ using System.Xml.Linq;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class Range : StyleHolder
+    public partial class Range : StyleHolder
     {
         internal readonly Span Span;
         internal Story Story => Span.Story;

@@ -97,7 +97,7 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    public class PageSetup
+    public partial class PageSetup
     {
         public int DifferentFirstPageHeaderFooter { get; set; }
         public int OddAndEvenPagesHeaderFooter { get; set; }

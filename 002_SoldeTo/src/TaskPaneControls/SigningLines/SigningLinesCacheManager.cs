@@ -1,6 +1,4 @@
-using SoldeTo.Common.AdminPanel;
 using SoldeTo.Common.OfflineMode;
-using SoldeTo.LetterControl.UtilityCode.AdminPanelHelpers;
 using Microsoft.Office.Core;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -6,15 +6,6 @@ using System.Windows;
 
 namespace SoldeTo.Windows.RunInHeading
 {
-    public class RunInHeadingsFilter
-    {
-        public ShowStylesEnum ShowStyles { get; set; }
-        public bool NumberedStyles { get; set; }
-        public bool AllLevels { get; set; }
-        public KeyValuePair<int, int> LevelsRange { get; set; }
-        public bool BodyTextStyles { get; set; }
-    }
-
     public class StyleSeparatorRunInHeadingDefinition : RunInHeadingDefinition
     {
         private bool isSelected = false;

@@ -1,0 +1,23 @@
+namespace SoldeTo
+{
+    /// <summary>
+    /// The add-in object as the shared code reaches it: the running instance and its Word
+    /// application.
+    /// </summary>
+    public partial class ThisAddIn
+    {
+        public static ThisAddIn Instance { get; set; }
+
+        public Microsoft.Office.Interop.Word.Application Application { get; set; }
+
+        /// <summary>
+        /// Word's build number ("14..." is Word 2010).
+        /// </summary>
+        public string Build => Application.Build;
+    }
+
+    internal partial class Globals
+    {
+        internal static ThisAddIn ThisAddIn => SoldeTo.ThisAddIn.Instance;
+    }
+}
