@@ -6,15 +6,8 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Win32;
 using SoldeTo.Common.Language;
-using SoldeTo.Common.DebugLogger;
 using SoldeTo.DataSource;
-using SoldeTo.DataSource.DataSourceDB;
-using SoldeTo.FilesClass;
-using SoldeTo.IniParser;
-using SoldeTo.LicenseGenerator;
-using SoldeTo.MultiPrinting;
 using SoldeTo.Util;
-using SoldeTo.Util.SequentialNumbering;
 using LordeTro.RemoteConnectorV2;
 using Window = System.Windows.Window;
 
@@ -250,7 +243,7 @@ namespace SoldeTo
 
             // Both conditions must hold. The ID check runs first, so DataSourceManager is read
             // only when the control is not already hidden.
-            return GetVisible(control.Id) && (DataSourceManager.DataSourceType != DataSources.None);
+            return GetVisible(control.Id) && (DataSourceManager.DataSourceType != Common.DataSourceType.None);
         }
 
 
@@ -259,7 +252,10 @@ namespace SoldeTo
         /// paragraph and indent buttons. Each label is looked up by a numeric translation key, with
         /// an English fallback text passed alongside.
         /// </summary>
-        public string GetLabel(IRibbonControl control)
+        /// <summary>
+        /// The screen tip of a control: its name with the keyboard shortcut where it has one.
+        /// </summary>
+        public string GetScreentip(IRibbonControl control)
         {
             // Check for null instance or startup not complete
             if (ThisAddIn.Instance == null || !ThisAddIn.Instance.startupCompleted)

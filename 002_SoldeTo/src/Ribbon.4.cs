@@ -6,14 +6,9 @@ using System.Xml;
 using System.Xml.Linq;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using SoldeTo.AuthorsManagement;
 
-using Velviren.CMSCustomization;
 using System.Globalization;
-using SoldeTo.DocumentAssembly;
 using SoldeTo.Common.Language;
-using SoldeTo.Common.Settings;
-using SoldeTo.Common.Authors;
 using SoldeTo.Util;
 using DocumentFormat.OpenXml;
 using System.Windows;
@@ -21,22 +16,12 @@ using Microsoft.Win32;
 using DocumentFormat.OpenXml.Packaging;
 using System.Drawing;
 using DocumentFormat.OpenXml.Wordprocessing;
-using SoldeTo.Common.Styles;
 using SoldeTo.DataSource;
-using Microsoft.Xaml.Behaviors.Core;
-using LordeTro.RemoteConnector.Encryption;
-using LordeTro.RemoteConnector.Request;
-using SoldeTo.MultiPrint;
-using LordeTro.RemoteConnector.Response;
 using LordeTro.RemoteConnector;
-using SoldeTo.CommonRibbon;
-using SoldeTo.FormatReveal;
 using System.Web;
 using System.Xml.Serialization;
 using SoldeTo.MultiLanguage;
-using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using LordeTro.RemoteConnectorV2;
-using SoldeTo.WordXMLViewer;
 
 namespace SoldeTo
 {

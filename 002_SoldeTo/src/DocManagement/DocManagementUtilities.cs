@@ -491,7 +491,7 @@ namespace SoldeTo.DocManagement
         /// Returns null, and logs why, while the connector or its plug-in is not ready. Callers
         /// then get null results instead of an exception.
         /// </summary>
-        private LordeTro.RemoteConnectorV2.IWordLXPlugInWrapperV2 Plugin
+        private LordeTro.RemoteConnectorV2.ILordeTroPlugInWrapperV2 Plugin
         {
             get
             {

@@ -1,7 +1,6 @@
 using SoldeTo.Settings;
 using Newtonsoft.Json;
 using System;
-using System.Text.Json.Nodes;
 
 namespace SoldeTo.DocManagement
 {

@@ -1,8 +1,6 @@
 using SoldeTo.Common;
 using SoldeTo.Common.DTOs;
 using SoldeTo.Common.Models;
-using SoldeTo.Debugging;
-using SoldeTo.Draft.TaskpaneUserControlWPF;
 using SoldeTo.MultiLanguage;
 using SoldeTo.TaskPaneControls.WordDa;
 using SoldeTo.Util;

@@ -1,12 +1,7 @@
-using Velviren.GlobalSettings.Core;
 using SoldeTo.Common;
 using SoldeTo.Ribbon;
 using SoldeTo.TaskPaneControls;
-using SoldeTo.TaskPaneControls.MatterDocument;
-using SoldeTo.TaskPaneControls.UploadDocument;
 using SoldeTo.TaskPaneControls.WordDa;
-using SoldeTo.TaskPaneUserControls;
-using SoldeTo.UserControls;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Tools;
 using RestSharp;
@@ -27,7 +22,6 @@ using WLX = LordeTro.RemoteConnector;
 using WLXv2 = LordeTro.RemoteConnectorV2;
 using Window = Microsoft.Office.Interop.Word.Window;
 using static SoldeTo.Common.BaseUtils;
-using SoldeTo.TaskPaneControls.WordDa.TemplateFields;
 
 namespace SoldeTo.Util
 {

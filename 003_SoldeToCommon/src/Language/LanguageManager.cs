@@ -67,7 +67,7 @@ namespace SoldeTo.Common.Language
             return currentLanguage.Value;
         }
 
-        public static string GetTranslation(int id, string defaultValue)
+        public static string GetTranslation(int id, string defaultValue = null)
         {
             if (Translations != null)
             {

@@ -1,0 +1,9 @@
+namespace SoldeTo.Util
+{
+    /// <summary>
+    /// An entry of a ribbon style menu: a style button or a separator.
+    /// </summary>
+    public interface ICustomStyle
+    {
+    }
+}
