@@ -7,6 +7,8 @@ namespace SoldeTo
     {
         OutlookOnly,
         OutlookAndInterAction,
-        InterActionOnly
+        InterActionOnly,
+        Default = OutlookOnly,
+        Outlook = OutlookOnly
     }
 }
