@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Office.Core;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SoldeTo.Common;
 using SoldeTo.Common.DTOs;
@@ -54,6 +55,25 @@ namespace SoldeTo
             return response != null && response.StatusCode == 200 && response.Data != null
                 ? JToken.FromObject(response.Data).ToObject<T>()
                 : default(T);
+        }
+
+        /// <summary>
+        /// An answer's JSON read as T. The web API wraps its answers as {StatusCode, Message, Data}:
+        /// then Data is read, and only with status 200; other JSON is read as it stands.
+        /// </summary>
+        private static T FromContent<T>(object content)
+        {
+            string text = content as string ?? (content == null ? null : JsonConvert.SerializeObject(content));
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                return default(T);
+            }
+            JToken token = JToken.Parse(text);
+            if (token is JObject envelope && envelope["StatusCode"] != null && envelope.Property("Data") != null)
+            {
+                return DataAs<T>(envelope.ToObject<ApiResponseDTO>());
+            }
+            return token.ToObject<T>();
         }
 
         private static T ReadWebApi<T>(string methodName, params string[] keyValues)

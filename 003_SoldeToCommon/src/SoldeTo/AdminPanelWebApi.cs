@@ -36,8 +36,8 @@ namespace SoldeTo
         private static T Get<T>(string methodName, List<WSParameter> parameters)
         {
             var call = new WebserviceCall(methodName, parameters);
-            call.Execute(useApiResponse: true);
-            return DataAs<T>(call.Response?.ContentAsApiResponseDTO);
+            call.Execute();
+            return FromContent<T>(call.Response?.Content);
         }
 
         public static Dictionary<int, Dictionary<int, string>> DownLoadTranslations()
@@ -65,8 +65,8 @@ namespace SoldeTo
                 return null;
             }
             var call = new WebserviceCall("AssureLogin", WithAuthKey(new WSParameter("operationType", ((int)operation).ToString())));
-            call.ExecuteOnlineOnly(useApiResponse: true);
-            return DataAs<int?>(call.Response?.ContentAsApiResponseDTO);
+            call.ExecuteOnlineOnly();
+            return FromContent<int?>(call.Response?.Content);
         }
 
         public static void PreCacheSimpleWebMethod(string methodName, bool useByteArr = false, bool useApiResponse = false, bool withoutParameters = false)
@@ -82,8 +82,8 @@ namespace SoldeTo
         public static string PreCacheWebMethod(string methodName, DateTime? lastUpdate)
         {
             var call = new WebserviceCall("PreCache", WithAuthKey(new WSParameter("method", methodName), new WSParameter("lastUpdate", lastUpdate?.ToString("o") ?? "")));
-            call.ExecuteOnlineOnly(useApiResponse: true);
-            return DataAs<Newtonsoft.Json.Linq.JToken>(call.Response?.ContentAsApiResponseDTO)?.ToString();
+            call.ExecuteOnlineOnly();
+            return FromContent<Newtonsoft.Json.Linq.JToken>(call.Response?.Content)?.ToString();
         }
 
         public static AuthorWithPathsDTO GetCurrentAuthor()
