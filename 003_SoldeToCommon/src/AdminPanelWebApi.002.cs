@@ -39,14 +39,14 @@ namespace SoldeTo
         private static ApiResponseDTO ReadWebApi(string methodName, bool useCaching, params string[] keyValues)
         {
             var call = new WebserviceCall(methodName, WebApiParameters(keyValues));
-            call.Execute(useApiResponse: true, useCaching: useCaching);
+            call.Execute(useCaching: useCaching);
             return call.Response?.ContentAsApiResponseDTO;
         }
 
         private static ApiResponseDTO SendWebApi(string methodName, params string[] keyValues)
         {
             var call = new WebserviceCall(methodName, WebApiParameters(keyValues));
-            call.ExecuteOnlineOnly(useApiResponse: true);
+            call.ExecuteOnlineOnly();
             return call.Response?.ContentAsApiResponseDTO;
         }
 
@@ -78,7 +78,9 @@ namespace SoldeTo
 
         private static T ReadWebApi<T>(string methodName, params string[] keyValues)
         {
-            return DataAs<T>(ReadWebApi(methodName, true, keyValues));
+            var call = new WebserviceCall(methodName, WebApiParameters(keyValues));
+            call.Execute();
+            return FromContent<T>(call.Response?.Content);
         }
 
         private static byte[] DownloadWebApi(string methodName, params string[] keyValues)
