@@ -226,7 +226,7 @@ namespace SoldeTo
             CurrentPrinterName = input.SpecialPrinterSettings.AddressLabelPrinter;
             input.SpecialPrinterSettings.AddressLabelBin = TranslateBin(input.SpecialPrinterSettings.AddressLabelBin);
 
-            CurrentPrinterName = input.SpecialPrinterSettings.FileCopyBin;
+            CurrentPrinterName = input.SpecialPrinterSettings.FileCopyPrinter;
             input.SpecialPrinterSettings.FileCopyBin = TranslateBin(input.SpecialPrinterSettings.FileCopyBin);
 
             CurrentPrinterName = input.SpecialPrinterSettings.LegalPrinter;

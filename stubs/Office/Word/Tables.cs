@@ -128,7 +128,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() { for (int i = 1; i <= Count; i++) yield return this[i]; }
     }
 
-    public class Row
+    public partial class Row
     {
         private readonly Table table;
         internal Row(Table table, int index) { this.table = table; Index = index; }
@@ -178,7 +178,7 @@ namespace Microsoft.Office.Interop.Word
         public float TopPadding { get => (float)span.Story.Get(span.End - 1, "c.TopPadding", 0f); set => span.Story.Fmt[span.End - 1]["c.TopPadding"] = value; }
     }
 
-    public class Borders
+    public partial class Borders
     {
         private readonly Action<int> set; private readonly Func<int> get;
         internal Borders(Action<int> set, Func<int> get) { this.set = set; this.get = get; }
