@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Office.Interop.Word;
 using SoldeTo;
+using SoldeTo.Util;
 
 namespace SoldeTo.Windows.RunInHeading
 {
