@@ -1223,7 +1223,7 @@ namespace SoldeTo.DataSource
 
         private static bool IsCompany(int lawyerEntityId)
         {
-            var dtCompany = SoldeTo.Common.DataSourceManager.GetData("Entities", string.Format("EN_Key = {0}", lawyerEntityId), "EN_Is_Company");
+            var dtCompany = SoldeTo.DataSource.DataSourceManager.GetData("Entities", string.Format("EN_Key = {0}", lawyerEntityId), "EN_Is_Company");
             if (dtCompany.Rows.Count > 0)
             {
                 bool isCompany;
@@ -1297,7 +1297,7 @@ namespace SoldeTo.DataSource
         {
             // The NULL columns keep the positions the same as the address queries, so readers can
             // use fixed indexes.
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Entities as Company",
                         $"Lawyer.EN_Key = {lawyerEntityId}",
                         "Lawyer.EN_Name_First, Lawyer.EN_Name_Middle, Lawyer.EN_Name_Last, Lawyer.EN_LSN," +
@@ -1311,7 +1311,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetCompanyInfoWithoutAddress(int companyEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Entities as Company",
                         $"Company.EN_Key = {companyEntityId}",
                         "NULL, NULL, NULL, NULL," +
@@ -1324,7 +1324,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetLawyerInfoFromMailingAddress(int lawyerEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Addresses",
                         $"Lawyer.EN_Key = {lawyerEntityId}",
                         "Lawyer.EN_Name_First, Lawyer.EN_Name_Middle, Lawyer.EN_Name_Last, Lawyer.EN_LSN," +
@@ -1340,7 +1340,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetCompanyInfoFromMailingAddress(int companyEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Addresses",
                         $"Company.EN_Key = {companyEntityId}",
                         "NULL, NULL, NULL, NULL," +
@@ -1354,7 +1354,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetLawyerInfoFromCompanyAddress(int lawyerEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Addresses",
                         $"Lawyer.EN_Key = {lawyerEntityId}",
                         "Lawyer.EN_Name_First, Lawyer.EN_Name_Middle, Lawyer.EN_Name_Last, Lawyer.EN_LSN," +
@@ -1367,7 +1367,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetLawyerInfoFromAddressXref(int lawyerEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Addresses",
                         $"Lawyer.EN_Key = {lawyerEntityId}",
                         "Lawyer.EN_Name_First, Lawyer.EN_Name_Middle, Lawyer.EN_Name_Last, Lawyer.EN_LSN," +
@@ -1382,7 +1382,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetCompanyInfoFromAddressXref(int companyEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Addresses",
                         $"Company.EN_Key = {companyEntityId}",
                         "NULL, NULL, NULL, NULL," +

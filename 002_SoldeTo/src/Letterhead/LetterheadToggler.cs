@@ -11,10 +11,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Common = SoldeTo.Common.General;
 
 namespace SoldeTo.Letterhead
 {
+    using Common = SoldeTo.Common.General;
+
     /// <summary>
     /// Adds or removes the "LX-LETTERHEAD" rich-text content controls in page headers and keeps the
     /// "LX-LETTERHEAD-ON" property and the PaperType variables in step with them.
