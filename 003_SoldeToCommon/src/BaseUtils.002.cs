@@ -7,6 +7,11 @@ namespace SoldeTo.Common
     public static partial class BaseUtils
     {
         /// <summary>
+        /// Passed by reference for Word's optional arguments left out.
+        /// </summary>
+        public static object InvokeMissing = System.Type.Missing;
+
+        /// <summary>
         /// The names of the letter's recipients (those added in the pane, else the To list), for
         /// follow-up tasks and appointments.
         /// </summary>

@@ -66,13 +66,16 @@ namespace SoldeTo.DataSource
             string joinCondition3 = null,
             string joinTable4 = null,
             string joinCondition4 = null,
-            Dictionary<string, string> parameters = null,
+            Dictionary<string, string> nonSqlParams = null,
             bool join4left = false,
             bool noCache = false,
-            bool join2left = false)
+            bool join2left = false,
+            bool countCommand = false)
         {
+            // nonSqlParams are bound as SQL parameters (@name). countCommand has no meaning for the
+            // MySQL connector.
             return Connector?.GetData(table, condition, columns, joinTable, joinCondition, joinTable2, joinCondition2,
-                joinTable3, joinCondition3, joinTable4, joinCondition4, parameters, join4left, noCache, join2left);
+                joinTable3, joinCondition3, joinTable4, joinCondition4, nonSqlParams, join4left, noCache, join2left);
         }
 
         public static void StartCaching()

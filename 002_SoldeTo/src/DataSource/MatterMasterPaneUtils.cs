@@ -26,6 +26,7 @@ namespace SoldeTo.DataSource
         public const string DELLINEIFNOVALUE_SWITCH = @"<\DelLineIfNoValue>";
         public const string OTHER_LAWYERS_FIELD = @"«name, address of other lawyers»";
         private const string SIGNING_LINE_STYLE = "SignOP";
+        private static object missing = Type.Missing;
 
         public static Word.Document document;
 
@@ -288,7 +289,7 @@ namespace SoldeTo.DataSource
                                 }
                                 // The document property records that the row was expanded. The
                                 // ribbon is refreshed so its controls reflect this.
-                                DocumentPropertyUtil.SaveShortProperty("LX-INFORM-ROWEXPANDED", "True", doc:document);
+                                DocumentPropertyUtil.SaveShortProperty("LX-INFORM-ROWEXPANDED", "True", fromDocument: document);
                                 ThisAddIn.Instance.Ribbon.Invalidate();
                             }
                         }
@@ -2917,7 +2918,7 @@ namespace SoldeTo.DataSource
                                     Name = GetEntityFullName(row, 0, 1, 2, 3, 4, 5);
                                     namesList.Add(Name);
                                 }
-                                cc.UpdateContentControl(global::Extenders.SpaceIfEmpty(ConcatenateAllNames(namesList)));
+                                cc.UpdateContentControl(global::SoldeTo.Common.Extenders.SpaceIfEmpty(ConcatenateAllNames(namesList)));
                             }
                             break;
                         case "iscompany":
@@ -3324,7 +3325,7 @@ namespace SoldeTo.DataSource
                 // again. The copies carry their own controls, which are not in the caller's list.
                 int start = erb.Range.Start;
                 int end = medistRange.End;
-                foreach (Word.ContentControl cc in erb.Range.Document.Range(ref start, ref end).ContentControls)
+                foreach (Word.ContentControl cc in erb.Range.Document.Range(start, end).ContentControls)
                 {
                     medistCCs.Add(cc);
                 }

@@ -3,7 +3,7 @@ namespace SoldeTo.Common.DTOs
     /// <summary>
     /// Court-form options of a document.
     /// </summary>
-    public class InformOptions
+    public partial class InformOptions
     {
     }
 }
