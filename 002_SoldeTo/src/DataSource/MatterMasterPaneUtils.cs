@@ -26,6 +26,7 @@ namespace SoldeTo.DataSource
         public const string DELLINEIFNOVALUE_SWITCH = @"<\DelLineIfNoValue>";
         public const string OTHER_LAWYERS_FIELD = @"«name, address of other lawyers»";
         private const string SIGNING_LINE_STYLE = "SignOP";
+        private static object missing = Type.Missing;
 
         public static Word.Document document;
 
@@ -288,7 +289,7 @@ namespace SoldeTo.DataSource
                                 }
                                 // The document property records that the row was expanded. The
                                 // ribbon is refreshed so its controls reflect this.
-                                DocumentPropertyUtil.SaveShortProperty("LX-INFORM-ROWEXPANDED", "True", doc:document);
+                                DocumentPropertyUtil.SaveShortProperty("LX-INFORM-ROWEXPANDED", "True", fromDocument: document);
                                 ThisAddIn.Instance.Ribbon.Invalidate();
                             }
                         }
@@ -1223,7 +1224,7 @@ namespace SoldeTo.DataSource
 
         private static bool IsCompany(int lawyerEntityId)
         {
-            var dtCompany = SoldeTo.Common.DataSourceManager.GetData("Entities", string.Format("EN_Key = {0}", lawyerEntityId), "EN_Is_Company");
+            var dtCompany = SoldeTo.DataSource.DataSourceManager.GetData("Entities", string.Format("EN_Key = {0}", lawyerEntityId), "EN_Is_Company");
             if (dtCompany.Rows.Count > 0)
             {
                 bool isCompany;
@@ -1297,7 +1298,7 @@ namespace SoldeTo.DataSource
         {
             // The NULL columns keep the positions the same as the address queries, so readers can
             // use fixed indexes.
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Entities as Company",
                         $"Lawyer.EN_Key = {lawyerEntityId}",
                         "Lawyer.EN_Name_First, Lawyer.EN_Name_Middle, Lawyer.EN_Name_Last, Lawyer.EN_LSN," +
@@ -1311,7 +1312,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetCompanyInfoWithoutAddress(int companyEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Entities as Company",
                         $"Company.EN_Key = {companyEntityId}",
                         "NULL, NULL, NULL, NULL," +
@@ -1324,7 +1325,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetLawyerInfoFromMailingAddress(int lawyerEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Addresses",
                         $"Lawyer.EN_Key = {lawyerEntityId}",
                         "Lawyer.EN_Name_First, Lawyer.EN_Name_Middle, Lawyer.EN_Name_Last, Lawyer.EN_LSN," +
@@ -1340,7 +1341,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetCompanyInfoFromMailingAddress(int companyEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Addresses",
                         $"Company.EN_Key = {companyEntityId}",
                         "NULL, NULL, NULL, NULL," +
@@ -1354,7 +1355,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetLawyerInfoFromCompanyAddress(int lawyerEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Addresses",
                         $"Lawyer.EN_Key = {lawyerEntityId}",
                         "Lawyer.EN_Name_First, Lawyer.EN_Name_Middle, Lawyer.EN_Name_Last, Lawyer.EN_LSN," +
@@ -1367,7 +1368,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetLawyerInfoFromAddressXref(int lawyerEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Addresses",
                         $"Lawyer.EN_Key = {lawyerEntityId}",
                         "Lawyer.EN_Name_First, Lawyer.EN_Name_Middle, Lawyer.EN_Name_Last, Lawyer.EN_LSN," +
@@ -1382,7 +1383,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetCompanyInfoFromAddressXref(int companyEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return SoldeTo.DataSource.DataSourceManager.GetData(
                         "Addresses",
                         $"Company.EN_Key = {companyEntityId}",
                         "NULL, NULL, NULL, NULL," +
@@ -2917,7 +2918,7 @@ namespace SoldeTo.DataSource
                                     Name = GetEntityFullName(row, 0, 1, 2, 3, 4, 5);
                                     namesList.Add(Name);
                                 }
-                                cc.UpdateContentControl(global::Extenders.SpaceIfEmpty(ConcatenateAllNames(namesList)));
+                                cc.UpdateContentControl(global::SoldeTo.Common.Extenders.SpaceIfEmpty(ConcatenateAllNames(namesList)));
                             }
                             break;
                         case "iscompany":
@@ -3324,7 +3325,7 @@ namespace SoldeTo.DataSource
                 // again. The copies carry their own controls, which are not in the caller's list.
                 int start = erb.Range.Start;
                 int end = medistRange.End;
-                foreach (Word.ContentControl cc in erb.Range.Document.Range(ref start, ref end).ContentControls)
+                foreach (Word.ContentControl cc in erb.Range.Document.Range(start, end).ContentControls)
                 {
                     medistCCs.Add(cc);
                 }

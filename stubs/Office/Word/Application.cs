@@ -6,7 +6,7 @@ using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class Application
+    public partial class Application
     {
         private readonly Dictionary<Document, Window> windows = new Dictionary<Document, Window>();
         internal int DocumentCounter;
@@ -30,7 +30,7 @@ namespace Microsoft.Office.Interop.Word
         internal void Activate(Document doc) => ActiveDocument = doc;
     }
 
-    public class Window
+    public partial class Window
     {
         internal Window(Document document) { Document = document; }
         public Document Document { get; }
