@@ -6,7 +6,7 @@ using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class Application
+    public partial class Application
     {
         private readonly Dictionary<Document, Window> windows = new Dictionary<Document, Window>();
         internal int DocumentCounter;

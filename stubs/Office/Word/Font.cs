@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class Font
+    public partial class Font
     {
         private readonly Range range;
         private readonly Props own;

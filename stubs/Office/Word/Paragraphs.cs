@@ -80,7 +80,7 @@ namespace Microsoft.Office.Interop.Word
     }
 
     /// <summary>Paragraph settings of a range (held on its paragraph marks) or of a style.</summary>
-    public class ParagraphFormat
+    public partial class ParagraphFormat
     {
         private readonly Range range;
         private readonly Props own;

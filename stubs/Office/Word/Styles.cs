@@ -57,7 +57,7 @@ namespace Microsoft.Office.Interop.Word
         internal abstract void WriteStyle(object style);
     }
 
-    public class Style
+    public partial class Style
     {
         private readonly Styles styles;
         internal readonly Props FontProps = new Props();

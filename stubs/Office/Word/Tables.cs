@@ -182,7 +182,7 @@ namespace Microsoft.Office.Interop.Word
         public float BottomPadding { get => (float)span.Story.Get(span.End - 1, "c.BottomPadding", 0f); set => span.Story.Fmt[span.End - 1]["c.BottomPadding"] = value; }
     }
 
-    public class Borders
+    public partial class Borders
     {
         private readonly Action<int> set; private readonly Func<int> get;
         internal Borders(Action<int> set, Func<int> get) { this.set = set; this.get = get; }

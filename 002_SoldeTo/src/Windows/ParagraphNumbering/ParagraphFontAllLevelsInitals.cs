@@ -1,4 +1,3 @@
-using SoldeTo.Common.Word;
 using Microsoft.Office.Interop.Word;
 
 namespace SoldeTo.Windows.ParagraphNumbering

@@ -1,4 +1,5 @@
 using SoldeTo.Windows.ParagraphNumbering.Model;
+using SoldeTo.Util;
 using System.Collections.Generic;
 using System.Linq;
 using Word = Microsoft.Office.Interop.Word;

@@ -1,4 +1,3 @@
-using SoldeTo.CommandbarButton.Toc.BuildToc;
 using SoldeTo.Util;
 using Microsoft.Office.Interop.Word;
 using Newtonsoft.Json.Linq;
@@ -7,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Media;
-using SortOrder = Microsoft.Office.Interop.Word.SortOrder;
 using Paragraph = System.Windows.Documents.Paragraph;
 
 namespace SoldeTo.Windows.ParagraphNumbering

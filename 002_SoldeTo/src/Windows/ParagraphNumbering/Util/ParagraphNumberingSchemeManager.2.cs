@@ -1,6 +1,5 @@
 using SoldeTo.Windows.ParagraphNumbering.Model;
 using SoldeTo.Windows.ParagraphNumbering.Model.Enums;
-using SoldeTo.Windows.ParagraphNumbering.Presentation.ParagrapNumberingTemplate.ViewModel;
 using SoldeTo.Windows.ParagraphNumbering.Repositories;
 using SoldeTo.Windows.ParagraphNumbering.Repositories.Interfaces;
 using Microsoft.Office.Interop.Word;

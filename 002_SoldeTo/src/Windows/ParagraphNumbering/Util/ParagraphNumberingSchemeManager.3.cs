@@ -1,17 +1,14 @@
 using System;
-using Velviren.Lib.wwWord.Util;
 using SoldeTo.Common;
 using SoldeTo.Windows.ParagraphNumbering.Model;
 using SoldeTo.Windows.ParagraphNumbering.Model.Enums;
 using SoldeTo.Windows.ParagraphNumbering.Repositories;
-using SoldeTo.Windows.ParagraphNumbering.Widgets.Classes;
 using Microsoft.Office.Interop.Word;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
-using SoldeTo.Windows.ParagraphNumbering.Widgets;
 using Application = Microsoft.Office.Interop.Word.Application;
-using Utils = Velviren.Lib.wwWord.Util.Utils;
+using Utils = SoldeTo.Util.Utils;
 
 namespace SoldeTo.Windows.ParagraphNumbering.Util
 {

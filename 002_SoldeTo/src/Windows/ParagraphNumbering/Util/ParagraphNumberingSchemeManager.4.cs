@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using SoldeTo.Windows.ParagraphNumbering.Repositories.Interfaces;
-using SoldeTo.Windows.ParagraphNumbering.ViewModels;
 using SoldeTo.Windows.ParagraphNumbering.Repositories;
 using Microsoft.Office.Interop.Word;
-using SoldeTo.Common.Util;
-using SoldeTo.Common.Model;
-using SoldeTo.Common.Constants;
+using SoldeTo.Util;
 using SoldeTo.Common;
 
 namespace SoldeTo.Windows.ParagraphNumbering.Util

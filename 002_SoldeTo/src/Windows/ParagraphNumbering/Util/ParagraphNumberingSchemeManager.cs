@@ -5,9 +5,9 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml;
 
-using static SoldeTo.Windows.ParagraphNumbering.Model.Enums;
-using static SoldeTo.Windows.ParagraphNumbering.Model.MsWordConstants;
-using static SoldeTo.Windows.ParagraphNumbering.Xml.LS3ConversionConstants;
+using SoldeTo.Windows.ParagraphNumbering.Model.Enums;
+using Enums = SoldeTo.Windows.ParagraphNumbering.Model.Enums;
+using static SoldeTo.Windows.ParagraphNumbering.MsWordConstants;
 
 namespace SoldeTo.Windows.ParagraphNumbering.Util
 {
