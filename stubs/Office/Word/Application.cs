@@ -43,7 +43,7 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    public class Window
+    public partial class Window
     {
         internal Window(Document document) { Document = document; }
         public Document Document { get; }
