@@ -28,6 +28,8 @@ namespace SoldeTo.Common
             }
         }
 
+        private static string velvirenKeyFolder;
+
         /// <summary>
         /// Registry key path used for the WebApiUrl lookup.
         /// </summary>
@@ -35,7 +37,8 @@ namespace SoldeTo.Common
         {
             get
             {
-                return ConfigurationManager.AppSettings["VelvirenKeyFolder"];
+                // Read once and kept: Mono drops the loaded appSettings after the first web request.
+                return velvirenKeyFolder ?? (velvirenKeyFolder = ConfigurationManager.AppSettings["VelvirenKeyFolder"]);
             }
         }
 

@@ -11,7 +11,7 @@ namespace SoldeTo.Util
     /// <summary>
     /// Word helpers shared by the ribbon, panes and tools.
     /// </summary>
-    public static class Utils
+    public static partial class Utils
     {
         private const string PROMPT_STYLE_NAME = "Prompt";
 

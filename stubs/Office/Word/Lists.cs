@@ -1,5 +1,6 @@
 // Stands in for Word's lists (Microsoft.Office.Interop.Word): list templates with their nine levels,
-// a paragraph's list membership (ListFormat, held on its paragraph mark) and the document's lists.
+// a paragraph's list membership (ListFormat, held on its paragraph mark, or given by its style when a level is linked to it)
+// and the document's lists.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,12 +85,37 @@ namespace Microsoft.Office.Interop.Word
         public string LinkedStyle { get; set; } = "";
         public Font Font => new Font(fontProps);
 
-        /// <summary>The level's number text for a counter value, e.g. "%1." with 3 gives "3.".</summary>
-        internal string Format(int[] counters)
+        /// <summary>The level's number text for the counters, each level's number in that level's style: "(%2)" with 3 in lower letters gives "(c)".</summary>
+        internal string Format(ListTemplate template, int[] counters)
         {
+            if (NumberStyle == WdListNumberStyle.wdListNumberStyleBullet) return NumberFormat ?? "";
             string text = NumberFormat ?? "";
-            for (int level = 1; level <= counters.Length; level++) text = text.Replace("%" + level, counters[level - 1].ToString());
+            for (int level = 1; level <= counters.Length; level++) text = text.Replace("%" + level, Number(counters[level - 1], template.ListLevels[level].NumberStyle));
             return text;
+        }
+
+        private static string Number(int n, WdListNumberStyle style)
+        {
+            switch (style)
+            {
+                case WdListNumberStyle.wdListNumberStyleLowercaseLetter: return Letters(n).ToLowerInvariant();
+                case WdListNumberStyle.wdListNumberStyleUppercaseLetter: return Letters(n);
+                case WdListNumberStyle.wdListNumberStyleLowercaseRoman: return Roman(n).ToLowerInvariant();
+                case WdListNumberStyle.wdListNumberStyleUppercaseRoman: return Roman(n);
+                case WdListNumberStyle.wdListNumberStyleNone: return "";
+                default: return n.ToString();
+            }
+        }
+
+        private static string Letters(int n) => n < 1 ? n.ToString() : new string((char)('A' + (n - 1) % 26), (n - 1) / 26 + 1);
+
+        private static string Roman(int n)
+        {
+            var values = new[] { 1000, 900, 500, 400, 100, 90, 50, 40, 10, 9, 5, 4, 1 };
+            var numerals = new[] { "M", "CM", "D", "CD", "C", "XC", "L", "XL", "X", "IX", "V", "IV", "I" };
+            var sb = new System.Text.StringBuilder();
+            for (int i = 0; i < values.Length; i++) while (n >= values[i]) { sb.Append(numerals[i]); n -= values[i]; }
+            return sb.ToString();
         }
     }
 
@@ -101,10 +127,10 @@ namespace Microsoft.Office.Interop.Word
 
         private int Mark => range.Story.ParagraphsIn(range.Start, range.End).Select(p => Math.Max(p[0], p[1] - 1)).FirstOrDefault();
 
-        public ListTemplate ListTemplate => range.Story.Get(Mark, "P.ListTemplate", null) as ListTemplate;
+        public ListTemplate ListTemplate => Membership(range.Story, Mark).Template;
         public int ListLevelNumber
         {
-            get => (int)range.Story.Get(Mark, "P.ListLevel", 1);
+            get => Membership(range.Story, Mark).Level;
             set { foreach (var p in range.Story.ParagraphsIn(range.Start, range.End)) range.Story.Set(p[0], p[1], "P.ListLevel", value); }
         }
 
@@ -116,6 +142,23 @@ namespace Microsoft.Office.Interop.Word
         public void RemoveNumbers(object NumberType = null)
         {
             foreach (var p in range.Story.ParagraphsIn(range.Start, range.End)) range.Story.Set(p[0], p[1], "P.ListTemplate", null);
+        }
+
+        /// <summary>
+        /// The list a paragraph is in and its level: the template applied to it, else the template
+        /// with a level linked to the paragraph's style (Word numbers a paragraph given a linked style).
+        /// </summary>
+        internal static (ListTemplate Template, int Level) Membership(Story story, int mark)
+        {
+            if (story.Get(mark, "P.ListTemplate", null) is ListTemplate applied)
+                return (applied, (int)story.Get(mark, "P.ListLevel", 1));
+            string style = story.Get(mark, "Style", null) as string;
+            if (style != null && story.Doc != null)
+                foreach (ListTemplate template in story.Doc.ListTemplates)
+                    foreach (ListLevel level in template.ListLevels)
+                        if (level.LinkedStyle.Length > 0 && string.Equals(level.LinkedStyle, style, StringComparison.OrdinalIgnoreCase))
+                            return (template, level.Index);
+            return (null, 1);
         }
 
         /// <summary>The number the first paragraph shows, counted over the earlier paragraphs of its template.</summary>
@@ -130,11 +173,12 @@ namespace Microsoft.Office.Interop.Word
                 foreach (var p in range.Story.ParagraphsIn(0, range.Story.Length))
                 {
                     int m = Math.Max(p[0], p[1] - 1);
-                    if (range.Story.Get(m, "P.ListTemplate", null) != template) continue;
-                    int level = Math.Min((int)range.Story.Get(m, "P.ListLevel", 1), counters.Length);
+                    var member = Membership(range.Story, m);
+                    if (member.Template != template) continue;
+                    int level = Math.Min(member.Level, counters.Length);
                     counters[level - 1] = counters[level - 1] == 0 ? template.ListLevels[level].StartAt : counters[level - 1] + 1;
                     for (int deeper = level; deeper < counters.Length; deeper++) counters[deeper] = 0;
-                    if (m == mark) return template.ListLevels[level].Format(counters);
+                    if (m == mark) return template.ListLevels[level].Format(template, counters);
                 }
                 return "";
             }
@@ -148,7 +192,7 @@ namespace Microsoft.Office.Interop.Word
         {
             var story = document.Main;
             items = story.ParagraphsIn(0, story.Length)
-                .Select(p => new { p, template = story.Get(Math.Max(p[0], p[1] - 1), "P.ListTemplate", null) as ListTemplate })
+                .Select(p => new { p, template = ListFormat.Membership(story, Math.Max(p[0], p[1] - 1)).Template })
                 .Where(x => x.template != null)
                 .GroupBy(x => x.template)
                 .Select(g => new List(story, g.Select(x => x.p).ToList()))

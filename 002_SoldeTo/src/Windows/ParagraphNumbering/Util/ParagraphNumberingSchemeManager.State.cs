@@ -47,7 +47,9 @@ namespace SoldeTo.Windows.ParagraphNumbering.Util
         /// <summary>For each scheme applied in the active document, the first paragraph numbered with it.</summary>
         public Dictionary<ParagraphNumberingScheme, Paragraph> FirstParagraphsOfUsedActiveDocumentSchemes { get; private set; } = new Dictionary<ParagraphNumberingScheme, Paragraph>();
 
-        public List<string> FavoriteListNames { get; set; }
+        /// <summary>Read from the custom setting when first needed.</summary>
+        public List<string> FavoriteListNames { get => favoriteListNames ?? (favoriteListNames = LoadFavoriteListNames()); set => favoriteListNames = value; }
+        private List<string> favoriteListNames;
         /// <summary>The firm's folder structure from the web API: {"Lists": [{Name, DisplayName, Description} or {CategoryName, Lists}]}.</summary>
         public JToken FirmListStructure { get; set; }
 
@@ -56,7 +58,6 @@ namespace SoldeTo.Windows.ParagraphNumbering.Util
         private ParagraphNumberingSchemeManager()
         {
             InitDefaultParagraphNumberingSchemes();
-            FavoriteListNames = LoadFavoriteListNames();
         }
 
         private static List<string> LoadFavoriteListNames()
