@@ -23,6 +23,8 @@ namespace AddIn.Tests
             this.server = server;
             OfflineModeManager.IsOffline = false;
             OfflineModeManager.ForcedOfflineDate = null;
+            OfflineModeManager.Responses.Clear();
+            OfflineModeManager.CachedResponseSignatures = null;
             ThisAddIn.Instance = new ThisAddIn { Application = app };
             manager = ParagraphNumberingSchemeManager.Instance;
         }
@@ -137,6 +139,26 @@ namespace AddIn.Tests
             Assert.Equal("Art_L2", found.Value.ParagraphNumberingLevels[0].ParagraphFormat.StyleToFollow);
             Assert.Contains("FirmArt", ThisAddIn.Instance.KnownLists);
             Assert.DoesNotContain(manager.ParagraphNumberingSchemeTypes, t => t.IsDefault);
+        }
+
+        [Fact]
+        public void Favourite_firm_scheme_is_listed_and_its_name_saved()
+        {
+            var favourite = manager.GetBuiltInParagraphNumberingSchemeByName("Rep").Clone();
+            favourite.Name = "FirmRep";
+            string json = JsonConvert.SerializeObject(favourite);
+            server.Answers["GetFirmParagraphNumberingSchemes"] = q => (200, "{\"StatusCode\":200,\"Data\":[" + json + "]}");
+            server.Answers["UpdateCustomSetting"] = q => (200, "{\"StatusCode\":200}");
+            manager.SyncWithListTemplatesFromFirmJSON();
+            var scheme = manager.GetFirmScheme("FirmRep").Value;
+
+            manager.SetFavoriteParagraphNumberingScheme(scheme);
+
+            Assert.Contains(scheme, manager.FavoritesParagraphNumberingSchemes);
+            Assert.True(scheme.IsSchemeFavorite);
+            Assert.Contains(server.Queries, q => q.StartsWith("UpdateCustomSetting") && q.Contains("FirmRep"));
+            manager.RemoveFavoriteParagraphNumberingScheme(scheme);
+            Assert.DoesNotContain(scheme, manager.FavoritesParagraphNumberingSchemes);
         }
 
         [Theory]
