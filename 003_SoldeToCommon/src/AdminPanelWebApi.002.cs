@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Office.Core;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SoldeTo.Common;
 using SoldeTo.Common.DTOs;
@@ -38,14 +39,14 @@ namespace SoldeTo
         private static ApiResponseDTO ReadWebApi(string methodName, bool useCaching, params string[] keyValues)
         {
             var call = new WebserviceCall(methodName, WebApiParameters(keyValues));
-            call.Execute(useApiResponse: true, useCaching: useCaching);
+            call.Execute(useCaching: useCaching);
             return call.Response?.ContentAsApiResponseDTO;
         }
 
         private static ApiResponseDTO SendWebApi(string methodName, params string[] keyValues)
         {
             var call = new WebserviceCall(methodName, WebApiParameters(keyValues));
-            call.ExecuteOnlineOnly(useApiResponse: true);
+            call.ExecuteOnlineOnly();
             return call.Response?.ContentAsApiResponseDTO;
         }
 
@@ -56,9 +57,30 @@ namespace SoldeTo
                 : default(T);
         }
 
+        /// <summary>
+        /// An answer's JSON read as T. The web API wraps its answers as {StatusCode, Message, Data}:
+        /// then Data is read, and only with status 200; other JSON is read as it stands.
+        /// </summary>
+        private static T FromContent<T>(object content)
+        {
+            string text = content as string ?? (content == null ? null : JsonConvert.SerializeObject(content));
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                return default(T);
+            }
+            JToken token = JToken.Parse(text);
+            if (token is JObject envelope && envelope["StatusCode"] != null && envelope.Property("Data") != null)
+            {
+                return DataAs<T>(envelope.ToObject<ApiResponseDTO>());
+            }
+            return token.ToObject<T>();
+        }
+
         private static T ReadWebApi<T>(string methodName, params string[] keyValues)
         {
-            return DataAs<T>(ReadWebApi(methodName, true, keyValues));
+            var call = new WebserviceCall(methodName, WebApiParameters(keyValues));
+            call.Execute();
+            return FromContent<T>(call.Response?.Content);
         }
 
         private static byte[] DownloadWebApi(string methodName, params string[] keyValues)

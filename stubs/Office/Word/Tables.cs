@@ -128,7 +128,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() { for (int i = 1; i <= Count; i++) yield return this[i]; }
     }
 
-    public class Row
+    public partial class Row
     {
         private readonly Table table;
         internal Row(Table table, int index) { this.table = table; Index = index; }
