@@ -30,17 +30,20 @@ namespace Microsoft.Office.Interop.Word
             return -1;
         }
 
-        public Border this[WdBorderType Index] => new Border(range, Index);
+        public Border this[WdBorderType Index] => props != null ? new Border(props, Index) : new Border(range, Index);
     }
 
     public class Border
     {
         private readonly Range range;
+        private readonly Props props;
         private readonly string key;
         internal Border(Range range, WdBorderType side) { this.range = range; key = "Border." + side + "."; }
+        /// <summary>A side of a style's borders, held with the style.</summary>
+        internal Border(Props props, WdBorderType side) { this.props = props; key = "Border." + side + "."; }
 
-        private T Get<T>(string name, T dflt) => (T)range.Story.Get(range.Start, key + name, dflt);
-        private void Set(string name, object value) => range.Story.Set(range.Start, range.End, key + name, value);
+        private T Get<T>(string name, T dflt) => props != null ? (props.TryGetValue(key + name, out var v) ? (T)v : dflt) : (T)range.Story.Get(range.Start, key + name, dflt);
+        private void Set(string name, object value) { if (props != null) props[key + name] = value; else range.Story.Set(range.Start, range.End, key + name, value); }
 
         public bool Visible { get => Get("Visible", true); set => Set("Visible", value); }
         public WdLineStyle LineStyle { get => Get("LineStyle", WdLineStyle.wdLineStyleSingle); set => Set("LineStyle", value); }

@@ -8,10 +8,6 @@ using System.Linq;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public enum WdLineStyle { wdLineStyleNone = 0, wdLineStyleSingle = 1, wdLineStyleDot = 2, wdLineStyleDashSmallGap = 3, wdLineStyleDashLargeGap = 4, wdLineStyleDashDot = 5, wdLineStyleDouble = 7, wdLineStyleThinThickSmallGap = 10 }
-    public enum WdLineWidth { wdLineWidth025pt = 2, wdLineWidth050pt = 4, wdLineWidth075pt = 6, wdLineWidth100pt = 8, wdLineWidth150pt = 12, wdLineWidth225pt = 18, wdLineWidth300pt = 24, wdLineWidth450pt = 36, wdLineWidth600pt = 48 }
-    public enum WdBorderType { wdBorderTop = -1, wdBorderLeft = -2, wdBorderBottom = -3, wdBorderRight = -4 }
-
     public partial class Application
     {
         /// <summary>72 points to the inch.</summary>
@@ -21,7 +17,6 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class Font
     {
-        public string NameBi { get => Get("NameBi", "Times New Roman"); set => Set("NameBi", value); }
         public float SizeBi { get => Get("SizeBi", 11f); set => Set("SizeBi", value); }
         public int BoldBi { get => Get("BoldBi", 0); set => Set("BoldBi", value); }
         public int ItalicBi { get => Get("ItalicBi", 0); set => Set("ItalicBi", value); }
@@ -29,6 +24,12 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class ParagraphFormat
     {
+        public float LeftIndent { get => Get("LeftIndent", 0f); set => Set("LeftIndent", value); }
+        public float RightIndent { get => Get("RightIndent", 0f); set => Set("RightIndent", value); }
+        /// <summary>Negative for a hanging indent.</summary>
+        public float FirstLineIndent { get => Get("FirstLineIndent", 0f); set => Set("FirstLineIndent", value); }
+        public int KeepWithNext { get => Get("KeepWithNext", 0); set => Set("KeepWithNext", value); }
+        public int KeepTogether { get => Get("KeepTogether", 0); set => Set("KeepTogether", value); }
         public int WidowControl { get => Get("WidowControl", -1); set => Set("WidowControl", value); }
         public int PageBreakBefore { get => Get("PageBreakBefore", 0); set => Set("PageBreakBefore", value); }
     }
@@ -49,7 +50,7 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    /// <summary>Borders held in a property set: Enable, Shadow, the distances and one Border per side.</summary>
+    /// <summary>A style's borders, held with the style: Enable, Shadow, the distances and its sides.</summary>
     public partial class Borders : IEnumerable
     {
         private readonly Props props;
@@ -67,34 +68,6 @@ namespace Microsoft.Office.Interop.Word
         public int DistanceFromRight { get => Get("DistanceFromRight", 4); set => props["DistanceFromRight"] = value; }
         public int DistanceFromBottom { get => Get("DistanceFromBottom", 1); set => props["DistanceFromBottom"] = value; }
 
-        public Border this[WdBorderType Index]
-        {
-            get
-            {
-                string key = "Border" + (int)Index;
-                if (!props.TryGetValue(key, out var side)) props[key] = side = new Props();
-                return new Border((Props)side, () => Enable = -1);
-            }
-        }
-
         public IEnumerator GetEnumerator() => new[] { WdBorderType.wdBorderTop, WdBorderType.wdBorderLeft, WdBorderType.wdBorderBottom, WdBorderType.wdBorderRight }.Select(t => this[t]).GetEnumerator();
-    }
-
-    /// <summary>One side of a border; giving it a line turns the borders on.</summary>
-    public class Border
-    {
-        private readonly Props props;
-        private readonly System.Action enable;
-        internal Border(Props props, System.Action enable) { this.props = props; this.enable = enable; }
-
-        private T Get<T>(string key, T dflt) => props.TryGetValue(key, out var v) ? (T)v : dflt;
-
-        public WdLineStyle LineStyle
-        {
-            get => Get("LineStyle", WdLineStyle.wdLineStyleNone);
-            set { props["LineStyle"] = value; if (value != WdLineStyle.wdLineStyleNone) enable(); }
-        }
-        public WdLineWidth LineWidth { get => Get("LineWidth", WdLineWidth.wdLineWidth050pt); set => props["LineWidth"] = value; }
-        public WdColor Color { get => Get("Color", WdColor.wdColorAutomatic); set => props["Color"] = value; }
     }
 }
