@@ -142,6 +142,23 @@ namespace AddIn.Tests
         }
 
         [Fact]
+        public void Firm_list_document_gives_the_firm_schemes()
+        {
+            ThisAddIn.FirmListDocument = DocumentNumberedWithGen();
+            server.Answers["DownloadCompanyFirmListStructure"] = q => (200, "{\"StatusCode\":200,\"Data\":{\"Lists\":[]}}");
+            try
+            {
+                manager.SyncWithListTemplatesFromFirmDocument();
+                var scheme = manager.GetFirmScheme("Gen").Value;
+                Assert.True(ParagraphNumberingSchemeManager.SyncParagraphNumberingLevelsWithListTemplate(scheme, scheme.ToSync, ThisAddIn.FirmListDocument));
+
+                Assert.Equal(new[] { "%1.", "(%2)", "(%3)" }, scheme.ParagraphNumberingLevels.Select(l => l.NumberFormat));
+                Assert.Equal(1.5f, scheme.ParagraphNumberingLevels[2].TabPosition);
+            }
+            finally { ThisAddIn.FirmListDocument = null; }
+        }
+
+        [Fact]
         public void Favourite_firm_scheme_is_listed_and_its_name_saved()
         {
             var favourite = manager.GetBuiltInParagraphNumberingSchemeByName("Rep").Clone();
