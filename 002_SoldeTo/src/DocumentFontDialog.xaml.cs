@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using SoldeTo.Common;
 using LordeTro.RemoteConnectorV2;
-using SoldeTo.Helpers;
 
 namespace SoldeTo
 {

@@ -1,4 +1,3 @@
-using Velviren.Lib.Wpf.Extensions;
 using SoldeTo.Common;
 using SoldeTo.Common.Language;
 using SoldeTo.Common.Models;

@@ -1,7 +1,6 @@
 using SoldeTo.Common.DTOs;
 using SoldeTo.Common.Language;
 using SoldeTo.Common.Models;
-using SoldeTo.Converters;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 using SoldeTo.Common;
 using SoldeTo.Common.Models;
 using SoldeTo.Util;
-using Microsoft.Office.Tools.Ribbon;
 using System;
 using System.Collections.Generic;
 using System.Linq;

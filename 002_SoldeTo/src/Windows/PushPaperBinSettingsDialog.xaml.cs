@@ -1,5 +1,4 @@
 using SoldeTo.Common;
-using SoldeTo.Windows.Behaviors;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Word = Microsoft.Office.Interop.Word;
-using Microsoft.Office.Tools.Word;
 
 namespace SoldeTo.Windows.WordDa
 {
