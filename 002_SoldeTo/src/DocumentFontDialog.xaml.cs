@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using SoldeTo.Common;
 using LordeTro.RemoteConnectorV2;
+using SoldeTo.Util;
 
 namespace SoldeTo
 {

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using ParagraphFormat = SoldeTo.Windows.ParagraphNumbering.ParagraphFormat;
+using SoldeTo.Util;
 
 namespace SoldeTo
 {

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using SoldeTo.Windows;
+using SoldeTo.Util;
 
 namespace SoldeTo
 {

@@ -20,6 +20,7 @@ using Window = Microsoft.Office.Interop.Word.Window;
 using Style = Microsoft.Office.Interop.Word.Style;
 using ContentControl = Microsoft.Office.Interop.Word.ContentControl;
 using CheckBox = System.Windows.Controls.CheckBox;
+using SoldeTo.Util;
 
 namespace SoldeTo
 {

@@ -8,6 +8,7 @@ using SoldeTo.Common;
 using Microsoft.Office.Interop.Word;
 using CheckBox = System.Windows.Controls.CheckBox;
 using ContentControl = Microsoft.Office.Interop.Word.ContentControl;
+using SoldeTo.Util;
 
 namespace SoldeTo.Addenda
 {

@@ -6,7 +6,7 @@ using SoldeTo.Common.Settings;
 using SoldeTo.MultiLanguage;
 using SoldeTo.Util;
 using SoldeTo.VSTOAuthor;
-using SoldeTo.Windows.Common;
+using SoldeTo.Windows;
 using SoldeTo.Windows.ParagraphNumbering;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;

@@ -3,6 +3,7 @@ using System.Windows;
 using Microsoft.Win32;
 using Word = Microsoft.Office.Interop.Word;
 using Microsoft.Office.Core;
+using SoldeTo.Util;
 
 namespace SoldeTo.Addenda;
 

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using SoldeTo.Util;
 
 namespace SoldeTo.DataSource;
 /// <summary>

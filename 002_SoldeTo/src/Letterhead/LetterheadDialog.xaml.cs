@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Office.Core;
 using SoldeTo.Common.Models;
+using SoldeTo.Util;
 
 #endregion
 

@@ -5,6 +5,7 @@ using SoldeTo.Common;
 using Microsoft.Office.Interop.Word;
 using Application = Microsoft.Office.Interop.Word.Application;
 using Range = Microsoft.Office.Interop.Word.Range;
+using SoldeTo.Util;
 
 namespace SoldeTo.ToolsForStyles
 {

@@ -9,6 +9,7 @@ using RestSharp;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SoldeTo.Windows;
+using SoldeTo.Util;
 
 namespace SoldeTo.VSTOAuthor
 {

@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Input;
 using Word = Microsoft.Office.Interop.Word;
 using Style = Microsoft.Office.Interop.Word.Style;
+using SoldeTo.Util;
 namespace SoldeTo.Windows
 {
     public partial class VelvirenTableInsertionWindow : VelvirenWindow

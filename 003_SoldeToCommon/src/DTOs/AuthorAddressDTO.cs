@@ -6,6 +6,7 @@ namespace SoldeTo.Common.DTOs
     public class AuthorAddressDTO
     {
         public int Id { get; set; }
+        public string Name { get; set; }
         public bool IsDefault { get; set; }
         public string Address1 { get; set; }
         public string Address2 { get; set; }

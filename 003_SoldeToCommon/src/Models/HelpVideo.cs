@@ -5,5 +5,8 @@ namespace SoldeTo.Common.Models
     /// </summary>
     public class HelpVideo
     {
+        public string Title { get; set; }
+        public string Folder { get; set; }
+        public int? OperationType { get; set; }
     }
 }

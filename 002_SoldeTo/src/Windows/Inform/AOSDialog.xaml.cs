@@ -6,6 +6,7 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Documents;
+using SoldeTo.Util;
 
 namespace SoldeTo.Windows.Inform
 {

@@ -3,7 +3,7 @@ using System.Windows;
 using SoldeTo.Common;
 using SoldeTo.Common.Models;
 
-namespace SoldeTo.Windows.Common
+namespace SoldeTo.Windows
 {
     /// <summary>
     /// Lets the user pick one of several server templates of a type; ResultId is the chosen
