@@ -162,7 +162,7 @@ namespace SoldeTo
         {
             InitializeComponent();
 
-            if (Windows.RunInHeading.Run_in_Headings_WPF.IsUsingStyleSeparators)
+            if (Run_in_Headings_WPF.IsUsingStyleSeparators)
             {
                 UseRunInHeadings.IsEnabled = false;
             }
@@ -245,7 +245,7 @@ namespace SoldeTo
 
             bool includeTCFields = SettingsManager.GetSettingAsBool("TOCDefaultIncludeTCFields", "Sections", false);
 
-            UseRunInHeadings.IsChecked = includeTCFields && !Windows.RunInHeading.Run_in_Headings_WPF.IsUsingStyleSeparators;
+            UseRunInHeadings.IsChecked = includeTCFields && !Run_in_Headings_WPF.IsUsingStyleSeparators;
 
             Position.ItemsSource = positions;
             Position.SelectedIndex = 0;

@@ -1,0 +1,29 @@
+// Stands in for Word's Application.FontNames (Microsoft.Office.Interop.Word): the names of the fonts
+// installed on this machine.
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing.Text;
+using System.Linq;
+
+namespace Microsoft.Office.Interop.Word
+{
+    public partial class Application
+    {
+        public FontNames FontNames => new FontNames();
+    }
+
+    public class FontNames : IEnumerable
+    {
+        private readonly List<string> names;
+
+        public FontNames()
+        {
+            using (var fonts = new InstalledFontCollection())
+                names = fonts.Families.Select(f => f.Name).ToList();
+        }
+
+        public int Count => names.Count;
+        public string this[int Index] => names[Index - 1];
+        public IEnumerator GetEnumerator() => names.GetEnumerator();
+    }
+}
