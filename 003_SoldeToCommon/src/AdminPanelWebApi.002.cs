@@ -95,6 +95,14 @@ namespace SoldeTo
             return ReadWebApi<AuthorWithPathsDTO>("GetAuthor", "authorId", authorId.ToString(), "languageId", Language(language));
         }
 
+        /// <summary>
+        /// The user's favourite authors, with their names in the language (none: the default).
+        /// </summary>
+        public static List<FavouriteAuthorDTO> GetFavouriteAuthors(MsoLanguageID language)
+        {
+            return ReadWebApi<List<FavouriteAuthorDTO>>("GetFavouriteAuthors", "languageId", Language(language));
+        }
+
         public static List<AuthorDTO> GetAuthors(int? languageId = null)
         {
             return ReadWebApi<List<AuthorDTO>>("GetAuthors", "type", "0", "languageId", languageId?.ToString()) ?? new List<AuthorDTO>();

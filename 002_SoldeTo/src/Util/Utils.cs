@@ -134,6 +134,22 @@ namespace SoldeTo.Util
         }
 
         /// <summary>
+        /// The enclosure wordings of the active document's language: setting "Enclosures"
+        /// (Letters), a JSON list of {SingularValue, PluralValue}; null when not set.
+        /// </summary>
+        public static EnclosureSettings GetEnclosureList()
+        {
+            string setting = SettingsManager.GetSetting("Enclosures", "Letters", null, MLanguageUtil.ActiveDocumentLanguage);
+            if (string.IsNullOrWhiteSpace(setting)) return null;
+            var enclosures = Newtonsoft.Json.JsonConvert.DeserializeObject<List<SoldeTo.Common.Models.Enclosure>>(setting);
+            return new EnclosureSettings
+            {
+                SingularValues = enclosures.Select(x => x.SingularValue).Where(x => !string.IsNullOrWhiteSpace(x)).ToList(),
+                PluralValues = enclosures.Select(x => x.PluralValue).Where(x => !string.IsNullOrWhiteSpace(x)).ToList(),
+            };
+        }
+
+        /// <summary>
         /// The smallest number in the list, or int.MaxValue for an empty list so such items sort
         /// last.
         /// </summary>

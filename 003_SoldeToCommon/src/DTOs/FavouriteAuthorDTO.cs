@@ -3,7 +3,7 @@ namespace SoldeTo.Common.DTOs
     /// <summary>
     /// An author the user marked as favourite, with the company and office chosen for them.
     /// </summary>
-    public class FavouriteAuthorDTO
+    public partial class FavouriteAuthorDTO
     {
         public int Id { get; set; }
         public int? CurrentACompanyId { get; set; }

@@ -1,0 +1,10 @@
+namespace SoldeTo.Common.DTOs
+{
+    public partial class FavouriteAuthorDTO
+    {
+        /// <summary>
+        /// The language chosen for the favourite (an Office language id), if any.
+        /// </summary>
+        public int? LanguageId { get; set; }
+    }
+}
