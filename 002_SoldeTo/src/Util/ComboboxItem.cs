@@ -1,7 +1,7 @@
 namespace SoldeTo.Util
 {
     /// <summary>
-    /// A combo box entry: Text shown, Value kept (a template id, for example).
+    /// An entry of a combo box: the text shown and the value behind it.
     /// </summary>
     public class ComboboxItem
     {
