@@ -1,4 +1,3 @@
-using Velviren.Lib.Wpf.Extensions;
 using SoldeTo.Common;
 using SoldeTo.Common.Language;
 using SoldeTo.Common.Models;
@@ -7,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using SoldeTo.Util;
 
 namespace SoldeTo.DataSource;
 /// <summary>
