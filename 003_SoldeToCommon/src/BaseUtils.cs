@@ -10,7 +10,7 @@ namespace SoldeTo.Common
     /// <summary>
     /// Helpers shared by the panes: content controls, recipients and document properties.
     /// </summary>
-    public static class BaseUtils
+    public static partial class BaseUtils
     {
         public static void UpdateContentControl(this ContentControl cc, string content)
         {

@@ -100,7 +100,7 @@ namespace SoldeTo.DataSource
                 {
                     // The SignOP style decides which variant is built: plain lawyer blocks at the
                     // placeholder text, or blocks with signing lines at paragraphs in that style.
-                    if (!SoldeTo.Util.DocumentStyleManager.CheckStyleExists(SIGNING_LINE_STYLE))
+                    if (!SoldeTo.Windows.ParagraphNumbering.ListTemplateUtil.CheckStyleExists(SIGNING_LINE_STYLE))
                     {
                         FillOtherLawyersPlaceholder(informOptions, lawSocietyNumberLabel);    
                     }
@@ -288,7 +288,7 @@ namespace SoldeTo.DataSource
                                 }
                                 // The document property records that the row was expanded. The
                                 // ribbon is refreshed so its controls reflect this.
-                                DocumentPropertyUtil.SaveShortProperty("LX-INFORM-ROWEXPANDED", "True", doc:document);
+                                DocumentPropertyUtil.SaveShortProperty("LX-INFORM-ROWEXPANDED", "True", fromDocument: document);
                                 ThisAddIn.Instance.Ribbon.Invalidate();
                             }
                         }
@@ -822,7 +822,7 @@ namespace SoldeTo.DataSource
         /// </summary>
         private static Word.Range GetSigningLineOtherLawyersRange(Word.Range range)
         {
-            if (SoldeTo.Util.DocumentStyleManager.CheckStyleExists(SIGNING_LINE_STYLE))
+            if (SoldeTo.Windows.ParagraphNumbering.ListTemplateUtil.CheckStyleExists(SIGNING_LINE_STYLE))
             {
                 var findObj = range.Find;
                 findObj.ClearFormatting();
@@ -1223,7 +1223,7 @@ namespace SoldeTo.DataSource
 
         private static bool IsCompany(int lawyerEntityId)
         {
-            var dtCompany = SoldeTo.Common.DataSourceManager.GetData("Entities", string.Format("EN_Key = {0}", lawyerEntityId), "EN_Is_Company");
+            var dtCompany = DataSourceManager.GetData("Entities", string.Format("EN_Key = {0}", lawyerEntityId), "EN_Is_Company");
             if (dtCompany.Rows.Count > 0)
             {
                 bool isCompany;
@@ -1297,7 +1297,7 @@ namespace SoldeTo.DataSource
         {
             // The NULL columns keep the positions the same as the address queries, so readers can
             // use fixed indexes.
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return DataSourceManager.GetData(
                         "Entities as Company",
                         $"Lawyer.EN_Key = {lawyerEntityId}",
                         "Lawyer.EN_Name_First, Lawyer.EN_Name_Middle, Lawyer.EN_Name_Last, Lawyer.EN_LSN," +
@@ -1311,7 +1311,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetCompanyInfoWithoutAddress(int companyEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return DataSourceManager.GetData(
                         "Entities as Company",
                         $"Company.EN_Key = {companyEntityId}",
                         "NULL, NULL, NULL, NULL," +
@@ -1324,7 +1324,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetLawyerInfoFromMailingAddress(int lawyerEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return DataSourceManager.GetData(
                         "Addresses",
                         $"Lawyer.EN_Key = {lawyerEntityId}",
                         "Lawyer.EN_Name_First, Lawyer.EN_Name_Middle, Lawyer.EN_Name_Last, Lawyer.EN_LSN," +
@@ -1340,7 +1340,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetCompanyInfoFromMailingAddress(int companyEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return DataSourceManager.GetData(
                         "Addresses",
                         $"Company.EN_Key = {companyEntityId}",
                         "NULL, NULL, NULL, NULL," +
@@ -1354,7 +1354,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetLawyerInfoFromCompanyAddress(int lawyerEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return DataSourceManager.GetData(
                         "Addresses",
                         $"Lawyer.EN_Key = {lawyerEntityId}",
                         "Lawyer.EN_Name_First, Lawyer.EN_Name_Middle, Lawyer.EN_Name_Last, Lawyer.EN_LSN," +
@@ -1367,7 +1367,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetLawyerInfoFromAddressXref(int lawyerEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return DataSourceManager.GetData(
                         "Addresses",
                         $"Lawyer.EN_Key = {lawyerEntityId}",
                         "Lawyer.EN_Name_First, Lawyer.EN_Name_Middle, Lawyer.EN_Name_Last, Lawyer.EN_LSN," +
@@ -1382,7 +1382,7 @@ namespace SoldeTo.DataSource
 
         private static DataTable GetCompanyInfoFromAddressXref(int companyEntityId)
         {
-            return SoldeTo.Common.DataSourceManager.GetData(
+            return DataSourceManager.GetData(
                         "Addresses",
                         $"Company.EN_Key = {companyEntityId}",
                         "NULL, NULL, NULL, NULL," +
@@ -1782,7 +1782,7 @@ namespace SoldeTo.DataSource
                                             Word.Range rng = cc.Range;
                                             // The RTF text replaces the Windows clipboard contents
                                             // and is pasted over the control range.
-                                            System.Windows.Forms.Clipboard.SetData(System.Windows.DataFormats.Rtf, rtf);
+                                            System.Windows.Forms.Clipboard.SetData(System.Windows.Forms.DataFormats.Rtf, rtf);
                                             object oMissing = System.Type.Missing;
                                             rng.PasteSpecial(ref oMissing, ref oMissing, ref oMissing, ref oMissing,
                                               Word.WdPasteDataType.wdPasteRTF, ref oMissing, ref oMissing);
@@ -2917,7 +2917,7 @@ namespace SoldeTo.DataSource
                                     Name = GetEntityFullName(row, 0, 1, 2, 3, 4, 5);
                                     namesList.Add(Name);
                                 }
-                                cc.UpdateContentControl(global::Extenders.SpaceIfEmpty(ConcatenateAllNames(namesList)));
+                                cc.UpdateContentControl(SoldeTo.Common.Extenders.SpaceIfEmpty(ConcatenateAllNames(namesList)));
                             }
                             break;
                         case "iscompany":
@@ -3102,7 +3102,7 @@ namespace SoldeTo.DataSource
             var dt = DataSourceManager.GetData("MatterCustomFields",
                                                "MF_MM_Key = " + matterId + " and MF_FieldName = @title",
                                                "MF_Value",
-                                               nonSqlParams: new Dictionary<string, string>() { { "title", title } });
+                                               parameters: new Dictionary<string, string>() { { "title", title } });
             if (dt.Rows.Count > 0)
             {
                 return dt.Rows[0].ItemArray.FirstOrDefault()?.ToString();
@@ -3118,7 +3118,7 @@ namespace SoldeTo.DataSource
             var dt = DataSourceManager.GetData("CustomFieldDefs",
                                                "FD_FieldName = @title",
                                                "FD_FieldName",
-                                               nonSqlParams: new Dictionary<string, string>() { { "title", title } });
+                                               parameters: new Dictionary<string, string>() { { "title", title } });
             return dt.Rows.Count > 0;
         }
 
@@ -3324,7 +3324,7 @@ namespace SoldeTo.DataSource
                 // again. The copies carry their own controls, which are not in the caller's list.
                 int start = erb.Range.Start;
                 int end = medistRange.End;
-                foreach (Word.ContentControl cc in erb.Range.Document.Range(ref start, ref end).ContentControls)
+                foreach (Word.ContentControl cc in erb.Range.Document.Range(start, end).ContentControls)
                 {
                     medistCCs.Add(cc);
                 }

@@ -1,7 +1,8 @@
-using Velviren.Lib.Wpf.Extensions;
+
 using SoldeTo.Common;
 using SoldeTo.Common.Language;
 using SoldeTo.Common.Models;
+using SoldeTo.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
