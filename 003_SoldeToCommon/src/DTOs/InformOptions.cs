@@ -5,6 +5,8 @@ namespace SoldeTo.Common.DTOs
     /// </summary>
     public class InformOptions
     {
+        public BackPageOption BackPageOption { get; set; }
+
         // How the other lawyers' blocks are written.
         public bool? CompanyNameBoldface { get; set; }
         public bool? CompanyNameAllCaps { get; set; }

@@ -21,7 +21,7 @@ namespace SoldeTo.Common.General
         /// either one matches. secondTagName on its own is ignored. With no tag, all controls are
         /// returned.
         /// </summary>
-        public static IEnumerable<ContentControl> GetAllContentControls(Document oDoc, string onlyWithTagName = null, string secondTagName = null)
+        public static IEnumerable<ContentControl> GetAllContentControls(this Document oDoc, string onlyWithTagName = null, string secondTagName = null)
         {
             List<ContentControl> controls = new List<ContentControl>();
             foreach (var rangeObj in oDoc.StoryRanges)
