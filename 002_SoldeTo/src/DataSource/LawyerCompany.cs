@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace SoldeTo.DataSource
 {
     /// <summary>
-    /// A firm acting for parties of the matter, with its lawyers and the parties it acts for,
-    /// as read from the matter database for the other-lawyers block.
+    /// A law firm acting on the loaded matter: its address, its lawyers and the parties it acts
+    /// for, by party title.
     /// </summary>
     public class LawyerCompany
     {
@@ -14,17 +14,19 @@ namespace SoldeTo.DataSource
         public string City { get; set; }
         public string Province { get; set; }
         public string PostalCode { get; set; }
-        public bool SelfRepresented { get; set; }
-        public bool Herein { get; set; }
+        public bool? SelfRepresented { get; set; }
+        public bool? Herein { get; set; }
         public List<Lawyer> Lawyers { get; set; }
-        /// <summary>Party names per party title.</summary>
         public Dictionary<string, List<string>> PartyNames { get; set; }
         public List<string> PartyTitles { get; set; }
         public List<int> PartyNumbers { get; set; }
-        /// <summary>A further company written into the same block.</summary>
         public LawyerCompany NextCompany { get; set; }
     }
 
+    /// <summary>
+    /// A lawyer of a firm on the matter, with the law society number and contact details written
+    /// into court forms.
+    /// </summary>
     public class Lawyer
     {
         public int LawyerEntityId { get; set; }

@@ -26,6 +26,7 @@ namespace SoldeTo.DataSource
         public const string DELLINEIFNOVALUE_SWITCH = @"<\DelLineIfNoValue>";
         public const string OTHER_LAWYERS_FIELD = @"«name, address of other lawyers»";
         private const string SIGNING_LINE_STYLE = "SignOP";
+        private static object missing = Type.Missing;
 
         public static Word.Document document;
 
@@ -100,7 +101,7 @@ namespace SoldeTo.DataSource
                 {
                     // The SignOP style decides which variant is built: plain lawyer blocks at the
                     // placeholder text, or blocks with signing lines at paragraphs in that style.
-                    if (!SoldeTo.Windows.ParagraphNumbering.ListTemplateUtil.CheckStyleExists(SIGNING_LINE_STYLE))
+                    if (!SoldeTo.Util.DocumentStyleManager.CheckStyleExists(SIGNING_LINE_STYLE))
                     {
                         FillOtherLawyersPlaceholder(informOptions, lawSocietyNumberLabel);    
                     }
@@ -822,7 +823,7 @@ namespace SoldeTo.DataSource
         /// </summary>
         private static Word.Range GetSigningLineOtherLawyersRange(Word.Range range)
         {
-            if (SoldeTo.Windows.ParagraphNumbering.ListTemplateUtil.CheckStyleExists(SIGNING_LINE_STYLE))
+            if (SoldeTo.Util.DocumentStyleManager.CheckStyleExists(SIGNING_LINE_STYLE))
             {
                 var findObj = range.Find;
                 findObj.ClearFormatting();
@@ -1782,7 +1783,7 @@ namespace SoldeTo.DataSource
                                             Word.Range rng = cc.Range;
                                             // The RTF text replaces the Windows clipboard contents
                                             // and is pasted over the control range.
-                                            System.Windows.Forms.Clipboard.SetData(System.Windows.Forms.DataFormats.Rtf, rtf);
+                                            System.Windows.Forms.Clipboard.SetData(System.Windows.DataFormats.Rtf, rtf);
                                             object oMissing = System.Type.Missing;
                                             rng.PasteSpecial(ref oMissing, ref oMissing, ref oMissing, ref oMissing,
                                               Word.WdPasteDataType.wdPasteRTF, ref oMissing, ref oMissing);
@@ -2917,7 +2918,7 @@ namespace SoldeTo.DataSource
                                     Name = GetEntityFullName(row, 0, 1, 2, 3, 4, 5);
                                     namesList.Add(Name);
                                 }
-                                cc.UpdateContentControl(SoldeTo.Common.Extenders.SpaceIfEmpty(ConcatenateAllNames(namesList)));
+                                cc.UpdateContentControl(global::SoldeTo.Common.Extenders.SpaceIfEmpty(ConcatenateAllNames(namesList)));
                             }
                             break;
                         case "iscompany":
@@ -3102,7 +3103,7 @@ namespace SoldeTo.DataSource
             var dt = DataSourceManager.GetData("MatterCustomFields",
                                                "MF_MM_Key = " + matterId + " and MF_FieldName = @title",
                                                "MF_Value",
-                                               parameters: new Dictionary<string, string>() { { "title", title } });
+                                               nonSqlParams: new Dictionary<string, string>() { { "title", title } });
             if (dt.Rows.Count > 0)
             {
                 return dt.Rows[0].ItemArray.FirstOrDefault()?.ToString();
@@ -3118,7 +3119,7 @@ namespace SoldeTo.DataSource
             var dt = DataSourceManager.GetData("CustomFieldDefs",
                                                "FD_FieldName = @title",
                                                "FD_FieldName",
-                                               parameters: new Dictionary<string, string>() { { "title", title } });
+                                               nonSqlParams: new Dictionary<string, string>() { { "title", title } });
             return dt.Rows.Count > 0;
         }
 
