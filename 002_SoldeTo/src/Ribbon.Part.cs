@@ -21,6 +21,24 @@ namespace SoldeTo
         private List<ICustomStyle> customCharacterStylesList = new List<ICustomStyle>();
         private List<ICustomStyle> customSymbolsMenuList = new List<ICustomStyle>();
 
+        private Microsoft.Office.Core.IRibbonUI ribbonUI;
+
+        /// <summary>
+        /// The ribbon XML's onLoad callback: keeps the loaded ribbon to redraw it later.
+        /// </summary>
+        public void Ribbon_Load(Microsoft.Office.Core.IRibbonUI ribbonUI)
+        {
+            this.ribbonUI = ribbonUI;
+        }
+
+        /// <summary>
+        /// Asks the host to call every callback again, e.g. after a matter was loaded.
+        /// </summary>
+        public void Invalidate()
+        {
+            ribbonUI?.Invalidate();
+        }
+
         /// <summary>
         /// The ribbon XML, embedded as SoldeTo.Ribbon.xml.
         /// </summary>

@@ -124,6 +124,22 @@ namespace SoldeToWebApi
                     }
 
                 // Companies, office locations, languages.
+                case "GetCurrentACompany":
+                    {
+                        var fav = Favourite((int?)users["CurrentAuthorId"] ?? -1);
+                        var company = store.Find("companies", (int?)fav?["CurrentACompanyId"] ?? -1)
+                            ?? store.List("companies").OfType<JObject>().FirstOrDefault(c => (bool?)c["IsDefault"] == true);
+                        return Found(company, "company");
+                    }
+                case "GetCurrentLocation":
+                    return Found(store.Find("locations", (int?)Favourite((int?)users["CurrentAuthorId"] ?? -1)?["OfficeLocationId"] ?? -1), "location");
+                case "GetCompanyLogo":
+                    {
+                        var logo = (string)store.Find("companies", Int(q, "id") ?? -1)?["Logo"];
+                        return logo == null ? Fail(404, "logo not found") : new Reply(200, Convert.FromBase64String(logo));
+                    }
+                case "GetTemplateACompany":
+                    return Found(store.Find("companies", (int?)store.Find("templates", Int(q, "templateId") ?? -1)?["CompanyId"] ?? -1), "company");
                 case "GetACompanies":
                     return Ok(store.List("companies").Select(c => new JObject { ["Id"] = c["Id"], ["Name"] = c["Name"], ["IsDefault"] = c["IsDefault"] ?? false }));
                 case "GetACompany":
@@ -147,6 +163,18 @@ namespace SoldeToWebApi
                     return Ok(store.List("templates").Where(t => Matches(t, "Type", Int(q, "type")) && Matches(t, "CompanyId", Int(q, "aCompanyId"))
                         && Matches(t, "LanguageId", Int(q, "languageId")) && Matches(t, "LocationId", Int(q, "locationId")) && Matches(t, "LetterheadType", Int(q, "letterheadType")))
                         .Select(t => new JObject { ["Id"] = t["Id"], ["Name"] = t["Name"], ["FormCollectionId"] = t["FormCollectionId"] ?? 0 }));
+                case "GetAllTemplates":
+                    return Ok(store.List("templates").Select(t => new JObject { ["Id"] = t["Id"], ["Name"] = t["Name"], ["Type"] = t["Type"] }));
+                case "GetFavoriteTemplates":
+                    {
+                        var ids = store.List("favoriteTemplates").Select(x => (int)x).ToList();
+                        return Ok(store.List("templates").Where(t => ids.Contains((int)t["Id"])).Select(t => new JObject { ["Id"] = t["Id"], ["Name"] = t["Name"], ["Type"] = t["Type"] }));
+                    }
+                case "DownloadCompanyFirmListDocument":
+                    {
+                        var document = (string)store.Data["firmListDocument"];
+                        return document == null ? Fail(404, "no firm list document") : new Reply(200, Convert.FromBase64String(document));
+                    }
                 case "DownloadTemplate":
                     {
                         var t = store.Find("templates", Int(q, "templateId") ?? -1);
@@ -175,6 +203,7 @@ namespace SoldeToWebApi
                 case "DownloadMultiPartyAgreementCoverPageAsXml":
                 case "DownloadSigningLineTemplateAsXml":
                 case "DownloadCompanyAddendaExhibitTemplateAsXml":
+                case "DownloadCompanyNameTemplateAsXml":
                     {
                         var byLanguage = store.Object("documents")[method] as JObject;
                         return Found(byLanguage?[q["languageId"] ?? "0"] ?? byLanguage?["0"], "document");
