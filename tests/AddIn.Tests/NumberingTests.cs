@@ -97,6 +97,36 @@ namespace AddIn.Tests
         }
 
         [Fact]
+        public void Level_with_a_new_line_after_its_number_is_read_back_as_such()
+        {
+            var doc = DocumentNumberedWithGen();
+            var gen = manager.GetBuiltInParagraphNumberingSchemeByName("Gen");
+            doc.ListTemplates[1].ListLevels[2].TrailingCharacter = WdTrailingCharacter.wdTrailingNone;
+            ListTemplateUtil.AddRemoveNewLineCharacterIfExists(TrailingCharacter.NEW_LINE, ListTemplateUtil.GetAllListsUsingListTemplate("Gen"), "Gen", gen.ParagraphNumberingLevels[1]);
+            Assert.Equal("\vInterpretation\r", doc.Paragraphs[2].Range.Text);
+
+            manager.SyncWithListTemplatesFromDocument(true);
+            var scheme = manager.ActiveDocumentParagraphNumberingSchemes.Cast<ParagraphNumberingScheme>().Single();
+            ParagraphNumberingSchemeManager.SyncParagraphNumberingLevelsWithListTemplate(scheme, scheme.ToSync);
+            Assert.Equal(new[] { TrailingCharacter.TAB, TrailingCharacter.NEW_LINE, TrailingCharacter.TAB }, scheme.ParagraphNumberingLevels.Select(l => l.TrailingCharacter).ToArray());
+
+            ListTemplateUtil.AddRemoveNewLineCharacterIfExists(TrailingCharacter.TAB, ListTemplateUtil.GetAllListsUsingListTemplate("Gen"), "Gen", gen.ParagraphNumberingLevels[1]);
+            Assert.Equal("Interpretation\r", doc.Paragraphs[2].Range.Text);
+        }
+
+        [Fact]
+        public void Deleting_a_scheme_from_the_document_unnumbers_its_paragraphs()
+        {
+            var doc = DocumentNumberedWithGen();
+
+            ListTemplateUtil.DeleteListTemplateAndLinkedStyles(manager.GetBuiltInParagraphNumberingSchemeByName("Gen"));
+
+            Assert.Equal("[] [] [] []", Numbers(doc));
+            Assert.Equal("Normal", ((Style)doc.Paragraphs[1].get_Style()).NameLocal);
+            Assert.False(ListTemplateUtil.CheckIfStyleExistsInDocument("Gen_L2 Cont"));
+        }
+
+        [Fact]
         public void Edited_scheme_replaces_its_earlier_copy_and_its_continuation_paragraphs_follow_the_text()
         {
             var scheme = ParagraphNumberingScheme.CreateNew(name: "Memo", displayName: "Memo");

@@ -34,12 +34,20 @@ namespace Microsoft.Office.Interop.Word
         public int PageBreakBefore { get => Get("PageBreakBefore", 0); set => Set("PageBreakBefore", value); }
     }
 
+    public partial class Styles
+    {
+        internal void Remove(Style style) => items.Remove(style);
+    }
+
     public partial class Style
     {
         private readonly Props borderProps = new Props();
         private object nextParagraphStyle;
 
         public Borders Borders => new Borders(borderProps);
+
+        /// <summary>Removes the style; its paragraphs read as Normal.</summary>
+        public void Delete() => styles.Remove(this);
         public bool NoSpaceBetweenParagraphsOfSameStyle { get; set; }
 
         /// <summary>The style of the paragraph Word starts after one of this style; the style itself until set.</summary>

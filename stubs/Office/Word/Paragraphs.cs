@@ -51,7 +51,7 @@ namespace Microsoft.Office.Interop.Word
 
         internal override object ReadStyle() => get_Style();
         internal override void WriteStyle(object style) => set_Style(ref style);
-        public object get_Style() => range.Document?.Styles.Find(range.Story.Get(Mark, "Style", null) as string ?? "Normal");
+        public object get_Style() => range.Document?.Styles.Find(range.Story.Get(Mark, "Style", null) as string ?? "Normal") ?? range.Document?.Styles.Find("Normal");
         public new void set_Style(object style) => set_Style(ref style);
         public void set_Style(ref object style)
         {

@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class Styles : IEnumerable
+    public partial class Styles : IEnumerable
     {
         private readonly List<Style> items = new List<Style>();
         internal Styles() { Add("Normal"); Add("Default Paragraph Font", WdStyleType.wdStyleTypeCharacter); Add("Table Normal", WdStyleType.wdStyleTypeTable); }

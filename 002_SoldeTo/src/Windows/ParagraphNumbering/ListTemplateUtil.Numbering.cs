@@ -43,9 +43,10 @@ namespace SoldeTo.Windows.ParagraphNumbering
             return GetParagraphStyleBaseName(scheme, levelIndex) + (alternative ? ALTERNATIVE_CONTINUATION_STYLE_SUFFIX : CONTINUATION_STYLE_SUFFIX);
         }
 
-        public static string GetContinuationStyleNameFromLinkedStyleName(string linkedStyle)
+        /// <summary>The continuation style of the level a linked style belongs to; null when the level has no linked style.</summary>
+        public static string GetContinuationStyleNameFromLinkedStyleName(string linkedStyle, int levelIndex)
         {
-            return StripAlias(linkedStyle) + CONTINUATION_STYLE_SUFFIX;
+            return string.IsNullOrEmpty(linkedStyle) ? null : StripAlias(linkedStyle) + CONTINUATION_STYLE_SUFFIX;
         }
 
         public static bool CheckIfStyleIsContinuationStyle(string styleName)
@@ -216,13 +217,105 @@ namespace SoldeTo.Windows.ParagraphNumbering
             if (string.IsNullOrEmpty(linkedStyle))
                 return;
 
-            Style style = GetParagraphStyleByName(isContinuationParagraphStyle ? GetContinuationStyleNameFromLinkedStyleName(linkedStyle) : linkedStyle);
+            Style style = GetParagraphStyleByName(isContinuationParagraphStyle ? GetContinuationStyleNameFromLinkedStyleName(linkedStyle, levelNumber) : linkedStyle);
             if (style == null)
                 return;
 
             object styleObject = style;
             foreach (Paragraph paragraph in ThisAddIn.Instance.Application.Selection.Range.Paragraphs)
                 paragraph.set_Style(ref styleObject);
+        }
+
+        public static bool CheckIfStyleExistsInDocument(string styleName)
+        {
+            return GetParagraphStyleByName(styleName) != null;
+        }
+
+        public static ParagraphNumberingLevel GetFirstLevelOfParagraphScheme(ParagraphNumberingScheme scheme)
+        {
+            return scheme.ParagraphNumberingLevels.FirstOrDefault(level => level.Index == 1) ?? scheme.ParagraphNumberingLevels.FirstOrDefault();
+        }
+
+        public static List<List> GetAllListsUsingListTemplate(string listTemplateName)
+        {
+            return GetAllListsInActiveDocument(null).Where(list => list.Range.ListFormat.ListTemplate?.Name == listTemplateName).ToList();
+        }
+
+        /// <summary>Whether a firm scheme of that name comes from the open firm list document.</summary>
+        public static bool CheckIfNumberingSchemeIsInFirmListDocument(IEnumerable<object> firmSchemesOrCategories, string schemeName)
+        {
+            Document firmListDocument = ThisAddIn.FirmListDocument;
+            return firmListDocument != null
+                && FirmSchemeNames(firmSchemesOrCategories).Contains(schemeName)
+                && firmListDocument.ListTemplates.Cast<ListTemplate>().Any(t => t.Name == schemeName);
+        }
+
+        private static IEnumerable<string> FirmSchemeNames(IEnumerable<object> schemesOrCategories)
+        {
+            foreach (object item in schemesOrCategories)
+            {
+                if (item is ParagraphNumberingScheme scheme)
+                    yield return scheme.Name;
+                else if (item is ParagraphNumberingSchemeCategory category)
+                    foreach (string name in FirmSchemeNames(category.Items))
+                        yield return name;
+            }
+        }
+
+        /// <summary>
+        /// A level whose number is followed by a new line gets Word's manual line break at the start
+        /// of each of its paragraphs; other levels lose it.
+        /// </summary>
+        public static void AddRemoveNewLineCharacterIfExists(Model.Enums.TrailingCharacter trailingCharacter, List<List> connectedLists, string listTemplateName, ParagraphNumberingLevel level)
+        {
+            foreach (List list in connectedLists)
+            {
+                if (trailingCharacter == Model.Enums.TrailingCharacter.NEW_LINE)
+                    AddNewLinePrefix(list, level.Index);
+                else
+                    RemoveNewLinePrefix(list, level.Index);
+            }
+        }
+
+        public static void AddNewLinePrefix(List list, int levelIndex)
+        {
+            foreach (Paragraph paragraph in list.ListParagraphs)
+            {
+                if (paragraph.Range.ListFormat.ListLevelNumber == levelIndex && !paragraph.Range.Text.StartsWith(MsWordConstants.NEW_LINE_TRAILING_CHARACTER))
+                    paragraph.Range.InsertBefore(MsWordConstants.NEW_LINE_TRAILING_CHARACTER);
+            }
+        }
+
+        /// <summary>Takes the manual line break off the start of the list's paragraphs, of one level or of all.</summary>
+        public static void RemoveNewLinePrefix(List list, int levelIndex = 0)
+        {
+            foreach (Paragraph paragraph in list.ListParagraphs)
+            {
+                Range range = paragraph.Range;
+                if ((levelIndex == 0 || range.ListFormat.ListLevelNumber == levelIndex) && range.Text.StartsWith(MsWordConstants.NEW_LINE_TRAILING_CHARACTER))
+                    range.Document.Range(range.Start, range.Start + 1).Delete();
+            }
+        }
+
+        /// <summary>
+        /// Deletes the styles linked to the scheme's levels and their continuation styles; their
+        /// paragraphs go back to Word's Normal style and leave the list.
+        /// </summary>
+        public static void DeleteListTemplateAndLinkedStyles(ParagraphNumberingScheme scheme)
+        {
+            ListTemplate listTemplate = GetListTemplateByName(GetListTemplateName(scheme));
+            if (listTemplate == null)
+                return;
+
+            foreach (ListLevel listLevel in listTemplate.ListLevels)
+            {
+                if (string.IsNullOrEmpty(listLevel.LinkedStyle))
+                    continue;
+                GetParagraphStyleByName(GetContinuationStyleNameFromLinkedStyleName(listLevel.LinkedStyle, listLevel.Index))?.Delete();
+                Style levelStyle = GetParagraphStyleByName(listLevel.LinkedStyle);
+                listLevel.LinkedStyle = "";
+                levelStyle?.Delete();
+            }
         }
     }
 }

@@ -81,6 +81,15 @@ namespace SoldeTo.Windows.ParagraphNumbering.Model
             StyleToFollow = null;
         }
 
+        /// <summary>A copy that mirrors the same level format.</summary>
+        public new ContinuationParagraphFormat Clone()
+        {
+            var clone = new ContinuationParagraphFormat();
+            clone.Copy(this);
+            clone.NumberingParagraphFormat = NumberingParagraphFormat;
+            return clone;
+        }
+
         public override void Copy(ParagraphFormat other)
         {
             base.Copy(other);

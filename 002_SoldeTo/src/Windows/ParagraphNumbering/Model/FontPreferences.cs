@@ -56,7 +56,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
         public bool? IsBoldBi { get => isBoldBi; set => Set(ref isBoldBi, value); }
         public bool? IsItalicBi { get => isItalicBi; set => Set(ref isItalicBi, value); }
 
-        public void Copy(FontPreferences other)
+        public virtual void Copy(FontPreferences other)
         {
             Name = other.Name;
             Size = other.Size;
@@ -79,5 +79,21 @@ namespace SoldeTo.Windows.ParagraphNumbering
     /// </summary>
     public class ParagraphFontPreferences : FontPreferences
     {
+        private bool applyToNumberStyle, applyToUnnumbererdStyle;
+
+        /// <summary>The number takes the paragraph's font.</summary>
+        public bool ApplyToNumberStyle { get => applyToNumberStyle; set => Set(ref applyToNumberStyle, value); }
+        /// <summary>The level's continuation (unnumbered) paragraphs take this font too.</summary>
+        public bool ApplyToUnnumbererdStyle { get => applyToUnnumbererdStyle; set => Set(ref applyToUnnumbererdStyle, value); }
+
+        public override void Copy(FontPreferences other)
+        {
+            base.Copy(other);
+            if (other is ParagraphFontPreferences paragraphFont)
+            {
+                ApplyToNumberStyle = paragraphFont.ApplyToNumberStyle;
+                ApplyToUnnumbererdStyle = paragraphFont.ApplyToUnnumbererdStyle;
+            }
+        }
     }
 }

@@ -59,7 +59,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
             this.fontPreferences = fontPreferences ?? new ParagraphFontPreferences();
         }
 
-        public FontPreferences FontPreferences { get => fontPreferences; set => Set(ref fontPreferences, value as ParagraphFontPreferences ?? CopyOf(value)); }
+        public ParagraphFontPreferences FontPreferences { get => fontPreferences; set => Set(ref fontPreferences, value ?? new ParagraphFontPreferences()); }
         public float? SpacingBefore { get => spacingBefore; set => Set(ref spacingBefore, value); }
         public float? SpacingAfter { get => spacingAfter; set => Set(ref spacingAfter, value); }
         public WdLineSpacing? LineSpacingType { get => lineSpacingType; set => Set(ref lineSpacingType, value); }
@@ -110,15 +110,6 @@ namespace SoldeTo.Windows.ParagraphNumbering
         public WdColor? TopBorderColor { get => topBorderColor; set => Set(ref topBorderColor, value); }
         public WdColor? RightBorderColor { get => rightBorderColor; set => Set(ref rightBorderColor, value); }
         public WdColor? BottomBorderColor { get => bottomBorderColor; set => Set(ref bottomBorderColor, value); }
-
-        private static ParagraphFontPreferences CopyOf(FontPreferences value)
-        {
-            if (value == null)
-                return new ParagraphFontPreferences();
-            var copy = new ParagraphFontPreferences();
-            copy.Copy(value);
-            return copy;
-        }
 
         /// <summary>
         /// Takes every value of the other format; the font settings are copied into this format's own

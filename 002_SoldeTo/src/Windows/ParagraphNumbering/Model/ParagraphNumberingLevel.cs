@@ -12,7 +12,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
     /// position, font), the trailing character, and the paragraph and continuation formats of the
     /// level's linked styles. Positions are in inches.
     /// </summary>
-    public class ParagraphNumberingLevel : ObservableModel
+    public class ParagraphNumberingLevel : ObservableModel, IMultilevelOptionsSource
     {
         private int index;
         private string numberFormat, bulletCharacter;
@@ -165,6 +165,14 @@ namespace SoldeTo.Windows.ParagraphNumbering
             return result.ToString();
         }
 
+        /// <summary>Tells the bindings that the level's format and font objects changed within.</summary>
+        public void RaisePropertyChangedForComplexProps()
+        {
+            OnPropertyChanged(nameof(ParagraphFormat));
+            OnPropertyChanged(nameof(ContinuationParagraphFormat));
+            OnPropertyChanged(nameof(FontPreferences));
+        }
+
         /// <summary>Takes every value of the other level into this one's own objects.</summary>
         public void Copy(ParagraphNumberingLevel other)
         {
@@ -184,13 +192,6 @@ namespace SoldeTo.Windows.ParagraphNumbering
             FontPreferences.Copy(other.FontPreferences);
             ParagraphFormat.Copy(other.ParagraphFormat);
             ContinuationParagraphFormat.Copy(other.ContinuationParagraphFormat);
-        }
-
-        public ParagraphNumberingLevel Clone()
-        {
-            var clone = new ParagraphNumberingLevel();
-            clone.Copy(this);
-            return clone;
         }
     }
 }
