@@ -51,11 +51,8 @@ namespace Microsoft.Office.Interop.Word
         public bool NoSpaceBetweenParagraphsOfSameStyle { get; set; }
 
         /// <summary>The style of the paragraph Word starts after one of this style; the style itself until set.</summary>
-        public object NextParagraphStyle
-        {
-            get => nextParagraphStyle == null ? this : styles.Resolve(nextParagraphStyle);
-            set => nextParagraphStyle = value;
-        }
+        public object NextParagraphStyle => nextParagraphStyle == null ? this : styles.Resolve(nextParagraphStyle);
+        public void set_NextParagraphStyle(ref object style) => nextParagraphStyle = style;
     }
 
     /// <summary>A style's borders, held with the style: Enable, Shadow, the distances and its sides.</summary>
