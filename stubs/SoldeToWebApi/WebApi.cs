@@ -23,7 +23,10 @@ namespace SoldeToWebApi
         }
 
         static Reply Ok(object data) => new Reply(200, new JObject { ["StatusCode"] = 200, ["Message"] = "OK", ["Data"] = data == null ? JValue.CreateNull() : JToken.FromObject(data) });
-        static Reply Fail(int status, string message) => new Reply(status, new JObject { ["StatusCode"] = status, ["Message"] = message, ["Data"] = JValue.CreateNull() });
+        /// <summary>A refusal answers HTTP 403; other failures answer HTTP 200 with the status in the body.</summary>
+        static Reply Fail(int status, string message) => new Reply(status == 403 ? 403 : 200, new JObject { ["StatusCode"] = status, ["Message"] = message, ["Data"] = JValue.CreateNull() });
+        /// <summary>A download that has nothing to send answers HTTP 404 with no bytes.</summary>
+        static Reply NoFile() => new Reply(404, "");
         static Reply Found(JToken item, string what) => item == null ? Fail(404, what + " not found") : Ok(item);
 
         static int? Int(NameValueCollection q, string key) => int.TryParse(q[key], out int v) ? v : (int?)null;
@@ -136,7 +139,7 @@ namespace SoldeToWebApi
                 case "GetCompanyLogo":
                     {
                         var logo = (string)store.Find("companies", Int(q, "id") ?? -1)?["Logo"];
-                        return logo == null ? Fail(404, "logo not found") : new Reply(200, Convert.FromBase64String(logo));
+                        return logo == null ? NoFile() : new Reply(200, Convert.FromBase64String(logo));
                     }
                 case "GetTemplateACompany":
                     return Found(store.Find("companies", (int?)store.Find("templates", Int(q, "templateId") ?? -1)?["CompanyId"] ?? -1), "company");
@@ -151,7 +154,7 @@ namespace SoldeToWebApi
                 case "GetCompanyLocationAddressGraphic":
                     {
                         var graphic = (string)store.Find("locations", Int(q, "locationId") ?? -1)?["AddressGraphic"];
-                        return graphic == null ? Fail(404, "graphic not found") : new Reply(200, Convert.FromBase64String(graphic));
+                        return graphic == null ? NoFile() : new Reply(200, Convert.FromBase64String(graphic));
                     }
                 case "GetCompanyLanguages":
                     return Ok(store.List("languages").ToDictionary(l => (string)l["Id"], l => (string)l["Name"]));
@@ -173,12 +176,12 @@ namespace SoldeToWebApi
                 case "DownloadCompanyFirmListDocument":
                     {
                         var document = (string)store.Data["firmListDocument"];
-                        return document == null ? Fail(404, "no firm list document") : new Reply(200, Convert.FromBase64String(document));
+                        return document == null ? NoFile() : new Reply(200, Convert.FromBase64String(document));
                     }
                 case "DownloadTemplate":
                     {
                         var t = store.Find("templates", Int(q, "templateId") ?? -1);
-                        return t == null ? Fail(404, "template not found") : new Reply(200, Convert.FromBase64String((string)t["Content"] ?? ""));
+                        return t == null ? NoFile() : new Reply(200, Convert.FromBase64String((string)t["Content"] ?? ""));
                     }
                 case "ConvertTOOOXMLAndDownloadTemplate":
                     {
@@ -260,7 +263,7 @@ namespace SoldeToWebApi
                 case "DownloadHelpFile":
                     {
                         var content = (string)store.Object("helpFileContents")[q["fileName"] ?? ""];
-                        return content == null ? Fail(404, "file not found") : new Reply(200, Convert.FromBase64String(content));
+                        return content == null ? NoFile() : new Reply(200, Convert.FromBase64String(content));
                     }
                 case "GetHelpVideos":
                     return Ok(store.Object("helpVideos"));
