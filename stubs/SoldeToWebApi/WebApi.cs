@@ -23,7 +23,10 @@ namespace SoldeToWebApi
         }
 
         static Reply Ok(object data) => new Reply(200, new JObject { ["StatusCode"] = 200, ["Message"] = "OK", ["Data"] = data == null ? JValue.CreateNull() : JToken.FromObject(data) });
-        static Reply Fail(int status, string message) => new Reply(status, new JObject { ["StatusCode"] = status, ["Message"] = message, ["Data"] = JValue.CreateNull() });
+        /// <summary>A refusal answers HTTP 403; other failures answer HTTP 200 with the status in the body.</summary>
+        static Reply Fail(int status, string message) => new Reply(status == 403 ? 403 : 200, new JObject { ["StatusCode"] = status, ["Message"] = message, ["Data"] = JValue.CreateNull() });
+        /// <summary>A download that has nothing to send answers HTTP 404 with no bytes.</summary>
+        static Reply NoFile() => new Reply(404, "");
         static Reply Found(JToken item, string what) => item == null ? Fail(404, what + " not found") : Ok(item);
 
         static int? Int(NameValueCollection q, string key) => int.TryParse(q[key], out int v) ? v : (int?)null;
@@ -124,6 +127,22 @@ namespace SoldeToWebApi
                     }
 
                 // Companies, office locations, languages.
+                case "GetCurrentACompany":
+                    {
+                        var fav = Favourite((int?)users["CurrentAuthorId"] ?? -1);
+                        var company = store.Find("companies", (int?)fav?["CurrentACompanyId"] ?? -1)
+                            ?? store.List("companies").OfType<JObject>().FirstOrDefault(c => (bool?)c["IsDefault"] == true);
+                        return Found(company, "company");
+                    }
+                case "GetCurrentLocation":
+                    return Found(store.Find("locations", (int?)Favourite((int?)users["CurrentAuthorId"] ?? -1)?["OfficeLocationId"] ?? -1), "location");
+                case "GetCompanyLogo":
+                    {
+                        var logo = (string)store.Find("companies", Int(q, "id") ?? -1)?["Logo"];
+                        return logo == null ? NoFile() : new Reply(200, Convert.FromBase64String(logo));
+                    }
+                case "GetTemplateACompany":
+                    return Found(store.Find("companies", (int?)store.Find("templates", Int(q, "templateId") ?? -1)?["CompanyId"] ?? -1), "company");
                 case "GetACompanies":
                     return Ok(store.List("companies").Select(c => new JObject { ["Id"] = c["Id"], ["Name"] = c["Name"], ["IsDefault"] = c["IsDefault"] ?? false }));
                 case "GetACompany":
@@ -135,7 +154,7 @@ namespace SoldeToWebApi
                 case "GetCompanyLocationAddressGraphic":
                     {
                         var graphic = (string)store.Find("locations", Int(q, "locationId") ?? -1)?["AddressGraphic"];
-                        return graphic == null ? Fail(404, "graphic not found") : new Reply(200, Convert.FromBase64String(graphic));
+                        return graphic == null ? NoFile() : new Reply(200, Convert.FromBase64String(graphic));
                     }
                 case "GetCompanyLanguages":
                     return Ok(store.List("languages").ToDictionary(l => (string)l["Id"], l => (string)l["Name"]));
@@ -147,10 +166,22 @@ namespace SoldeToWebApi
                     return Ok(store.List("templates").Where(t => Matches(t, "Type", Int(q, "type")) && Matches(t, "CompanyId", Int(q, "aCompanyId"))
                         && Matches(t, "LanguageId", Int(q, "languageId")) && Matches(t, "LocationId", Int(q, "locationId")) && Matches(t, "LetterheadType", Int(q, "letterheadType")))
                         .Select(t => new JObject { ["Id"] = t["Id"], ["Name"] = t["Name"], ["FormCollectionId"] = t["FormCollectionId"] ?? 0 }));
+                case "GetAllTemplates":
+                    return Ok(store.List("templates").Select(t => new JObject { ["Id"] = t["Id"], ["Name"] = t["Name"], ["Type"] = t["Type"] }));
+                case "GetFavoriteTemplates":
+                    {
+                        var ids = store.List("favoriteTemplates").Select(x => (int)x).ToList();
+                        return Ok(store.List("templates").Where(t => ids.Contains((int)t["Id"])).Select(t => new JObject { ["Id"] = t["Id"], ["Name"] = t["Name"], ["Type"] = t["Type"] }));
+                    }
+                case "DownloadCompanyFirmListDocument":
+                    {
+                        var document = (string)store.Data["firmListDocument"];
+                        return document == null ? NoFile() : new Reply(200, Convert.FromBase64String(document));
+                    }
                 case "DownloadTemplate":
                     {
                         var t = store.Find("templates", Int(q, "templateId") ?? -1);
-                        return t == null ? Fail(404, "template not found") : new Reply(200, Convert.FromBase64String((string)t["Content"] ?? ""));
+                        return t == null ? NoFile() : new Reply(200, Convert.FromBase64String((string)t["Content"] ?? ""));
                     }
                 case "ConvertTOOOXMLAndDownloadTemplate":
                     {
@@ -175,6 +206,7 @@ namespace SoldeToWebApi
                 case "DownloadMultiPartyAgreementCoverPageAsXml":
                 case "DownloadSigningLineTemplateAsXml":
                 case "DownloadCompanyAddendaExhibitTemplateAsXml":
+                case "DownloadCompanyNameTemplateAsXml":
                     {
                         var byLanguage = store.Object("documents")[method] as JObject;
                         return Found(byLanguage?[q["languageId"] ?? "0"] ?? byLanguage?["0"], "document");
@@ -231,7 +263,7 @@ namespace SoldeToWebApi
                 case "DownloadHelpFile":
                     {
                         var content = (string)store.Object("helpFileContents")[q["fileName"] ?? ""];
-                        return content == null ? Fail(404, "file not found") : new Reply(200, Convert.FromBase64String(content));
+                        return content == null ? NoFile() : new Reply(200, Convert.FromBase64String(content));
                     }
                 case "GetHelpVideos":
                     return Ok(store.Object("helpVideos"));
