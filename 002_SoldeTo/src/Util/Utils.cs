@@ -134,6 +134,41 @@ namespace SoldeTo.Util
         }
 
         /// <summary>
+        /// Selects the entry showing (or standing for) the value: a string item, the key or value of
+        /// a pair, a ComboBoxItem's content. An editable box without such entry takes the text.
+        /// </summary>
+        public static void SetComboBoxValue(System.Windows.Controls.ComboBox comboBox, string value)
+        {
+            if (comboBox == null || value == null) return;
+            foreach (object item in comboBox.Items)
+            {
+                var candidates = new List<object> { item };
+                foreach (string property in new[] { "Key", "Value", "Content", "Text" })
+                {
+                    var info = item?.GetType().GetProperty(property);
+                    if (info != null) candidates.Add(info.GetValue(item));
+                }
+                if (candidates.Any(x => x != null && x.ToString() == value))
+                {
+                    comboBox.SelectedItem = item;
+                    return;
+                }
+            }
+            if (comboBox.IsEditable)
+            {
+                comboBox.Text = value;
+            }
+        }
+
+        /// <summary>
+        /// The firm's offices (addresses of type 1) as id and name, for office combo boxes.
+        /// </summary>
+        public static List<KeyValuePair<int, string>> GetLocationsForCombobox()
+        {
+            return AdminPanelWebApi.GetAddresses(1).Select(x => new KeyValuePair<int, string>(x.Id, x.Name)).ToList();
+        }
+
+        /// <summary>
         /// The enclosure wordings of the active document's language: setting "Enclosures"
         /// (Letters), a JSON list of {SingularValue, PluralValue}; null when not set.
         /// </summary>

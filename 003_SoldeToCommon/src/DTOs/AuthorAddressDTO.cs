@@ -3,7 +3,7 @@ namespace SoldeTo.Common.DTOs
     /// <summary>
     /// An office address (location) of a company or author.
     /// </summary>
-    public class AuthorAddressDTO
+    public partial class AuthorAddressDTO
     {
         public int Id { get; set; }
         public bool IsDefault { get; set; }
