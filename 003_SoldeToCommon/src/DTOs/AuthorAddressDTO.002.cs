@@ -7,11 +7,6 @@ namespace SoldeTo.Common.DTOs
     public partial class AuthorAddressDTO
     {
         /// <summary>
-        /// The office's name.
-        /// </summary>
-        public string Name { get; set; }
-
-        /// <summary>
         /// The address as written under a name: street lines, "City Province  PostalCode", country;
         /// empty parts left out.
         /// </summary>
