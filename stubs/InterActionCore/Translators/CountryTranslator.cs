@@ -1,5 +1,5 @@
 // Stands in for the core's reference-data translators (ZalsaRen.InterAction.API.Core.Translators): countries
-// with their states, states and languages to 008 transport objects.
+// with their states, states, languages and phone, e-address and location types to 008 transport objects.
 using System.Collections.Generic;
 using System.Linq;
 using ZalsaRen.InterAction.API.Core.Models;
@@ -39,6 +39,40 @@ namespace ZalsaRen.InterAction.API.Core.Translators
         }
 
         public static List<StateData> TranslateToTransportList(IList<StateModel> models)
+        {
+            return models.Select(Translate).ToList();
+        }
+
+        public static PhoneTypeData Translate(PhoneTypeModel model)
+        {
+            return new PhoneTypeData { Id = model.Id.ToString(), Name = model.Name, IsActive = model.IsActive, WeightedOrder = model.WeightedOrder, IsSystem = model.IsSystem };
+        }
+
+        public static ElectronicAddressTypeData Translate(ElectronicAddressTypeModel model)
+        {
+            return new ElectronicAddressTypeData { Id = model.Id.ToString(), Name = model.Name, IsActive = model.IsActive, WeightedOrder = model.WeightedOrder, IsSystem = model.IsSystem };
+        }
+
+        public static List<ElectronicAddressTypeData> TranslateToTransportList(List<ElectronicAddressTypeModel> models)
+        {
+            return models.Select(Translate).ToList();
+        }
+
+        public static LocationTypeData Translate(LocationTypeModel model)
+        {
+            return new LocationTypeData
+            {
+                Id = model.Id.ToString(),
+                Name = model.Name,
+                IsActive = model.IsActive,
+                WeightedOrder = model.WeightedOrder,
+                IsSystem = model.IsSystem,
+                IsUnique = model.IsUnique,
+                PersonCompanyAllowed = model.PersonCompanyAllowed
+            };
+        }
+
+        public static List<LocationTypeData> TranslateToTransportList(IList<LocationTypeModel> models)
         {
             return models.Select(Translate).ToList();
         }
