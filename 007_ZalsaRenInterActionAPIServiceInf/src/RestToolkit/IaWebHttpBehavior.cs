@@ -312,9 +312,12 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
                 }
                 var errorCode = error as IHasSimpleErrorText;
                 var errorWithParameters = error as IHasErrorTextWithParameters;
+                // A typed fault (FaultException<T>) carries its code in the detail's ErrorCode.
+                object faultDetail = error is System.ServiceModel.FaultException ? error.GetType().GetProperty("Detail")?.GetValue(error, null) : null;
+                var faultCode = faultDetail?.GetType().GetProperty("ErrorCode")?.GetValue(faultDetail, null) as int?;
                 var detail = new BaseServiceServerFault
                 {
-                    ErrorCode = errorCode != null ? errorCode.ErrorCode : errorWithParameters != null ? errorWithParameters.ErrorCode : Common.ErrorCode.NotSet,
+                    ErrorCode = errorCode != null ? errorCode.ErrorCode : errorWithParameters != null ? errorWithParameters.ErrorCode : faultCode ?? Common.ErrorCode.NotSet,
                     ErrorMessage = error.Message,
                     RequestId = CoreRequest.CurrentInstance != null ? CoreRequest.CurrentInstance.RequestId : Guid.Empty.ToString(),
                     ExceptionHandled = error
