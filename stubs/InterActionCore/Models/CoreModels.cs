@@ -98,3 +98,15 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public bool IncludeContact { get; set; }
     }
 }
+
+namespace ZalsaRen.InterAction.API.Core.Models
+{
+    public class NomenclatureModel
+    {
+        public string Value { get; set; }
+
+        public string PluralValue { get; set; }
+
+        public string IndefiniteArticle { get; set; }
+    }
+}
