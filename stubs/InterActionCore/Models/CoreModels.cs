@@ -110,3 +110,38 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public string IndefiniteArticle { get; set; }
     }
 }
+
+namespace ZalsaRen.InterAction.API.Core.Models
+{
+    public class UnitOfMeasureModel
+    {
+        public DomainId Id { get; set; }
+        public string Name { get; set; }
+        public string ISOCode { get; set; }
+        public string DisplayMask { get; set; }
+        public bool IsActive { get; set; }
+        public bool IsSearchable { get; set; }
+    }
+
+    public class UnitOfMeasureSearchCriteriaModel
+    {
+        public UnitOfMeasureSearchCriteriaModel(UnitOfMeasureSearchCriteriaData data)
+        {
+            Id = string.IsNullOrEmpty(data.Id) ? null : DomainId.Parse(data.Id);
+            ISOCode = data.ISOCode;
+            IncludeInactive = data.IncludeInactive ?? false;
+            IsSearchable = data.IsSearchable;
+        }
+
+        public DomainId Id { get; }
+        public string ISOCode { get; }
+        public bool IncludeInactive { get; }
+        public bool? IsSearchable { get; }
+    }
+
+    public class TaskGroupModel
+    {
+        public DomainId Id { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,5 +1,6 @@
 // Stands in for the core's reference-data translators (ZalsaRen.InterAction.API.Core.Translators): countries
-// with their states, states, languages and phone, e-address and location types to 008 transport objects.
+// with their states, states, languages, phone/e-address/location types, person titles and suffixes, units of
+// measure and task groups to 008 transport objects.
 using System.Collections.Generic;
 using System.Linq;
 using ZalsaRen.InterAction.API.Core.Models;
@@ -75,6 +76,26 @@ namespace ZalsaRen.InterAction.API.Core.Translators
         public static List<LocationTypeData> TranslateToTransportList(IList<LocationTypeModel> models)
         {
             return models.Select(Translate).ToList();
+        }
+
+        public static List<TitleData> TranslateToTransportList(List<PersonTitleModel> titles)
+        {
+            return titles.Select(t => new TitleData { Id = t.Id.ToString(), DisplayValue = t.DisplayValue, LanguageId = t.LanguageId?.ToString(), DisplayOrder = t.DisplayOrder }).ToList();
+        }
+
+        public static List<SuffixData> TranslateToTransportList(List<PersonSuffixModel> suffixes)
+        {
+            return suffixes.Select(t => new SuffixData { Id = t.Id.ToString(), DisplayValue = t.DisplayValue, LanguageId = t.LanguageId?.ToString(), DisplayOrder = t.DisplayOrder }).ToList();
+        }
+
+        public static List<UnitOfMeasureData> Translate(List<UnitOfMeasureModel> models)
+        {
+            return models.Select(u => new UnitOfMeasureData { Id = u.Id.ToString(), Name = u.Name, ISOCode = u.ISOCode, DisplayMask = u.DisplayMask, IsActive = u.IsActive, IsSearchable = u.IsSearchable }).ToList();
+        }
+
+        public static List<TaskGroupData> Translate(IList<TaskGroupModel> models)
+        {
+            return models.Select(g => new TaskGroupData { Id = g.Id.ToString(), Name = g.Name }).ToList();
         }
 
         public static LanguageData Translate(LanguageModel model)
