@@ -1,4 +1,4 @@
-// Stands in for the core's activity type models (ZalsaRen.InterAction.API.Core.Models).
+// Stands in for the core's activity type and activity type group models (ZalsaRen.InterAction.API.Core.Models).
 using System;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Transport.Requests;
@@ -44,5 +44,28 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public bool? IsWatchable { get; set; }
         public string Name { get; set; }
         public bool StartsWithSearch { get; set; }
+    }
+
+    public class ActivityTypeGroupModel : ModelObject<DomainId>
+    {
+        public string Name { get; set; }
+        public DomainId CreateId { get; set; }
+        public DateTime? CreateDateTime { get; set; }
+        public DomainId LastEditId { get; set; }
+        public DateTime? LastEditDateTime { get; set; }
+    }
+
+    public class ActivityTypeGroupSearchCriteriaModel
+    {
+        public ActivityTypeGroupSearchCriteriaModel(ActivityTypeGroupSearchCriteriaData data)
+        {
+            Id = string.IsNullOrEmpty(data.Id) ? null : DomainId.Parse(data.Id);
+            Name = data.Name;
+            StartsWithSearch = data.StartsWithSearch ?? false;
+        }
+
+        public DomainId Id { get; }
+        public string Name { get; }
+        public bool StartsWithSearch { get; }
     }
 }

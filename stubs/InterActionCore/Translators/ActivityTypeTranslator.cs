@@ -1,4 +1,4 @@
-// Stands in for the core's activity type translation (ServerObjectTranslator): 008 ActivityTypeData to the
+// Stands in for the core's activity type and group translation (ServerObjectTranslator): 008 data to the
 // model for an add or update, and models back to transport objects.
 using System.Collections.Generic;
 using System.Linq;
@@ -42,6 +42,24 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 CreateDateTime = t.CreateDateTime.HasValue ? new GlobalDateTime(t.CreateDateTime.Value).ToString() : null,
                 LastEditId = t.LastEditId?.ToString(),
                 LastEditDateTime = t.LastEditDateTime.HasValue ? new GlobalDateTime(t.LastEditDateTime.Value).ToString() : null
+            }).ToList();
+        }
+
+        public static ActivityTypeGroupModel Translate(ActivityTypeGroupData data, ActionType action)
+        {
+            return new ActivityTypeGroupModel { Id = action == ActionType.Add || string.IsNullOrEmpty(data.Id) ? null : DomainId.Parse(data.Id), Name = data.Name };
+        }
+
+        public static List<ActivityTypeGroupData> Translate(List<ActivityTypeGroupModel> models)
+        {
+            return models.Select(g => new ActivityTypeGroupData
+            {
+                Id = g.Id.ToString(),
+                Name = g.Name,
+                CreateId = g.CreateId?.ToString(),
+                CreateDateTime = g.CreateDateTime.HasValue ? new GlobalDateTime(g.CreateDateTime.Value).ToString() : null,
+                LastEditId = g.LastEditId?.ToString(),
+                LastEditDateTime = g.LastEditDateTime.HasValue ? new GlobalDateTime(g.LastEditDateTime.Value).ToString() : null
             }).ToList();
         }
     }
