@@ -145,3 +145,20 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public string Name { get; set; }
     }
 }
+
+namespace ZalsaRen.InterAction.API.Core.Models
+{
+    public class UsageLogModel
+    {
+        public string Area { get; set; }
+        public string ClientEnvironment { get; set; }
+        public string ClientType { get; set; }
+        public string ClientVersion { get; set; }
+        public System.Guid ElementId { get; set; }
+        public string ElementName { get; set; }
+        public System.DateTime EventDateTimeUTC { get; set; }
+        public string EventType { get; set; }
+        public int UserId { get; set; }
+        public int ProxyUserId { get; set; }
+    }
+}
