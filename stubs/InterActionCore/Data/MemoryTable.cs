@@ -49,20 +49,6 @@ namespace ZalsaRen.InterAction.API.Data
             }
         }
 
-        /// <summary>False when there is no row with the model's id.</summary>
-        public bool Replace(TModel model)
-        {
-            lock (m_Lock)
-            {
-                if (model.Id == null || !Rows.ContainsKey(model.Id))
-                {
-                    return false;
-                }
-                Rows[model.Id] = model;
-                return true;
-            }
-        }
-
         public bool Remove(DomainId id)
         {
             lock (m_Lock)
