@@ -1,6 +1,6 @@
 // Stands in for the core's reference-data translators (ZalsaRen.InterAction.API.Core.Translators): countries
 // with their states, states, languages, phone/e-address/location types, person titles and suffixes, units of
-// measure and task groups to 008 transport objects.
+// measure, task groups and task priorities, statuses and types to 008 transport objects.
 using System.Collections.Generic;
 using System.Linq;
 using ZalsaRen.InterAction.API.Core.Models;
@@ -96,6 +96,31 @@ namespace ZalsaRen.InterAction.API.Core.Translators
         public static List<TaskGroupData> Translate(IList<TaskGroupModel> models)
         {
             return models.Select(g => new TaskGroupData { Id = g.Id.ToString(), Name = g.Name }).ToList();
+        }
+
+        public static List<TaskPriorityData> Translate(List<TaskPriorityModel> models)
+        {
+            return models.Select(p => new TaskPriorityData { Id = p.Id.ToString(), Name = p.Name, Description = p.Description, IsOutOfBox = p.IsOutOfBox }).ToList();
+        }
+
+        public static List<TaskStatusData> Translate(List<TaskStatusModel> models)
+        {
+            return models.Select(s => new TaskStatusData { Id = s.Id.ToString(), Name = s.Name, Description = s.Description, OutOfBoxIndicator = s.IsOutOfBox }).ToList();
+        }
+
+        public static List<TaskTypeData> Translate(List<TaskTypeModel> models)
+        {
+            return models.Select(t => new TaskTypeData
+            {
+                Id = t.Id.ToString(),
+                Name = t.Name,
+                Description = t.Description,
+                IsOutOfBox = t.IsOutOfBox,
+                ExpirationDays = t.ExpirationDays,
+                IsExpirationOverridable = t.IsExpirationOverridable,
+                IsActive = t.IsActive,
+                TaskGroupId = t.TaskGroupId.ToString()
+            }).ToList();
         }
 
         public static LanguageData Translate(LanguageModel model)

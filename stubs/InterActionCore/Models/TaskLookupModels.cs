@@ -1,0 +1,56 @@
+// Stands in for the core's task priority, status and type models (ZalsaRen.InterAction.API.Core.Models); the
+// 008 search criteria of these look-ups carry no fields.
+using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Transport.Requests;
+
+namespace ZalsaRen.InterAction.API.Core.Models
+{
+    public class TaskPriorityModel
+    {
+        public DomainId Id { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public bool IsOutOfBox { get; set; }
+    }
+
+    public class TaskStatusModel
+    {
+        public DomainId Id { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public bool IsOutOfBox { get; set; }
+    }
+
+    public class TaskTypeModel
+    {
+        public DomainId Id { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public bool IsOutOfBox { get; set; }
+        public int ExpirationDays { get; set; }
+        public bool IsExpirationOverridable { get; set; }
+        public bool IsActive { get; set; }
+        public DomainId TaskGroupId { get; set; }
+    }
+
+    public class TaskPrioritySearchCriteriaModel
+    {
+        public TaskPrioritySearchCriteriaModel(TaskPrioritySearchCriteriaData data)
+        {
+        }
+    }
+
+    public class TaskStatusSearchCriteriaModel
+    {
+        public TaskStatusSearchCriteriaModel(TaskStatusSearchCriteriaData data)
+        {
+        }
+    }
+
+    public class TaskTypeSearchCriteriaModel
+    {
+        public TaskTypeSearchCriteriaModel(TaskTypeSearchCriteriaData data)
+        {
+        }
+    }
+}
