@@ -98,3 +98,67 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public bool IncludeContact { get; set; }
     }
 }
+
+namespace ZalsaRen.InterAction.API.Core.Models
+{
+    public class NomenclatureModel
+    {
+        public string Value { get; set; }
+
+        public string PluralValue { get; set; }
+
+        public string IndefiniteArticle { get; set; }
+    }
+}
+
+namespace ZalsaRen.InterAction.API.Core.Models
+{
+    public class UnitOfMeasureModel
+    {
+        public DomainId Id { get; set; }
+        public string Name { get; set; }
+        public string ISOCode { get; set; }
+        public string DisplayMask { get; set; }
+        public bool IsActive { get; set; }
+        public bool IsSearchable { get; set; }
+    }
+
+    public class UnitOfMeasureSearchCriteriaModel
+    {
+        public UnitOfMeasureSearchCriteriaModel(UnitOfMeasureSearchCriteriaData data)
+        {
+            Id = string.IsNullOrEmpty(data.Id) ? null : DomainId.Parse(data.Id);
+            ISOCode = data.ISOCode;
+            IncludeInactive = data.IncludeInactive ?? false;
+            IsSearchable = data.IsSearchable;
+        }
+
+        public DomainId Id { get; }
+        public string ISOCode { get; }
+        public bool IncludeInactive { get; }
+        public bool? IsSearchable { get; }
+    }
+
+    public class TaskGroupModel
+    {
+        public DomainId Id { get; set; }
+        public string Name { get; set; }
+    }
+}
+
+namespace ZalsaRen.InterAction.API.Core.Models
+{
+    public class UsageLogModel
+    {
+        public string Area { get; set; }
+        public string ClientEnvironment { get; set; }
+        public string ClientType { get; set; }
+        public string ClientVersion { get; set; }
+        public System.Guid ElementId { get; set; }
+        public string ElementName { get; set; }
+        public System.DateTime EventDateTimeUTC { get; set; }
+        public string EventType { get; set; }
+        public int UserId { get; set; }
+        public int ProxyUserId { get; set; }
+    }
+}
