@@ -2,7 +2,6 @@ using SoldeTo.Common;
 using SoldeTo.Common.DTOs;
 using SoldeTo.Common.General;
 using SoldeTo.Common.Models;
-using SoldeTo.Common.Settings;
 using SoldeTo.MultiLanguage;
 using SoldeTo.Util;
 using SoldeTo.VSTOAuthor;

@@ -1,5 +1,3 @@
-using Extenders;
-using INIFileParser;
 using SoldeTo.Common;
 using SoldeTo.Common.DTOs;
 using SoldeTo.Common.General;
@@ -8,7 +6,6 @@ using SoldeTo.Common.Models;
 using SoldeTo.Common.Models.ViewModels;
 using SoldeTo.DataSource;
 using SoldeTo.MultiLanguage;
-using SoldeTo.OpenForDocument;
 using SoldeTo.TaskPaneControls.WordDa.AnswersLoadSave;
 using SoldeTo.Util;
 using SoldeTo.VSTOAuthor;
@@ -31,7 +28,7 @@ using Application = Microsoft.Office.Interop.Word.Application;
 
 namespace SoldeTo.TaskPaneControls.WordDa
 {
-    public partial class TemplateFaxUserControl : UserControl, SoldeTo.Common.General.IRefreshData
+    public partial class TemplateFaxUserControl : UserControl, IRefreshData
     {
         private Dispatcher dispatcher;
         private DataSourceValues dataSourceValues;

@@ -1,6 +1,5 @@
 using SoldeTo.Common;
 using SoldeTo.Common.DTOs;
-using SoldeTo.Common.Extenders;
 using SoldeTo.Common.General;
 using SoldeTo.Common.Language;
 using SoldeTo.Common.Models;
@@ -9,7 +8,6 @@ using SoldeTo.DataSource;
 using SoldeTo.DiaryDate;
 using SoldeTo.Letterhead;
 using SoldeTo.MultiLanguage;
-using SoldeTo.RecipientsLogic.Handlers;
 using SoldeTo.TaskPaneControls.WordDa.AnswersLoadSave;
 using SoldeTo.Util;
 using SoldeTo.VSTOAuthor;

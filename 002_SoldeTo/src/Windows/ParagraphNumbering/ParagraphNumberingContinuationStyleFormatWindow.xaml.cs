@@ -1,6 +1,5 @@
 using SoldeTo.Common;
 using SoldeTo.Common.Language;
-using SoldeTo.Windows.ParagraphNumbering.DAOs;
 using SoldeTo.Windows.ParagraphNumbering.Model;
 using SoldeTo.Windows.ParagraphNumbering.Util;
 using Microsoft.Office.Core;

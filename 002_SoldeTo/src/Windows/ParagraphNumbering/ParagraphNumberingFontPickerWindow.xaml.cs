@@ -11,6 +11,7 @@ using System.Windows.Media;
 using SoldeTo.Common.Language;
 using SoldeTo.Windows.ParagraphNumbering.Model;
 using SoldeTo.Windows.ParagraphNumbering.Util;
+using SoldeTo.Util;
 
 namespace SoldeTo.Windows.ParagraphNumbering
 {

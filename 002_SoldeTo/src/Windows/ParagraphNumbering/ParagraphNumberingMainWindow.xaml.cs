@@ -13,7 +13,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using System.IO;
-using Xceed.Wpf.Toolkit.PropertyGrid.Editors;
 using Microsoft.Office.Core;
 using Application = Microsoft.Office.Interop.Word.Application;
 using Style = Microsoft.Office.Interop.Word.Style;
@@ -27,9 +26,7 @@ using SoldeTo.Windows.ParagraphNumbering.Model;
 using SoldeTo.Windows.ParagraphNumbering.UserControls;
 using SoldeTo.Windows.ParagraphNumbering.Repositories;
 using SoldeTo.Common.Language;
-using SoldeTo.Common.Conference;
 using SoldeTo.Windows.ParagraphNumbering.Model.Enums;
-using SoldeTo.Util.VirtualPath;
 
 namespace SoldeTo.Windows.ParagraphNumbering
 {
