@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using SoldeTo.Common;
+using SoldeTo.Common.Language;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace SoldeTo.Windows.WordDa.Library
+{
+    /// <summary>
+    /// For template design: lists the firm's clause libraries (WordDA templates) and inserts at
+    /// the selection a content control that names a fixed clause (library, group path, clause,
+    /// unformatted flag) or a fixed clause group (library, group path). Data fill later fills the
+    /// control from the library. Open is false when there is no library to offer.
+    /// </summary>
+    public partial class VelvirenWordDaLibraryWindow : VelvirenWindow
+    {
+        private readonly bool fixedClauses;
+
+        public bool Open { get; }
+
+        public VelvirenWordDaLibraryWindow(bool fixedClauses, bool fixedClausesGroups)
+        {
+            InitializeComponent();
+            this.fixedClauses = fixedClauses;
+            Unformatted.Visibility = fixedClauses ? Visibility.Visible : Visibility.Collapsed;
+            List<ClauseLibrary> libraries = FetchClauseLibraries();
+            Open = libraries.Count > 0;
+            if (!Open)
+            {
+                new VelvirenInformationWindow(LanguageManager.GetTranslation(LanguageConstants.NoTemplatesClauseLibrary, "There are no clause libraries.")).ShowDialog();
+                return;
+            }
+            Libraries.ItemsSource = libraries;
+            Libraries.SelectedIndex = 0;
+        }
+
+        public static List<ClauseLibrary> FetchClauseLibraries()
+        {
+            return (AdminPanelWebApi.GetTemplateList(TemplateType.WordDA, null, null) ?? new List<Common.Models.TemplateListModel>())
+                .Select(t => new ClauseLibrary { Id = t.Id, FileName = t.Name })
+                .ToList();
+        }
+
+        public static string FetchClauseLibraryAsXml(int clauseLibraryId)
+        {
+            return AdminPanelWebApi.GetTemplateAsXml(clauseLibraryId);
+        }
+
+        private void Libraries_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ClauseTree.Items.Clear();
+            if (Libraries.SelectedItem is ClauseLibrary library)
+                AddGroups(ClauseTree.Items, new ClauseLibraryHelper(FetchClauseLibraryAsXml(library.Id)).GetAllClauseGroups(), "");
+        }
+
+        /// <summary>
+        /// Each item's Tag is its title: "FCGroup~name" per group down the path, then for a clause
+        /// "FCClause~name".
+        /// </summary>
+        private void AddGroups(ItemCollection items, List<ClauseGroup> groups, string path)
+        {
+            foreach (var group in groups ?? new List<ClauseGroup>())
+            {
+                string groupPath = path + "FCGroup~" + group.Id;
+                var item = new TreeViewItem { Header = group.Id, Tag = groupPath };
+                AddGroups(item.Items, group.NestedClauseGroups, groupPath);
+                if (fixedClauses)
+                {
+                    foreach (var clause in group.Clauses)
+                        item.Items.Add(new TreeViewItem { Header = clause.Name, Tag = groupPath + "FCClause~" + clause.Name });
+                }
+                items.Add(item);
+            }
+        }
+
+        private void InsertButton_Click(object sender, RoutedEventArgs e)
+        {
+            var item = ClauseTree.SelectedItem as TreeViewItem;
+            var path = item?.Tag as string;
+            if (path == null || !(Libraries.SelectedItem is ClauseLibrary library) || fixedClauses != path.Contains("FCClause~"))
+                return;
+            string title = "FCLibrary~" + library.FileName + path;
+            if (fixedClauses)
+                title += "FCUnformatted~" + (Unformatted.IsChecked == true ? 1 : 0);
+            Word.ContentControl contentControl = ThisAddIn.Instance.Application.Selection.Range.ContentControls.Add(Word.WdContentControlType.wdContentControlRichText);
+            contentControl.Title = title;
+            contentControl.Range.Text = (string)item.Header;
+        }
+    }
+}
