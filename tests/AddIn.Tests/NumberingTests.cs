@@ -97,6 +97,36 @@ namespace AddIn.Tests
         }
 
         [Fact]
+        public void Level_with_a_new_line_after_its_number_is_read_back_as_such()
+        {
+            var doc = DocumentNumberedWithGen();
+            var gen = manager.GetBuiltInParagraphNumberingSchemeByName("Gen");
+            doc.ListTemplates[1].ListLevels[2].TrailingCharacter = WdTrailingCharacter.wdTrailingNone;
+            ListTemplateUtil.AddRemoveNewLineCharacterIfExists(TrailingCharacter.NEW_LINE, ListTemplateUtil.GetAllListsUsingListTemplate("Gen"), "Gen", gen.ParagraphNumberingLevels[1]);
+            Assert.Equal("\vInterpretation\r", doc.Paragraphs[2].Range.Text);
+
+            manager.SyncWithListTemplatesFromDocument(true);
+            var scheme = manager.ActiveDocumentParagraphNumberingSchemes.Cast<ParagraphNumberingScheme>().Single();
+            ParagraphNumberingSchemeManager.SyncParagraphNumberingLevelsWithListTemplate(scheme, scheme.ToSync);
+            Assert.Equal(new[] { TrailingCharacter.TAB, TrailingCharacter.NEW_LINE, TrailingCharacter.TAB }, scheme.ParagraphNumberingLevels.Select(l => l.TrailingCharacter).ToArray());
+
+            ListTemplateUtil.AddRemoveNewLineCharacterIfExists(TrailingCharacter.TAB, ListTemplateUtil.GetAllListsUsingListTemplate("Gen"), "Gen", gen.ParagraphNumberingLevels[1]);
+            Assert.Equal("Interpretation\r", doc.Paragraphs[2].Range.Text);
+        }
+
+        [Fact]
+        public void Deleting_a_scheme_from_the_document_unnumbers_its_paragraphs()
+        {
+            var doc = DocumentNumberedWithGen();
+
+            ListTemplateUtil.DeleteListTemplateAndLinkedStyles(manager.GetBuiltInParagraphNumberingSchemeByName("Gen"));
+
+            Assert.Equal("[] [] [] []", Numbers(doc));
+            Assert.Equal("Normal", ((Style)doc.Paragraphs[1].get_Style()).NameLocal);
+            Assert.False(ListTemplateUtil.CheckIfStyleExistsInDocument("Gen_L2 Cont"));
+        }
+
+        [Fact]
         public void Edited_scheme_replaces_its_earlier_copy_and_its_continuation_paragraphs_follow_the_text()
         {
             var scheme = ParagraphNumberingScheme.CreateNew(name: "Memo", displayName: "Memo");
@@ -139,6 +169,23 @@ namespace AddIn.Tests
             Assert.Equal("Art_L2", found.Value.ParagraphNumberingLevels[0].ParagraphFormat.StyleToFollow);
             Assert.Contains("FirmArt", ThisAddIn.Instance.KnownLists);
             Assert.DoesNotContain(manager.ParagraphNumberingSchemeTypes, t => t.IsDefault);
+        }
+
+        [Fact]
+        public void Firm_list_document_gives_the_firm_schemes()
+        {
+            ThisAddIn.FirmListDocument = DocumentNumberedWithGen();
+            server.Answers["DownloadCompanyFirmListStructure"] = q => (200, "{\"StatusCode\":200,\"Data\":{\"Lists\":[]}}");
+            try
+            {
+                manager.SyncWithListTemplatesFromFirmDocument();
+                var scheme = manager.GetFirmScheme("Gen").Value;
+                Assert.True(ParagraphNumberingSchemeManager.SyncParagraphNumberingLevelsWithListTemplate(scheme, scheme.ToSync, ThisAddIn.FirmListDocument));
+
+                Assert.Equal(new[] { "%1.", "(%2)", "(%3)" }, scheme.ParagraphNumberingLevels.Select(l => l.NumberFormat));
+                Assert.Equal(1.5f, scheme.ParagraphNumberingLevels[2].TabPosition);
+            }
+            finally { ThisAddIn.FirmListDocument = null; }
         }
 
         [Fact]
