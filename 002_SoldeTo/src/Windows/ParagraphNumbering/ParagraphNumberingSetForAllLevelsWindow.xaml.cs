@@ -2,6 +2,7 @@ using SoldeTo.Windows.ParagraphNumbering.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using SoldeTo.Util;
 
 namespace SoldeTo.Windows.ParagraphNumbering
 {
