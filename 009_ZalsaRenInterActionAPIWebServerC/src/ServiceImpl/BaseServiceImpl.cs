@@ -5,7 +5,6 @@ using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Models;
-using ZalsaRen.InterAction.API.Core.Serialization.v2Serializers;
 using ZalsaRen.InterAction.API.Core.Validators;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
@@ -315,7 +314,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl
     /// <param name="argValue"></param>
     /// <param name="argName"></param>
     /// <returns></returns>
-    protected static DomainId ParseIdArgument(string argValue, string argName, bool required)
+    protected static DomainId ParseIdArgument(string argValue, string argName, bool required = true)
     {
       // Null or empty is missing: an error if required, otherwise null is returned.
       if (string.IsNullOrEmpty(argValue))

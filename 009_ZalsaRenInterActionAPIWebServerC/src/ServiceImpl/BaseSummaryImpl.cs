@@ -14,7 +14,6 @@ using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Core.Models.AdvancedSearch;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
-using ZalsaRen.InterAction.API.Transport.ServiceContracts;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object;
 using TypeStatusFilters = ZalsaRen.InterAction.API.Transport.Requests.ProjectSummarySearchData.TypeStatusFilters;
 

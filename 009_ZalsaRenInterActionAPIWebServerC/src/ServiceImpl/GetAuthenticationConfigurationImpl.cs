@@ -4,7 +4,6 @@ using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Data.Adapters;
 using ZalsaRen.InterAction.API.Data.DataSets;
 using ZalsaRen.InterAction.API.Data.Enumeration;
-using ZalsaRen.InterAction.API.Data.Exceptions;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using System.Security.Authentication;
 

@@ -1,5 +1,5 @@
 using ZalsaRen.InterAction.API.Core.Models;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddActivityTypeGroupImpl;
+using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddActivityTypeGroupImpl;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {

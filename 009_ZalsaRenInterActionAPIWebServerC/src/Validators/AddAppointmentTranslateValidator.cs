@@ -1,5 +1,5 @@
 using ZalsaRen.InterAction.API.Core.Models;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRMService.AddAppointmentImpl;
+using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRMService.AddAppointmentImpl;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {

@@ -1,6 +1,6 @@
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Core.Validators;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddContactsToActivityImpl;
+using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddContactsToActivityImpl;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {

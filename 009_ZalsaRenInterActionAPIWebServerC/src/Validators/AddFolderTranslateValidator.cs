@@ -4,10 +4,9 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
     using ZalsaRen.InterAction.API.Common.Enumeration;
     using ZalsaRen.InterAction.API.Common.Enumeration.Data;
     using ZalsaRen.InterAction.API.Core.Exceptions;
-    using ZalsaRen.InterAction.API.Core.Managers;
     using ZalsaRen.InterAction.API.Core.Validators;
     using ZalsaRen.InterAction.API.Transport.Objects;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddFolderImpl;
+    using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddFolderImpl;
 
     using Interface.Foundation.Common;
 

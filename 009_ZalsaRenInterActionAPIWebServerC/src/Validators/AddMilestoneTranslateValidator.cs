@@ -3,10 +3,9 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
     using ZalsaRen.InterAction.API.Common;
     using ZalsaRen.InterAction.API.Common.Enumeration.Data;
     using ZalsaRen.InterAction.API.Core.Exceptions;
-    using ZalsaRen.InterAction.API.Core.Managers;
     using ZalsaRen.InterAction.API.Core.Validators;
     using System;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddMilestoneImpl;
+    using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddMilestoneImpl;
 
     /// <summary>
     /// Validation rules for AddMilestone.

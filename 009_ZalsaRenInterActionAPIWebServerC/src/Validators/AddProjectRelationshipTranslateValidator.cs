@@ -1,8 +1,7 @@
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {
-    using ZalsaRen.InterAction.API.Core.Managers;
     using ZalsaRen.InterAction.API.Transport.Objects;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService.AddProjectRelationshipImpl;
+    using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService.AddProjectRelationshipImpl;
 
     /// <summary>
     /// Validation rules for AddProjectRelationship.

@@ -4,7 +4,6 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
     using ZalsaRen.InterAction.API.Common.Enumeration;
     using ZalsaRen.InterAction.API.Common.Enumeration.Data;
     using ZalsaRen.InterAction.API.Core.Exceptions;
-    using ZalsaRen.InterAction.API.Core.Managers;
     using ZalsaRen.InterAction.API.Transport.Objects;
 
     /// <summary>

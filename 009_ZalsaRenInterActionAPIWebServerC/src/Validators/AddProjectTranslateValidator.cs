@@ -1,9 +1,8 @@
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {
     using ZalsaRen.InterAction.API.Core.Exceptions;
-    using ZalsaRen.InterAction.API.Core.Managers;
     using ZalsaRen.InterAction.API.Transport.Objects;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService.AddProjectImpl;
+    using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService.AddProjectImpl;
 
     /// <summary>
     /// Validation rules for AddProject.

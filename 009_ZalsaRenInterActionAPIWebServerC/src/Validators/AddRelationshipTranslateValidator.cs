@@ -1,10 +1,9 @@
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {
     using ZalsaRen.InterAction.API.Core.Exceptions;
-    using ZalsaRen.InterAction.API.Core.Managers;
     using ZalsaRen.InterAction.API.Core.Models;
     using ZalsaRen.InterAction.API.Transport.Objects;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddRelationshipImpl;
+    using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddRelationshipImpl;
     using ZalsaRen.InterAction.API.Common;
 
     /// <summary>

@@ -2,10 +2,9 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {
     using ZalsaRen.InterAction.API.Common;
     using ZalsaRen.InterAction.API.Core.Exceptions;
-    using ZalsaRen.InterAction.API.Core.Managers;
     using ZalsaRen.InterAction.API.Core.Validators;
 
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddTaskImpl;
+    using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddTaskImpl;
     using Interface.Foundation.Common;
 
     /// <summary>

@@ -1,9 +1,8 @@
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {
-    using ZalsaRen.InterAction.API.Core.Managers;
     using ZalsaRen.InterAction.API.Core.Models;
     using ZalsaRen.InterAction.API.Transport.Objects;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddUnlinkedAttendeeImpl;
+    using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddUnlinkedAttendeeImpl;
 
     /// <summary>
     /// Validation rules for AddUnlinkedAttendee.

@@ -3,7 +3,6 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
     using ZalsaRen.InterAction.API.Common;
     using ZalsaRen.InterAction.API.Common.Enumeration;
     using ZalsaRen.InterAction.API.Core.Exceptions;
-    using ZalsaRen.InterAction.API.Core.Managers;
     using ZalsaRen.InterAction.API.Core.Models;
     using ZalsaRen.InterAction.API.Core.Validators;
     using ZalsaRen.InterAction.API.Transport.Objects;

@@ -66,7 +66,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
         /// <param name="argumentName">logical name for argument</param>
         /// <param name="requiredInd">if true, value must be provided</param>
         /// <exception cref="MissingArgumentException">Throws if the argument is required  but not provided</exception>        
-        public void ValidateStringArgument(string argumentValue, string argumentName, RequiredIndicator requiredInd)
+        public void ValidateStringArgument(string argumentValue, string argumentName, RequiredIndicator requiredInd = RequiredIndicator.Optional)
         {
             // Only presence is checked here. Whitespace-only text passes as a value.
             if (string.IsNullOrEmpty(argumentValue))
@@ -317,7 +317,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
         /// <exception cref="MissingArgumentException">Throws if the argument is required  but not provided</exception>
         /// <exception cref="InvalidArgumentException">Throws if the argument is not a valid value within
         /// the enumerated type set</exception>
-        public void ValidateEnumeratedTypeArgument<T>(string enumValue, string argumentName, RequiredIndicator isRequired)
+        public void ValidateEnumeratedTypeArgument<T>(string enumValue, string argumentName, RequiredIndicator isRequired = RequiredIndicator.Optional)
         {
             T returnVal;
             bool nullOrE;

@@ -2,9 +2,8 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {
     using ZalsaRen.InterAction.API.Common;
     using ZalsaRen.InterAction.API.Core.Exceptions;
-    using ZalsaRen.InterAction.API.Core.Managers;
     using ZalsaRen.InterAction.API.Core.Validators;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.DeleteActivityImpl;
+    using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.DeleteActivityImpl;
 
     using Interface.Foundation.Common;
 

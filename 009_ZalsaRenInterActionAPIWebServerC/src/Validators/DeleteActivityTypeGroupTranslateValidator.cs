@@ -1,8 +1,7 @@
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {
-    using ZalsaRen.InterAction.API.Core.Managers;
     using ZalsaRen.InterAction.API.Core.Validators;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.DeleteActivityTypeGroupImpl;
+    using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.DeleteActivityTypeGroupImpl;
     using Interface.Foundation.Common;
 
     /// <summary>

@@ -1,5 +1,5 @@
 using ZalsaRen.InterAction.API.Core.Validators;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.DeleteFolderImpl;
+using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.DeleteFolderImpl;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {

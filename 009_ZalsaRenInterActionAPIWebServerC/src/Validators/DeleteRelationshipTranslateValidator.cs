@@ -1,5 +1,5 @@
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.DeleteRelationshipImpl;
+using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.DeleteRelationshipImpl;
 using ZalsaRen.InterAction.API.Core.Validators;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators

@@ -1,5 +1,5 @@
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.FindActivityTypesImpl;
+using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.FindActivityTypesImpl;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Core.Exceptions;

@@ -1,4 +1,4 @@
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.FindContactsImpl;
+using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.FindContactsImpl;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Core.Validators;
 

@@ -1,7 +1,7 @@
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Validators;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService.FindProjectRelationshipsImpl;
+using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService.FindProjectRelationshipsImpl;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {

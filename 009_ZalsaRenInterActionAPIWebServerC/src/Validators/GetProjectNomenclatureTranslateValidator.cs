@@ -1,6 +1,6 @@
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common;
-using ZalsaRen.InterAction.API.Common.NomenclatureTokens;
+using static ZalsaRen.InterAction.API.Common.NomenclatureTokens;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Validators;
 

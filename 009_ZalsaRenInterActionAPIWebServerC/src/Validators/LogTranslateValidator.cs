@@ -2,7 +2,7 @@ using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Validators;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.SystemService.LogImpl;
+using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.SystemService.LogImpl;
 using Interface.Foundation.Common;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators

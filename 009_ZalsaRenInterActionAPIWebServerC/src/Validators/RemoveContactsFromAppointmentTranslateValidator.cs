@@ -1,5 +1,5 @@
 using ZalsaRen.InterAction.API.Core.Validators;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRMService.RemoveContactsFromAppointmentImpl;
+using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRMService.RemoveContactsFromAppointmentImpl;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {

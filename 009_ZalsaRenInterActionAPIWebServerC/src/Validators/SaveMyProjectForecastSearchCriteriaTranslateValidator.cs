@@ -1,7 +1,6 @@
 using Foundation = Interface.Foundation.Common;
 
 using CrmService = ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService.SaveMyProjectForecastSearchCriteriaImpl;
-using CoreEnumeration = ZalsaRen.InterAction.API.Core.Enumeration;
 using CoreException = ZalsaRen.InterAction.API.Core.Exceptions;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators

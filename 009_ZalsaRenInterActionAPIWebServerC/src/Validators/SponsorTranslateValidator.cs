@@ -1,4 +1,3 @@
-using AdapterEnumeration = ZalsaRen.InterAction.API.WebServer.CoreAdapter.Enumeration;
 using CoreModel = ZalsaRen.InterAction.API.Core.Models;
 using CoreValidator = ZalsaRen.InterAction.API.Core.Validators;
 using CoreException = ZalsaRen.InterAction.API.Core.Exceptions;

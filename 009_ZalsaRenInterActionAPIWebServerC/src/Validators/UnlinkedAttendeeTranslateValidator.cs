@@ -1,7 +1,6 @@
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {
     using ZalsaRen.InterAction.API.Core.Exceptions;
-    using ZalsaRen.InterAction.API.Core.Managers;
     using ZalsaRen.InterAction.API.Core.Models;
     using ZalsaRen.InterAction.API.Core.Validators;
     using ZalsaRen.InterAction.API.Transport.Objects;

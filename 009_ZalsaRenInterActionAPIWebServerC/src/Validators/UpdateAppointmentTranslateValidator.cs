@@ -1,5 +1,4 @@
 using TransportCommonEnumeration = ZalsaRen.InterAction.API.Common.Enumeration;
-using CoreEnumeration = ZalsaRen.InterAction.API.Core.Enumeration;
 using CoreModel = ZalsaRen.InterAction.API.Core.Models;
 using CoreValidator = ZalsaRen.InterAction.API.Core.Validators;
 using CoreException = ZalsaRen.InterAction.API.Core.Exceptions;

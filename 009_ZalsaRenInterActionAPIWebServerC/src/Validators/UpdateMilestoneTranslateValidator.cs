@@ -1,6 +1,5 @@
 using System;
 
-using AdapterEnumeration = ZalsaRen.InterAction.API.WebServer.CoreAdapter.Enumeration;
 using CoreException = ZalsaRen.InterAction.API.Core.Exceptions;
 using CoreValidator = ZalsaRen.InterAction.API.Core.Validators;
 using CrmService = ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.UpdateMilestoneImpl;

@@ -1,5 +1,4 @@
 using TransportCommonEnumeration = ZalsaRen.InterAction.API.Common.Enumeration;
-using CoreEnumeration = ZalsaRen.InterAction.API.Core.Enumeration;
 using CoreException = ZalsaRen.InterAction.API.Core.Exceptions;
 using CoreValidator = ZalsaRen.InterAction.API.Core.Validators;
 using CrmService = ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService.UpdateProjectMemberImpl;

@@ -1,5 +1,3 @@
-using AdapterEnumeration = ZalsaRen.InterAction.API.WebServer.CoreAdapter.Enumeration;
-using CoreEnumeration = ZalsaRen.InterAction.API.Core.Enumeration;
 using CoreException = ZalsaRen.InterAction.API.Core.Exceptions;
 using CoreValidator = ZalsaRen.InterAction.API.Core.Validators;
 using CrmService = ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.UpdateUCLSyncSettingsImpl;

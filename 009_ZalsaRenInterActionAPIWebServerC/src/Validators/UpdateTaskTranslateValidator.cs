@@ -5,7 +5,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
     using Common.Enumeration;
     using Core.Exceptions;
     using Core.Validators;
-    using ServiceImpl.CRMService.UpdateTaskImpl;
+    using static ServiceImpl.CRMService.UpdateTaskImpl;
 
     /// <summary>
     /// Checks an update-task request before it is processed; it throws on the first rule broken and

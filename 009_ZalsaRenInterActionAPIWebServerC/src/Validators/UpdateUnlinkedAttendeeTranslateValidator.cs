@@ -5,8 +5,8 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
     using Core.Models;
     using Core.Validators;
     using Common;
-    using Interface.Foundation.Common.DomainId;
-    using ServiceImpl.CRMService.UpdateUnlinkedAttendeeImpl;
+    using static Interface.Foundation.Common.DomainId;
+    using static ServiceImpl.CRMService.UpdateUnlinkedAttendeeImpl;
 
     /// <summary>
     /// Checks an update request for an attendee without a linked contact, using the shared attendee

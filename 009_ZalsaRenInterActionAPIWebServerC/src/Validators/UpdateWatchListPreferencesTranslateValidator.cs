@@ -2,7 +2,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 {
     using Core.Validators;
     using Common.Enumeration;
-    using ServiceImpl.CRMService.UpdateWatchListPreferencesImpl;
+    using static ServiceImpl.CRMService.UpdateWatchListPreferencesImpl;
     using Common;
 
     /// <summary>

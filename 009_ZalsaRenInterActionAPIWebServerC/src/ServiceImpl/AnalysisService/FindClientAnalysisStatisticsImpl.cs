@@ -6,10 +6,8 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.AnalysisSer
     using Core.Translators;
     using Interface.Foundation.Common;
     using Validators;
-    using Transport.Models.Results;
     using Transport.Requests;
     using Transport.Responses;
-	using ZalsaRen.InterAction.API.Transport.Models.Entities;
 
 	public class FindClientAnalysisStatisticsImpl : BaseServiceImpl, IServiceMethodTokenAndRequestImpl<FindClientAnalysisStatisticsImpl.Parameters, FindClientAnalysisStatisticsResponse>
 	{

@@ -8,11 +8,8 @@ using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Core.Validators;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Translators;
-using ZalsaRen.InterAction.API.Core.Serialization.v1Serializers;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl;
-using Interface.Foundation.Utilities;
 using Interface.Foundation.Common;
-using Interface.Foundation.Data.ExtendedParameters;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Transport.Objects;
 

@@ -1,5 +1,4 @@
 using ZalsaRen.InterAction.API.Transport;
-using ZalsaRen.InterAction.API.Transport.Enumeration;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
@@ -10,9 +9,6 @@ using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Data.Enumeration;
-using ZalsaRen.InterAction.API.Transport.Exceptions;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.RequestService;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Domain;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 using ZalsaRen.InterAction.API.Core.Models;
 

@@ -2,7 +2,6 @@ using System;
 using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Models;
-using ZalsaRen.InterAction.API.Core.Models.Collection;
 using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
@@ -10,11 +9,8 @@ using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 using Interface.Foundation.Common;
 using Interface.Foundation.Data;
-using ZalsaRen.InterAction.API.Data.Procedure;
-using ZalsaRen.InterAction.API.Transport.Objects.Pagination;
 using ZalsaRen.InterAction.API.Core.Validators;
 using ZalsaRen.InterAction.API.Data.Enumeration;
-using ZalsaRen.InterAction.API.Data.Procedure.Pagination.CRMServices;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 {

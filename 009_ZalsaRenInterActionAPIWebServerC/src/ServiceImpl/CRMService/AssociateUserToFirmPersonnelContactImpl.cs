@@ -1,16 +1,13 @@
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Common;
-using ZalsaRen.InterAction.API.Common.RequestContexts;
 using System.ServiceModel;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using System.ServiceModel.Activation;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Responses;
-using ZalsaRen.InterAction.API.Core.Common.Directors;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 using ZalsaRen.InterAction.API.Core.Controllers;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.RequestService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService

@@ -36,7 +36,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
             if (request.ReturnOptions != null && request.ReturnOptions.SortContext != null)
             {
                 var sortValidator = new SimpleTranslateValidator();
-                sortValidator.ValidateSortContext(request.ReturnOptions.SortContext);
+                sortValidator.ValidateSortContext<ContactAlertSortFields>(request.ReturnOptions.SortContext);
             }
 
             // invoke controller

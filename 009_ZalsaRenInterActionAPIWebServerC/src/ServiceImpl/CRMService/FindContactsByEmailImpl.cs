@@ -6,7 +6,6 @@ using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Common.Logging;
-using ZalsaRen.InterAction.API.Common.Metrics;
 using ZalsaRen.InterAction.API.Core.Controllers;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Exceptions;
@@ -15,7 +14,6 @@ using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Adapters;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object;
 using ContactReturnOptionsData = ZalsaRen.InterAction.API.Transport.Requests.ContactReturnOptionsData;
 

@@ -1,22 +1,12 @@
 using System.Linq;
 using ZalsaRen.InterAction.API.Common.Enumeration;
-using ZalsaRen.InterAction.API.Common.ErrorHandling;
-using ZalsaRen.InterAction.API.Common.Extension;
-using ZalsaRen.InterAction.API.Common.PerformanceMeasure;
-using ZalsaRen.InterAction.API.Common.Security;
-using ZalsaRen.InterAction.API.Common.Utility;
 using ZalsaRen.InterAction.API.Core.Directors;
-using ZalsaRen.InterAction.API.Core.Directors.Security;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Models;
-using ZalsaRen.InterAction.API.Core.Models.ICCustom;
-using ZalsaRen.InterAction.API.Core.Models.ICProfile;
 using ZalsaRen.InterAction.API.Core.Translators;
-using ZalsaRen.InterAction.API.Transport.Common;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
-using ZalsaRen.InterAction.API.Transport.Utility;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 {

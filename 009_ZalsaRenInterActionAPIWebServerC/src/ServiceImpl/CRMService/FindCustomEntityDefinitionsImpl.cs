@@ -1,9 +1,5 @@
-using ZalsaRen.InterAction.API.Common.ErrorHandling;
-using ZalsaRen.InterAction.API.Common.PerformanceMeasure;
 using ZalsaRen.InterAction.API.Core.Directors;
-using ZalsaRen.InterAction.API.Core.Directors.Security;
 using ZalsaRen.InterAction.API.Core.Exceptions;
-using ZalsaRen.InterAction.API.Core.Models.CustomEntities;
 using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;

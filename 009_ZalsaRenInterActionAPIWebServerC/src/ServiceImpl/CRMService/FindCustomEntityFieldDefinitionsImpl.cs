@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZalsaRen.InterAction.API.Core.Directors;
-using ZalsaRen.InterAction.API.Core.Models.CustomEntities;
 using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Validators;

@@ -7,7 +7,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 
     using ZalsaRen.InterAction.API.Common.AdvancedSearch;
     using ZalsaRen.InterAction.API.Common.Enumeration;
-    using ZalsaRen.InterAction.API.Common.InterActionConstants;
+    using ZalsaRen.InterAction.API.Common;
     using ZalsaRen.InterAction.API.Common.Logging;
     using ZalsaRen.InterAction.API.Core.Controllers.Helpers;
     using ZalsaRen.InterAction.API.Core.Directors;
@@ -16,11 +16,8 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
     using ZalsaRen.InterAction.API.Core.Translators;
     using ZalsaRen.InterAction.API.Core.Validators;
     using ZalsaRen.InterAction.API.Transport.Objects;
-    using ZalsaRen.InterAction.API.Transport.Objects.Extensions;
     using ZalsaRen.InterAction.API.Transport.Requests;
     using ZalsaRen.InterAction.API.Transport.Responses;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Directors;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.Adapters;
     using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object;
     using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 

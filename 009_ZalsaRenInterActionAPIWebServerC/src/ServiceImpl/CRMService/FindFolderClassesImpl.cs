@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Interface.Foundation.Common.DomainId;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Core.Translators;

@@ -1,4 +1,3 @@
-using Interface.Foundation.Common.DomainId;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Core.Translators;

@@ -12,7 +12,6 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
     using ZalsaRen.InterAction.API.Common.Logging;
     using ZalsaRen.InterAction.API.Core.Models;
     using ZalsaRen.InterAction.API.Core.Translators;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Adapters;
     using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl;
     using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 

@@ -6,7 +6,6 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
     using ZalsaRen.InterAction.API.Core.Translators;
     using ZalsaRen.InterAction.API.Transport.Requests;
     using ZalsaRen.InterAction.API.Transport.Responses;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Adapters;
     using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl;
 
     /// <summary>

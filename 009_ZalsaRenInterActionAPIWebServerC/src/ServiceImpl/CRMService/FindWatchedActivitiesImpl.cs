@@ -1,14 +1,10 @@
-using ZalsaRen.InterAction.API.Common.Methodology;
 using ZalsaRen.InterAction.API.Core.Directors;
-using ZalsaRen.InterAction.API.Data.QuerySpecifiers;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 using ZalsaRen.InterAction.API.Core.Translators;
 using System.Collections.Generic;
-using ZalsaRen.InterAction.API.Core.Services;
-using ZalsaRen.InterAction.API.Core.Services.RuleEngine;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.ServiceInfrastructure;
 using ZalsaRen.InterAction.API.Transport.Objects;

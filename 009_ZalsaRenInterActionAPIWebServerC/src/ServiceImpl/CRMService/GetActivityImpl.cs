@@ -1,5 +1,4 @@
 using ZalsaRen.InterAction.API.Core.Exceptions;
-using ZalsaRen.InterAction.API.Common.Methodology;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.Common;
 using Interface.Foundation.Common;

@@ -1,6 +1,5 @@
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Exceptions;
-using ZalsaRen.InterAction.API.Common.Methodology;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;

@@ -1,7 +1,6 @@
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Exceptions;
-using ZalsaRen.InterAction.API.Common.Methodology;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;

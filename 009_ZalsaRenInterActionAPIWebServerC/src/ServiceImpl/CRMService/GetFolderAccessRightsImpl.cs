@@ -1,17 +1,12 @@
 using ZalsaRen.InterAction.API.Common.Exceptions;
-using ZalsaRen.InterAction.API.Common.Methodology;
 using ZalsaRen.InterAction.API.Core.Directors;
-using ZalsaRen.InterAction.API.Data.QuerySpecifiers;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 using ZalsaRen.InterAction.API.Core.Translators;
-using ZalsaRen.InterAction.API.Core.Services;
-using ZalsaRen.InterAction.API.Core.Services.RuleEngine;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Core.Exceptions;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Authorization.Target.Folder;
 using ZalsaRen.InterAction.API.ServiceInfrastructure;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService

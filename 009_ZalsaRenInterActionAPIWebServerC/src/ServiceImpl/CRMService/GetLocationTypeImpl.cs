@@ -1,6 +1,5 @@
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 {
-    using Core.Translators.CoreObject;
     using Transport.Requests;
     using Transport.Responses;
 

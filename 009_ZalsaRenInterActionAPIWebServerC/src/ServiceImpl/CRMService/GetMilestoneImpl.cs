@@ -2,9 +2,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 {
 	using System.Diagnostics.CodeAnalysis;
 	using Core.Directors;
-	using Core.Enumeration;
 	using Core.Exceptions;
-	using Core.Translators.CoreObject;
 	using Core.Validators;
 	using Transport.Requests;
 	using Transport.Responses;

@@ -5,7 +5,6 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
     using ZalsaRen.InterAction.API.Core.Translators;
     using ZalsaRen.InterAction.API.Data.DataSets;
     using ZalsaRen.InterAction.API.Transport.Responses;
-    using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.Adapters;
 
     /// <summary>
     /// Returns the current user's contact collections. When the user has none, the response holds

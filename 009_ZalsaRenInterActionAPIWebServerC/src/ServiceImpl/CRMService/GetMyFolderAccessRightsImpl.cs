@@ -3,7 +3,6 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
     using System.Collections.Generic;
     using Core.Exceptions;
     using Core.Translators;
-    using Core.Translators.CoreObject;
     using Transport.Requests;
     using Transport.Responses;
     using Validators;

@@ -1,7 +1,6 @@
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 {
 	using System.Diagnostics.CodeAnalysis;
-	using Core.Translators.CoreObject;
 	using Core.Validators;
 	using Validators;
 	using Transport.Requests;

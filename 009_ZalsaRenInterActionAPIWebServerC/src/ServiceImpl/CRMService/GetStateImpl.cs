@@ -1,8 +1,6 @@
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 {
     using Core.Exceptions;
-    using Core.Helpers;
-    using Core.Translators.CoreObject;
     using Core.Validators;
     using Transport.Requests;
     using Transport.Responses;

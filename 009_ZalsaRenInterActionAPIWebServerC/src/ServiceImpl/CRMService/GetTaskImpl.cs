@@ -1,10 +1,8 @@
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 {
 	using Core.Exceptions;
-	using Core.Helpers;
 	using Core.Models;
 	using Core.Translators;
-	using Core.Translators.CoreObject;
     using Core.Validators;
     using Interface.Foundation.Common;
     using Transport.Objects;
@@ -12,7 +10,6 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
     using Transport.Responses;
     using Translators;
 	using Translators.Request;
-	using Translators.Response.CoreObject;
 	using Validators;
 
     /// <summary>

@@ -3,7 +3,6 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 	using System.Diagnostics.CodeAnalysis;
 	using Core.Exceptions;
 	using Core.Translators;
-	using Core.Translators.CoreObject;
 	using Core.Validators;
 	using Transport.Requests;
 	using Transport.Responses;

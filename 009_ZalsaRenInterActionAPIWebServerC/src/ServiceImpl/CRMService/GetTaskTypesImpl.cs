@@ -3,7 +3,6 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 	using Core.Exceptions;
 	using Core.Models;
 	using Core.Translators;
-	using Core.Translators.CoreObject;
 	using Core.Validators;
 	using Transport.Objects;
 	using Transport.Requests;

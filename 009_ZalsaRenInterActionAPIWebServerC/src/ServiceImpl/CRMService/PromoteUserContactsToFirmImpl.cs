@@ -2,7 +2,6 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 {
     using System.Collections.Generic;
     using Translators.Request;
-    using Translators.Response;
     using Transport.Requests;
     using Transport.Responses;
     using Validators;

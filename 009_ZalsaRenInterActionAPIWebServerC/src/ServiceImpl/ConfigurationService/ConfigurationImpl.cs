@@ -1,5 +1,4 @@
 using ZalsaRen.InterAction.API.Transport;
-using ZalsaRen.InterAction.API.Transport.Enumeration;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using Interface.Foundation.Data.Adapters;
 using Interface.Foundation.Data.Builders;
@@ -11,10 +10,8 @@ using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Data;
 using ZalsaRen.InterAction.API.Data.Adapters;
 using ZalsaRen.InterAction.API.Data.DataSets;
-using ZalsaRen.InterAction.API.Data.DataSets.ProprietaryDataSets;
 using ZalsaRen.InterAction.API.Data.Enumeration;
 using ZalsaRen.InterAction.API.Data.Mapping;
-using ZalsaRen.InterAction.API.Transport.Exceptions;
 using System;
 using System.Configuration;
 using System.ServiceModel;

@@ -1,5 +1,4 @@
 using ZalsaRen.InterAction.API.Common;
-using ZalsaRen.InterAction.API.Common.Compatibility;
 using ZalsaRen.InterAction.API.Common.Logging;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Exceptions;
@@ -7,7 +6,6 @@ using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceInfrastructure;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService

@@ -2,7 +2,6 @@ using System.Linq;
 
 using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Transport.Responses;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceInfrastructure;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService
 {

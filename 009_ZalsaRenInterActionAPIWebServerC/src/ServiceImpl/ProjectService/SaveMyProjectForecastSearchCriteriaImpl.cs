@@ -3,7 +3,6 @@ using ZalsaRen.InterAction.API.Common.Logging;
 using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceInfrastructure;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService

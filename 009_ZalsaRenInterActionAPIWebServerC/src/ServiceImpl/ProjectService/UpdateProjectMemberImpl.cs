@@ -2,9 +2,9 @@ using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Logging;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Core.Translators;
+using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceInfrastructure;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService

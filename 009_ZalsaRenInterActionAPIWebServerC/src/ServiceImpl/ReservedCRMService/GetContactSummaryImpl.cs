@@ -6,8 +6,8 @@ using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common.AdvancedSearch;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
-using ZalsaRen.InterAction.API.Common.Helpers;
-using ZalsaRen.InterAction.API.Common.InterActionConstants;
+using static ZalsaRen.InterAction.API.Common.InterActionConstants;
+using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Controllers;
 using ZalsaRen.InterAction.API.Core.Directors;
@@ -21,7 +21,6 @@ using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService;
-using ZalsaRen.InterAction.API.WebServer.ServiceFramework;
 
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRMService
@@ -403,7 +402,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRM
 
             // Opportunities match on project member role, whereas matters and engagements match on
             // member id.
-            var expr = pSearch.ProjectMemberRole.ContactId.IsEqualTo(DomainId.Parse(GetFirmContactId()));
+            ISearchExpression expr = pSearch.ProjectMemberRole.ContactId.IsEqualTo(DomainId.Parse(GetFirmContactId()));
             expr = cSearch.AND(pSearch.Fields.IsEqualTo(ProjectFieldId.Status, "Open"), expr);
             ContactResponse.OpenOpportunities = GetProjectCount(ProjectModuleId.Opportunities, expr);
         }
@@ -417,7 +416,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRM
         {
             var pSearch = new ProjectSearchExpressionCreator();
             var cSearch = new CompoundSearchExpressionCreator();
-            var expr = pSearch.Member.Id.IsEqualTo(DomainId.Parse(GetFirmContactId()));
+            ISearchExpression expr = pSearch.Member.Id.IsEqualTo(DomainId.Parse(GetFirmContactId()));
             expr = cSearch.AND(pSearch.Fields.IsEqualTo(ProjectFieldId.Status, "Open"), expr);            
             ContactResponse.Engagements = GetProjectCount(ProjectModuleId.Engagements, expr);
         }

@@ -84,16 +84,16 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRM
 
             //Create a collection of task to run with threading
             //Opportunities
-            if ((RequestParam.ReturnOptionsData.IncludeFlagsValue & 1) != 0)
+            if ((RequestParam.ReturnOptionsData.IncludeFlagsValue & ProjectSummaryReturnOptionsData.IncludeFlags.Opportunities) != 0)
                 AddTask(GetOpportunities);
             //Matters
-            if ((RequestParam.ReturnOptionsData.IncludeFlagsValue & 2) != 0)
+            if ((RequestParam.ReturnOptionsData.IncludeFlagsValue & ProjectSummaryReturnOptionsData.IncludeFlags.Matters) != 0)
                 AddTask(GetMatters);
             //Engagements
-            if ((RequestParam.ReturnOptionsData.IncludeFlagsValue & 4) != 0)
+            if ((RequestParam.ReturnOptionsData.IncludeFlagsValue & ProjectSummaryReturnOptionsData.IncludeFlags.Engagements) != 0)
                 AddTask(GetEngagements);
             //WonOpportunities
-            if ((RequestParam.ReturnOptionsData.IncludeFlagsValue & 8) != 0)
+            if ((RequestParam.ReturnOptionsData.IncludeFlagsValue & ProjectSummaryReturnOptionsData.IncludeFlags.WonOpportunities) != 0)
                 AddTask(GetWonOpportunities);
 
             //Execute the search tasks

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Linq;
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Response;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRMService

@@ -1,4 +1,3 @@
-using ZalsaRen.InterAction.API.Common.Configuration;
 using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Exceptions;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ZalsaRen.InterAction.API.Common;
-using ZalsaRen.InterAction.API.Common.Configuration;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Directors;
@@ -14,7 +13,6 @@ using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 using System.Text;
-using ZalsaRen.InterAction.API.Common.Attributes;
 using ZalsaRen.InterAction.API.Common.Logging;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.SystemService

@@ -1,5 +1,4 @@
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.Common.Configuration;
 using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Models;

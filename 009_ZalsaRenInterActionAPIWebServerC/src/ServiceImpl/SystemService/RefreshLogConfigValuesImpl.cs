@@ -1,7 +1,6 @@
 using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Controllers;
 using ZalsaRen.InterAction.API.Core.Directors;
-using ZalsaRen.InterAction.API.Core.Enumeration;
 using ZalsaRen.InterAction.API.Core.Logging;
 using ZalsaRen.InterAction.API.Transport.Responses;
 

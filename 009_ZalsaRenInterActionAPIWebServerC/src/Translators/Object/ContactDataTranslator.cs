@@ -1,8 +1,6 @@
-using ZalsaRen.InterAction.API.Common.Constant;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Core.Models;
-using ZalsaRen.InterAction.API.Core.Services;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using System;
 using System.Collections.Generic;
@@ -45,7 +43,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
                 }
                 else
                 {
-                    contactModel.UpdateAction = UpdateActionIndicator.Parse(contactData.UpdateAction);
+                    contactModel.UpdateAction = ExtensibleEnum<UpdateActionIndicator>.Parse(contactData.UpdateAction);
                 }
             }
 
@@ -70,7 +68,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
 
             if (!string.IsNullOrEmpty(contactData.ContactEntityType))
             {
-                contactModel.ContactEntityType = ContactEntityTypeIndicator.Parse(contactData.ContactEntityType);
+                contactModel.ContactEntityType = ExtensibleEnum<ContactEntityTypeIndicator>.Parse(contactData.ContactEntityType);
             }
 
             if (!string.IsNullOrEmpty(contactData.CreateId))
@@ -107,7 +105,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
             // not been set yet.
             if (contactData.UserFirmScope != null)
             {
-                contactModel.UserFirmScope = UserFirmScopeIndicator.Parse(contactData.UserFirmScope);
+                contactModel.UserFirmScope = ExtensibleEnum<UserFirmScopeIndicator>.Parse(contactData.UserFirmScope);
             }
             else
             {
@@ -235,7 +233,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
 
             if (!string.IsNullOrEmpty(userContactData.ContactVisibilityIndicator))
             {
-                model.ContactVisibilityIndicator = ContactVisibilityIndicator.Parse(userContactData.ContactVisibilityIndicator);
+                model.ContactVisibilityIndicator = ExtensibleEnum<ContactVisibilityIndicator>.Parse(userContactData.ContactVisibilityIndicator);
             }
 
             //translate the trans visibility object to a model object
@@ -246,7 +244,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
 
             if (!string.IsNullOrEmpty(userContactData.UserContactStatus))
             {
-                model.StatusFlag = UserContactStatus.Parse(userContactData.UserContactStatus);
+                model.StatusFlag = ExtensibleEnum<UserContactStatus>.Parse(userContactData.UserContactStatus);
             }
 
             if (userContactData.ReceiveFirmContactUpdates.HasValue)
@@ -306,12 +304,12 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
             // null.
             foreach (UserContactFieldVisibilityData visibility in visibilityList)
             {
-                var contactField = UserContactVisibleField.Parse(visibility.ContactField);
-                var visibilityLevel = FieldVisibilityIndicator.Parse(visibility.VisibilityIndicator);
+                var contactField = ExtensibleEnum<UserContactVisibleField>.Parse(visibility.ContactField);
+                var visibilityLevel = ExtensibleEnum<FieldVisibilityIndicator>.Parse(visibility.VisibilityIndicator);
                 var updateAction = UpdateActionIndicator.None;
                 if (!string.IsNullOrEmpty(visibility.UpdateAction))
                 {
-                    updateAction = UpdateActionIndicator.Parse(visibility.UpdateAction);
+                    updateAction = ExtensibleEnum<UpdateActionIndicator>.Parse(visibility.UpdateAction);
                 }
                 model.SetVisibility(contactField, visibilityLevel, updateAction);
             }
@@ -379,7 +377,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
 
             if (!string.IsNullOrEmpty(firmContactData.MLVContactType))
             {
-                model.MLVContactType = MLVContactTypeIndicator.Parse(firmContactData.MLVContactType);
+                model.MLVContactType = ExtensibleEnum<MLVContactTypeIndicator>.Parse(firmContactData.MLVContactType);
             }
 
             return model;

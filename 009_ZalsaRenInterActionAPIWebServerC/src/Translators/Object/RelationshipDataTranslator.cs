@@ -63,7 +63,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
                 if (string.IsNullOrEmpty(data.UpdateAction))
                     modelObj.UpdateAction = UpdateActionIndicator.DEFAULT;
                 else
-                    modelObj.UpdateAction = UpdateActionIndicator.Parse(data.UpdateAction);
+                    modelObj.UpdateAction = ExtensibleEnum<UpdateActionIndicator>.Parse(data.UpdateAction);
             }
 
             // Id, ExternalSystemId1, ExternalSystemId2 and ExternalSystemSourceId skip only null,

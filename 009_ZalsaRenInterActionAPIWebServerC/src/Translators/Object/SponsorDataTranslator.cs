@@ -78,7 +78,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
             }
             else
             {
-                model.UpdateAction = UpdateActionIndicator.Parse(data.UpdateAction);
+                model.UpdateAction = ExtensibleEnum<UpdateActionIndicator>.Parse(data.UpdateAction);
             }
 
 

@@ -80,7 +80,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
 
             // The association action is parsed without a blank check, so the caller must always
             // supply one.
-            associationModel.AssociationAction = AddRemoveActionIndicator.Parse(associationData.AssociationAction);
+            associationModel.AssociationAction = ExtensibleEnum<AddRemoveActionIndicator>.Parse(associationData.AssociationAction);
             return associationModel;
         }
     }
@@ -113,7 +113,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
                 userAssociation.ProxyUserAccountName = associationOptions.ProxyUserAccountName.Trim();
             }
 
-            userAssociation.AssociationAction = AddRemoveActionIndicator.Parse(associationOptions.AssociationAction);
+            userAssociation.AssociationAction = ExtensibleEnum<AddRemoveActionIndicator>.Parse(associationOptions.AssociationAction);
             return userAssociation;
 
         }

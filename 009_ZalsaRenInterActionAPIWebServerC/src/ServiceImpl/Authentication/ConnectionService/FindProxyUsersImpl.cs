@@ -6,7 +6,6 @@ using ZalsaRen.InterAction.API.Core.Controllers.AppServer;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Models;
-using ZalsaRen.InterAction.API.Core.Serialization.v2Serializers;
 using ZalsaRen.InterAction.API.Core.Validators;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
@@ -40,7 +39,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.Authenticat
       {
         userId = DomainId.Parse(request.UserId);
       }
-      ProxyUse proxyUse = ProxyUse.Parse(request.ProxyUse);
+      ProxyUse proxyUse = ExtensibleEnum<ProxyUse>.Parse(request.ProxyUse);
 
       UserDirector director = RequestContext.Directors.UserDirector;
       IList<UserModel> proxyUserModels = director.GetProxyUsers(userId, proxyUse, request.IncludeProxiesWithNoFirmContact);

@@ -4,7 +4,6 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.Authenticat
     using Core.Directors;
     using Core.Models;
     using Interface.Foundation.Common;
-    using Transport.Operations;
     using Transport.Requests;
     using Transport.Responses;
     using Translators.Object;

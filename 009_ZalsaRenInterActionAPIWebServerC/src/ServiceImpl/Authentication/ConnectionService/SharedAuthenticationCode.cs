@@ -6,8 +6,6 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.Authenticat
     using Core.Models;
     using Data.Enumeration;
     using Interface.Foundation.Common;
-    using Translators.Operations.Authentication;
-    using Transport.Models.Entities;
     using Transport.Responses;
     using Transport.Requests;
     using Data.DataSets;

@@ -373,8 +373,8 @@ namespace ZalsaRen.InterAction.API.WebServer
                     MethodName = "GetClientIPAddress"
                 };
 
-                var IALog = new IALog();
-                IALog.Log(logEntry);
+                var log = new IALog();
+                log.Log(logEntry);
             }
 
 

@@ -3,18 +3,12 @@ using System.Web;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
-using ZalsaRen.InterAction.API.ServiceInfrastructure.Contract;
-using ZalsaRen.InterAction.API.Transport.RequestContracts;
-using ZalsaRen.InterAction.API.Transport.ResponseContracts;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Objects.Milestones;
 using ZalsaRen.InterAction.API.Common;
-using ZalsaRen.InterAction.API.Common.Localization;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService;
-using ZalsaRen.InterAction.API.ServiceInfrastructure.ContextObjects;
-using ZalsaRen.InterAction.API.ServiceInfrastructure.WebFaults;
 
 namespace ZalsaRen.InterAction.API.WebServer
 {

@@ -1,8 +1,8 @@
 using System;
 using System.ServiceModel;
-using ZalsaRen.InterAction.API.ServiceInfrastructure.ErrorHandling;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
+using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ConfigurationService;
 
 namespace ZalsaRen.InterAction.API.WebServer
@@ -28,7 +28,7 @@ namespace ZalsaRen.InterAction.API.WebServer
       {
         // Lets connectivity failures be turned into their own fault first; anything else is
         // rethrown unchanged with its stack.
-        CheckForNetworkConnectivityExceptions(ex);
+        CheckForNetworkConnectivityExceptions(ex, null);
         throw;
       }
     }
@@ -46,7 +46,7 @@ namespace ZalsaRen.InterAction.API.WebServer
       }
       catch (Exception ex)
       {
-        CheckForNetworkConnectivityExceptions(ex);
+        CheckForNetworkConnectivityExceptions(ex, null);
         throw;
       }
     }

@@ -1,4 +1,3 @@
-using ZalsaRen.InterAction.API.Core.ApiCore;
 using ZalsaRen.InterAction.API.Transport;
 using System.Collections.Generic;
 using ZalsaRen.InterAction.API.Transport.Responses;

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Text;
 using System.Threading;
 using System.Globalization;
-using ZalsaRen.InterAction.API.WebServer.Models;
 using System.Reflection;
 using System.Security.Principal;
 using System.IdentityModel.Claims;
