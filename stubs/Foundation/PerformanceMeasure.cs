@@ -133,7 +133,7 @@ namespace Interface.Foundation.Common.PerformanceMeasure
     {
         private static readonly Dictionary<string, PerformanceStatistic> s_data = new Dictionary<string, PerformanceStatistic>();
 
-        public static IList<PerformanceStatistic> StatisticsData
+        public static List<PerformanceStatistic> StatisticsData
         {
             get { lock (s_data) { return new List<PerformanceStatistic>(s_data.Values); } }
         }
@@ -194,11 +194,6 @@ namespace Interface.Foundation.Common.PerformanceMeasure
         public static void Execute(string name, string description, Action action, string token)
         {
             Run(null, name, description, action);
-        }
-
-        public static void Execute(Layer layer, string name, Action action)
-        {
-            Run(null, name, null, action);
         }
 
         public static void Execute(Layer layer, string name, string description, Action action)

@@ -134,10 +134,12 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             }
         }
 
-        public void Refresh()
+        /// <summary>True once the cached data is read again.</summary>
+        public object Refresh()
         {
             CoreDataStore.Reload();
             Logging.LogConfigurationDirector.Instance.Refresh();
+            return true;
         }
     }
 }

@@ -37,5 +37,23 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public DomainId Id { get; set; }
 
         public string AccountName { get; set; }
+
+        public string FirstName { get; set; }
+
+        public string LastName { get; set; }
+
+        public string DisplayName { get; set; }
+
+        public bool? IsActive { get; set; }
+
+        public bool? IsProfessional { get; set; }
+
+        public bool IsProcessSpecific { get; set; }
+
+        public DomainId FirmContactId { get; set; }
+
+        public DomainId ContactCollectionId { get; set; }
+
+        public string UserLocale { get; set; }
     }
 }

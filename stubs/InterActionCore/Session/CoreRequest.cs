@@ -35,6 +35,10 @@ namespace ZalsaRen.InterAction.API.Core
 
         public CoreDirectors Directors { get; }
 
+        public Controllers.CoreControllers Controllers => new Controllers.CoreControllers(this);
+
+        public Logging.RequestPerformanceHistory PerformanceHistory => new Logging.RequestPerformanceHistory(this);
+
         public UserModel User => Session?.User;
     }
 }

@@ -16,7 +16,7 @@ using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authentication;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl;
 using System.Runtime.Serialization;
-using log4net.Core;
+using Level = log4net.Core.Level;
 
 namespace ZalsaRen.InterAction.API.WebServer
 {

@@ -3,7 +3,7 @@ using ZalsaRen.InterAction.API.Core.Logging;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.IAAppServerService;
-using log4net.Core;
+using Level = log4net.Core.Level;
 
 namespace ZalsaRen.InterAction.API.WebServer
 {

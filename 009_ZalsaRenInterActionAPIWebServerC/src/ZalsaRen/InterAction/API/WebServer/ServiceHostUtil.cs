@@ -172,7 +172,7 @@ namespace ZalsaRen.InterAction.API.WebServer {
 		}
 
 		#region Retrieve AppDefaults
-		internal static string RetrieveAppDefault(DomainId appDefaultId, bool throwExceptionOnError) {
+		internal static string RetrieveAppDefault(DomainId appDefaultId, bool throwExceptionOnError = true) {
 			return RetrieveAppDefault(appDefaultId.SingleId, throwExceptionOnError);
 		}
 

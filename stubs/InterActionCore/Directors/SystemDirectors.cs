@@ -1,0 +1,121 @@
+// Stands in for the core's UserDefaultDirector and ClientAnalysisStatisticsDirector (ZalsaRen.InterAction.API.Core.Directors), with their state in memory.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Common;
+using ZalsaRen.InterAction.API.Core.Models;
+using ZalsaRen.InterAction.API.Data;
+
+namespace ZalsaRen.InterAction.API.Core.Directors
+{
+    public partial class CoreDirectors
+    {
+        public UserDirector UserDirector => new UserDirector(m_Request);
+        public GroupDirector GroupDirector => new GroupDirector(m_Request);
+        public UserDefaultDirector UserDefaultDirector => new UserDefaultDirector(m_Request);
+        public ClientAnalysisStatisticsDirector ClientAnalysisStatisticsDirector => new ClientAnalysisStatisticsDirector(m_Request);
+    }
+
+    public class UserDefaultDirector
+    {
+        /// <summary>Name of the user default that holds a user's locale.</summary>
+        public const string LocaleDefaultName = "Locale";
+
+        internal static readonly List<UserDefaultModel> Defaults = new List<UserDefaultModel>();
+
+        public UserDefaultDirector(CoreRequest request)
+        {
+        }
+
+        public IList<UserDefaultModel> FindUserDefaults(UserDefaultSearchCriteriaModel searchCriteria)
+        {
+            lock (Defaults)
+            {
+                return Defaults.Where(d => searchCriteria == null
+                    || ((searchCriteria.UserId == null || d.UserId == searchCriteria.UserId)
+                        && (searchCriteria.UserDefaultId == null || d.UserDefaultId == searchCriteria.UserDefaultId)
+                        && UserDirector.Matches(d.Name, searchCriteria.Name, searchCriteria.StartsWithSearch == true))).ToList();
+            }
+        }
+
+        /// <summary>The user's own locale default, else the site locale.</summary>
+        public UserLocaleModel GetUserLocale(DomainId userId)
+        {
+            UserDefaultModel own;
+            lock (Defaults)
+            {
+                own = Defaults.FirstOrDefault(d => d.UserId == userId && d.Name == LocaleDefaultName);
+            }
+            return own != null
+                ? new UserLocaleModel { Locale = own.Value, IsSetForUser = true }
+                : new UserLocaleModel { Locale = Controllers.LocaleController.SiteLocale.CultureSpecificCode, IsSetForUser = false };
+        }
+    }
+
+
+
+    /// <summary>
+    /// Client analysis statistics: per firm contact and month, the activities and relationships counted
+    /// when InitializeStatistics ran over the activity and relationship stores.
+    /// </summary>
+    public class ClientAnalysisStatisticsDirector
+    {
+        internal static readonly List<ClientAnalysisStatisticsModel> Statistics = new List<ClientAnalysisStatisticsModel>();
+
+        /// <summary>Dated contact events (contact id, date, is relationship) the CRM directors report.</summary>
+        internal static readonly List<Tuple<DomainId, DateTime, bool>> Events = new List<Tuple<DomainId, DateTime, bool>>();
+
+        public ClientAnalysisStatisticsDirector(CoreRequest request)
+        {
+        }
+
+        public void InitializeStatistics()
+        {
+            lock (Statistics)
+            {
+                Statistics.Clear();
+                List<Tuple<DomainId, DateTime, bool>> events;
+                lock (Events)
+                {
+                    events = Events.ToList();
+                }
+                foreach (var month in events.GroupBy(e => new { e.Item1, e.Item2.Year, e.Item2.Month }))
+                {
+                    var activities = month.Where(e => !e.Item3).ToList();
+                    var relationships = month.Where(e => e.Item3).ToList();
+                    Statistics.Add(new ClientAnalysisStatisticsModel
+                    {
+                        ListingId = month.Key.Item1,
+                        Year = month.Key.Year,
+                        Month = month.Key.Month,
+                        ActivityCount = activities.Count,
+                        LastActivityDate = activities.Count > 0 ? activities.Max(e => e.Item2) : (DateTime?)null,
+                        RelationshipCount = relationships.Count,
+                        LastRelationshipDate = relationships.Count > 0 ? relationships.Max(e => e.Item2) : (DateTime?)null
+                    });
+                }
+            }
+        }
+
+        public List<ClientAnalysisStatisticsModel> RetrieveClientAnalysisStatistics(ClientAnalysisStatisticsSearchCriteriaModel searchCriteria)
+        {
+            int start = searchCriteria.StartYear * 12 + searchCriteria.StartMonth;
+            int end = searchCriteria.EndYear * 12 + searchCriteria.EndMonth;
+            lock (Statistics)
+            {
+                return Statistics.Where(s => s.Year * 12 + s.Month >= start && s.Year * 12 + s.Month <= end).ToList();
+            }
+        }
+
+        public void PurgeClientStatistics(GlobalDateTime deleteBefore)
+        {
+            DateTime before = deleteBefore.DateTime;
+            lock (Statistics)
+            {
+                Statistics.RemoveAll(s => new DateTime(s.Year, s.Month, 1) < new DateTime(before.Year, before.Month, 1));
+            }
+        }
+    }
+}
