@@ -708,26 +708,8 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public DomainId ProjectId { get; set; }
     }
 
-    public class ProjectCustomFieldDefinitionModel
-    {
-        public bool? IsMultiValue { get; set; }
-    }
 
-    public class ProjectFieldModel
-    {
-        public string Definition { get; set; }
 
-        public DomainId DefinitionId { get; set; }
-
-        public string Project { get; set; }
-
-        public string Values { get; set; }
-    }
-
-    public class ProjectMasterFieldDefinitionModel
-    {
-
-    }
 
     public class ProjectMemberModel
     {
@@ -752,32 +734,6 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public List<ProjectRoleModel> ProjectRoles { get; set; }
     }
 
-    public class ProjectModel
-    {
-        public ProjectMemberModel Client { get; set; }
-
-        public string FieldDefinitions { get; set; }
-
-        public List<ProjectFieldModel> Fields { get; set; }
-
-        public string Id { get; set; }
-
-        public bool IsFavorite { get; set; }
-
-        public ProjectMemberModel ManagedBy { get; set; }
-
-        public string ModuleId { get; set; }
-
-        public string Name { get; set; }
-
-        public string PrimaryType { get; set; }
-
-        public string Rights { get; set; }
-
-        public string Row { get; set; }
-
-        public ProjectFieldModel Types { get; set; }
-    }
 
     public class ProjectRoleModel
     {
@@ -796,10 +752,6 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public string PluralName { get; set; }
     }
 
-    public class ProjectTypeModel
-    {
-        public string Id { get; set; }
-    }
 
     public class RelationshipModel
     {
