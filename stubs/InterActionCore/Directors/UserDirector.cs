@@ -1,6 +1,5 @@
-// Stands in for the core's UserDirector and GroupDirector (ZalsaRen.InterAction.API.Core.Directors):
-// user accounts come from the core data store and are then held in memory with their names, firm
-// contacts, groups and proxies, so that what one call changes the next one finds.
+// Stands in for the core's UserDirector: the user accounts of the [Users] section of InterActionCore.data,
+// searched, paged and sorted in memory, and who may act for whom.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,44 +10,19 @@ using ZalsaRen.InterAction.API.Data;
 
 namespace ZalsaRen.InterAction.API.Core.Directors
 {
+    public partial class CoreDirectors
+    {
+        public UserDirector UserDirector => new UserDirector(m_Request);
+    }
+
     public class UserDirector
     {
-        internal static readonly ModelStore<UserModel> Users = new ModelStore<UserModel>(5000);
-        internal static readonly List<Tuple<DomainId, DomainId>> Proxies = new List<Tuple<DomainId, DomainId>>();
-        private static bool m_Loaded;
-
         private readonly CoreRequest m_Request;
 
         public UserDirector(CoreRequest request)
         {
             m_Request = request;
-            Load();
-        }
-
-        /// <summary>Accounts of the data file, with "first, last" names from its [UserNames] section.</summary>
-        internal static void Load()
-        {
-            lock (Users)
-            {
-                if (m_Loaded)
-                {
-                    return;
-                }
-                CoreDataStore.Load();
-                foreach (var account in CoreDataStore.Users)
-                {
-                    string[] names = (CoreDataStore.GetSetting("UserNames", account.Key) ?? string.Empty).Split(',');
-                    Users.Put(account.Value.Item1, new UserModel
-                    {
-                        Id = account.Value.Item1,
-                        AccountName = account.Key,
-                        FirstName = names[0].Trim(),
-                        LastName = names.Length > 1 ? names[1].Trim() : string.Empty,
-                        IsActive = true
-                    });
-                }
-                m_Loaded = true;
-            }
+            CoreDataStore.Load();
         }
 
         public class FindResult
@@ -58,116 +32,69 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             public bool HasAnotherPage { get; set; }
         }
 
-        public UserModel FindUserById(DomainId userId)
+        public UserModel FindUserById(DomainId id)
         {
-            return Users.Get(userId);
+            return UserModel.From(CoreDataStore.FindUser(id));
         }
 
-        public FindResult FindUsers(UserSearchCriteriaModel searchCriteria, UserReturnOptionsModel returnOptions, PagingOptionsModel paging, SortModel<UserSortFields> sort)
+        public FindResult FindUsers(UserSearchCriteriaModel criteria, UserReturnOptionsModel returnOptions, PagingOptionsModel paging, SimpleSortModel sort)
         {
-            IEnumerable<UserModel> users = Users.All();
-            if (searchCriteria != null)
+            IEnumerable<UserModel> users = CoreDataStore.Users.Values.Select(UserModel.From);
+            if (criteria != null)
             {
-                bool startsWith = searchCriteria.StartsWithSearch == true;
-                users = users.Where(u => (searchCriteria.Id == null || u.Id == searchCriteria.Id)
-                    && Matches(u.AccountName, searchCriteria.AccountName, startsWith)
-                    && Matches(u.FirstName, searchCriteria.FirstName, startsWith)
-                    && Matches(u.LastName, searchCriteria.LastName, startsWith)
-                    && (searchCriteria.IncludeInactive == true || u.IsActive != false)
-                    && (searchCriteria.GroupId == null || GroupDirector.Groups.Get(searchCriteria.GroupId)?.UserIds.Contains(u.Id) == true));
+                users = users.Where(u => (criteria.Id == null || u.Id == criteria.Id)
+                    && (criteria.ContactId == null || u.FirmContactId == criteria.ContactId)
+                    && Matches(u.AccountName, criteria.AccountName, criteria.StartsWithSearch)
+                    && Matches(u.FirstName, criteria.FirstName, criteria.StartsWithSearch)
+                    && Matches(u.LastName, criteria.LastName, criteria.StartsWithSearch));
             }
-            return Page(users.OrderBy(u => u.LastName).ThenBy(u => u.FirstName).ThenBy(u => u.AccountName), paging);
+            List<UserModel> found = sort != null ? sort.Sort(users) : users.OrderBy(u => u.AccountName).ToList();
+            bool hasAnotherPage = false;
+            if (paging != null)
+            {
+                paging.FillInDefaultValues(m_Request);
+            }
+            List<UserModel> page = paging != null ? paging.PageItems(found, out hasAnotherPage) : found;
+            return new FindResult { Users = page, TotalCount = found.Count, HasAnotherPage = hasAnotherPage };
         }
 
-        public FindResult FindUsersAdvanced(UserAdvancedSearchModel search, UserAdvancedSearchOptionsModel options, UserReturnOptionsModel returnOptions, PagingOptionsModel paging, SortModel<UserSortFields> sort)
+        /// <summary>Users whose account, first or last name contains the advanced search text.</summary>
+        public FindResult FindUsersAdvanced(UserAdvancedSearchModel search, UserAdvancedSearchOptionsModel options, UserReturnOptionsModel returnOptions, PagingOptionsModel paging, SimpleSortModel sort)
         {
             string text = search.Expression ?? string.Empty;
-            return Page(Users.All().Where(u => text.Length == 0
-                || Matches(u.AccountName, text, false) || Matches(u.FirstName, text, false) || Matches(u.LastName, text, false)), paging);
-        }
-
-        /// <summary>ProxiesFor: the users who may act for userId; IsAProxyFor: the users userId may act for.</summary>
-        public IList<UserModel> GetProxyUsers(DomainId userId, ProxyUse proxyUse, bool includeProxiesWithNoFirmContact)
-        {
-            DomainId user = userId ?? m_Request.Session.UserIDAsDomainId;
-            List<DomainId> ids;
-            lock (Proxies)
+            var criteria = new UserSearchCriteriaModel();
+            FindResult all = FindUsers(criteria, returnOptions, paging == null ? null : new PagingOptionsModel { All = true }, sort);
+            List<UserModel> found = all.Users.Where(u => new[] { u.AccountName, u.FirstName, u.LastName }
+                .Any(v => (v ?? string.Empty).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
+            bool hasAnotherPage = false;
+            if (paging != null)
             {
-                ids = proxyUse == ProxyUse.ProxiesFor
-                    ? Proxies.Where(p => p.Item1 == user).Select(p => p.Item2).ToList()
-                    : Proxies.Where(p => p.Item2 == user).Select(p => p.Item1).ToList();
+                paging.FillInDefaultValues(m_Request);
             }
-            return ids.Select(Users.Get).Where(u => u != null && (includeProxiesWithNoFirmContact || u.FirmContactId != null)).ToList();
+            List<UserModel> page = paging != null ? paging.PageItems(found, out hasAnotherPage) : found;
+            return new FindResult { Users = page, TotalCount = found.Count, HasAnotherPage = hasAnotherPage };
         }
 
-        internal static bool Matches(string value, string wanted, bool startsWith)
+        /// <summary>
+        /// ProxiesFor: the users the given user (default: the signed-in one) may act for; IsAProxyFor: the users
+        /// who may act for the given user.
+        /// </summary>
+        public IList<UserModel> GetProxyUsers(DomainId userId, ProxyUse proxyUse, bool? includeProxiesWithNoFirmContact)
         {
-            if (string.IsNullOrEmpty(wanted))
-            {
-                return true;
-            }
-            value = value ?? string.Empty;
-            return startsWith ? value.StartsWith(wanted, StringComparison.OrdinalIgnoreCase) : value.IndexOf(wanted, StringComparison.OrdinalIgnoreCase) >= 0;
+            userId = userId ?? m_Request.Session.UserIDAsDomainId;
+            UserAccount user = CoreDataStore.FindUser(userId);
+            IEnumerable<UserAccount> accounts = proxyUse == ProxyUse.IsAProxyFor
+                ? CoreDataStore.Users.Values.Where(u => u.ActsForIds.Contains(userId))
+                : (user == null ? Enumerable.Empty<UserAccount>() : user.ActsForIds.Select(CoreDataStore.FindUser).Where(u => u != null));
+            return accounts.Select(UserModel.From)
+                .Where(u => includeProxiesWithNoFirmContact == true || !u.FirmContactId.DualId.IsEmpty())
+                .ToList();
         }
 
-        private static FindResult Page(IEnumerable<UserModel> users, PagingOptionsModel paging)
+        private static bool Matches(string value, string wanted, bool startsWith)
         {
-            bool hasAnotherPage;
-            List<UserModel> all = users.ToList();
-            return new FindResult { Users = Paging.Page(all, paging, out hasAnotherPage), TotalCount = all.Count, HasAnotherPage = hasAnotherPage };
-        }
-    }
-
-    public class GroupDirector
-    {
-        internal static readonly ModelStore<GroupModel> Groups = new ModelStore<GroupModel>(7000);
-
-        public GroupDirector(CoreRequest request)
-        {
-            UserDirector.Load();
-        }
-
-        public class FindResult
-        {
-            public List<GroupModel> Groups { get; set; }
-            public int? TotalCount { get; set; }
-            public List<UserModel> Users { get; set; }
-        }
-
-        public FindResult FindGroup(GroupSearchCriteriaModel searchCriteria, PagingOptionsModel paging, object sort)
-        {
-            IEnumerable<GroupModel> groups = Groups.All();
-            if (searchCriteria != null)
-            {
-                groups = groups.Where(g => (searchCriteria.Id == null || g.Id == searchCriteria.Id)
-                    && UserDirector.Matches(g.Name, searchCriteria.Name, searchCriteria.StartsWithSearch == true)
-                    && (searchCriteria.UserId == null || g.UserIds.Contains(searchCriteria.UserId))
-                    && (searchCriteria.IncludeInactive == true || g.IsActive != false));
-            }
-            bool hasAnotherPage;
-            List<GroupModel> found = Paging.Page(groups.ToList(), paging, out hasAnotherPage);
-            return new FindResult
-            {
-                Groups = found,
-                TotalCount = found.Count,
-                Users = found.SelectMany(g => g.UserIds).Distinct().Select(UserDirector.Users.Get).Where(u => u != null).ToList()
-            };
-        }
-    }
-
-    /// <summary>Cuts one page out of a result list (page numbers start at 1; no paging options: all).</summary>
-    public static class Paging
-    {
-        public static List<T> Page<T>(List<T> items, PagingOptionsModel paging, out bool hasAnotherPage)
-        {
-            hasAnotherPage = false;
-            if (paging == null || paging.PageSize <= 0)
-            {
-                return items;
-            }
-            int skip = Math.Max(paging.PageNumber - 1, 0) * paging.PageSize;
-            hasAnotherPage = items.Count > skip + paging.PageSize;
-            return items.Skip(skip).Take(paging.PageSize).ToList();
+            return string.IsNullOrEmpty(wanted)
+                || (startsWith ? value.StartsWith(wanted, StringComparison.OrdinalIgnoreCase) : value.Equals(wanted, StringComparison.OrdinalIgnoreCase));
         }
     }
 }

@@ -8,49 +8,8 @@ using ZalsaRen.InterAction.API.Common.Enumeration;
 
 namespace ZalsaRen.InterAction.API.Core.Models
 {
-    public class SortModel<T> : TransportCopyModel
-    {
-        public SortModel()
-        {
-        }
 
-        public SortModel(object sortContext) : base(sortContext)
-        {
-        }
-    }
 
-    public class UserSearchCriteriaModel : TransportCopyModel
-    {
-        public UserSearchCriteriaModel()
-        {
-        }
-
-        public UserSearchCriteriaModel(object searchCriteria) : base(searchCriteria)
-        {
-        }
-
-        public DomainId Id { get; set; }
-        public string AccountName { get; set; }
-        public string FirstName { get; set; }
-        public string LastName { get; set; }
-        public bool? IncludeInactive { get; set; }
-        public bool? StartsWithSearch { get; set; }
-        public bool? IncludeProcessSpecificUsers { get; set; }
-        public DomainId GroupId { get; set; }
-    }
-
-    public class UserReturnOptionsModel : TransportCopyModel
-    {
-        public UserReturnOptionsModel()
-        {
-        }
-
-        public UserReturnOptionsModel(object returnOptions) : base(returnOptions)
-        {
-        }
-
-        public bool? IncludeContact { get; set; }
-    }
 
     /// <summary>The advanced search text is matched against account, first and last names.</summary>
     public class UserAdvancedSearchModel
@@ -70,53 +29,10 @@ namespace ZalsaRen.InterAction.API.Core.Models
         }
     }
 
-    public class GroupModel
-    {
-        public DomainId Id { get; set; }
-        public string Name { get; set; }
-        public bool? IsActive { get; set; }
-        public string EmailAddress { get; set; }
-        public List<DomainId> UserIds { get; set; } = new List<DomainId>();
-    }
 
-    public class GroupSearchCriteriaModel : TransportCopyModel
-    {
-        public GroupSearchCriteriaModel(object searchCriteria) : base(searchCriteria)
-        {
-        }
 
-        public DomainId Id { get; set; }
-        public string Name { get; set; }
-        public DomainId UserId { get; set; }
-        public bool? IncludeInactive { get; set; }
-        public bool? StartsWithSearch { get; set; }
-    }
 
-    public class UserDefaultModel
-    {
-        public DomainId UserId { get; set; }
-        public DomainId UserDefaultId { get; set; }
-        public string Name { get; set; }
-        public string Value { get; set; }
-    }
 
-    public class UserDefaultSearchCriteriaModel : TransportCopyModel
-    {
-        public UserDefaultSearchCriteriaModel(object searchCriteria) : base(searchCriteria)
-        {
-        }
-
-        public DomainId UserId { get; set; }
-        public DomainId UserDefaultId { get; set; }
-        public string Name { get; set; }
-        public bool? StartsWithSearch { get; set; }
-    }
-
-    public class UserLocaleModel
-    {
-        public string Locale { get; set; }
-        public bool IsSetForUser { get; set; }
-    }
 
 
 

@@ -1,7 +1,9 @@
-// Stands in for the core's argument validators (ZalsaRen.InterAction.API.Core.Validators) that the
-// server's operations call directly: ids, enumerated values and sort contexts of a request.
+// Stands in for the core's validators (ZalsaRen.InterAction.API.Core.Validators) that 009 calls before a
+// director: argument checks with the same rules as 009's own translate validators, and the sign-in check.
 using System;
+using System.Linq;
 using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Transport.Requests;
@@ -10,13 +12,14 @@ namespace ZalsaRen.InterAction.API.Core.Validators
 {
     public class SimpleValidator
     {
-        protected CoreRequest RequestContext { get; private set; }
+        private readonly CoreRequest m_Request;
 
         public SimpleValidator(CoreRequest request)
         {
-            RequestContext = request;
+            m_Request = request;
         }
 
+        /// <summary>Null for an empty optional value; a value that is no id of the expected kind is invalid.</summary>
         public DomainId ValidateDomainIdArgument(string value, string argumentName, DomainId.IdType expectedType, RequiredIndicator required)
         {
             if (string.IsNullOrEmpty(value))
@@ -28,7 +31,9 @@ namespace ZalsaRen.InterAction.API.Core.Validators
                 return null;
             }
             DomainId id;
-            if (!DomainId.TryParse(value, out id))
+            if (!DomainId.TryParse(value, out id) || id.Type != expectedType
+                || (id.Type == DomainId.IdType.DualId && id.DualId.IsEmpty())
+                || (id.Type == DomainId.IdType.ClassTypeId && !DomainId.DomainIdClassType.IsKnownType(id.ClassType)))
             {
                 InvalidArgumentException.Throw(argumentName);
             }
@@ -52,31 +57,38 @@ namespace ZalsaRen.InterAction.API.Core.Validators
             }
         }
 
+        /// <summary>Each sort level must name a member of the sort-field enumeration T.</summary>
         public void ValidateSortContext<T>(SortContextData sortContext)
         {
-            if (sortContext != null && sortContext.SortLevels != null)
+            foreach (SortLevelData level in sortContext?.SortLevels ?? Enumerable.Empty<SortLevelData>())
             {
-                foreach (SortLevelData level in sortContext.SortLevels)
+                if (!Enum.GetNames(typeof(T)).Contains(level.SortExpression, StringComparer.OrdinalIgnoreCase))
                 {
-                    ValidateEnumeratedTypeArgument<T>(level.SortExpression, "SortLevel.SortExpression", RequiredIndicator.Required);
-                    ValidateEnumeratedTypeArgument<SortDirection>(level.SortDirection, "SortLevel.SortDirection", RequiredIndicator.Optional);
+                    InvalidArgumentEnumeratedValueException.Throw("SortContext.SortExpression", typeof(T));
                 }
             }
         }
     }
 
-    /// <summary>Checks that a sign-in names the account the session was opened for.</summary>
-    public class AuthenticationValidator : SimpleValidator
+    public class AuthenticationValidator
     {
-        public AuthenticationValidator(CoreRequest request) : base(request)
+        private readonly CoreRequest m_Request;
+
+        public AuthenticationValidator(CoreRequest request)
         {
+            m_Request = request;
         }
 
+        /// <summary>The session must be signed in as the account the request names.</summary>
         public void Validate(string accountName)
         {
-            if (!string.IsNullOrEmpty(accountName) && !string.Equals(accountName, RequestContext.Session.AccountName, StringComparison.OrdinalIgnoreCase))
+            if (string.IsNullOrEmpty(accountName))
             {
-                InvalidArgumentException.Throw("AccountName");
+                MissingArgumentException.Throw("AccountName");
+            }
+            if (!string.Equals(m_Request.Session.AccountName, accountName, StringComparison.OrdinalIgnoreCase))
+            {
+                throw new SimpleErrorCodeException(ErrorCode.AuthenticateInvalidLogin);
             }
         }
     }
