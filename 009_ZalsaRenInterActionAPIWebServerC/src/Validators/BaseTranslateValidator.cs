@@ -192,7 +192,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
         /// <exception cref="MissingArgumentException">Throws if the argument is required  but not provided</exception>
         /// <exception cref="InvalidArgumentException">Throws if the argument is not a valid dual Id
         /// value within the expected IdType</exception>
-        public DomainId ValidateDomainIdArgument(string argumentValue, string argumentName, DomainId.IdType expectedType, RequiredIndicator isRequired)
+        public DomainId ValidateDomainIdArgument(string argumentValue, string argumentName, DomainId.IdType expectedType, RequiredIndicator isRequired = RequiredIndicator.Required)
         {
             if(string.IsNullOrEmpty(argumentValue))
             {

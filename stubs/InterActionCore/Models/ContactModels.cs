@@ -729,7 +729,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
 
         public string ProjectResponsibility { get; set; }
 
-        public string ProjectRoleTypes { get; set; }
+        public List<ProjectRoleModel> ProjectRoleTypes { get; set; }
 
         public List<ProjectRoleModel> ProjectRoles { get; set; }
     }

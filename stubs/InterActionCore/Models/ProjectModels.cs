@@ -189,9 +189,21 @@ namespace ZalsaRen.InterAction.API.Core.Models
         }
     }
 
+    /// <summary>The project's own columns; its id is the project's.</summary>
     public class ProjectRow
     {
-        public DomainId Id { get; set; }
+        private readonly ProjectModel m_Project;
+
+        public ProjectRow(ProjectModel project)
+        {
+            m_Project = project;
+        }
+
+        public DomainId Id
+        {
+            get { return m_Project.Id; }
+            set { m_Project.Id = value; }
+        }
         public string ProjectName { get; set; }
         public DomainId CreateId { get; set; }
         public DateTime CreateDate { get; set; }
@@ -204,7 +216,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
         }
     }
 
-    public class ProjectModel
+    public class ProjectModel : ModelObject<DomainId>
     {
         public enum PopulateFlags
         {
@@ -218,7 +230,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
 
         public ProjectModel()
         {
-            Row = new ProjectRow();
+            Row = new ProjectRow(this);
             Types = new ProjectTypeCollection();
             Fields = new Dictionary<DomainId, ProjectFieldModel>();
             FieldDefinitions = new Dictionary<DomainId, IProjectFieldDefinition>();
@@ -233,8 +245,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
             Types.AddUnique(primaryType);
         }
 
-        public ProjectRow Row { get; set; }
-        public DomainId Id => Row.Id;
+        public ProjectRow Row { get; private set; }
         public ProjectTypeModel PrimaryType { get; set; }
         public ProjectTypeCollection Types { get; private set; }
         public Dictionary<DomainId, ProjectFieldModel> Fields { get; private set; }
@@ -273,11 +284,16 @@ namespace ZalsaRen.InterAction.API.Core.Models
         {
             var copy = new ProjectModel(PrimaryType)
             {
-                Row = new ProjectRow { Id = Row.Id, ProjectName = Row.ProjectName, CreateId = Row.CreateId, CreateDate = Row.CreateDate, LastEditId = Row.LastEditId, ChangeDate = Row.ChangeDate },
+                Id = Id,
                 Client = Client,
                 ManagedBy = ManagedBy,
                 IsFavorite = IsFavorite
             };
+            copy.Row.ProjectName = Row.ProjectName;
+            copy.Row.CreateId = Row.CreateId;
+            copy.Row.CreateDate = Row.CreateDate;
+            copy.Row.LastEditId = Row.LastEditId;
+            copy.Row.ChangeDate = Row.ChangeDate;
             copy.PopulateTypes(Types);
             foreach (var pair in FieldDefinitions)
             {

@@ -1,0 +1,24 @@
+// Stands in for the core's ProjectController (ZalsaRen.InterAction.API.Core.Controllers): whether a project
+// exists at all, whatever the caller may see of it.
+using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Core.Directors;
+
+namespace ZalsaRen.InterAction.API.Core.Controllers
+{
+    public partial class CoreControllers
+    {
+        public ProjectController GetProjectController() => new ProjectController(m_Request);
+    }
+
+    public class ProjectController
+    {
+        public ProjectController(CoreRequest request)
+        {
+        }
+
+        public bool DoesProjectExist(DomainId projectId)
+        {
+            return ProjectDirector.Projects.Get(projectId) != null;
+        }
+    }
+}
