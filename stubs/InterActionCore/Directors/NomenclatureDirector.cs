@@ -1,6 +1,7 @@
 // Stands in for the core's NomenclatureDirector: the firm's words for the nomenclature tokens of 004
 // (NomenclatureTokens), site-wide or per project module, from the [Nomenclature] section of
 // InterActionCore.data.
+using System.Collections.Generic;
 using System.Linq;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common;
@@ -33,6 +34,21 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         public NomenclatureModel GetProjectNomenclature(NomenclatureTokens.Token token, DomainId moduleId)
         {
             return Find(moduleId + " " + token.TokenValue) ?? Find(token.TokenValue);
+        }
+
+        /// <summary>The names of the project types, as their nomenclature.</summary>
+        public List<NomenclatureModel> FindProjectNomenclature(ProjectNomenclatureSearchCriteriaModel searchCriteria)
+        {
+            return ProjectReferenceData.Types.Where(t => (searchCriteria.Id == null || t.Id == searchCriteria.Id)
+                    && (searchCriteria.ProjectTypeId == null || t.Id == searchCriteria.ProjectTypeId))
+                .Select(t => new NomenclatureModel
+                {
+                    Id = t.Id,
+                    ProjectTypeId = t.Id,
+                    Value = t.Name,
+                    PluralValue = t.Name.EndsWith("s") ? t.Name : t.Name + "s",
+                    IndefiniteArticle = "AEIOUaeiou".IndexOf(t.Name.Length > 0 ? t.Name[0] : 'x') >= 0 ? "an" : "a"
+                }).ToList();
         }
 
         private static NomenclatureModel Find(string key)

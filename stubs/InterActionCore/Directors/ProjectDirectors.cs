@@ -1,6 +1,6 @@
 // Stands in for the core's project directors (ZalsaRen.InterAction.API.Core.Directors): projects,
 // project types and modules, members, relationships, security entries, roles, field definitions,
-// constants, nomenclature and forecast criteria, held in memory. Types, roles, custom fields and
+// constants and forecast criteria, held in memory. Types, roles, custom fields and
 // constants are read once from the [ProjectTypes], [ProjectRoles], [ProjectFields] and [ProjectConstants]
 // sections of InterActionCore.data; what the calls add is kept by id so the next call finds it.
 using System;
@@ -28,7 +28,6 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         public ProjectFieldDirector ProjectFieldDirector => new ProjectFieldDirector(m_Request);
         public ProjectConstantDirector ProjectConstantDirector => new ProjectConstantDirector(m_Request);
         public ProjectForecastDirector ProjectForecastDirector => new ProjectForecastDirector(m_Request);
-        public NomenclatureDirector NomenclatureDirector => new NomenclatureDirector(m_Request);
     }
 
     public static class BusinessRules
@@ -590,38 +589,4 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         }
     }
 
-    /// <summary>Nomenclature of projects: the names of the module's types.</summary>
-    public class NomenclatureDirector
-    {
-        public NomenclatureDirector(CoreRequest request)
-        {
-        }
-
-        private static NomenclatureModel For(ProjectTypeModel type, NomenclatureType nomenclatureType)
-        {
-            string name = type.Name;
-            return new NomenclatureModel
-            {
-                Id = type.Id,
-                ProjectTypeId = type.Id,
-                NomenclatureType = nomenclatureType,
-                Value = name,
-                PluralValue = name.EndsWith("s") ? name : name + "s",
-                IndefiniteArticle = "aeiouAEIOU".IndexOf(name.Length > 0 ? name[0] : 'x') >= 0 ? "an" : "a"
-            };
-        }
-
-        public List<NomenclatureModel> FindProjectNomenclature(ProjectNomenclatureSearchCriteriaModel searchCriteria)
-        {
-            return ProjectReferenceData.Types.Where(t => (searchCriteria.Id == null || t.Id == searchCriteria.Id)
-                    && (searchCriteria.ProjectTypeId == null || t.Id == searchCriteria.ProjectTypeId))
-                .Select(t => For(t, default(NomenclatureType))).ToList();
-        }
-
-        public NomenclatureModel GetProjectNomenclature(NomenclatureTokens.Token token, DomainId moduleId)
-        {
-            ProjectTypeModel module = ProjectReferenceData.Types.FirstOrDefault(t => t.ParentId == null && (DomainId)t.Module.Id == moduleId);
-            return module == null ? null : For(module, token.NomenclatureType);
-        }
-    }
 }

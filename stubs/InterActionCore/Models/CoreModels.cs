@@ -1,6 +1,7 @@
 // Stands in for the core's models (ZalsaRen.InterAction.API.Core.Models) used by the server start-up and
 // sessions.
 using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Data;
 using ZalsaRen.InterAction.API.Transport.Requests;
 
@@ -103,6 +104,12 @@ namespace ZalsaRen.InterAction.API.Core.Models
 {
     public class NomenclatureModel
     {
+        public DomainId Id { get; set; }
+
+        public DomainId ProjectTypeId { get; set; }
+
+        public NomenclatureType NomenclatureType { get; set; }
+
         public string Value { get; set; }
 
         public string PluralValue { get; set; }

@@ -161,15 +161,6 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public List<ProjectForecastStageModel> Stages { get; set; } = new List<ProjectForecastStageModel>();
     }
 
-    public class NomenclatureModel
-    {
-        public DomainId Id { get; set; }
-        public DomainId ProjectTypeId { get; set; }
-        public NomenclatureType NomenclatureType { get; set; }
-        public string Value { get; set; }
-        public string PluralValue { get; set; }
-        public string IndefiniteArticle { get; set; }
-    }
 
     public class ProjectNomenclatureSearchCriteriaModel : TransportCopyModel
     {
