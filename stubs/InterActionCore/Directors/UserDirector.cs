@@ -58,6 +58,23 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return new FindResult { Users = page, TotalCount = found.Count, HasAnotherPage = hasAnotherPage };
         }
 
+        /// <summary>Users whose account, first or last name contains the advanced search text.</summary>
+        public FindResult FindUsersAdvanced(UserAdvancedSearchModel search, UserAdvancedSearchOptionsModel options, UserReturnOptionsModel returnOptions, PagingOptionsModel paging, SimpleSortModel sort)
+        {
+            string text = search.Expression ?? string.Empty;
+            var criteria = new UserSearchCriteriaModel();
+            FindResult all = FindUsers(criteria, returnOptions, paging == null ? null : new PagingOptionsModel { All = true }, sort);
+            List<UserModel> found = all.Users.Where(u => new[] { u.AccountName, u.FirstName, u.LastName }
+                .Any(v => (v ?? string.Empty).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
+            bool hasAnotherPage = false;
+            if (paging != null)
+            {
+                paging.FillInDefaultValues(m_Request);
+            }
+            List<UserModel> page = paging != null ? paging.PageItems(found, out hasAnotherPage) : found;
+            return new FindResult { Users = page, TotalCount = found.Count, HasAnotherPage = hasAnotherPage };
+        }
+
         /// <summary>
         /// ProxiesFor: the users the given user (default: the signed-in one) may act for; IsAProxyFor: the users
         /// who may act for the given user.

@@ -39,6 +39,8 @@ namespace ZalsaRen.InterAction.API.Core
 
         public CoreControllers Controllers { get; }
 
+        public Logging.RequestPerformanceHistory PerformanceHistory => new Logging.RequestPerformanceHistory(this);
+
         public UserModel User => Session?.User;
     }
 }

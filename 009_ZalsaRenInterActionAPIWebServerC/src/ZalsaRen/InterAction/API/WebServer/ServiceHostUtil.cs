@@ -10,20 +10,16 @@ using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Web;
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.Common.Resources;
-using ZalsaRen.InterAction.API.Common.Utilities;
 using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Logging;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
-using ZalsaRen.InterAction.API.Common.Serialization;
 using ZalsaRen.InterAction.API.Common.ServiceModel;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.ServiceInfrastructure;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.Provider;
-using ZalsaRen.InterAction.API.ServiceInfrastructure.Serializer;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit;
 using ZalsaRen.InterAction.API.WebServer.Providers;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.Provider.Interfaces;
@@ -176,7 +172,7 @@ namespace ZalsaRen.InterAction.API.WebServer {
 		}
 
 		#region Retrieve AppDefaults
-		internal static string RetrieveAppDefault(DomainId appDefaultId, bool throwExceptionOnError) {
+		internal static string RetrieveAppDefault(DomainId appDefaultId, bool throwExceptionOnError = true) {
 			return RetrieveAppDefault(appDefaultId.SingleId, throwExceptionOnError);
 		}
 
