@@ -22,6 +22,21 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
     /// </summary>
     public class IaWebHttpBehavior : WebHttpBehavior
     {
+        /// <summary>
+        /// On Mono, wrapped requests are written by MonoWrappedRequestClientFormatter.
+        /// </summary>
+        protected override IClientMessageFormatter GetRequestClientFormatter(OperationDescription operationDescription, ServiceEndpoint endpoint)
+        {
+            IClientMessageFormatter formatter = base.GetRequestClientFormatter(operationDescription, endpoint);
+            var invoke = operationDescription.Behaviors.Find<WebInvokeAttribute>();
+            if (Type.GetType("Mono.Runtime") == null || invoke == null ||
+                (invoke.BodyStyle != WebMessageBodyStyle.WrappedRequest && invoke.BodyStyle != WebMessageBodyStyle.Wrapped))
+            {
+                return formatter;
+            }
+            return new MonoWrappedRequestClientFormatter(formatter, operationDescription, endpoint, invoke.UriTemplate, invoke.Method, GetQueryStringConverter(operationDescription));
+        }
+
         protected override IDispatchMessageFormatter GetReplyDispatchFormatter(OperationDescription operationDescription, ServiceEndpoint endpoint)
         {
             return new IaReplyMsgFormatter(base.GetReplyDispatchFormatter(operationDescription, endpoint));

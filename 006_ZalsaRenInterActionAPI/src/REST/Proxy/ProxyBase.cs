@@ -272,13 +272,17 @@ namespace ZalsaRen.InterAction.API.REST.Proxy
         }
 
         /// <summary>
-        /// Lifts the serializer's object count limit so large result sets are not rejected; expects
-        /// every operation to already have a DataContractSerializerOperationBehavior.
+        /// Lifts the serializer's object count limit so large result sets are not rejected. Mono's
+        /// contract description has no DataContractSerializerOperationBehavior (adding one makes
+        /// its web formatter write XML into JSON bodies), and there is nothing to lift.
         /// </summary>
         void SetMaxObjectsInGraph( OperationDescription operation )
         {
             DataContractSerializerOperationBehavior dataContractSerializerOperationBehavior = operation.Behaviors.Find< DataContractSerializerOperationBehavior > ();
-            dataContractSerializerOperationBehavior.MaxItemsInObjectGraph = Int32.MaxValue;
+            if ( null != dataContractSerializerOperationBehavior )
+            {
+                dataContractSerializerOperationBehavior.MaxItemsInObjectGraph = Int32.MaxValue;
+            }
         }
 
         void AddClientVersionBehavior ( OperationDescription operation , VersionCheckClientBehavior versionCheckClientBehavior )

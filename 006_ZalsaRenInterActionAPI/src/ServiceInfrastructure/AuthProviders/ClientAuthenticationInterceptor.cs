@@ -86,23 +86,10 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.AuthProviders
                 // before that it may be null, and null means headers are added.
                 var authenticationMethod = BehaviorConstants.APIAuthenticationMethodForClient;
 
-                // Headers are added when the method is null or empty, Integrated, Custom,
-                // IntegratedAnonymousAllowed, or Certificate combined with the InterAction authentication type.
-                bool shouldHttpHeadersBeAdded = true;
-                // Certificate alone does not qualify; it needs m_AuthType to equal the InterAction
-                // name exactly (case sensitive). Any other unlisted method, such as None,
+                // Headers are added when the method is null or empty or names one of the server's
+                // modes (the HMAC modes check them, WINDOWS ignores them). Any other value
                 // suppresses every x-ln header.
-                if (!string.IsNullOrEmpty(authenticationMethod) &&
-                    !string.Equals(authenticationMethod, CoreAuthenticationOptions.Integrated.ToString(), StringComparison.InvariantCultureIgnoreCase) &&
-                    !string.Equals(authenticationMethod, CoreAuthenticationOptions.Custom.ToString(), StringComparison.InvariantCultureIgnoreCase) &&
-                    (!(string.Equals(authenticationMethod, CoreAuthenticationOptions.Certificate.ToString(), StringComparison.InvariantCultureIgnoreCase) &&
-                       m_AuthType == AuthenticationType.InterAction.ToString())) &&
-                    !string.Equals(authenticationMethod, CoreAuthenticationOptions.IntegratedAnonymousAllowed.ToString(), StringComparison.InvariantCultureIgnoreCase))
-                {
-                    shouldHttpHeadersBeAdded = false;
-                }
-
-                return shouldHttpHeadersBeAdded;
+                return string.IsNullOrEmpty(authenticationMethod) || ParseAuthenticationMethod(authenticationMethod) != null;
             }
         }
 
@@ -113,13 +100,22 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.AuthProviders
         {
             get
             {
-                var authenticationMethod = BehaviorConstants.APIAuthenticationMethodForClient;
+                var authenticationMethod = ParseAuthenticationMethod(BehaviorConstants.APIAuthenticationMethodForClient);
 
-                // Only the two integrated methods switch identity; the comparison ignores case, so
-                // "integrated" also matches.
-                return (string.Equals(authenticationMethod, CoreAuthenticationOptions.Integrated.ToString(), StringComparison.InvariantCultureIgnoreCase) ||
-                        string.Equals(authenticationMethod, CoreAuthenticationOptions.IntegratedAnonymousAllowed.ToString(), StringComparison.InvariantCultureIgnoreCase));
+                // Only the modes in which the server accepts integrated Windows authentication
+                // switch identity; the name is parsed ignoring case, so "windows" also matches.
+                return authenticationMethod == CoreAuthenticationOptions.WINDOWS ||
+                       authenticationMethod == CoreAuthenticationOptions.INTERACTIONHMACORWINDOWS;
             }
+        }
+
+        /// <summary>
+        /// The server's authentication mode named by the text, in any case; null if it names none.
+        /// </summary>
+        private static CoreAuthenticationOptions? ParseAuthenticationMethod(string authenticationMethod)
+        {
+            CoreAuthenticationOptions option;
+            return Enum.TryParse(authenticationMethod, true, out option) ? option : (CoreAuthenticationOptions?)null;
         }
 
         /// <summary>
@@ -363,17 +359,17 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.AuthProviders
                                     BehaviorConstants.APIAuthenticationMethodForClient))
                 {
                     var coreOption = (CoreAuthenticationOptions)Enum.Parse(typeof(CoreAuthenticationOptions), BehaviorConstants.APIAuthenticationMethodForClient);
-                    // Every mode except None needs the HMAC key.
-                    if (string.IsNullOrEmpty(BehaviorConstants.HmacKeyForClient) && coreOption != CoreAuthenticationOptions.None)
+                    // Every mode needs the HMAC key, since the headers are signed in all of them.
+                    if (string.IsNullOrEmpty(BehaviorConstants.HmacKeyForClient))
                     {
                         var ex = new ErrorCodeCommonException(ErrorCode.DotNetApiHmacKeyNotSet);
                         throw ex;
                     }
 
-                    // The public key is not required for None or Integrated, where the password
-                    // header is not needed.
+                    // The public key is not required for integrated Windows authentication, where
+                    // the password header is not needed.
                     if (string.IsNullOrEmpty(BehaviorConstants.APIPublicKeyForClient) &&
-                        coreOption != CoreAuthenticationOptions.None && coreOption != CoreAuthenticationOptions.Integrated)
+                        coreOption != CoreAuthenticationOptions.WINDOWS)
                     {
                         var ex = new ErrorCodeCommonException(ErrorCode.DotNetApiPublicKeyNotSet);
                         throw ex;

@@ -27,10 +27,11 @@ namespace ZalsaRen.InterAction.API.REST.Proxy.RestConsumer
 
         /// <summary>
         /// The base address is parsed into a Uri here, so a malformed or null path throws at
-        /// construction rather than at open.
+        /// construction rather than at open. The binding is given to the base as well, so no
+        /// client endpoint is looked up in the configuration file (Mono requires one otherwise).
         /// </summary>
         public IaWebChannelFactory(string baseApiRestServerPath, IConnection connectionToUse, WebHttpBinding binding)
-            : base(new Uri(baseApiRestServerPath))
+            : base(binding, new Uri(baseApiRestServerPath))
         {
             m_BaseApiPath = baseApiRestServerPath;
             m_Connection = connectionToUse;
