@@ -99,11 +99,13 @@ namespace ZalsaRen.InterAction.API.REST.Proxy
                         // null.
                         Interface.Foundation.Common.PerformanceMeasure.PerformanceMeasure.AppendToCurentMethod ( response.PerformanceData );
                     }
-                    catch ( CommunicationException ce )
+                    catch ( Exception ce ) when ( ce is CommunicationException || ce is WebException )
                     {
                         Stream responseData = null;
 
-                        WebException webException = ce.InnerException as WebException;
+                        // Mono's HTTP channel throws the WebException of an error reply itself;
+                        // .NET wraps it in a CommunicationException.
+                        WebException webException = ce as WebException ?? ce.InnerException as WebException;
 
                         // Only HTTP error replies carry a body worth reading; timeouts, DNS and
                         // connection failures go back to the caller unchanged.
@@ -113,7 +115,11 @@ namespace ZalsaRen.InterAction.API.REST.Proxy
                         }
 
                         var restResponse = (HttpWebResponse) webException.Response;
-                                responseData = restResponse.GetResponseStream ();
+                        // Read into memory as .NET buffers error replies; Mono's stream has no
+                        // length.
+                        responseData = new MemoryStream ();
+                        restResponse.GetResponseStream ().CopyTo ( responseData );
+                        responseData.Position = 0;
 
                         // An empty body gives a message with the status code instead of a
                         // serializer error.
