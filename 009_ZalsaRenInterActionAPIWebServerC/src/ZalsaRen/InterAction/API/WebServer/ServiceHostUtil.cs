@@ -258,11 +258,13 @@ namespace ZalsaRen.InterAction.API.WebServer {
 		/// </summary>
 		/// <param name="contract"></param>
 		private static void SetMaxObjectsInGraph(ContractDescription contract) {
-			// Expects every operation to carry a DataContractSerializerOperationBehavior; an
-			// operation without one throws a NullReferenceException here.
+			// Mono's contract description has no DataContractSerializerOperationBehavior, and there
+			// is nothing to lift.
 			foreach (OperationDescription op in contract.Operations) {
 				DataContractSerializerOperationBehavior datacontractBehavior = op.Behaviors.Find<DataContractSerializerOperationBehavior>();
-				datacontractBehavior.MaxItemsInObjectGraph = int.MaxValue;
+				if (datacontractBehavior != null) {
+					datacontractBehavior.MaxItemsInObjectGraph = int.MaxValue;
+				}
 			}
 		}
 

@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using Xunit;
+using ZalsaRen.InterAction.API.Common;
+using ZalsaRen.InterAction.API.Common.Enumeration;
+using ZalsaRen.InterAction.API.Common.Exceptions;
+using ZalsaRen.InterAction.API.REST.Proxy;
+using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors;
+using ZalsaRen.InterAction.API.WebServer;
+using ZalsaRen.InterAction.API.WebServer.Authentication;
+
+namespace Api.Tests
+{
+    /// <summary>Starts 009's services on a free loopback port, as the server's start does (through RestServiceFactory).</summary>
+    public sealed class ApiServerFixture : RestServiceFactory, IDisposable
+    {
+        private readonly List<ServiceHost> m_Hosts = new List<ServiceHost>();
+        public readonly string BaseAddress;
+
+        public ApiServerFixture()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            BaseAddress = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/api/";
+            listener.Stop();
+
+            Start(typeof(ConfigurationService), "ConfigurationService.svc");
+            Start(typeof(ConnectionService), "Authentication/ConnectionService.svc");
+            Start(typeof(SystemService), "SystemService.svc");
+        }
+
+        private void Start(Type service, string path)
+        {
+            ServiceHost host = CreateServiceHost(service, new[] { new Uri(BaseAddress + path) });
+            host.Open();
+            m_Hosts.Add(host);
+        }
+
+        public void Dispose()
+        {
+            m_Hosts.ForEach(host => host.Close());
+        }
+    }
+
+    public class TestConnection : IConnection, IPasswordAccessibility
+    {
+        public string UserName { get; set; }
+        public string Password { get; set; }
+        public AuthenticationType AuthenticationMethod => AuthenticationType.UserNamePassword;
+        public string CallerAppName => "ProxyTests";
+        public string SessionToken => null;
+        public Version DotNetAPIVersion => new Version(1, 0);
+        public string ProxyUserId => null;
+        public string ReservedKeyCode => null;
+        public void Reauthenticate() { }
+    }
+
+    public class ProxyTests : IClassFixture<ApiServerFixture>
+    {
+        private readonly ApiServerFixture m_Server;
+
+        public ProxyTests(ApiServerFixture server)
+        {
+            m_Server = server;
+        }
+
+        private static int RefusedCode(Action call)
+        {
+            return ((IaFaultReason)Assert.Throws<IaFaultException>(call).Reason).ErrorCode;
+        }
+
+        [Fact]
+        public void SignedInUserCallsTheSystemService()
+        {
+            var connection = new TestConnection { UserName = "jsmith", Password = "Welcome1" };
+
+            var session = new ConnectionProxy(m_Server.BaseAddress).AuthenticateInterActionSession(connection, "jsmith");
+            Assert.Equal(0, session.ErrorCode);
+            Assert.Equal("1001", session.UserId);
+            Assert.False(string.IsNullOrEmpty(session.SessionToken));
+
+            var users = new SystemProxy(m_Server.BaseAddress).GetUser(connection, session.UserId);
+            Assert.Equal(0, users.ErrorCode);
+            Assert.Equal("jsmith", Assert.Single(users.Users).AccountName);
+        }
+
+        [Fact]
+        public void WrongPasswordSurfacesAsInvalidLoginFault()
+        {
+            var connection = new TestConnection { UserName = "jsmith", Password = "wrong" };
+            Assert.Equal(ErrorCode.AuthenticateInvalidLogin, RefusedCode(() => new ConnectionProxy(m_Server.BaseAddress).AuthenticateInterActionSession(connection, "jsmith")));
+        }
+
+        [Fact]
+        public void RequestSignedWithAnotherKeyIsRefused()
+        {
+            var proxy = new ConnectionProxy(m_Server.BaseAddress);
+            string key = BehaviorConstants.HmacKeyForClient;
+            BehaviorConstants.HmacKeyForClient = "0000";
+            try
+            {
+                var connection = new TestConnection { UserName = "jsmith", Password = "Welcome1" };
+                Assert.Equal(ErrorCode.AuthenticateInvalidLogin, RefusedCode(() => proxy.AuthenticateInterActionSession(connection, "jsmith")));
+            }
+            finally
+            {
+                BehaviorConstants.HmacKeyForClient = key;
+            }
+        }
+    }
+}
