@@ -7,18 +7,6 @@ using System.Text.RegularExpressions;
 using Interface.Foundation.Data.Builders;
 using ZalsaRen.InterAction.API.Data;
 
-namespace ZalsaRen.InterAction.API.Data.DataSets
-{
-    public class IALocaleDataSet
-    {
-        public class IALocaleRow
-        {
-            public string Code { get; set; }
-            public string CultureSpecificCode { get; set; }
-        }
-    }
-}
-
 namespace Interface.Foundation.Data.Adapters
 {
     public class FoundationDataFactory

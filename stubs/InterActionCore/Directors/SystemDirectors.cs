@@ -12,47 +12,9 @@ namespace ZalsaRen.InterAction.API.Core.Directors
 {
     public partial class CoreDirectors
     {
-        public UserDirector UserDirector => new UserDirector(m_Request);
-        public GroupDirector GroupDirector => new GroupDirector(m_Request);
-        public UserDefaultDirector UserDefaultDirector => new UserDefaultDirector(m_Request);
         public ClientAnalysisStatisticsDirector ClientAnalysisStatisticsDirector => new ClientAnalysisStatisticsDirector(m_Request);
     }
 
-    public class UserDefaultDirector
-    {
-        /// <summary>Name of the user default that holds a user's locale.</summary>
-        public const string LocaleDefaultName = "Locale";
-
-        internal static readonly List<UserDefaultModel> Defaults = new List<UserDefaultModel>();
-
-        public UserDefaultDirector(CoreRequest request)
-        {
-        }
-
-        public IList<UserDefaultModel> FindUserDefaults(UserDefaultSearchCriteriaModel searchCriteria)
-        {
-            lock (Defaults)
-            {
-                return Defaults.Where(d => searchCriteria == null
-                    || ((searchCriteria.UserId == null || d.UserId == searchCriteria.UserId)
-                        && (searchCriteria.UserDefaultId == null || d.UserDefaultId == searchCriteria.UserDefaultId)
-                        && UserDirector.Matches(d.Name, searchCriteria.Name, searchCriteria.StartsWithSearch == true))).ToList();
-            }
-        }
-
-        /// <summary>The user's own locale default, else the site locale.</summary>
-        public UserLocaleModel GetUserLocale(DomainId userId)
-        {
-            UserDefaultModel own;
-            lock (Defaults)
-            {
-                own = Defaults.FirstOrDefault(d => d.UserId == userId && d.Name == LocaleDefaultName);
-            }
-            return own != null
-                ? new UserLocaleModel { Locale = own.Value, IsSetForUser = true }
-                : new UserLocaleModel { Locale = Controllers.LocaleController.SiteLocale.CultureSpecificCode, IsSetForUser = false };
-        }
-    }
 
 
 

@@ -16,20 +16,6 @@ namespace ZalsaRen.InterAction.API.Core.Models
         }
     }
 
-    public class PagingOptionsModel : TransportCopyModel
-    {
-        public PagingOptionsModel()
-        {
-        }
-
-        public PagingOptionsModel(object pageContext) : base(pageContext)
-        {
-        }
-
-        public int PageNumber { get; set; }
-
-        public int PageSize { get; set; }
-    }
 }
 
 namespace ZalsaRen.InterAction.API.Core.Models.AdvancedSearch
