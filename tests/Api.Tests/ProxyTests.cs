@@ -30,6 +30,7 @@ namespace Api.Tests
             Start(typeof(ConfigurationService), "ConfigurationService.svc");
             Start(typeof(ConnectionService), "Authentication/ConnectionService.svc");
             Start(typeof(SystemService), "SystemService.svc");
+            Start(typeof(ProjectService), "ProjectService.svc");
         }
 
         private void Start(Type service, string path)
@@ -73,7 +74,7 @@ namespace Api.Tests
         }
 
         [Fact]
-        public void SignedInUserCallsTheSystemService()
+        public void SignedInUserCallsTheSystemAndProjectServices()
         {
             var connection = new TestConnection { UserName = "jsmith", Password = "Welcome1" };
 
@@ -85,6 +86,10 @@ namespace Api.Tests
             var users = new SystemProxy(m_Server.BaseAddress).GetUser(connection, session.UserId);
             Assert.Equal(0, users.ErrorCode);
             Assert.Equal("jsmith", Assert.Single(users.Users).AccountName);
+
+            var types = new ProjectProxy(m_Server.BaseAddress).GetProjectType(connection, "5101");
+            Assert.Equal(0, types.ErrorCode);
+            Assert.Equal("Litigation", Assert.Single(types.ProjectTypes).Name);
         }
 
         [Fact]
