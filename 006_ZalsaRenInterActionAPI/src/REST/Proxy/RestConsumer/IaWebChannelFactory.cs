@@ -66,8 +66,8 @@ namespace ZalsaRen.InterAction.API.REST.Proxy.RestConsumer
                 var authBehavior =
                     authProvider.GetAuthenticationBehavior(m_Connection, m_BaseApiPath, authenticationType, clientApiUserName, password);
 
-                // The supplied binding replaces whatever binding the endpoint had, so it must be
-                // set here and not earlier.
+                // The supplied binding is set again, replacing whatever binding the endpoint has
+                // by now.
                 Endpoint.Binding = m_Binding;
                 Endpoint.Behaviors.Add(authBehavior);
 
