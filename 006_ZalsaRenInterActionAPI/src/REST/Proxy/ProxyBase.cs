@@ -99,11 +99,13 @@ namespace ZalsaRen.InterAction.API.REST.Proxy
                         // null.
                         Interface.Foundation.Common.PerformanceMeasure.PerformanceMeasure.AppendToCurentMethod ( response.PerformanceData );
                     }
-                    catch ( CommunicationException ce )
+                    catch ( Exception ce ) when ( ce is CommunicationException || ce is WebException )
                     {
                         Stream responseData = null;
 
-                        WebException webException = ce.InnerException as WebException;
+                        // Mono's HTTP channel throws the WebException of an error reply itself;
+                        // .NET wraps it in a CommunicationException.
+                        WebException webException = ce as WebException ?? ce.InnerException as WebException;
 
                         // Only HTTP error replies carry a body worth reading; timeouts, DNS and
                         // connection failures go back to the caller unchanged.
@@ -113,7 +115,11 @@ namespace ZalsaRen.InterAction.API.REST.Proxy
                         }
 
                         var restResponse = (HttpWebResponse) webException.Response;
-                                responseData = restResponse.GetResponseStream ();
+                        // Read into memory as .NET buffers error replies; Mono's stream has no
+                        // length.
+                        responseData = new MemoryStream ();
+                        restResponse.GetResponseStream ().CopyTo ( responseData );
+                        responseData.Position = 0;
 
                         // An empty body gives a message with the status code instead of a
                         // serializer error.
@@ -272,13 +278,17 @@ namespace ZalsaRen.InterAction.API.REST.Proxy
         }
 
         /// <summary>
-        /// Lifts the serializer's object count limit so large result sets are not rejected; expects
-        /// every operation to already have a DataContractSerializerOperationBehavior.
+        /// Lifts the serializer's object count limit so large result sets are not rejected. Mono's
+        /// contract description has no DataContractSerializerOperationBehavior (adding one makes
+        /// its web formatter write XML into JSON bodies), and there is nothing to lift.
         /// </summary>
         void SetMaxObjectsInGraph( OperationDescription operation )
         {
             DataContractSerializerOperationBehavior dataContractSerializerOperationBehavior = operation.Behaviors.Find< DataContractSerializerOperationBehavior > ();
-            dataContractSerializerOperationBehavior.MaxItemsInObjectGraph = Int32.MaxValue;
+            if ( null != dataContractSerializerOperationBehavior )
+            {
+                dataContractSerializerOperationBehavior.MaxItemsInObjectGraph = Int32.MaxValue;
+            }
         }
 
         void AddClientVersionBehavior ( OperationDescription operation , VersionCheckClientBehavior versionCheckClientBehavior )
