@@ -1080,7 +1080,7 @@ namespace ZalsaRen.InterAction.API.DotNet
             }
             catch (DotNetAPIException dnae)
             {
-                this.Logger.Log(LogLevel.Critical, LogAction.Authenticate, InterActionConstants.ApplicationId.DotNetAPI, null, null, dnae.Message);
+                this.Logger.Log(LogLevel.Critical, LogAction.Authenticate, InterActionConstants.ApplicationId.DotNetAPI, null, null, dnae.Message, null);
                 // The exception is logged as critical first; rethrowing it this way resets its
                 // stack trace.
                 throw dnae;

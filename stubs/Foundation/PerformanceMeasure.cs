@@ -211,6 +211,11 @@ namespace Interface.Foundation.Common.PerformanceMeasure
             Run(layer, name, null, action);
         }
 
+        public static void ExecuteAndAggregate(Layer layer, string name, Action action, string token)
+        {
+            Run(layer, name, null, action);
+        }
+
         public static void ExecuteAndAggregate(Layer layer, string name, string description, Action action)
         {
             Run(layer, name, description, action);

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.DotNet.Cache;
 using System.Reflection;
 using ZalsaRen.InterAction.API.DotNet.Configuration;
-using Interface.Foundation.Common.Logging;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
+using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Common.Logging;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
@@ -498,7 +497,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain
 
         #endregion
 
-        public static void AppendIdToStringBuilder(StringBuilder builder, DomainObject obj, string name, BracketIndicator bracketInd)
+        public static void AppendIdToStringBuilder(StringBuilder builder, DomainObject obj, string name, BracketIndicator bracketInd = BracketIndicator.UseBrackets)
         {
             // A null object is written under its plain name; otherwise only its id is written,
             // under "name.Id".

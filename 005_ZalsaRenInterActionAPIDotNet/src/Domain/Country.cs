@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ZalsaRen.InterAction.API.Common.DataEntity;
-using ZalsaRen.InterAction.API.DotNet.Attributes;
 using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
-using ZalsaRen.InterAction.API.Common.Domain;
-using ZalsaRen.InterAction.API.DotNet.Authorization;
 
 namespace ZalsaRen.InterAction.API.DotNet.Domain
 {

@@ -1,5 +1,4 @@
 using ZalsaRen.InterAction.API.Common.Enumeration;
-using ZalsaRen.InterAction.API.DotNet.AutoGen;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
@@ -29,6 +28,14 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain
         }
 
         internal IList<T> InternalList { get; private set; }
+
+        /// <summary>
+        /// The internal list of a list built with a populator; null otherwise.
+        /// </summary>
+        internal LazyList<T> InternalLazyList
+        {
+            get { return this.InternalList as LazyList<T>; }
+        }
 
         private IList<T> ExposedList
         {

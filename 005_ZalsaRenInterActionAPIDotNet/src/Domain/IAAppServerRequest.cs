@@ -1,4 +1,3 @@
-using ZalsaRen.InterAction.API.Common.DataEntity;
 using System.Collections.Generic;
 
 

@@ -1,6 +1,5 @@
 using System.ServiceModel.Description;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
-using ZalsaRen.InterAction.API.DotNet.Proxy;
 using Interface.Foundation.Common;
 
 

@@ -21,7 +21,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Exceptions
         /// </summary>
         /// <param name="errorText"></param>
         public InvalidLoginException(string errorText)
-            : base(ErrorCode.AuthenticateInvalidLogin, errorText)
+            : base(Common.ErrorCode.AuthenticateInvalidLogin, errorText)
         {
         }
         #endregion

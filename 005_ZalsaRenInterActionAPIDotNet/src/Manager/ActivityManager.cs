@@ -848,7 +848,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 // Move the data from the Primary to the Alternate contacts
                 CurrentConnection.Contacts.SetNonMLVDataFromPrimaryToAlternateContacts(response.Contacts, false);
 
-                contacts = PrepareDomainObjects(CurrentConnection.Contacts.BuildContactDomainObjects(response, null, returnOptions));
+                contacts = PrepareDomainObjects(CurrentConnection.Contacts.BuildContactDomainObjects<ContactData>(response, null, returnOptions));
                 // Unlike the activity searches, the page size here is the count after the domain
                 // objects are built, not the raw response count.
                 pageContext.ApparentPageSize = contacts.Count;

@@ -178,7 +178,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 // The returned list holds only this call's results; the caller decides whether to
                 // cache them.
                 IList<AdditionalFieldDefinition> definitions = new List<AdditionalFieldDefinition>();
-                IList<Transport.Objects.AdditionalFieldDefinitionData> data;
+                IList<Transport.Objects.ContactAdditionalFieldDefinitionData> data;
 
                 //tt10137211: move additional field definitions to /crm/
                 CRMProxy crmProxy = new CRMProxy(Connection.RESTAPIUrl);
@@ -196,8 +196,6 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                 data = response.AdditionalFieldDefinitions;
 
-                // The cast is done by foreach, so a data item of any other definition type throws
-                // InvalidCastException before the builder's type check runs.
                 foreach (API.Transport.Objects.ContactAdditionalFieldDefinitionData definitionData in data)
                 {
                     definitions.Add(this.CreateAppropriateAdditionalFieldDefinitionBuilder(definitionData).BuildDomainObject(definitionData));

@@ -11,7 +11,6 @@ using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.REST.Proxy;
 using Interface.Foundation.Common;
-using Interface.Foundation.Common.Exceptions;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using Interface.Foundation.Common.PerformanceMeasure;
 using System.Reflection;

@@ -17,10 +17,7 @@ using ZalsaRen.InterAction.API.DotNet.Exceptions;
 using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
-using ZalsaRen.InterAction.API.Transport.Requests.MLVRequests;
 using ZalsaRen.InterAction.API.Transport.Responses;
-using ZalsaRen.InterAction.API.Transport.Responses.MLVResponses;
-using ZalsaRen.InterAction.API.Transport.Responses.ObjectResponses;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager
 {
@@ -311,7 +308,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 			{
 
 				REST.Proxy.SystemProxy systemProxy = new REST.Proxy.SystemProxy(Connection.RESTAPIUrl);
-				QueryFieldsCore queryFieldsValue = searchCriteria.BuildTransportQueryFields();
+				ApplicationDefaultSearchCriteriaData queryFieldsValue = searchCriteria.BuildTransportQueryFields();
 				FindApplicationDefaultsResponse searchApplicationDefaultsResponse = systemProxy.FindApplicationDefaults(CurrentConnection, queryFieldsValue);
 				if (searchApplicationDefaultsResponse.ErrorCode != ErrorCode.Success)
 				{

@@ -10,10 +10,9 @@ using Interface.Foundation.Common.PerformanceMeasure;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.AdvancedSearch;
 using ZalsaRen.InterAction.API.Common.Enumeration;
+using ZalsaRen.InterAction.API.DotNet.Domain;
 using ZalsaRen.InterAction.API.DotNet.Domain.Appointments;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
-using ZalsaRen.InterAction.API.DotNet.Domain.Contacts.FieldDefinitions;
-using ZalsaRen.InterAction.API.DotNet.Domain.Lookups;
 using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
@@ -26,7 +25,6 @@ using ZalsaRen.InterAction.API.Transport;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
-using ZalsaRen.InterAction.API.Transport.Validators;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager
 {
@@ -86,7 +84,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 {
                     // A new proxy is built per call from the connection's REST URL, so a URL
                     // change on the connection takes effect on the next call.
-                    CRMProxy proxy = new CRMProxy(base.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
                     FindAppointmentsResponse response = proxy.GetAppointment(CurrentConnection, id.ToString());
 
                     // A non-success code is logged with the calling method's name and then raised
@@ -145,7 +143,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                 try
                 {
-                    CRMProxy proxy = new CRMProxy(base.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     // Search criteria, return options and paging are each turned into transport
                     // form here, after validation has rejected bad arguments.
@@ -238,7 +236,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                         searchOptions = new AppointmentSearchOptions();
                     }
 
-                    CRMProxy proxy = new CRMProxy(base.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     var asc = new AppointmentAdvancedSearchCriteriaData();
 
@@ -333,7 +331,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                     var queryFields = criteria.BuildTransportQueryFields();
                     var returnFields = returnOptions.BuildTransportReturnFields();
 
-                    CRMProxy proxy = new CRMProxy(base.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
                     FindAppointmentContactsResponse hydratedResponse = proxy.FindAppointmentContacts(CurrentConnection, queryFields, returnFields, pageContext.BuildTransportPageContext());
 
                     if (hydratedResponse.ErrorCode != ErrorCode.Success)
@@ -419,7 +417,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                     IncludeTotalCount = true
                 };
 
-                CRMProxy proxy = new CRMProxy(base.Connection.RESTAPIUrl);
+                CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
                 // The search type is sent as the enum's name, so renaming the enum member changes
                 // the request.
                 const ContactSearchType contactSearchType = ContactSearchType.Appointments;
@@ -442,9 +440,9 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                 // Primary-to-alternate data is copied before domain objects are built, so the
                 // built contacts already see it.
-                this.CurrentConnection.Contacts.SetNonMLVDataFromPrimaryToAlternateContacts(hydratedResponse.Contacts, rest: false);
+                this.CurrentConnection.Contacts.SetNonMLVDataFromPrimaryToAlternateContacts(hydratedResponse.Contacts, includeAllLanguageVersionsInList: false);
 
-                returnVal = this.PrepareDomainObjects(this.CurrentConnection.Contacts.BuildContactDomainObjects(hydratedResponse, queryFields,
+                returnVal = this.PrepareDomainObjects(this.CurrentConnection.Contacts.BuildContactDomainObjects<ContactData>(hydratedResponse, queryFields,
                                                                                                                                    contactReturnOptions));
 
                 // Set the return object properties

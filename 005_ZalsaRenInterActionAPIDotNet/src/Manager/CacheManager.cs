@@ -1,6 +1,5 @@
 using ZalsaRen.InterAction.API.DotNet.Manager.Cache;
 using DC = ZalsaRen.InterAction.API.DotNet.Manager;
-using ZalsaRen.InterAction.API.DotNet.Manager.Cache.Dictionaries;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager
 {

@@ -8,7 +8,6 @@ using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
 using ZalsaRen.InterAction.API.DotNet.Manager.Builders;
-using ZalsaRen.InterAction.API.DotNet.Manager.Handlers;
 using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
@@ -83,7 +82,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 					// Create WCF proxy.
 					CRMProxy proxyClient = new CRMProxy(Connection.RESTAPIUrl);
 					// Build proxy objects.
-					IBuilderFactory factory = CurrentConnection.BuilderFactory;
+					BuilderFactory factory = CurrentConnection.BuilderFactory;
 					// The builder comes from the connection's factory, so the transport shape
 					// follows that connection.
 					ContactCategoryBuilder contactcategoryHelper = factory.GetContactCategoryBuilder();
@@ -157,7 +156,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 				CRMProxy proxyClient = new CRMProxy(Connection.RESTAPIUrl);
 
 				// Build proxy objects.
-				IBuilderFactory factory = CurrentConnection.BuilderFactory;
+				BuilderFactory factory = CurrentConnection.BuilderFactory;
 				// The Id sent in the URL is taken from the built transport object, so the category
 				// must already carry its id.
 				ContactCategoryBuilder contactCategoryHelper = factory.GetContactCategoryBuilder();

@@ -19,7 +19,6 @@ using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
 using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
 using ZalsaRen.InterAction.API.DotNet.Manager.Warnings;
 using ZalsaRen.InterAction.API.DotNet.Manager.Builders;
-using ZalsaRen.InterAction.API.DotNet.Manager.Extensions;
 using ZalsaRen.InterAction.API.REST.Proxy;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
@@ -830,7 +829,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 {
                     Contact = contacts[indx],
                     MatchedFields = (from matchField in response.MatchedContacts[indx].MatchedFields
-                                     select ContactMatchField.Parse(matchField)).ToList(),
+                                     select ExtensibleEnum<ContactMatchField>.Parse(matchField)).ToList(),
                     Relevance = response.MatchedContacts[indx].Relevance
                 };
                 matches.Add(match);
@@ -2559,7 +2558,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
             // An empty or whitespace search type counts as not including all language versions.
             if (!string.IsNullOrWhiteSpace(contactSearchCriteria.ContactSearchType))
             {
-                ContactSearchType contactSearchType = ContactSearchType.Parse(contactSearchCriteria.ContactSearchType);
+                ContactSearchType contactSearchType = ExtensibleEnum<ContactSearchType>.Parse(contactSearchCriteria.ContactSearchType);
                 if (contactSearchType == ContactSearchType.AllLanguageVersions)
                 {
                     retval = true;

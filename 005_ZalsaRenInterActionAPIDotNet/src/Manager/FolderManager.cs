@@ -61,7 +61,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                 try
                 {
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
                     // Only folders reporting pending changes are sent, so an unchanged folder
                     // costs no request and produces no warnings check.
                     if (folder.IsUpdateNeeded())
@@ -124,7 +124,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 try
                 {
                     // Create the connection via REST 
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     FindFolderIdsResponse findFolderIdsResponse = proxy.FindFirmPersonnelFolderIds(this.CurrentConnection);
                     if (findFolderIdsResponse.ErrorCode != ErrorCode.Success)
@@ -199,7 +199,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                         returnOptions.IncludeQueryResults = false;
 
                         // Create the connection via REST 
-                        CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                        CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
                         FindFoldersResponse response = proxy.FindFolders(this.CurrentConnection, transportQueryFields, returnOptions, null);
                         if (response.ErrorCode != ErrorCode.Success)
                         {
@@ -261,7 +261,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                 try
                 {
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
                     IFolderBuilder folderBuilder = this.CreateFolderBuilder();
                     // The access rights go through their own builder; the summary says omitted
                     // rights are defaulted, so the server decides what a missing list means.
@@ -338,7 +338,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                 try
                 {
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     FindFoldersResponse response = proxy.GetFolder(this.CurrentConnection, folderId.ToString());
                     if (response.ErrorCode != ErrorCode.Success)
@@ -440,7 +440,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                 try
                 {
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     // The action goes over the wire as its enum member name, so renaming a
                     // DeleteActionIndicator member changes what the server receives.
@@ -513,7 +513,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                 try
                 {
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     GetFolderAccessRightsResponse response = proxy.GetFolderAccessRights(this.CurrentConnection, folderId.ToString());
                     if (response.ErrorCode != ErrorCode.Success)
@@ -646,7 +646,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 // single normalized id.
                 list.Add(normalizedContact.Id.ToString());
 
-                CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                 AddContactsToFolderResponse response = proxy.AddContactsToFolder(this.CurrentConnection, folder.Id.ToString(), list);
                 if (response.ErrorCode != ErrorCode.Success)
@@ -757,7 +757,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
             // Add the Contact to the Folder
                 try
                 {
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     // All contacts go to the server in one request, in input order.
                     AddContactsToFolderResponse response = proxy.AddContactsToFolder(this.CurrentConnection, folder.Id.ToString(), list);
@@ -868,7 +868,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 // Move the Contact to the Folder.
                 try
                 {
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     // addLinkToOriginalFolder is passed through unchanged, so its meaning for the
                     // source folder is whatever the server applies.
@@ -974,7 +974,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
             // Remove the Contact from the Folder.
             try
             {
-                CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                 // Unlike add and move, removal sends the contact's own id with no firm-first
                 // substitution.
@@ -1049,7 +1049,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                 try
                 {
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     AddToMyFrequentlyUsedFoldersResponse response = proxy.AddToMyFrequentlyUsedFolders(this.CurrentConnection, folder.Id.ToString());
                     if (response.ErrorCode != ErrorCode.Success)
@@ -1094,7 +1094,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                 try
                 {
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     RemoveFromMyFrequentlyUsedFoldersResponse response = proxy.RemoveFromMyFrequentlyUsedFolders(this.CurrentConnection, folder.Id.ToString());
                     if (response.ErrorCode != ErrorCode.Success)
@@ -1138,7 +1138,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
             {
                 try
                 {
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     FindFoldersResponse response = proxy.GetPublicCompaniesFolder(this.CurrentConnection);
                     if (response.ErrorCode != ErrorCode.Success)
@@ -1195,7 +1195,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
             {
                 try
                 {
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     FindFoldersResponse response = proxy.GetPublicPeopleFolder(this.CurrentConnection);
                     if (response.ErrorCode != ErrorCode.Success)
@@ -1345,7 +1345,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 if (proceedWithFind == true)
                 {
                     // Create the connection via REST
-                    CRMProxy proxy = new CRMProxy(this.Connection.RESTAPIUrl);
+                    CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     FindFoldersResponse response = proxy.FindFolders(this.CurrentConnection, transportQueryFields, transportReturnFields, pageContext.BuildTransportPageContext());
                     if (response.ErrorCode != ErrorCode.Success)

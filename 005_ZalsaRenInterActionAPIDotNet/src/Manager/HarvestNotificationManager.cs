@@ -3,9 +3,7 @@ using Interface.Foundation.Common.PerformanceMeasure;
 using PerformanceMeasure = Interface.Foundation.Common.PerformanceMeasure;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.REST.Proxy;
-using ZalsaRen.InterAction.API.Transport.Objects.Request;
 using ZalsaRen.InterAction.API.Transport.Responses;
-using ZalsaRen.InterAction.API.Transport.SystemResponses;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager

@@ -1,5 +1,4 @@
 using Interface.Foundation.Common.PerformanceMeasure;
-using ZalsaRen.InterAction.API.Common.Utilities;
 using ZalsaRen.InterAction.API.DotNet.Domain;
 using ZalsaRen.InterAction.API.REST.Proxy;
 using ZalsaRen.InterAction.API.Transport.Requests;
@@ -202,7 +201,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
             {
                 // With no URL set, the proxy is built with its parameterless constructor instead
                 // of an explicit endpoint.
-                string apiMetadataUrl = this.Connection.RESTAPIUrl;
+                string apiMetadataUrl = Connection.RESTAPIUrl;
                 if (string.IsNullOrEmpty(apiMetadataUrl))
                 {
                     return new IAAppServerProxy();

@@ -14,7 +14,6 @@ using System.Collections;
 using ZalsaRen.InterAction.API.DotNet.Manager.Builders;
 using ZalsaRen.InterAction.API.DotNet.Manager.Cache;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
-using ZalsaRen.InterAction.API.DotNet.Util;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager
 {
@@ -42,7 +41,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
             // Results are assigned inside the timed delegate and read after ExecuteAndAggregate
             // returns. The variable must be declared outside the delegate for the value to escape.
             Matter matterRetrieved = null;
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.GetMatter(DomainId)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.GetMatter(DomainId)",
             delegate
             {
                 RawProject retrievedProject = CurrentConnection.Projects.GetProject(matterId);
@@ -80,7 +79,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         public int FindMattersCount(MatterSearchCriteria criteria)
         {
             int returnVal = 0;
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.FindMattersCount(MatterSearchCriteria)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.FindMattersCount(MatterSearchCriteria)",
             delegate
             {
                 // Counting always uses a fresh standard-paging context. The caller gives no page
@@ -104,7 +103,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         {
             IList<Matter> mattersRetrieved = null;
 
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.FindMatters(MatterSearchCriteria, MatterReturnOptions, PageContext)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.FindMatters(MatterSearchCriteria, MatterReturnOptions, PageContext)",
             delegate
             {
                 // A null returnOptions falls back to the default MatterReturnOptions. The
@@ -137,7 +136,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         public IList<Matter> FindMatters(ISearchExpression searchCriteria, MatterReturnOptions returnOptions, PageContext pageContext)
         {
             IList<Matter> mattersRetrieved = null;
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.FindMatters(ISearchExpression, MatterReturnOptions, PageContext)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.FindMatters(ISearchExpression, MatterReturnOptions, PageContext)",
             delegate
             {
                 if (returnOptions == null)
@@ -189,7 +188,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         {
             IList<Matter> mattersRetrieved = null;
 
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.FindMatters(MatterSearchCriteria, PageContext)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.FindMatters(MatterSearchCriteria, PageContext)",
             delegate
             {
                 // Passing null options selects the default MatterReturnOptions in the overload
@@ -207,7 +206,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         [PerformanceMeasured.None]
         public void DeleteMatter(DomainId projectId)
         {
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.DeleteMatter(DomainId)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.DeleteMatter(DomainId)",
             delegate
             {
                 CurrentConnection.Projects.DeleteProject(projectId);
@@ -222,7 +221,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         [PerformanceMeasured.None]
         public void DeleteMatter(Matter matter)
         {
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.DeleteMatter(Matter)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.DeleteMatter(Matter)",
             delegate
             {
                 // Only the Id is read. A null matter throws before any server call is made.
@@ -238,7 +237,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         [PerformanceMeasured.None]
         public void DeleteMatters(IList<Matter> matters)
         {
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.DeleteMatters(IList<Matter>)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.DeleteMatters(IList<Matter>)",
             delegate
             {
                 // Every matter is rebuilt into a raw project before the single batched delete. A
@@ -264,7 +263,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         public IList<ProjectMember> FindMatterMembers(ProjectMemberSearchCriteria criteria, ProjectMemberReturnOptions contactReturnOptions, PageContext pageContext)
         {
             IList<ProjectMember> projectMembers = null;
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.FindMatterMembers(ProjectMemberSearchCriteria, ProjectMemberReturnOptions, PageContext)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.FindMatterMembers(ProjectMemberSearchCriteria, ProjectMemberReturnOptions, PageContext)",
             delegate
             {
                     // The criteria, options and page context go to the server unchanged. Nothing
@@ -284,7 +283,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         public int FindMatterMembersCount(ProjectMemberSearchCriteria criteria)
         {
             int retVal = 0;
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.FindMatterMembersCount(ProjectMemberSearchCriteria)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.FindMatterMembersCount(ProjectMemberSearchCriteria)",
             delegate
             { 
             // The criteria is passed unchanged, so the caller must set the ModuleId. Nothing here
@@ -306,7 +305,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         public IList<ProjectType> FindMatterTypes(ProjectTypeSearchCriteria criteria, ProjectTypeReturnOptions returnOptions)
         {
             IList<ProjectType> projectTypes = null;
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.FindMatterTypes(ProjectTypeSearchCriteria, ProjectTypeReturnOptions)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.FindMatterTypes(ProjectTypeSearchCriteria, ProjectTypeReturnOptions)",
             delegate
             {
                 // A ModuleId other than Matters is rejected rather than silently overwritten. A
@@ -336,7 +335,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         public IList<ProjectFieldDefinition> FindMatterFieldDefinitions(ProjectFieldDefinitionSearchCriteria projectFieldDefinitionSearchCriteria)
         {
             IList<ProjectFieldDefinition> retProjectFieldDefintions = null;
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.FindMatterFieldDefinitions(ProjectFieldDefinitionSearchCriteria)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.FindMatterFieldDefinitions(ProjectFieldDefinitionSearchCriteria)",
             delegate
             {
                 // A null criteria becomes an empty criteria object, so a call with no arguments
@@ -471,7 +470,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         public DomainId AddMatter(Matter matterToAdd)
         {
             DomainId databaseId = null;
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.AddMatter(Matter)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.AddMatter(Matter)",
             delegate
             {
                 MatterBuilder matterBuilder = CreateMatterBuilder();
@@ -492,7 +491,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         public List<DomainId> AddMatters(IList<Matter> mattersToAdd)
         {
             List<DomainId> domainIds = null;
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.AddMatters(IList<Matter>)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.AddMatters(IList<Matter>)",
                 delegate
                 {
                     MatterBuilder matterBuilder = CreateMatterBuilder();
@@ -525,7 +524,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         public IList<ProjectRole> FindMatterRoles(ProjectRoleSearchCriteria searchCriteria)
         {
             IList<ProjectRole> projectRoles = null;
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.FindMatterRoles(ProjectRoleSearchCriteria)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.FindMatterRoles(ProjectRoleSearchCriteria)",
             delegate
             {
                 // The caller's ModuleId is always overwritten here without a check, unlike
@@ -547,7 +546,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         /// <param name="roles">any roles to be on the contact</param>
         public void AddContactToMatter(Matter matter, Contact contactToAdd, string responsibility, params ProjectRole[] roles)
         {
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.AddContactToMatter(Matter, Contact, string, params ProjectRole[])",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.AddContactToMatter(Matter, Contact, string, params ProjectRole[])",
             delegate
             {
                 // The public overload only unwraps the Id, so a null matter throws here.
@@ -573,7 +572,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         /// <param name="roles">roles to be assigned for each contact.  Should be null or the same size as contacts to add.  If null, no roles will be assigned</param>
         public void AddContactsToMatter(Matter matter, IList<Contact> contactsToAdd, IList<string> responsibilities, IList<IList<ProjectRole>> roles)
         {
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.AddContactsToMatter(Matter, IList<Contact>, IList<string>, IList<IList<ProjectRole>>)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.AddContactsToMatter(Matter, IList<Contact>, IList<string>, IList<IList<ProjectRole>>)",
             delegate
             {
                 // The matter is validated before its Id is read. The responsibilities and roles
@@ -593,7 +592,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         [PerformanceMeasured.None]
         public void RemoveContactFromMatter(Matter project, Contact projectMemberToRemove, bool archive)
         {
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.RemoveContactFromMatter(Matter, Contact, bool)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.RemoveContactFromMatter(Matter, Contact, bool)",
             delegate
             {
                 // Validation runs before project.Id is dereferenced. The archive flag chooses
@@ -612,7 +611,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         [PerformanceMeasured.None]
         public void RemoveContactFromMatter(Matter project, Contact projectMemberToRemove)
         {
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.RemoveContactFromMatter(Matter, Contact)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.RemoveContactFromMatter(Matter, Contact)",
             delegate
             {
                 ManagerArgumentValidator.ValidateArguments(project);
@@ -632,7 +631,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         [PerformanceMeasured.None]
         public void UpdateMatterMember(ProjectMember projectMemberToUpdate)
         {
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.UpdateMatterMember(ProjectMember)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.UpdateMatterMember(ProjectMember)",
             delegate
             {
                 // Role changes go through AddRoleToProjectMember and RemoveRoleFromProjectMember.
@@ -649,7 +648,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         [PerformanceMeasured.None]
         public void AddRoleToProjectMember(ProjectMember projectMember, ProjectRole roleToAdd)
         {
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.AddRoleToProjectMember(ProjectMember, ProjectRole)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.AddRoleToProjectMember(ProjectMember, ProjectRole)",
             delegate
             {
                 CurrentConnection.Projects.AddRoleToProjectMember(projectMember, roleToAdd);
@@ -664,7 +663,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         [PerformanceMeasured.None]
         public void RemoveRoleFromProjectMember(ProjectMember projectMember, ProjectRole roleToRemove)
         {
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.RemoveRoleFromProjectMember(ProjectMember, ProjectRole)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.RemoveRoleFromProjectMember(ProjectMember, ProjectRole)",
             delegate
             {
                 CurrentConnection.Projects.RemoveRoleFromProjectMember(projectMember, roleToRemove);
@@ -688,7 +687,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         [PerformanceMeasured.None]
         public void UpdateMatter(Matter matter)
         {
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.UpdateMatter(Matter)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.UpdateMatter(Matter)",
             delegate
             {
                 MatterBuilder matterBuilder = CreateMatterBuilder();
@@ -707,7 +706,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         [PerformanceMeasured.None]
         public void UpdateMatters(IList<Matter> matters)
         {
-            PerformanceMeasure.ExecuteAndAggregate(LayerName.ACL_API_DOTNET_USAGE, "MatterManager.UpdateMatters(IList<Matter>)",
+            PerformanceMeasure.ExecuteAndAggregate(Layer.Manager, "MatterManager.UpdateMatters(IList<Matter>)",
             delegate
             {
                 MatterBuilder matterBuilder = CreateMatterBuilder();

@@ -5,7 +5,6 @@ using ZalsaRen.InterAction.API.Common.AdvancedSearch;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Configuration;
 using ZalsaRen.InterAction.API.DotNet.Domain;
-using ZalsaRen.InterAction.API.DotNet.Domain.Activity;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
 using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
 using ZalsaRen.InterAction.API.DotNet.Domain.Projects.AccountPlans;
@@ -1237,7 +1236,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 if (projectLookup.ContainsKey(projectMemberData.ProjectId))
                 {
                     // reuse project if lookup id found
-                    domainObject = builder.PopulateProjectMember(projectMemberData);
+                    domainObject = builder.PopulateProjectMember(projectMemberData, null);
                     domainObject.Project = projectLookup[projectMemberData.ProjectId];
                 }
                 else

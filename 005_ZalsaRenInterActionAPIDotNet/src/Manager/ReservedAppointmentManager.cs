@@ -119,7 +119,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 				{
 					// A new proxy is built for every call from the connection's REST URL, so no
 					// proxy state is kept between operations.
-					var proxy = new ReservedCRMProxy(this.Connection.RESTAPIUrl);
+					var proxy = new ReservedCRMProxy(Connection.RESTAPIUrl);
 
 					AppointmentData newAppointment = CreateAppointmentBuilder().BuildTransportObject(appointment);
 					UnlinkedAttendeeBuilder unlinkedAttendeeBuilder = CreateUnlinkedAttendeeBuilder();
@@ -178,7 +178,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
 				try
 				{
-					var proxy = new ReservedCRMProxy(this.Connection.RESTAPIUrl);
+					var proxy = new ReservedCRMProxy(Connection.RESTAPIUrl);
 
 					var response = proxy.DeleteAppointment(this.CurrentConnection, appointmentId.ToString());
 
@@ -258,7 +258,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
 				try
 				{
-					var proxy = new ReservedCRMProxy(this.Connection.RESTAPIUrl);
+					var proxy = new ReservedCRMProxy(Connection.RESTAPIUrl);
 
 					// An appointment that reports no pending changes is not sent at all, so no
 					// proxy call, error check or warning check happens for it.
@@ -350,7 +350,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
 				this.ProtectedCall(() =>
 				{
-					var proxy = new ReservedCRMProxy(this.Connection.RESTAPIUrl);
+					var proxy = new ReservedCRMProxy(Connection.RESTAPIUrl);
 
 					var builder = CurrentConnection.BuilderFactory.GetAppointmentContactBuilder();
 
@@ -375,7 +375,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
 				try
 				{
-					var proxy = new ReservedCRMProxy(this.Connection.RESTAPIUrl);
+					var proxy = new ReservedCRMProxy(Connection.RESTAPIUrl);
 
 					var response = proxy.RemoveContactsFromAppointment(this.CurrentConnection, appointment.Id.ToString(),
 															   new List<string>(contacts.Select(contact => contact.Id.ToString())));
@@ -451,7 +451,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 				{
 					UnlinkedAttendeeData newUnlinkedAttendee = CurrentConnection.BuilderFactory.GetUnlinkedAttendeeBuilder().BuildTransportObject(unlinkedAttendee);
 
-					var proxy = new ReservedCRMProxy(this.Connection.RESTAPIUrl);
+					var proxy = new ReservedCRMProxy(Connection.RESTAPIUrl);
 
 					return proxy.AddUnlinkedAttendee(this.CurrentConnection, appointmentId.ToString(), newUnlinkedAttendee);
 				});
@@ -508,7 +508,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
 				this.ProtectedCall(() =>
 				{
-					var proxy = new ReservedCRMProxy(this.Connection.RESTAPIUrl);
+					var proxy = new ReservedCRMProxy(Connection.RESTAPIUrl);
 
 					return proxy.DeleteUnlinkedAttendee(this.CurrentConnection, appointmentId.ToString(), unlinkedAttendeeId.ToString());
 				});
@@ -547,7 +547,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 				{
 					UnlinkedAttendeeData udata = CurrentConnection.BuilderFactory.GetUnlinkedAttendeeBuilder().BuildTransportObject(unlinkedAttendee);
 
-					var proxy = new ReservedCRMProxy(this.Connection.RESTAPIUrl);
+					var proxy = new ReservedCRMProxy(Connection.RESTAPIUrl);
 
 					// The attendee identifier in the request path is taken from the built
 					// transport object rather than from the domain object, so it is whatever the
@@ -593,7 +593,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
 				var response = ProtectedCall(() =>
 				{
-					var proxy = new ReservedCRMProxy(this.Connection.RESTAPIUrl);
+					var proxy = new ReservedCRMProxy(Connection.RESTAPIUrl);
                     // An empty criteria object is sent, so every unlinked attendee of the
                     // appointment is requested, with no filter.
                     var searchCriteria = new UnlinkedAttendeeSearchCriteriaData();

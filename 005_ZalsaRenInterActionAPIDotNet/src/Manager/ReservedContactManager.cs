@@ -244,7 +244,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 // clauses below, so it reaches the caller.
                 if (transportResponse == null)
                 {
-                    throw new CoreAPIException(Resources.APIServerNullResponse);
+                    throw new CoreAPIException(Resources.APIServerNullResponse, null);
                 }
 
                 if (transportResponse.ErrorCode != ErrorCode.Success)

@@ -66,7 +66,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 // On a cache miss, asks the service for the single state directly.
                 if (states.Count == 0 )
                 {
-                    CRMProxy service = new CRMProxy(base.Connection.RESTAPIUrl);
+                    CRMProxy service = new CRMProxy(Connection.RESTAPIUrl);
                     FindStatesResponse response = service.GetState(CurrentConnection, stateId.ToString());
                     if (response.ErrorCode != ErrorCode.Success)
                     {
@@ -107,7 +107,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
             try
             {
                 IList<State> states;
-                CRMProxy service = new CRMProxy(base.Connection.RESTAPIUrl);
+                CRMProxy service = new CRMProxy(Connection.RESTAPIUrl);
                 FindStatesResponse response = service.FindStates(CurrentConnection, searchCriteria.BuildTransportQueryFields());
                 if (response.ErrorCode != ErrorCode.Success)
                 {

@@ -7,7 +7,6 @@ using System.ServiceModel;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.AdvancedSearch;
-using ZalsaRen.InterAction.API.Common.Context;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.DotNet;
 using ZalsaRen.InterAction.API.DotNet.Domain;

@@ -3,7 +3,6 @@ using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Logging;
-using ZalsaRen.InterAction.API.DotNet.Cache;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
 
 namespace ZalsaRen.InterAction.API.DotNet.Domain.Activities

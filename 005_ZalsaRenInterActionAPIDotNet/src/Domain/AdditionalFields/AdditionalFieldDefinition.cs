@@ -2,10 +2,6 @@ using System;
 using ZalsaRen.InterAction.API.DotNet.Domain.Fields;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.DotNet.Cache;
-using ZalsaRen.InterAction.API.Common.Enumeration.Misc;
-using ZalsaRen.InterAction.API.Common.Enumeration.Restrictions;
-using ZalsaRen.InterAction.API.Common.Tools;
 
 namespace ZalsaRen.InterAction.API.DotNet.Domain.AdditionalFields
 {

@@ -2,11 +2,8 @@ using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Logging;
-using ZalsaRen.InterAction.API.DotNet.Cache;
 using ZalsaRen.InterAction.API.DotNet.Domain.AdditionalFields;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
-using ZalsaRen.InterAction.API.DotNet.Domain.User;
-using ZalsaRen.InterAction.API.DotNet.Domain.Users;
 
 namespace ZalsaRen.InterAction.API.DotNet.Domain.Appointments
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Common.Enumeration;
-using ZalsaRen.InterAction.API.Common.Enumeration.Restrictions;
 
 namespace ZalsaRen.InterAction.API.DotNet.Domain.ContactLists
 {

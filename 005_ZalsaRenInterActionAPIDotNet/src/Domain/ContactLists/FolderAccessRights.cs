@@ -1,4 +1,3 @@
-using ZalsaRen.InterAction.API.Common.Domain;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using Interface.Foundation.Common;
 using System;

@@ -1,4 +1,3 @@
-using ZalsaRen.InterAction.API.Common.Domain;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 
 namespace ZalsaRen.InterAction.API.DotNet.Domain.ContactLists

@@ -7,7 +7,6 @@ using ZalsaRen.InterAction.API.DotNet.Domain.AdditionalFields;
 using ZalsaRen.InterAction.API.DotNet.Domain.Notes;
 using ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
-using ZalsaRen.InterAction.API.DotNet.Filters;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using Interface.Foundation.Common;
@@ -84,7 +83,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Contacts
         {
             get
             {
-                return m_phones.InternalList.InternalList;
+                return m_phones.InternalLazyList.InternalList;
             }
         }
 
@@ -103,7 +102,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Contacts
         {
             get
             {
-                return m_electronicAddresses.InternalList.InternalList;
+                return m_electronicAddresses.InternalLazyList.InternalList;
             }
         }
 
@@ -189,7 +188,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Contacts
         {
             get
             {
-                return m_addresses.InternalList.InternalList;
+                return m_addresses.InternalLazyList.InternalList;
             }
         }
 
@@ -229,7 +228,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Contacts
         {
             get
             {
-                return m_notes.InternalList.InternalList;
+                return m_notes.InternalLazyList.InternalList;
             }
         }
 
@@ -249,7 +248,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Contacts
         {
             get
             {
-                return m_additionalFields.InternalList.InternalList;
+                return m_additionalFields.InternalLazyList.InternalList;
             }
         }
 

@@ -8,7 +8,6 @@ using ZalsaRen.InterAction.API.DotNet.Domain;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Domain.AdditionalFields;
-using ZalsaRen.InterAction.API.DotNet.Domain.TextObjects;
 using ZalsaRen.InterAction.API.Common;
 
 namespace ZalsaRen.InterAction.API.DotNet.Domain.Contacts

@@ -6,7 +6,6 @@ using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
 using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
-using ZalsaRen.InterAction.API.DotNet.Domain.Users;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 
 namespace ZalsaRen.InterAction.API.DotNet.Domain.Contacts

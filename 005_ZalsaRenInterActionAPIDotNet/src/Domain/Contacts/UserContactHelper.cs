@@ -1,5 +1,3 @@
-using ZalsaRen.InterAction.API.Common.DataEntity;
-using ZalsaRen.InterAction.API.Common.Domain;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;

@@ -1,9 +1,7 @@
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
-using ZalsaRen.InterAction.API.DotNet.AutoGen;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses;
-using ZalsaRen.InterAction.API.DotNet.Domain.ReferenceCodes;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
 using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
@@ -11,7 +9,6 @@ using ZalsaRen.InterAction.API.Transport;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Context = ZalsaRen.InterAction.API.DotNet.AutoGen.Context;
 using Enumeration = ZalsaRen.InterAction.API.Common.Enumeration;
 
 namespace ZalsaRen.InterAction.API.DotNet.Domain.Contacts

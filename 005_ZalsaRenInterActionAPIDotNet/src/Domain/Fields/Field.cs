@@ -34,7 +34,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Fields
                 bool retVal = false;
                 // Reads the inner list directly, so the scan sees every value regardless of how
                 // the public Values wrapper behaves.
-                List<FieldValue> fieldValues = this.m_Values.InternalList;
+                IList<FieldValue> fieldValues = this.m_Values.InternalList;
                 foreach (FieldValue value in fieldValues)
                 {
                     if (value.IsTransportableValue)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ZalsaRen.InterAction.API.Common.DomainPattern.Framework;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
 using ZalsaRen.InterAction.API.DotNet.Domain.Projects;

@@ -1,6 +1,5 @@
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
-using ZalsaRen.InterAction.API.DotNet.AutoGen;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;

@@ -116,7 +116,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses
                 // effect; it stays null if the server reports none or nothing matches.
                 if (m_primaryEmail == null)
                 {
-                    InternalList.Load();
+                    InternalLazyList.Load();
                     return m_primaryEmail;
                 }
                 return m_primaryEmail;

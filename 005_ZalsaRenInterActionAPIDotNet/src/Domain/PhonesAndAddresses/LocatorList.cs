@@ -1,5 +1,4 @@
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.DotNet.Domain.ReferenceCodes;
 using System.Collections.Generic;
 
 namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses

@@ -200,7 +200,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses
                 // null when none is reported or matched.
                 if (m_primaryPhone == null)
                 {
-                    InternalList.Load();
+                    InternalLazyList.Load();
                     return m_primaryPhone;
                 }
                 return m_primaryPhone;

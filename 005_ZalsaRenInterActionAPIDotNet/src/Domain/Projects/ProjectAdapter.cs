@@ -6,7 +6,6 @@ using ZalsaRen.InterAction.API.Common;
 using Common = ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
-using ZalsaRen.InterAction.API.DotNet.Manager.Utility;
 using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;

@@ -1,5 +1,4 @@
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.DotNet.AutoGen;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
 using System;
 

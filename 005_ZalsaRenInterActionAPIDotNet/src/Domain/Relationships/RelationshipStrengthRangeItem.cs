@@ -1,7 +1,7 @@
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Manager;
-using Interface.Foundation;
+using Interface.Foundation.Common;
 using System.Collections.Generic;
 
 

@@ -1,7 +1,6 @@
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Manager;
-using ZalsaRen.InterAction.API.DotNet.Manager.Marshallers.Relationships;
 using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
 using Interface.Foundation;
 using System.Collections.Generic;

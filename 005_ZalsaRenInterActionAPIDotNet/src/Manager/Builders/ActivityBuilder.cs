@@ -50,7 +50,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
 			{
 				activityObj.Regarding = new ActivityRegarding();
 				if (!string.IsNullOrEmpty(activityData.Regarding.RegardingType))
-					activityObj.Regarding.RegardingType = ActivityRegardingTypeIndicator.Parse(activityData.Regarding.RegardingType);
+					activityObj.Regarding.RegardingType = ExtensibleEnum<ActivityRegardingTypeIndicator>.Parse(activityData.Regarding.RegardingType);
 
 				activityObj.Regarding.Project = BuildGhost<ProjectObjectProxy>(activityData.Regarding.ProjectId);
 				activityObj.Regarding.Folder = BuildGhost<Folder>(activityData.Regarding.FolderId);

@@ -1,5 +1,6 @@
 using System;
 using ZalsaRen.InterAction.API.DotNet.Domain.Activities;
+using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using Interface.Foundation.Common;
@@ -36,7 +37,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
 			result.IsExpirationDaysOverridable = source.IsExpirationDaysOverridable.GetValueOrDefault();
 			result.DefaultMessageText = source.DefaultMessageText;
 			// The link indicator is parsed unconditionally, unlike the optional fields above.
-			result.LinkIndicator = ActivityTypeLinkIndicator.Parse(source.LinkIndicator);
+			result.LinkIndicator = ExtensibleEnum<ActivityTypeLinkIndicator>.Parse(source.LinkIndicator);
 			result.Created = BuildModificationInfo(source.CreateId, source.CreateDateTime);
 			result.LastModified = BuildModificationInfo(source.LastEditId, source.LastEditDateTime);
 			result.MarkLoaded();

@@ -3,7 +3,6 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
     using System.Collections.Generic;
     using System.Linq;
     using ZalsaRen.InterAction.API.Common;
-    using ZalsaRen.InterAction.API.Common.Context;
     using ZalsaRen.InterAction.API.Common.Enumeration.Data;
     using ZalsaRen.InterAction.API.DotNet.Exceptions;
     using ZalsaRen.InterAction.API.DotNet.Domain;

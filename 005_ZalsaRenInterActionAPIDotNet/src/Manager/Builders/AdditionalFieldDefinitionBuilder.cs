@@ -4,9 +4,7 @@ using ZalsaRen.InterAction.API.DotNet.Domain.AdditionalFields;
 using ZalsaRen.InterAction.API.DotNet.Domain.Fields;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.DotNet.Framework;
 using System.Collections.Generic;
-using ZalsaRen.InterAction.API.Common.Enumeration.System;
 
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders

@@ -1,7 +1,6 @@
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
 {
     using System.Collections.Generic;
-    using ZalsaRen.InterAction.API.Common.Context;
     using ZalsaRen.InterAction.API.Transport.Objects;
     using ZalsaRen.InterAction.API.DotNet.Domain.Fields;
     using DomainObjects = ZalsaRen.InterAction.API.DotNet.Domain;

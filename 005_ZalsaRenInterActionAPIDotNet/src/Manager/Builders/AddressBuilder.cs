@@ -147,5 +147,12 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders {
             returnValue.UpdateAction = source.PendingAction.ToString();
             return returnValue;
         }
+
+        /// <summary>
+        /// Null for a null or empty id, else the parsed id.
+        /// </summary>
+        private static DomainId ParseIdOrNull(string id) {
+            return string.IsNullOrEmpty(id) ? null : DomainId.Parse(id);
+        }
      }
 }

@@ -1,7 +1,6 @@
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
 {
     using ZalsaRen.InterAction.API.Common;
-    using ZalsaRen.InterAction.API.Common.Extension;
     using ZalsaRen.InterAction.API.DotNet.Domain.Fields;
     using ZalsaRen.InterAction.API.DotNet.Exceptions;
     using ZalsaRen.InterAction.API.Transport.Objects;

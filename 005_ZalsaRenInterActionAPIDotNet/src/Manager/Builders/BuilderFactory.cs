@@ -1,34 +1,17 @@
 using System;
 using System.Collections.Generic;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
-using ZalsaRen.InterAction.API.DotNet.Domain.Abstractions;
 using ZalsaRen.InterAction.API.DotNet.Domain.Activities;
-using ZalsaRen.InterAction.API.DotNet.Domain.Additionals;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
-using ZalsaRen.InterAction.API.DotNet.Domain.Contacts.Appointments;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Domain.CustomEntities;
-using ZalsaRen.InterAction.API.DotNet.Domain.Engagements;
-using ZalsaRen.InterAction.API.DotNet.Domain.Forecasting;
-using ZalsaRen.InterAction.API.DotNet.Domain.Matters;
-using ZalsaRen.InterAction.API.DotNet.Domain.Opportunities;
 using ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses;
-using ZalsaRen.InterAction.API.DotNet.Domain.Aliases;
 using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
-using ZalsaRen.InterAction.API.DotNet.Domain.Slots;
 using ZalsaRen.InterAction.API.DotNet.Domain.Tasks;
-using ZalsaRen.InterAction.API.DotNet.Domain.Users;
 using ZalsaRen.InterAction.API.DotNet.Manager.Builders.Milestones;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.DotNet.Domain.Milestones;
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.DotNet.Manager.Builders.StartupOperations;
-using ZalsaRen.InterAction.API.DotNet.Domain.StartupOperations;
-using ZalsaRen.InterAction.API.DotNet.Domain.Profiles;
-using ZalsaRen.InterAction.API.DotNet.Manager.Builders.Logging;
-using ZalsaRen.InterAction.API.DotNet.Domain.Logging;
-using ZalsaRen.InterAction.API.DotNet.Manager.Builders.Projects;
-using ZalsaRen.InterAction.API.DotNet.Domain.Statistics;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders {
 	/// <summary>

@@ -3,12 +3,9 @@ using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
-using ZalsaRen.InterAction.API.Common.Enumeration.Log;
-using ZalsaRen.InterAction.API.Common.Selectivity;
 using ZalsaRen.InterAction.API.DotNet.Configuration;
 using ZalsaRen.InterAction.API.DotNet.Domain;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
-using ZalsaRen.InterAction.API.Common.Extensions;
 using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
 using ZalsaRen.InterAction.API.Transport.Objects;
 

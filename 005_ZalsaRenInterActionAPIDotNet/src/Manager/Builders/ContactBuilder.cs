@@ -498,7 +498,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders {
 
 			// Notes
 			if ( CurrentContactData.Notes != null ) {
-				DomainObjectList<Note> notes = contact.Notes ;
+				DomainObjectList<Note> notes = (DomainObjectList<Note>)contact.Notes ;
 				foreach ( NoteData noteTransport in CurrentContactData.Notes ) {
 					notes.InternalList.Add( CreateNoteBuilder( ).BuildDomainObject( noteTransport ) );
 				}
@@ -506,7 +506,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders {
 
 			// Additional Fields
 			if ( CurrentContactData.AdditionalFields != null ) {
-				DomainObjectList<ContactAdditionalField> additionalFields = contact.AdditionalFields;
+				DomainObjectList<ContactAdditionalField> additionalFields = (DomainObjectList<ContactAdditionalField>)contact.AdditionalFields;
 				// All the field definitions are cached in one call before the fields are built.
 				// The HashSet removes duplicate ids, and DomainId.Parse runs on every
 				// DefinitionId.
@@ -688,7 +688,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders {
 				// Fields with no values, or with values that cannot be transported, are left out
 				// of the request entirely.
 				if (additionalField.Values != null 
-					&& additionalField.Values.InternalList.Count > 0 
+					&& ((DomainObjectList<Domain.Fields.FieldValue>)additionalField.Values).InternalList.Count > 0 
 					&& additionalField.HasTransportableValues) {                
                     notes.Add((ContactAdditionalFieldData)CreateAppropriateAdditionalFieldBuilder(additionalField).BuildTransportObject(additionalField,contact));
 				}

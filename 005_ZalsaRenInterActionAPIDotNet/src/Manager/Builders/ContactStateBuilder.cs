@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
-using ZalsaRen.InterAction.API.DotNet.Domain.Attributes;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;

@@ -6,7 +6,6 @@ using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.DotNet.Domain.CustomEntities;
 using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
-using ZalsaRen.InterAction.API.DotNet.Lookup;
 using ZalsaRen.InterAction.API.Transport.Objects;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders

@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using Interface.Foundation.Common;
+using Interface.Foundation.Common.Attributes;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
-using ZalsaRen.InterAction.API.DotNet.Domain.Attributes;
 using ZalsaRen.InterAction.API.DotNet.Domain.CustomEntities;
 using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
-using ZalsaRen.InterAction.API.DotNet.Lookup;
 using ZalsaRen.InterAction.API.Transport.Objects;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders

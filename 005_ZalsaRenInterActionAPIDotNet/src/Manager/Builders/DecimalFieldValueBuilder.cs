@@ -2,7 +2,6 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
 {
     using System.Globalization;
     using ZalsaRen.InterAction.API.Common;
-    using ZalsaRen.InterAction.API.Common.Extension;
     using ZalsaRen.InterAction.API.DotNet.Domain.Fields;
     using ZalsaRen.InterAction.API.DotNet.Exceptions;
     using ZalsaRen.InterAction.API.Transport.Objects;

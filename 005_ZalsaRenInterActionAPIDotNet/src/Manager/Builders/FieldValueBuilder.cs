@@ -3,7 +3,6 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
     using System;
     using ZalsaRen.InterAction.API.Common;
     using ZalsaRen.InterAction.API.Common.Enumeration;
-    using ZalsaRen.InterAction.API.Common.Extension;
     using ZalsaRen.InterAction.API.DotNet.Domain.Fields;
     using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
     using ZalsaRen.InterAction.API.DotNet.Exceptions;

@@ -1,3 +1,4 @@
+using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
@@ -39,7 +40,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
             {
                 // When an indicator is present, IsFlagged is left at its default and not taken
                 // from the data.
-                flag.FlagIndicator = FlagIndicator.Parse(flagData.FlagIndicator);
+                flag.FlagIndicator = ExtensibleEnum<FlagIndicator>.Parse(flagData.FlagIndicator);
             }
             else
             {

@@ -7,7 +7,6 @@ using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
-using Interface.Foundation.Common.Diagnostics;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
@@ -152,7 +151,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
                 ContactAdditionalFieldDefinitionBuilder builder = new ContactAdditionalFieldDefinitionBuilder();
                 // Items are added through InternalList, which goes around the public list, so
                 // building does not register them as user additions.
-                fields.InternalList.Add(builder.BuildDomainObject(item));
+                fields.InternalList.Add((ContactAdditionalFieldDefinition)builder.BuildDomainObject(item));
             }
 
             return fields;

@@ -1,5 +1,4 @@
 using ZalsaRen.InterAction.API.DotNet.Domain;
-using ZalsaRen.InterAction.API.DotNet.Logging;
 using ZalsaRen.InterAction.API.Transport.Objects;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders

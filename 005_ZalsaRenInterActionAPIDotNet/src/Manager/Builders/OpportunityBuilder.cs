@@ -29,10 +29,10 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
         {
             // MarkLoaded runs after the base build so that all populated fields count as loaded
             // state.
-            Opportunity Opportunity = base.BuildDomainObject<Opportunity>(projectObject);
+            Opportunity opportunity = base.BuildDomainObject<Opportunity>(projectObject);
 
-            Opportunity.MarkLoaded();
-            return Opportunity;
+            opportunity.MarkLoaded();
+            return opportunity;
         }
 
         /// <summary>

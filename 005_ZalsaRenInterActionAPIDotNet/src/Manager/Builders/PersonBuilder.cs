@@ -8,9 +8,7 @@ using ZalsaRen.InterAction.API.DotNet.Configuration;
 using ZalsaRen.InterAction.API.DotNet.Domain;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
 using ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses;
-using ZalsaRen.InterAction.API.DotNet.Services;
 using ZalsaRen.InterAction.API.DotNet.Manager.Cache;
-using ZalsaRen.InterAction.API.DotNet.Manager.Cache.Resource;
 using ZalsaRen.InterAction.API.Transport.Objects;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.DotNet.Configuration;
-using ZalsaRen.InterAction.API.DotNet.Domain.GlobalOptions;
 using ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses;
 using ZalsaRen.InterAction.API.DotNet.Manager.Cache;
-using ZalsaRen.InterAction.API.DotNet.Manager.Cache.Resource;
 using ZalsaRen.InterAction.API.Transport.Objects;
-using ZalsaRen.InterAction.API.DotNet.Services.Utility;
-using ZalsaRen.InterAction.API.DotNet.Manager.Core;
 
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders

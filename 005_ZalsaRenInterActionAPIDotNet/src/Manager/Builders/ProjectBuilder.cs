@@ -10,7 +10,6 @@ using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common;
-using ZalsaRen.InterAction.API.Common.Validation;
 using Interface.Foundation.Common;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders

@@ -223,7 +223,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
             }
             projectMember.DisplayName = source.DisplayName;
             projectMember.IsActive = source.IsProjectMemberActive;
-            if (projectForMember != default(Project))
+            if (projectForMember != null)
             {
                 // Found projects are shared; otherwise a proxy is built holding only the id and
                 // the name.
@@ -241,11 +241,12 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
             projectMember.Responsibility = source.ProjectResponsibility;
             if (source.ProjectRoles != null)
             {
-                projectMember.Roles = new DomainObjectList<ProjectRole>();
+                var roles = new DomainObjectList<ProjectRole>();
+                projectMember.Roles = roles;
                 var builder = new ProjectRoleBuilder();
                 foreach (var role in source.ProjectRoles)
                 {
-                    projectMember.Roles.InternalList.Add(builder.BuildDomainObject(role));
+                    roles.InternalList.Add(builder.BuildDomainObject(role));
                 }
             }
             // This replaces any contact built above with the one from the person builder's

@@ -1,5 +1,4 @@
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.DotNet.Domain.GlobalOptions;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.DotNet.Domain;
 

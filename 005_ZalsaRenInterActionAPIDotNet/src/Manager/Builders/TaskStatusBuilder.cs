@@ -1,3 +1,4 @@
+using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.DotNet.Domain.Tasks;
 using ZalsaRen.InterAction.API.Transport.Objects;
 

@@ -1,8 +1,8 @@
+using Interface.Foundation.Common;
 using System;
 using System.Collections.Generic;
 using ZalsaRen.InterAction.API.DotNet.Domain;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
-using ZalsaRen.InterAction.API.DotNet.Domain.Contacts.FieldDefinitions;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 

@@ -5,14 +5,8 @@ using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.DotNet.Domain;
-using ZalsaRen.InterAction.API.DotNet.Domain.Attributes;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
-using ZalsaRen.InterAction.API.DotNet.Lookup;
-using ZalsaRen.InterAction.API.DotNet.Contacts;
-using ZalsaRen.InterAction.API.REST.Proxy.Common.Request;
-using ZalsaRen.InterAction.API.REST.Proxy.Contract.Contact;
-using ZalsaRen.InterAction.API.Transport.Contacts;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Common;
 

@@ -5,9 +5,7 @@ using System.Linq;
 using ZalsaRen.InterAction.API.DotNet.Domain;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
-using ZalsaRen.InterAction.API.DotNet.Framework;
 using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
-using ZalsaRen.InterAction.API.DotNet.Manager.Validation;
 
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Cache

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
 using Interface.Foundation.Common;
-using Interface.Foundation.Common.Exceptions;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
 using ZalsaRen.InterAction.API.DotNet.Manager.Builders;

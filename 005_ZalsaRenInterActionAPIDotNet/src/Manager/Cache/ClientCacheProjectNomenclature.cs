@@ -7,8 +7,6 @@ using ZalsaRen.InterAction.API.DotNet.Exceptions;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.REST.Proxy;
 using Interface.Foundation.Common;
-using Interface.Foundation.Common.Exceptions;
-using ZalsaRen.InterAction.API.DotNet.Domain.Users;
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Cache
 {
     internal class ClientCacheProjectNomenclature<TProjectNomenclature, TProjectNomenclatureSearchCriteria> : ClientCacheBasic<TProjectNomenclature, TProjectNomenclatureSearchCriteria>

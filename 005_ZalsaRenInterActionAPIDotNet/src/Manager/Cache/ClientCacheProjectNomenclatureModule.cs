@@ -6,8 +6,6 @@ using ZalsaRen.InterAction.API.DotNet.Exceptions;
 using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.REST.Proxy;
 using Interface.Foundation.Common;
-using Interface.Foundation.Common.Exceptions;
-using ZalsaRen.InterAction.API.DotNet.Domain.Users;
 namespace ZalsaRen.InterAction.API.DotNet.Manager.Cache
 {
 	/// <summary>

@@ -8,7 +8,6 @@ using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
 using ZalsaRen.InterAction.API.DotNet.Manager.Cache;
-using ZalsaRen.InterAction.API.DotNet.Manager.Search;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 

@@ -2,7 +2,6 @@ using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
-using ZalsaRen.InterAction.API.Common.Interface.Proxy;
 using ZalsaRen.InterAction.API.DotNet.Domain;
 using ZalsaRen.InterAction.API.DotNet.Domain.Activities;
 using ZalsaRen.InterAction.API.DotNet.Domain.Appointments;

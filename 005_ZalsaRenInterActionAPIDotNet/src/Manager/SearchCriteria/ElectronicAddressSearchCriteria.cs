@@ -3,7 +3,6 @@ using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.DotNet.Manager.Cache;
-using ZalsaRen.InterAction.API.DotNet.Manager.Search;
 using ZalsaRen.InterAction.API.Transport.Requests;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria

@@ -1,6 +1,5 @@
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.DotNet.Manager.Cache;
-using ZalsaRen.InterAction.API.DotNet.Manager.Search;
 using ZalsaRen.InterAction.API.Transport.Requests;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using ZalsaRen.InterAction.API.Common;
+using ZalsaRen.InterAction.API.Common.Enumeration;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
-using ZalsaRen.InterAction.API.DotNet.Manager.Search;
 using ZalsaRen.InterAction.API.Transport.Requests;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria

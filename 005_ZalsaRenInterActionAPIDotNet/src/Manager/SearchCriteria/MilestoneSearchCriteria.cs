@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.DotNet.Manager.Search;
 using ZalsaRen.InterAction.API.Transport.Requests;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.DotNet.Manager.Search;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 

@@ -1,5 +1,4 @@
 using Interface.Foundation.Common;
-using ZalsaRen.InterAction.API.DotNet.Manager.Search;
 using ZalsaRen.InterAction.API.Transport.Requests;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using ZalsaRen.InterAction.API.DotNet.Domain.Activities;
 using Interface.Foundation;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
-using ZalsaRen.InterAction.API.DotNet.Manager.Marshallers;
-using ZalsaRen.InterAction.API.DotNet.Manager.Marshallers.Projects.AccountPlans;
-using ZalsaRen.InterAction.API.DotNet.Proxy;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common;
-using ZalsaRen.InterAction.API.DotNet.Domain.Projects.AccountPlans.GoalCategories;
 
 namespace ZalsaRen.InterAction.API.DotNet.Domain.Projects.AccountPlans
 {

@@ -1,7 +1,5 @@
 using ZalsaRen.InterAction.API.Common;
-using ZalsaRen.InterAction.API.Transport.Enumerations;
 using ZalsaRen.InterAction.API.Transport.Requests;
-using ZalsaRen.InterAction.API.Transport.Requests.Options;
 
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.AdvancedSearch.SearchOptions

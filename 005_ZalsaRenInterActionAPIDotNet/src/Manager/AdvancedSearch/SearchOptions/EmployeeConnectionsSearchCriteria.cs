@@ -1,7 +1,6 @@
 using System;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
-using ZalsaRen.InterAction.API.DotNet.Manager.Sorting;
 using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
 using Interface.Foundation.Common;
 

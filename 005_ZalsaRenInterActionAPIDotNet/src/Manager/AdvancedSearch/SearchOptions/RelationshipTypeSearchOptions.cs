@@ -1,9 +1,6 @@
 using System;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Transport.Requests;
-using ZalsaRen.InterAction.API.Transport.Enumerations;
-using ZalsaRen.InterAction.API.Transport.Requests.Options;
-using ZalsaRen.InterAction.API.Transport.Requests.Fields;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.AdvancedSearch.SearchOptions
 {

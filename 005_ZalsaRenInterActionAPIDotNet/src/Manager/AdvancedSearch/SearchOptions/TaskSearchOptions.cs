@@ -1,6 +1,4 @@
 using ZalsaRen.InterAction.API.Transport.Requests;
-using ZalsaRen.InterAction.API.Transport.Enumerations;
-using ZalsaRen.InterAction.API.Transport.Requests.Fields;
 
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager.AdvancedSearch.SearchOptions

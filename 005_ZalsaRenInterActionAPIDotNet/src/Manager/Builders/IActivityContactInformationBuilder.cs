@@ -1,0 +1,9 @@
+using ZalsaRen.InterAction.API.DotNet.Domain.Activities;
+using ZalsaRen.InterAction.API.Transport.Objects;
+
+namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
+{
+    internal interface IActivityContactInformationBuilder : IBuilder<ActivityContactInformationData, ActivityContactInformation>
+    {
+    }
+}

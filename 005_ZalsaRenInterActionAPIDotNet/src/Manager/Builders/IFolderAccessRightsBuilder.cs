@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
+using ZalsaRen.InterAction.API.Transport.Objects;
+
+namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
+{
+    internal interface IFolderAccessRightsBuilder : IBuilder<FolderAccessRightsData, IList<FolderAccessRights>>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
+using ZalsaRen.InterAction.API.Transport.Objects;
+
+namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
+{
+    internal interface IProjectFieldBuilder : IBuilder<ProjectFieldData, ProjectField>
+    {
+    }
+}
