@@ -265,7 +265,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                     IFolderBuilder folderBuilder = this.CreateFolderBuilder();
                     // The access rights go through their own builder; the summary says omitted
                     // rights are defaulted, so the server decides what a missing list means.
-                    AddFolderResponse response = proxy.AddFolder(this.CurrentConnection, folderBuilder.BuildTransportObject(folder), this.CreateFolderAccessorBuilder().BuildTransportObject(accessRights));
+                    AddFolderResponse response = proxy.AddFolder(this.CurrentConnection, folderBuilder.BuildTransportObject(folder), this.CreateFolderAccessorBuilder().BuildTransportObject(accessRights), null);
                     if (response.ErrorCode != ErrorCode.Success)
                     {
                         this.LogClientAPIException(GetType().ToString(), new StackFrame().GetMethod().Name, response);
@@ -648,7 +648,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                 CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
-                AddContactsToFolderResponse response = proxy.AddContactsToFolder(this.CurrentConnection, folder.Id.ToString(), list);
+                AddContactsToFolderResponse response = proxy.AddContactsToFolder(this.CurrentConnection, folder.Id.ToString(), list, null);
                 if (response.ErrorCode != ErrorCode.Success)
                 {
                     this.LogClientAPIException(GetType().ToString(), new StackFrame().GetMethod().Name, response);
@@ -760,7 +760,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                     CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
 
                     // All contacts go to the server in one request, in input order.
-                    AddContactsToFolderResponse response = proxy.AddContactsToFolder(this.CurrentConnection, folder.Id.ToString(), list);
+                    AddContactsToFolderResponse response = proxy.AddContactsToFolder(this.CurrentConnection, folder.Id.ToString(), list, null);
                     if (response.ErrorCode != ErrorCode.Success)
                     {
                         this.LogClientAPIException(GetType().ToString(), new StackFrame().GetMethod().Name, response);
