@@ -19,6 +19,8 @@ namespace ZalsaRen.InterAction.API.Data
 
         public static Dictionary<DomainId, string> AppDefaults { get; } = new Dictionary<DomainId, string>();
 
+        public static Dictionary<DomainId, string> AppDefaultNames { get; } = new Dictionary<DomainId, string>();
+
         /// <summary>Account name (lower case) to user id and password.</summary>
         public static Dictionary<string, Tuple<DomainId, string>> Users { get; } = new Dictionary<string, Tuple<DomainId, string>>();
 
@@ -30,6 +32,30 @@ namespace ZalsaRen.InterAction.API.Data
             return m_Sections.TryGetValue(section, out values) && values.TryGetValue(key, out value) ? value : null;
         }
 
+        public static Dictionary<string, string> GetSection(string section)
+        {
+            Load();
+            Dictionary<string, string> values;
+            return m_Sections.TryGetValue(section, out values) ? values : new Dictionary<string, string>();
+        }
+
+        public static DateTime LoadedAt { get; private set; }
+
+        public static string DataFilePath => Path.Combine(Directory, DataFileName);
+
+        /// <summary>Reads the data file again, as the core re-reads changed tables.</summary>
+        public static void Reload()
+        {
+            lock (m_Lock)
+            {
+                m_Sections = null;
+                AppDefaults.Clear();
+                AppDefaultNames.Clear();
+                Users.Clear();
+                Load();
+            }
+        }
+
         public static void Load()
         {
             lock (m_Lock)
@@ -38,10 +64,10 @@ namespace ZalsaRen.InterAction.API.Data
                 {
                     return;
                 }
+                LoadedAt = DateTime.Now;
                 m_Sections = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
-                string path = Path.Combine(Directory, DataFileName);
                 Dictionary<string, string> current = null;
-                foreach (string rawLine in File.ReadAllLines(path))
+                foreach (string rawLine in File.ReadAllLines(DataFilePath))
                 {
                     string line = rawLine.Trim();
                     if (line.Length == 0 || line.StartsWith("#"))
@@ -59,7 +85,10 @@ namespace ZalsaRen.InterAction.API.Data
                 }
                 foreach (var pair in m_Sections["AppDefaults"])
                 {
-                    AppDefaults[DomainId.Parse(pair.Key)] = pair.Value;
+                    string[] idAndName = pair.Key.Split(new[] { ' ' }, 2);
+                    DomainId id = DomainId.Parse(idAndName[0]);
+                    AppDefaults[id] = pair.Value;
+                    AppDefaultNames[id] = idAndName.Length > 1 ? idAndName[1].Trim() : idAndName[0];
                 }
                 foreach (var pair in m_Sections["Users"])
                 {

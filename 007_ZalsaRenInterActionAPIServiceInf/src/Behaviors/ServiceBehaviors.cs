@@ -6,12 +6,11 @@ using System.ServiceModel.Description;
 namespace ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors
 {
     /// <summary>
-    /// Service behaviors the REST host adds at start-up (lockout when APIMethodsLockout is on,
-    /// message logging when a Performance or Trace log configuration exists, performance logging
-    /// always). They add nothing to the dispatch path: performance data is gathered per request by
-    /// BaseService, and logging by the reply formatter.
+    /// Service behaviors the server adds at start-up: lockout when the APIMethodsLockout default is on,
+    /// custom logging when a performance or trace log configuration exists, performance logging always.
+    /// Their dispatch logic is not part of this project; they change nothing in the service.
     /// </summary>
-    public abstract class PassiveServiceBehavior : IServiceBehavior
+    public abstract class MarkerServiceBehavior : IServiceBehavior
     {
         public void AddBindingParameters(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase, Collection<ServiceEndpoint> endpoints, BindingParameterCollection bindingParameters)
         {
@@ -26,15 +25,15 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors
         }
     }
 
-    public class LockoutServiceBehavior : PassiveServiceBehavior
+    public class LockoutServiceBehavior : MarkerServiceBehavior
     {
     }
 
-    public class CustomLogServiceBehavior : PassiveServiceBehavior
+    public class CustomLogServiceBehavior : MarkerServiceBehavior
     {
     }
 
-    public class PerformanceLogServiceBehavior : PassiveServiceBehavior
+    public class PerformanceLogServiceBehavior : MarkerServiceBehavior
     {
     }
 }
