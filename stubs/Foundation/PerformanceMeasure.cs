@@ -196,6 +196,11 @@ namespace Interface.Foundation.Common.PerformanceMeasure
             Run(null, name, description, action);
         }
 
+        public static void Execute(Layer layer, string name, Action action)
+        {
+            Run(null, name, null, action);
+        }
+
         public static void Execute(Layer layer, string name, string description, Action action)
         {
             Run(null, name, description, action);

@@ -1,0 +1,70 @@
+using System;
+using Interface.Foundation.Common;
+using Xunit;
+using ZalsaRen.InterAction.API.Common;
+using ZalsaRen.InterAction.API.DotNet;
+using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
+using ZalsaRen.InterAction.API.DotNet.Enumeration;
+using ZalsaRen.InterAction.API.DotNet.Exceptions;
+using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
+using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
+
+namespace Api.Tests
+{
+    /// <summary>
+    /// The .NET API (005) as a program uses it. One server URL per process, so every test names the
+    /// same one; the rules checked here fail before any request leaves the client.
+    /// </summary>
+    public class DotNetApiTests
+    {
+        private const string ServerUrl = "http://127.0.0.1:9/IAServer/";
+
+        [Fact]
+        public void OneServerPerProcess()
+        {
+            new Connection("DotNetApiTests", ServerUrl);
+            new Connection("DotNetApiTests", "http://localhost:9/IAServer");
+
+            DotNetAPIException e = Assert.Throws<DotNetAPIException>(() => new Connection("DotNetApiTests", "http://127.0.0.1:10/IAServer/"));
+            Assert.Equal(ErrorCode.DotNetMultipleUriNotAllowed, e.ErrorCode);
+            Assert.Equal(ServerUrl, Connection.RESTAPIUrl);
+        }
+
+        [Fact]
+        public void SearchCriteriaBecomeRequestFields()
+        {
+            string request = new TaskSearchCriteria { ProjectId = new DomainId(42), FromProjectMilestones = true }.ToString();
+
+            Assert.Contains("ProjectId", request);
+            Assert.Contains("42", request);
+            Assert.DoesNotContain("FromProjectMilestones", request);
+        }
+
+        [Fact]
+        public void FindContactsChecksArgumentsAndCriteriaBeforeSending()
+        {
+            Connection connection = new Connection("DotNetApiTests", ServerUrl);
+            PageContext page = new PageContext(PagingMode.StandardPaging);
+
+            DotNetAPIException e = Assert.Throws<DotNetAPIException>(() => connection.Contacts.FindContacts(null, ContactReturnOptions.EasyOptions.NoPhonesAndAddresses, page));
+            Assert.Equal(ErrorCode.DotNetNullManagerMethodParameter, e.ErrorCode);
+
+            ContactSearchCriteria criteria = new ContactSearchCriteria { ContactTypeId = new DomainId(7), Folder = new Folder() };
+            e = Assert.Throws<DotNetAPIException>(() => connection.Contacts.FindContacts(criteria, ContactReturnOptions.EasyOptions.NoPhonesAndAddresses, page));
+            Assert.Equal(ErrorCode.DotNetCannotSpecifyMultipleFoldersOnFindContacts, e.ErrorCode);
+        }
+
+        [Fact]
+        public void PagingRules()
+        {
+            PageContext page = new PageContext(PagingMode.NoPaging);
+            Assert.Equal(PageContext.MaximumPageSize, page.PageSize);
+            Assert.Equal(1, page.CurrentPage);
+            Assert.Throws<ArgumentException>(() => page.CurrentPage = 0);
+
+            DotNetAPIException e = Assert.Throws<DotNetAPIException>(() => new PageContext(PagingMode.NoPaging, 10));
+            Assert.Equal(ErrorCode.DotNetPagingModeSetToNoPagingAndPageSizeSpecified, e.ErrorCode);
+            Assert.Equal(10, new PageContext(PagingMode.StandardPaging, 10).PageSize);
+        }
+    }
+}
