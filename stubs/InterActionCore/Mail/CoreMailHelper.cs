@@ -1,7 +1,8 @@
-// Stands in for the core's mail helper (ZalsaRen.InterAction.API.Core.CoreMailHelper, IServerAPIMail):
-// mail settings from the SMTP application defaults, sending through System.Net.Mail. Impersonating a
-// Windows account is not possible here; the call runs under the process account.
-using System;
+// Stands in for the core's mail helper (ZalsaRen.InterAction.API.Core.CoreMailHelper, IServerAPIMail): mail
+// settings from the SMTP and e-mail application defaults, and sending through System.Net.Mail. Signing in
+// to a Windows account to send (impersonation) is a Windows service that is not rebuilt: the call runs as
+// the process's own account.
+using System.Collections.Generic;
 using System.Linq;
 using System.Net.Mail;
 using ZalsaRen.InterAction.API.Common;
@@ -24,7 +25,7 @@ namespace ZalsaRen.InterAction.API.Core
             public int SmtpPort { get; set; }
             public string FromEmailAddress { get; set; }
             public string FromDisplayName { get; set; }
-            public string[] ToEmailAddresses { get; set; }
+            public IList<string> ToEmailAddresses { get; set; }
             public bool IsLogonEnabled { get; set; }
             public string AuthDomainName { get; set; }
             public string AuthUserName { get; set; }
@@ -33,36 +34,31 @@ namespace ZalsaRen.InterAction.API.Core
 
         public class MailSettingsFactory
         {
-            private readonly ApplicationDefaultDirector m_Defaults;
+            private readonly CoreRequest m_Request;
 
             public MailSettingsFactory(CoreRequest request)
             {
-                m_Defaults = request.Directors.ApplicationDefaultDirector;
+                m_Request = request;
             }
 
-            private string Value(Interface.Foundation.Common.DomainId id)
-            {
-                return m_Defaults.GetApplicationDefault(id)?.Value;
-            }
-
+            /// <summary>SMTP login names of the form DOMAIN\user give the domain.</summary>
             public MailSettings GetMailSettings()
             {
-                bool useDefault = string.Equals(Value(InterActionConstants.ApplicationDefaultId.APIUseDefaultEmail), bool.TrueString, StringComparison.OrdinalIgnoreCase);
-                string login = Value(InterActionConstants.ApplicationDefaultId.SMTPLogin) ?? string.Empty;
-                int slash = login.IndexOf('\\');
-                int port;
+                ApplicationDefaultDirector defaults = m_Request.Directors.ApplicationDefaultDirector;
+                string login = defaults.GetHiddenAppDefaultValue(InterActionConstants.ApplicationDefaultId.SMTPLogin) ?? string.Empty;
+                string[] domainAndUser = login.Split(new[] { '\\' }, 2);
                 return new MailSettings
                 {
-                    SmtpServer = Value(InterActionConstants.ApplicationDefaultId.AppServerSMTPName),
-                    SmtpPort = int.TryParse(Value(InterActionConstants.ApplicationDefaultId.AppServerSMTPPortNumber), out port) ? port : 25,
-                    FromEmailAddress = Value(useDefault ? InterActionConstants.ApplicationDefaultId.AppServerFromSysAdminEmail : InterActionConstants.ApplicationDefaultId.APIFromEmailAddress),
-                    FromDisplayName = Value(InterActionConstants.ApplicationDefaultId.APIFromDisplayName),
-                    ToEmailAddresses = (Value(useDefault ? InterActionConstants.ApplicationDefaultId.AppServerToSysAdminEmail : InterActionConstants.ApplicationDefaultId.APIToEmailAddress) ?? string.Empty)
-                        .Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(a => a.Trim()).ToArray(),
-                    IsLogonEnabled = string.Equals(Value(InterActionConstants.ApplicationDefaultId.SMTPAuthentication), bool.TrueString, StringComparison.OrdinalIgnoreCase),
-                    AuthDomainName = slash > 0 ? login.Substring(0, slash) : string.Empty,
-                    AuthUserName = slash > 0 ? login.Substring(slash + 1) : login,
-                    AuthPassword = Value(InterActionConstants.ApplicationDefaultId.SMTPPassword)
+                    SmtpServer = defaults.GetHiddenAppDefaultValue(InterActionConstants.ApplicationDefaultId.AppServerSMTPName),
+                    SmtpPort = int.Parse(defaults.GetHiddenAppDefaultValue(InterActionConstants.ApplicationDefaultId.AppServerSMTPPortNumber)),
+                    FromEmailAddress = defaults.GetHiddenAppDefaultValue(InterActionConstants.ApplicationDefaultId.APIFromEmailAddress),
+                    FromDisplayName = defaults.GetHiddenAppDefaultValue(InterActionConstants.ApplicationDefaultId.APIFromDisplayName),
+                    ToEmailAddresses = (defaults.GetHiddenAppDefaultValue(InterActionConstants.ApplicationDefaultId.APIToEmailAddress) ?? string.Empty)
+                        .Split(new[] { ';', ',' }, System.StringSplitOptions.RemoveEmptyEntries).Select(a => a.Trim()).ToList(),
+                    IsLogonEnabled = bool.TrueString.Equals(defaults.GetHiddenAppDefaultValue(InterActionConstants.ApplicationDefaultId.SMTPAuthentication), System.StringComparison.OrdinalIgnoreCase),
+                    AuthDomainName = domainAndUser.Length > 1 ? domainAndUser[0] : string.Empty,
+                    AuthUserName = domainAndUser[domainAndUser.Length - 1],
+                    AuthPassword = defaults.GetHiddenAppDefaultValue(InterActionConstants.ApplicationDefaultId.SMTPPassword)
                 };
             }
         }
