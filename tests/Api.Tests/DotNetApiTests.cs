@@ -12,20 +12,34 @@ using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
 namespace Api.Tests
 {
     /// <summary>
-    /// The .NET API (005) as a program uses it. One server URL per process, so every test names the
-    /// same one; the rules checked here fail before any request leaves the client.
+    /// The .NET API (005) as a program uses it, against 009's services in-process. One server URL per
+    /// process, so every test names the fixture's.
     /// </summary>
-    public class DotNetApiTests
+    public class DotNetApiTests : IClassFixture<ApiServerFixture>
     {
-        private const string ServerUrl = "http://127.0.0.1:9/IAServer/";
+        private readonly string ServerUrl;
+
+        public DotNetApiTests(ApiServerFixture server)
+        {
+            ServerUrl = server.BaseAddress;
+        }
+
+        [Fact]
+        public void SignInWithAWrongPasswordIsRefused()
+        {
+            Connection connection = new Connection("DotNetApiTests", ServerUrl);
+            DotNetAPIException e = Assert.ThrowsAny<DotNetAPIException>(() => connection.Authenticate("jsmith", "wrong"));
+            Assert.Equal(ErrorCode.AuthenticateInvalidLogin, e.ErrorCode);
+            Assert.False(connection.HasAuthenticated);
+        }
 
         [Fact]
         public void OneServerPerProcess()
         {
             new Connection("DotNetApiTests", ServerUrl);
-            new Connection("DotNetApiTests", "http://localhost:9/IAServer");
+            new Connection("DotNetApiTests", ServerUrl.Replace("127.0.0.1", "localhost").TrimEnd('/'));
 
-            DotNetAPIException e = Assert.Throws<DotNetAPIException>(() => new Connection("DotNetApiTests", "http://127.0.0.1:10/IAServer/"));
+            DotNetAPIException e = Assert.Throws<DotNetAPIException>(() => new Connection("DotNetApiTests", ServerUrl.Replace("/api/", "/other/")));
             Assert.Equal(ErrorCode.DotNetMultipleUriNotAllowed, e.ErrorCode);
             Assert.Equal(ServerUrl, Connection.RESTAPIUrl);
         }

@@ -30,6 +30,7 @@ namespace Api.Tests
             Start(typeof(ConfigurationService), "ConfigurationService.svc");
             Start(typeof(ConnectionService), "Authentication/ConnectionService.svc");
             Start(typeof(SystemService), "SystemService.svc");
+            Start(typeof(UnauthenticatedService), "UnauthenticatedService.svc");
         }
 
         private void Start(Type service, string path)
