@@ -2,6 +2,7 @@ using System;
 using Interface.Foundation.Common;
 using Xunit;
 using ZalsaRen.InterAction.API.Common;
+using ZalsaRen.InterAction.API.Data;
 using ZalsaRen.InterAction.API.DotNet;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
@@ -24,13 +25,46 @@ namespace Api.Tests
             ServerUrl = server.BaseAddress;
         }
 
-        [Fact]
-        public void SignInWithAWrongPasswordIsRefused()
+        private Connection SignIn()
         {
             Connection connection = new Connection("DotNetApiTests", ServerUrl);
-            DotNetAPIException e = Assert.ThrowsAny<DotNetAPIException>(() => connection.Authenticate("jsmith", "wrong"));
+            connection.Authenticate("jsmith", "Welcome1");
+            return connection;
+        }
+
+        [Fact]
+        public void SignInWithNameAndPassword()
+        {
+            Connection refused = new Connection("DotNetApiTests", ServerUrl);
+            DotNetAPIException e = Assert.ThrowsAny<DotNetAPIException>(() => refused.Authenticate("jsmith", "wrong"));
             Assert.Equal(ErrorCode.AuthenticateInvalidLogin, e.ErrorCode);
-            Assert.False(connection.HasAuthenticated);
+            Assert.False(refused.HasAuthenticated);
+
+            Connection connection = SignIn();
+            Assert.True(connection.HasAuthenticated);
+            Assert.Equal(new DomainId(1001), connection.UserId);
+            Assert.Equal("jsmith", connection.CurrentUser.AccountName);
+        }
+
+        [Fact]
+        public void ApplicationDefaultsComeFromTheCacheUntilRefreshed()
+        {
+            Connection connection = SignIn();
+            DomainId id = InterActionConstants.ApplicationDefaultId.DefaultPageSize;
+            string before = connection.ApplicationDefaults.GetApplicationDefault(id).Value;
+            try
+            {
+                CoreDataStore.AppDefaults[id] = "31";
+                Assert.Equal(before, connection.ApplicationDefaults.GetApplicationDefault(id).Value);
+
+                connection.RefreshCache();
+                Assert.Equal("31", connection.ApplicationDefaults.GetApplicationDefault(id).Value);
+            }
+            finally
+            {
+                CoreDataStore.AppDefaults[id] = before;
+                connection.RefreshCache();
+            }
         }
 
         [Fact]

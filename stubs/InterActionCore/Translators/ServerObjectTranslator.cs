@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Core.Logging;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Transport.Objects;
@@ -67,7 +68,12 @@ namespace ZalsaRen.InterAction.API.Core.Translators
 
         public static ApplicationDefaultData Translate(ApplicationDefaultModel model)
         {
-            return new ApplicationDefaultData { Id = model.Id.ToString(), Name = model.Name, DatabaseValue = model.DatabaseValue };
+            // The data file holds every default as text, in no category; the client requires both names.
+            return new ApplicationDefaultData
+            {
+                Id = model.Id.ToString(), Name = model.Name, DatabaseValue = model.DatabaseValue,
+                Category = ApplicationDefaultCategory.Other.ToString(), DataType = ApplicationDefaultDataType.Text.ToString()
+            };
         }
 
         public static List<ApplicationDefaultData> TranslateToTransportList(List<ApplicationDefaultModel> models)
