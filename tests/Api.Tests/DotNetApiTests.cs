@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Interface.Foundation.Common;
 using Xunit;
 using ZalsaRen.InterAction.API.Common;
@@ -44,6 +45,14 @@ namespace Api.Tests
             Assert.True(connection.HasAuthenticated);
             Assert.Equal(new DomainId(1001), connection.UserId);
             Assert.Equal("jsmith", connection.CurrentUser.AccountName);
+        }
+
+        [Fact]
+        public void GroupsOfTheSignedInUser()
+        {
+            Connection connection = SignIn();
+
+            Assert.Equal(new[] { "Administrators", "Marketing" }, connection.Groups.FindMyGroups().Select(g => g.Name).OrderBy(n => n));
         }
 
         [Fact]
