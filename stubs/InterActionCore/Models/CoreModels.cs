@@ -1,6 +1,7 @@
 // Stands in for the core's models (ZalsaRen.InterAction.API.Core.Models) used by the server start-up and
 // sessions.
 using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Data;
 using ZalsaRen.InterAction.API.Transport.Requests;
 
@@ -103,10 +104,51 @@ namespace ZalsaRen.InterAction.API.Core.Models
 {
     public class NomenclatureModel
     {
+        public DomainId Id { get; set; }
+
+        public DomainId ProjectTypeId { get; set; }
+
+        public NomenclatureType NomenclatureType { get; set; }
+
         public string Value { get; set; }
 
         public string PluralValue { get; set; }
 
         public string IndefiniteArticle { get; set; }
+    }
+}
+
+namespace ZalsaRen.InterAction.API.Core.Models
+{
+    public class UnitOfMeasureModel
+    {
+        public DomainId Id { get; set; }
+        public string Name { get; set; }
+        public string ISOCode { get; set; }
+        public string DisplayMask { get; set; }
+        public bool IsActive { get; set; }
+        public bool IsSearchable { get; set; }
+    }
+
+    public class UnitOfMeasureSearchCriteriaModel
+    {
+        public UnitOfMeasureSearchCriteriaModel(UnitOfMeasureSearchCriteriaData data)
+        {
+            Id = string.IsNullOrEmpty(data.Id) ? null : DomainId.Parse(data.Id);
+            ISOCode = data.ISOCode;
+            IncludeInactive = data.IncludeInactive ?? false;
+            IsSearchable = data.IsSearchable;
+        }
+
+        public DomainId Id { get; }
+        public string ISOCode { get; }
+        public bool IncludeInactive { get; }
+        public bool? IsSearchable { get; }
+    }
+
+    public class TaskGroupModel
+    {
+        public DomainId Id { get; set; }
+        public string Name { get; set; }
     }
 }
