@@ -31,6 +31,7 @@ namespace Api.Tests
             Start(typeof(ConnectionService), "Authentication/ConnectionService.svc");
             Start(typeof(SystemService), "SystemService.svc");
             Start(typeof(ProjectService), "ProjectService.svc");
+            Start(typeof(UnauthenticatedService), "UnauthenticatedService.svc");
         }
 
         private void Start(Type service, string path)
