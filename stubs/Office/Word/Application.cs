@@ -27,7 +27,7 @@ namespace Microsoft.Office.Interop.Word
             return w;
         }
 
-        internal void Activate(Document doc) => ActiveDocument = doc;
+        internal void Activate(Document doc) { ActiveDocument = doc; OnWindowActivate(doc); }
     }
 
     public partial class Window

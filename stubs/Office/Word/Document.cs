@@ -150,7 +150,7 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public void Save() { if (Path.Length > 0) File.WriteAllText(FullName, Main.TextOf(0, Main.Length)); Saved = true; }
+        public void Save() { if (!Application.OnDocumentBeforeSave(this)) return; if (Path.Length > 0) File.WriteAllText(FullName, Main.TextOf(0, Main.Length)); Saved = true; }
     }
 
     public class Documents : IEnumerable
@@ -166,6 +166,7 @@ namespace Microsoft.Office.Interop.Word
             var doc = new Document(application, "Document" + ++application.DocumentCounter);
             Items.Add(doc);
             application.Activate(doc);
+            application.OnNewDocument(doc);
             return doc;
         }
         public IEnumerator GetEnumerator() => Items.GetEnumerator();

@@ -234,7 +234,7 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public bool InRange(Range Range) => Range != null && Range.Story == Story && Start >= Range.Start && End <= Range.End;
-        public void Select() { if (Application != null) Application.SelectedRange = Duplicate; }
+        public void Select() { if (Application != null) { Application.SelectedRange = Duplicate; Application.OnWindowSelectionChange(); } }
     }
 
     /// <summary>Text with its formatting, as Copy and FormattedText carry it.</summary>

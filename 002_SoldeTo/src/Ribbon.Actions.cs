@@ -1,0 +1,79 @@
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Word;
+
+namespace SoldeTo
+{
+    /// <summary>
+    /// The ribbon XML's onAction callbacks, handing each control to its handler.
+    /// </summary>
+    public partial class Ribbon
+    {
+        /// <summary>Block indent added or removed on both sides: half an inch.</summary>
+        private const float BLOCK_INDENT = 36f;
+
+        public void OnParagraphButtonClick(IRibbonControl control) => BtnNormal_Click(control);
+
+        public void OnIndentButtonClick(IRibbonControl control) => AddIndentButton_Click(control);
+
+        public void OnCharacterButtonClick(IRibbonControl control) => AddCharacterButton_Click(control);
+
+        /// <summary>
+        /// onAction of the static style-tool buttons; the dynamic menus' buttons have their own.
+        /// </summary>
+        public void OnAction(IRibbonControl control)
+        {
+            if (ThisAddIn.Instance == null || !ThisAddIn.Instance.startupCompleted)
+            {
+                return;
+            }
+            switch (control.Id)
+            {
+                case "BtnNormalParagraph":
+                    BtnNormal_Click(control);
+                    break;
+                case "BtnNoIndent":
+                    AddIndentButton_Click(control);
+                    break;
+                case "BtnToggleBlockIndent":
+                case "BtnKeepTogether":
+                case "Toggle_Alignment":
+                case "BtnToggleAlignment":
+                case "BtnMakeSelectionParagraph":
+                case "BtnQuotationMarks":
+                    Btn_Click(control);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Indents the paragraphs of the range on both sides, or takes the block indent away when
+        /// the first one already has it.
+        /// </summary>
+        private void ToggleBlockIndent(Range range)
+        {
+            ParagraphFormat format = range.ParagraphFormat;
+            float indent = range.Paragraphs.First.Format.LeftIndent == BLOCK_INDENT && range.Paragraphs.First.Format.RightIndent == BLOCK_INDENT ? 0f : BLOCK_INDENT;
+            format.LeftIndent = indent;
+            format.RightIndent = indent;
+        }
+
+        /// <summary>
+        /// Splits the selected text off into a paragraph of its own.
+        /// </summary>
+        private void MakeSelectionParagraph(Range range)
+        {
+            Range end = range.Duplicate;
+            end.Collapse(WdCollapseDirection.wdCollapseEnd);
+            if (end.End < end.Paragraphs.First.Range.End - 1)
+            {
+                end.InsertParagraphAfter();
+            }
+            Range start = range.Duplicate;
+            start.Collapse(WdCollapseDirection.wdCollapseStart);
+            if (start.Start > start.Paragraphs.First.Range.Start)
+            {
+                start.InsertParagraphBefore();
+            }
+        }
+    }
+}
