@@ -55,6 +55,17 @@ namespace SoldeTo.Common
             }
         }
 
+        /// <summary>
+        /// The Microsoft Graph address the add-in calls (appSettings GraphApiUrl).
+        /// </summary>
+        public static string GraphApiUrl
+        {
+            get
+            {
+                return ConfigurationManager.AppSettings["GraphApiUrl"] ?? "https://graph.microsoft.com/v1.0/";
+            }
+        }
+
         public static string ContactUrl
         {
             get

@@ -2,14 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Threading;
+using GraphApi;
 using Microsoft.Office.Interop.Word;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using SoldeTo;
 using SoldeTo.Common.DTOs;
 using SoldeTo.Common.OfflineMode;
 using SoldeTo.DataSource;
 using SoldeTo.Util;
+using SoldeTo.Common.Models;
+using SoldeTo.Contacts;
+using SoldeTo.DiaryDate;
+using SoldeTo.GraphAPI;
 using Xunit;
 
 namespace AddIn.Tests
@@ -123,6 +131,87 @@ namespace AddIn.Tests
             Assert.Null(source.LoadMatters("Jones"));
             Assert.Null(((MySQLConnector)source).GetData("MatterMaster", "MM_Key = 101", "MM_MatterName"));
             Assert.Equal("typed", source.GetValues(new Matter { Id = "101" }, new PaneDTO { FileNumber = "typed" }).PaneDTO.FileNumber);
+        }
+
+        private const string GraphUrl = "http://127.0.0.1:47651/v1.0/";
+
+        /// <summary>The token a sign-in would have stored, valid for every permission the add-in asks.</summary>
+        private static void SignedInWith(string token)
+        {
+            GraphAPIAuthenticator.VELVIREN_FOLDER = Path.Combine(Path.GetTempPath(), "addin-graph-" + Guid.NewGuid()) + Path.DirectorySeparatorChar;
+            new GraphAPIAuthenticator().StoreTokens(new Tokens
+            {
+                OAuthResponse = new OAuthResponse { access_token = token },
+                Permissions = new List<string> { "offline_access", "contacts.read", "user.readbasic.all", "contacts.read.shared", "tasks.readwrite", "calendars.readwrite" },
+                AccessTokenExpiration = DateTime.UtcNow.AddHours(1),
+                RefreshTokenExpiration = DateTime.UtcNow.AddDays(14)
+            });
+        }
+
+        private static JToken Graph(string path, object posted = null)
+        {
+            using (var client = new WebClient())
+            {
+                client.Headers["Authorization"] = "Bearer graph-token";
+                client.Headers["Content-Type"] = "application/json";
+                return JToken.Parse(posted == null ? client.DownloadString(GraphUrl + path) : client.UploadString(GraphUrl + path, JsonConvert.SerializeObject(posted)));
+            }
+        }
+
+        [Fact]
+        public void Graph_contacts_are_listed_for_the_picker()
+        {
+            using (new GraphApiServer(GraphUrl, "graph-token"))
+            {
+                SignedInWith("graph-token");
+                Graph("me/contacts", new { givenName = "Anna", surname = "Smith", displayName = "Anna Smith", companyName = "Smith Ltd", jobTitle = "CEO", businessPhones = new[] { "555-0101" } });
+                Graph("me/contacts", new { givenName = "Carl", surname = "Jones", displayName = "Carl Jones", companyName = "Jones Ltd" });
+                var folder = (string)Graph("me/contactFolders", new { displayName = "Clients" })["id"];
+                Graph("me/contactFolders/" + folder + "/contacts", new { givenName = "Ben", surname = "Smithers", displayName = "Ben Smithers" });
+
+                var source = new GraphAPIContactSource();
+                var found = source.GetContacts("Smith", CancellationToken.None);
+
+                Assert.Equal(new[] { "Anna Smith", "Ben Smithers" }, found.Select(c => c.FullName).OrderBy(n => n));
+                Assert.Equal(new[] { "", "/contactfolders/" + folder }, found.OrderBy(c => c.FullName).Select(c => c.StoreId));
+                Assert.Equal(new[] { "Carl Jones" }, source.GetContacts("Jones, Carl", CancellationToken.None).Select(c => c.FullName));
+            }
+        }
+
+        [Fact]
+        public void Graph_diary_date_creates_the_follow_up_event_and_task()
+        {
+            using (new GraphApiServer(GraphUrl, "graph-token"))
+            {
+                SignedInWith("graph-token");
+                var letter = new PaneDTO { ReLine = "Smith v. Jones", FileNumber = "2024-101", Date = new DateTime(2026, 3, 2),
+                    AddedRecipients = new List<SelectedContact> { new SelectedContact { FirstName = "Carl", LastName = "Jones" } } };
+
+                var creator = new GraphAPIDiaryDateCreator();
+                creator.CreateAppointment(letter, new DateTime(2026, 3, 16));
+                creator.CreateTask(letter, new DateTime(2026, 3, 16));
+
+                var appointment = Graph("me/events")["value"].Single();
+                var task = Graph("me/todo/lists/Tasks/tasks")["value"].Single();
+                Assert.Equal("Smith v. Jones, Our File #: 2024-101", (string)appointment["subject"]);
+                Assert.Equal((string)appointment["subject"], (string)task["title"]);
+                Assert.Equal(new DateTime(2026, 3, 17), (DateTime)appointment["end"]["dateTime"]);
+                Assert.EndsWith("\r\nOur File Number: 2024-101\r\nAddressed to: Carl Jones", (string)task["body"]["content"]);
+            }
+        }
+
+        [Fact]
+        public void Graph_without_a_valid_token_or_service_lists_nothing_and_posts_nothing()
+        {
+            using (var graph = new GraphApiServer(GraphUrl, "graph-token"))
+            {
+                SignedInWith("expired-elsewhere");
+                Assert.Empty(new GraphAPIContactSource().GetContacts("Smith", CancellationToken.None));
+                new GraphAPIDiaryDateCreator().CreateTask(new PaneDTO { ReLine = "A" }, DateTime.Today);
+                Assert.Empty(Graph("me/todo/lists/Tasks/tasks")["value"]);
+            }
+            SignedInWith("graph-token");
+            Assert.Empty(new GraphAPIContactSource().GetContacts("Smith", CancellationToken.None));
         }
     }
 }

@@ -21,7 +21,7 @@ namespace SoldeTo.Contacts
 {
 	public class GraphAPIContactSource: IContactSource
     {
-        private const string MicrosoftGraphApiUrl = "https://graph.microsoft.com/v1.0/";
+        private static string MicrosoftGraphApiUrl => GraphAPIAuthenticator.GraphAPI_BASE_URL;
 
         private string accessToken;
 

@@ -43,7 +43,7 @@ namespace SoldeTo.GraphAPI
         public static string VELVIREN_FOLDER = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\Velviren\\";
 
         public const string GraphAPI_LOGIN_BASE_URL = "https://login.microsoftonline.com/";
-        public const string GraphAPI_BASE_URL = "https://graph.microsoft.com/v1.0/";
+        public static string GraphAPI_BASE_URL => ConfigSettings.GraphApiUrl;
 
         public static Dispatcher MainThreadDispatcher { get; set; }
 

@@ -1247,5 +1247,9 @@ namespace SoldeTo.Common.Language
         /// unique among the keys here.
         /// </summary>
         public const int TableOfContentsNoTableOfContents = 0x00000468;
+        // The diary-date texts, under the names the Graph diary date uses.
+        public const int FollowUpOnLetter = StringsSwitch.Common_DiaryDate_FollowLetter;
+        public const int OurFileNumber = StringsSwitch.Common_DiaryDate_OFileNumber;
+        public const int AddressedTo = StringsSwitch.Common_DiaryDate_AddressedTo;
     }
 }

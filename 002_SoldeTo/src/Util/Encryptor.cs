@@ -1,0 +1,23 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace SoldeTo.Util
+{
+    /// <summary>
+    /// Encrypts text for the current user only (the system's data protection), as base64, for
+    /// secrets kept in files such as the Microsoft sign-in tokens.
+    /// </summary>
+    public static class Encryptor
+    {
+        public static string Encrypt(string text)
+        {
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(text), null, DataProtectionScope.CurrentUser));
+        }
+
+        public static string Decrypt(string encrypted)
+        {
+            return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(encrypted), null, DataProtectionScope.CurrentUser));
+        }
+    }
+}
