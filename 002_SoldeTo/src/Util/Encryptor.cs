@@ -5,8 +5,7 @@ using System.Text;
 namespace SoldeTo.Util
 {
     /// <summary>
-    /// Encrypts text for the current user only (the system's data protection), as base64, for
-    /// secrets kept in files such as the Microsoft sign-in tokens.
+    /// Protects text kept on disk (sign-in tokens) for the current Windows user only.
     /// </summary>
     public static class Encryptor
     {
