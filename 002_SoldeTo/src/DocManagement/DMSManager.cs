@@ -16,7 +16,7 @@ namespace SoldeTo.DocManagement
             {
                 if (!dmsToolsInitialised)
                 {
-                    if (ThisAddIn.UsedDMS == DocumentManagementSystem.IManage)
+                    if (ThisAddIn.UsedDMS == DocumentManagementSystem.iManage)
                     {
                         dmsTools = new IManageTools();
                     }

@@ -41,7 +41,7 @@ namespace SoldeTo.TaskPaneControls.WordDa.AnswersLoadSave
                 {
                     case DocumentManagementSystem.NetDocuments:
                         return new NetDocumentsLoadSave();
-                    case DocumentManagementSystem.OpenTextEDocs:
+                    case DocumentManagementSystem.OpenText:
                         return new OpenTextEDocsLoadSave();
                     case DocumentManagementSystem.iManage:
                         return new IMangeLoadSave();
