@@ -5,6 +5,7 @@ using LordeTro.RemoteConnector;
 using LordeTro.RemoteConnectorV2;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Tools;
+using SoldeTo.Common;
 using SoldeTo.Util;
 
 namespace SoldeTo
@@ -25,6 +26,14 @@ namespace SoldeTo
 
         /// <summary>Full names of the open documents that came from the document-management system.</summary>
         public static HashSet<string> DMSDocumentsFullNames { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>The firm's document-management system ("DocumentManagementSystem" setting, General), read at start-up.</summary>
+        public static DocumentManagementSystem UsedDMS { get; set; }
+
+        /// <summary>Set while the firm's MultiPrint settings are being saved, so they do not overwrite the user's.</summary>
+        public static bool DoNotOverWriteMPSettings { get; set; }
+
+        public IMultiPrintSettings MPSettings { get; set; }
 
         public string currentSelectedListTemplateName;
 
@@ -72,6 +81,7 @@ namespace SoldeTo
         {
             Connector = WordLXRemoteConnector.CreateInstance();
             ConnectorV2 = LordeTroRemoteConnectorV2.CreateInstance();
+            UsedDMS = (DocumentManagementSystem)SettingsManager.GetSettingAsInt("DocumentManagementSystem", "General");
             Application.NewDocument += Application_NewDocument;
             Application.WindowActivate += Application_WindowActivate;
             Application.WindowSelectionChange += Application_WindowSelectionChange;

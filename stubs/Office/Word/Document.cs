@@ -150,7 +150,7 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public void Save() { if (!Application.OnDocumentBeforeSave(this)) return; if (Path.Length > 0) File.WriteAllText(FullName, Main.TextOf(0, Main.Length)); Saved = true; }
+        public void Save() { if (Path.Length > 0) File.WriteAllText(FullName, Main.TextOf(0, Main.Length)); Saved = true; }
     }
 
     public class Documents : IEnumerable
