@@ -28,15 +28,8 @@ namespace SoldeTo
             }
             switch (control.Id)
             {
-                case "BtnNormalParagraph":
-                    BtnNormal_Click(control);
-                    break;
-                case "BtnNoIndent":
-                    AddIndentButton_Click(control);
-                    break;
                 case "BtnToggleBlockIndent":
                 case "BtnKeepTogether":
-                case "Toggle_Alignment":
                 case "BtnToggleAlignment":
                 case "BtnMakeSelectionParagraph":
                 case "BtnQuotationMarks":

@@ -57,7 +57,7 @@ namespace AddIn.Tests
             var unlabelled = controls.Where(c => string.IsNullOrWhiteSpace(addIn.Ribbon.GetLabel(c))).Select(c => c.Id).ToList();
             addIn.startupCompleted = false;
 
-            Assert.Equal(132, controls.Count);
+            Assert.Equal(130, controls.Count);
             Assert.Empty(unlabelled);
             Assert.False(addIn.Ribbon.GetVisible(controls[0]));
         }
