@@ -166,6 +166,7 @@ namespace Microsoft.Office.Interop.Word
             var doc = new Document(application, "Document" + ++application.DocumentCounter);
             Items.Add(doc);
             application.Activate(doc);
+            application.OnNewDocument(doc);
             return doc;
         }
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
