@@ -192,9 +192,10 @@ namespace SoldeTo
             return ReadWebApi<string>("DownloadCoverPageTemplateAsXml", "languageId", Language(language));
         }
 
-        public static string GetMultiPartyAgreementCoverPage(MsoLanguageID language)
+        public static byte[] GetMultiPartyAgreementCoverPage(MsoLanguageID language)
         {
-            return ReadWebApi<string>("DownloadMultiPartyAgreementCoverPageAsXml", "languageId", Language(language));
+            var xml = ReadWebApi<string>("DownloadMultiPartyAgreementCoverPageAsXml", "languageId", Language(language));
+            return xml == null ? null : System.Text.Encoding.UTF8.GetBytes(xml);
         }
 
         public static string GetCustomTopDraftDateStamp(MsoLanguageID language)

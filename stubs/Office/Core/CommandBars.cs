@@ -10,7 +10,7 @@ namespace Microsoft.Office.Core
 {
     public enum MsoControlType { msoControlButton = 1 }
 
-    public class CommandBars : IEnumerable
+    public partial class CommandBars : IEnumerable
     {
         private readonly Action<int> run;
         private readonly List<CommandBar> items = new List<CommandBar>();

@@ -10,14 +10,14 @@ namespace Microsoft.Office.Core
 {
     public enum MsoDocProperties { msoPropertyTypeNumber = 1, msoPropertyTypeBoolean = 2, msoPropertyTypeDate = 3, msoPropertyTypeString = 4, msoPropertyTypeFloat = 5 }
 
-    public class DocumentProperties : IEnumerable
+    public partial class DocumentProperties : IEnumerable
     {
         private readonly List<DocumentProperty> items = new List<DocumentProperty>();
         public int Count => items.Count;
 
         public DocumentProperty this[object Index] => Index is string name
             ? items.FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("Value does not fall within the expected range.")
-            : items[Convert.ToInt32(Index) - 1];
+            : Index is Enum builtIn ? this[BuiltInName(builtIn)] : items[Convert.ToInt32(Index) - 1];
 
         public DocumentProperty Add(string Name, bool LinkToContent, object Type = null, object Value = null, object LinkSource = null)
         {
@@ -36,7 +36,7 @@ namespace Microsoft.Office.Core
         private readonly DocumentProperties owner;
         internal DocumentProperty(DocumentProperties owner, string name) { this.owner = owner; Name = name; }
         public string Name { get; }
-        public object Value { get; set; }
+        public dynamic Value { get; set; }
         public MsoDocProperties Type { get; set; }
         public bool LinkToContent { get; set; }
         public string LinkSource { get; set; }

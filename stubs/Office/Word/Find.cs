@@ -17,7 +17,7 @@ namespace Microsoft.Office.Interop.Word
         public Find Find => find ?? (find = new Find(this));
     }
 
-    public class Find
+    public partial class Find
     {
         private readonly Range range;
         internal Find(Range range) { this.range = range; Replacement = new Replacement(); }
@@ -51,6 +51,7 @@ namespace Microsoft.Office.Interop.Word
             if (Opt.Given(ReplaceWith)) Replacement.Text = ReplaceWith.ToString();
             var replace = Opt.Given(Replace) ? (WdReplace)Convert.ToInt32(Replace) : WdReplace.wdReplaceNone;
 
+            if (this.Format && findStyle != null && string.IsNullOrEmpty(Text)) return ReplaceStyle(replace);
             var story = range.Story;
             int start = range.Start, end = range.End;
             bool whole = start == end;
@@ -140,7 +141,7 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    public class Replacement
+    public partial class Replacement
     {
         public string Text { get; set; } = "";
         public void ClearFormatting() { }

@@ -35,7 +35,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() { for (int i = 1; i <= Count; i++) yield return this[i]; }
     }
 
-    public class Paragraph : StyleHolder
+    public partial class Paragraph : StyleHolder
     {
         private readonly Range range;
         internal Paragraph(Story story, int start, int end) { range = new Range(story, start, end); }

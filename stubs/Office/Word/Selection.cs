@@ -7,7 +7,7 @@ namespace Microsoft.Office.Interop.Word
         public Selection Selection => ActiveDocument == null ? null : new Selection(this);
     }
 
-    public class Selection
+    public partial class Selection
     {
         private readonly Application application;
         internal Selection(Application application) { this.application = application; }

@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using SoldeTo.Util;
+using Style = Microsoft.Office.Interop.Word.Style;
 
 namespace SoldeTo.Windows.RunInHeading
 {
