@@ -29,7 +29,7 @@ namespace SoldeTo.Common
         /// The line holding the range: from the break before it to the break after it, breaks not
         /// included.
         /// </summary>
-        public static Range GetLineOfRange(Range range)
+        public static Range GetLineOfRange(this Range range)
         {
             var line = range.Duplicate;
             line.MoveStartUntil("\v\r\a\f", WdConstants.wdBackward);

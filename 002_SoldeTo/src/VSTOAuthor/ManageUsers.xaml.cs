@@ -28,6 +28,7 @@ namespace SoldeTo.VSTOAuthor
         public List<ACompanyDTO> aCompanies;
         public List<AuthorAddressDTO> officeLocations;
         public List<UserAssignedRole> assignedRoles;
+        public List<MLanguage> multiLanguages;
 
         /// <summary>
         /// Cached across all instances. The separate flag lets a null result from the service count

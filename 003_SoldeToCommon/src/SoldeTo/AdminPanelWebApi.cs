@@ -116,7 +116,7 @@ namespace SoldeTo
             return Get<List<AuthorAddressDTO>>("GetAuthorLocations", WithAuthKey(new WSParameter("authorId", authorId.ToString())));
         }
 
-        public static AuthorAddressDTO GetAddress(int locationId, MsoLanguageID languageId)
+        public static AuthorAddressDTO GetAddress(int? locationId, MsoLanguageID languageId)
         {
             return Get<AuthorAddressDTO>("GetAddress", WithAuthKey(new WSParameter("id", locationId.ToString()), new WSParameter("languageId", ((int)languageId).ToString())));
         }

@@ -164,6 +164,7 @@ namespace Microsoft.Office.Interop.Word
         public Document Add(object Template = null, object NewTemplate = null, object DocumentType = null, object Visible = null)
         {
             var doc = new Document(application, "Document" + ++application.DocumentCounter);
+            if (Template is string path && File.Exists(path)) doc.LoadText(path);
             Items.Add(doc);
             application.Activate(doc);
             return doc;

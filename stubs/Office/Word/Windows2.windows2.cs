@@ -99,8 +99,24 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    public partial class Document
+    public enum WdNewDocumentType { wdNewBlankDocument = 0, wdNewWebPage = 1, wdNewEmailMessage = 2, wdNewFrameset = 3, wdNewXMLDocument = 4 }
+
+    /// <summary>A copy of the document is written and read back as its text, as Save does.</summary>
+    public partial class Document : System.Runtime.InteropServices.ComTypes.IPersistFile
     {
+        internal void LoadText(string path)
+        {
+            var text = System.IO.File.ReadAllText(path);
+            Range(0, Main.Length - 1).Text = text.EndsWith("\r") ? text.Substring(0, text.Length - 1) : text;
+        }
+
+        public void GetClassID(out Guid pClassID) => pClassID = Guid.Empty;
+        public int IsDirty() => Saved ? 1 : 0;
+        public void Load(string pszFileName, int dwMode) => LoadText(pszFileName);
+        public void Save(string pszFileName, bool fRemember) => System.IO.File.WriteAllText(pszFileName, Main.TextOf(0, Main.Length));
+        public void SaveCompleted(string pszFileName) { }
+        public void GetCurFile(out string ppszFileName) => ppszFileName = FullName;
+
         public int CompatibilityMode { get; private set; } = (int)WdCompatibilityMode.wdWord2013;
         public int SaveFormat { get; private set; } = (int)WdSaveFormat.wdFormatXMLDocument;
         public void Convert() => CompatibilityMode = (int)WdCompatibilityMode.wdCurrent;
