@@ -150,7 +150,7 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public void Save() { if (Path.Length > 0) File.WriteAllText(FullName, Main.TextOf(0, Main.Length)); Saved = true; }
+        public void Save() { if (!Application.OnDocumentBeforeSave(this)) return; if (Path.Length > 0) File.WriteAllText(FullName, Main.TextOf(0, Main.Length)); Saved = true; }
     }
 
     public class Documents : IEnumerable
@@ -167,6 +167,7 @@ namespace Microsoft.Office.Interop.Word
             if (Template is string path && File.Exists(path)) doc.LoadText(path);
             Items.Add(doc);
             application.Activate(doc);
+            application.OnNewDocument(doc);
             return doc;
         }
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
