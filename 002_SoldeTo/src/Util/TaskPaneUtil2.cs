@@ -1,5 +1,4 @@
 using SoldeTo.Common;
-using SoldeTo.Ribbon;
 using SoldeTo.TaskPaneControls;
 using SoldeTo.TaskPaneControls.WordDa;
 using Microsoft.Office.Interop.Word;
