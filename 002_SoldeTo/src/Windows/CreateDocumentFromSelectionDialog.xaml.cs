@@ -102,7 +102,7 @@ namespace SoldeTo.Windows
 
             if (checkBoxSaveDocument.IsChecked == true)
             {
-                Utils.DoSave(document);
+                SoldeTo.Common.General.DocumentUtils.DoSave(document);
             }
         }
 

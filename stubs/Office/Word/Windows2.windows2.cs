@@ -63,6 +63,19 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
+    public enum WdPasteDataType { wdPasteOLEObject = 0, wdPasteRTF = 1, wdPasteText = 2, wdPasteMetafilePicture = 3, wdPasteBitmap = 4, wdPasteHTML = 10 }
+
+    public partial class Range
+    {
+        /// <summary>Pastes the clipboard; as text (wdPasteText) it takes the range's own formatting.</summary>
+        public void PasteSpecial(object IconIndex = null, object Link = null, object Placement = null, object DisplayAsIcon = null, object DataType = null, object IconFileName = null, object IconLabel = null)
+        {
+            if (!(Opt.Given(DataType) && System.Convert.ToInt32(DataType) == (int)WdPasteDataType.wdPasteText)) { Paste(); return; }
+            var snap = Application?.Clipboard ?? throw new System.Runtime.InteropServices.COMException("The clipboard is empty.");
+            Text = string.Concat(snap.Text.Where(c => !Story.IsMark(c)));
+        }
+    }
+
     public partial class Window
     {
         public Selection Selection => Document.Application.Selection;
@@ -104,6 +117,8 @@ namespace Microsoft.Office.Interop.Word
     /// <summary>A copy of the document is written and read back as its text, as Save does.</summary>
     public partial class Document : System.Runtime.InteropServices.ComTypes.IPersistFile
     {
+        public void Activate() => Application.Activate(this);
+
         internal void LoadText(string path)
         {
             var text = System.IO.File.ReadAllText(path);
