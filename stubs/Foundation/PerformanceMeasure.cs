@@ -121,6 +121,8 @@ namespace Interface.Foundation.Common.PerformanceMeasure
         }
     }
 
+    /// <summary>Serializable: the PerformanceStatistics page keeps a list of these in its view state.</summary>
+    [Serializable]
     public class PerformanceStatistic
     {
         public Layer Layer { get; internal set; }

@@ -15,26 +15,32 @@ using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authentication;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit;
 using ZalsaRen.InterAction.API.Transport.Responses;
 
+// Mono's configuration reading is not safe while hosts are built in parallel fixtures.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Server.Tests
 {
-    /// <summary>The nine services as examples/WebServerHost opens them, on a free loopback port.</summary>
+    /// <summary>The nine services and the status pages as examples/WebServerHost serves them, on a free loopback port.</summary>
     public sealed class HostFixture : IDisposable
     {
         public readonly List<ServiceHost> Hosts;
+        public readonly HttpListener Pages;
         public readonly string BaseAddress;
 
         public HostFixture()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            BaseAddress = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+            BaseAddress = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/IAServer/";
             listener.Stop();
             Hosts = WebServerHost.Program.Start(BaseAddress, text => { });
+            Pages = WebServerHost.Program.ServePages(BaseAddress);
         }
 
         public void Dispose()
         {
             Hosts.ForEach(host => host.Close());
+            Pages.Stop();
         }
     }
 
@@ -186,6 +192,18 @@ namespace Server.Tests
             Assert.Contains("<a href=\"IAServer/help\">IAServer</a>", service.Item2);
             Assert.Contains("<h3>GetBindingConfiguration</h3>", operation.Item2);
             Assert.Contains("<td>/IAServer/BindingConfiguration</td>", operation.Item2);
+        }
+
+        [Fact]
+        public void StatusPagesRunThroughAspNet()
+        {
+            var status = Send("GET", "SystemStatus.aspx");
+
+            Assert.Equal(HttpStatusCode.OK, status.Item1);
+            Assert.Contains("Authentication method:</td><td class=\"configValue\">INTERACTIONHMAC", status.Item2);
+            Assert.Contains("WCF service status:</td><td class=\"configValue\">OK", status.Item2);
+            Assert.Contains("<form method=\"post\" action=\"PerformanceLogs.aspx\"", Send("GET", "PerformanceLogs.aspx").Item2);
+            Assert.Contains("<form method=\"post\" action=\"PerformanceStatistics.aspx\"", Send("GET", "PerformanceStatistics.aspx").Item2);
         }
     }
 }
