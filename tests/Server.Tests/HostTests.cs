@@ -166,10 +166,22 @@ namespace Server.Tests
             Assert.False(string.IsNullOrEmpty(login.SessionToken));
 
             var proxyFor = Read<GetProxyForResponse>(Send("GET", service + "/IAServer/User/ProxyFor/1002", null, SignedBy("GET", "/iaserver/user/proxyfor/1002", "jsmith", "Welcome1", DateTime.Now)));
-            Assert.Equal("mjones", proxyFor.ProxyForAccountName);
+            Assert.Equal("Mary", proxyFor.ProxyForFirstName);
 
             var close = Send("GET", service + "/CloseSession?sessionToken=" + login.SessionToken, null, SignedBy("GET", "/closesession?sessiontoken=" + login.SessionToken, "jsmith", "Welcome1", DateTime.Now));
             Assert.Equal(HttpStatusCode.OK, close.Item1);
+        }
+
+        [Fact]
+        public void ProxyActsForTheUserItMayActFor()
+        {
+            const string service = "Authentication/ConnectionService.svc";
+            Action<WebHeaderCollection> signed = SignedBy("PUT", "/iaserver/iaauthenticate", "jsmith", "Welcome1", DateTime.Now);
+            var actingFor = Read<AuthenticateSessionResponse>(Send("PUT", service + "/IAServer/IAAuthenticate", "{\"accountName\":\"mjones\"}", h => { signed(h); h["x-ln-proxyfor-userid"] = "1002"; }));
+            var proxies = Send("POST", service + "/IAServer/User/Proxy/search", "{\"proxyForSearchCriteria\":{\"UserId\":\"1002\",\"ProxyUse\":\"IsAProxyFor\"}}", SignedBy("POST", "/iaserver/user/proxy/search", "jsmith", "Welcome1", DateTime.Now));
+
+            Assert.Equal("Jones", actingFor.LastName);
+            Assert.Contains("\"TotalCount\":1,\"Users\":[{\"AccountName\":\"jsmith\"", proxies.Item2);
         }
 
         [Fact]
