@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Microsoft.Office.Tools
 {
-    public class CustomTaskPane : IDisposable
+    public partial class CustomTaskPane : IDisposable
     {
         internal CustomTaskPane(UserControl control, string title, object window)
         {
