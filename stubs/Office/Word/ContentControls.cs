@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class ContentControls : IEnumerable
+    public partial class ContentControls : IEnumerable
     {
         private readonly Range range;
         internal ContentControls(Range range) { this.range = range; }

@@ -91,6 +91,7 @@ namespace Microsoft.Office.Interop.Word
             if (Chars.Length > 0 && Chars[Chars.Length - 1] == '\r' && e == Chars.Length) { e--; s = Math.Min(s, e); }
             Props template = (s > 0 ? Fmt[s - 1] : (Fmt.Count > 0 ? Fmt[0] : new Props()));
             if (s < e) template = Fmt[s];
+            Doc?.RecordEdit(this, s, Chars.ToString(s, e - s), Fmt.GetRange(s, e - s), text.Length);
             Chars.Remove(s, e - s); Fmt.RemoveRange(s, e - s);
             Chars.Insert(s, text);
             var nf = new List<Props>();

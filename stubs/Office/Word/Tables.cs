@@ -165,7 +165,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
-    public class Cell
+    public partial class Cell
     {
         private readonly Table table; private readonly Span span;
         internal Cell(Table table, Story story, int start, int mark, int row, int column) { this.table = table; span = new Span(story, start, mark + 1); RowIndex = row; ColumnIndex = column; }
