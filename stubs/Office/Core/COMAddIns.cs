@@ -9,7 +9,7 @@ using Microsoft.Win32;
 
 namespace Microsoft.Office.Core
 {
-    public class COMAddIns : IEnumerable
+    public partial class COMAddIns : IEnumerable
     {
         private const string AddinsKey = @"Software\Microsoft\Office\Word\Addins";
         private readonly List<COMAddIn> items = new List<COMAddIn>();

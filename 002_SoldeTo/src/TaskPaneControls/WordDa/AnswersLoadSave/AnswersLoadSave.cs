@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using SoldeTo.Common;
+using SoldeTo.Util;
 using Newtonsoft.Json;
 
 namespace SoldeTo.TaskPaneControls.WordDa.AnswersLoadSave

@@ -1,3 +1,4 @@
+using SoldeTo.Util;
 using SoldeTo.Windows.WordDa;
 using Newtonsoft.Json;
 using System;
