@@ -185,6 +185,16 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void ProjectTypeSearchReadsEveryWrappedParameter()
+        {
+            var response = Send("POST", "ProjectService.svc/ProjectType/search", "{\"projectTypeSearchCriteria\":{\"Id\":\"5101\"},\"projectTypeReturnOptions\":{}}",
+                SignedBy("POST", "/projecttype/search", "jsmith", "Welcome1", DateTime.Now));
+
+            var types = Read<FindProjectTypesResponse>(response);
+            Assert.Equal("Litigation", Assert.Single(types.ProjectTypes).Name);
+        }
+
+        [Fact]
         public void SignInRefusesWrongPasswordBadSignatureAndOldTimestamp()
         {
             const string path = "Authentication/ConnectionService.svc/IAServer/IAAuthenticate";

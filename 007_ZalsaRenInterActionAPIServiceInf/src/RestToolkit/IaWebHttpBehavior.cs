@@ -45,6 +45,11 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
         protected override IDispatchMessageFormatter GetRequestDispatchFormatter(OperationDescription operationDescription, ServiceEndpoint endpoint)
         {
             IDispatchMessageFormatter formatter = base.GetRequestDispatchFormatter(operationDescription, endpoint);
+            var invoke = operationDescription.Behaviors.Find<WebInvokeAttribute>();
+            if (invoke != null && (invoke.BodyStyle == WebMessageBodyStyle.WrappedRequest || invoke.BodyStyle == WebMessageBodyStyle.Wrapped))
+            {
+                formatter = new WrappedRequestFormatter(operationDescription, new UriTemplate(invoke.UriTemplate ?? operationDescription.Name), endpoint.ListenUri, GetQueryStringConverter(operationDescription));
+            }
             IDispatchMessageFormatter getFormatter = GetIaWebInvoke(operationDescription) != null ? new QueryFormatter(operationDescription) : formatter;
             return new DeferredFaultFormatter(new IaDispatchMessageFormatter(formatter, getFormatter));
         }
@@ -122,6 +127,66 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
                     parameters[part.Index] = m_Converter.CanConvert(part.Type)
                         ? m_Converter.ConvertStringToValue(value, part.Type)
                         : new DataContractJsonSerializer(part.Type).ReadObject(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(value)));
+                }
+            }
+
+            public Message SerializeReply(MessageVersion messageVersion, object[] parameters, object result)
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        /// <summary>
+        /// Reads the URI template variables and each part of a wrapped body, as JSON or as the XML
+        /// MonoWrappedRequestClientFormatter writes (Mono's own formatter reads one part only).
+        /// </summary>
+        private class WrappedRequestFormatter : IDispatchMessageFormatter
+        {
+            private readonly OperationDescription m_Operation;
+            private readonly UriTemplate m_Template;
+            private readonly Uri m_BaseAddress;
+            private readonly QueryStringConverter m_Converter;
+
+            public WrappedRequestFormatter(OperationDescription operation, UriTemplate template, Uri baseAddress, QueryStringConverter converter)
+            {
+                m_Operation = operation;
+                m_Template = template;
+                m_BaseAddress = baseAddress;
+                m_Converter = converter;
+            }
+
+            public void DeserializeRequest(Message message, object[] parameters)
+            {
+                MessagePartDescriptionCollection parts = m_Operation.Messages[0].Body.Parts;
+                UriTemplateMatch match = m_Template.Match(m_BaseAddress, message.Headers.To);
+                foreach (MessagePartDescription part in parts)
+                {
+                    string value = match?.BoundVariables[part.Name];
+                    if (value != null)
+                    {
+                        parameters[part.Index] = m_Converter.ConvertStringToValue(value, part.Type);
+                    }
+                }
+                if (message.IsEmpty)
+                {
+                    return;
+                }
+                object format;
+                bool json = message.Properties.TryGetValue(WebBodyFormatMessageProperty.Name, out format) && ((WebBodyFormatMessageProperty)format).Format == WebContentFormat.Json;
+                using (XmlDictionaryReader reader = message.GetReaderAtBodyContents())
+                {
+                    reader.ReadStartElement();
+                    while (reader.IsStartElement())
+                    {
+                        MessagePartDescription part = System.Linq.Enumerable.FirstOrDefault(parts, p => p.Name == reader.LocalName);
+                        if (part == null)
+                        {
+                            reader.Skip();
+                            continue;
+                        }
+                        parameters[part.Index] = json ? new DataContractJsonSerializer(part.Type, part.Name).ReadObject(reader)
+                            : new System.Runtime.Serialization.DataContractSerializer(part.Type, part.Name, m_Operation.DeclaringContract.Namespace).ReadObject(reader);
+                    }
                 }
             }
 
