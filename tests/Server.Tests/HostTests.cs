@@ -195,6 +195,15 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void GetFormWithPathVariablesOnlyReadsThePath()
+        {
+            var response = Send("GET", "ProjectService.svc/Project/999", null, SignedBy("GET", "/project/999", "jsmith", "Welcome1", DateTime.Now));
+
+            Assert.Equal(HttpStatusCode.NotFound, response.Item1);
+            Assert.Contains("999", response.Item2);
+        }
+
+        [Fact]
         public void SignInRefusesWrongPasswordBadSignatureAndOldTimestamp()
         {
             const string path = "Authentication/ConnectionService.svc/IAServer/IAAuthenticate";

@@ -50,7 +50,7 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
             {
                 formatter = new WrappedRequestFormatter(operationDescription, new UriTemplate(invoke.UriTemplate ?? operationDescription.Name), endpoint.ListenUri, GetQueryStringConverter(operationDescription));
             }
-            IDispatchMessageFormatter getFormatter = GetIaWebInvoke(operationDescription) != null ? new QueryFormatter(operationDescription) : formatter;
+            IDispatchMessageFormatter getFormatter = GetIaWebInvoke(operationDescription) != null ? new QueryFormatter(operationDescription, formatter) : formatter;
             return new DeferredFaultFormatter(new IaDispatchMessageFormatter(formatter, getFormatter));
         }
 
@@ -108,15 +108,24 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
         {
             private readonly OperationDescription m_Operation;
             private readonly QueryStringConverter m_Converter = new QueryStringConverter();
+            private readonly IDispatchMessageFormatter m_Fallback;
 
-            public QueryFormatter(OperationDescription operation)
+            public QueryFormatter(OperationDescription operation, IDispatchMessageFormatter fallback)
             {
                 m_Operation = operation;
+                m_Fallback = fallback;
             }
 
             public void DeserializeRequest(Message message, object[] parameters)
             {
-                var match = (UriTemplateMatch)message.Properties[UriTemplateMatchResultsKey];
+                object matched;
+                if (!message.Properties.TryGetValue(UriTemplateMatchResultsKey, out matched))
+                {
+                    // A request without a query string is the operation's own form (the GET form was not selected).
+                    m_Fallback.DeserializeRequest(message, parameters);
+                    return;
+                }
+                var match = (UriTemplateMatch)matched;
                 foreach (MessagePartDescription part in m_Operation.Messages[0].Body.Parts)
                 {
                     string value = match.BoundVariables[part.Name];
