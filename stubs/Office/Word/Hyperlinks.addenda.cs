@@ -1,0 +1,68 @@
+// Stands in for Word's Hyperlinks, Hyperlink and WdColorIndex (Microsoft.Office.Interop.Word), and the
+// highlight of a Range: links held by the document over live stretches of its text. An address
+// starting with "#" points at a bookmark of the same document (its SubAddress).
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Microsoft.Office.Interop.Word
+{
+    public partial class Document
+    {
+        internal readonly List<Hyperlink> HyperlinkList = new List<Hyperlink>();
+        public Hyperlinks Hyperlinks => new Hyperlinks(this);
+    }
+
+    public partial class Range
+    {
+        public WdColorIndex HighlightColorIndex
+        {
+            get => (WdColorIndex)Story.Get(Start, "F.Highlight", WdColorIndex.wdNoHighlight);
+            set => Story.Set(Start, End, "F.Highlight", value);
+        }
+    }
+
+    public class Hyperlinks : IEnumerable
+    {
+        private readonly Document document;
+        internal Hyperlinks(Document document) { this.document = document; }
+
+        /// <summary>Links whose text was deleted are gone.</summary>
+        private List<Hyperlink> Items => document.HyperlinkList.Where(h => h.Span.End > h.Span.Start).OrderBy(h => h.Span.Start).ToList();
+        public int Count => Items.Count;
+        public Hyperlink this[object Index] => Items[System.Convert.ToInt32(Index) - 1];
+
+        public Hyperlink Add(object Anchor, object Address = null, object SubAddress = null, object ScreenTip = null, object TextToDisplay = null, object Target = null)
+        {
+            var r = (Range)Anchor;
+            string address = Opt.Get(Address, ""), sub = Opt.Get(SubAddress, "");
+            if (address.StartsWith("#")) { sub = address.Substring(1); address = ""; }
+            if (Opt.Given(TextToDisplay)) r.Text = (string)TextToDisplay;
+            else if (r.Start == r.End) r.Text = address + (sub.Length > 0 ? "#" + sub : "");
+            var link = new Hyperlink(r) { Address = address, SubAddress = sub, ScreenTip = Opt.Get(ScreenTip, "") };
+            document.HyperlinkList.Add(link);
+            return link;
+        }
+
+        public IEnumerator GetEnumerator() => Items.GetEnumerator();
+    }
+
+    public class Hyperlink
+    {
+        internal readonly Span Span;
+        internal Hyperlink(Range r) { Span = new Span(r.Story, r.Start, r.End, true); }
+
+        public string Address { get; set; }
+        public string SubAddress { get; set; }
+        public string ScreenTip { get; set; }
+        public Range Range => new Range(Span.Story, Span.Start, Span.End);
+        public string TextToDisplay { get => Range.Text; set => Range.Text = value; }
+        public void Delete() => Span.Story.Doc.HyperlinkList.Remove(this);
+    }
+
+    public enum WdColorIndex
+    {
+        wdNoHighlight = 0, wdBlack = 1, wdBlue = 2, wdTurquoise = 3, wdBrightGreen = 4, wdPink = 5, wdRed = 6, wdYellow = 7,
+        wdWhite = 8, wdDarkBlue = 9, wdTeal = 10, wdGreen = 11, wdViolet = 12, wdDarkRed = 13, wdDarkYellow = 14, wdGray50 = 15, wdGray25 = 16
+    }
+}
