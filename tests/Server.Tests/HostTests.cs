@@ -185,6 +185,25 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void ProjectTypeSearchReadsEveryWrappedParameter()
+        {
+            var response = Send("POST", "ProjectService.svc/ProjectType/search", "{\"projectTypeSearchCriteria\":{\"Id\":\"5101\"},\"projectTypeReturnOptions\":{}}",
+                SignedBy("POST", "/projecttype/search", "jsmith", "Welcome1", DateTime.Now));
+
+            var types = Read<FindProjectTypesResponse>(response);
+            Assert.Equal("Litigation", Assert.Single(types.ProjectTypes).Name);
+        }
+
+        [Fact]
+        public void GetFormWithPathVariablesOnlyReadsThePath()
+        {
+            var response = Send("GET", "ProjectService.svc/Project/999", null, SignedBy("GET", "/project/999", "jsmith", "Welcome1", DateTime.Now));
+
+            Assert.Equal(HttpStatusCode.NotFound, response.Item1);
+            Assert.Contains("999", response.Item2);
+        }
+
+        [Fact]
         public void SignInRefusesWrongPasswordBadSignatureAndOldTimestamp()
         {
             const string path = "Authentication/ConnectionService.svc/IAServer/IAAuthenticate";
