@@ -1,6 +1,12 @@
 // Stands in for the core's ContactDirector (ZalsaRen.InterAction.API.Core.Directors): contacts held in
-// memory by id, so that what one call adds the next one finds.
+// memory by id, so that what one call adds the next one finds; each user's collection holds user-contact
+// copies of firm contacts.
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Common.Enumeration;
+using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Data;
 
@@ -14,6 +20,10 @@ namespace ZalsaRen.InterAction.API.Core.Directors
     public partial class ContactDirector
     {
         internal static readonly ModelStore<ContactModel> Contacts = new ModelStore<ContactModel>(10000);
+
+        /// <summary>The user contact made from a firm contact, keyed by user id and firm contact id.</summary>
+        private static readonly Dictionary<Tuple<DomainId, DomainId>, DomainId> MyCollection =
+            new Dictionary<Tuple<DomainId, DomainId>, DomainId>();
 
         private readonly CoreRequest m_Request;
 
@@ -35,6 +45,89 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 DisplayName = contact.DisplayName,
                 ContactEntityType = contact.ContactEntityType
             };
+        }
+
+        /// <summary>Fields the update leaves unset keep their stored values.</summary>
+        public DataChangeManagementResultModel UpdateContact(ContactModel model)
+        {
+            ContactModel stored = Contacts.Get(model.Id);
+            if (stored == null)
+            {
+                InputIdNotFoundInDatabaseException.Throw("Contact.Id", model.Id);
+            }
+            stored.FirstName = model.FirstName ?? stored.FirstName;
+            stored.MiddleName = model.MiddleName ?? stored.MiddleName;
+            stored.LastName = model.LastName ?? stored.LastName;
+            stored.CompanyName = model.CompanyName ?? stored.CompanyName;
+            stored.DisplayName = model.DisplayName ?? stored.DisplayName;
+            stored.JobTitle = model.JobTitle ?? stored.JobTitle;
+            stored.Department = model.Department ?? stored.Department;
+            stored.Salutation = model.Salutation ?? stored.Salutation;
+            stored.Suffix = model.Suffix ?? stored.Suffix;
+            stored.Addresses = model.Addresses ?? stored.Addresses;
+            stored.Phones = model.Phones ?? stored.Phones;
+            stored.ElectronicAddresses = model.ElectronicAddresses ?? stored.ElectronicAddresses;
+            stored.LastEditId = m_Request.Session.UserIDAsDomainId;
+            stored.LastEditDateTime = DateTime.Now.ToString("s");
+            return new DataChangeManagementResultModel { ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult };
+        }
+
+        public void DeleteContact(DomainId contactId)
+        {
+            if (!Contacts.Remove(contactId))
+            {
+                InputIdNotFoundInDatabaseException.Throw("ContactId", contactId);
+            }
+            lock (MyCollection)
+            {
+                foreach (var key in MyCollection.Where(e => e.Key.Item2 == contactId || e.Value == contactId).Select(e => e.Key).ToList())
+                {
+                    Contacts.Remove(MyCollection[key]);
+                    MyCollection.Remove(key);
+                }
+            }
+        }
+
+        /// <summary>The user contact copied from the firm contact; the one made before when there is one.</summary>
+        public DomainId AddContactToMyCollection(DomainId firmContactId)
+        {
+            ContactModel firm = Contacts.Get(firmContactId);
+            if (firm == null)
+            {
+                InputIdNotFoundInDatabaseException.Throw("firmContactId", firmContactId);
+            }
+            var key = Tuple.Create(m_Request.Session.UserIDAsDomainId, firmContactId);
+            lock (MyCollection)
+            {
+                DomainId userContactId;
+                if (!MyCollection.TryGetValue(key, out userContactId))
+                {
+                    ContactModel copy = firm.Copy();
+                    copy.ParentId = firmContactId;
+                    copy.UserFirmScope = UserFirmScopeIndicator.User;
+                    copy.CreateId = copy.LastEditId = m_Request.Session.UserIDAsDomainId;
+                    userContactId = Contacts.Add(copy, n => new DomainId(DomainId.DomainIdClassType.UserContact, n));
+                    copy.Id = userContactId;
+                    MyCollection[key] = userContactId;
+                }
+                return userContactId;
+            }
+        }
+
+        /// <summary>Takes the user contact (or the user's copy of a firm contact) out of the user's collection.</summary>
+        public void RemoveContactFromMyCollection(DomainId contactId)
+        {
+            lock (MyCollection)
+            {
+                var key = MyCollection.Keys.FirstOrDefault(k => k.Item1 == m_Request.Session.UserIDAsDomainId
+                    && (k.Item2 == contactId || MyCollection[k] == contactId));
+                if (key == null)
+                {
+                    InputIdNotFoundInDatabaseException.Throw("contactId", contactId);
+                }
+                Contacts.Remove(MyCollection[key]);
+                MyCollection.Remove(key);
+            }
         }
     }
 }

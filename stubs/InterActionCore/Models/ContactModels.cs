@@ -365,7 +365,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public bool IsUserContactField { get; set; }
     }
 
-    public class ContactModel
+    public class ContactModel : ModelObject<DomainId>
     {
         public List<ContactAdditionalFieldModel> AdditionalFields { get; set; }
 
@@ -401,8 +401,6 @@ namespace ZalsaRen.InterAction.API.Core.Models
 
         public bool? HasNotes { get; set; }
 
-        public DomainId Id { get; set; }
-
         public string JobTitle { get; set; }
 
         public string LastEditDateTime { get; set; }
@@ -436,6 +434,11 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public UserContactExtendedModel UserContactExtended { get; set; }
 
         public UserFirmScopeIndicator UserFirmScope { get; set; }
+
+        internal ContactModel Copy()
+        {
+            return (ContactModel)MemberwiseClone();
+        }
     }
 
     public class ElectronicAddressModel
@@ -945,5 +948,11 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public string UserAccountName { get; set; }
 
         public DomainId UserId { get; set; }
+    }
+
+    /// <summary>What a contact change came to under data change management.</summary>
+    public class DataChangeManagementResultModel
+    {
+        public DataChangeManagementResultIndicator ResultCode { get; set; }
     }
 }
