@@ -129,5 +129,51 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 MyCollection.Remove(key);
             }
         }
+
+        public class FindContactsResult
+        {
+            public List<ContactModel> Contacts { get; set; }
+            public int? TotalCount { get; set; }
+            public bool HasNextPage { get; set; }
+            public List<AdditionalFieldDefinitionModel> AdditionalFieldDefinitions { get; set; }
+        }
+
+        /// <summary>Contacts matching every criterion given; names match whole or, with StartsWithSearch, by their start.</summary>
+        public FindContactsResult FindContacts(ContactSearchCriteriaModel criteria, ContactReturnOptionsModel returnOptions, PagingOptionsModel pagingOptions, SimpleSortModel sortContext)
+        {
+            bool startsWith = criteria.StartsWithSearch == true;
+            Func<string, string, bool> matches = (value, wanted) => string.IsNullOrEmpty(wanted)
+                || (value != null && (startsWith ? value.StartsWith(wanted, StringComparison.OrdinalIgnoreCase) : value.Equals(wanted, StringComparison.OrdinalIgnoreCase)));
+            var found = Contacts.All().Where(c => (string.IsNullOrEmpty(criteria.Id) || c.Id.ToString() == criteria.Id)
+                && (criteria.Ids == null || criteria.Ids.Count == 0 || criteria.Ids.Contains(c.Id.ToString()))
+                && matches(c.FirstName, criteria.FirstName)
+                && matches(c.LastName, criteria.LastName)
+                && matches(c.CompanyName, criteria.CompanyName)
+                && matches(c.JobTitle, criteria.JobTitle)
+                && (string.IsNullOrEmpty(criteria.UserFirmScope) || c.UserFirmScope.ToString() == criteria.UserFirmScope)
+                && (string.IsNullOrEmpty(criteria.Email) || (c.ElectronicAddresses ?? new List<ElectronicAddressModel>()).Any(e => matches(e.AddressText, criteria.Email))));
+            return Page(found, pagingOptions, sortContext);
+        }
+
+        /// <summary>Contacts whose display, first, last or company name holds the expression's text.</summary>
+        public FindContactsResult FindContactsAdvanced(ContactAdvancedSearchModel search, ContactAdvancedSearchOptionsModel options, ContactReturnOptionsModel returnOptions, PagingOptionsModel pagingOptions, SimpleSortModel sortContext)
+        {
+            string text = search.Expression;
+            var found = Contacts.All().Where(c => new[] { c.DisplayName, c.FirstName, c.LastName, c.CompanyName }
+                .Any(n => (n ?? string.Empty).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0));
+            return Page(found, pagingOptions, sortContext);
+        }
+
+        private FindContactsResult Page(IEnumerable<ContactModel> contacts, PagingOptionsModel pagingOptions, SimpleSortModel sortContext)
+        {
+            List<ContactModel> found = sortContext != null ? sortContext.Sort(contacts) : contacts.OrderBy(c => c.LastName).ThenBy(c => c.FirstName).ToList();
+            bool hasNextPage = false;
+            if (pagingOptions != null)
+            {
+                pagingOptions.FillInDefaultValues(m_Request);
+            }
+            List<ContactModel> page = pagingOptions != null ? pagingOptions.PageItems(found, out hasNextPage) : found;
+            return new FindContactsResult { Contacts = page, TotalCount = found.Count, HasNextPage = hasNextPage };
+        }
     }
 }

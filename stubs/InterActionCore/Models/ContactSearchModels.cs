@@ -1,0 +1,41 @@
+// Stands in for the core's contact search models (ZalsaRen.InterAction.API.Core.Models): the criteria and
+// options of a contact search, taken over from the request's 008 objects.
+using System.Collections.Generic;
+using ZalsaRen.InterAction.API.Transport.Requests;
+
+namespace ZalsaRen.InterAction.API.Core.Models
+{
+    public class ContactSearchCriteriaModel : TransportCopyModel
+    {
+        public ContactSearchCriteriaModel(ContactSearchCriteriaData data) : base(data)
+        {
+        }
+
+        public string Id { get; set; }
+        public List<string> Ids { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string CompanyName { get; set; }
+        public string JobTitle { get; set; }
+        public string Email { get; set; }
+        public string UserFirmScope { get; set; }
+        public bool? StartsWithSearch { get; set; }
+    }
+
+    public class ContactAdvancedSearchModel
+    {
+        public ContactAdvancedSearchModel(object expression)
+        {
+            Expression = expression == null ? string.Empty : expression.ToString();
+        }
+
+        public string Expression { get; private set; }
+    }
+
+    public class ContactAdvancedSearchOptionsModel : TransportCopyModel
+    {
+        public ContactAdvancedSearchOptionsModel(ContactAdvancedSearchOptionsData data) : base(data)
+        {
+        }
+    }
+}

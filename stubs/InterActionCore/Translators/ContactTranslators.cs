@@ -1,0 +1,19 @@
+// Stands in for the core's contact overloads of ServerObjectTranslator (ZalsaRen.InterAction.API.Core.Translators):
+// contact models, their phones and their field definitions copied into their 008 transport classes.
+using System.Collections.Generic;
+using ZalsaRen.InterAction.API.Core.Models;
+using ZalsaRen.InterAction.API.Transport.Objects;
+
+namespace ZalsaRen.InterAction.API.Core.Translators
+{
+    public static partial class ServerObjectTranslator
+    {
+        public static List<ContactData> TranslateToTransportList(List<ContactModel> contacts) => MapList<ContactData>(contacts);
+
+        public static List<PhoneData> TranslateToTransportList(List<PhoneModel> phones) => MapList<PhoneData>(phones);
+
+        public static PhoneData Translate(PhoneModel phone) => Map<PhoneData>(phone);
+
+        public static List<ContactAdditionalFieldDefinitionData> TranslateToTransportList(List<AdditionalFieldDefinitionModel> definitions) => MapList<ContactAdditionalFieldDefinitionData>(definitions);
+    }
+}
