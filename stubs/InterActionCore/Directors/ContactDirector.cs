@@ -47,6 +47,34 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             };
         }
 
+        public class AddContactResult
+        {
+            public DomainId FirmContactId { get; set; }
+            public DomainId UserContactId { get; set; }
+        }
+
+        /// <summary>
+        /// Adds the contact in the scope it names: a firm contact, a user contact, or both (the user contact
+        /// then a copy in the user's collection); a firm contact hooked up to the logged-in user gets that copy too.
+        /// </summary>
+        public AddContactResult AddContact(ContactModel model, ContactHookUp hookUp)
+        {
+            var result = new AddContactResult();
+            model.CreateId = model.LastEditId = m_Request.Session.UserIDAsDomainId;
+            model.CreateDateTime = model.LastEditDateTime = DateTime.Now.ToString("s");
+            if (model.UserFirmScope == UserFirmScopeIndicator.User)
+            {
+                model.Id = result.UserContactId = Contacts.Add(model, n => new DomainId(DomainId.DomainIdClassType.UserContact, n));
+                return result;
+            }
+            model.Id = result.FirmContactId = Contacts.Add(model, n => new DomainId(DomainId.DomainIdClassType.FirmContact, n));
+            if (model.UserFirmScope == UserFirmScopeIndicator.FirmAndUser || hookUp == ContactHookUp.OneToLoggedInUser)
+            {
+                result.UserContactId = AddContactToMyCollection(result.FirmContactId);
+            }
+            return result;
+        }
+
         /// <summary>Fields the update leaves unset keep their stored values.</summary>
         public DataChangeManagementResultModel UpdateContact(ContactModel model)
         {

@@ -1,5 +1,5 @@
 // Stands in for the core's contact overloads of ServerObjectTranslator (ZalsaRen.InterAction.API.Core.Translators):
-// contact models, their phones and their field definitions copied into their 008 transport classes.
+// contact models, their phones, addresses, electronic addresses and field definitions copied into their 008 transport classes.
 using System.Collections.Generic;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Transport.Objects;
@@ -13,6 +13,14 @@ namespace ZalsaRen.InterAction.API.Core.Translators
         public static List<PhoneData> TranslateToTransportList(List<PhoneModel> phones) => MapList<PhoneData>(phones);
 
         public static PhoneData Translate(PhoneModel phone) => Map<PhoneData>(phone);
+
+        public static List<AddressData> TranslateToTransportList(List<AddressModel> addresses) => MapList<AddressData>(addresses);
+
+        public static AddressData Translate(AddressModel address) => Map<AddressData>(address);
+
+        public static List<ElectronicAddressData> TranslateToTransportList(List<ElectronicAddressModel> addresses) => MapList<ElectronicAddressData>(addresses);
+
+        public static ElectronicAddressData Translate(ElectronicAddressModel address) => Map<ElectronicAddressData>(address);
 
         public static List<ContactAdditionalFieldDefinitionData> TranslateToTransportList(List<AdditionalFieldDefinitionModel> definitions) => MapList<ContactAdditionalFieldDefinitionData>(definitions);
     }
