@@ -21,6 +21,9 @@ namespace ZalsaRen.InterAction.API.Core.Directors
     {
         internal static readonly ModelStore<ContactModel> Contacts = new ModelStore<ContactModel>(10000);
 
+        /// <summary>The folders each contact is in, keyed by contact id.</summary>
+        private static readonly Dictionary<DomainId, HashSet<DomainId>> FolderLinks = new Dictionary<DomainId, HashSet<DomainId>>();
+
         /// <summary>The user contact made from a firm contact, keyed by user id and firm contact id.</summary>
         private static readonly Dictionary<Tuple<DomainId, DomainId>, DomainId> MyCollection =
             new Dictionary<Tuple<DomainId, DomainId>, DomainId>();
@@ -178,6 +181,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 && matches(c.LastName, criteria.LastName)
                 && matches(c.CompanyName, criteria.CompanyName)
                 && matches(c.JobTitle, criteria.JobTitle)
+                && (string.IsNullOrEmpty(criteria.FolderId) || IsInFolder(c, criteria.FolderId))
                 && (string.IsNullOrEmpty(criteria.UserFirmScope) || c.UserFirmScope.ToString() == criteria.UserFirmScope)
                 && (string.IsNullOrEmpty(criteria.Email) || (c.ElectronicAddresses ?? new List<ElectronicAddressModel>()).Any(e => matches(e.AddressText, criteria.Email))));
             return Page(found, pagingOptions, sortContext);
@@ -202,6 +206,50 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             }
             List<ContactModel> page = pagingOptions != null ? pagingOptions.PageItems(found, out hasNextPage) : found;
             return new FindContactsResult { Contacts = page, TotalCount = found.Count, HasNextPage = hasNextPage };
+        }
+
+        /// <summary>Links the firm contact into the folder; the sponsor choice is not kept.</summary>
+        public DataChangeManagementResultModel AddContactToFolder(DomainId firmContactId, DomainId folderId, bool? setUserAsSponsor)
+        {
+            if (Contacts.Get(firmContactId) == null)
+            {
+                InputIdNotFoundInDatabaseException.Throw("firmContactId", firmContactId);
+            }
+            lock (FolderLinks)
+            {
+                HashSet<DomainId> folders;
+                if (!FolderLinks.TryGetValue(firmContactId, out folders))
+                {
+                    FolderLinks[firmContactId] = folders = new HashSet<DomainId>();
+                }
+                folders.Add(folderId);
+            }
+            return new DataChangeManagementResultModel { ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult };
+        }
+
+        /// <summary>Puts each contact into the folder, taking it out of its other folders unless a link there is to stay.</summary>
+        public void MoveContactsToFolder(List<DomainId> contactIds, DomainId folderId, bool addLinkToOriginalFolder)
+        {
+            foreach (DomainId contactId in contactIds ?? new List<DomainId>())
+            {
+                if (!addLinkToOriginalFolder)
+                {
+                    lock (FolderLinks)
+                    {
+                        FolderLinks.Remove(contactId);
+                    }
+                }
+                AddContactToFolder(contactId, folderId, null);
+            }
+        }
+
+        internal static bool IsInFolder(ContactModel contact, string folderId)
+        {
+            lock (FolderLinks)
+            {
+                HashSet<DomainId> folders;
+                return FolderLinks.TryGetValue(contact.Id, out folders) && folders.Any(f => f.ToString() == folderId);
+            }
         }
     }
 }

@@ -18,6 +18,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public string CompanyName { get; set; }
         public string JobTitle { get; set; }
         public string Email { get; set; }
+        public string FolderId { get; set; }
         public string UserFirmScope { get; set; }
         public bool? StartsWithSearch { get; set; }
     }
