@@ -243,6 +243,33 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             }
         }
 
+        public class RemoveLinkedContactFromFolderResult
+        {
+            public DataChangeManagementResultModel DCMResult { get; set; }
+        }
+
+        /// <summary>Unlinks each firm contact from the folder; a contact not in it is reported as not found.</summary>
+        public List<RemoveLinkedContactFromFolderResult> RemoveLinkedContactFromFolder(List<DomainId> firmContactIds, DomainId folderId)
+        {
+            var results = new List<RemoveLinkedContactFromFolderResult>();
+            foreach (DomainId contactId in firmContactIds)
+            {
+                lock (FolderLinks)
+                {
+                    HashSet<DomainId> folders;
+                    if (!FolderLinks.TryGetValue(contactId, out folders) || !folders.Remove(folderId))
+                    {
+                        InputIdNotFoundInDatabaseException.Throw("firmContactIds", contactId);
+                    }
+                }
+                results.Add(new RemoveLinkedContactFromFolderResult
+                {
+                    DCMResult = new DataChangeManagementResultModel { ContactId = contactId, ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult }
+                });
+            }
+            return results;
+        }
+
         internal static bool IsInFolder(ContactModel contact, string folderId)
         {
             lock (FolderLinks)

@@ -954,5 +954,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
     public class DataChangeManagementResultModel
     {
         public DataChangeManagementResultIndicator ResultCode { get; set; }
+
+        public DomainId ContactId { get; set; }
     }
 }

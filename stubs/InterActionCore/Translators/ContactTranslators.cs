@@ -1,5 +1,6 @@
 // Stands in for the core's contact overloads of ServerObjectTranslator (ZalsaRen.InterAction.API.Core.Translators):
-// contact models, their phones, addresses, electronic addresses and field definitions copied into their 008 transport classes.
+// contact models, their phones, addresses, electronic addresses and field definitions copied into their 008
+// transport classes; and its DataChangeManagementResultTranslator, which does the same for a contact change's result.
 using System.Collections.Generic;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Transport.Objects;
@@ -23,5 +24,13 @@ namespace ZalsaRen.InterAction.API.Core.Translators
         public static ElectronicAddressData Translate(ElectronicAddressModel address) => Map<ElectronicAddressData>(address);
 
         public static List<ContactAdditionalFieldDefinitionData> TranslateToTransportList(List<AdditionalFieldDefinitionModel> definitions) => MapList<ContactAdditionalFieldDefinitionData>(definitions);
+    }
+
+    public class DataChangeManagementResultTranslator
+    {
+        public DataChangeManagementResultData TranslateToTransport(DataChangeManagementResultModel model)
+        {
+            return new DataChangeManagementResultData { Result = model.ResultCode.ToString(), ContactId = model.ContactId?.ToString() };
+        }
     }
 }
