@@ -270,6 +270,68 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return results;
         }
 
+        public class PromoteUserContactsToFirmResult
+        {
+            public List<DomainId> FirmContactIds { get; set; }
+            public List<DataChangeManagementResultModel> DCMResults { get; set; }
+        }
+
+        /// <summary>Makes a firm contact from each user contact; the user contact stays in the user's collection as its copy.</summary>
+        public PromoteUserContactsToFirmResult PromoteUserContactsToFirm(List<DomainId> userContactIds, ContactHookUp hookUp)
+        {
+            var result = new PromoteUserContactsToFirmResult { FirmContactIds = new List<DomainId>(), DCMResults = new List<DataChangeManagementResultModel>() };
+            foreach (DomainId userContactId in userContactIds)
+            {
+                ContactModel user = Contacts.Get(userContactId);
+                if (user == null)
+                {
+                    InputIdNotFoundInDatabaseException.Throw("userContactIds", userContactId);
+                }
+                ContactModel firm = user.Copy();
+                firm.UserFirmScope = UserFirmScopeIndicator.Firm;
+                firm.Id = Contacts.Add(firm, n => new DomainId(DomainId.DomainIdClassType.FirmContact, n));
+                user.ParentId = firm.Id;
+                lock (MyCollection)
+                {
+                    MyCollection[Tuple.Create(m_Request.Session.UserIDAsDomainId, firm.Id)] = userContactId;
+                }
+                result.FirmContactIds.Add(firm.Id);
+                result.DCMResults.Add(new DataChangeManagementResultModel { ContactId = firm.Id, ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult });
+            }
+            return result;
+        }
+
+        public class BreakShareUsersToFirmResult
+        {
+            public List<DomainId> UserContactIds { get; set; }
+            public List<DataChangeManagementResultModel> DCMResults { get; set; }
+        }
+
+        /// <summary>Cuts each user contact loose from the firm contact it was copied from; it stays a contact of its own.</summary>
+        public BreakShareUsersToFirmResult BreakShareUsersToFirm(List<DomainId> userContactIds, ContactHookUp hookUp)
+        {
+            var result = new BreakShareUsersToFirmResult { UserContactIds = new List<DomainId>(), DCMResults = new List<DataChangeManagementResultModel>() };
+            foreach (DomainId userContactId in userContactIds)
+            {
+                ContactModel user = Contacts.Get(userContactId);
+                if (user == null)
+                {
+                    InputIdNotFoundInDatabaseException.Throw("userContactIds", userContactId);
+                }
+                lock (MyCollection)
+                {
+                    foreach (var key in MyCollection.Where(e => e.Value == userContactId).Select(e => e.Key).ToList())
+                    {
+                        MyCollection.Remove(key);
+                    }
+                }
+                user.ParentId = null;
+                result.UserContactIds.Add(userContactId);
+                result.DCMResults.Add(new DataChangeManagementResultModel { ContactId = userContactId, ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult });
+            }
+            return result;
+        }
+
         internal static bool IsInFolder(ContactModel contact, string folderId)
         {
             lock (FolderLinks)

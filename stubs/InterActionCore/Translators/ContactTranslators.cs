@@ -2,6 +2,7 @@
 // contact models, their phones, addresses, electronic addresses and field definitions copied into their 008
 // transport classes; and its DataChangeManagementResultTranslator, which does the same for a contact change's result.
 using System.Collections.Generic;
+using System.Linq;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Transport.Objects;
 
@@ -22,6 +23,12 @@ namespace ZalsaRen.InterAction.API.Core.Translators
         public static List<ElectronicAddressData> TranslateToTransportList(List<ElectronicAddressModel> addresses) => MapList<ElectronicAddressData>(addresses);
 
         public static ElectronicAddressData Translate(ElectronicAddressModel address) => Map<ElectronicAddressData>(address);
+
+        public static List<DataChangeManagementResultData> TranslateToTransportList(List<DataChangeManagementResultModel> results)
+        {
+            var translator = new DataChangeManagementResultTranslator();
+            return results.Select(translator.TranslateToTransport).ToList();
+        }
 
         public static List<ContactAdditionalFieldDefinitionData> TranslateToTransportList(List<AdditionalFieldDefinitionModel> definitions) => MapList<ContactAdditionalFieldDefinitionData>(definitions);
     }
