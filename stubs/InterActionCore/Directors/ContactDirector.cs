@@ -1,6 +1,12 @@
 // Stands in for the core's ContactDirector (ZalsaRen.InterAction.API.Core.Directors): contacts held in
-// memory by id, so that what one call adds the next one finds.
+// memory by id, so that what one call adds the next one finds; each user's collection holds user-contact
+// copies of firm contacts.
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Common.Enumeration;
+using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Data;
 
@@ -14,6 +20,13 @@ namespace ZalsaRen.InterAction.API.Core.Directors
     public partial class ContactDirector
     {
         internal static readonly ModelStore<ContactModel> Contacts = new ModelStore<ContactModel>(10000);
+
+        /// <summary>The folders each contact is in, keyed by contact id.</summary>
+        private static readonly Dictionary<DomainId, HashSet<DomainId>> FolderLinks = new Dictionary<DomainId, HashSet<DomainId>>();
+
+        /// <summary>The user contact made from a firm contact, keyed by user id and firm contact id.</summary>
+        private static readonly Dictionary<Tuple<DomainId, DomainId>, DomainId> MyCollection =
+            new Dictionary<Tuple<DomainId, DomainId>, DomainId>();
 
         private readonly CoreRequest m_Request;
 
@@ -35,6 +48,297 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 DisplayName = contact.DisplayName,
                 ContactEntityType = contact.ContactEntityType
             };
+        }
+
+        public class AddContactResult
+        {
+            public DomainId FirmContactId { get; set; }
+            public DomainId UserContactId { get; set; }
+        }
+
+        /// <summary>
+        /// Adds the contact in the scope it names: a firm contact, a user contact, or both (the user contact
+        /// then a copy in the user's collection); a firm contact hooked up to the logged-in user gets that copy too.
+        /// </summary>
+        public AddContactResult AddContact(ContactModel model, ContactHookUp hookUp)
+        {
+            var result = new AddContactResult();
+            model.CreateId = model.LastEditId = m_Request.Session.UserIDAsDomainId;
+            model.CreateDateTime = model.LastEditDateTime = DateTime.Now.ToString("s");
+            if (model.UserFirmScope == UserFirmScopeIndicator.User)
+            {
+                model.Id = result.UserContactId = Contacts.Add(model, n => new DomainId(DomainId.DomainIdClassType.UserContact, n));
+                return result;
+            }
+            model.Id = result.FirmContactId = Contacts.Add(model, n => new DomainId(DomainId.DomainIdClassType.FirmContact, n));
+            if (model.UserFirmScope == UserFirmScopeIndicator.FirmAndUser || hookUp == ContactHookUp.OneToLoggedInUser)
+            {
+                result.UserContactId = AddContactToMyCollection(result.FirmContactId);
+            }
+            return result;
+        }
+
+        /// <summary>Fields the update leaves unset keep their stored values.</summary>
+        public DataChangeManagementResultModel UpdateContact(ContactModel model)
+        {
+            ContactModel stored = Contacts.Get(model.Id);
+            if (stored == null)
+            {
+                InputIdNotFoundInDatabaseException.Throw("Contact.Id", model.Id);
+            }
+            stored.FirstName = model.FirstName ?? stored.FirstName;
+            stored.MiddleName = model.MiddleName ?? stored.MiddleName;
+            stored.LastName = model.LastName ?? stored.LastName;
+            stored.CompanyName = model.CompanyName ?? stored.CompanyName;
+            stored.DisplayName = model.DisplayName ?? stored.DisplayName;
+            stored.JobTitle = model.JobTitle ?? stored.JobTitle;
+            stored.Department = model.Department ?? stored.Department;
+            stored.Salutation = model.Salutation ?? stored.Salutation;
+            stored.Suffix = model.Suffix ?? stored.Suffix;
+            stored.Addresses = model.Addresses ?? stored.Addresses;
+            stored.Phones = model.Phones ?? stored.Phones;
+            stored.ElectronicAddresses = model.ElectronicAddresses ?? stored.ElectronicAddresses;
+            stored.LastEditId = m_Request.Session.UserIDAsDomainId;
+            stored.LastEditDateTime = DateTime.Now.ToString("s");
+            return new DataChangeManagementResultModel { ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult };
+        }
+
+        public void DeleteContact(DomainId contactId)
+        {
+            if (!Contacts.Remove(contactId))
+            {
+                InputIdNotFoundInDatabaseException.Throw("ContactId", contactId);
+            }
+            lock (MyCollection)
+            {
+                foreach (var key in MyCollection.Where(e => e.Key.Item2 == contactId || e.Value == contactId).Select(e => e.Key).ToList())
+                {
+                    Contacts.Remove(MyCollection[key]);
+                    MyCollection.Remove(key);
+                }
+            }
+        }
+
+        /// <summary>The user contact copied from the firm contact; the one made before when there is one.</summary>
+        public DomainId AddContactToMyCollection(DomainId firmContactId)
+        {
+            ContactModel firm = Contacts.Get(firmContactId);
+            if (firm == null)
+            {
+                InputIdNotFoundInDatabaseException.Throw("firmContactId", firmContactId);
+            }
+            var key = Tuple.Create(m_Request.Session.UserIDAsDomainId, firmContactId);
+            lock (MyCollection)
+            {
+                DomainId userContactId;
+                if (!MyCollection.TryGetValue(key, out userContactId))
+                {
+                    ContactModel copy = firm.Copy();
+                    copy.ParentId = firmContactId;
+                    copy.UserFirmScope = UserFirmScopeIndicator.User;
+                    copy.CreateId = copy.LastEditId = m_Request.Session.UserIDAsDomainId;
+                    userContactId = Contacts.Add(copy, n => new DomainId(DomainId.DomainIdClassType.UserContact, n));
+                    copy.Id = userContactId;
+                    MyCollection[key] = userContactId;
+                }
+                return userContactId;
+            }
+        }
+
+        /// <summary>Takes the user contact (or the user's copy of a firm contact) out of the user's collection.</summary>
+        public void RemoveContactFromMyCollection(DomainId contactId)
+        {
+            lock (MyCollection)
+            {
+                var key = MyCollection.Keys.FirstOrDefault(k => k.Item1 == m_Request.Session.UserIDAsDomainId
+                    && (k.Item2 == contactId || MyCollection[k] == contactId));
+                if (key == null)
+                {
+                    InputIdNotFoundInDatabaseException.Throw("contactId", contactId);
+                }
+                Contacts.Remove(MyCollection[key]);
+                MyCollection.Remove(key);
+            }
+        }
+
+        public class FindContactsResult
+        {
+            public List<ContactModel> Contacts { get; set; }
+            public int? TotalCount { get; set; }
+            public bool HasNextPage { get; set; }
+            public List<AdditionalFieldDefinitionModel> AdditionalFieldDefinitions { get; set; }
+        }
+
+        /// <summary>Contacts matching every criterion given; names match whole or, with StartsWithSearch, by their start.</summary>
+        public FindContactsResult FindContacts(ContactSearchCriteriaModel criteria, ContactReturnOptionsModel returnOptions, PagingOptionsModel pagingOptions, SimpleSortModel sortContext)
+        {
+            bool startsWith = criteria.StartsWithSearch == true;
+            Func<string, string, bool> matches = (value, wanted) => string.IsNullOrEmpty(wanted)
+                || (value != null && (startsWith ? value.StartsWith(wanted, StringComparison.OrdinalIgnoreCase) : value.Equals(wanted, StringComparison.OrdinalIgnoreCase)));
+            var found = Contacts.All().Where(c => (string.IsNullOrEmpty(criteria.Id) || c.Id.ToString() == criteria.Id)
+                && (criteria.Ids == null || criteria.Ids.Count == 0 || criteria.Ids.Contains(c.Id.ToString()))
+                && matches(c.FirstName, criteria.FirstName)
+                && matches(c.LastName, criteria.LastName)
+                && matches(c.CompanyName, criteria.CompanyName)
+                && matches(c.JobTitle, criteria.JobTitle)
+                && (string.IsNullOrEmpty(criteria.FolderId) || IsInFolder(c, criteria.FolderId))
+                && (string.IsNullOrEmpty(criteria.UserFirmScope) || c.UserFirmScope.ToString() == criteria.UserFirmScope)
+                && (string.IsNullOrEmpty(criteria.Email) || (c.ElectronicAddresses ?? new List<ElectronicAddressModel>()).Any(e => matches(e.AddressText, criteria.Email))));
+            return Page(found, pagingOptions, sortContext);
+        }
+
+        /// <summary>Contacts whose display, first, last or company name holds the expression's text.</summary>
+        public FindContactsResult FindContactsAdvanced(ContactAdvancedSearchModel search, ContactAdvancedSearchOptionsModel options, ContactReturnOptionsModel returnOptions, PagingOptionsModel pagingOptions, SimpleSortModel sortContext)
+        {
+            string text = search.Expression;
+            var found = Contacts.All().Where(c => new[] { c.DisplayName, c.FirstName, c.LastName, c.CompanyName }
+                .Any(n => (n ?? string.Empty).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0));
+            return Page(found, pagingOptions, sortContext);
+        }
+
+        private FindContactsResult Page(IEnumerable<ContactModel> contacts, PagingOptionsModel pagingOptions, SimpleSortModel sortContext)
+        {
+            List<ContactModel> found = sortContext != null ? sortContext.Sort(contacts) : contacts.OrderBy(c => c.LastName).ThenBy(c => c.FirstName).ToList();
+            bool hasNextPage = false;
+            if (pagingOptions != null)
+            {
+                pagingOptions.FillInDefaultValues(m_Request);
+            }
+            List<ContactModel> page = pagingOptions != null ? pagingOptions.PageItems(found, out hasNextPage) : found;
+            return new FindContactsResult { Contacts = page, TotalCount = found.Count, HasNextPage = hasNextPage };
+        }
+
+        /// <summary>Links the firm contact into the folder; the sponsor choice is not kept.</summary>
+        public DataChangeManagementResultModel AddContactToFolder(DomainId firmContactId, DomainId folderId, bool? setUserAsSponsor)
+        {
+            if (Contacts.Get(firmContactId) == null)
+            {
+                InputIdNotFoundInDatabaseException.Throw("firmContactId", firmContactId);
+            }
+            lock (FolderLinks)
+            {
+                HashSet<DomainId> folders;
+                if (!FolderLinks.TryGetValue(firmContactId, out folders))
+                {
+                    FolderLinks[firmContactId] = folders = new HashSet<DomainId>();
+                }
+                folders.Add(folderId);
+            }
+            return new DataChangeManagementResultModel { ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult };
+        }
+
+        /// <summary>Puts each contact into the folder, taking it out of its other folders unless a link there is to stay.</summary>
+        public void MoveContactsToFolder(List<DomainId> contactIds, DomainId folderId, bool addLinkToOriginalFolder)
+        {
+            foreach (DomainId contactId in contactIds ?? new List<DomainId>())
+            {
+                if (!addLinkToOriginalFolder)
+                {
+                    lock (FolderLinks)
+                    {
+                        FolderLinks.Remove(contactId);
+                    }
+                }
+                AddContactToFolder(contactId, folderId, null);
+            }
+        }
+
+        public class RemoveLinkedContactFromFolderResult
+        {
+            public DataChangeManagementResultModel DCMResult { get; set; }
+        }
+
+        /// <summary>Unlinks each firm contact from the folder; a contact not in it is reported as not found.</summary>
+        public List<RemoveLinkedContactFromFolderResult> RemoveLinkedContactFromFolder(List<DomainId> firmContactIds, DomainId folderId)
+        {
+            var results = new List<RemoveLinkedContactFromFolderResult>();
+            foreach (DomainId contactId in firmContactIds)
+            {
+                lock (FolderLinks)
+                {
+                    HashSet<DomainId> folders;
+                    if (!FolderLinks.TryGetValue(contactId, out folders) || !folders.Remove(folderId))
+                    {
+                        InputIdNotFoundInDatabaseException.Throw("firmContactIds", contactId);
+                    }
+                }
+                results.Add(new RemoveLinkedContactFromFolderResult
+                {
+                    DCMResult = new DataChangeManagementResultModel { ContactId = contactId, ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult }
+                });
+            }
+            return results;
+        }
+
+        public class PromoteUserContactsToFirmResult
+        {
+            public List<DomainId> FirmContactIds { get; set; }
+            public List<DataChangeManagementResultModel> DCMResults { get; set; }
+        }
+
+        /// <summary>Makes a firm contact from each user contact; the user contact stays in the user's collection as its copy.</summary>
+        public PromoteUserContactsToFirmResult PromoteUserContactsToFirm(List<DomainId> userContactIds, ContactHookUp hookUp)
+        {
+            var result = new PromoteUserContactsToFirmResult { FirmContactIds = new List<DomainId>(), DCMResults = new List<DataChangeManagementResultModel>() };
+            foreach (DomainId userContactId in userContactIds)
+            {
+                ContactModel user = Contacts.Get(userContactId);
+                if (user == null)
+                {
+                    InputIdNotFoundInDatabaseException.Throw("userContactIds", userContactId);
+                }
+                ContactModel firm = user.Copy();
+                firm.UserFirmScope = UserFirmScopeIndicator.Firm;
+                firm.Id = Contacts.Add(firm, n => new DomainId(DomainId.DomainIdClassType.FirmContact, n));
+                user.ParentId = firm.Id;
+                lock (MyCollection)
+                {
+                    MyCollection[Tuple.Create(m_Request.Session.UserIDAsDomainId, firm.Id)] = userContactId;
+                }
+                result.FirmContactIds.Add(firm.Id);
+                result.DCMResults.Add(new DataChangeManagementResultModel { ContactId = firm.Id, ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult });
+            }
+            return result;
+        }
+
+        public class BreakShareUsersToFirmResult
+        {
+            public List<DomainId> UserContactIds { get; set; }
+            public List<DataChangeManagementResultModel> DCMResults { get; set; }
+        }
+
+        /// <summary>Cuts each user contact loose from the firm contact it was copied from; it stays a contact of its own.</summary>
+        public BreakShareUsersToFirmResult BreakShareUsersToFirm(List<DomainId> userContactIds, ContactHookUp hookUp)
+        {
+            var result = new BreakShareUsersToFirmResult { UserContactIds = new List<DomainId>(), DCMResults = new List<DataChangeManagementResultModel>() };
+            foreach (DomainId userContactId in userContactIds)
+            {
+                ContactModel user = Contacts.Get(userContactId);
+                if (user == null)
+                {
+                    InputIdNotFoundInDatabaseException.Throw("userContactIds", userContactId);
+                }
+                lock (MyCollection)
+                {
+                    foreach (var key in MyCollection.Where(e => e.Value == userContactId).Select(e => e.Key).ToList())
+                    {
+                        MyCollection.Remove(key);
+                    }
+                }
+                user.ParentId = null;
+                result.UserContactIds.Add(userContactId);
+                result.DCMResults.Add(new DataChangeManagementResultModel { ContactId = userContactId, ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult });
+            }
+            return result;
+        }
+
+        internal static bool IsInFolder(ContactModel contact, string folderId)
+        {
+            lock (FolderLinks)
+            {
+                HashSet<DomainId> folders;
+                return FolderLinks.TryGetValue(contact.Id, out folders) && folders.Any(f => f.ToString() == folderId);
+            }
         }
     }
 }
