@@ -16,5 +16,6 @@ namespace SoldeTo.Common.DTOs
         public bool? PhoneAndFaxNumberOnOneLine { get; set; }
         public bool? UseCompanyPhoneAndFax { get; set; }
         public bool? UseOnlyCompanyFax { get; set; }
+        public bool? UseShortStyleOfCause { get; set; }
     }
 }

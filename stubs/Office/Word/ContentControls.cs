@@ -36,7 +36,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
     }
 
-    public class ContentControl
+    public partial class ContentControl
     {
         private readonly Span span;
         internal ContentControl(Story story, int open, int close) { span = new Span(story, open, close + 1, true); }

@@ -67,16 +67,16 @@ namespace SoldeTo.TaskPaneControls.WordDa
             {
                 Dictionary<string, string> FieldValues = new Dictionary<string, string>();
 
-                foreach (SoldeTo.Common.Models.SimpleDataField field in DataFillViewModel.DataFields)
+                foreach (SoldeTo.Common.Models.SimpleDataField @field in DataFillViewModel.DataFields)
                 {
-                    if (!string.IsNullOrWhiteSpace(field.Value))
-                        FieldValues[field.Name] = field.Value;
+                    if (!string.IsNullOrWhiteSpace(@field.Value))
+                        FieldValues[@field.Name] = @field.Value;
                 }
 
-                foreach (PromptOrSpecialCharacterDataField field in DataFillViewModel.PromptAndSpecialCharacterFields)
+                foreach (PromptOrSpecialCharacterDataField @field in DataFillViewModel.PromptAndSpecialCharacterFields)
                 {
-                    if (!string.IsNullOrWhiteSpace(field.Value))
-                        FieldValues[field.Name] = field.Value;
+                    if (!string.IsNullOrWhiteSpace(@field.Value))
+                        FieldValues[@field.Name] = @field.Value;
                 }
 
                 return FieldValues;
@@ -662,7 +662,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 dataControls.AddRange(GetControlsWithTag("LX-INFORMLAWYER"));
             if (includeInformAOSTag)
                 dataControls.AddRange(GetControlsWithTag("LX-INFORM-AOS"));
-            dataControls.AddRange(Utils.GetAllContentControls(document).Where(x => x.Type == WdContentControlType.wdContentControlDate));
+            dataControls.AddRange(document.GetAllContentControls().Where(x => x.Type == WdContentControlType.wdContentControlDate));
             // With a matter loaded, matter-master controls are left to the matter pane. The flag
             // is still set so that Update fills the matter and lawyer sections.
             if (!MatterMasterPaneUtils.HasMatterMasterMatterLoaded)
@@ -1537,7 +1537,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 controls.AddRange(GetControlsWithTag("LX-INFORMLAWYER"));
             if (includeInformAOSTag)
                 controls.AddRange(GetControlsWithTag("LX-INFORM-AOS"));
-            controls.AddRange(Utils.GetAllContentControls(document).Where(x => x.Type == WdContentControlType.wdContentControlDate));
+            controls.AddRange(document.GetAllContentControls().Where(x => x.Type == WdContentControlType.wdContentControlDate));
 
             if (!MatterMasterPaneUtils.HasMatterMasterMatterLoaded)
             {
@@ -1617,12 +1617,12 @@ namespace SoldeTo.TaskPaneControls.WordDa
                     {
                         if (control.Title == "MatterLawyerName")
                         {
-                            control.Range.Font.Bold = informOptions.LawyerNameBoldface ? -1 : 0;
+                            control.Range.Font.Bold = informOptions.LawyerNameBoldface == true ? -1 : 0;
                         }
 
                         if (control.Title == "MatterLawyerEmail")
                         {
-                            PaneUtils.FillAndHide(control, dataFieldIdToDataValueDictionary[control.Title], !informOptions.IncludeEmailAddress);
+                            PaneUtils.FillAndHide(control, dataFieldIdToDataValueDictionary[control.Title], informOptions.IncludeEmailAddress != true);
                         }
                     }
                 }
@@ -2020,7 +2020,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
         /// </summary>
         private int? GetConditionalFieldResultDropDownPosition(string name)
         {
-            var uiElement = this.Descendants<ComboBox>().FirstOrDefault(r => r.SelectedValuePath != null && r.Uid == name);
+            var uiElement = DocumentUtils.Descendants<ComboBox>(this).FirstOrDefault(r => r.SelectedValuePath != null && r.Uid == name);
             if (uiElement == null)
                 return null;
 

@@ -1,0 +1,29 @@
+// Stands in for more of Word's Window, View, ContentControl and Find (Microsoft.Office.Interop.Word):
+// the window's hidden-text view setting and focus, a date control's display format and locale, and
+// the by-value form of Find's style setter that the data-fill pane calls.
+namespace Microsoft.Office.Interop.Word
+{
+    public partial class Window
+    {
+        private View view;
+        public View View => view ?? (view = new View());
+        /// <summary>No window takes the keyboard here; the call does nothing.</summary>
+        public void SetFocus() { }
+    }
+
+    public class View
+    {
+        public bool ShowHiddenText { get; set; }
+    }
+
+    public partial class ContentControl
+    {
+        public string DateDisplayFormat { get => Get("DateDisplayFormat") as string ?? "yyyy-MM-dd"; set => Set("DateDisplayFormat", value); }
+        public WdLanguageID DateDisplayLocale { get => (WdLanguageID)(Get("DateDisplayLocale") ?? WdLanguageID.wdEnglishUS); set => Set("DateDisplayLocale", value); }
+    }
+
+    public partial class Find
+    {
+        public void set_Style(object style) => set_Style(ref style);
+    }
+}
