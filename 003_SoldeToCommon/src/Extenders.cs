@@ -63,5 +63,15 @@ namespace SoldeTo.Common
         {
             return (MsoLanguageID)(int)document.Content.LanguageID;
         }
+
+        /// <summary>
+        /// The text of the w:t elements of a range's XML, in document order.
+        /// </summary>
+        public static string GetTextText(this string xml)
+        {
+            if (string.IsNullOrEmpty(xml))
+                return xml;
+            return string.Concat(System.Xml.Linq.XDocument.Parse(xml).Descendants().Where(e => e.Name.LocalName == "t").Select(e => e.Value));
+        }
     }
 }

@@ -910,7 +910,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                             {
                                 promptRanges[key] = new List<Range>();
                             }
-                            var style = curRange.Paragraphs.First.Style;
+                            dynamic style = curRange.Paragraphs.First.Style;
                             // A prompt in a "ToAndTo" paragraph is marked as one that already
                             // holds its answer. This is passed to the field as its second
                             // argument.
