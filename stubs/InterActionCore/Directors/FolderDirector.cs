@@ -1,0 +1,88 @@
+// Stands in for the core's FolderDirector (ZalsaRen.InterAction.API.Core.Directors): folders held in
+// memory by id, and each user's frequently used folders, so that what one call adds the next one finds.
+using System.Collections.Generic;
+using System.Linq;
+using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Common.Enumeration;
+using ZalsaRen.InterAction.API.Core.Exceptions;
+using ZalsaRen.InterAction.API.Core.Models;
+using ZalsaRen.InterAction.API.Data;
+
+namespace ZalsaRen.InterAction.API.Core.Directors
+{
+    public partial class CoreDirectors
+    {
+        public FolderDirector FolderDirector => new FolderDirector(m_Request);
+    }
+
+    public class FolderDirector
+    {
+        internal static readonly ModelStore<FolderModel> Folders = new ModelStore<FolderModel>();
+
+        /// <summary>The frequently used folders of each user, keyed by user id.</summary>
+        private static readonly Dictionary<DomainId, List<DomainId>> MyFolders = new Dictionary<DomainId, List<DomainId>>();
+
+        private readonly CoreRequest m_Request;
+
+        public FolderDirector(CoreRequest request)
+        {
+            m_Request = request;
+        }
+
+        public void DeleteFolder(DomainId folderId, DeleteActionIndicator deleteAction)
+        {
+            if (!Folders.Remove(folderId))
+            {
+                InputIdNotFoundInDatabaseException.Throw("FolderId", folderId);
+            }
+            lock (MyFolders)
+            {
+                foreach (List<DomainId> ids in MyFolders.Values)
+                {
+                    ids.RemoveAll(id => id.Equals(folderId));
+                }
+            }
+        }
+
+        /// <summary>Adds the folders to the logged-in user's frequently used folders; each folder must exist.</summary>
+        public void AddToMyFolders(List<DomainId> folderIds)
+        {
+            foreach (DomainId folderId in folderIds)
+            {
+                if (Folders.Get(folderId) == null)
+                {
+                    InputIdNotFoundInDatabaseException.Throw("FolderId", folderId);
+                }
+            }
+            lock (MyFolders)
+            {
+                List<DomainId> mine = MyFolderIds();
+                mine.AddRange(folderIds.Where(id => !mine.Contains(id)));
+            }
+        }
+
+        public void RemoveFolderFromFrequentlyUsed(List<DomainId> folderIds)
+        {
+            lock (MyFolders)
+            {
+                MyFolderIds().RemoveAll(folderIds.Contains);
+            }
+        }
+
+        public List<DomainId> FindFirmPersonnelFolderIds()
+        {
+            return Folders.All().Where(f => f.IsFirmPersonnelFolder).Select(f => f.FolderId).ToList();
+        }
+
+        private List<DomainId> MyFolderIds()
+        {
+            DomainId userId = m_Request.Session.UserIDAsDomainId;
+            List<DomainId> mine;
+            if (!MyFolders.TryGetValue(userId, out mine))
+            {
+                MyFolders[userId] = mine = new List<DomainId>();
+            }
+            return mine;
+        }
+    }
+}
