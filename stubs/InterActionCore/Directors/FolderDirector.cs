@@ -1,5 +1,6 @@
 // Stands in for the core's FolderDirector (ZalsaRen.InterAction.API.Core.Directors): folders held in
 // memory by id, and each user's frequently used folders, so that what one call adds the next one finds.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Interface.Foundation.Common;
@@ -27,6 +28,53 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         public FolderDirector(CoreRequest request)
         {
             m_Request = request;
+        }
+
+        /// <summary>Set by the caller before AddFolder.</summary>
+        public bool OKToAddContactTypes { get; set; }
+
+        public class FindFoldersResult
+        {
+            public List<FolderModel> Folders { get; set; }
+            public int? TotalCount { get; set; }
+            public bool HasAnotherPage { get; set; }
+        }
+
+        /// <summary>Adds the folder and sets its new id on the model.</summary>
+        public void AddFolder(FolderModel folder, FolderAccessRightsModel accessRights, DomainId folderTemplateId)
+        {
+            folder.CreateId = m_Request.Session.UserIDAsDomainId;
+            folder.CreateDateTime = DateTime.Now.ToString("s");
+            folder.FolderId = Folders.Add(folder, n => new DomainId(n, 0));
+        }
+
+        public FindFoldersResult FindFolders(FolderSearchCriteriaModel criteria, FolderReturnOptionsModel returnOptions, PagingOptionsModel pagingOptions, SimpleSortModel sortContext)
+        {
+            List<DomainId> mine;
+            lock (MyFolders)
+            {
+                mine = MyFolderIds().ToList();
+            }
+            IEnumerable<FolderModel> found = Folders.All().Where(f =>
+                (criteria.Id == null || criteria.Id.Equals(f.FolderId))
+                && (string.IsNullOrEmpty(criteria.Name) || (f.Name ?? "").IndexOf(criteria.Name, StringComparison.OrdinalIgnoreCase) >= 0)
+                && (criteria.FolderTypeId == null || criteria.FolderTypeId.Equals(f.FolderTypeId))
+                && (criteria.FolderClassId == null || criteria.FolderClassId.Equals(f.FolderClassId))
+                && (criteria.IsEnterpriseFolder == null || criteria.IsEnterpriseFolder == f.IsEnterpriseFolder)
+                && (criteria.IsFrequentlyUsed == null || criteria.IsFrequentlyUsed == mine.Contains(f.FolderId)));
+            List<FolderModel> sorted = sortContext != null ? sortContext.Sort(found) : found.OrderBy(f => f.Name).ToList();
+            bool hasAnotherPage = false;
+            if (pagingOptions != null)
+            {
+                pagingOptions.FillInDefaultValues(m_Request);
+            }
+            List<FolderModel> page = pagingOptions != null ? pagingOptions.PageItems(sorted, out hasAnotherPage) : sorted;
+            return new FindFoldersResult
+            {
+                Folders = page,
+                TotalCount = returnOptions?.IncludeTotalCount == true ? sorted.Count : (int?)null,
+                HasAnotherPage = hasAnotherPage
+            };
         }
 
         public void DeleteFolder(DomainId folderId, DeleteActionIndicator deleteAction)
