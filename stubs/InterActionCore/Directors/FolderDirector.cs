@@ -1,5 +1,6 @@
 // Stands in for the core's FolderDirector (ZalsaRen.InterAction.API.Core.Directors): folders held in
-// memory by id, and each user's frequently used folders, so that what one call adds the next one finds.
+// memory by id, and each user's frequently used folders, so that what one call adds the next one finds; and the
+// core's UpdateFolderValidator (ZalsaRen.InterAction.API.Core.Validators), which checks a folder id against them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -77,6 +78,20 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             };
         }
 
+        /// <summary>Replaces the stored folder's fields with the model's; its creation stamp stays.</summary>
+        public void UpdateFolder(FolderModel folder)
+        {
+            FolderModel stored = Folders.Get(folder.FolderId);
+            if (stored == null)
+            {
+                InputIdNotFoundInDatabaseException.Throw("FolderId", folder.FolderId);
+            }
+            folder.CreateId = stored.CreateId;
+            folder.CreateDateTime = stored.CreateDateTime;
+            folder.IsFirmPersonnelFolder = stored.IsFirmPersonnelFolder;
+            Folders.Put(folder.FolderId, folder);
+        }
+
         public void DeleteFolder(DomainId folderId, DeleteActionIndicator deleteAction)
         {
             if (!Folders.Remove(folderId))
@@ -131,6 +146,25 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 MyFolders[userId] = mine = new List<DomainId>();
             }
             return mine;
+        }
+    }
+}
+
+namespace ZalsaRen.InterAction.API.Core.Validators
+{
+    public class UpdateFolderValidator
+    {
+        public UpdateFolderValidator(CoreRequest request)
+        {
+        }
+
+        /// <summary>Throws when no folder has the id.</summary>
+        public void ValidateFolderId(DomainId folderId, string argumentName)
+        {
+            if (Directors.FolderDirector.Folders.Get(folderId) == null)
+            {
+                InputIdNotFoundInDatabaseException.Throw(argumentName, folderId);
+            }
         }
     }
 }

@@ -7,9 +7,9 @@ using ZalsaRen.InterAction.API.Transport.Requests;
 
 namespace ZalsaRen.InterAction.API.Core.Models
 {
-    public class FolderModel
+    public class FolderModel : ModelObject<DomainId>
     {
-        public DomainId FolderId { get; set; }
+        public DomainId FolderId { get => Id; set => Id = value; }
         public string Name { get; set; }
         public string Description { get; set; }
         public DomainId OwnerId { get; set; }
