@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 using ZalsaRen.InterAction.API.Core;
@@ -20,6 +21,8 @@ namespace Server.Tests
             string id = new AddFolderImpl().Execute(token, new AddFolderImpl.Parameters { Folder = new FolderData { Name = "Litigators", FolderTypeId = "3", OwnerId = "1", PersonCompanyAllowed = "CompanyOnly" } }).FolderId;
             var found = new FindFoldersImpl().Execute(token, new FindFoldersImpl.Parameters { SearchCriteria = new FolderSearchCriteriaData { Name = "litig" } });
             Assert.Equal(id, found.Folders.Single().Id);
+            var rights = new GetMyFolderAccessRightsImpl().Execute(token, new GetMyFolderAccessRightsImpl.Parameters { FolderIds = new List<string> { id } });
+            Assert.True(rights.CurrentUserAccessRights.Single().CanDeleteFolder);
 
             new DeleteFolderImpl().Execute(token, new DeleteFolderImpl.Parameters { FolderId = id });
             var after = new FindFoldersImpl().Execute(token, new FindFoldersImpl.Parameters { SearchCriteria = new FolderSearchCriteriaData { Name = "Litigators" } });

@@ -9,6 +9,7 @@ using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Data;
+using ZalsaRen.InterAction.API.Transport.Objects;
 
 namespace ZalsaRen.InterAction.API.Core.Directors
 {
@@ -46,6 +47,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         {
             folder.CreateId = m_Request.Session.UserIDAsDomainId;
             folder.CreateDateTime = DateTime.Now.ToString("s");
+            folder.AccessRightsList = accessRights?.AccessRightsList;
             folder.FolderId = Folders.Add(folder, n => new DomainId(n, 0));
         }
 
@@ -89,7 +91,39 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             folder.CreateId = stored.CreateId;
             folder.CreateDateTime = stored.CreateDateTime;
             folder.IsFirmPersonnelFolder = stored.IsFirmPersonnelFolder;
+            folder.AccessRightsList = stored.AccessRightsList;
             Folders.Put(folder.FolderId, folder);
+        }
+
+        /// <summary>
+        /// The logged-in user's rights in each folder (every folder when no ids are given): the folder's owner or
+        /// creator may do everything; another user has the flags the folder's access list gives that user, if any.
+        /// </summary>
+        public List<UserFolderAccessRightsModel> GetMyFolderAccessRights(List<DomainId> folderIds)
+        {
+            DomainId userId = m_Request.Session.UserIDAsDomainId;
+            string userEntityId = m_Request.Session.UserID.ToString();
+            var rights = new List<UserFolderAccessRightsModel>();
+            foreach (FolderModel folder in folderIds == null ? Folders.All() : folderIds.Select(id => Folders.Get(id)).Where(f => f != null))
+            {
+                bool isOwner = userId != null && (userId.Equals(folder.OwnerId) || userId.Equals(folder.CreateId));
+                FolderAccessFlagsData flags = isOwner ? AllowAll() : (folder.AccessRightsList ?? new List<FolderAccessorWithFlagsData>())
+                    .Where(a => a.UserGroupingAccessor != null && a.UserGroupingAccessor.EntityId == userEntityId
+                        && ExtensibleEnum<UserGroupingType>.Parse(a.UserGroupingAccessor.Type) == UserGroupingType.User)
+                    .Select(a => a.AccessFlags).FirstOrDefault() ?? new FolderAccessFlagsData();
+                rights.Add(new UserFolderAccessRightsModel { FolderId = folder.FolderId, UserFolderAccessFlags = flags, CanDeleteFolder = isOwner });
+            }
+            return rights;
+        }
+
+        private static FolderAccessFlagsData AllowAll()
+        {
+            var flags = new FolderAccessFlagsData();
+            foreach (var property in typeof(FolderAccessFlagsData).GetProperties().Where(p => p.PropertyType == typeof(bool?)))
+            {
+                property.SetValue(flags, true);
+            }
+            return flags;
         }
 
         public void DeleteFolder(DomainId folderId, DeleteActionIndicator deleteAction)

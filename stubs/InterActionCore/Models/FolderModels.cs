@@ -19,6 +19,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public bool IsEnterpriseFolder { get; set; }
         public string CreateDateTime { get; set; }
         public DomainId CreateId { get; set; }
+        public List<FolderAccessorWithFlagsData> AccessRightsList { get; set; }
         /// <summary>True for a folder that holds the firm's personnel.</summary>
         public bool IsFirmPersonnelFolder { get; set; }
     }
@@ -61,5 +62,13 @@ namespace ZalsaRen.InterAction.API.Core.Models
         }
 
         public bool? IncludeTotalCount { get; set; }
+    }
+
+    /// <summary>What the logged-in user may do in one folder.</summary>
+    public class UserFolderAccessRightsModel
+    {
+        public DomainId FolderId { get; set; }
+        public FolderAccessFlagsData UserFolderAccessFlags { get; set; }
+        public bool CanDeleteFolder { get; set; }
     }
 }

@@ -46,5 +46,15 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 CreateId = f.CreateId?.ToString()
             }).ToList();
         }
+    
+        public static List<UserFolderAccessRightsData> TranslateToTransportList(List<UserFolderAccessRightsModel> rights)
+        {
+            return rights.Select(r => new UserFolderAccessRightsData
+            {
+                FolderId = r.FolderId.ToString(),
+                UserFolderAccessFlags = r.UserFolderAccessFlags,
+                CanDeleteFolder = r.CanDeleteFolder
+            }).ToList();
+        }
     }
 }
