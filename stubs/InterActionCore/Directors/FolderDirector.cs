@@ -1,6 +1,7 @@
 // Stands in for the core's FolderDirector (ZalsaRen.InterAction.API.Core.Directors): folders held in
-// memory by id, and each user's frequently used folders, so that what one call adds the next one finds; and the
-// core's UpdateFolderValidator (ZalsaRen.InterAction.API.Core.Validators), which checks a folder id against them.
+// memory by id, and each user's frequently used folders, so that what one call adds the next one finds; the
+// core's FolderSecurityDirector, which reads a folder's access list; and its UpdateFolderValidator
+// (ZalsaRen.InterAction.API.Core.Validators), which checks a folder id against them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +17,22 @@ namespace ZalsaRen.InterAction.API.Core.Directors
     public partial class CoreDirectors
     {
         public FolderDirector FolderDirector => new FolderDirector(m_Request);
+
+        public FolderSecurityDirector FolderSecurityDirector => new FolderSecurityDirector();
+    }
+
+    public class FolderSecurityDirector
+    {
+        /// <summary>The access list the folder was added with; an unknown id throws.</summary>
+        public FolderAccessRightsModel GetAllFolderAccessItemsByFolderId(DomainId folderId)
+        {
+            FolderModel folder = FolderDirector.Folders.Get(folderId);
+            if (folder == null)
+            {
+                InputIdNotFoundInDatabaseException.Throw("FolderId", folderId);
+            }
+            return new FolderAccessRightsModel { AccessRightsList = folder.AccessRightsList ?? new List<FolderAccessorWithFlagsData>() };
+        }
     }
 
     public class FolderDirector
@@ -48,7 +65,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             folder.CreateId = m_Request.Session.UserIDAsDomainId;
             folder.CreateDateTime = DateTime.Now.ToString("s");
             folder.AccessRightsList = accessRights?.AccessRightsList;
-            folder.FolderId = Folders.Add(folder, n => new DomainId(n, 0));
+            folder.FolderId = Folders.Add(folder, n => new DomainId(n, 1));
         }
 
         public FindFoldersResult FindFolders(FolderSearchCriteriaModel criteria, FolderReturnOptionsModel returnOptions, PagingOptionsModel pagingOptions, SimpleSortModel sortContext)

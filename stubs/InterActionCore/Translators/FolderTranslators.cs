@@ -30,6 +30,11 @@ namespace ZalsaRen.InterAction.API.Core.Translators
             return new FolderAccessRightsModel { AccessRightsList = data.AccessRightsList };
         }
 
+        public static FolderAccessRightsData Translate(FolderAccessRightsModel model)
+        {
+            return new FolderAccessRightsData { AccessRightsList = model.AccessRightsList };
+        }
+
         public static List<FolderData> Translate(List<FolderModel> folders)
         {
             return folders.Select(f => new FolderData
