@@ -15,7 +15,11 @@ namespace LordeTro.Tests
         {
             // Mono's registry is files: keep the tests' hives out of the user's own store.
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            // The console session is the one this test process leads, wherever the runner's own session leader is.
+            Environment.SetEnvironmentVariable("WTS_CONSOLE_SESSION", ConsoleSession);
         }
+
+        private static readonly string ConsoleSession = System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
 
         // Runs Install as the installer does, with a LICENSEKEY of its own, and returns the user's
         // Software\Velviren\SoldeTo key that holds that key afterwards (null when no user has it).
@@ -83,7 +87,7 @@ namespace LordeTro.Tests
                 Assert.Null(Registry.Users.OpenSubKey(@"Software\Velviren\SoldeTo"));
             }
             finally {
-                Environment.SetEnvironmentVariable("WTS_CONSOLE_SESSION", null);
+                Environment.SetEnvironmentVariable("WTS_CONSOLE_SESSION", ConsoleSession);
             }
         }
     }
