@@ -195,6 +195,34 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void AppServerMethodPassesThroughUntilTheServerFails()
+        {
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)port.LocalEndpoint).Port + "/IAAppServer";
+            port.Stop();
+            ZalsaRen.InterAction.API.Data.CoreDataStore.GetSection("AppServer")["Url"] = url;
+            HttpListener server = AppServer.AppServerStandIn.Start(url + "/");
+            bool running = ZalsaRen.InterAction.API.WebServer.AppServerStatus.IsApplicationServerRunning;
+            ZalsaRen.InterAction.API.WebServer.AppServerStatus.IsApplicationServerRunning = true;
+            // This contract answers in XML.
+            Func<ExecuteIAAppServerMethodResponse> call = () => (ExecuteIAAppServerMethodResponse)new System.Runtime.Serialization.DataContractSerializer(typeof(ExecuteIAAppServerMethodResponse))
+                .ReadObject(new MemoryStream(Encoding.UTF8.GetBytes(Send("PUT", "IAAppServerService.svc/AppServer/ExecuteMethod",
+                "{\"request\":{\"MethodName\":\"getMatterList\",\"Parameters\":[{\"Name\":\"client\",\"Value\":\"4711\"}]}}",
+                SignedBy("PUT", "/appserver/executemethod", "jsmith", "Welcome1", DateTime.Now)).Item2)));
+
+            Assert.Contains("<result name=\"client\" value=\"4711\" />", call().XMLResult);
+            Assert.Contains("methodname=\"getMatterList\"", call().XMLResult);
+
+            server.Stop();
+            Assert.Equal(ErrorCode.IaAppServerNonZeroReturnCode, call().ErrorCode);
+            // Once down, the service answers an empty result without an error code.
+            Assert.Equal(0, call().ErrorCode);
+            Assert.Equal("", call().XMLResult);
+            ZalsaRen.InterAction.API.WebServer.AppServerStatus.IsApplicationServerRunning = running;
+        }
+
+        [Fact]
         public void GetFormWithPathVariablesOnlyReadsThePath()
         {
             var response = Send("GET", "ProjectService.svc/Project/999", null, SignedBy("GET", "/project/999", "jsmith", "Welcome1", DateTime.Now));

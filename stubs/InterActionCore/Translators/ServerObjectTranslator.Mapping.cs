@@ -26,12 +26,16 @@ namespace ZalsaRen.InterAction.API.Core.Translators
             {
                 return;
             }
-            foreach (var sourceProperty in source.GetType().GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0))
+            // Transport objects such as LogEntryData carry public fields rather than properties.
+            var members = source.GetType().GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0)
+                .Select(p => Tuple.Create(p.Name, (Func<object>)(() => p.GetValue(source, null))))
+                .Concat(source.GetType().GetFields().Where(f => !f.IsStatic).Select(f => Tuple.Create(f.Name, (Func<object>)(() => f.GetValue(source)))));
+            foreach (var member in members)
             {
-                var targetProperty = target.GetType().GetProperty(sourceProperty.Name);
+                var targetProperty = target.GetType().GetProperty(member.Item1);
                 if (targetProperty != null && targetProperty.CanWrite)
                 {
-                    targetProperty.SetValue(target, Convert(sourceProperty.GetValue(source, null), targetProperty.PropertyType), null);
+                    targetProperty.SetValue(target, Convert(member.Item2(), targetProperty.PropertyType), null);
                 }
             }
         }
