@@ -22,7 +22,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
 
         public string ContactEntityType { get; set; }
 
-        public int ContactId { get; set; }
+        public DomainId ContactId { get; set; }
 
         public string ContactState { get; set; }
 
