@@ -65,6 +65,27 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void ActivitiesArePagedInTheOrderAskedFor()
+        {
+            string token = SignIn(out CoreSession session);
+            var contactIds = new List<string> { AddContact(session, "Byron", UserFirmScopeIndicator.Firm) };
+            foreach (string summary in new[] { "Zeta one", "Zeta two" })
+            {
+                new AddActivityImpl().Execute(token, new AddActivityImpl.Parameters { Activity = Activity(summary), ContactIds = contactIds });
+            }
+            var sort = new SortContextData { SortLevels = new List<SortLevelData> { new SortLevelData { SortExpression = "Summary", SortDirection = "Descending" } } };
+            var found = new FindActivitiesImpl().Execute(token, new FindActivitiesImpl.Parameters
+            {
+                SearchCriteria = new ActivitySearchCriteriaData { Summary = "Zeta", StartsWithSearch = true },
+                ReturnOptions = new ActivityReturnOptionsData { SortContext = sort, IncludeTotalCount = true },
+                PagingOptions = new PageContextData { PageNumber = 1, PageSize = 1 }
+            });
+            Assert.Equal("Zeta two", found.Activities.Single().Summary);
+            Assert.True(found.HasNextPage);
+            Assert.Equal(2, found.TotalCount);
+        }
+
+        [Fact]
         public void ActivityRegardingAProjectNeedsContacts()
         {
             string token = SignIn(out _);

@@ -51,6 +51,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         /// <summary>Stores the activity, originated by the user unless it names another, with the given contacts.</summary>
         public DomainId AddActivity(ActivityModel model, List<DomainId> contactIds)
         {
+            CheckContactsExist(contactIds);
             Stamp(m_Request, model, true);
             model.OriginatorId = model.OriginatorId ?? m_Request.Session.UserIDAsDomainId;
             model.Contacts = new List<ActivityContactInformationModel>();
@@ -264,10 +265,11 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return value != null && value.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
         }
 
-        /// <summary>In the order asked for; most recent first otherwise.</summary>
-        internal static List<T> Sort<T>(IEnumerable<T> items, SimpleSortModel sortContext) where T : ActivityModel
+        /// <summary>In the order asked for, most recent first within it.</summary>
+        private static List<ActivityModel> Sort(IEnumerable<ActivityModel> items, SimpleSortModel sortContext)
         {
-            return sortContext != null ? sortContext.Sort(items) : items.OrderByDescending(a => a.ActivityDateTime).ThenBy(a => a.Id.SingleId).ToList();
+            var ordered = items.OrderByDescending(a => a.ActivityDateTime).ThenBy(a => a.Id.SingleId);
+            return sortContext != null ? sortContext.Sort(ordered) : ordered.ToList();
         }
 
         internal static List<T> PageItems<T>(CoreRequest request, List<T> items, PagingOptionsModel pagingOptions, out bool hasNextPage)

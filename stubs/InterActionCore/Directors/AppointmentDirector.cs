@@ -165,7 +165,8 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         {
             Get(criteria.AppointmentId);
             var found = UnlinkedAttendees.All().Where(u => u.AppointmentId == criteria.AppointmentId && (criteria.Id == null || u.Id == criteria.Id));
-            List<UnlinkedAttendeeModel> sorted = sortContext != null ? sortContext.Sort(found) : found.OrderBy(u => u.Id.SingleId).ToList();
+            var ordered = found.OrderBy(u => u.Id.SingleId);
+            List<UnlinkedAttendeeModel> sorted = sortContext != null ? sortContext.Sort(ordered) : ordered.ToList();
             var page = ActivityDirector.PageItems(m_Request, sorted, pagingOptions, out bool hasNextPage);
             return new FindUnlinkedAttendeesResult { UnlinkedAttendees = page, TotalCount = returnOptions?.IncludeTotalCount == true ? sorted.Count : (int?)null };
         }
@@ -191,10 +192,11 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return attendee;
         }
 
-        /// <summary>In the order asked for; earliest start first otherwise.</summary>
+        /// <summary>In the order asked for, earliest start first within it.</summary>
         private FindAppointmentsResult Page(IEnumerable<AppointmentModel> appointments, AppointmentReturnOptionsModel returnOptions, SimpleSortModel sortContext, PagingOptionsModel pagingOptions)
         {
-            List<AppointmentModel> found = sortContext != null ? sortContext.Sort(appointments) : appointments.OrderBy(a => a.AppointmentStartDateTime).ThenBy(a => a.Id.SingleId).ToList();
+            var ordered = appointments.OrderBy(a => a.AppointmentStartDateTime).ThenBy(a => a.Id.SingleId);
+            List<AppointmentModel> found = sortContext != null ? sortContext.Sort(ordered) : ordered.ToList();
             List<AppointmentModel> page = ActivityDirector.PageItems(m_Request, found, pagingOptions, out bool hasNextPage)
                 .Select(a => ActivityDirector.WithoutNotesUnless(a, returnOptions?.IncludeNotes)).ToList();
             return new FindAppointmentsResult

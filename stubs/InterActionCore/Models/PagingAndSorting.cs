@@ -66,14 +66,14 @@ namespace ZalsaRen.InterAction.API.Core.Models
         /// <summary>Field name and whether ascending, first level first.</summary>
         public List<Tuple<string, bool>> Levels { get; }
 
-        /// <summary>Orders by the public properties named by the levels; "Default" and unknown names keep the order.</summary>
+        /// <summary>Orders by the public properties named by the levels; "Default", unknown names and values that cannot be compared keep the order.</summary>
         public List<T> Sort<T>(IEnumerable<T> items)
         {
             IOrderedEnumerable<T> ordered = null;
             foreach (var level in Levels)
             {
                 var property = typeof(T).GetProperty(level.Item1 ?? string.Empty);
-                if (property == null)
+                if (property == null || !typeof(IComparable).IsAssignableFrom(Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType))
                 {
                     continue;
                 }

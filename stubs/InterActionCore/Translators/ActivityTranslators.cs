@@ -30,10 +30,6 @@ namespace ZalsaRen.InterAction.API.Core.Translators
 
         public static List<AppointmentData> Translate(List<AppointmentModel> models) => MapList<AppointmentData>(models);
 
-        public static List<UserData> Translate(List<UserModel> models) => TranslateToTransportList(models);
-
-        public static List<ContactData> Translate(List<ContactModel> models) => TranslateToTransportList(models);
-
         public static List<UnlinkedAttendeeData> TranslateToTransportList(List<UnlinkedAttendeeModel> models) => MapList<UnlinkedAttendeeData>(models);
     }
 
