@@ -28,6 +28,9 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         private static readonly Dictionary<Tuple<DomainId, DomainId>, DomainId> MyCollection =
             new Dictionary<Tuple<DomainId, DomainId>, DomainId>();
 
+        /// <summary>User contacts whose firm contact was changed after them.</summary>
+        private static readonly HashSet<DomainId> PendingUpdates = new HashSet<DomainId>();
+
         private readonly CoreRequest m_Request;
 
         public ContactDirector(CoreRequest request)
@@ -68,14 +71,45 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             if (model.UserFirmScope == UserFirmScopeIndicator.User)
             {
                 model.Id = result.UserContactId = Contacts.Add(model, n => new DomainId(DomainId.DomainIdClassType.UserContact, n));
+                StampItems(model);
                 return result;
             }
             model.Id = result.FirmContactId = Contacts.Add(model, n => new DomainId(DomainId.DomainIdClassType.FirmContact, n));
+            StampItems(model);
             if (model.UserFirmScope == UserFirmScopeIndicator.FirmAndUser || hookUp == ContactHookUp.OneToLoggedInUser)
             {
                 result.UserContactId = AddContactToMyCollection(result.FirmContactId);
             }
             return result;
+        }
+
+        private static int m_LastItemId;
+
+        /// <summary>Gives the contact's addresses, phones and e-addresses their ids, owner and creation stamp, as the
+        /// core stores them with the contact.</summary>
+        private void StampItems(ContactModel contact)
+        {
+            string now = DateTime.Now.ToString("s");
+            var items = (contact.Addresses ?? new List<AddressModel>()).Cast<object>()
+                .Concat(contact.Phones ?? new List<PhoneModel>()).Concat(contact.ElectronicAddresses ?? new List<ElectronicAddressModel>());
+            foreach (object item in items)
+            {
+                Action<string, object, bool> set = (name, value, onlyIfUnset) =>
+                {
+                    var property = item.GetType().GetProperty(name);
+                    if (!onlyIfUnset || property.GetValue(item, null) == null)
+                    {
+                        property.SetValue(item, property.PropertyType == typeof(string) ? value.ToString() : value, null);
+                    }
+                };
+                set("Id", new DomainId(System.Threading.Interlocked.Increment(ref m_LastItemId)), true);
+                set("ContactId", contact.Id, false);
+                set("OwningContactId", contact.Id, false);
+                set("CreateId", m_Request.Session.UserIDAsDomainId, true);
+                set("CreateDateTime", now, true);
+                set("LastEditId", m_Request.Session.UserIDAsDomainId, false);
+                set("LastEditDateTime", now, false);
+            }
         }
 
         /// <summary>Fields the update leaves unset keep their stored values.</summary>
@@ -98,8 +132,14 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             stored.Addresses = model.Addresses ?? stored.Addresses;
             stored.Phones = model.Phones ?? stored.Phones;
             stored.ElectronicAddresses = model.ElectronicAddresses ?? stored.ElectronicAddresses;
+            StampItems(stored);
             stored.LastEditId = m_Request.Session.UserIDAsDomainId;
             stored.LastEditDateTime = DateTime.Now.ToString("s");
+            lock (MyCollection)
+            {
+                PendingUpdates.Remove(stored.Id);
+                PendingUpdates.UnionWith(MyCollection.Where(e => e.Key.Item2 == stored.Id).Select(e => e.Value));
+            }
             return new DataChangeManagementResultModel { ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult };
         }
 
@@ -330,6 +370,15 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 result.DCMResults.Add(new DataChangeManagementResultModel { ContactId = userContactId, ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult });
             }
             return result;
+        }
+
+        /// <summary>How many user contacts in the user's collection have a firm contact changed after them.</summary>
+        internal static int CountPendingUpdates(DomainId userId)
+        {
+            lock (MyCollection)
+            {
+                return MyCollection.Count(e => e.Key.Item1 == userId && PendingUpdates.Contains(e.Value));
+            }
         }
 
         internal static bool IsInFolder(ContactModel contact, string folderId)

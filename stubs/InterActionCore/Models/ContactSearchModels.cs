@@ -1,6 +1,9 @@
 // Stands in for the core's contact search models (ZalsaRen.InterAction.API.Core.Models): the criteria and
 // options of a contact search, taken over from the request's 008 objects.
 using System.Collections.Generic;
+using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Common.Enumeration;
+using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Transport.Requests;
 
 namespace ZalsaRen.InterAction.API.Core.Models
@@ -38,5 +41,21 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public ContactAdvancedSearchOptionsModel(ContactAdvancedSearchOptionsData data) : base(data)
         {
         }
+    }
+
+    public class ContactSearchByEmailCriteriaModel
+    {
+        public List<string> EmailAddresses { get; set; }
+        public UserFirmScopeIndicator UserFirmScope { get; set; }
+        public ContactEntityTypeIndicator? ContactEntityType { get; set; }
+    }
+
+    public class ContactSearchByTermsCriteriaModel
+    {
+        public string SearchTerms { get; set; }
+        public UserFirmScopeIndicator UserFirmScope { get; set; }
+        public ContactEntityTypeIndicator? ContactEntityType { get; set; }
+        public List<DomainId> LocaleIds { get; set; }
+        public bool? MLVCompatibleClient { get; set; }
     }
 }

@@ -37,6 +37,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
     public class UserModel
     {
         public DomainId Id { get; set; }
+        public DomainId IdAsDomainId => Id;
         public string AccountName { get; set; }
         public string FirstName { get; set; }
         public string LastName { get; set; }
