@@ -10,11 +10,11 @@ namespace SoldeTo
         /// <summary>
         /// Inserts the table of contents where Position says (or in place of the table the cursor
         /// is in): the title in a content control whose Tag keeps the dialog's settings, the page
-        /// caption, then the TOC field from outline levels, the per-level styles and, when chosen,
+        /// caption, then the TOC field (its styles set as chosen) from outline levels, the per-level styles and, when chosen,
         /// run-in headings (TC fields); levels without page numbers get the \n switch. The whole
         /// is bookmarked "TOC_…" so the dialog finds it again.
         /// </summary>
-        private void OK_Button(object sender, RoutedEventArgs e)
+        internal void OK_Button(object sender, RoutedEventArgs e)
         {
             using (new DocumentUndoTransaction("Table of Contents"))
             {
@@ -59,6 +59,7 @@ namespace SoldeTo
                 InsertPageOrSectionCaption(DOC, tocRange.Paragraphs[1].Range);
                 tocRange = DOC.Range(tocRange.Paragraphs.Last.Range.Start, tocRange.Paragraphs.Last.Range.Start);
 
+                ApplyTocStyles();
                 string separator = ThisAddIn.InternationalWdListSeparator;
                 string addedStyles = string.Join(separator, lists.SelectMany((styles, level) => styles.Select(style => style.Replace(separator, "\\" + separator) + separator + (level + 1))));
                 Microsoft.Office.Interop.Word.TableOfContents toc = DOC.TablesOfContents.Add(tocRange,

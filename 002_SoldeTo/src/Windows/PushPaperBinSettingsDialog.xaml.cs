@@ -1,4 +1,5 @@
 using SoldeTo.Common;
+using SoldeTo.Util;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

@@ -12,7 +12,7 @@ namespace Microsoft.Office.Interop.Word
         public void SetFocus() { }
     }
 
-    public class View
+    public partial class View
     {
         public bool ShowHiddenText { get; set; }
     }

@@ -7,7 +7,9 @@ namespace Microsoft.Office.Interop.Word
     public enum WdProtectionType { wdNoProtection = -1, wdAllowOnlyRevisions = 0, wdAllowOnlyComments = 1, wdAllowOnlyFormFields = 2, wdAllowOnlyReading = 3 }
     public enum WdBreakType { wdSectionBreakNextPage = 2, wdSectionBreakContinuous = 3, wdLineBreak = 6, wdPageBreak = 7 }
     public enum WdSectionStart { wdSectionContinuous = 0, wdSectionNewPage = 2 }
-    public enum WdBuiltinStyle { wdStyleNormal = -1, wdStyleHeading1 = -2, wdStyleHeading2 = -3, wdStyleHeading3 = -4, wdStyleDefaultParagraphFont = -66, wdStyleNormalTable = -106 }
+    public enum WdBuiltinStyle { wdStyleNormal = -1, wdStyleHeading1 = -2, wdStyleHeading2 = -3, wdStyleHeading3 = -4,
+        wdStyleTOC1 = -20, wdStyleTOC2 = -21, wdStyleTOC3 = -22, wdStyleTOC4 = -23, wdStyleTOC5 = -24, wdStyleTOC6 = -25, wdStyleTOC7 = -26, wdStyleTOC8 = -27, wdStyleTOC9 = -28,
+        wdStyleDefaultParagraphFont = -66, wdStyleNormalTable = -106 }
     public enum WdStyleType { wdStyleTypeParagraph = 1, wdStyleTypeCharacter = 2, wdStyleTypeTable = 3, wdStyleTypeList = 4, wdStyleTypeParagraphOnly = 5, wdStyleTypeLinked = 6 }
     public enum WdContentControlType { wdContentControlRichText = 0, wdContentControlText = 1, wdContentControlPicture = 2, wdContentControlComboBox = 3, wdContentControlDropdownList = 4, wdContentControlDate = 6, wdContentControlGroup = 7, wdContentControlCheckBox = 8 }
     public enum WdInformation { wdActiveEndAdjustedPageNumber = 1, wdActiveEndSectionNumber = 2, wdWithInTable = 12, wdStartOfRangeRowNumber = 13, wdEndOfRangeRowNumber = 14, wdStartOfRangeColumnNumber = 16, wdEndOfRangeColumnNumber = 17 }

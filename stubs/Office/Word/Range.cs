@@ -227,6 +227,8 @@ namespace Microsoft.Office.Interop.Word
                         bool row = Type == WdInformation.wdEndOfRangeRowNumber || Type == WdInformation.wdStartOfRangeRowNumber;
                         return cell == null ? -1 : row ? cell.RowIndex : cell.ColumnIndex;
                     }
+                case WdInformation.wdActiveEndAdjustedPageNumber:
+                    return Story.Type == WdStoryType.wdMainTextStory ? Story.TextOf(0, End).Count(c => c == '\f') + 1 : 1;
                 case WdInformation.wdActiveEndSectionNumber:
                     return Story.Type == WdStoryType.wdMainTextStory ? Story.TextOf(0, End).Count(c => c == '\f') - Story.Chars.ToString(0, End).Count(c => c == Story.PageBreak) + 1 : 1;
                 default: throw new COMException("Information " + Type + " is not held by this document.");

@@ -1,5 +1,5 @@
 // Stands in for Word's Styles and Style (Microsoft.Office.Interop.Word): the named styles of a document,
-// each with its own font and paragraph settings.
+// each with its own font and paragraph settings. Built-in styles, always there in Word, come into being when first asked for.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,8 +29,8 @@ namespace Microsoft.Office.Interop.Word
         internal Style Resolve(object style)
         {
             if (style is Style s) return s;
-            if (style is WdBuiltinStyle b) style = BuiltinName(b);
-            if (style is int i && i < 0) style = BuiltinName((WdBuiltinStyle)i);
+            if (style is int i && i < 0) style = (WdBuiltinStyle)i;
+            if (style is WdBuiltinStyle b) { string name = BuiltinName(b); return Find(name) ?? Add(name); }
             if (style is int n) return items[n - 1];
             return Find(style as string) ?? throw new COMException("The requested member of the collection does not exist.");
         }
@@ -42,7 +42,7 @@ namespace Microsoft.Office.Interop.Word
                 case WdBuiltinStyle.wdStyleNormal: return "Normal";
                 case WdBuiltinStyle.wdStyleNormalTable: return "Table Normal";
                 case WdBuiltinStyle.wdStyleDefaultParagraphFont: return "Default Paragraph Font";
-                default: return b.ToString().Substring(7);
+                default: return System.Text.RegularExpressions.Regex.Replace(b.ToString().Substring(7), @"(\d)$", " $1");
             }
         }
 

@@ -1,0 +1,10 @@
+namespace SoldeTo
+{
+    internal partial class Globals
+    {
+        /// <summary>
+        /// The runtime's factory for host items over Word's documents.
+        /// </summary>
+        internal static Microsoft.Office.Tools.Word.ApplicationFactory Factory { get; } = new Microsoft.Office.Tools.Word.ApplicationFactory();
+    }
+}

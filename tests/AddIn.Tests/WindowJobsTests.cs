@@ -1,0 +1,39 @@
+using Microsoft.Office.Interop.Word;
+using SoldeTo;
+using SoldeTo.Util;
+using SoldeTo.Windows.RunInHeading;
+using Xunit;
+
+namespace AddIn.Tests
+{
+    /// <summary>The jobs of the windows, run through the logic they call (WPF cannot show here).</summary>
+    [Collection("WebApi")]
+    public class WindowJobsTests
+    {
+        private static Document NewDocument(string text)
+        {
+            var document = new Application().Documents.Add();
+            ThisAddIn.Instance = new ThisAddIn { Application = document.Application };
+            document.Content.Text = text;
+            return document;
+        }
+
+        [Fact]
+        public void Run_in_headings_go_into_the_table_of_contents_through_their_TC_entries()
+        {
+            Document doc = NewDocument("Scope. The deal covers the land.\rPrice. It is paid at closing.\rNo heading here.");
+            var definition = new TCFieldRunInHeadingDefinition { EndsWith = ". ", OutlineLevel = 1, Font = "Arial", Size = 12, Bold = true };
+            foreach (Paragraph paragraph in doc.Paragraphs)
+            {
+                definition.ApplyRunInHeading(paragraph);
+            }
+            // As the TOC window's Update does before the field is rebuilt.
+            Utils.ReplaceTcFieldsInDocument(doc);
+
+            var toc = doc.TablesOfContents.Add(doc.Range(0, 0), UseHeadingStyles: false, UseFields: true);
+
+            Assert.Equal("Scope\t1\rPrice\t1\r", toc.Range.Text);
+            Assert.Equal(-1, doc.Range(0, 5).Font.Bold);
+        }
+    }
+}
