@@ -5,6 +5,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
     using ZalsaRen.InterAction.API.Core.Exceptions;
     using ZalsaRen.InterAction.API.Core.Validators;
     using System;
+    using Interface.Foundation.Common;
     using static ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService.AddMilestoneImpl;
 
     /// <summary>
@@ -50,22 +51,19 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
             this.ValidateDomainIdArgument(parameters.Milestone.PriorityId, "Milestone.PriorityId", DomainId.IdType.Backoffice);
             this.ValidateDomainIdArgument(parameters.Milestone.StatusId, "Milestone.StatusId", DomainId.IdType.Backoffice);
             this.ValidateDomainIdArgument(parameters.Milestone.TypeId, "Milestone.TypeId", DomainId.IdType.Backoffice);
-            // SubTypeId is reported here, but TypeId is the value validated.
-            this.ValidateDomainIdArgument(parameters.Milestone.TypeId, "Milestone.SubTypeId", DomainId.IdType.Backoffice);
+            this.ValidateDomainIdArgument(parameters.Milestone.SubTypeId, "Milestone.SubTypeId", DomainId.IdType.Backoffice);
             this.ValidateGlobalDateArgument(parameters.Milestone.StartDate, "Milestone.StartDate");
             this.ValidateGlobalDateArgument(parameters.Milestone.DueDate, "Milestone.DueDate");
             this.ValidateGlobalDateArgument(parameters.Milestone.CompletionDate, "Milestone.CompletionDate");
 
-            // Issues and Objectives are not defaulted above, so a null list throws here before the
-            // type comparison is reached.
-            if (parameters.Milestone.Issues.Count == 0 && parameters.Milestone.TypeId == InterActionConstants.MilestoneTypeId.Issue.ToString())
+            if ((parameters.Milestone.Issues == null || parameters.Milestone.Issues.Count == 0) && parameters.Milestone.TypeId == InterActionConstants.MilestoneTypeId.Issue.ToString())
             {
                 // Issue Type add requires at least one linked contact
                 throw new MissingArgumentException { ArgumentName = "Issues" };
             }
 
             // A Goal of subtype KeyObjective needs at least one objective.
-            if (parameters.Milestone.Objectives.Count == 0 && parameters.Milestone.TypeId == InterActionConstants.MilestoneTypeId.Goal.ToString() && parameters.Milestone.SubTypeId == InterActionConstants.MilestoneSubTypeId.KeyObjective.ToString())
+            if ((parameters.Milestone.Objectives == null || parameters.Milestone.Objectives.Count == 0) && parameters.Milestone.TypeId == InterActionConstants.MilestoneTypeId.Goal.ToString() && parameters.Milestone.SubTypeId == InterActionConstants.MilestoneSubTypeId.KeyObjective.ToString())
             {
                 throw new MissingArgumentException { ArgumentName = "Objectives" };
             }
