@@ -1,6 +1,6 @@
 // Stands in for the core's TaskDirector, task look-ups: priorities, statuses and types from the
 // [TaskPriorities], [TaskStatuses] and [TaskTypes] sections of InterActionCore.data (the tasks themselves
-// are a later area of this partial class).
+// are in TaskDirector.cs).
 using System.Collections.Generic;
 using System.Linq;
 using Interface.Foundation.Common;

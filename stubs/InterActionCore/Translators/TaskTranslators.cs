@@ -1,6 +1,5 @@
 // Stands in for the core's ServerObjectTranslator, tasks and milestones: the 008 task and milestone
-// objects to their core models and back, member by member, and the milestone look-ups and the users,
-// contacts and relationships a milestone search returns.
+// objects to their core models and back, member by member, and the milestone look-ups.
 using System.Collections.Generic;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Core.Models.Milestones;
@@ -28,11 +27,5 @@ namespace ZalsaRen.InterAction.API.Core.Translators
         public static List<MilestonePriorityData> Translate(List<MilestonePriorityModel> priorities) => MapList<MilestonePriorityData>(priorities);
 
         public static List<MilestoneObjectiveTypeData> Translate(List<MilestoneObjectiveTypeModel> types) => MapList<MilestoneObjectiveTypeData>(types);
-
-        public static List<UserData> Translate(List<UserModel> users) => TranslateToTransportList(users);
-
-        public static List<ContactData> Translate(List<ContactModel> contacts) => TranslateToTransportList(contacts);
-
-        public static List<RelationshipData> Translate(List<RelationshipModel> relationships) => MapList<RelationshipData>(relationships);
     }
 }
