@@ -7,6 +7,7 @@ using Wd = Microsoft.Office.Interop.Word;
 
 using SoldeTo.Common;
 using SoldeTo.MultiLanguage;
+using SoldeTo.Util;
 
 
 namespace SoldeTo.IManage

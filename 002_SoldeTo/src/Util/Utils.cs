@@ -32,6 +32,14 @@ namespace SoldeTo.Util
         }
 
         /// <summary>
+        /// The style of GetStandardStyleName in the active document, else Word's Normal.
+        /// </summary>
+        public static Style GetStandardStyle()
+        {
+            return GetStyleByName(GetStandardStyleName()) ?? ActiveDocument.Styles[WdBuiltinStyle.wdStyleNormal];
+        }
+
+        /// <summary>
         /// The style with that local name in the document (the active one when null), or null.
         /// </summary>
         public static Style GetStyleByName(string name, Document document = null)

@@ -1891,7 +1891,7 @@ namespace SoldeTo.Windows
         /// <returns></returns>
         private string GetBookmarkName()
         {
-            return Utils.AddControlNumber("WORDLX_NO_DOCID_SECTION");
+            return SpecialSectionHandling.AddControlNumber("WORDLX_NO_DOCID_SECTION");
         }
 
         private void RemoveOtherDocIds()

@@ -98,7 +98,7 @@ namespace SoldeTo.Windows
             {
                 try
                 {
-                    foreach (var control in GetAllContentControls(doc, DRAFT_CONTROL_TAG))
+                    foreach (var control in DocumentUtils.GetAllContentControls(doc, DRAFT_CONTROL_TAG))
                     {
                         control.Range.Fields.Update();
                         foreach (Microsoft.Office.Interop.Word.Shape shp in control.Range.ShapeRange)
@@ -157,7 +157,7 @@ namespace SoldeTo.Windows
             }
             // Only the first stamp is read. Every header's stamp is written from the same dialog
             // state, so they all carry the same settings.
-            var draftControl = GetAllContentControls(nativeDocument, DRAFT_CONTROL_TAG)
+            var draftControl = DocumentUtils.GetAllContentControls(nativeDocument, DRAFT_CONTROL_TAG)
                                 .FirstOrDefault();
 
             if (draftControl != null)

@@ -67,7 +67,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
-    public class HeaderFooter
+    public partial class HeaderFooter
     {
         private readonly Section section; private readonly bool header;
         internal readonly Story OwnStory;

@@ -46,7 +46,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
-    public class Shape
+    public partial class Shape
     {
         internal Shape(Document document) { TextFrame = new TextFrame(new Story(document, WdStoryType.wdTextFrameStory)); }
         public TextFrame TextFrame { get; }
