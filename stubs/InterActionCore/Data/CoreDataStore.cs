@@ -127,5 +127,6 @@ namespace ZalsaRen.InterAction.API.Data
         public DomainId FirmContactId { get; set; }
         public List<DomainId> ActsForIds { get; set; }
         public string Locale { get; set; }
+        public bool IsActive { get; set; } = true;
     }
 }

@@ -848,6 +848,9 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public string LastName { get; set; }
 
         public string Password { get; set; }
+
+        /// <summary>Set by UserDirector.AddUser.</summary>
+        public int UserId { get; set; }
     }
 
     public class UserAccountStatusModel

@@ -43,6 +43,10 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public DomainId FirmContactId { get; set; }
         public DomainId ContactCollectionId { get; set; }
         public string Locale { get; set; }
+        public bool IsActive { get; set; }
+
+        /// <summary>A firm contact id is a dual id (from the data file) or a class-typed single id (added).</summary>
+        public bool HasFirmContact => FirmContactId.SingleId != 0 || !FirmContactId.DualId.IsEmpty();
 
         public static UserModel From(UserAccount account)
         {
@@ -54,7 +58,8 @@ namespace ZalsaRen.InterAction.API.Core.Models
                 LastName = account.LastName,
                 FirmContactId = account.FirmContactId,
                 ContactCollectionId = account.Id,
-                Locale = account.Locale
+                Locale = account.Locale,
+                IsActive = account.IsActive
             };
         }
     }

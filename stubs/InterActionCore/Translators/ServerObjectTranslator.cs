@@ -34,10 +34,10 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 FirstName = model.FirstName,
                 LastName = model.LastName,
                 DisplayName = model.FirstName + " " + model.LastName,
-                FirmContactId = model.FirmContactId.DualId.IsEmpty() ? null : model.FirmContactId.ToString(),
+                FirmContactId = !model.HasFirmContact ? null : model.FirmContactId.ToString(),
                 ContactCollectionId = model.ContactCollectionId.ToString(),
                 UserLocale = model.Locale,
-                IsActive = true
+                IsActive = model.IsActive
             };
         }
 
