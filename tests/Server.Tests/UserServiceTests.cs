@@ -67,5 +67,24 @@ namespace Server.Tests
             var unknown = Assert.Throws<SimpleErrorCodeException>(() => new UpdateUserStatusImpl().Execute(token, new UpdateUserStatusImpl.Parameters { UserStatusOptions = new UserAccountStatusData { UserAccountName = "nobody" } }));
             Assert.Equal(ErrorCode.GetMeaning(ErrorCode.InvalidUserAccountName), unknown.Message);
         }
+
+        [Fact]
+        public void FolderClassesTypesAndTemplatesAreFoundByTheirCriteria()
+        {
+            string token = SignIn().Token;
+            var classes = new FindFolderClassesImpl().Execute(token, new FindFolderClassesImpl.Parameters { SearchCriteria = new FolderClassSearchCriteriaData() });
+            Assert.Equal(new[] { "Marketing List", "Working List" }, classes.FolderClasses.Select(c => c.Name));
+            var matterClass = new GetFolderClassImpl().Execute(token, new FindFolderClassesImpl.Parameters { SearchCriteria = new FolderClassSearchCriteriaData { Id = "3", IncludeProjectFolderClasses = true } });
+            Assert.True(matterClass.FolderClasses.Single().IsProject);
+
+            var types = new FindFolderTypesImpl().Execute(token, new FindFolderTypesImpl.Parameters { SearchCriteria = new FolderTypeSearchCriteriaData { IncludeInactive = true } });
+            Assert.Equal(new[] { "1", "2", "3", "5" }, types.FolderTypes.Select(t => t.Id));
+            var templates = new FindFolderTemplatesImpl().Execute(token, new FindFolderTemplatesImpl.Parameters { SearchCriteria = new FolderTemplateSearchCriteriaData { FolderClassId = "2" } });
+            Assert.Equal("Holiday cards", templates.FolderTemplates.Single().Name);
+            var template = new GetFolderTemplateImpl().Execute(token, new FindFolderTemplatesImpl.Parameters { SearchCriteria = new FolderTemplateSearchCriteriaData { Id = "1" } });
+            Assert.Equal("3", template.FolderTemplates.Single().FolderTypeId);
+
+            Assert.Throws<InputIdNotFoundInDatabaseException>(() => new GetFolderTypeImpl().Execute(token, new FindFolderTypesImpl.Parameters { SearchCriteria = new FolderTypeSearchCriteriaData { Id = "99" } }));
+        }
     }
 }

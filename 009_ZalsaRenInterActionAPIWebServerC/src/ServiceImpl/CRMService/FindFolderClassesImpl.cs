@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using static Interface.Foundation.Common.DomainId;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Core.Translators;

@@ -1,3 +1,4 @@
+using static Interface.Foundation.Common.DomainId;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Core.Translators;
