@@ -14,9 +14,6 @@ namespace Microsoft.Office.Interop.Word
 
         /// <summary>A number that tells the open documents apart, given on first read.</summary>
         public int DocID => docId != 0 ? docId : (docId = System.Threading.Interlocked.Increment(ref lastDocId));
-
-        /// <summary>The fields of the main story.</summary>
-        public Fields Fields => new Fields(Content);
     }
 
     public partial class Application
@@ -42,14 +39,5 @@ namespace Microsoft.Office.Interop.Word
     {
         /// <summary>Removes the shape and the text of its frame.</summary>
         public void Delete() => TextFrame.TextRange.Delete();
-    }
-
-    public partial class ContentControl
-    {
-        /// <summary>The text the control shows while it is empty.</summary>
-        public string PlaceholderText => Get("PlaceholderText") as string;
-
-        /// <summary>Sets the placeholder from the text given (building blocks and ranges are not kept).</summary>
-        public void SetPlaceholderText(object BuildingBlock = null, object Range = null, object Text = null) => Set("PlaceholderText", Text as string ?? (Range as Range)?.Text);
     }
 }
