@@ -284,8 +284,8 @@ namespace ZalsaRen.InterAction.API.Core.Translators
             return new ProjectMemberModel
             {
                 ProjectId = string.IsNullOrEmpty(data.ProjectId) ? null : DomainId.Parse(data.ProjectId),
-                FirmContactId = string.IsNullOrEmpty(data.Id) ? null : DomainId.Parse(data.Id),
-                Contact = new ContactModel { Id = string.IsNullOrEmpty(data.Id) ? null : DomainId.Parse(data.Id) },
+                FirmContactId = string.IsNullOrEmpty(data.Contact?.Id ?? data.Id) ? null : DomainId.Parse(data.Contact?.Id ?? data.Id),
+                Contact = new ContactModel { Id = string.IsNullOrEmpty(data.Contact?.Id ?? data.Id) ? null : DomainId.Parse(data.Contact?.Id ?? data.Id) },
                 ProjectResponsibility = data.ProjectResponsibility,
                 IsProjectMemberActive = data.IsProjectMemberActive,
                 ProjectRoleTypes = (data.ProjectRoles ?? new List<ProjectRoleData>()).Select(r => new ProjectRoleModel { Id = DomainId.Parse(r.Id), Name = r.Name }).ToList()
@@ -321,7 +321,7 @@ namespace ZalsaRen.InterAction.API.Core.Translators
         {
             return new ProjectForecastData
             {
-                ProjectForecastStages = model.Stages.Select(s => new ProjectForecastStageData { StageId = s.StageId?.ToString(), StageName = s.StageName }).ToList()
+                ProjectForecastStages = model.Stages.Select(s => new ProjectForecastStageData { StageId = s.StageId?.ToString(), StageName = s.StageName, NumberOfProjects = s.ProjectCount }).ToList()
             };
         }
     }
