@@ -265,7 +265,9 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 PluralName = d.Name,
                 DataType = d.DataType.ToString(),
                 IsMultiValue = (d as ProjectCustomFieldDefinitionModel)?.IsMultiValue ?? false,
-                UsesSecondaryField = d.UsesSecondaryField
+                UsesSecondaryField = d.UsesSecondaryField,
+                // The stand-in's text fields carry no length limit or default.
+                StringConstraints = d.DataType == ProjectFieldDataType.String ? new AdditionalFieldStringConstraintData() : null
             }).ToList();
         }
 
