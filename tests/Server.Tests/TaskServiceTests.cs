@@ -48,6 +48,15 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void TaskLookUpCriteriaRequestIdPicksOneRow()
+        {
+            string token = SignIn();
+            var type = new FindTaskTypesImpl().Execute(token, new FindTaskTypesImpl.Parameters { SearchCriteria = new TaskTypeSearchCriteriaData { RequestId = "2" } });
+            Assert.Equal("Send proposal", type.TaskTypes.Single().Name);
+            Assert.Empty(new FindTaskStatusesImpl().Execute(token, new FindTaskStatusesImpl.Parameters { SearchCriteria = new TaskStatusSearchCriteriaData { RequestId = "9" } }).TaskStatuses);
+        }
+
+        [Fact]
         public void MilestoneIsAddedFoundUpdatedAndDeleted()
         {
             string token = SignIn();

@@ -44,21 +44,21 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         /// <summary>Rows "id = name, description, out of box".</summary>
         public FindTaskPriorityResult FindTaskPriorities(TaskPrioritySearchCriteriaModel criteria)
         {
-            var priorities = Rows("TaskPriorities").Select(r => new TaskPriorityModel { Id = DomainId.Parse(r[0]), Name = r[1], Description = r[2], IsOutOfBox = bool.Parse(r[3]) }).ToList();
+            var priorities = Rows("TaskPriorities").Where(r => Wanted(r, criteria?.Id)).Select(r => new TaskPriorityModel { Id = DomainId.Parse(r[0]), Name = r[1], Description = r[2], IsOutOfBox = bool.Parse(r[3]) }).ToList();
             return new FindTaskPriorityResult { TaskPriorities = priorities, TotalCount = priorities.Count };
         }
 
         /// <summary>Rows "id = name, description, out of box".</summary>
         public FindTaskStatusResult FindTaskStatuses(TaskStatusSearchCriteriaModel criteria)
         {
-            var statuses = Rows("TaskStatuses").Select(r => new TaskStatusModel { Id = DomainId.Parse(r[0]), Name = r[1], Description = r[2], IsOutOfBox = bool.Parse(r[3]) }).ToList();
+            var statuses = Rows("TaskStatuses").Where(r => Wanted(r, criteria?.Id)).Select(r => new TaskStatusModel { Id = DomainId.Parse(r[0]), Name = r[1], Description = r[2], IsOutOfBox = bool.Parse(r[3]) }).ToList();
             return new FindTaskStatusResult { TaskStatuses = statuses, TotalCount = statuses.Count };
         }
 
         /// <summary>Rows "id = name, description, out of box, expiration days, expiration overridable, active, task group id".</summary>
         public FindTaskTypeResult FindTaskTypes(TaskTypeSearchCriteriaModel criteria)
         {
-            var types = Rows("TaskTypes").Select(r => new TaskTypeModel
+            var types = Rows("TaskTypes").Where(r => Wanted(r, criteria?.Id)).Select(r => new TaskTypeModel
             {
                 Id = DomainId.Parse(r[0]),
                 Name = r[1],
@@ -70,6 +70,11 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 TaskGroupId = DomainId.Parse(r[7])
             }).ToList();
             return new FindTaskTypeResult { TaskTypes = types, TotalCount = types.Count };
+        }
+
+        private static bool Wanted(string[] row, string id)
+        {
+            return string.IsNullOrEmpty(id) || row[0] == id;
         }
 
         private static IEnumerable<string[]> Rows(string section)

@@ -1,5 +1,6 @@
 // Stands in for the core's task priority, status and type models (ZalsaRen.InterAction.API.Core.Models); the
-// 008 search criteria of these look-ups carry no fields.
+// 008 search criteria of these look-ups carry no fields of their own: the server's Get operations send the id
+// wanted as the criteria's RequestId.
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Transport.Requests;
 
@@ -37,20 +38,32 @@ namespace ZalsaRen.InterAction.API.Core.Models
     {
         public TaskPrioritySearchCriteriaModel(TaskPrioritySearchCriteriaData data)
         {
+            Id = data.RequestId;
         }
+
+        /// <summary>Only the row of this id, when given.</summary>
+        public string Id { get; set; }
     }
 
     public class TaskStatusSearchCriteriaModel
     {
         public TaskStatusSearchCriteriaModel(TaskStatusSearchCriteriaData data)
         {
+            Id = data.RequestId;
         }
+
+        /// <summary>Only the row of this id, when given.</summary>
+        public string Id { get; set; }
     }
 
     public class TaskTypeSearchCriteriaModel
     {
         public TaskTypeSearchCriteriaModel(TaskTypeSearchCriteriaData data)
         {
+            Id = data.RequestId;
         }
+
+        /// <summary>Only the row of this id, when given.</summary>
+        public string Id { get; set; }
     }
 }
