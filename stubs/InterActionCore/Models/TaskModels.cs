@@ -9,6 +9,8 @@ namespace ZalsaRen.InterAction.API.Core.Models
     public class TaskModel : ModelObject<DomainId>
     {
         public string Name { get; set; }
+        /// <summary>What a sort on TaskSortFields.DisplayName orders by.</summary>
+        public string DisplayName => Name;
         public string DueDate { get; set; }
         public string CompletionDate { get; set; }
         public DomainId StatusId { get; set; }
