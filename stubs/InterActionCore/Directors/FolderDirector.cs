@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Models;
@@ -65,6 +66,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             folder.CreateId = m_Request.Session.UserIDAsDomainId;
             folder.CreateDateTime = DateTime.Now.ToString("s");
             folder.AccessRightsList = accessRights?.AccessRightsList;
+            folder.IsFirmPersonnelFolder = folder.FolderTypeId == InterActionConstants.FolderTypeId.Personnel;
             folder.FolderId = Folders.Add(folder, n => new DomainId(n, 1));
         }
 

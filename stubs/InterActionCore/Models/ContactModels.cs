@@ -756,7 +756,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
     }
 
 
-    public class RelationshipModel
+    public class RelationshipModel : ModelObject<DomainId>
     {
         public int CalculatedStrength { get; set; }
 
@@ -777,8 +777,6 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public DomainId ExternalSystemId2 { get; set; }
 
         public DomainId ExternalSystemSourceId { get; set; }
-
-        public DomainId Id { get; set; }
 
         public bool IsExternalSystemManaged { get; set; }
 

@@ -57,6 +57,15 @@ namespace ZalsaRen.InterAction.API.Core.Validators
             }
         }
 
+        /// <summary>An alternate language version of a contact may not stand for the contact.</summary>
+        public void ValidateNoAlternateVersionContactIds(System.Collections.Generic.List<DomainId> contactIds, string argumentName)
+        {
+            if (Directors.ContactDirector.Contacts.All().Any(c => c.AlternateLanguageVersions != null && c.AlternateLanguageVersions.Any(v => contactIds.Contains(v.Id))))
+            {
+                InvalidArgumentException.Throw(argumentName);
+            }
+        }
+
         /// <summary>Each sort level must name a member of the sort-field enumeration T.</summary>
         public void ValidateSortContext<T>(SortContextData sortContext)
         {

@@ -6,6 +6,7 @@ using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
+using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 using Interface.Foundation.Common;
 
@@ -33,12 +34,12 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 
             Initialize(token,parameters.RequestId);
 
-            // The request is checked before RelationshipTranslator builds the model, so the
+            // The request is checked before RelationshipDataTranslator builds the model, so the
             // translator sees validated input.
             var addRelationshipValidator = new AddRelationshipTranslateValidator();
             addRelationshipValidator.Validate(parameters);
 
-            var relationshipTranslator = new RelationshipTranslator();
+            var relationshipTranslator = new RelationshipDataTranslator();
 
             // ActionType.Add tells the translator this model is for a new record.
             RelationshipModel relationshipModel = relationshipTranslator.TranslateToModel(parameters.Relationship, ActionType.Add);

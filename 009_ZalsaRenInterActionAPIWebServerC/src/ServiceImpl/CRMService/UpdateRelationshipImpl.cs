@@ -4,12 +4,13 @@ using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.Transport.Responses;
+using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 {
 	/// <summary>
-	/// Handles a relationship update. It uses its own RelationshipTranslator with ActionType.UPDATE
+	/// Handles a relationship update. It uses its own RelationshipDataTranslator with ActionType.UPDATE
 	/// rather than the shared ServerObjectTranslator.
 	/// </summary>
 	public class UpdateRelationshipImpl : BaseServiceImpl, IServiceMethodTokenAndRequestImpl<UpdateRelationshipImpl.Parameters, UpdateRelationshipResponse>
@@ -35,7 +36,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
             var validator = new UpdateRelationshipTranslateValidator();
 			validator.Validate(parameters);
 
-            var translator = new RelationshipTranslator();
+            var translator = new RelationshipDataTranslator();
             // Translation runs only after the validator has accepted the request, so the
             // translator can rely on validated input.
             var model = translator.TranslateToModel(parameters.Relationship, ActionType.UPDATE);
