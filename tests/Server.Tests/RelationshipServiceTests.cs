@@ -145,5 +145,75 @@ namespace Server.Tests
 
             Assert.Throws<MissingArgumentException>(() => new FindCoworkerConnectionsImpl().Execute(token, new FindCoworkerConnectionsImpl.Parameters()));
         }
+    
+
+        private static AddCustomEntityImpl.Parameters Referral(params string[] fieldsAndValues)
+        {
+            var fields = new List<CustomEntityFieldData>();
+            for (int i = 0; i < fieldsAndValues.Length; i += 2)
+            {
+                fields.Add(new CustomEntityFieldData { CustomEntityFieldIdentifier = fieldsAndValues[i], Value = new List<object> { fieldsAndValues[i + 1] } });
+            }
+            return new AddCustomEntityImpl.Parameters { CustomEntity = new CustomEntityData { CustomEntityIdentifier = "Referral", Fields = fields } };
+        }
+
+        private static FindCustomEntitiesResponse FindReferrals(string token, string source)
+        {
+            return new FindCustomEntitiesImpl().Execute(token, new FindCustomEntitiesImpl.Parameters
+            {
+                SearchCriteria = new CustomEntitySearchCriteriaData { EntityIdentifier = "Referral", WhereFields = new List<CustomEntityFieldData> { new CustomEntityFieldData { CustomEntityFieldIdentifier = "Source", Value = new List<object> { source } } } },
+                ReturnOptions = new CustomEntityReturnOptionsData { IncludeCustomEntityDefinition = true, IncludeTotalCount = true }
+            });
+        }
+
+        [Fact]
+        public void CustomEntityIsAddedFoundUpdatedAndDeleted()
+        {
+            string token = SignIn("jsmith", "Welcome1");
+            string ada = AddContact(token, "Ada");
+            string id = new AddCustomEntityImpl().Execute(token, Referral("Source", "Gala dinner", "ReferredContact", ada, "Fee", "1200")).CustomEntityId;
+
+            var found = FindReferrals(token, "gala dinner");
+            Assert.Equal(id, found.CustomEntities.Single().Id);
+            Assert.Equal("Ada", found.Contacts.Single().LastName);
+            Assert.Equal("Referrals", found.CustomEntityDefinition.Single().DisplayNamePlural);
+
+            var update = Referral("Source", "Bar association");
+            update.CustomEntity.Id = id;
+            new UpdateCustomEntityImpl().Execute(token, new UpdateCustomEntityImpl.Parameters { Id = id, CustomEntity = update.CustomEntity });
+            Assert.Equal(0, FindReferrals(token, "Gala dinner").TotalCount);
+            Assert.Equal("1200", FindReferrals(token, "Bar association").CustomEntities.Single().Fields.Single(f => f.CustomEntityFieldIdentifier == "Fee").Value.Single());
+
+            new DeleteCustomEntityImpl().Execute(token, new DeleteCustomEntityImpl.Parameters { Id = id, EntityIdentifier = "Referral" });
+            Assert.Equal(0, FindReferrals(token, "Bar association").TotalCount);
+        }
+
+        [Fact]
+        public void CustomEntityDefinitionsAndFieldDefinitionsAreFound()
+        {
+            string token = SignIn("jsmith", "Welcome1");
+            var definitions = new FindCustomEntityDefinitionsImpl().Execute(token, new FindCustomEntityDefinitionsImpl.Parameters { SearchCriteria = new CustomEntityDefinitionSearchCriteriaData() });
+            Assert.Equal(new[] { "Source", "ReferredContact", "Matter", "Fee" }, definitions.CustomEntityDefinitions.Single().FieldDefinitions.Select(f => f.FieldIdentifier));
+
+            var fields = new FindCustomEntityFieldDefinitionsImpl().Execute(token, new FindCustomEntityFieldDefinitionsImpl.Parameters
+            {
+                SearchCriteria = new CustomEntityFieldDefinitionSearchCriteriaData { EntityIdentifier = "referral" },
+                ReturnOptions = new CustomEntityFieldDefinitionReturnOptionsData { IncludeTotalCount = true, SortContext = new SortContextData { SortLevels = new List<SortLevelData> { new SortLevelData { SortExpression = "Name", SortDirection = "Desc" } } } }
+            });
+            Assert.Equal(new[] { "Source", "Referred contact", "Matter", "Fee" }, fields.CustomEntityFieldDefinitions.Select(f => f.DisplayName));
+            Assert.Equal(4, fields.TotalCount);
+        }
+
+        [Fact]
+        public void CustomEntityRequestsAreRefused()
+        {
+            string token = SignIn("jsmith", "Welcome1");
+            var unnamed = Referral("Source", "Web");
+            unnamed.CustomEntity.CustomEntityIdentifier = null;
+            Assert.Throws<MissingArgumentException>(() => new AddCustomEntityImpl().Execute(token, unnamed));
+            Assert.Equal("Fields.ReferredContact", Assert.Throws<MissingArgumentException>(() => new AddCustomEntityImpl().Execute(token, Referral("Source", "Web"))).ArgumentName);
+            Assert.Throws<CustomEntityNotDefinedException>(() => new FindCustomEntityFieldDefinitionsImpl().Execute(token, new FindCustomEntityFieldDefinitionsImpl.Parameters { SearchCriteria = new CustomEntityFieldDefinitionSearchCriteriaData { EntityIdentifier = "Invoice" } }));
+            Assert.Throws<InputIdNotFoundInDatabaseException>(() => new DeleteCustomEntityImpl().Execute(token, new DeleteCustomEntityImpl.Parameters { Id = "999999", EntityIdentifier = "Referral" }));
+        }
     }
 }
