@@ -22,7 +22,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
 
         public string ContactEntityType { get; set; }
 
-        public int ContactId { get; set; }
+        public DomainId ContactId { get; set; }
 
         public string ContactState { get; set; }
 
@@ -846,6 +846,9 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public string LastName { get; set; }
 
         public string Password { get; set; }
+
+        /// <summary>Set by UserDirector.AddUser.</summary>
+        public int UserId { get; set; }
     }
 
     public class UserAccountStatusModel

@@ -15,8 +15,6 @@ namespace ZalsaRen.InterAction.API.Core.Translators
     {
         public static RelationshipTypeData Translate(RelationshipTypeModel model) => Map<RelationshipTypeData>(model);
 
-        public static List<RelationshipData> Translate(List<RelationshipModel> models) => MapList<RelationshipData>(models);
-
         public static List<RelationshipData> TranslateToTransportList(List<RelationshipModel> models) => MapList<RelationshipData>(models);
     }
 
