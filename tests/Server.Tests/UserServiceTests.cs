@@ -86,5 +86,21 @@ namespace Server.Tests
 
             Assert.Throws<InputIdNotFoundInDatabaseException>(() => new GetFolderTypeImpl().Execute(token, new FindFolderTypesImpl.Parameters { SearchCriteria = new FolderTypeSearchCriteriaData { Id = "99" } }));
         }
+
+        [Fact]
+        public void LocalesAreNarrowedToThoseAFirmContactUsesOrLacks()
+        {
+            CoreSession session = SignIn();
+            string id = new CoreRequest(session).Directors.ContactDirector.AddContact(
+                new ContactModel { CompanyName = "Rhein AG", ContactEntityType = ContactEntityTypeIndicator.Company, Locale = new LocaleModel { Id = 3 } }, ContactHookUp.None).FirmContactId.ToString();
+            var all = new FindLocalesImpl().Execute(session.Token, new FindLocalesImpl.Parameters { SearchCriteria = new LocaleSearchCriteriaData { SearchOption = "AnyLocales" } });
+            Assert.Equal(new[] { "en-US", "en-GB", "de-DE" }, all.Locales.Select(l => l.Code));
+            var used = new FindLocalesImpl().Execute(session.Token, new FindLocalesImpl.Parameters { SearchCriteria = new LocaleSearchCriteriaData { SearchOption = "LocalesInGivenFirm", FirmContactId = id } });
+            Assert.Equal("de-DE", used.Locales.Single().Code);
+            var unused = new FindLocalesImpl().Execute(session.Token, new FindLocalesImpl.Parameters { SearchCriteria = new LocaleSearchCriteriaData { SearchOption = "UnusedActiveLocalesForContact", FirmContactId = id } });
+            Assert.Equal(new[] { "en-US", "en-GB" }, unused.Locales.Select(l => l.Code));
+
+            Assert.Throws<MissingArgumentException>(() => new FindLocalesImpl().Execute(session.Token, new FindLocalesImpl.Parameters { SearchCriteria = new LocaleSearchCriteriaData { SearchOption = "LocalesInGivenFirm" } }));
+        }
     }
 }
