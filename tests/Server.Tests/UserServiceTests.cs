@@ -102,5 +102,16 @@ namespace Server.Tests
 
             Assert.Throws<MissingArgumentException>(() => new FindLocalesImpl().Execute(session.Token, new FindLocalesImpl.Parameters { SearchCriteria = new LocaleSearchCriteriaData { SearchOption = "LocalesInGivenFirm" } }));
         }
+
+        [Fact]
+        public void NotificationIsHarvestedOnce()
+        {
+            string token = SignIn().Token;
+            var harvested = new HarvestNotificationImpl().Execute(token, new HarvestNotificationImpl.Parameters { NotificationId = "1" });
+            Assert.Equal(200, harvested.HttpStatusCode);
+            Assert.False(harvested.WithWarnings);
+            Assert.Throws<InputIdNotFoundInDatabaseException>(() => new HarvestNotificationImpl().Execute(token, new HarvestNotificationImpl.Parameters { NotificationId = "1" }));
+            Assert.Throws<InvalidArgumentException>(() => new HarvestNotificationImpl().Execute(token, new HarvestNotificationImpl.Parameters { NotificationId = "one" }));
+        }
     }
 }
