@@ -113,5 +113,35 @@ namespace Server.Tests
             Assert.Throws<InputIdNotFoundInDatabaseException>(() => new HarvestNotificationImpl().Execute(token, new HarvestNotificationImpl.Parameters { NotificationId = "1" }));
             Assert.Throws<InvalidArgumentException>(() => new HarvestNotificationImpl().Execute(token, new HarvestNotificationImpl.Parameters { NotificationId = "one" }));
         }
+
+        [Fact]
+        public void ContactCollectionSettingsAreUpdatedForTheUserTheCriteriaName()
+        {
+            string token = SignIn().Token;
+            var availability = new UpdateUCLDefaultContactAvailabilitySettingsImpl().Execute(token, new UpdateUCLDefaultContactAvailabilitySettingsImpl.Parameters
+            {
+                UserContactCollectionSearchCriteriaData = new UserContactCollectionSearchCriteriaData { UserAccountName = "mjones" },
+                DefaultContactAvailSettingsData = new DefaultContactAvailabilitySettingsData { DefaultContactAvailabilityIndicator = "KeepInUCLOnly" }
+            });
+            Assert.Equal(ErrorCode.NoError, availability.ErrorCode);
+            var serverGroup = new UpdateUCLServerGroupSettingsImpl().Execute(token, new UpdateUCLServerGroupSettingsImpl.Parameters
+            {
+                UserContactCollectionSearchCriteriaData = new UserContactCollectionSearchCriteriaData { CollectionId = "1002.1", UserId = "1002" },
+                ServerGroupSettingsData = new ServerGroupSettingsData { ServerGroupSetting = "AddToServerGroup", ServerGroupName = "East" }
+            });
+            Assert.Equal(ErrorCode.NoError, serverGroup.ErrorCode);
+
+            var mismatch = Assert.Throws<SimpleErrorCodeException>(() => new UpdateUCLSyncSettingsImpl().Execute(token, new UpdateUCLSyncSettingsImpl.Parameters
+            {
+                UserContactCollectionSearchCriteriaData = new UserContactCollectionSearchCriteriaData { UserId = "1002", UserAccountName = "jsmith" },
+                SyncSettingsData = new SynchronizationSettingsData { PIMSynchronizationSetting = "EnableSynchronization" }
+            }));
+            Assert.Equal(ErrorCode.GetMeaning(ErrorCode.InvalidUserAccountName), mismatch.Message);
+            Assert.Throws<MissingArgumentException>(() => new UpdateUCLSyncSettingsImpl().Execute(token, new UpdateUCLSyncSettingsImpl.Parameters
+            {
+                UserContactCollectionSearchCriteriaData = new UserContactCollectionSearchCriteriaData(),
+                SyncSettingsData = new SynchronizationSettingsData { PIMSynchronizationSetting = "EnableSynchronization" }
+            }));
+        }
     }
 }

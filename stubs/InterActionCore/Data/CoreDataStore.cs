@@ -128,5 +128,8 @@ namespace ZalsaRen.InterAction.API.Data
         public List<DomainId> ActsForIds { get; set; }
         public string Locale { get; set; }
         public bool IsActive { get; set; } = true;
+
+        /// <summary>The user's own contact collection: a dual id made from the user id.</summary>
+        public DomainId ContactCollectionId => new DomainId(Id.SingleId, 1);
     }
 }

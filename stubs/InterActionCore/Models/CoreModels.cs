@@ -57,7 +57,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
                 FirstName = account.FirstName,
                 LastName = account.LastName,
                 FirmContactId = account.FirmContactId,
-                ContactCollectionId = account.Id,
+                ContactCollectionId = account.ContactCollectionId,
                 Locale = account.Locale,
                 IsActive = account.IsActive
             };
