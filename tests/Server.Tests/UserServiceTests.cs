@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 using ZalsaRen.InterAction.API.Common;
@@ -142,6 +143,26 @@ namespace Server.Tests
                 UserContactCollectionSearchCriteriaData = new UserContactCollectionSearchCriteriaData(),
                 SyncSettingsData = new SynchronizationSettingsData { PIMSynchronizationSetting = "EnableSynchronization" }
             }));
+        }
+
+        [Fact]
+        public void AdditionalFieldDefinitionsAreFoundByScopeAndSorted()
+        {
+            string token = SignIn().Token;
+            var sortByName = new SortContextData { SortLevels = new List<SortLevelData> { new SortLevelData { SortExpression = "Name", SortDirection = "Descending" } } };
+            var global = new FindAdditionalFieldDefinitionsImpl().Execute(token, new FindAdditionalFieldDefinitionsImpl.Parameters
+            {
+                SearchCriteria = new AdditionalFieldDefinitionSearchCriteriaData(),
+                ReturnOptions = new AdditionalFieldDefinitionReturnOptionsData { SortContext = sortByName }
+            });
+            Assert.Equal(new[] { "Practice Area", "Client Number", "Birthday" }, global.AdditionalFieldDefinitions.Select(d => d.Name));
+            Assert.Equal(3, global.TotalCount);
+            var ofFolder = new FindAdditionalFieldDefinitionsImpl().Execute(token, new FindAdditionalFieldDefinitionsImpl.Parameters { SearchCriteria = new AdditionalFieldDefinitionSearchCriteriaData { FolderId = "1001.1", IncludeGlobal = false } });
+            Assert.Equal("1001.1", ofFolder.AdditionalFieldDefinitions.Single().FolderId);
+            var dictionaried = new GetAdditionalFieldDefinitionImpl().Execute(token, new FindAdditionalFieldDefinitionsImpl.Parameters { SearchCriteria = new AdditionalFieldDefinitionSearchCriteriaData { DictionariedFieldId = "3107" } });
+            Assert.Equal("Client Number", dictionaried.AdditionalFieldDefinitions.Single().Name);
+
+            Assert.Throws<InputIdNotFoundInDatabaseException>(() => new GetAdditionalFieldDefinitionImpl().Execute(token, new FindAdditionalFieldDefinitionsImpl.Parameters { SearchCriteria = new AdditionalFieldDefinitionSearchCriteriaData { Id = "99" } }));
         }
     }
 }
