@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -7,6 +8,7 @@ using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Models;
+using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.Authentication.ConnectionService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService;
@@ -163,6 +165,35 @@ namespace Server.Tests
             Assert.Equal("Client Number", dictionaried.AdditionalFieldDefinitions.Single().Name);
 
             Assert.Throws<InputIdNotFoundInDatabaseException>(() => new GetAdditionalFieldDefinitionImpl().Execute(token, new FindAdditionalFieldDefinitionsImpl.Parameters { SearchCriteria = new AdditionalFieldDefinitionSearchCriteriaData { Id = "99" } }));
+        }
+
+        [Fact]
+        public void WatchListPreferencesAreUpdatedFoundAndReset()
+        {
+            string token = SignIn().Token;
+            string folderId = new AddFolderImpl().Execute(token, new AddFolderImpl.Parameters { Folder = new FolderData { Name = "Watched clients", FolderTypeId = "3", OwnerId = "1", PersonCompanyAllowed = "Both" } }).FolderId;
+            Func<WatchListPreferencesData> find = () => new FindMyWatchListPreferencesImpl().Execute(token, new FindMyWatchListPreferencesImpl.Parameters
+            {
+                SearchCriteria = new WatchListPreferencesSearchCriteriaData { WatchListIncludeList = "AllContactTypes", IncludedFolderIds = new List<string> { folderId } }
+            }).WatchListPreferencesData;
+            Func<WatchListPreferencesData, WatchListActivityTypePreferencesData> meeting = p => p.WatchedActivityTypeGroups.SelectMany(g => g.WatchedActivityTypes).Single(t => t.ActivityType.Name == "Meeting");
+
+            var update = new WatchListPreferencesData { DaysBack = 30 };
+            update.WatchedActivityTypeGroups.Add(new WatchListActivityTypeGroupPreferencesData { ActivityTypeGroup = new ActivityTypeGroupData { Id = "1" }, WatchedActivityTypes = new List<WatchListActivityTypePreferencesData> { new WatchListActivityTypePreferencesData { IsWatched = true, ActivityType = new ActivityTypeData { Id = "1" } } } });
+            new UpdateWatchListPreferencesImpl().Execute(token, new UpdateWatchListPreferencesImpl.Parameters { userId = "1001", WatchListPreferences = update });
+            var updated = find();
+            Assert.Equal(30, updated.DaysBack);
+            Assert.True(updated.IsWatchingMyContacts);
+            Assert.True(meeting(updated).IsWatched);
+            Assert.Equal("Watched clients", updated.WatchListFolderPreferences.Single().WatchedFolders.Name);
+
+            new ResetWatchListPreferencesImpl().Execute(token, new ResetWatchListPreferencesImpl.Parameters { UserId = "1001" });
+            var reset = find();
+            Assert.Equal(7, reset.DaysBack);
+            Assert.False(meeting(reset).IsWatched);
+
+            update.WatchedActivityTypeGroups[0].WatchedActivityTypes[0].ActivityType.Id = "99";
+            Assert.Throws<InputIdNotFoundInDatabaseException>(() => new UpdateWatchListPreferencesImpl().Execute(token, new UpdateWatchListPreferencesImpl.Parameters { userId = "1001", WatchListPreferences = update }));
         }
     }
 }
