@@ -84,5 +84,31 @@ namespace Server.Tests
             director.UpdateContact(new ContactModel { Id = DomainId.Parse(id), JobTitle = "Partner" });
             Assert.Equal(before + 1, new FindContactUpdatesImpl().Execute(token, new FindContactUpdatesImpl.Parameters()).TotalCount);
         }
+
+        [Fact]
+        public void ContactAlertsAreTheContactsActivitiesInTheRange()
+        {
+            string token = SignIn();
+            string id = new CoreRequest(CoreSessionCache.Instance.GetByToken(token)).Directors.ContactDirector.AddContact(
+                new ContactModel { LastName = "Alertee", ContactEntityType = ContactEntityTypeIndicator.Person }, ContactHookUp.None).FirmContactId.ToString();
+            foreach (string date in new[] { "2026-03-01T09:00:00", "2026-05-01T09:00:00" })
+            {
+                new AddActivityImpl().Execute(token, new AddActivityImpl.Parameters { ContactIds = new List<string> { id }, Activity = new ActivityData { ActivityDateTime = date, ActivityTypeId = "2", Summary = "Call",
+                    Regarding = new ActivityRegardingData { RegardingType = "Global" }, AccessRights = new ActivityAccessRightsData { RestrictEditIndicator = "Everyone", Visibility = "UseVisibilityGroup" } } });
+            }
+
+            var alerts = new FindContactAlertsImpl().Execute(token, new FindContactAlertsImpl.Parameters
+            {
+                Criteria = new ContactAlertSearchCriteriaData { ContactId = id, ContactAlertDateRange = new SimpleDateRangeData { FromDate = "2026-04-01T00:00:00" } },
+                ReturnOptions = new ContactAlertReturnOptionsData { IncludeTotalCount = true, IncludeContacts = true }
+            });
+            Assert.Equal(1, alerts.TotalCount);
+            Assert.Equal("1", alerts.ContactAlerts.Single().ActivityTypeGroupId);
+            Assert.Equal("Alertee", alerts.Contacts.Single().LastName);
+            Assert.Throws<InvalidArgumentEnumeratedValueException>(() => new FindContactAlertsImpl().Execute(token, new FindContactAlertsImpl.Parameters
+            {
+                ReturnOptions = new ContactAlertReturnOptionsData { SortContext = new SortContextData { SortLevels = new List<SortLevelData> { new SortLevelData { SortExpression = "Nonsense" } } } }
+            }));
+        }
     }
 }
