@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Interface.Foundation.Common;
@@ -10,6 +11,7 @@ using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService;
+using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRMService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object;
 
@@ -109,6 +111,35 @@ namespace Server.Tests
             {
                 ReturnOptions = new ContactAlertReturnOptionsData { SortContext = new SortContextData { SortLevels = new List<SortLevelData> { new SortLevelData { SortExpression = "Nonsense" } } } }
             }));
+        }
+
+        private static string AddOpportunity(string token, string name, string contactId, string status, string outcome)
+        {
+            var fields = new[] { Tuple.Create("9006", status), Tuple.Create("9017", outcome), Tuple.Create("9010", "2026-06-01") };
+            string id = new AddProjectImpl().Execute(token, new AddProjectImpl.Parameters { Project = new ProjectData { Name = new FieldValueData { Value = name }, PrimaryType = new FieldValueData { Value = "5301" },
+                Fields = fields.Select(f => new ProjectFieldData { DefinitionId = f.Item1, Values = new List<FieldValueData> { new FieldValueData { Value = f.Item2 } } }).ToList() } }).Id;
+            new AddContactToProjectImpl().Execute(token, new AddContactToProjectImpl.Parameters { ProjectId = id, FirmContactId = contactId });
+            return id;
+        }
+
+        [Fact]
+        public void ProjectSummaryCountsTheContactsOpportunities()
+        {
+            string token = SignIn();
+            string id = new CoreRequest(CoreSessionCache.Instance.GetByToken(token)).Directors.ContactDirector.AddContact(
+                new ContactModel { LastName = "Summed", ContactEntityType = ContactEntityTypeIndicator.Person }, ContactHookUp.None).FirmContactId.ToString();
+            AddOpportunity(token, "Bid A", id, "Open", "");
+            AddOpportunity(token, "Bid B", id, "Closed", "6");
+            AddOpportunity(token, "Bid C", id, "Closed", "7");
+
+            var summary = new GetProjectSummaryImpl().Execute(token, new GetProjectSummaryImpl.Parameters { SearchData = new ProjectSummaryDetailSearchCriteriaData { Id = id, OpportunitiesHistoryDays = 0, WonOpportunitiesHistoryDays = 0 },
+                ReturnOptionsData = new ProjectSummaryReturnOptionsData { IncludeFlagsValue = ProjectSummaryReturnOptionsData.IncludeFlags.All } });
+            Assert.Equal(1, summary.OpportunityTypes.Single(t => t.Name == "New Business").Count);
+            Assert.Equal(50, summary.WonOpportunities);
+            var won = new FindProjectSummaryItemsImpl().Execute(token, new FindProjectSummaryItemsImpl.Parameters { SearchData = new ProjectSummaryItemsSearchCriteriaData { Id = id, ModuleId = "300",
+                OpportunitiesFilter = ProjectSummarySearchData.TypeStatusFilters.AllWon, OpportunitiesHistoryDays = 0 }, PageContext = new PageContextData() });
+            Assert.Equal("Bid B", won.Projects.Single().Name);
+            Assert.Throws<InvalidArgumentException>(() => new GetProjectSummaryImpl().Execute(token, new GetProjectSummaryImpl.Parameters { ReturnOptionsData = new ProjectSummaryReturnOptionsData() }));
         }
     }
 }

@@ -16,6 +16,14 @@ namespace ZalsaRen.InterAction.API.Core.Controllers
         {
         }
 
+        /// <summary>What a project summary search returns: the count, the projects, or both.</summary>
+        public enum FindProjectSummaryOptions
+        {
+            IncludeCountOnly,
+            IncludeListModels,
+            IncludeCountListModels
+        }
+
         public bool DoesProjectExist(DomainId projectId)
         {
             return ProjectDirector.Projects.Get(projectId) != null;

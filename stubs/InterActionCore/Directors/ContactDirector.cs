@@ -112,6 +112,17 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             }
         }
 
+        /// <summary>The contact as stored; an unknown id is refused.</summary>
+        public ContactModel FindContactById(DomainId contactId, ContactReturnOptionsModel returnOptions)
+        {
+            ContactModel contact = Contacts.Get(contactId);
+            if (contact == null)
+            {
+                InputIdNotFoundInDatabaseException.Throw("ContactId", contactId);
+            }
+            return contact;
+        }
+
         /// <summary>Fields the update leaves unset keep their stored values.</summary>
         public DataChangeManagementResultModel UpdateContact(ContactModel model)
         {
@@ -210,19 +221,20 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         }
 
         /// <summary>Contacts matching every criterion given; names match whole or, with StartsWithSearch, by their start.</summary>
-        public FindContactsResult FindContacts(ContactSearchCriteriaModel criteria, ContactReturnOptionsModel returnOptions, PagingOptionsModel pagingOptions, SimpleSortModel sortContext)
+        public FindContactsResult FindContacts(ContactSearchCriteriaModel criteria, ContactReturnOptionsModel returnOptions, PagingOptionsModel pagingOptions, SimpleSortModel sortContext = null)
         {
             bool startsWith = criteria.StartsWithSearch == true;
             Func<string, string, bool> matches = (value, wanted) => string.IsNullOrEmpty(wanted)
                 || (value != null && (startsWith ? value.StartsWith(wanted, StringComparison.OrdinalIgnoreCase) : value.Equals(wanted, StringComparison.OrdinalIgnoreCase)));
-            var found = Contacts.All().Where(c => (string.IsNullOrEmpty(criteria.Id) || c.Id.ToString() == criteria.Id)
+            var found = Contacts.All().Where(c => (criteria.Id == null || c.Id == criteria.Id)
+                && (criteria.FirmContactIds == null || criteria.FirmContactIds.Contains(c.Id))
                 && (criteria.Ids == null || criteria.Ids.Count == 0 || criteria.Ids.Contains(c.Id.ToString()))
                 && matches(c.FirstName, criteria.FirstName)
                 && matches(c.LastName, criteria.LastName)
                 && matches(c.CompanyName, criteria.CompanyName)
                 && matches(c.JobTitle, criteria.JobTitle)
                 && (string.IsNullOrEmpty(criteria.FolderId) || IsInFolder(c, criteria.FolderId))
-                && (string.IsNullOrEmpty(criteria.UserFirmScope) || c.UserFirmScope.ToString() == criteria.UserFirmScope)
+                && (criteria.UserFirmScope == null || InScope(c, criteria.UserFirmScope.Value, null))
                 && (string.IsNullOrEmpty(criteria.Email) || (c.ElectronicAddresses ?? new List<ElectronicAddressModel>()).Any(e => matches(e.AddressText, criteria.Email))));
             return Page(found, pagingOptions, sortContext);
         }

@@ -86,7 +86,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                         p.Length > 2 && p[2].Length > 0 ? DomainId.Parse(p[2]) : null);
                 }).ToList();
                 // id = name, data type, multi-value (true/false)
-                m_Fields = CoreDataStore.GetSection("ProjectFields").Select(pair =>
+                m_Fields = CoreDataStore.GetSection("ProjectFields").Concat(CoreDataStore.GetSection("ProjectDomainFields")).Select(pair =>
                 {
                     string[] p = Parts(pair.Value);
                     return new ProjectCustomFieldDefinitionModel
@@ -126,7 +126,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         }
     }
 
-    public class ProjectDirector
+    public partial class ProjectDirector
     {
         internal static readonly ModelStore<ProjectModel> Projects = new ModelStore<ProjectModel>(40000);
 

@@ -10,11 +10,16 @@ namespace ZalsaRen.InterAction.API.Core.Models
 {
     public class ContactSearchCriteriaModel : TransportCopyModel
     {
+        public ContactSearchCriteriaModel()
+        {
+        }
+
         public ContactSearchCriteriaModel(ContactSearchCriteriaData data) : base(data)
         {
         }
 
-        public string Id { get; set; }
+        public DomainId Id { get; set; }
+        public List<DomainId> FirmContactIds { get; set; }
         public List<string> Ids { get; set; }
         public string FirstName { get; set; }
         public string LastName { get; set; }
@@ -22,7 +27,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public string JobTitle { get; set; }
         public string Email { get; set; }
         public string FolderId { get; set; }
-        public string UserFirmScope { get; set; }
+        public UserFirmScopeIndicator? UserFirmScope { get; set; }
         public bool? StartsWithSearch { get; set; }
     }
 

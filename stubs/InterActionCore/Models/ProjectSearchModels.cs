@@ -36,9 +36,13 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public ProjectAdvancedSearchModel(object expression)
         {
             Expression = expression == null ? string.Empty : expression.ToString();
+            SearchExpression = expression as ZalsaRen.InterAction.API.Common.AdvancedSearch.ISearchExpression;
         }
 
         public string Expression { get; private set; }
+
+        /// <summary>The expression as built, when one was given (null matches every project).</summary>
+        public ZalsaRen.InterAction.API.Common.AdvancedSearch.ISearchExpression SearchExpression { get; private set; }
     }
 
     public class ProjectReturnOptionsModel : TransportCopyModel
@@ -91,9 +95,24 @@ namespace ZalsaRen.InterAction.API.Core.Models
 
     public class ContactReturnOptionsModel : TransportCopyModel
     {
+        public ContactReturnOptionsModel()
+        {
+        }
+
         public ContactReturnOptionsModel(object data) : base(data)
         {
         }
+
+        public AddressFlags AddressChoices { get; set; }
+        public PhoneFlags PhoneChoices { get; set; }
+        public ElectronicAddressFlags ElectronicAddressChoices { get; set; }
+        public bool? IncludeQueryResults { get; set; }
+        public bool? IncludeTotalCount { get; set; }
+        public AdditionalFieldTypeIndicator IncludeAdditionalFields { get; set; }
+        public AdditionalFieldTypeIndicator IncludeAdditionalFieldDefinitions { get; set; }
+        public NoteTypeIndicator IncludeNotes { get; set; }
+        public bool IncludeUserPersonFirmCompanyInfo { get; set; }
+        public UserFirmPreferenceIndicator UserFirmPreference { get; set; }
     }
 
     public class ProjectRelationshipModel

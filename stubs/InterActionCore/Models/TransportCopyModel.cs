@@ -29,5 +29,7 @@ namespace ZalsaRen.InterAction.API.Core.Models.AdvancedSearch
         public ProjectAdvancedSearchOptionsModel(object options) : base(options)
         {
         }
+
+        public Interface.Foundation.Common.DomainId ModuleId { get; set; }
     }
 }
