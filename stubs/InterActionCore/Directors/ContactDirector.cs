@@ -393,6 +393,15 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             }
         }
 
+        internal static bool IsInFolder(DomainId contactId, DomainId folderId)
+        {
+            lock (FolderLinks)
+            {
+                HashSet<DomainId> folders;
+                return FolderLinks.TryGetValue(contactId, out folders) && folders.Contains(folderId);
+            }
+        }
+
         internal static bool IsInFolder(ContactModel contact, string folderId)
         {
             lock (FolderLinks)

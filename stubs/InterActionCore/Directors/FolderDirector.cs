@@ -83,7 +83,8 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 && (criteria.FolderTypeId == null || criteria.FolderTypeId.Equals(f.FolderTypeId))
                 && (criteria.FolderClassId == null || criteria.FolderClassId.Equals(f.FolderClassId))
                 && (criteria.IsEnterpriseFolder == null || criteria.IsEnterpriseFolder == f.IsEnterpriseFolder)
-                && (criteria.IsFrequentlyUsed == null || criteria.IsFrequentlyUsed == mine.Contains(f.FolderId)));
+                && (criteria.IsFrequentlyUsed == null || criteria.IsFrequentlyUsed == mine.Contains(f.FolderId))
+                && (criteria.FirmContactId == null || ContactDirector.IsInFolder(criteria.FirmContactId, f.FolderId)));
             List<FolderModel> sorted = sortContext != null ? sortContext.Sort(found) : found.OrderBy(f => f.Name).ToList();
             bool hasAnotherPage = false;
             if (pagingOptions != null)

@@ -10,6 +10,8 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public DomainId GroupId { get; set; }
         public string Name { get; set; }
         public bool? IsUserCreatable { get; set; }
+        public Data.Enumeration.ActivityTypeUserCreatableIndicator CreateIndicator => IsUserCreatable == true
+            ? Data.Enumeration.ActivityTypeUserCreatableIndicator.HasCreateRights : Data.Enumeration.ActivityTypeUserCreatableIndicator.NoCreateRights;
         public bool? IsSearchable { get; set; }
         public bool? IsWatchable { get; set; }
         public int? DefaultExpirationDays { get; set; }

@@ -32,6 +32,10 @@ namespace ZalsaRen.InterAction.API.Core.Models
 
     public class FolderSearchCriteriaModel
     {
+        public FolderSearchCriteriaModel()
+        {
+        }
+
         public FolderSearchCriteriaModel(FolderSearchCriteriaData data)
         {
             if (data == null)
@@ -52,16 +56,26 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public DomainId FolderClassId { get; set; }
         public bool? IsFrequentlyUsed { get; set; }
         public bool? IsEnterpriseFolder { get; set; }
+        /// <summary>Only the folders this contact is in.</summary>
+        public DomainId FirmContactId { get; set; }
     }
 
     public class FolderReturnOptionsModel
     {
+        public FolderReturnOptionsModel()
+        {
+        }
+
         public FolderReturnOptionsModel(FolderReturnOptionsData data)
         {
             IncludeTotalCount = data.IncludeTotalCount;
         }
 
         public bool? IncludeTotalCount { get; set; }
+        public bool? IncludeQueryResults { get; set; }
+        public bool? IncludeAdditionalFieldDefinitions { get; set; }
+        public bool? IncludeDataChangeManagementConfiguration { get; set; }
+        public bool? IncludeFlagDescriptions { get; set; }
     }
 
     /// <summary>What the logged-in user may do in one folder.</summary>

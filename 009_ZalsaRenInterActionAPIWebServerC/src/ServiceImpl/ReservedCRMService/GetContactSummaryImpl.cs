@@ -389,7 +389,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRM
             var cSearch = new CompoundSearchExpressionCreator();
 
             // The matter status is compared with the literal text "Open".
-            var expr = pSearch.Fields.IsEqualTo(ProjectFieldId.Status, "Open");          
+            ISearchExpression expr = pSearch.Fields.IsEqualTo(ProjectFieldId.Status, "Open");          
 			expr = cSearch.AND(pSearch.Member.Id.IsEqualTo(DomainId.Parse(GetFirmContactId())), expr);
 
             ContactResponse.OpenMatters = GetProjectCount(ProjectModuleId.Matters, expr);
