@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Interface.Foundation.Common;
@@ -10,6 +11,7 @@ using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService;
+using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRMService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object;
 
@@ -83,6 +85,83 @@ namespace Server.Tests
             int? before = new FindContactUpdatesImpl().Execute(token, new FindContactUpdatesImpl.Parameters()).TotalCount;
             director.UpdateContact(new ContactModel { Id = DomainId.Parse(id), JobTitle = "Partner" });
             Assert.Equal(before + 1, new FindContactUpdatesImpl().Execute(token, new FindContactUpdatesImpl.Parameters()).TotalCount);
+        }
+
+        [Fact]
+        public void ContactAlertsAreTheContactsActivitiesInTheRange()
+        {
+            string token = SignIn();
+            string id = new CoreRequest(CoreSessionCache.Instance.GetByToken(token)).Directors.ContactDirector.AddContact(
+                new ContactModel { LastName = "Alertee", ContactEntityType = ContactEntityTypeIndicator.Person }, ContactHookUp.None).FirmContactId.ToString();
+            foreach (string date in new[] { "2026-03-01T09:00:00", "2026-05-01T09:00:00" })
+            {
+                new AddActivityImpl().Execute(token, new AddActivityImpl.Parameters { ContactIds = new List<string> { id }, Activity = new ActivityData { ActivityDateTime = date, ActivityTypeId = "2", Summary = "Call",
+                    Regarding = new ActivityRegardingData { RegardingType = "Global" }, AccessRights = new ActivityAccessRightsData { RestrictEditIndicator = "Everyone", Visibility = "UseVisibilityGroup" } } });
+            }
+
+            var alerts = new FindContactAlertsImpl().Execute(token, new FindContactAlertsImpl.Parameters
+            {
+                Criteria = new ContactAlertSearchCriteriaData { ContactId = id, ContactAlertDateRange = new SimpleDateRangeData { FromDate = "2026-04-01T00:00:00" } },
+                ReturnOptions = new ContactAlertReturnOptionsData { IncludeTotalCount = true, IncludeContacts = true }
+            });
+            Assert.Equal(1, alerts.TotalCount);
+            Assert.Equal("1", alerts.ContactAlerts.Single().ActivityTypeGroupId);
+            Assert.Equal("Alertee", alerts.Contacts.Single().LastName);
+            Assert.Throws<InvalidArgumentEnumeratedValueException>(() => new FindContactAlertsImpl().Execute(token, new FindContactAlertsImpl.Parameters
+            {
+                ReturnOptions = new ContactAlertReturnOptionsData { SortContext = new SortContextData { SortLevels = new List<SortLevelData> { new SortLevelData { SortExpression = "Nonsense" } } } }
+            }));
+        }
+
+        private static string AddOpportunity(string token, string name, string contactId, string status, string outcome)
+        {
+            var fields = new[] { Tuple.Create("9006", status), Tuple.Create("9017", outcome), Tuple.Create("9010", "2026-06-01") };
+            string id = new AddProjectImpl().Execute(token, new AddProjectImpl.Parameters { Project = new ProjectData { Name = new FieldValueData { Value = name }, PrimaryType = new FieldValueData { Value = "5301" },
+                Fields = fields.Select(f => new ProjectFieldData { DefinitionId = f.Item1, Values = new List<FieldValueData> { new FieldValueData { Value = f.Item2 } } }).ToList() } }).Id;
+            new AddContactToProjectImpl().Execute(token, new AddContactToProjectImpl.Parameters { ProjectId = id, FirmContactId = contactId });
+            return id;
+        }
+
+        [Fact]
+        public void ProjectSummaryCountsTheContactsOpportunities()
+        {
+            string token = SignIn();
+            string id = new CoreRequest(CoreSessionCache.Instance.GetByToken(token)).Directors.ContactDirector.AddContact(
+                new ContactModel { LastName = "Summed", ContactEntityType = ContactEntityTypeIndicator.Person }, ContactHookUp.None).FirmContactId.ToString();
+            AddOpportunity(token, "Bid A", id, "Open", "");
+            AddOpportunity(token, "Bid B", id, "Closed", "6");
+            AddOpportunity(token, "Bid C", id, "Closed", "7");
+
+            var summary = new GetProjectSummaryImpl().Execute(token, new GetProjectSummaryImpl.Parameters { SearchData = new ProjectSummaryDetailSearchCriteriaData { Id = id, OpportunitiesHistoryDays = 0, WonOpportunitiesHistoryDays = 0 },
+                ReturnOptionsData = new ProjectSummaryReturnOptionsData { IncludeFlagsValue = ProjectSummaryReturnOptionsData.IncludeFlags.All } });
+            Assert.Equal(1, summary.OpportunityTypes.Single(t => t.Name == "New Business").Count);
+            Assert.Equal(50, summary.WonOpportunities);
+            var won = new FindProjectSummaryItemsImpl().Execute(token, new FindProjectSummaryItemsImpl.Parameters { SearchData = new ProjectSummaryItemsSearchCriteriaData { Id = id, ModuleId = "300",
+                OpportunitiesFilter = ProjectSummarySearchData.TypeStatusFilters.AllWon, OpportunitiesHistoryDays = 0 }, PageContext = new PageContextData() });
+            Assert.Equal("Bid B", won.Projects.Single().Name);
+            Assert.Throws<InvalidArgumentException>(() => new GetProjectSummaryImpl().Execute(token, new GetProjectSummaryImpl.Parameters { ReturnOptionsData = new ProjectSummaryReturnOptionsData() }));
+        }
+
+        [Fact]
+        public void ContactSummaryCountsActivitiesAndMemberships()
+        {
+            string token = SignIn();
+            var director = new CoreRequest(CoreSessionCache.Instance.GetByToken(token)).Directors.ContactDirector;
+            string id = director.AddContact(new ContactModel { LastName = "Summary", ContactEntityType = ContactEntityTypeIndicator.Person }, ContactHookUp.None).FirmContactId.ToString();
+            foreach (int days in new[] { -10, -5, 3 })
+            {
+                new AddActivityImpl().Execute(token, new AddActivityImpl.Parameters { ContactIds = new List<string> { id }, Activity = new ActivityData { ActivityDateTime = DateTime.Now.AddDays(days).ToString("s"), ActivityTypeId = "1", Summary = "Met " + days,
+                    Regarding = new ActivityRegardingData { RegardingType = "Global" }, AccessRights = new ActivityAccessRightsData { RestrictEditIndicator = "Everyone", Visibility = "UseVisibilityGroup" } } });
+            }
+            string folder = new AddFolderImpl().Execute(token, new AddFolderImpl.Parameters { Folder = new FolderData { Name = "Cards", FolderTypeId = "2", FolderClassId = "2", OwnerId = "1", PersonCompanyAllowed = "PersonOnly" } }).FolderId;
+            director.AddContactToFolder(DomainId.Parse(id), DomainId.Parse(folder), null);
+
+            var summary = new GetContactSummaryImpl().Execute(token, new GetContactSummaryImpl.Parameters { ContactId = id, ReturnOptionsData = new ContactSummaryReturnOptionsData() });
+            Assert.Equal("Summary", summary.Contact.LastName);
+            Assert.Equal(2, summary.PastActivities);
+            Assert.Equal(1, summary.UpcomingActivities);
+            Assert.Equal(1, summary.Memberships);
+            Assert.Throws<InvalidArgumentException>(() => new GetContactSummaryImpl().Execute(token, new GetContactSummaryImpl.Parameters { ContactId = id }));
         }
     }
 }
