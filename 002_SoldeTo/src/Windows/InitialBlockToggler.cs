@@ -231,7 +231,8 @@ namespace SoldeTo.Windows
             if (initialsBlockStyle == null)
             {
                 initialsBlockStyle = ThisAddIn.Instance.Application.ActiveDocument.Styles.Add(HAS_InitialBlock, WdStyleType.wdStyleTypeParagraphOnly);
-                initialsBlockStyle.BaseStyle = Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal);
+                object baseStyle = Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal);
+                initialsBlockStyle.set_BaseStyle(ref baseStyle);
                 initialsBlockStyle.ParagraphFormat.SpaceBefore = 0;
                 initialsBlockStyle.Font.Size = 10;
                 initialsBlockStyle.Font.Bold = -1;

@@ -11,7 +11,7 @@ namespace SoldeTo.Common.Language
     /// is used only once here, so two names never fetch the same text. Add new keys after the
     /// highest value rather than renumbering existing ones.
     /// </summary>
-    public class LanguageConstants
+    public partial class LanguageConstants
     {
         /// <summary>
         /// Key zero starts the sequence, so zero is a real key here and cannot mean "no text".

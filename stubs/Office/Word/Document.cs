@@ -67,7 +67,7 @@ namespace Microsoft.Office.Interop.Word
         public PageSetup PageSetup => SectionObjects[0].PageSetup;
 
         /// <summary>The main story, then each header and footer story; further sections' own stories follow through NextStoryRange.</summary>
-        public IEnumerable StoryRanges
+        public StoryRanges StoryRanges
         {
             get
             {

@@ -36,7 +36,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
     }
 
-    public class Section
+    public partial class Section
     {
         internal readonly Document Document;
         internal readonly HeaderFooter[] HeaderItems = new HeaderFooter[3], FooterItems = new HeaderFooter[3];
@@ -67,7 +67,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
-    public class HeaderFooter
+    public partial class HeaderFooter
     {
         private readonly Section section; private readonly bool header;
         internal readonly Story OwnStory;

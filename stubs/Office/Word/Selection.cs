@@ -20,8 +20,8 @@ namespace Microsoft.Office.Interop.Word
                 return selected != null && selected.Document == application.ActiveDocument ? selected.Duplicate : application.ActiveDocument.Range(0, 0);
             }
         }
-        public int Start => Range.Start;
-        public int End => Range.End;
+        public int Start { get => Range.Start; set { var range = Range; range.Start = value; range.Select(); } }
+        public int End { get => Range.End; set { var range = Range; range.End = value; range.Select(); } }
         public string Text => Range.Text;
         public Paragraphs Paragraphs => Range.Paragraphs;
         public Font Font => Range.Font;

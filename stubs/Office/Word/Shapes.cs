@@ -46,13 +46,13 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
-    public class Shape
+    public partial class Shape
     {
         internal Shape(Document document) { TextFrame = new TextFrame(new Story(document, WdStoryType.wdTextFrameStory)); }
         public TextFrame TextFrame { get; }
     }
 
-    public class TextFrame
+    public partial class TextFrame
     {
         private readonly Story story;
         internal TextFrame(Story story) { this.story = story; }

@@ -8,7 +8,7 @@ using System.Linq;
 namespace Microsoft.Office.Interop.Word
 {
     public enum WdBuiltInProperty { wdPropertyTitle = 1, wdPropertyAuthor = 3, wdPropertyLastAuthor = 7, wdPropertyTimeCreated = 11, wdPropertyTimeLastSaved = 12 }
-    public enum WdWordDialog { wdDialogFormatStyle = 180 }
+    public enum WdWordDialog { wdDialogFormatStyle = 180, wdDialogFormatBordersAndShading = 189 }
     public enum WdCompatibilityMode { wdWord2003 = 11, wdWord2007 = 12, wdWord2010 = 14, wdWord2013 = 15, wdCurrent = 65535 }
     public enum WdSaveFormat { wdFormatDocument = 0, wdFormatTemplate = 1, wdFormatText = 2, wdFormatRTF = 6, wdFormatXMLDocument = 12, wdFormatXMLTemplate = 14, wdFormatDocumentDefault = 16, wdFormatPDF = 17, wdFormatXPS = 18 }
 
@@ -50,7 +50,7 @@ namespace Microsoft.Office.Interop.Word
     }
 
     /// <summary>A built-in dialog run without showing it: the style dialog applies Name to the selection.</summary>
-    public class Dialog
+    public partial class Dialog
     {
         private readonly Application application;
         private readonly WdWordDialog type;

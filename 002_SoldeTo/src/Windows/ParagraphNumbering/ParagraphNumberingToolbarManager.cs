@@ -4,6 +4,7 @@ using SoldeTo.TaskPaneControls.ParagraphNumbering;
 using SoldeTo.TaskPaneControls.WordDa;
 using SoldeTo.Util;
 using SoldeTo.Windows.ParagraphNumbering.Repositories;
+using SoldeTo.Windows.ParagraphNumbering.Util;
 using SoldeTo.Windows.ParagraphNumbering.Toolbars;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
@@ -362,7 +363,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
             int documentId = DocumentManager.GetId(ThisAddIn.Instance.Application.ActiveDocument.FullName);
             if (!DocumentsFirstOpened.Contains(documentId))
             {
-                ListTemplateUtil.ExtractParagraphNumberingSchemesFromDocument(ThisAddIn.Instance.Application.ActiveDocument, true);
+                ParagraphNumberingSchemeManager.Instance.SyncWithListTemplatesFromDocument(true);
                 DocumentsFirstOpened.Add(documentId);
             }
         }

@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace SoldeTo.Windows.ParagraphNumbering.Util {
 	using Model.Enums;
-	using Util;
+	using SoldeTo.Util;
 	using SoldeTo.Common;
 	using Microsoft.Office.Interop.Word;
 	using System;
