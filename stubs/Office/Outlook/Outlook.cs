@@ -1,5 +1,5 @@
 // Stands in for the mail client's object model (Microsoft.Office.Interop.Outlook): an application that
-// creates appointment and task items, which keep their fields and are kept once saved.
+// creates appointment, task and contact items, which keep their fields and are kept once saved.
 using System;
 using System.Collections.Generic;
 
@@ -7,7 +7,7 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public enum OlItemType { olMailItem = 0, olAppointmentItem = 1, olContactItem = 2, olTaskItem = 3 }
 
-    public class Application
+    public partial class Application
     {
         /// <summary>The items saved so far.</summary>
         public List<object> SavedItems { get; } = new List<object>();
@@ -18,7 +18,8 @@ namespace Microsoft.Office.Interop.Outlook
             {
                 case OlItemType.olAppointmentItem: return new AppointmentItem(this);
                 case OlItemType.olTaskItem: return new TaskItem(this);
-                default: throw new NotSupportedException("Only appointment and task items can be created here.");
+                case OlItemType.olContactItem: return new ContactItem(this);
+                default: throw new NotSupportedException("Only appointment, task and contact items can be created here.");
             }
         }
     }
