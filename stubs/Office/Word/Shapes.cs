@@ -52,7 +52,7 @@ namespace Microsoft.Office.Interop.Word
         public TextFrame TextFrame { get; }
     }
 
-    public class TextFrame
+    public partial class TextFrame
     {
         private readonly Story story;
         internal TextFrame(Story story) { this.story = story; }
