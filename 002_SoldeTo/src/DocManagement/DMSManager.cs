@@ -7,8 +7,9 @@ namespace SoldeTo.DocManagement
     public class DMSManager
     {
         /// <summary>
-        /// Created lazily once; for any system other than IManage it stays null, and callers get
-        /// null from the methods below.
+        /// Created lazily once for the firm's system (IManage through the remote connector,
+        /// NetDocuments through its COM add-in, OpenText eDocs through its macros); for any other
+        /// system it stays null, and callers get null from the methods below.
         /// </summary>
         public static IDMSTools DMSTools
         {
@@ -19,6 +20,14 @@ namespace SoldeTo.DocManagement
                     if (ThisAddIn.UsedDMS == DocumentManagementSystem.iManage)
                     {
                         dmsTools = new IManageTools();
+                    }
+                    else if (ThisAddIn.UsedDMS == DocumentManagementSystem.NetDocuments)
+                    {
+                        dmsTools = new NetDocumentsTools();
+                    }
+                    else if (ThisAddIn.UsedDMS == DocumentManagementSystem.OpenText)
+                    {
+                        dmsTools = new OpenTextEDocsTools();
                     }
 
                     dmsToolsInitialised = true;
