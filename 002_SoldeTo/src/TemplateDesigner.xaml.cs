@@ -8,6 +8,7 @@ using SoldeTo.MyControls;
 using SoldeTo.TaskPaneControls;
 using SoldeTo.Util;
 using SoldeTo.Windows;
+using SoldeTo.Windows.WordDa.Library;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Tools;
 using Newtonsoft.Json;
@@ -945,7 +946,7 @@ namespace SoldeTo
             var authKey = AdminPanelWebApi.GetAuthKey();
             if (authKey != null && !string.IsNullOrWhiteSpace(authKey.ToString())
                 && templateType != null
-                && !OfflineMode.OfflineModeManager.IsForcedOffline)
+                && !Common.OfflineMode.OfflineModeManager.IsForcedOffline)
             {
                 var client = RestClientFactory.Create(ConfigSettings.WebApiUrl);
 
