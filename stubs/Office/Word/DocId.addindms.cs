@@ -1,7 +1,6 @@
 // Stands in for the members of Word's object model (Microsoft.Office.Interop.Word) that the doc-ID and
-// draft-date-stamp windows and the template designers call: Document.DocID and Document.Fields,
-// Application.ScreenRefresh, the shapes of a header or footer, Shape.Delete and
-// ContentControl.SetPlaceholderText.
+// draft-date-stamp windows call: Document.DocID, Application.ScreenRefresh, the shapes of a header or
+// footer and Shape.Delete.
 using System.Collections;
 using System.Collections.Generic;
 
