@@ -2,6 +2,7 @@ using SoldeTo.Common;
 using SoldeTo.Common.Language;
 using SoldeTo.VSTOAuthor;
 using SoldeTo.Windows;
+using SoldeTo.Windows.ParagraphNumbering;
 using SoldeTo.Windows.ParagraphNumbering.Model;
 using SoldeTo.Windows.ParagraphNumbering.Util;
 using Microsoft.Office.Interop.Word;

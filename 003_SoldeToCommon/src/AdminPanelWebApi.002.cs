@@ -218,9 +218,12 @@ namespace SoldeTo
             return ReadWebApi("GetCustomSetting", false, "customerCode", customerCode, "settingName", settingName);
         }
 
-        public static ApiResponseDTO UpdateCustomSetting(string customerCode, string settingName, string value)
+        /// <summary>
+        /// With doNotOverWrite, a value already stored stays.
+        /// </summary>
+        public static ApiResponseDTO UpdateCustomSetting(string customerCode, string settingName, string value, bool doNotOverWrite = false)
         {
-            return SendWebApi("UpdateCustomSetting", "customerCode", customerCode, "settingName", settingName, "value", value);
+            return SendWebApi("UpdateCustomSetting", "customerCode", customerCode, "settingName", settingName, "value", value, "doNotOverWrite", doNotOverWrite.ToString());
         }
 
         public static bool GetHasInform()

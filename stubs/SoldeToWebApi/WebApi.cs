@@ -221,8 +221,13 @@ namespace SoldeToWebApi
                 case "GetCustomSetting":
                     return Found(store.Object("customSettings")[(q["customerCode"] ?? "") + "/" + q["settingName"]], "setting");
                 case "UpdateCustomSetting":
-                    store.Object("customSettings")[(q["customerCode"] ?? "") + "/" + q["settingName"]] = q["value"];
-                    return Ok(q["value"]);
+                    {
+                        var settings = store.Object("customSettings");
+                        string key = (q["customerCode"] ?? "") + "/" + q["settingName"];
+                        if (string.Equals(q["doNotOverWrite"], "true", StringComparison.OrdinalIgnoreCase) && settings[key] != null) return Ok(settings[key]);
+                        settings[key] = q["value"];
+                        return Ok(q["value"]);
+                    }
                 case "GetHasInform":
                 case "IsCurrentUserAdmin":
                     return Ok((bool?)store.Object("flags")[method] ?? false);

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Office.Interop.Word;
 using SoldeTo;
 using SoldeTo.Util;
@@ -34,6 +36,25 @@ namespace AddIn.Tests
 
             Assert.Equal("Scope\t1\rPrice\t1\r", toc.Range.Text);
             Assert.Equal(-1, doc.Range(0, 5).Font.Bold);
+        }
+    
+        [Fact]
+        public void Multi_print_settings_store_only_what_differs_from_the_company_and_restore_to_it()
+        {
+            var company = new MultiPrintSettings();
+            company.SpecialPrinterSettings.EnvelopePrinter = "Front desk";
+            company.PrinterBinSettings.Add(new PrinterGeneralSetting { Name = "Floor 2", PlainPaperBin = "Tray 1", Letterhead1Bin = "Tray 2" });
+            var mine = new ComposedMultiPrintSettings { CompanyMultiPrintSettings = company };
+            mine.RestoreToCompanyDefault();
+            // As the settings window's OK leaves them: one bin changed for this user.
+            mine.PrinterBinSettings.Single().Letterhead1Bin = "Tray 3";
+
+            MultiPrintSettings stored = mine.RestoreToDefaultWhereSame();
+
+            Assert.Null(stored.SpecialPrinterSettings.EnvelopePrinter);
+            Assert.Equal(new[] { "Floor 2", null, "Tray 3" }, stored.PrinterBinSettings.Select(p => new[] { p.Name, p.PlainPaperBin, p.Letterhead1Bin }).Single());
+            mine.RestoreToCompanyDefault();
+            Assert.Equal("Tray 2", mine.PrinterBinSettings.Single().Letterhead1Bin);
         }
     }
 }

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace SoldeTo.Util
 {
@@ -13,6 +15,14 @@ namespace SoldeTo.Util
         SpecialPrinterSettings SpecialPrinterSettings { get; set; }
         Dictionary<string, SpecialPaperSettings> SpecialPaperSettingsDict { get; set; }
         List<PrinterGeneralSetting> PrinterBinSettings { get; set; }
+        /// <summary>
+        /// Set while a window writes the settings.
+        /// </summary>
+        bool InEditMode { get; set; }
+        /// <summary>
+        /// The settings to store for the user: what differs from the defaults.
+        /// </summary>
+        MultiPrintSettings RestoreToDefaultWhereSame();
     }
 
     public class MultiPrintSettings : IMultiPrintSettings
@@ -20,6 +30,16 @@ namespace SoldeTo.Util
         public SpecialPrinterSettings SpecialPrinterSettings { get; set; } = new SpecialPrinterSettings();
         public Dictionary<string, SpecialPaperSettings> SpecialPaperSettingsDict { get; set; } = new Dictionary<string, SpecialPaperSettings>();
         public List<PrinterGeneralSetting> PrinterBinSettings { get; set; } = new List<PrinterGeneralSetting>();
+        [JsonIgnore]
+        public bool InEditMode { get; set; }
+
+        /// <summary>
+        /// Settings of their own have no defaults under them: all of them are stored.
+        /// </summary>
+        public virtual MultiPrintSettings RestoreToDefaultWhereSame()
+        {
+            return this;
+        }
     }
 
     /// <summary>
@@ -28,6 +48,49 @@ namespace SoldeTo.Util
     public class ComposedMultiPrintSettings : MultiPrintSettings
     {
         public MultiPrintSettings CompanyMultiPrintSettings { get; set; }
+
+        /// <summary>
+        /// A copy without the values the company settings hold too: printers are matched by
+        /// name, special papers by type, so only the user's own choices are stored.
+        /// </summary>
+        public override MultiPrintSettings RestoreToDefaultWhereSame()
+        {
+            JObject own = JObject.FromObject(new MultiPrintSettings { SpecialPrinterSettings = SpecialPrinterSettings, SpecialPaperSettingsDict = SpecialPaperSettingsDict, PrinterBinSettings = PrinterBinSettings });
+            if (CompanyMultiPrintSettings != null)
+            {
+                JObject company = JObject.FromObject(CompanyMultiPrintSettings);
+                RemoveSame(own[nameof(SpecialPrinterSettings)] as JObject, company[nameof(SpecialPrinterSettings)] as JObject);
+                foreach (JProperty paper in (own[nameof(SpecialPaperSettingsDict)] as JObject)?.Properties().ToList() ?? new List<JProperty>())
+                {
+                    if (JToken.DeepEquals(paper.Value, company[nameof(SpecialPaperSettingsDict)]?[paper.Name])) paper.Remove();
+                }
+                foreach (JObject printer in (own[nameof(PrinterBinSettings)] as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
+                {
+                    RemoveSame(printer, (company[nameof(PrinterBinSettings)] as JArray)?.OfType<JObject>().FirstOrDefault(p => (string)p["Name"] == (string)printer["Name"]), "Name");
+                }
+            }
+            return own.ToObject<MultiPrintSettings>();
+        }
+
+        private static void RemoveSame(JObject own, JObject company, string keep = null)
+        {
+            if (own == null || company == null) return;
+            foreach (JProperty value in own.Properties().Where(p => p.Name != keep && JToken.DeepEquals(p.Value, company[p.Name])).ToList())
+            {
+                value.Value = JValue.CreateNull();
+            }
+        }
+
+        /// <summary>
+        /// Drops the user's own settings: the company's apply again.
+        /// </summary>
+        public void RestoreToCompanyDefault()
+        {
+            MultiPrintSettings copy = JsonConvert.DeserializeObject<MultiPrintSettings>(JsonConvert.SerializeObject(CompanyMultiPrintSettings ?? new MultiPrintSettings()));
+            SpecialPrinterSettings = copy.SpecialPrinterSettings ?? new SpecialPrinterSettings();
+            SpecialPaperSettingsDict = copy.SpecialPaperSettingsDict ?? new Dictionary<string, SpecialPaperSettings>();
+            PrinterBinSettings = copy.PrinterBinSettings ?? new List<PrinterGeneralSetting>();
+        }
     }
 
     /// <summary>
@@ -61,7 +124,10 @@ namespace SoldeTo.Util
         public string Bin1 { get; set; }
         public string Bin2 { get; set; }
         public bool Color { get; set; }
-        public bool Duplex { get; set; }
+        /// <summary>
+        /// 0 simplex, 1 duplex; null when not chosen.
+        /// </summary>
+        public int? Duplex { get; set; }
     }
 
     /// <summary>
@@ -78,6 +144,18 @@ namespace SoldeTo.Util
         public string LegalBin { get; set; }
         public string Letterhead1Bin { get; set; }
         public string Letterhead2Bin { get; set; }
+        public bool? A4IsDuplex { get; set; }
+        public bool? FileCopyIsDuplex { get; set; }
+        public bool? LegalIsDuplex { get; set; }
+        public bool? Letterhead2IsDuplex { get; set; }
+        public bool? PlainPaperIsDuplex { get; set; }
+        public bool? LetterHeadOnPlain { get; set; }
+        /// <summary>
+        /// Null when this printer never stored it: the company setting applies.
+        /// </summary>
+        public bool? LetterHeadPrePrinted { get; set; }
+        public bool? ForcePromptsBlackAndWhite { get; set; }
+        public int? AddressLabelTemplateId { get; set; }
     }
 
     public static class MPSettingsUtils
@@ -105,6 +183,15 @@ namespace SoldeTo.Util
             string wanted = ShortName(printerName);
             return installedPrinters.FirstOrDefault(p => p == printerName)
                 ?? installedPrinters.FirstOrDefault(p => string.Equals(ShortName(p), wanted, System.StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// The installed printer's full name (with server or domain) for a stored name, or the
+        /// stored name when no installed printer matches.
+        /// </summary>
+        public static string AddDomainNameAndServerName(List<string> installedPrinters, string printerName)
+        {
+            return GetFullPrinterName(installedPrinters, printerName) ?? printerName;
         }
 
         private static string ShortName(string printerName)

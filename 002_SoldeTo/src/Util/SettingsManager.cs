@@ -49,13 +49,14 @@ namespace SoldeTo.Util
 
         /// <summary>
         /// The value of key in section for the language; a language without its own value falls back
-        /// to the language-neutral settings, then to defaultValue.
+        /// to the language-neutral settings, then to defaultValue. Without a section, the first
+        /// section holding the key answers.
         /// </summary>
         public static string GetSetting(string key, string section, string defaultValue = null, MsoLanguageID language = MsoLanguageID.msoLanguageIDNone)
         {
             foreach (var lang in language == MsoLanguageID.msoLanguageIDNone ? new[] { language } : new[] { language, MsoLanguageID.msoLanguageIDNone })
             {
-                var found = GetCompanySettings(lang)?.Sections?.FirstOrDefault(s => string.Equals(s.SectionName, section, StringComparison.OrdinalIgnoreCase));
+                var found = GetCompanySettings(lang)?.Sections?.FirstOrDefault(s => section == null ? s.KeyValues?.ContainsKey(key) == true : string.Equals(s.SectionName, section, StringComparison.OrdinalIgnoreCase));
                 if (found?.KeyValues != null && found.KeyValues.TryGetValue(key, out string value) && value != null)
                 {
                     return value;
@@ -64,7 +65,7 @@ namespace SoldeTo.Util
             return defaultValue;
         }
 
-        public static bool GetSettingAsBool(string key, string section, bool defaultValue = false, MsoLanguageID language = MsoLanguageID.msoLanguageIDNone)
+        public static bool GetSettingAsBool(string key, string section = null, bool defaultValue = false, MsoLanguageID language = MsoLanguageID.msoLanguageIDNone)
         {
             return ToBool(GetSetting(key, section, null, language), defaultValue);
         }

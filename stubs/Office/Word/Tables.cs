@@ -116,7 +116,7 @@ namespace Microsoft.Office.Interop.Word
         public void Delete() => Story.Replace(span.Start, span.End, "");
     }
 
-    public class Rows : IEnumerable
+    public partial class Rows : IEnumerable
     {
         private readonly Table table; private readonly List<int> indexes;
         internal Rows(Table table, List<int> indexes) { this.table = table; this.indexes = indexes; }
@@ -147,7 +147,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() { for (int i = 1; i <= Count; i++) yield return this[i]; }
     }
 
-    public class Column
+    public partial class Column
     {
         private readonly Table table; private readonly int index;
         internal Column(Table table, int index) { this.table = table; this.index = index; }

@@ -1,6 +1,7 @@
 // Stands in for the parts of Word's object model (Microsoft.Office.Interop.Word) that the add-in's
 // table-of-contents, run-in heading, table, sequential-numbering and contact windows use: page
-// numbers in headers and footers, the view type, GoTo, placeholder text, a style's list level.
+// numbers in headers and footers, the view type, GoTo, placeholder text, a style's list level, the
+// selection's tables, added rows, column and cell widths, a font's RGB colour.
 using System.Linq;
 
 namespace Microsoft.Office.Interop.Word
@@ -88,5 +89,47 @@ namespace Microsoft.Office.Interop.Word
         public int ListLevelNumber { get; set; }
 
         public void set_BaseStyle(object style) => set_BaseStyle(ref style);
+    }
+
+    public partial class Selection
+    {
+        public Tables Tables => Range.Tables;
+    }
+
+    public partial class Rows
+    {
+        /// <summary>A row like the last one, with empty cells, at the end of the table.</summary>
+        public Row Add(object BeforeRow = null)
+        {
+            Row last = Last;
+            Range end = last.Range;
+            int at = end.End;
+            end.Story.Replace(at, at, new string(Story.CellEnd, last.Cells.Count) + Story.RowEnd);
+            return table.Rows.Last;
+        }
+    }
+
+    public partial class Column
+    {
+        /// <summary>The column's width in points; unset, the text width of a letter page parted evenly.</summary>
+        public float Width { get => PreferredWidth > 0 ? PreferredWidth : 468f / table.Columns.Count; set { PreferredWidth = value; PreferredWidthType = WdPreferredWidthType.wdPreferredWidthPoints; } }
+    }
+
+    public partial class Cell
+    {
+        public float Width { get => table.Columns[ColumnIndex].Width; set => table.Columns[ColumnIndex].Width = value; }
+    }
+
+    public partial class Font
+    {
+        public ColorFormat TextColor => new ColorFormat(this);
+    }
+
+    /// <summary>A colour as red + green * 256 + blue * 65536, read and set through the font's colour.</summary>
+    public class ColorFormat
+    {
+        private readonly Font font;
+        internal ColorFormat(Font font) { this.font = font; }
+        public int RGB { get => (int)font.Color; set => font.Color = (WdColor)value; }
     }
 }

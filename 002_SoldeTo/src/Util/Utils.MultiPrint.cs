@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Management;
+using System.Windows.Controls;
+using SoldeTo.Common;
+using SoldeTo.Common.Models;
+
+namespace SoldeTo.Util
+{
+    public static partial class Utils
+    {
+        /// <summary>
+        /// The processor's id, which keys the settings kept for this computer; the machine name
+        /// where the system does not give one.
+        /// </summary>
+        public static string GetProcessorId()
+        {
+            try
+            {
+                using (var searcher = new ManagementObjectSearcher("SELECT ProcessorId FROM Win32_Processor"))
+                {
+                    string id = searcher.Get().Cast<ManagementObject>().Select(p => p["ProcessorId"]?.ToString()).FirstOrDefault(p => !string.IsNullOrWhiteSpace(p));
+                    if (id != null) return id;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.LogException(ex);
+            }
+            return Environment.MachineName;
+        }
+
+        /// <summary>
+        /// One entry a template: its name shown, its id as the value.
+        /// </summary>
+        public static void PopulateComboboxWithTemplateOptions(ComboBox comboBox, List<TemplateListModel> templates)
+        {
+            comboBox.Items.Clear();
+            comboBox.DisplayMemberPath = nameof(ComboboxItem.Text);
+            comboBox.SelectedValuePath = nameof(ComboboxItem.Value);
+            foreach (var template in templates)
+            {
+                comboBox.Items.Add(new ComboboxItem { Text = template.Name, Value = template.Id });
+            }
+        }
+
+        /// <summary>
+        /// The label template to select for the printer: its own when it has one in the list,
+        /// else the one the setting names (by id or name), else the first.
+        /// </summary>
+        public static object GetAddressLabelComboBoxSelectedValue(PrinterGeneralSetting printer, List<TemplateListModel> templates, string defaultTemplate)
+        {
+            if (printer?.AddressLabelTemplateId is int own && templates.Any(t => t.Id == own))
+            {
+                return own;
+            }
+            var byDefault = templates.FirstOrDefault(t => t.Id.ToString() == defaultTemplate || string.Equals(t.Name, defaultTemplate, StringComparison.OrdinalIgnoreCase));
+            return (byDefault ?? templates.FirstOrDefault())?.Id;
+        }
+    }
+}
