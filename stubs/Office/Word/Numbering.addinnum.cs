@@ -29,7 +29,7 @@ namespace Microsoft.Office.Interop.Word
         public Sections Sections => Range.Sections;
     }
 
-    public class Shading
+    public partial class Shading
     {
         private readonly Props props;
         internal Shading(Props props) { this.props = props; }

@@ -36,7 +36,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
     }
 
-    public class Table
+    public partial class Table
     {
         private readonly Span span;
         internal Table(Story story, int open, int close, int level) { span = new Span(story, open, close + 1, true); NestingLevel = level; }
@@ -156,7 +156,7 @@ namespace Microsoft.Office.Interop.Word
         public WdPreferredWidthType PreferredWidthType { get => Props.TryGetValue("t.WidthType" + index, out var v) ? (WdPreferredWidthType)v : WdPreferredWidthType.wdPreferredWidthAuto; set => Props["t.WidthType" + index] = value; }
     }
 
-    public class Cells : IEnumerable
+    public partial class Cells : IEnumerable
     {
         private readonly List<Cell> items;
         internal Cells(List<Cell> items) { this.items = items; }
