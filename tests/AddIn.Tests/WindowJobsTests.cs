@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Office.Interop.Word;
 using SoldeTo;
+using SoldeTo.Common.DTOs;
+using SoldeTo.Common.General;
 using SoldeTo.Util;
 using SoldeTo.Windows.RunInHeading;
 using Xunit;
@@ -55,6 +57,29 @@ namespace AddIn.Tests
             Assert.Equal(new[] { "Floor 2", null, "Tray 3" }, stored.PrinterBinSettings.Select(p => new[] { p.Name, p.PlainPaperBin, p.Letterhead1Bin }).Single());
             mine.RestoreToCompanyDefault();
             Assert.Equal("Tray 2", mine.PrinterBinSettings.Single().Letterhead1Bin);
+        }
+    
+        [Fact]
+        public void An_exhibit_template_takes_the_saved_answers_into_its_own_section_only()
+        {
+            Document doc = NewDocument("Body");
+            ContentControl bodyFile = doc.Range(0, 4).ContentControls.Add(WdContentControlType.wdContentControlRichText);
+            bodyFile.Tag = "LX-TEMPLATE";
+            bodyFile.Title = "File Number";
+            doc.Content.InsertAfter("\rFile\rRe");
+            ContentControl exhibitFile = doc.Paragraphs[2].Range.ContentControls.Add(WdContentControlType.wdContentControlRichText);
+            exhibitFile.Tag = "LX-TEMPLATE";
+            exhibitFile.Title = "Our File Number";
+            ContentControl reLine = doc.Paragraphs[3].Range.ContentControls.Add(WdContentControlType.wdContentControlRichText);
+            reLine.Tag = "LX-TEMPLATE";
+            reLine.Title = "Re Line";
+
+            // As the addenda window does with the answers loaded for a new exhibit.
+            PaneUtils.UsedContentControls = new List<object> { exhibitFile, reLine };
+            PaneUtils.InsertGeneralTemplateDTO(doc, new PaneDTO { FileNumber = "2024-117", ReLine = "Sale of 12 Main St." });
+            PaneUtils.UsedContentControls = null;
+
+            Assert.Equal(new[] { "Body", "2024-117", "Sale of 12 Main St." }, new[] { bodyFile, exhibitFile, reLine }.Select(c => c.Range.Text));
         }
     }
 }

@@ -212,7 +212,7 @@ namespace SoldeTo.Addenda
             // if we don't have such a style, create it ourselves
             if (ret == null) {
                 ret = ThisAddIn.Instance.Application.ActiveDocument.Styles.Add("Addenda", WdStyleType.wdStyleTypeParagraph);
-                ret.BaseStyle = Utils.GetLocalizedStyleNameFromBuiltInStyle(Word.WdBuiltinStyle.wdStyleNormal);
+                ret.set_BaseStyle(Utils.GetLocalizedStyleNameFromBuiltInStyle(Word.WdBuiltinStyle.wdStyleNormal));
                 ret.Font.Bold = 1;
                 ret.Font.Size = 12;
                 ret.ParagraphFormat.Alignment = Word.WdParagraphAlignment.wdAlignParagraphCenter;
@@ -805,7 +805,7 @@ namespace SoldeTo.Addenda
             // The numbering format is stored as a custom document property named after the type
             // text. It is asked for only when that property is absent, so later inserts of the
             // same type in the same document reuse it.
-            var numValProRead = Utils.ReadDocumentProperty(TypesOfAddendumtext);
+            var numValProRead = DocumentPropertyUtil.ReadProperty(TypesOfAddendumtext);
 
             if (numValProRead == null) //Numbering radio Button
             {
@@ -981,7 +981,7 @@ namespace SoldeTo.Addenda
                     addendumRange.Paragraphs.Add();
                 }
 
-                addendumRange.Paragraphs[2].Style = Utils.GetStandardStyle();
+                addendumRange.Paragraphs[2].Style = Utils.GetStandardStyleName();
 
                 // The outer control titled "Addenda title" and tagged with the type text is what
                 // AddendaInit finds when the dialog next opens.
@@ -1174,7 +1174,7 @@ namespace SoldeTo.Addenda
                         addendaRange.Paragraphs.Add();
                     }
 
-                    addendaRange.Paragraphs[2].Style = Utils.GetStandardStyle();
+                    addendaRange.Paragraphs[2].Style = Utils.GetStandardStyleName();
 
                     var bookmarkName = "Addenda" + Math.Abs(new Random().Next()).ToString();
                     addendaRange.Bookmarks.Add(bookmarkName);

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Win32;
@@ -10,10 +11,17 @@ using SoldeTo.Common;
 
 namespace SoldeTo.Addenda
 {
-    /// <summary>
-    /// No members are defined; the type can only be instantiated.
-    /// </summary>
     public class AddendaUtils
     {
+        /// <summary>
+        /// The number of the addendum that starts the section (the text of the numbering control
+        /// inside its "Addenda title" control), or null when the section holds none.
+        /// </summary>
+        public static string GetAddendaNumber(Section section)
+        {
+            ContentControl title = section.Range.ContentControls.Cast<ContentControl>().FirstOrDefault(cc => cc.Title == "Addenda title");
+            ContentControl number = title?.Range.ContentControls.Cast<ContentControl>().FirstOrDefault(cc => cc.Title != "Addenda title");
+            return number?.Range.Text;
+        }
     }
 }

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class InlineShapes : IEnumerable
+    public partial class InlineShapes : IEnumerable
     {
         private readonly Range range;
         internal InlineShapes(Range range) { this.range = range; }

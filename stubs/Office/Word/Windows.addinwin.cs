@@ -1,6 +1,6 @@
 // Stands in for the parts of Word's object model (Microsoft.Office.Interop.Word) that the add-in's
 // table-of-contents, run-in heading, table, sequential-numbering and contact windows use: page
-// numbers in headers and footers, the view type, GoTo, placeholder text, a style's list level, the
+// numbers in headers and footers, the view type, GoTo, placeholder text, control identity, a style's list level, the
 // selection's tables, added rows, column and cell widths, a font's RGB colour.
 using System.Linq;
 
@@ -74,6 +74,10 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class ContentControl
     {
+        /// <summary>Two wrappers of the same control are equal, as Word hands back the same object for it.</summary>
+        public override bool Equals(object obj) => obj is ContentControl other && other.span.Story == span.Story && other.span.Start == span.Start;
+        public override int GetHashCode() => span.Start;
+
         public string PlaceholderText { get => Get("Placeholder") as string; private set => Set("Placeholder", value); }
 
         /// <summary>The text the control shows while it is empty.</summary>
