@@ -23,23 +23,25 @@ namespace AddIn.Tests
         }
 
         [Fact]
-        public void Run_in_headings_go_into_the_table_of_contents_through_their_TC_entries()
+        public void Run_in_headings_go_into_the_table_of_contents_with_their_current_numbers()
         {
-            Document doc = NewDocument("Scope. The deal covers the land.\rPrice. It is paid at closing.\rNo heading here.");
+            Document doc = NewDocument("Scope. The deal covers the land.\rPrice. It is paid at closing.");
+            ListTemplate list = doc.ListTemplates.Add(true, "Clauses");
+            list.ListLevels[1].LinkedStyle = doc.Styles.Add("Clause").NameLocal;
+            foreach (Paragraph paragraph in doc.Paragraphs) paragraph.set_Style((object)"Clause");
             var definition = new TCFieldRunInHeadingDefinition { EndsWith = ". ", OutlineLevel = 1, Font = "Arial", Size = 12, Bold = true };
-            foreach (Paragraph paragraph in doc.Paragraphs)
-            {
-                definition.ApplyRunInHeading(paragraph);
-            }
-            // As the TOC window's Update does before the field is rebuilt.
-            Utils.ReplaceTcFieldsInDocument(doc);
+            foreach (Paragraph paragraph in doc.Paragraphs) definition.ApplyRunInHeading(paragraph);
+            int endOfFirst = doc.Paragraphs[1].Range.End - 1;
+            doc.Range(endOfFirst, endOfFirst).InsertBefore("\rParties are named above.");
 
+            // As the TOC window's Update does before the table is rebuilt.
+            Utils.ReplaceTcFieldsInDocument(doc);
             var toc = doc.TablesOfContents.Add(doc.Range(0, 0), UseHeadingStyles: false, UseFields: true);
 
-            Assert.Equal("Scope\t1\rPrice\t1\r", toc.Range.Text);
-            Assert.Equal(-1, doc.Range(0, 5).Font.Bold);
+            Assert.Equal("1.\tScope\t1\r3.\tPrice\t1\r", toc.Range.Text);
+            Assert.Equal(-1, doc.Paragraphs[toc.Range.Paragraphs.Count + 3].Range.Words[1].Font.Bold);
         }
-    
+
         [Fact]
         public void Multi_print_settings_store_only_what_differs_from_the_company_and_restore_to_it()
         {
