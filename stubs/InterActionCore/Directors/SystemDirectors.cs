@@ -26,9 +26,6 @@ namespace ZalsaRen.InterAction.API.Core.Directors
     {
         internal static readonly List<ClientAnalysisStatisticsModel> Statistics = new List<ClientAnalysisStatisticsModel>();
 
-        /// <summary>Dated contact events (contact id, date, is relationship) the CRM directors report.</summary>
-        internal static readonly List<Tuple<DomainId, DateTime, bool>> Events = new List<Tuple<DomainId, DateTime, bool>>();
-
         public ClientAnalysisStatisticsDirector(CoreRequest request)
         {
         }
@@ -38,11 +35,12 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             lock (Statistics)
             {
                 Statistics.Clear();
-                List<Tuple<DomainId, DateTime, bool>> events;
-                lock (Events)
-                {
-                    events = Events.ToList();
-                }
+                // Dated contact events (contact id, date, is relationship): each contact of an activity on the
+                // activity's date, and each relationship on the day it was made.
+                var events = ActivityDirector.Activities.All()
+                    .SelectMany(a => a.Contacts, (a, c) => Tuple.Create(c.ContactId, a.ActivityDateTime ?? GlobalDateTime.Parse(a.CreateDateTime).DateTime, false))
+                    .Concat(RelationshipDirector.Relationships.All().Select(r => Tuple.Create(r.ContactId, DateTime.Parse(r.CreateDateTime), true)))
+                    .ToList();
                 foreach (var month in events.GroupBy(e => new { e.Item1, e.Item2.Year, e.Item2.Month }))
                 {
                     var activities = month.Where(e => !e.Item3).ToList();
