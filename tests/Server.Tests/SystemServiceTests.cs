@@ -33,6 +33,8 @@ namespace Server.Tests
             Assert.Equal("25", defaults.ApplicationDefaults.Single().DatabaseValue);
             var users = new FindUsersImpl().Execute(token, new FindUsersImpl.Parameters { SearchCriteria = new UserSearchCriteriaData { AccountName = "mjones" } });
             Assert.Equal("mjones", users.Users.Single().AccountName);
+            Assert.Throws<ZalsaRen.InterAction.API.Core.Exceptions.SimpleErrorCodeException>(() => new FindUsersImpl().Execute(token,
+                new FindUsersImpl.Parameters { SearchCriteria = new UserSearchCriteriaData(), AdvancedSearchCriteria = new UserAdvancedSearchCriteriaData() }));
             var groups = new FindGroupsImpl().Execute(token, new FindGroupsImpl.Parameters { SearchCriteria = new GroupSearchCriteriaData { UserId = users.Users.Single().Id } });
             Assert.NotNull(groups.Groups);
             var locale = new GetUserLocaleImpl().Execute(token, new GetUserLocaleImpl.Parameters { UserID = users.Users.Single().Id });
