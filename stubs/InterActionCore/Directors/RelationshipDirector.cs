@@ -274,6 +274,12 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return contact != null && ContactDirector.IsInFolder(contact, folderId);
         }
 
+        /// <summary>The relationships the user may see that are not former ones.</summary>
+        internal IEnumerable<RelationshipModel> CurrentVisible()
+        {
+            return Relationships.All().Where(CanSee).Where(r => !r.IsFormer);
+        }
+
         private bool CanSee(RelationshipModel relationship)
         {
             return !relationship.IsPrivate || relationship.CreateId == m_Request.Session.UserIDAsDomainId.ToString();
@@ -331,9 +337,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         public MutualRelationshipsResponse FindMutualRelationships(DomainId contactId, DomainId relatedContactId, MutualRelationshipReturnOptionsModel returnOptions)
         {
             contactId = contactId ?? m_Request.User.FirmContactId;
-            var visible = new RelationshipDirector(m_Request).FindRelationshipsAdvanced(
-                new RelationshipAdvancedSearchModel(new RelationshipSearchExpressionCreator().TrueExpression),
-                new RelationshipAdvancedSearchOptionsModel(), null, null, null).Relationships;
+            var visible = new RelationshipDirector(m_Request).CurrentVisible().ToList();
             Func<DomainId, IEnumerable<RelationshipModel>> of = id => visible.Where(r => r.ContactId == id && r.RelatedContactId != contactId && r.RelatedContactId != relatedContactId);
             var shared = new HashSet<DomainId>(of(contactId).Select(r => r.RelatedContactId).Intersect(of(relatedContactId).Select(r => r.RelatedContactId)));
             List<RelationshipModel> mutual = of(contactId).Concat(of(relatedContactId)).Where(r => shared.Contains(r.RelatedContactId)).ToList();
