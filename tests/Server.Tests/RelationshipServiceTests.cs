@@ -116,11 +116,10 @@ namespace Server.Tests
         public void ConnectionsGoThroughStaffInPersonnelFolders()
         {
             string token = SignIn("jsmith", "Welcome1");
-            var directors = new CoreRequest(CoreSessionCache.Instance.GetByToken(token)).Directors;
             string staff = new AddFolderImpl().Execute(token, new AddFolderImpl.Parameters { Folder = new FolderData { Name = "Our staff", FolderTypeId = "15", OwnerId = "1", PersonCompanyAllowed = "PersonOnly" } }).FolderId;
             string acme = AddContact(token, "Acme", ContactEntityTypeIndicator.Company);
             string dana = AddContact(token, "Dana", companyId: acme), eve = AddContact(token, "Eve"), carl = AddContact(token, "Carl");
-            directors.ContactDirector.AddContactToFolder(DomainId.Parse(carl), DomainId.Parse(staff), null);
+            new AddContactsToFolderImpl().Execute(token, new AddContactsToFolderImpl.Parameters { FolderId = staff, FirmContactIds = new List<string> { carl } });
             Relate(token, carl, dana, "21");
             Relate(token, eve, dana, "21");
             Relate(token, carl, dana, "85");
