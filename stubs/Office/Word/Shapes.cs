@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class InlineShapes : IEnumerable
+    public partial class InlineShapes : IEnumerable
     {
         private readonly Range range;
         internal InlineShapes(Range range) { this.range = range; }
@@ -52,7 +52,7 @@ namespace Microsoft.Office.Interop.Word
         public TextFrame TextFrame { get; }
     }
 
-    public class TextFrame
+    public partial class TextFrame
     {
         private readonly Story story;
         internal TextFrame(Story story) { this.story = story; }
