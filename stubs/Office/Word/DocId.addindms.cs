@@ -1,0 +1,43 @@
+// Stands in for the members of Word's object model (Microsoft.Office.Interop.Word) that the doc-ID and
+// draft-date-stamp windows and the template designers call: Document.DocID and Document.Fields,
+// Application.ScreenRefresh, the shapes of a header or footer, Shape.Delete and
+// ContentControl.SetPlaceholderText.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Microsoft.Office.Interop.Word
+{
+    public partial class Document
+    {
+        private static int lastDocId;
+        private int docId;
+
+        /// <summary>A number that tells the open documents apart, given on first read.</summary>
+        public int DocID => docId != 0 ? docId : (docId = System.Threading.Interlocked.Increment(ref lastDocId));
+    }
+
+    public partial class Application
+    {
+        /// <summary>Redraws the screen; nothing is drawn here.</summary>
+        public void ScreenRefresh() { }
+    }
+
+    public partial class HeaderFooter
+    {
+        /// <summary>The floating shapes anchored in the header or footer; the stand-in keeps none there.</summary>
+        public Shapes Shapes => new Shapes();
+    }
+
+    public class Shapes : IEnumerable
+    {
+        private readonly List<Shape> items = new List<Shape>();
+        public int Count => items.Count;
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public partial class Shape
+    {
+        /// <summary>Removes the shape and the text of its frame.</summary>
+        public void Delete() => TextFrame.TextRange.Delete();
+    }
+}
