@@ -9,7 +9,7 @@ namespace SoldeTo.Util
     /// The answers a template pane saved in the document (property "LX-SAVEDATA", JSON of the
     /// PaneDTO) and the values of the loaded matter.
     /// </summary>
-    public static class TaskPaneUtil
+    public static partial class TaskPaneUtil
     {
         private const string SAVE_DATA_PROPERTY = "LX-SAVEDATA";
 

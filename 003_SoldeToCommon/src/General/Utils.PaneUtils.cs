@@ -16,7 +16,7 @@ using System.Xml.Linq;
 
 namespace SoldeTo.Common.General
 {
-    public static class PaneUtils
+    public static partial class PaneUtils
     {
         private static List<ContentControl> ContentControlsToHideWhenLineEmpty;
         private const string RECIP_TABLE_WIDTHS_PROP = "RecipTableWidth";

@@ -1,6 +1,6 @@
 // Stands in for the members of Word's object model (Microsoft.Office.Interop.Word) that the doc-ID and
 // draft-date-stamp windows and the template designers call: Document.DocID and Document.Fields,
-// Application.ScreenRefresh, the shapes of a header or footer, Shape.Delete and
+// Application.ScreenRefresh, Shape.Delete (the shapes of a header or footer: Shapes.addinnum.cs) and
 // ContentControl.SetPlaceholderText.
 using System.Collections;
 using System.Collections.Generic;
@@ -20,19 +20,6 @@ namespace Microsoft.Office.Interop.Word
     {
         /// <summary>Redraws the screen; nothing is drawn here.</summary>
         public void ScreenRefresh() { }
-    }
-
-    public partial class HeaderFooter
-    {
-        /// <summary>The floating shapes anchored in the header or footer; the stand-in keeps none there.</summary>
-        public Shapes Shapes => new Shapes();
-    }
-
-    public class Shapes : IEnumerable
-    {
-        private readonly List<Shape> items = new List<Shape>();
-        public int Count => items.Count;
-        public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
     public partial class Shape

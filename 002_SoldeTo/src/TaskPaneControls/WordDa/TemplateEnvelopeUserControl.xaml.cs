@@ -103,7 +103,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
 
             DataObject.AddPastingHandler(textBoxRecipients, OnRecipientsPaste);
 
-            MainContentControl.Content = new DataFillInnerUserControl(showBorderEnvelope: true, showBorderLetterhead: false, showBorderOther: false, createFields: false, createAOSFields: false, templateControl: this);
+            MainContentControl.Content = new DataFillInnerUserControl(false, true, false, false, false, this);
 
             AddedRecipients = new List<SelectedContact>();
 
@@ -385,7 +385,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 }
                 else
                 {
-                    Utils.RemoveEmailInRecipientTextBox(envelopeDTO);
+                    TaskPaneUtil.TrimEmails(envelopeDTO);
                     this.textBoxRecipients.Text = envelopeDTO.Recipients;
                 }
                 AddedRecipients = envelopeDTO.AddedRecipients;

@@ -433,7 +433,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 }
                 else
                 {
-                    Utils.RemoveEmailInRecipientTextBox(paneDTO);
+                    TaskPaneUtil.TrimEmails(paneDTO);
                     textBoxRecipients.Text = paneDTO.Recipients;
                 }
 

@@ -608,7 +608,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
 
             (MainContentControl.Content as DataFillInnerUserControl)?.OnUpdateButtonClick();
 
-            PaneUtils.InsertGeneralTemplateDTO(ThisAddIn.Instance.Application.ActiveDocument, paneDTO, TemplateType.Letters, new PaneSettings() { HorizontalRecipientsColumnCount = SettingsManager.GetSettingAsInt("HorizontalRecipientsColumnCount", "Letters", 3), MinRecipientCountForHorizontal = SettingsManager.GetSettingAsInt("MinRecipientCountForHorizontal", "Letters", 3) }, customData: paneAnswers, changeLetterheadOnInsert: changeLetterhead);
+            PaneUtils.InsertGeneralTemplateDTO(ThisAddIn.Instance.Application.ActiveDocument, paneDTO, TemplateType.Letters, new PaneSettings() { HorizontalRecipientsColumnCount = SettingsManager.GetSettingAsInt("HorizontalRecipientsColumnCount", "Letters", 3), MinRecipientCountForHorizontal = SettingsManager.GetSettingAsInt("MinRecipientCountForHorizontal", "Letters", 3) }, answers: paneAnswers, locationChanged: changeLetterhead);
             Utils.AddPromptInClosing(PaneUtils.ClosingsFound, paneDTO, paneAnswers);
 
             // The selection is restored only on the first OK after the pane is created. Later OKs

@@ -114,7 +114,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
   public TemplateMemoUserControl()
   {
     this.InitializeComponent();
-    this.MainContentControl.Content = (object) new DataFillInnerUserControl(false, true, false, false, false, (IRefreshData) this, 0, (Func<bool>) null);
+    this.MainContentControl.Content = (object) new DataFillInnerUserControl(false, true, false, false, false, (IRefreshData) this, 0, (Microsoft.Office.Interop.Word.Document) null);
     this.HasAuthorRepeatBlock = Utils.DocumentHasAuthorRepeatBlock(ThisAddIn.Instance.Application.ActiveDocument);
     this.dispatcher = Dispatcher.CurrentDispatcher;
     this.Authors = new ObservableCollection<AuthorDTO>();
@@ -545,7 +545,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
     // this run.
     PaneDTO answers = TaskPaneUtil.LoadAnswers(writeField: true);
     (this.MainContentControl.Content as DataFillInnerUserControl)?.OnUpdateButtonClick();
-    PaneUtils.InsertGeneralTemplateDTO(ThisAddIn.Instance.Application.ActiveDocument, paneDTO, new TemplateType?(TemplateType.Memo), (PaneSettings) null, answers: answers, isLetterhead: isLetterhead);
+    PaneUtils.InsertGeneralTemplateDTO(ThisAddIn.Instance.Application.ActiveDocument, paneDTO, new TemplateType?(TemplateType.Memo), (PaneSettings) null, answers: answers, locationChanged: isLetterhead);
     Utils.AddPromptInClosing((object) PaneUtils.ClosingsFound, paneDTO, answers);
     RegistryManager.SaveToRegistry(INCLUDE_JOBTITLE_CLOSING_KEY, paneDTO.IsIncludeJobTitleChecked ? 1 : 0);
     // The selection is restored only on the first OK of a newly created document, so later OKs
