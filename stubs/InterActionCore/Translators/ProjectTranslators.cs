@@ -265,7 +265,9 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 PluralName = d.Name,
                 DataType = d.DataType.ToString(),
                 IsMultiValue = (d as ProjectCustomFieldDefinitionModel)?.IsMultiValue ?? false,
-                UsesSecondaryField = d.UsesSecondaryField
+                UsesSecondaryField = d.UsesSecondaryField,
+                // The stand-in's text fields carry no length limit or default.
+                StringConstraints = d.DataType == ProjectFieldDataType.String ? new AdditionalFieldStringConstraintData() : null
             }).ToList();
         }
 
@@ -284,8 +286,8 @@ namespace ZalsaRen.InterAction.API.Core.Translators
             return new ProjectMemberModel
             {
                 ProjectId = string.IsNullOrEmpty(data.ProjectId) ? null : DomainId.Parse(data.ProjectId),
-                FirmContactId = string.IsNullOrEmpty(data.Id) ? null : DomainId.Parse(data.Id),
-                Contact = new ContactModel { Id = string.IsNullOrEmpty(data.Id) ? null : DomainId.Parse(data.Id) },
+                FirmContactId = string.IsNullOrEmpty(data.Contact?.Id ?? data.Id) ? null : DomainId.Parse(data.Contact?.Id ?? data.Id),
+                Contact = new ContactModel { Id = string.IsNullOrEmpty(data.Contact?.Id ?? data.Id) ? null : DomainId.Parse(data.Contact?.Id ?? data.Id) },
                 ProjectResponsibility = data.ProjectResponsibility,
                 IsProjectMemberActive = data.IsProjectMemberActive,
                 ProjectRoleTypes = (data.ProjectRoles ?? new List<ProjectRoleData>()).Select(r => new ProjectRoleModel { Id = DomainId.Parse(r.Id), Name = r.Name }).ToList()
@@ -321,7 +323,7 @@ namespace ZalsaRen.InterAction.API.Core.Translators
         {
             return new ProjectForecastData
             {
-                ProjectForecastStages = model.Stages.Select(s => new ProjectForecastStageData { StageId = s.StageId?.ToString(), StageName = s.StageName }).ToList()
+                ProjectForecastStages = model.Stages.Select(s => new ProjectForecastStageData { StageId = s.StageId?.ToString(), StageName = s.StageName, NumberOfProjects = s.ProjectCount }).ToList()
             };
         }
     }

@@ -1,11 +1,7 @@
-// Stands in for Word's floating shapes in headers (Microsoft.Office.Interop.Word: Shapes.AddTextbox, the
-// shape's size, place and line, the text frame's margins and overflow): a text box is anchored at a
-// place of the header's story; one anchored inside a content control goes when the control goes.
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for more of Word's floating shapes (Microsoft.Office.Interop.Word: Shapes.AddTextbox by text
+// orientation, the shape's size, place and line, the text frame's margins and overflow) that the
+// initial block's header text box uses.
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Core
@@ -19,41 +15,19 @@ namespace Microsoft.Office.Interop.Word
     public enum WdRelativeHorizontalPosition { wdRelativeHorizontalPositionMargin = 0, wdRelativeHorizontalPositionPage = 1, wdRelativeHorizontalPositionColumn = 2, wdRelativeHorizontalPositionCharacter = 3 }
     public enum WdRelativeVerticalPosition { wdRelativeVerticalPositionMargin = 0, wdRelativeVerticalPositionPage = 1, wdRelativeVerticalPositionParagraph = 2, wdRelativeVerticalPositionLine = 3 }
 
-    public partial class HeaderFooter
+    public partial class Shapes
     {
-        private static readonly ConditionalWeakTable<Story, List<Shape>> anchored = new ConditionalWeakTable<Story, List<Shape>>();
-        /// <summary>The shapes anchored in this header's story.</summary>
-        public Shapes Shapes => new Shapes(Story, anchored.GetOrCreateValue(Story));
-    }
-
-    public class Shapes : IEnumerable
-    {
-        private readonly Story story;
-        private readonly List<Shape> items;
-        internal Shapes(Story story, List<Shape> items) { this.story = story; this.items = items; items.RemoveAll(s => s.AnchorRemoved()); }
-
-        public int Count => items.Count;
-        public Shape this[object Index] => items[Convert.ToInt32(Index) - 1];
-
         public Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height, object Anchor = null)
         {
-            var at = Anchor as Range ?? new Range(story, 0, 0);
-            var shape = new Shape(story.Doc) { Left = Left, Top = Top, Width = Width, Height = Height };
-            var control = at.Story.Pairs(Story.CcStart, Story.CcEnd).Where(p => p[0] < at.Start && at.Start <= p[1]).OrderByDescending(p => p[0]).FirstOrDefault();
+            Shape shape = AddTextbox((int)Orientation, Left, Top, Width, Height, Anchor);
+            shape.Left = Left; shape.Top = Top; shape.Width = Width; shape.Height = Height;
             shape.TextFrame.Owner = shape;
-            if (control != null) shape.Control = new ContentControl(at.Story, control[0], control[1]);
-            items.Add(shape);
             return shape;
         }
-
-        public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
     public partial class Shape
     {
-        internal ContentControl Control;
-        internal bool AnchorRemoved() => Control != null && Control.Removed();
-
         public float Left { get; set; }
         public float Top { get; set; }
         public float Width { get; set; }
