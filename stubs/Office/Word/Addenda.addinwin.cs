@@ -1,5 +1,6 @@
 // Stands in for what Word's object model (Microsoft.Office.Interop.Word) gives the addenda insert
-// window: a range's words, borders and bold, symbols, a horizontal line, row alignment, cell width.
+// window: a range's words, borders and bold, symbols, a horizontal line, row alignment, cell width
+// and text boxes in headers and footers.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -72,5 +73,30 @@ namespace Microsoft.Office.Interop.Word
     public partial class Cell
     {
         public float PreferredWidth { get => Width; set => Width = value; }
+    }
+
+    public partial class HeaderFooter
+    {
+        private Shapes shapes;
+        public Shapes Shapes => shapes ?? (shapes = new Shapes(section.Document));
+    }
+
+    /// <summary>The floating shapes of a header or footer: text boxes, each with its own text.</summary>
+    public partial class Shapes : IEnumerable
+    {
+        private readonly Document document;
+        private readonly List<Shape> items = new List<Shape>();
+        internal Shapes(Document document) { this.document = document; }
+        public int Count => items.Count;
+        public Shape this[int Index] => items[Index - 1];
+
+        public Shape AddTextbox(int Orientation, float Left, float Top, float Width, float Height, object Anchor = null)
+        {
+            var shape = new Shape(document);
+            items.Add(shape);
+            return shape;
+        }
+
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 }

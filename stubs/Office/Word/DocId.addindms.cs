@@ -21,19 +21,6 @@ namespace Microsoft.Office.Interop.Word
         public void ScreenRefresh() { }
     }
 
-    public partial class HeaderFooter
-    {
-        /// <summary>The floating shapes anchored in the header or footer; the stand-in keeps none there.</summary>
-        public Shapes Shapes => new Shapes();
-    }
-
-    public class Shapes : IEnumerable
-    {
-        private readonly List<Shape> items = new List<Shape>();
-        public int Count => items.Count;
-        public IEnumerator GetEnumerator() => items.GetEnumerator();
-    }
-
     public partial class Shape
     {
         /// <summary>Removes the shape and the text of its frame.</summary>
