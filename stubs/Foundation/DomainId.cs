@@ -17,9 +17,9 @@ namespace Interface.Foundation.Common
             Undefined = 0,
             Regular = Undefined, Int32 = Undefined, Id = Undefined, Activity = Undefined, Backoffice = Undefined,
             CategoryId = Undefined, AddressBookId = Undefined, ReportId = Undefined,
-            Display = Undefined, Database = Undefined, Guid = Undefined, GuidId = Undefined, V4Guid = Undefined,
+            Database = Undefined, Guid = Undefined, GuidId = Undefined, V4Guid = Undefined,
             DualId = 1,
-            Folder = DualId, FolderClass = DualId, SystemRecord = DualId,
+            Folder = DualId, FolderClass = DualId, SystemRecord = DualId, Display = DualId,
             ClassTypeId = 2,
             Contact = ClassTypeId, Cnt = ClassTypeId, Cne = ClassTypeId, CompanyContactId = ClassTypeId,
             Firm = ClassTypeId, FirmContact = ClassTypeId, SystemId = ClassTypeId

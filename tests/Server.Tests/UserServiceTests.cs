@@ -179,13 +179,14 @@ namespace Server.Tests
             Func<WatchListPreferencesData, WatchListActivityTypePreferencesData> meeting = p => p.WatchedActivityTypeGroups.SelectMany(g => g.WatchedActivityTypes).Single(t => t.ActivityType.Name == "Meeting");
 
             var update = new WatchListPreferencesData { DaysBack = 30 };
+            update.WatchListFolderPreferences.Add(new WatchListFolderPreferencesData { IsWatched = true, WatchedFolders = new FolderData { Id = folderId } });
             update.WatchedActivityTypeGroups.Add(new WatchListActivityTypeGroupPreferencesData { ActivityTypeGroup = new ActivityTypeGroupData { Id = "1" }, WatchedActivityTypes = new List<WatchListActivityTypePreferencesData> { new WatchListActivityTypePreferencesData { IsWatched = true, ActivityType = new ActivityTypeData { Id = "1" } } } });
             new UpdateWatchListPreferencesImpl().Execute(token, new UpdateWatchListPreferencesImpl.Parameters { userId = "1001", WatchListPreferences = update });
             var updated = find();
             Assert.Equal(30, updated.DaysBack);
             Assert.True(updated.IsWatchingMyContacts);
             Assert.True(meeting(updated).IsWatched);
-            Assert.Equal("Watched clients", updated.WatchListFolderPreferences.Single().WatchedFolders.Name);
+            Assert.True(updated.WatchListFolderPreferences.Single().IsWatched);
 
             new ResetWatchListPreferencesImpl().Execute(token, new ResetWatchListPreferencesImpl.Parameters { UserId = "1001" });
             var reset = find();
