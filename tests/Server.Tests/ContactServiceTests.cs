@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using Interface.Foundation.Common;
 using Xunit;
 using ZalsaRen.InterAction.API.Common.Enumeration;
@@ -8,8 +9,11 @@ using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Models;
+using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors;
+using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authentication;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
+using ZalsaRen.InterAction.API.Transport.Responses;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRMService;
@@ -162,6 +166,63 @@ namespace Server.Tests
             Assert.Equal(1, summary.UpcomingActivities);
             Assert.Equal(1, summary.Memberships);
             Assert.Throws<InvalidArgumentException>(() => new GetContactSummaryImpl().Execute(token, new GetContactSummaryImpl.Parameters { ContactId = id }));
+        }
+
+        [Fact]
+        public void AddedContactKeepsItsPhoneAndIsRefusedWithoutEntityType()
+        {
+            string token = SignIn();
+            var added = new AddContactImpl().Execute(token, new AddContactImpl.Parameters { Contact = new ContactData { LastName = "Orr", ContactEntityType = "Person", UserFirmScope = "FirmAndUser",
+                Phones = new List<PhoneData> { new PhoneData { PhoneNumber = "555-0100", TypeId = "1", LocationTypeId = "1" } } } });
+            Assert.StartsWith("UserContact", added.UserContactId);
+            var got = new GetContactImpl().Execute(token, new FindContactsImpl.Parameters { SearchCriteria = new ContactSearchCriteriaData { Id = added.FirmContactId } });
+            Assert.Equal(added.FirmContactId, got.Contacts.Single().Phones.Single().ContactId);
+            Assert.Throws<MissingArgumentException>(() => new AddContactImpl().Execute(token, new AddContactImpl.Parameters { Contact = new ContactData { LastName = "Orr", UserFirmScope = "Firm" } }));
+        }
+    }
+
+    public class ContactHttpTests : IClassFixture<HostFixture>
+    {
+        private readonly HostFixture m_Server;
+
+        public ContactHttpTests(HostFixture server)
+        {
+            m_Server = server;
+        }
+
+        [Fact]
+        public void BatchAddGoesOnPastARefusedContact()
+        {
+            var client = new WebClient { Encoding = System.Text.Encoding.UTF8 };
+            var configuration = Read<GetAuthenticationConfigurationResponse>(client.DownloadString(m_Server.BaseAddress + "ConfigurationService.svc/IAServer/AuthenticationConfiguration"));
+            BehaviorConstants.HmacKeyForClient = configuration.HMACKey;
+            BehaviorConstants.APIPublicKeyForClient = configuration.APIPublicKeyForEncryption;
+            string stamp = DateTime.Now.ToString(BehaviorConstants.UniversalDateTimeFormat);
+            client.Headers["x-ln-username"] = "jsmith";
+            client.Headers["x-ln-password"] = AuthHelper.EncryptForTransport("Welcome1");
+            client.Headers["x-ln-authtype"] = "InterActionLogin";
+            client.Headers["x-ln-timestamp"] = stamp;
+            client.Headers["x-ln-authentication"] = ClientBehaviorHelper.GenerateSignature("POST /contact/addbatch", "jsmith", stamp);
+            client.Headers["Content-Type"] = "application/json";
+            string body = "{\"contacts\":[{\"LastName\":\"Kwon\",\"ContactEntityType\":\"Person\",\"UserFirmScope\":\"Firm\"},{\"LastName\":\"NoType\",\"UserFirmScope\":\"Firm\"}],\"addOptions\":{}}";
+            string text;
+            try
+            {
+                text = client.UploadString(m_Server.BaseAddress + "CRMService.svc/Contact/addBatch", body);
+            }
+            catch (WebException ex) when (ex.Response != null)
+            {
+                text = new System.IO.StreamReader(ex.Response.GetResponseStream()).ReadToEnd();
+            }
+            var response = Read<AddContactsResponse>(text);
+            Assert.Equal(ZalsaRen.InterAction.API.Common.ErrorCode.AddBatchError, response.ErrorCode);
+            Assert.StartsWith("FirmContact", response.AddContactResponses[0].FirmContactId);
+            Assert.Equal(ZalsaRen.InterAction.API.Common.ErrorCode.MissingArgument, response.AddContactResponses[1].ErrorCode);
+        }
+
+        private static T Read<T>(string json)
+        {
+            return (T)new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(T)).ReadObject(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(json)));
         }
     }
 }

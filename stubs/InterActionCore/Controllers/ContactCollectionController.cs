@@ -1,6 +1,6 @@
 // Stands in for the core's ContactCollectionController and UserContactController
-// (ZalsaRen.InterAction.API.Core.Controllers): each user has one contact collection (its id is the user's
-// id, as UserModel gives it), holding the user contacts copied from firm contacts by ContactDirector.
+// (ZalsaRen.InterAction.API.Core.Controllers): each user has one contact collection (the user's
+// ContactCollectionId, as UserModel gives it), holding the user contacts copied from firm contacts by ContactDirector.
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Core.Directors;
 using ZalsaRen.InterAction.API.Data;
@@ -26,7 +26,7 @@ namespace ZalsaRen.InterAction.API.Core.Controllers
         {
             UserAccount user = CoreDataStore.FindUser(userId);
             return user == null ? new ContactCollectionDataSet.ContactCollectionRow[0]
-                : new[] { new ContactCollectionDataSet.ContactCollectionRow { Id = user.Id, UserId = user.Id } };
+                : new[] { new ContactCollectionDataSet.ContactCollectionRow { Id = user.ContactCollectionId, UserId = user.Id } };
         }
     }
 
