@@ -177,6 +177,9 @@ namespace Server.Tests
             Assert.StartsWith("UserContact", added.UserContactId);
             var got = new GetContactImpl().Execute(token, new FindContactsImpl.Parameters { SearchCriteria = new ContactSearchCriteriaData { Id = added.FirmContactId } });
             Assert.Equal(added.FirmContactId, got.Contacts.Single().Phones.Single().ContactId);
+            var copy = new GetContactImpl().Execute(token, new FindContactsImpl.Parameters { SearchCriteria = new ContactSearchCriteriaData { Id = added.UserContactId } }).Contacts.Single();
+            Assert.Equal(added.FirmContactId, copy.UserContactExtendedData.AssociatedId);
+            Assert.Equal("Orr", copy.DisplayName);
             Assert.Throws<MissingArgumentException>(() => new AddContactImpl().Execute(token, new AddContactImpl.Parameters { Contact = new ContactData { LastName = "Orr", UserFirmScope = "Firm" } }));
         }
     }

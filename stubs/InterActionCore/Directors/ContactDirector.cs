@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
+using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Data;
@@ -68,9 +69,16 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             var result = new AddContactResult();
             model.CreateId = model.LastEditId = m_Request.Session.UserIDAsDomainId;
             model.CreateDateTime = model.LastEditDateTime = DateTime.Now.ToString("s");
+            if (string.IsNullOrEmpty(model.DisplayName))
+            {
+                model.DisplayName = model.ContactEntityType == ContactEntityTypeIndicator.Person
+                    ? string.Join(" ", new[] { model.FirstName, model.MiddleName, model.LastName }.Where(n => !string.IsNullOrEmpty(n)))
+                    : model.CompanyName;
+            }
             if (model.UserFirmScope == UserFirmScopeIndicator.User)
             {
                 model.Id = result.UserContactId = Contacts.Add(model, n => new DomainId(DomainId.DomainIdClassType.UserContact, n));
+                model.UserContactExtended = UserExtended(model.UserContactExtended, null);
                 StampItems(model);
                 return result;
             }
@@ -84,6 +92,15 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         }
 
         private static int m_LastItemId;
+
+        /// <summary>A user contact's own part: the firm contact it copies (when given) and the user's collection.</summary>
+        private UserContactExtendedModel UserExtended(UserContactExtendedModel given, DomainId associatedId)
+        {
+            UserContactExtendedModel extended = given ?? new UserContactExtendedModel();
+            extended.AssociatedId = associatedId ?? extended.AssociatedId;
+            extended.ContactCollectionId = m_Request.Session.User?.ContactCollectionId;
+            return extended;
+        }
 
         /// <summary>Gives the contact's addresses, phones and e-addresses their ids, owner and creation stamp, as the
         /// core stores them with the contact.</summary>
@@ -186,6 +203,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 {
                     ContactModel copy = firm.Copy();
                     copy.ParentId = firmContactId;
+                    copy.UserContactExtended = UserExtended(null, firmContactId);
                     copy.UserFirmScope = UserFirmScopeIndicator.User;
                     copy.CreateId = copy.LastEditId = m_Request.Session.UserIDAsDomainId;
                     userContactId = Contacts.Add(copy, n => new DomainId(DomainId.DomainIdClassType.UserContact, n));
@@ -343,6 +361,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 firm.UserFirmScope = UserFirmScopeIndicator.Firm;
                 firm.Id = Contacts.Add(firm, n => new DomainId(DomainId.DomainIdClassType.FirmContact, n));
                 user.ParentId = firm.Id;
+                user.UserContactExtended = UserExtended(user.UserContactExtended, firm.Id);
                 lock (MyCollection)
                 {
                     MyCollection[Tuple.Create(m_Request.Session.UserIDAsDomainId, firm.Id)] = userContactId;
@@ -378,6 +397,8 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                     }
                 }
                 user.ParentId = null;
+                user.UserContactExtended = UserExtended(user.UserContactExtended, null);
+                user.UserContactExtended.AssociatedId = null;
                 result.UserContactIds.Add(userContactId);
                 result.DCMResults.Add(new DataChangeManagementResultModel { ContactId = userContactId, ResultCode = DataChangeManagementResultIndicator.NoDataChangeManagementResult });
             }
