@@ -1,5 +1,10 @@
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
+using SoldeTo.Common;
+using SoldeTo.TaskPaneControls.WordDa;
+using SoldeTo.Util;
+using SoldeTo.Windows;
+using ParagraphNumberingToolbarManager = SoldeTo.Windows.ParagraphNumbering.ParagraphNumberingToolbarManager;
 
 namespace SoldeTo
 {
@@ -8,6 +13,9 @@ namespace SoldeTo
     /// </summary>
     public partial class Ribbon
     {
+        /// <summary>Title of the add-in's task panes.</summary>
+        private const string VELVIREN = "Velviren";
+
         /// <summary>Block indent added or removed on both sides: half an inch.</summary>
         private const float BLOCK_INDENT = 36f;
 
@@ -18,7 +26,8 @@ namespace SoldeTo
         public void OnCharacterButtonClick(IRibbonControl control) => AddCharacterButton_Click(control);
 
         /// <summary>
-        /// onAction of the static style-tool buttons; the dynamic menus' buttons have their own.
+        /// onAction of the static buttons (style tools, numbering toolbar, initial block, data
+        /// fill); the dynamic menus' buttons have their own.
         /// </summary>
         public void OnAction(IRibbonControl control)
         {
@@ -35,8 +44,35 @@ namespace SoldeTo
                 case "BtnQuotationMarks":
                     Btn_Click(control);
                     break;
+                case "BtnToggleToolbar":
+                    if (Login.AssureLogin(OperationType.Paragraph_numbering).HasValue)
+                    {
+                        ToggleNumberingToolbar();
+                    }
+                    break;
+                case "BtnInitialBlock":
+                    if (Login.AssureLogin(OperationType.Initial_Block).HasValue)
+                    {
+                        ToggleInitialBlock();
+                    }
+                    break;
+                case "BtnDataFill":
+                case "HomeBtnDataFill":
+                    if (Login.AssureLogin(OperationType.DataFill).HasValue)
+                    {
+                        ShowDataFillPane();
+                    }
+                    break;
             }
         }
+
+        // The commands below each have their own method, so that a host that cannot load the
+        // windows (WPF) still runs the callback and the others up to the command.
+        private static void ToggleNumberingToolbar() => ParagraphNumberingToolbarManager.Instance.ToggleVisibility();
+
+        private static void ToggleInitialBlock() => new InitialBlockToggler().ToggleInitialBlock();
+
+        private static void ShowDataFillPane() => TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new DataFillUserControl()).Visible = true;
 
         /// <summary>
         /// Indents the paragraphs of the range on both sides, or takes the block indent away when
