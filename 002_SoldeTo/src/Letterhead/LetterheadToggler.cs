@@ -20,7 +20,7 @@ namespace SoldeTo.Letterhead
     /// Adds or removes the "LX-LETTERHEAD" rich-text content controls in page headers and keeps the
     /// "LX-LETTERHEAD-ON" property and the PaperType variables in step with them.
     /// </summary>
-    public class LetterheadToggler
+    public partial class LetterheadToggler
     {
         private Document document;
         public const string TRUE = "true";
