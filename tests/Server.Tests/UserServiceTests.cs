@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 using ZalsaRen.InterAction.API.Common;
@@ -6,6 +8,7 @@ using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Models;
+using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.Authentication.ConnectionService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService;
@@ -85,6 +88,113 @@ namespace Server.Tests
             Assert.Equal("3", template.FolderTemplates.Single().FolderTypeId);
 
             Assert.Throws<InputIdNotFoundInDatabaseException>(() => new GetFolderTypeImpl().Execute(token, new FindFolderTypesImpl.Parameters { SearchCriteria = new FolderTypeSearchCriteriaData { Id = "99" } }));
+        }
+
+        [Fact]
+        public void LocalesAreNarrowedToThoseAFirmContactUsesOrLacks()
+        {
+            CoreSession session = SignIn();
+            string id = new CoreRequest(session).Directors.ContactDirector.AddContact(
+                new ContactModel { CompanyName = "Rhein AG", ContactEntityType = ContactEntityTypeIndicator.Company, Locale = new LocaleModel { Id = 3 } }, ContactHookUp.None).FirmContactId.ToString();
+            var all = new FindLocalesImpl().Execute(session.Token, new FindLocalesImpl.Parameters { SearchCriteria = new LocaleSearchCriteriaData { SearchOption = "AnyLocales" } });
+            Assert.Equal(new[] { "en-US", "en-GB", "de-DE" }, all.Locales.Select(l => l.Code));
+            var used = new FindLocalesImpl().Execute(session.Token, new FindLocalesImpl.Parameters { SearchCriteria = new LocaleSearchCriteriaData { SearchOption = "LocalesInGivenFirm", FirmContactId = id } });
+            Assert.Equal("de-DE", used.Locales.Single().Code);
+            var unused = new FindLocalesImpl().Execute(session.Token, new FindLocalesImpl.Parameters { SearchCriteria = new LocaleSearchCriteriaData { SearchOption = "UnusedActiveLocalesForContact", FirmContactId = id } });
+            Assert.Equal(new[] { "en-US", "en-GB" }, unused.Locales.Select(l => l.Code));
+
+            Assert.Throws<MissingArgumentException>(() => new FindLocalesImpl().Execute(session.Token, new FindLocalesImpl.Parameters { SearchCriteria = new LocaleSearchCriteriaData { SearchOption = "LocalesInGivenFirm" } }));
+        }
+
+        [Fact]
+        public void NotificationIsHarvestedOnce()
+        {
+            string token = SignIn().Token;
+            var harvested = new HarvestNotificationImpl().Execute(token, new HarvestNotificationImpl.Parameters { NotificationId = "1" });
+            Assert.Equal(200, harvested.HttpStatusCode);
+            Assert.False(harvested.WithWarnings);
+            Assert.Throws<InputIdNotFoundInDatabaseException>(() => new HarvestNotificationImpl().Execute(token, new HarvestNotificationImpl.Parameters { NotificationId = "1" }));
+            Assert.Throws<InvalidArgumentException>(() => new HarvestNotificationImpl().Execute(token, new HarvestNotificationImpl.Parameters { NotificationId = "one" }));
+        }
+
+        [Fact]
+        public void ContactCollectionSettingsAreUpdatedForTheUserTheCriteriaName()
+        {
+            string token = SignIn().Token;
+            var availability = new UpdateUCLDefaultContactAvailabilitySettingsImpl().Execute(token, new UpdateUCLDefaultContactAvailabilitySettingsImpl.Parameters
+            {
+                UserContactCollectionSearchCriteriaData = new UserContactCollectionSearchCriteriaData { UserAccountName = "mjones" },
+                DefaultContactAvailSettingsData = new DefaultContactAvailabilitySettingsData { DefaultContactAvailabilityIndicator = "KeepInUCLOnly" }
+            });
+            Assert.Equal(ErrorCode.NoError, availability.ErrorCode);
+            var serverGroup = new UpdateUCLServerGroupSettingsImpl().Execute(token, new UpdateUCLServerGroupSettingsImpl.Parameters
+            {
+                UserContactCollectionSearchCriteriaData = new UserContactCollectionSearchCriteriaData { CollectionId = "1002.1", UserId = "1002" },
+                ServerGroupSettingsData = new ServerGroupSettingsData { ServerGroupSetting = "AddToServerGroup", ServerGroupName = "East" }
+            });
+            Assert.Equal(ErrorCode.NoError, serverGroup.ErrorCode);
+
+            var mismatch = Assert.Throws<SimpleErrorCodeException>(() => new UpdateUCLSyncSettingsImpl().Execute(token, new UpdateUCLSyncSettingsImpl.Parameters
+            {
+                UserContactCollectionSearchCriteriaData = new UserContactCollectionSearchCriteriaData { UserId = "1002", UserAccountName = "jsmith" },
+                SyncSettingsData = new SynchronizationSettingsData { PIMSynchronizationSetting = "EnableSynchronization" }
+            }));
+            Assert.Equal(ErrorCode.GetMeaning(ErrorCode.InvalidUserAccountName), mismatch.Message);
+            Assert.Throws<MissingArgumentException>(() => new UpdateUCLSyncSettingsImpl().Execute(token, new UpdateUCLSyncSettingsImpl.Parameters
+            {
+                UserContactCollectionSearchCriteriaData = new UserContactCollectionSearchCriteriaData(),
+                SyncSettingsData = new SynchronizationSettingsData { PIMSynchronizationSetting = "EnableSynchronization" }
+            }));
+        }
+
+        [Fact]
+        public void AdditionalFieldDefinitionsAreFoundByScopeAndSorted()
+        {
+            string token = SignIn().Token;
+            var sortByName = new SortContextData { SortLevels = new List<SortLevelData> { new SortLevelData { SortExpression = "Name", SortDirection = "Descending" } } };
+            var global = new FindAdditionalFieldDefinitionsImpl().Execute(token, new FindAdditionalFieldDefinitionsImpl.Parameters
+            {
+                SearchCriteria = new AdditionalFieldDefinitionSearchCriteriaData(),
+                ReturnOptions = new AdditionalFieldDefinitionReturnOptionsData { SortContext = sortByName }
+            });
+            Assert.Equal(new[] { "Practice Area", "Client Number", "Birthday" }, global.AdditionalFieldDefinitions.Select(d => d.Name));
+            Assert.Equal(3, global.TotalCount);
+            var ofFolder = new FindAdditionalFieldDefinitionsImpl().Execute(token, new FindAdditionalFieldDefinitionsImpl.Parameters { SearchCriteria = new AdditionalFieldDefinitionSearchCriteriaData { FolderId = "1001.1", IncludeGlobal = false } });
+            Assert.Equal("1001.1", ofFolder.AdditionalFieldDefinitions.Single().FolderId);
+            var dictionaried = new GetAdditionalFieldDefinitionImpl().Execute(token, new FindAdditionalFieldDefinitionsImpl.Parameters { SearchCriteria = new AdditionalFieldDefinitionSearchCriteriaData { DictionariedFieldId = "3107" } });
+            Assert.Equal("Client Number", dictionaried.AdditionalFieldDefinitions.Single().Name);
+
+            Assert.Throws<InputIdNotFoundInDatabaseException>(() => new GetAdditionalFieldDefinitionImpl().Execute(token, new FindAdditionalFieldDefinitionsImpl.Parameters { SearchCriteria = new AdditionalFieldDefinitionSearchCriteriaData { Id = "99" } }));
+        }
+
+        [Fact]
+        public void WatchListPreferencesAreUpdatedFoundAndReset()
+        {
+            string token = SignIn().Token;
+            string folderId = new AddFolderImpl().Execute(token, new AddFolderImpl.Parameters { Folder = new FolderData { Name = "Watched clients", FolderTypeId = "3", OwnerId = "1", PersonCompanyAllowed = "Both" } }).FolderId;
+            Func<WatchListPreferencesData> find = () => new FindMyWatchListPreferencesImpl().Execute(token, new FindMyWatchListPreferencesImpl.Parameters
+            {
+                SearchCriteria = new WatchListPreferencesSearchCriteriaData { WatchListIncludeList = "AllContactTypes", IncludedFolderIds = new List<string> { folderId } }
+            }).WatchListPreferencesData;
+            Func<WatchListPreferencesData, WatchListActivityTypePreferencesData> meeting = p => p.WatchedActivityTypeGroups.SelectMany(g => g.WatchedActivityTypes).Single(t => t.ActivityType.Name == "Meeting");
+
+            var update = new WatchListPreferencesData { DaysBack = 30 };
+            update.WatchListFolderPreferences.Add(new WatchListFolderPreferencesData { IsWatched = true, WatchedFolders = new FolderData { Id = folderId } });
+            update.WatchedActivityTypeGroups.Add(new WatchListActivityTypeGroupPreferencesData { ActivityTypeGroup = new ActivityTypeGroupData { Id = "1" }, WatchedActivityTypes = new List<WatchListActivityTypePreferencesData> { new WatchListActivityTypePreferencesData { IsWatched = true, ActivityType = new ActivityTypeData { Id = "1" } } } });
+            new UpdateWatchListPreferencesImpl().Execute(token, new UpdateWatchListPreferencesImpl.Parameters { userId = "1001", WatchListPreferences = update });
+            var updated = find();
+            Assert.Equal(30, updated.DaysBack);
+            Assert.True(updated.IsWatchingMyContacts);
+            Assert.True(meeting(updated).IsWatched);
+            Assert.True(updated.WatchListFolderPreferences.Single().IsWatched);
+
+            new ResetWatchListPreferencesImpl().Execute(token, new ResetWatchListPreferencesImpl.Parameters { UserId = "1001" });
+            var reset = find();
+            Assert.Equal(7, reset.DaysBack);
+            Assert.False(meeting(reset).IsWatched);
+
+            update.WatchedActivityTypeGroups[0].WatchedActivityTypes[0].ActivityType.Id = "99";
+            Assert.Throws<InputIdNotFoundInDatabaseException>(() => new UpdateWatchListPreferencesImpl().Execute(token, new UpdateWatchListPreferencesImpl.Parameters { userId = "1001", WatchListPreferences = update }));
         }
     }
 }
