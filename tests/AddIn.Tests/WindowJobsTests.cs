@@ -78,7 +78,7 @@ namespace AddIn.Tests
 
             // As the addenda window does with the answers loaded for a new exhibit.
             PaneUtils.UsedContentControls = new List<object> { exhibitFile, reLine };
-            PaneUtils.InsertGeneralTemplateDTO(doc, new PaneDTO { FileNumber = "2024-117", ReLine = "Sale of 12 Main St." });
+            PaneUtils.InsertGeneralTemplateDTO(doc, new PaneDTO { FileNumber = "2024-117", ReLine = "Sale of 12 Main St." }, null, null);
             PaneUtils.UsedContentControls = null;
 
             Assert.Equal(new[] { "Body", "2024-117", "Sale of 12 Main St." }, new[] { bodyFile, exhibitFile, reLine }.Select(c => c.Range.Text));

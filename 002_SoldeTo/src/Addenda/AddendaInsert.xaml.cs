@@ -1063,7 +1063,7 @@ namespace SoldeTo.Addenda
                         if (TaskPaneUtil.AnswersFound)
                         {
                             PaneUtils.UsedContentControls = addendumRange.Sections.First.Range.ContentControls.Cast<Word.ContentControl>().Where(x => x.Tag == "LX-TEMPLATE").Select(x => x).ToList<Object>();
-                            PaneUtils.InsertGeneralTemplateDTO(ThisAddIn.Instance.Application.ActiveDocument, values);
+                            PaneUtils.InsertGeneralTemplateDTO(ThisAddIn.Instance.Application.ActiveDocument, values, null, null);
                             PaneUtils.UsedContentControls = null;
                         }
                     }

@@ -45,7 +45,8 @@ namespace SoldeTo.Common.General
         }
 
         /// <summary>
-        /// Fills a template from its pane: each LX-TEMPLATE control by its title (a field left
+        /// Fills a template from its pane (only the controls in UsedContentControls while that is
+        /// set): each LX-TEMPLATE control by its title (a field left
         /// empty takes its line out where the firm hides empty fields), the recipients into the
         /// recipient blocks (letters lay several recipients out as the pane settings say), and
         /// keeps the closing controls found in ClosingsFound. A closing left empty in the pane
@@ -62,7 +63,7 @@ namespace SoldeTo.Common.General
             {
                 paneDTO.Closing = answers?.Closing;
             }
-            var controls = DocumentUtils.GetAllContentControls(document, "LX-TEMPLATE")?.Where(x => x.Tag == "LX-TEMPLATE").ToList() ?? new List<ContentControl>();
+            var controls = DocumentUtils.GetAllContentControls(document, "LX-TEMPLATE")?.Where(x => x.Tag == "LX-TEMPLATE" && (UsedContentControls == null || UsedContentControls.Contains(x))).ToList() ?? new List<ContentControl>();
             ClosingsFound = controls.Where(x => x.Title == "Closing").ToList();
             foreach (ContentControl cc in controls)
             {

@@ -1133,45 +1133,6 @@ namespace SoldeTo.Common.General
             }
         }
 
-        /// <summary>
-        /// Writes the answers of a general template into its LX-TEMPLATE controls (only those in
-        /// UsedContentControls while that is set), each by its title, the way
-        /// ReadAnswersFromDocument reads them back; controls without an answer are left alone.
-        /// </summary>
-        public static void InsertGeneralTemplateDTO(Document document, PaneDTO paneDTO)
-        {
-            if (paneDTO == null) return;
-            var controls = DocumentUtils.GetAllContentControls(document, "LX-TEMPLATE")?.ToList() ?? new List<ContentControl>();
-            foreach (ContentControl cc in controls.Where(x => x.Tag == "LX-TEMPLATE" && (UsedContentControls == null || UsedContentControls.Contains(x))))
-            {
-                string value;
-                switch (cc.Title)
-                {
-                    case "Our File Number Tag": case "File No. Tag": case "File Number Tag": value = paneDTO.FileNumberTagSetting; break;
-                    case "Our File Number": case "File Number": value = paneDTO.FileNumber; break;
-                    case "Their File Number": case "Client File Number": value = paneDTO.ClientFileNumber; break;
-                    case "No. of Pages": value = paneDTO.NoOfPages; break;
-                    case "Delivery": value = paneDTO.Delivery; break;
-                    case "Recipient(s)": case "Address(es)": value = paneDTO.Recipients; break;
-                    case "Handling": value = paneDTO.Handling; break;
-                    case "Salutation": value = paneDTO.Salutation; break;
-                    case "Re Line": value = paneDTO.ReLine; break;
-                    case "Closing": value = paneDTO.Closing; break;
-                    case "Courtesy Copy": value = paneDTO.CC; break;
-                    case "Blind Copy": value = paneDTO.BCC; break;
-                    case "Office Location": value = paneDTO.OfficeLocation; break;
-                    case "Attention": value = paneDTO.Attention; break;
-                    case "Author's Initials": case "Initials": value = paneDTO.Initials; break;
-                    case "Date": value = paneDTO.Date == default(DateTime) ? null : paneDTO.Date.ToString(cc.DateDisplayFormat); break;
-                    default: value = null; break;
-                }
-                if (value != null)
-                {
-                    FillAndHide(cc, value);
-                }
-            }
-        }
-
         /*
          * Reads all answers previously chosen document, to show them on the pane.
          * Used when editing and saving an existing document with Smart Pane information
