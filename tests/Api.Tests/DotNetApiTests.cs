@@ -5,6 +5,8 @@ using Xunit;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Data;
 using ZalsaRen.InterAction.API.DotNet;
+using ZalsaRen.InterAction.API.Common.Enumeration;
+using ZalsaRen.InterAction.API.DotNet.Domain;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
@@ -122,6 +124,81 @@ namespace Api.Tests
             DotNetAPIException e = Assert.Throws<DotNetAPIException>(() => new PageContext(PagingMode.NoPaging, 10));
             Assert.Equal(ErrorCode.DotNetPagingModeSetToNoPagingAndPageSizeSpecified, e.ErrorCode);
             Assert.Equal(10, new PageContext(PagingMode.StandardPaging, 10).PageSize);
+        }
+
+        [Fact]
+        public void MatterIsAddedAndFound()
+        {
+            Connection connection = SignIn();
+            var type = connection.Matters.FindMatterTypes(new ProjectTypeSearchCriteria(), new ProjectTypeReturnOptions()).First(t => t.Name == "Litigation");
+            var matter = new ZalsaRen.InterAction.API.DotNet.Domain.Projects.Matter { Name = "Quarry Lease " + Guid.NewGuid(), PrimaryProjectType = type };
+            DomainId id = connection.Matters.AddMatter(matter);
+            var found = connection.Matters.FindMatters(new MatterSearchCriteria { Name = matter.Name }, new PageContext(PagingMode.StandardPaging));
+            Assert.Equal(id, found.Single().Id);
+        }
+    
+        [Fact]
+        public void UsersAndTheUsersWhoMayActForMe()
+        {
+            Connection connection = new Connection("DotNetApiTests", ServerUrl);
+            connection.Authenticate("mjones", "Spring2024");
+
+            Assert.Equal(new DomainId(1001), connection.Users.FindUsers(new UserSearchCriteria { AccountName = "jsmith" }, new PageContext(PagingMode.StandardPaging)).Single().Id);
+            Assert.Equal("jsmith", connection.Users.GetUsersWhoCanProxyForMe().Single().AccountName);
+        }
+
+        [Fact]
+        public void LogEntryReachesTheServerLog()
+        {
+            Connection connection = SignIn();
+            string message = "Quarterly export " + Guid.NewGuid();
+
+            Assert.Equal(1, connection.Logger.Log(LogLevel.Information, "Export", LogAction.Information, InterActionConstants.ApplicationId.RESTAPI, "Exporter", "Run", message, null));
+            Assert.Contains(System.IO.Directory.GetFiles(ZalsaRen.InterAction.API.Core.Logging.IALog.LogPath), file => System.IO.File.ReadAllText(file).Contains(message));
+        }
+
+        [Fact]
+        public void StartupOperationBelowTheMinimumVersionRefusesSignIn()
+        {
+            var operations = CoreDataStore.GetSection("StartupOperations");
+            operations["9"] = "42, 0.0, 4, Please upgrade, , ,";
+            try
+            {
+                Connection connection = new Connection("DotNetApiTests", ServerUrl);
+                connection.CloseSession();
+                Assert.Equal(ErrorCode.DotNetAPINotAppropriateVersion, Assert.ThrowsAny<DotNetAPIException>(() => connection.Authenticate("jsmith", "Welcome1")).ErrorCode);
+            }
+            finally
+            {
+                operations.Remove("9");
+                new Connection("DotNetApiTests", ServerUrl).CloseSession();
+            }
+        }
+
+        [Fact]
+        public void AppServerMethodAnswersItsResults()
+        {
+            var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            port.Start();
+            string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)port.LocalEndpoint).Port + "/IAAppServer";
+            port.Stop();
+            CoreDataStore.GetSection("AppServer")["Url"] = url;
+            System.Net.HttpListener server = AppServer.AppServerStandIn.Start(url + "/");
+            ZalsaRen.InterAction.API.WebServer.AppServerStatus.IsApplicationServerRunning = true;
+            try
+            {
+                var request = new IAAppServerRequest("getMatterList");
+                request.SetParameter("client", "4711");
+                IAAppServerResponse response = SignIn().IAAppServer.Execute(request);
+
+                Assert.Equal(0, response.ErrorCode);
+                Assert.Equal("getMatterList", response.AppServerMethodName);
+                Assert.Contains("4711", response.XMLString);
+            }
+            finally
+            {
+                server.Stop();
+            }
         }
     }
 }

@@ -10,7 +10,6 @@ using ZalsaRen.InterAction.API.Common.Exceptions;
 using ZalsaRen.InterAction.API.REST.Proxy;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors;
 using ZalsaRen.InterAction.API.WebServer;
-using ZalsaRen.InterAction.API.WebServer.Authentication;
 
 namespace Api.Tests
 {
@@ -27,11 +26,16 @@ namespace Api.Tests
             BaseAddress = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/api/";
             listener.Stop();
 
-            Start(typeof(ConfigurationService), "ConfigurationService.svc");
-            Start(typeof(ConnectionService), "Authentication/ConnectionService.svc");
-            Start(typeof(SystemService), "SystemService.svc");
-            Start(typeof(ProjectService), "ProjectService.svc");
-            Start(typeof(UnauthenticatedService), "UnauthenticatedService.svc");
+            // each .svc path and its service class, as the server's start names them; a class not (yet) built is left out
+            foreach (string path in new[] { "ConfigurationService.svc", "Authentication/ConnectionService.svc", "SystemService.svc", "ProjectService.svc",
+                "UnauthenticatedService.svc", "AnalysisService.svc", "IAAppServerService.svc", "CRMService.svc", "ReservedCRMService.svc" })
+            {
+                Type service = typeof(RestServiceFactory).Assembly.GetType(typeof(SystemService).Namespace + "." + path.Replace('/', '.').Replace(".svc", ""));
+                if (service != null)
+                {
+                    Start(service, path);
+                }
+            }
         }
 
         private void Start(Type service, string path)

@@ -80,14 +80,14 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         }
 
         /// <summary>
-        /// ProxiesFor: the users the given user (default: the signed-in one) may act for; IsAProxyFor: the users
-        /// who may act for the given user.
+        /// ProxiesFor (Proxy): the users the given user (default: the signed-in one) may act for; IsAProxyFor
+        /// (Other): the users who may act for the given user.
         /// </summary>
         public IList<UserModel> GetProxyUsers(DomainId userId, ProxyUse proxyUse, bool? includeProxiesWithNoFirmContact)
         {
             userId = userId ?? m_Request.Session.UserIDAsDomainId;
             UserAccount user = CoreDataStore.FindUser(userId);
-            IEnumerable<UserAccount> accounts = proxyUse == ProxyUse.IsAProxyFor
+            IEnumerable<UserAccount> accounts = proxyUse == ProxyUse.IsAProxyFor || proxyUse == ProxyUse.Other
                 ? CoreDataStore.Users.Values.Where(u => u.ActsForIds.Contains(userId))
                 : (user == null ? Enumerable.Empty<UserAccount>() : user.ActsForIds.Select(CoreDataStore.FindUser).Where(u => u != null));
             return accounts.Select(UserModel.From)

@@ -30,7 +30,8 @@ namespace ZalsaRen.InterAction.API.Core.Logging
             {
                 string[] mask = MachineIPMask.Split('.');
                 string[] address = (ipAddress ?? string.Empty).Split('.');
-                return MachineIPMask == "*" || (mask.Length == address.Length && mask.Zip(address, (m, a) => m == "*" || m == a).All(x => x));
+                // no mask: any machine (as the API's own log configuration cache reads it)
+                return string.IsNullOrEmpty(MachineIPMask) || MachineIPMask == "*" || (mask.Length == address.Length && mask.Zip(address, (m, a) => m == "*" || m == a).All(x => x));
             }
         }
 

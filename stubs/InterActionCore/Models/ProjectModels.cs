@@ -226,7 +226,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
         }
 
         public static readonly ProjectMasterFieldDefinitionModel NameDefinition = new ProjectMasterFieldDefinitionModel { Id = InterActionConstants.ProjectFieldId.Name, Name = "Name", DataType = ProjectFieldDataType.String };
-        public static readonly ProjectMasterFieldDefinitionModel TypeDefinition = new ProjectMasterFieldDefinitionModel { Id = InterActionConstants.ProjectFieldId.ProjectType, Name = "ProjectType", DataType = ProjectFieldDataType.String };
+        public static readonly ProjectMasterFieldDefinitionModel TypeDefinition = new ProjectMasterFieldDefinitionModel { Id = InterActionConstants.ProjectFieldId.ProjectType, Name = "ProjectType", DataType = ProjectFieldDataType.List };
 
         public ProjectModel()
         {

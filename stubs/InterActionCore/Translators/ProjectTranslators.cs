@@ -267,7 +267,13 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 IsMultiValue = (d as ProjectCustomFieldDefinitionModel)?.IsMultiValue ?? false,
                 UsesSecondaryField = d.UsesSecondaryField,
                 // The stand-in's text fields carry no length limit or default.
-                StringConstraints = d.DataType == ProjectFieldDataType.String ? new AdditionalFieldStringConstraintData() : null
+                StringConstraints = d.DataType == ProjectFieldDataType.String ? new AdditionalFieldStringConstraintData() : null,
+                // The project-type field lists the project types (not the modules) of the data file.
+                ListConstraints = d.Id != ProjectModel.TypeDefinition.Id ? null : new AdditionalFieldListConstraintData
+                {
+                    ListItems = Directors.ProjectReferenceData.Types.Where(t => t.ParentId != null)
+                        .Select(t => new AdditionalFieldListItemData { Id = t.Id.ToString(), AdditionalFieldDefinitionId = d.Id.ToString(), Name = t.Name, IsActive = true, IsSearchable = true }).ToList()
+                }
             }).ToList();
         }
 
