@@ -266,8 +266,9 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 DataType = d.DataType.ToString(),
                 IsMultiValue = (d as ProjectCustomFieldDefinitionModel)?.IsMultiValue ?? false,
                 UsesSecondaryField = d.UsesSecondaryField,
-                // The stand-in's text fields carry no length limit or default.
+                // The stand-in's text and date fields carry no length limit or default.
                 StringConstraints = d.DataType == ProjectFieldDataType.String ? new AdditionalFieldStringConstraintData() : null,
+                DateConstraints = d.DataType == ProjectFieldDataType.Date ? new AdditionalFieldDateConstraintData { DefaultValueType = DateDefaultType.NoDefault.ToString() } : null,
                 // The project-type field lists the project types (not the modules) of the data file.
                 ListConstraints = d.Id != ProjectModel.TypeDefinition.Id ? null : new AdditionalFieldListConstraintData
                 {
