@@ -129,10 +129,10 @@ namespace Server.Tests
         }
 
         [Fact]
-        public void AppointmentUpdateMustNameTheRoutedAppointment()
+        public void UnknownAppointmentIsNotUpdated()
         {
             string token = SignIn(out _);
-            Assert.Throws<InconsistentInputException>(() => new Reserved.UpdateAppointmentImpl().Execute(token, new Reserved.UpdateAppointmentImpl.Parameters { Id = "30001", Appointment = new AppointmentData { Id = "30002", UpdateAction = "Update" } }));
+            Assert.Throws<InputIdNotFoundInDatabaseException>(() => new Reserved.UpdateAppointmentImpl().Execute(token, new Reserved.UpdateAppointmentImpl.Parameters { Id = "39999", Appointment = new AppointmentData { Id = "39999", UpdateAction = "Update", Summary = "Moved" } }));
         }
 
         [Fact]

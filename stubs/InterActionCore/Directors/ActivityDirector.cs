@@ -53,6 +53,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         {
             CheckContactsExist(contactIds);
             Stamp(m_Request, model, true);
+            model.ActivityTypeGroupId = model.ActivityTypeGroupId ?? ActivityTypeDirector.Table.Find(model.ActivityTypeId)?.GroupId;
             model.OriginatorId = model.OriginatorId ?? m_Request.Session.UserIDAsDomainId;
             model.Contacts = new List<ActivityContactInformationModel>();
             model.Id = Activities.Add(model);

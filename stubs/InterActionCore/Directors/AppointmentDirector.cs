@@ -50,6 +50,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         {
             ActivityDirector.CheckContactsExist(contacts.Select(c => c.ContactId));
             ActivityDirector.Stamp(m_Request, model, true);
+            model.ActivityTypeGroupId = model.ActivityTypeGroupId ?? ActivityTypeDirector.Table.Find(model.ActivityTypeId)?.GroupId;
             model.OriginatorId = model.OriginatorId ?? m_Request.Session.UserIDAsDomainId;
             model.OwnerId = model.OwnerId ?? m_Request.Session.UserIDAsDomainId;
             model.AppointmentContacts = new List<AppointmentContactInformationModel>();
