@@ -15,10 +15,10 @@ namespace Server.Tests
 {
     public class ActivityServiceTests
     {
-        private static string SignIn(out CoreSession session)
+        private static string SignIn(out CoreSession session, string user = "jsmith", string password = "Welcome1")
         {
             session = new CoreSession();
-            session.OpenSession("jsmith", "Welcome1");
+            session.OpenSession(user, password);
             CoreSessionCache.Instance.Add(session);
             return session.Token;
         }
@@ -37,6 +37,11 @@ namespace Server.Tests
             AccessRights = new ActivityAccessRightsData { RestrictEditIndicator = "Everyone", Visibility = "UseVisibilityGroup" }
         };
 
+        private static FindWatchedActivitiesImpl.Parameters WatchedInDecember() => new FindWatchedActivitiesImpl.Parameters
+        {
+            SearchCriteria = new WatchedActivitySearchCriteriaData { ActivityDateRange = new SimpleDateRangeData { FromDate = "2026-12-01", ToDate = "2026-12-31" } }
+        };
+
         [Fact]
         public void ActivityIsAddedLinkedWatchedUpdatedAndDeleted()
         {
@@ -51,7 +56,7 @@ namespace Server.Tests
             Assert.Null(got.Activities.Single().Notes);
             var contacts = new FindActivityContactsImpl().Execute(token, new FindActivityContactsImpl.Parameters { SearchCriteria = new ActivityContactSearchCriteriaData { ActivityId = id } });
             Assert.Equal(new[] { "Orwell", "Huxley" }, contacts.ActivityContacts.Select(c => c.DisplayName));
-            var watched = new FindWatchedActivitiesImpl().Execute(token, new FindWatchedActivitiesImpl.Parameters());
+            var watched = new FindWatchedActivitiesImpl().Execute(token, WatchedInDecember());
             Assert.Equal(new[] { mine }, watched.WatchedActivities.Single(w => w.Activity.Id == id).ContactIds);
 
             new RemoveContactsFromActivityImpl().Execute(token, new RemoveContactsFromActivityImpl.Parameters { ActivityId = id, ContactIds = new List<string> { firm } });
@@ -62,6 +67,18 @@ namespace Server.Tests
 
             new DeleteActivityImpl().Execute(token, new DeleteActivityImpl.Parameters { ActivityId = id });
             Assert.Throws<InputIdNotFoundInDatabaseException>(() => new GetActivityImpl().Execute(token, new FindActivitiesImpl.Parameters { SearchCriteria = new ActivitySearchCriteriaData { Id = id } }));
+        }
+
+        [Fact]
+        public void WatchedActivitiesFollowTheWatchListPreferences()
+        {
+            string token = SignIn(out CoreSession session, "mjones", "Spring2024");
+            var contactIds = new List<string> { AddContact(session, "Austen", UserFirmScopeIndicator.User) };
+            new AddActivityImpl().Execute(token, new AddActivityImpl.Parameters { Activity = Activity("Tea"), ContactIds = contactIds });
+            Assert.Equal("Tea", new FindWatchedActivitiesImpl().Execute(token, WatchedInDecember()).WatchedActivities.Single().Activity.Summary);
+
+            new UpdateWatchListPreferencesImpl().Execute(token, new UpdateWatchListPreferencesImpl.Parameters { userId = "1002", WatchListPreferences = new WatchListPreferencesData { IsWatchingMyContacts = false } });
+            Assert.Empty(new FindWatchedActivitiesImpl().Execute(token, WatchedInDecember()).WatchedActivities);
         }
 
         [Fact]

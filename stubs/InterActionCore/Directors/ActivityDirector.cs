@@ -119,18 +119,33 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         }
 
         /// <summary>
-        /// Activities of watchable types linked to the contacts in the user's collection (the user's own contacts
-        /// and the firm contacts they were copied from), in the date range and of the types given.
+        /// Activities of watchable types (of the types the user's watch list preferences watch, when it names any)
+        /// linked to the contacts in the user's collection (the user's own contacts and the firm contacts they were
+        /// copied from) while the preferences watch them, in the date range given (else from the preferences' days
+        /// back to their days ahead) and of the types given.
         /// </summary>
         public FindWatchedActivitiesResult FindWatchedActivities(WatchedActivitySearchCriteriaModel criteria, ActivityReturnOptionsModel returnOptions, SimpleSortModel sortContext, PagingOptionsModel pagingOptions)
         {
             DomainId userId = m_Request.Session.UserIDAsDomainId;
-            var mine = ContactDirector.Contacts.All().Where(c => c.UserFirmScope == UserFirmScopeIndicator.User && c.CreateId == userId).ToList();
+            WatchListDirector.StoredPreferences preferences;
+            lock (WatchListDirector.Preferences)
+            {
+                preferences = WatchListDirector.Preferences.TryGetValue(userId, out preferences) ? preferences : new WatchListDirector.StoredPreferences();
+            }
+            var mine = preferences.IsWatchingMyContacts
+                ? ContactDirector.Contacts.All().Where(c => c.UserFirmScope == UserFirmScopeIndicator.User && c.CreateId == userId).ToList()
+                : new List<ContactModel>();
             var watched = new HashSet<DomainId>(mine.Select(c => c.Id).Concat(mine.Where(c => c.ParentId != null).Select(c => c.ParentId)));
             var typeIds = (criteria.ActivityTypeList ?? new List<Transport.Objects.ActivityTypeData>()).Select(t => DomainId.Parse(t.Id)).ToList();
-            var found = Activities.All().Where(a => InRange(a.ActivityDateTime, criteria.ActivityDateRange)
+            var range = criteria.ActivityDateRange ?? new SimpleDateRangeData
+            {
+                FromDate = DateTime.Today.AddDays(-preferences.DaysBack).ToString("s", CultureInfo.InvariantCulture),
+                ToDate = DateTime.Today.AddDays(preferences.DaysAhead + 1).ToString("s", CultureInfo.InvariantCulture)
+            };
+            var found = Activities.All().Where(a => InRange(a.ActivityDateTime, range)
                 && (typeIds.Count == 0 || typeIds.Contains(a.ActivityTypeId))
                 && ActivityTypeDirector.Table.Find(a.ActivityTypeId)?.IsWatchable == true
+                && (preferences.WatchedActivityTypeIds.Count == 0 || preferences.WatchedActivityTypeIds.Contains(a.ActivityTypeId))
                 && a.Contacts.Any(c => watched.Contains(c.ContactId)));
             FindActivitiesResult page = Page(found, returnOptions?.IncludeNotes, returnOptions?.IncludeTotalCount, sortContext, pagingOptions);
             var items = page.Activities.Select(a => new WatchedActivityModel
