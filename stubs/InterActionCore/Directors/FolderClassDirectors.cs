@@ -32,18 +32,17 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             }).ToList();
         }
 
-        /// <summary>Active, non-project classes unless the criteria include the others; all when there are none.</summary>
+        /// <summary>The class of the id; else active, non-project classes unless the criteria include the others; all when there are none.</summary>
         public List<FolderClassModel> FindFolderClasses(FolderClassSearchCriteriaModel criteria)
         {
-            return All().Where(c => criteria == null || ((criteria.Id == null || c.Id == criteria.Id)
-                && (c.IsActive || criteria.IncludeInactive)
-                && (!c.IsProject || criteria.IncludeProjectFolderClasses))).OrderBy(c => c.Name).ToList();
+            return All().Where(c => criteria == null || (criteria.Id != null ? c.Id == criteria.Id
+                : (c.IsActive || criteria.IncludeInactive) && (!c.IsProject || criteria.IncludeProjectFolderClasses))).OrderBy(c => c.Name).ToList();
         }
     }
 
     public class FolderTypeDirector
     {
-        /// <summary>Active, non-project types unless the criteria include the others; all when there are none.</summary>
+        /// <summary>The type of the id; else active, non-project types unless the criteria include the others; all when there are none.</summary>
         public List<FolderTypeModel> FindFolderTypes(FolderTypeSearchCriteriaModel criteria)
         {
             Dictionary<DomainId, FolderClassModel> classes = FolderClassDirector.All().ToDictionary(c => c.Id);
@@ -58,9 +57,8 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 DisplayOrder = int.Parse(r[6]),
                 IsSystem = bool.Parse(r[7]),
                 IsProject = classes[DomainId.Parse(r[1])].IsProject
-            }).Where(t => criteria == null || ((criteria.Id == null || t.Id == criteria.Id)
-                && (t.IsActive || criteria.IncludeInactive)
-                && (!t.IsProject || criteria.IncludeProjectFolderTypes))).OrderBy(t => t.DisplayOrder).ToList();
+            }).Where(t => criteria == null || (criteria.Id != null ? t.Id == criteria.Id
+                : (t.IsActive || criteria.IncludeInactive) && (!t.IsProject || criteria.IncludeProjectFolderTypes))).OrderBy(t => t.DisplayOrder).ToList();
         }
     }
 
