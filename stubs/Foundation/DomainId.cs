@@ -16,10 +16,10 @@ namespace Interface.Foundation.Common
         {
             Undefined = 0,
             Regular = Undefined, Int32 = Undefined, Id = Undefined, Activity = Undefined, Backoffice = Undefined,
-            CategoryId = Undefined, AddressBookId = Undefined, ReportId = Undefined,
+            CategoryId = Undefined, ReportId = Undefined,
             Display = Undefined, Database = Undefined, Guid = Undefined, GuidId = Undefined, V4Guid = Undefined,
             DualId = 1,
-            Folder = DualId, FolderClass = DualId, SystemRecord = DualId,
+            Folder = DualId, AddressBookId = DualId, FolderClass = DualId, SystemRecord = DualId,
             ClassTypeId = 2,
             Contact = ClassTypeId, Cnt = ClassTypeId, Cne = ClassTypeId, CompanyContactId = ClassTypeId,
             Firm = ClassTypeId, FirmContact = ClassTypeId, SystemId = ClassTypeId

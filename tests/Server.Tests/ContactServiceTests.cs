@@ -150,15 +150,14 @@ namespace Server.Tests
         public void ContactSummaryCountsActivitiesAndMemberships()
         {
             string token = SignIn();
-            var director = new CoreRequest(CoreSessionCache.Instance.GetByToken(token)).Directors.ContactDirector;
-            string id = director.AddContact(new ContactModel { LastName = "Summary", ContactEntityType = ContactEntityTypeIndicator.Person }, ContactHookUp.None).FirmContactId.ToString();
+            string id = new CoreRequest(CoreSessionCache.Instance.GetByToken(token)).Directors.ContactDirector.AddContact(new ContactModel { LastName = "Summary", ContactEntityType = ContactEntityTypeIndicator.Person }, ContactHookUp.None).FirmContactId.ToString();
             foreach (int days in new[] { -10, -5, 3 })
             {
                 new AddActivityImpl().Execute(token, new AddActivityImpl.Parameters { ContactIds = new List<string> { id }, Activity = new ActivityData { ActivityDateTime = DateTime.Now.AddDays(days).ToString("s"), ActivityTypeId = "1", Summary = "Met " + days,
                     Regarding = new ActivityRegardingData { RegardingType = "Global" }, AccessRights = new ActivityAccessRightsData { RestrictEditIndicator = "Everyone", Visibility = "UseVisibilityGroup" } } });
             }
             string folder = new AddFolderImpl().Execute(token, new AddFolderImpl.Parameters { Folder = new FolderData { Name = "Cards", FolderTypeId = "2", FolderClassId = "2", OwnerId = "1", PersonCompanyAllowed = "PersonOnly" } }).FolderId;
-            director.AddContactToFolder(DomainId.Parse(id), DomainId.Parse(folder), null);
+            new AddContactsToFolderImpl().Execute(token, new AddContactsToFolderImpl.Parameters { FolderId = folder, FirmContactIds = new List<string> { id } });
 
             var summary = new GetContactSummaryImpl().Execute(token, new GetContactSummaryImpl.Parameters { ContactId = id, ReturnOptionsData = new ContactSummaryReturnOptionsData() });
             Assert.Equal("Summary", summary.Contact.LastName);
