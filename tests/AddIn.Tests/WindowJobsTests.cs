@@ -1,5 +1,9 @@
+using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Office.Interop.Word;
 using SoldeTo;
+using SoldeTo.Common.DTOs;
+using SoldeTo.Common.General;
 using SoldeTo.Util;
 using SoldeTo.Windows.RunInHeading;
 using Xunit;
@@ -19,21 +23,65 @@ namespace AddIn.Tests
         }
 
         [Fact]
-        public void Run_in_headings_go_into_the_table_of_contents_through_their_TC_entries()
+        public void Run_in_headings_go_into_the_table_of_contents_with_their_current_numbers()
         {
-            Document doc = NewDocument("Scope. The deal covers the land.\rPrice. It is paid at closing.\rNo heading here.");
+            Document doc = NewDocument("Scope. The deal covers the land.\rPrice. It is paid at closing.");
+            ListTemplate list = doc.ListTemplates.Add(true, "Clauses");
+            list.ListLevels[1].LinkedStyle = doc.Styles.Add("Clause").NameLocal;
+            foreach (Paragraph paragraph in doc.Paragraphs) paragraph.set_Style((object)"Clause");
             var definition = new TCFieldRunInHeadingDefinition { EndsWith = ". ", OutlineLevel = 1, Font = "Arial", Size = 12, Bold = true };
-            foreach (Paragraph paragraph in doc.Paragraphs)
-            {
-                definition.ApplyRunInHeading(paragraph);
-            }
-            // As the TOC window's Update does before the field is rebuilt.
-            Utils.ReplaceTcFieldsInDocument(doc);
+            foreach (Paragraph paragraph in doc.Paragraphs) definition.ApplyRunInHeading(paragraph);
+            int endOfFirst = doc.Paragraphs[1].Range.End - 1;
+            doc.Range(endOfFirst, endOfFirst).InsertBefore("\rParties are named above.");
 
+            // As the TOC window's Update does before the table is rebuilt.
+            Utils.ReplaceTcFieldsInDocument(doc);
             var toc = doc.TablesOfContents.Add(doc.Range(0, 0), UseHeadingStyles: false, UseFields: true);
 
-            Assert.Equal("Scope\t1\rPrice\t1\r", toc.Range.Text);
-            Assert.Equal(-1, doc.Range(0, 5).Font.Bold);
+            Assert.Equal("1.\tScope\t1\r3.\tPrice\t1\r", toc.Range.Text);
+            Assert.Equal(-1, doc.Paragraphs[toc.Range.Paragraphs.Count + 3].Range.Words[1].Font.Bold);
+        }
+
+        [Fact]
+        public void Multi_print_settings_store_only_what_differs_from_the_company_and_restore_to_it()
+        {
+            var company = new MultiPrintSettings();
+            company.SpecialPrinterSettings.EnvelopePrinter = "Front desk";
+            company.PrinterBinSettings.Add(new PrinterGeneralSetting { Name = "Floor 2", PlainPaperBin = "Tray 1", Letterhead1Bin = "Tray 2" });
+            var mine = new ComposedMultiPrintSettings { CompanyMultiPrintSettings = company };
+            mine.RestoreToCompanyDefault();
+            // As the settings window's OK leaves them: one bin changed for this user.
+            mine.PrinterBinSettings.Single().Letterhead1Bin = "Tray 3";
+
+            MultiPrintSettings stored = mine.RestoreToDefaultWhereSame();
+
+            Assert.Null(stored.SpecialPrinterSettings.EnvelopePrinter);
+            Assert.Equal(new[] { "Floor 2", null, "Tray 3" }, stored.PrinterBinSettings.Select(p => new[] { p.Name, p.PlainPaperBin, p.Letterhead1Bin }).Single());
+            mine.RestoreToCompanyDefault();
+            Assert.Equal("Tray 2", mine.PrinterBinSettings.Single().Letterhead1Bin);
+        }
+    
+        [Fact]
+        public void An_exhibit_template_takes_the_saved_answers_into_its_own_section_only()
+        {
+            Document doc = NewDocument("Body");
+            ContentControl bodyFile = doc.Range(0, 4).ContentControls.Add(WdContentControlType.wdContentControlRichText);
+            bodyFile.Tag = "LX-TEMPLATE";
+            bodyFile.Title = "File Number";
+            doc.Content.InsertAfter("\rFile\rRe");
+            ContentControl exhibitFile = doc.Paragraphs[2].Range.ContentControls.Add(WdContentControlType.wdContentControlRichText);
+            exhibitFile.Tag = "LX-TEMPLATE";
+            exhibitFile.Title = "Our File Number";
+            ContentControl reLine = doc.Paragraphs[3].Range.ContentControls.Add(WdContentControlType.wdContentControlRichText);
+            reLine.Tag = "LX-TEMPLATE";
+            reLine.Title = "Re Line";
+
+            // As the addenda window does with the answers loaded for a new exhibit.
+            PaneUtils.UsedContentControls = new List<object> { exhibitFile, reLine };
+            PaneUtils.InsertGeneralTemplateDTO(doc, new PaneDTO { FileNumber = "2024-117", ReLine = "Sale of 12 Main St." });
+            PaneUtils.UsedContentControls = null;
+
+            Assert.Equal(new[] { "Body", "2024-117", "Sale of 12 Main St." }, new[] { bodyFile, exhibitFile, reLine }.Select(c => c.Range.Text));
         }
     }
 }
