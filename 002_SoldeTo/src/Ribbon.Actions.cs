@@ -16,6 +16,13 @@ namespace SoldeTo
         /// <summary>Title of the add-in's task panes.</summary>
         private const string VELVIREN = "Velviren";
 
+        /// <summary>Whether the firm has the court forms (asked of the web API once per ribbon).</summary>
+        private bool? hasInformEnabled;
+
+        public bool HasInformEnabled(IRibbonControl control) => new InformEnabledCheck { control = control, ribbon = this }.IsInformEnabled();
+
+        private bool HasDocumentOpen() => ThisAddIn.Instance.Application.Documents.Count > 0;
+
         /// <summary>Block indent added or removed on both sides: half an inch.</summary>
         private const float BLOCK_INDENT = 36f;
 
@@ -27,7 +34,7 @@ namespace SoldeTo
 
         /// <summary>
         /// onAction of the static buttons (style tools, numbering toolbar, initial block, data
-        /// fill); the dynamic menus' buttons have their own.
+        /// fill, and the commands of RibbonCommands); the dynamic menus' buttons have their own.
         /// </summary>
         public void OnAction(IRibbonControl control)
         {
@@ -63,6 +70,35 @@ namespace SoldeTo
                         ShowDataFillPane();
                     }
                     break;
+                default:
+                    RunCommand(control.Id);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The buttons whose commands RibbonCommands holds; each command checks the licence
+        /// itself.
+        /// </summary>
+        private static void RunCommand(string controlId)
+        {
+            var commands = new RibbonCommands();
+            switch (controlId)
+            {
+                case "PrintCurrentPage": commands.PrintCurrentPage(); break;
+                case "InsertPrompt":
+                case "HomeInsertPrompt": commands.InsertPromptSymbols(); break;
+                case "DocumentFont": commands.ApplyDocumentFont(); break;
+                case "Addenda__btn": commands.RunAddendumCommand(); break;
+                case "AddendaRefreshFields": commands.UpdateAddenda(); break;
+                case "AddendaBookmarks": commands.ToggleBookmarks(); break;
+                case "InsertClosingAgenda": commands.ShowClosingAgenda(); break;
+                case "RemoveTrailingSectionBreak": commands.DeleteEmptyLastSection(); break;
+                case "UpdateDate": commands.UpdateDates(); break;
+                case "BtnHelpGuide": commands.ShowOnlineHelpGuide(); break;
+                case "BtnDownloads": commands.ShowHelpDownloads(); break;
+                case "BtnVideos": commands.ShowHelpVideos(); break;
+                case "BtnExtractNumberingSchemes": commands.ExportNumberingSchemes(); break;
             }
         }
 

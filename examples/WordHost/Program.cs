@@ -69,6 +69,10 @@ namespace WordHost
             {
                 Console.WriteLine("  bookmark {0}: {1}", bookmark.Name, bookmark.Range.Text);
             }
+            foreach (PrintJob job in word.PrintJobs)
+            {
+                Console.WriteLine("  printed on '{0}': {1}", job.Printer, job.Text);
+            }
             return 0;
         }
 

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public enum WdFieldType { wdFieldEmpty = -1, wdFieldRef = 3, wdFieldTOCEntry = 9, wdFieldTOC = 13, wdFieldNumPages = 26, wdFieldDate = 31, wdFieldPage = 33, wdFieldSequence = 12, wdFieldDocProperty = 85, wdFieldIf = 7, wdFieldSaveDate = 22, wdFieldDocVariable = 64 }
+    public enum WdFieldType { wdFieldEmpty = -1, wdFieldRef = 3, wdFieldTOCEntry = 9, wdFieldTOC = 13, wdFieldNumPages = 26, wdFieldDate = 31, wdFieldCreateDate = 21, wdFieldPage = 33, wdFieldSequence = 12, wdFieldDocProperty = 85, wdFieldIf = 7, wdFieldSaveDate = 22, wdFieldDocVariable = 64 }
 
     public partial class Document
     {
