@@ -77,7 +77,7 @@ namespace Server.Tests
             string token = SignIn().Token;
             var classes = new FindFolderClassesImpl().Execute(token, new FindFolderClassesImpl.Parameters { SearchCriteria = new FolderClassSearchCriteriaData() });
             Assert.Equal(new[] { "Marketing List", "Working List" }, classes.FolderClasses.Select(c => c.Name));
-            var matterClass = new GetFolderClassImpl().Execute(token, new FindFolderClassesImpl.Parameters { SearchCriteria = new FolderClassSearchCriteriaData { Id = "3", IncludeProjectFolderClasses = true } });
+            var matterClass = new GetFolderClassImpl().Execute(token, new FindFolderClassesImpl.Parameters { SearchCriteria = new FolderClassSearchCriteriaData { Id = "3" } });
             Assert.True(matterClass.FolderClasses.Single().IsProject);
 
             var types = new FindFolderTypesImpl().Execute(token, new FindFolderTypesImpl.Parameters { SearchCriteria = new FolderTypeSearchCriteriaData { IncludeInactive = true } });
@@ -179,13 +179,14 @@ namespace Server.Tests
             Func<WatchListPreferencesData, WatchListActivityTypePreferencesData> meeting = p => p.WatchedActivityTypeGroups.SelectMany(g => g.WatchedActivityTypes).Single(t => t.ActivityType.Name == "Meeting");
 
             var update = new WatchListPreferencesData { DaysBack = 30 };
+            update.WatchListFolderPreferences.Add(new WatchListFolderPreferencesData { IsWatched = true, WatchedFolders = new FolderData { Id = folderId } });
             update.WatchedActivityTypeGroups.Add(new WatchListActivityTypeGroupPreferencesData { ActivityTypeGroup = new ActivityTypeGroupData { Id = "1" }, WatchedActivityTypes = new List<WatchListActivityTypePreferencesData> { new WatchListActivityTypePreferencesData { IsWatched = true, ActivityType = new ActivityTypeData { Id = "1" } } } });
             new UpdateWatchListPreferencesImpl().Execute(token, new UpdateWatchListPreferencesImpl.Parameters { userId = "1001", WatchListPreferences = update });
             var updated = find();
             Assert.Equal(30, updated.DaysBack);
             Assert.True(updated.IsWatchingMyContacts);
             Assert.True(meeting(updated).IsWatched);
-            Assert.Equal("Watched clients", updated.WatchListFolderPreferences.Single().WatchedFolders.Name);
+            Assert.True(updated.WatchListFolderPreferences.Single().IsWatched);
 
             new ResetWatchListPreferencesImpl().Execute(token, new ResetWatchListPreferencesImpl.Parameters { UserId = "1001" });
             var reset = find();
