@@ -10,7 +10,7 @@ namespace Microsoft.Office.Interop.Word
 {
     public enum WdSaveOptions { wdDoNotSaveChanges = 0, wdSaveChanges = -1, wdPromptToSaveChanges = -2 }
 
-    public interface _Document
+    public partial interface _Document
     {
         void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument);
     }
