@@ -4,6 +4,7 @@ using Microsoft.Office.Interop.Word;
 using SoldeTo;
 using SoldeTo.Common.DTOs;
 using SoldeTo.Common.General;
+using SoldeTo.Letterhead;
 using SoldeTo.Util;
 using SoldeTo.Windows.RunInHeading;
 using Xunit;
@@ -82,6 +83,22 @@ namespace AddIn.Tests
             PaneUtils.UsedContentControls = null;
 
             Assert.Equal(new[] { "Body", "2024-117", "Sale of 12 Main St." }, new[] { bodyFile, exhibitFile, reLine }.Select(c => c.Range.Text));
+        }
+    
+        [Fact]
+        public void Toggling_the_letterhead_takes_out_an_earlier_versions_letterhead_and_its_paper_type()
+        {
+            Document doc = NewDocument("Dear Sir");
+            HeaderFooter header = doc.Sections[1].Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary];
+            header.Range.Text = "Smith & Co LLP\rBarristers";
+            doc.Bookmarks.Add("LXLetterhead1", header.Range.Paragraphs[1].Range);
+            Utils.SetDocumentVariable(doc, "PreOverlayPaperType", "plain");
+            Utils.SetDocumentVariable(doc, "PaperType", "letterhead");
+
+            new LetterheadToggler().ToggleLetterhead();
+
+            Assert.Equal("Barristers\r", header.Range.Text);
+            Assert.Equal("plain", Utils.GetDocumentVariable(doc, "PaperType"));
         }
     }
 }
