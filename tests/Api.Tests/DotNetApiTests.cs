@@ -8,6 +8,8 @@ using ZalsaRen.InterAction.API.DotNet;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Domain;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
+using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
+using ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
 using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
@@ -199,6 +201,48 @@ namespace Api.Tests
             {
                 server.Stop();
             }
+        }
+    
+        [Fact]
+        public void ContactIsAddedFoundPageByPageUpdatedAndDeleted()
+        {
+            Connection connection = SignIn();
+            string lastName = "Quill" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            foreach (string firstName in new[] { "Nora", "Otto", "Pia" })
+            {
+                connection.Contacts.AddContact(new Person { FirstName = firstName, LastName = lastName }, UserFirmScopeIndicator.Firm);
+            }
+            var criteria = new ContactSearchCriteria { LastName = lastName, UserFirmScope = UserFirmScopeIndicator.Firm };
+            var page = new PageContext(PagingMode.StandardPaging, 2);
+
+            Assert.Equal(2, connection.Contacts.FindContacts(criteria, page).Count);
+            Assert.True(page.HasNextPage);
+            page.CurrentPage = 2;
+            Person pia = (Person)connection.Contacts.FindContacts(criteria, page).Single();
+            Assert.False(page.HasNextPage);
+
+            pia.JobTitle = "Counsel";
+            connection.Contacts.UpdateContact(pia);
+            Assert.Equal("Counsel", ((Person)connection.Contacts.GetContact(pia.Id)).JobTitle);
+
+            connection.Contacts.DeleteFirmContact(pia.Id);
+            Assert.Equal(2, connection.Contacts.FindContactsCount(criteria));
+        }
+
+        [Fact]
+        public void PhonesAddressesAndEmailOfAContact()
+        {
+            Connection connection = SignIn();
+            var person = new Person { FirstName = "Ada", LastName = "Brook" + Guid.NewGuid().ToString("N").Substring(0, 8) };
+            person.Phones.Add(new Phone(new DomainId(1), new DomainId(1)) { PhoneNumber = "555-0100" });
+            person.Addresses.Add(new Address(new DomainId(1)) { Street = "1 Mill Lane", City = "Leeds" });
+            person.ElectronicAddresses.Add(new ElectronicAddress(new DomainId(1), new DomainId(1)) { AddressText = "ada@example.com" });
+            DomainId id = connection.Contacts.AddContact(person, UserFirmScopeIndicator.Firm);
+
+            Contact found = connection.Contacts.GetContact(id);
+            Assert.Equal("555-0100", found.Phones.Single().PhoneNumber);
+            Assert.Equal("Leeds", found.Addresses.Single().City);
+            Assert.Equal("ada@example.com", found.ElectronicAddresses.Single().AddressText);
         }
     }
 }

@@ -127,6 +127,12 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 set("LastEditId", m_Request.Session.UserIDAsDomainId, false);
                 set("LastEditDateTime", now, false);
             }
+            // an address given without a country is in the site's default country
+            foreach (AddressModel address in (contact.Addresses ?? new List<AddressModel>()).Where(a => a.CountryId == null))
+            {
+                address.CountryId = DomainId.Parse(CoreDataStore.AppDefaults[ZalsaRen.InterAction.API.Common.InterActionConstants.ApplicationDefaultId.DefaultSiteCountry]);
+                address.CountryName = CoreDataStore.GetSetting("Countries", address.CountryId.ToString()).Split(',')[0];
+            }
         }
 
         /// <summary>The contact as stored; an unknown id is refused.</summary>
