@@ -10,6 +10,7 @@ using ZalsaRen.InterAction.API.DotNet.Domain;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
 using ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses;
+using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
 using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
@@ -133,10 +134,14 @@ namespace Api.Tests
         {
             Connection connection = SignIn();
             var type = connection.Matters.FindMatterTypes(new ProjectTypeSearchCriteria(), new ProjectTypeReturnOptions()).First(t => t.Name == "Litigation");
-            var matter = new ZalsaRen.InterAction.API.DotNet.Domain.Projects.Matter { Name = "Quarry Lease " + Guid.NewGuid(), PrimaryProjectType = type };
+            var matter = new Matter { Name = "Quarry Lease " + Guid.NewGuid(), PrimaryProjectType = type };
             DomainId id = connection.Matters.AddMatter(matter);
-            var found = connection.Matters.FindMatters(new MatterSearchCriteria { Name = matter.Name }, new PageContext(PagingMode.StandardPaging));
-            Assert.Equal(id, found.Single().Id);
+            Matter found = connection.Matters.FindMatters(new MatterSearchCriteria { Name = matter.Name }, new PageContext(PagingMode.StandardPaging)).Single();
+            Assert.Equal(id, found.Id);
+
+            Contact lead = connection.Contacts.GetContact(connection.Contacts.AddContact(new Person { FirstName = "Lena", LastName = "Ortiz" }, UserFirmScopeIndicator.Firm));
+            connection.Matters.AddContactToMatter(found, lead, "Lead");
+            Assert.Equal("Lead", connection.Matters.FindMatterMembers(new ProjectMemberSearchCriteria { ProjectId = id }, null, new PageContext(PagingMode.StandardPaging)).Single().Responsibility);
         }
     
         [Fact]
@@ -243,6 +248,21 @@ namespace Api.Tests
             Assert.Equal("555-0100", found.Phones.Single().PhoneNumber);
             Assert.Equal("Leeds", found.Addresses.Single().City);
             Assert.Equal("ada@example.com", found.ElectronicAddresses.Single().AddressText);
+        }
+    
+        [Fact]
+        public void FolderIsAddedFilledAndFound()
+        {
+            Connection connection = SignIn();
+            var page = new PageContext(PagingMode.StandardPaging);
+            var folder = new Folder { Name = "Golf day " + Guid.NewGuid(), FolderType = connection.Folders.FindFolderTypes(new FolderTypeSearchCriteria()).First(t => t.Name == "Personal List") };
+            DomainId folderId = connection.Folders.AddFolder(folder, null);
+            DomainId contactId = connection.Contacts.AddContact(new Person { FirstName = "Ivo", LastName = "Marsh" }, UserFirmScopeIndicator.Firm);
+
+            Folder found = connection.Folders.FindFolders(new FolderSearchCriteria { Name = folder.Name }, page).Single();
+            Assert.Equal(folderId, found.Id);
+            connection.Folders.AddContactToFolder(found, connection.Contacts.GetContact(contactId));
+            Assert.Equal(contactId, connection.Contacts.FindContacts(new ContactSearchCriteria { Folder = found }, page).Single().Id);
         }
     }
 }

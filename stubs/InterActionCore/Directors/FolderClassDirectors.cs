@@ -57,6 +57,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 IsLargeFolder = bool.Parse(r[5]),
                 DisplayOrder = int.Parse(r[6]),
                 IsSystem = bool.Parse(r[7]),
+                GroupIdForFolderCreation = r.Length > 8 && r[8].Length > 0 ? DomainId.Parse(r[8]) : null,
                 IsProject = classes[DomainId.Parse(r[1])].IsProject
             }).Where(t => criteria == null || ((criteria.Id == null || t.Id == criteria.Id)
                 && (t.IsActive || criteria.IncludeInactive)

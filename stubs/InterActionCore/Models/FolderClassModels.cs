@@ -26,6 +26,8 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public bool IsProject { get; set; }
         public int DisplayOrder { get; set; }
         public bool IsSystem { get; set; }
+        /// <summary>The group whose members may create folders of the type; null: every user.</summary>
+        public DomainId GroupIdForFolderCreation { get; set; }
     }
 
     public class FolderTemplateModel

@@ -34,7 +34,10 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 IsLargeFolder = t.IsLargeFolder,
                 IsProject = t.IsProject,
                 DisplayOrder = t.DisplayOrder.ToString(),
-                IsSystem = t.IsSystem
+                IsSystem = t.IsSystem,
+                GroupingForFolderCreation = t.GroupIdForFolderCreation == null
+                    ? new UserGroupingData { Type = Common.Enumeration.UserGroupingType.AllUsers.ToString() }
+                    : new UserGroupingData { Type = Common.Enumeration.UserGroupingType.Group.ToString(), EntityId = t.GroupIdForFolderCreation.ToString() }
             }).ToList();
         }
 
