@@ -8,6 +8,9 @@ using ZalsaRen.InterAction.API.DotNet;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Domain;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
+using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
+using ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses;
+using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
 using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
@@ -131,10 +134,14 @@ namespace Api.Tests
         {
             Connection connection = SignIn();
             var type = connection.Matters.FindMatterTypes(new ProjectTypeSearchCriteria(), new ProjectTypeReturnOptions()).First(t => t.Name == "Litigation");
-            var matter = new ZalsaRen.InterAction.API.DotNet.Domain.Projects.Matter { Name = "Quarry Lease " + Guid.NewGuid(), PrimaryProjectType = type };
+            var matter = new Matter { Name = "Quarry Lease " + Guid.NewGuid(), PrimaryProjectType = type };
             DomainId id = connection.Matters.AddMatter(matter);
-            var found = connection.Matters.FindMatters(new MatterSearchCriteria { Name = matter.Name }, new PageContext(PagingMode.StandardPaging));
-            Assert.Equal(id, found.Single().Id);
+            Matter found = connection.Matters.FindMatters(new MatterSearchCriteria { Name = matter.Name }, new PageContext(PagingMode.StandardPaging)).Single();
+            Assert.Equal(id, found.Id);
+
+            Contact lead = connection.Contacts.GetContact(connection.Contacts.AddContact(new Person { FirstName = "Lena", LastName = "Ortiz" }, UserFirmScopeIndicator.Firm));
+            connection.Matters.AddContactToMatter(found, lead, "Lead");
+            Assert.Equal("Lead", connection.Matters.FindMatterMembers(new ProjectMemberSearchCriteria { ProjectId = id }, null, new PageContext(PagingMode.StandardPaging)).Single().Responsibility);
         }
     
         [Fact]
@@ -199,6 +206,63 @@ namespace Api.Tests
             {
                 server.Stop();
             }
+        }
+    
+        [Fact]
+        public void ContactIsAddedFoundPageByPageUpdatedAndDeleted()
+        {
+            Connection connection = SignIn();
+            string lastName = "Quill" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            foreach (string firstName in new[] { "Nora", "Otto", "Pia" })
+            {
+                connection.Contacts.AddContact(new Person { FirstName = firstName, LastName = lastName }, UserFirmScopeIndicator.Firm);
+            }
+            var criteria = new ContactSearchCriteria { LastName = lastName, UserFirmScope = UserFirmScopeIndicator.Firm };
+            var page = new PageContext(PagingMode.StandardPaging, 2);
+
+            Assert.Equal(2, connection.Contacts.FindContacts(criteria, page).Count);
+            Assert.True(page.HasNextPage);
+            page.CurrentPage = 2;
+            Person pia = (Person)connection.Contacts.FindContacts(criteria, page).Single();
+            Assert.False(page.HasNextPage);
+
+            pia.JobTitle = "Counsel";
+            connection.Contacts.UpdateContact(pia);
+            Assert.Equal("Counsel", ((Person)connection.Contacts.GetContact(pia.Id)).JobTitle);
+
+            connection.Contacts.DeleteFirmContact(pia.Id);
+            Assert.Equal(2, connection.Contacts.FindContactsCount(criteria));
+        }
+
+        [Fact]
+        public void PhonesAddressesAndEmailOfAContact()
+        {
+            Connection connection = SignIn();
+            var person = new Person { FirstName = "Ada", LastName = "Brook" + Guid.NewGuid().ToString("N").Substring(0, 8) };
+            person.Phones.Add(new Phone(new DomainId(1), new DomainId(1)) { PhoneNumber = "555-0100" });
+            person.Addresses.Add(new Address(new DomainId(1)) { Street = "1 Mill Lane", City = "Leeds" });
+            person.ElectronicAddresses.Add(new ElectronicAddress(new DomainId(1), new DomainId(1)) { AddressText = "ada@example.com" });
+            DomainId id = connection.Contacts.AddContact(person, UserFirmScopeIndicator.Firm);
+
+            Contact found = connection.Contacts.GetContact(id);
+            Assert.Equal("555-0100", found.Phones.Single().PhoneNumber);
+            Assert.Equal("Leeds", found.Addresses.Single().City);
+            Assert.Equal("ada@example.com", found.ElectronicAddresses.Single().AddressText);
+        }
+    
+        [Fact]
+        public void FolderIsAddedFilledAndFound()
+        {
+            Connection connection = SignIn();
+            var page = new PageContext(PagingMode.StandardPaging);
+            var folder = new Folder { Name = "Golf day " + Guid.NewGuid(), FolderType = connection.Folders.FindFolderTypes(new FolderTypeSearchCriteria()).First(t => t.Name == "Personal List") };
+            DomainId folderId = connection.Folders.AddFolder(folder, null);
+            DomainId contactId = connection.Contacts.AddContact(new Person { FirstName = "Ivo", LastName = "Marsh" }, UserFirmScopeIndicator.Firm);
+
+            Folder found = connection.Folders.FindFolders(new FolderSearchCriteria { Name = folder.Name }, page).Single();
+            Assert.Equal(folderId, found.Id);
+            connection.Folders.AddContactToFolder(found, connection.Contacts.GetContact(contactId));
+            Assert.Equal(contactId, connection.Contacts.FindContacts(new ContactSearchCriteria { Folder = found }, page).Single().Id);
         }
     }
 }
