@@ -16,12 +16,12 @@ namespace Interface.Foundation.Common
         {
             Undefined = 0,
             Regular = Undefined, Int32 = Undefined, Id = Undefined, Activity = Undefined, Backoffice = Undefined,
-            CategoryId = Undefined, ReportId = Undefined,
-            Database = Undefined, Guid = Undefined, GuidId = Undefined, V4Guid = Undefined,
+            CategoryId = Undefined,
+            Database = Undefined, GuidId = Undefined, V4Guid = Undefined,
             DualId = 1,
-            Folder = DualId, FolderClass = DualId, SystemRecord = DualId, AddressBookId = DualId, Display = DualId,
+            Folder = DualId, ReportId = DualId, Guid = DualId, Cne = DualId, FolderClass = DualId, SystemRecord = DualId, AddressBookId = DualId, Display = DualId,
             ClassTypeId = 2,
-            Contact = ClassTypeId, Cnt = ClassTypeId, Cne = ClassTypeId, CompanyContactId = ClassTypeId,
+            Contact = ClassTypeId, Cnt = ClassTypeId, CompanyContactId = ClassTypeId,
             Firm = ClassTypeId, FirmContact = ClassTypeId, SystemId = ClassTypeId
         }
 

@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Runtime.Serialization.Json;
 using System.ServiceModel;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.ServiceInfrastructure;
@@ -117,6 +118,165 @@ namespace Server.Tests
                 Assert.Equal(new[] { "", "/trust" }, host.Description.Endpoints.Select(e => e.Address.Uri.AbsoluteUri.Substring(host.BaseAddresses[0].AbsoluteUri.Length)));
             }
             Assert.Contains(m_Server.Hosts, host => host.Description.ServiceType.Name == "ConnectionService");
+            Assert.Equal(9, m_Server.Hosts.Count);
+        }
+        /// <summary>
+        /// Status and body of a signed jsmith call below a service (the CRM service unless named), with the partner key the
+        /// reserved service asks for; the body is JSON written with ' for ", and a POST or PUT without one sends {}.
+        /// </summary>
+        private Tuple<HttpStatusCode, string> Call(string method, string path, string body = null, string service = "CRMService.svc")
+        {
+            Action<WebHeaderCollection> signed = SignedBy(method, path, "jsmith", "Welcome1", DateTime.Now);
+            return Send(method, service + path, body?.Replace('\'', '"') ?? (method == "GET" ? null : "{}"),
+                headers => { signed(headers); headers["X-LN-InterAction-Reserved-ID"] = "5b0f7c1e-3a2d-4e6f-9b8a-1c2d3e4f5a6b"; });
+        }
+
+        /// <summary>The first value of a JSON member of an answer.</summary>
+        private static string Value(Tuple<HttpStatusCode, string> response, string name)
+        {
+            return Regex.Match(response.Item2, "\"" + name + "\":\"?([^\",}]+)").Groups[1].Value;
+        }
+
+        private string AddPerson(string lastName)
+        {
+            return Value(Call("POST", "/Contact", "{'contact':{'FirstName':'Hanna','LastName':'" + lastName + "','ContactEntityType':'Person','UserFirmScope':'Firm'," +
+                "'Phones':[{'PhoneNumber':'555-0101','TypeId':'1','LocationTypeId':'1'}],'Addresses':[{'Street':'1 Main St','City':'Leeds','CountryId':'2','LocationTypeId':'1'}]," +
+                "'ElectronicAddresses':[{'AddressText':'" + lastName + "@berg.test','TypeId':'1','LocationTypeId':'1'}]},'addOptions':{}}"), "FirmContactId");
+        }
+
+        [Fact]
+        public void ContactWithPhonesAndAddressesIsAddedFoundUpdatedAndDeletedOverHttp()
+        {
+            string id = AddPerson("Bergwall");
+            Assert.Contains("\"PhoneNumber\":\"555-0101\"", Call("POST", "/Phone/search", "{'criteria':{'ContactId':'" + id + "'}}").Item2);
+            string addressId = Value(Call("POST", "/Address/search", "{'criteria':{'ContactId':'" + id + "'}}"), "Id");
+            Assert.Contains("\"Street\":\"1 Main St\"", Call("GET", "/Contact/" + id + "/Address/" + addressId).Item2);
+
+            Call("PUT", "/Contact/" + id, "{'contact':{'Id':'" + id + "','UpdateAction':'Update','ContactEntityType':'Person','UserFirmScope':'Firm','JobTitle':'Harbour pilot'}}");
+            Assert.Contains("\"Id\":\"" + id + "\"", Call("POST", "/Contact/search", "{'searchCriteria':{'JobTitle':'Harbour pilot'},'pageContext':{'PageSize':5,'PageNumber':1}}").Item2);
+            Assert.Contains("\"TotalCount\":1", Call("POST", "/Contact/searchByTerms", "{'contactSearchCriteria':{'SearchTerms':'Bergwall'}}").Item2);
+
+            Call("DELETE", "/Contact/" + id);
+            Assert.Equal(HttpStatusCode.NotFound, Call("GET", "/Contact/" + id).Item1);
+        }
+
+        [Fact]
+        public void FolderTakesAndLosesContactsAndIsDeletedOverHttp()
+        {
+            string first = AddPerson("Foldwall"), second = AddPerson("Foldberg");
+            string folder = Value(Call("POST", "/Folder", "{'folder':{'Name':'Harbour clients','FolderTypeId':'3','OwnerId':'1','PersonCompanyAllowed':'Both'},'accessRights':{}}"), "FolderId");
+
+            Call("PUT", "/Folder/" + folder + "/addContactIds", "{'firmContactIds':['" + first + "','" + second + "'],'setUserAsSponsor':false}");
+            Assert.Equal(HttpStatusCode.OK, Call("PUT", "/Folder/" + folder + "/removeContactIds", "{'firmContactIds':['" + second + "']}").Item1);
+            Assert.Contains("\"TotalCount\":1", Call("POST", "/Contact/search", "{'searchCriteria':{'FolderId':'" + folder + "'}}").Item2);
+            Assert.Equal(HttpStatusCode.OK, Call("PUT", "/MyFrequentlyUsedFolders/addFolderIds", "{'folderIds':['" + folder + "']}").Item1);
+            Assert.Contains("\"CanDeleteFolder\":true", Call("POST", "/Folder/MyAccessRights", "{'folderIds':['" + folder + "']}").Item2);
+
+            Call("DELETE", "/Folder/" + folder + "?deleteAction=Delete");
+            Assert.Equal(HttpStatusCode.NotFound, Call("GET", "/Folder/" + folder).Item1);
+        }
+
+        [Fact]
+        public void ReferenceDataIsFoundOverHttp()
+        {
+            Assert.Contains("\"Name\":\"United Kingdom\"", Call("POST", "/Country/search", "{'serverCountrySearchCriteria':{'ISOCode':'GB'},'countryReturnOptions':{}}").Item2);
+            Assert.Contains("\"Name\":\"California\"", Call("POST", "/State/search", "{'queryFields':{'CountryId':'1'}}").Item2);
+            Assert.Contains("\"DisplayValue\":\"Mr.\"", Call("GET", "/PersonTitle/1").Item2);
+            Assert.Contains("\"ISOCode\":\"USD\"", Call("GET", "/UnitOfMeasure/1").Item2);
+            Assert.Contains("\"ErrorParameters\":[\"SearchOption\"]", Call("POST", "/Locale/search", "{'searchCriteria':{}}").Item2);
+        }
+
+        [Fact]
+        public void UserIsAddedDeactivatedAndGroupedOverHttp()
+        {
+            string contact = AddPerson("Userwall");
+            var refused = Call("POST", "/User", "{'accountData':{'AccountName':'hwall','FirstName':'Hanna','LastName':'Userwall'}}");
+            Assert.Equal(HttpStatusCode.BadRequest, refused.Item1);
+            Assert.Contains("HasAccessToWindowsClient, Password", refused.Item2);
+
+            string user = Value(Call("POST", "/User", "{'accountData':{'AccountName':'hwall','FirstName':'Hanna','LastName':'Userwall','Password':'Pw1','HasAccessToWindowsClient':false,'ContactId':'" + contact + "'}}"), "UserId");
+            Call("PUT", "/User/status", "{'statusOptions':{'UserAccountName':'hwall','IsActiveAccount':false}}");
+            Call("PUT", "/User/groupAssociation", "{'associationOptions':{'UserId':'" + user + "','GroupName':'Administrators','AssociationAction':'Add'}}");
+
+            Assert.Contains("\"IsActive\":false", Call("POST", "/User/search", "{'userSearchCriteria':{'AccountName':'hwall'}}", "SystemService.svc").Item2);
+            Assert.Matches("\"UserIds\":\\[[^\\]]*\"" + user + "\"", Call("POST", "/Group/search", "{'groupSearchCriteria':{'Id':'2002'}}", "SystemService.svc").Item2);
+        }
+
+        [Fact]
+        public void ActivityIsAddedLinkedUpdatedAndDeletedOverHttp()
+        {
+            string contact = AddPerson("Actwall");
+            string id = Value(Call("POST", "/Activity", "{'activity':{'ActivityDateTime':'2026-12-01T10:00:00','ActivityTypeId':'1','Summary':'Harbour kick-off','Regarding':{'RegardingType':'Global'}," +
+                "'AccessRights':{'RestrictEditIndicator':'Everyone','Visibility':'UseVisibilityGroup'}},'contactIds':['" + contact + "']}"), "ActivityId");
+            Assert.Contains("\"ContactId\":\"" + contact + "\"", Call("POST", "/ActivityContact/search", "{'searchCriteria':{'ActivityId':'" + id + "'}}").Item2);
+
+            Call("PUT", "/Activity/" + id, "{'activity':{'Id':'" + id + "','UpdateAction':'Update','Summary':'Harbour kick-off moved'}}");
+            Assert.Contains("\"Id\":\"" + id + "\"", Call("POST", "/Activity/search", "{'searchCriteriaData':{'Summary':'harbour kick-off m','StartsWithSearch':true}}").Item2);
+            Assert.Contains("\"ErrorParameters\":[\"Activity.Regarding\"]", Call("POST", "/Activity", "{'activity':{'Summary':'No regarding'}}").Item2);
+
+            Call("DELETE", "/Activity/" + id);
+            Assert.Equal(HttpStatusCode.NotFound, Call("GET", "/Activity/" + id).Item1);
+        }
+
+        [Fact]
+        public void TaskAndMilestoneAreAddedUpdatedAndDeletedOverHttp()
+        {
+            string task = Value(Call("POST", "/Task", "{'taskData':{'Name':'Call the harbour master','TypeId':'1','StatusId':'1','PriorityId':'2','AssignedToIds':['1001']}}"), "TaskId");
+            Call("PUT", "/Task/" + task, "{'taskData':{'Id':'" + task + "','UpdateAction':'Update','Name':'Write to the harbour master','TypeId':'2','StatusId':'2','PriorityId':'1'}}");
+            Assert.Contains("\"Id\":\"" + task + "\"", Call("POST", "/Task/search", "{'advancedSearchCriteria':{'CompoundSearchExpression':'write to the harbour','TaskSearchOptions':{}}}").Item2);
+            Call("DELETE", "/Task/" + task);
+            Assert.Equal(HttpStatusCode.NotFound, Call("GET", "/Task/" + task).Item1);
+
+            string milestone = Value(Call("POST", "/Milestone", "{'milestoneData':{'Name':'Harbour fees','TypeId':'1','SubTypeId':'1','StatusId':'1','PriorityId':'3','Objectives':[{'TypeId':'1','TargetValue':'100','ActualValue':'0'}]}}"), "MilestoneId");
+            Call("PUT", "/Milestone/" + milestone, "{'milestoneData':{'Id':'" + milestone + "','UpdateAction':'Update','Name':'Harbour dues','TypeId':'1','SubTypeId':'1','StatusId':'3','PriorityId':'3'}}");
+            Assert.Contains("\"Name\":\"Harbour dues\"", Call("GET", "/Milestone/" + milestone).Item2);
+            Assert.Contains("\"ErrorParameters\":[\"Milestone.PriorityId\"]", Call("POST", "/Milestone", "{'milestoneData':{'TypeId':'1'}}").Item2);
+        }
+
+        [Fact]
+        public void RelationshipIsAddedGotAndDeletedOverHttp()
+        {
+            string from = AddPerson("Relwall"), to = AddPerson("Relberg");
+            string id = Value(Call("POST", "/Relationship", "{'relationship':{'ContactId':'" + from + "','RelatedContactId':'" + to + "','RelationshipTypeId':'21','IsPrivate':false}}"), "RelationshipId");
+
+            Assert.Contains("\"ContactId\":\"" + from + "\"", Call("GET", "/Relationship/" + id).Item2);
+            Assert.Contains("\"LastName\":\"Relberg\"", Call("POST", "/Relationship/search", "{'searchCriteria':{'ContactId':'" + from + "'},'returnOptions':{'IncludeRelatedContact':true}}").Item2);
+            Assert.Equal(HttpStatusCode.BadRequest, Call("POST", "/CoworkerConnection/search", "{'searchCriteria':{}}").Item1);
+
+            Call("DELETE", "/Relationship/" + id);
+            Assert.Contains("\"Relationships\":[]", Call("POST", "/Relationship/search", "{'searchCriteria':{'ContactId':'" + from + "'}}").Item2);
+        }
+
+        [Fact]
+        public void CustomEntityIsAddedUpdatedAndDeletedOverHttp()
+        {
+            const string search = "{'searchCriteria':{'EntityIdentifier':'Referral','WhereFields':[{'CustomEntityFieldIdentifier':'Source','Value':['Harbour ball']}]},'returnOptions':{'IncludeTotalCount':true}}";
+            string id = Value(Call("POST", "/CustomEntity", "{'customEntity':{'CustomEntityIdentifier':'Referral','Fields':[{'CustomEntityFieldIdentifier':'Source','Value':['Harbour ball']},{'CustomEntityFieldIdentifier':'ReferredContact','Value':['" + AddPerson("Refwall") + "']}]}}"), "CustomEntityId");
+            Assert.Contains("\"TotalCount\":1", Call("POST", "/CustomEntity/search", search).Item2);
+
+            Call("PUT", "/CustomEntity/" + id, "{'customEntity':{'Id':'" + id + "','CustomEntityIdentifier':'Referral','Fields':[{'CustomEntityFieldIdentifier':'Source','Value':['Pier party']}]}}");
+            Assert.Contains("\"TotalCount\":0", Call("POST", "/CustomEntity/search", search).Item2);
+            Call("DELETE", "/CustomEntity/Referral/" + id);
+            Assert.Contains("\"TotalCount\":0", Call("POST", "/CustomEntity/search", search.Replace("Harbour ball", "Pier party")).Item2);
+            Assert.Contains("\"ErrorParameters\":[\"CustomEntity.CustomEntityIdentifier\"]", Call("POST", "/CustomEntity", "{'customEntity':{'Fields':[]}}").Item2);
+        }
+
+        [Fact]
+        public void ReservedServiceBooksAnAppointmentAndFindsContactsByEmailOverHttp()
+        {
+            const string service = "ReservedCRMService.svc";
+            string contact = AddPerson("Reswall");
+            // Under the test runner the process settings are gone once a CRM call has run; the partner key is set as App.config sets it.
+            System.Configuration.ConfigurationManager.AppSettings["X-LN-InterAction-Reserved-ID"] = "5b0f7c1e-3a2d-4e6f-9b8a-1c2d3e4f5a6b";
+            string id = Value(Call("POST", "/Appointment", "{'appointment':{'AppointmentStartDateTime':'2026-12-02T09:00:00','AppointmentEndDateTime':'2026-12-02T10:00:00','ActivityTypeId':'1'," +
+                "'Summary':'Harbour board','Regarding':{'RegardingType':'Global'}},'appointmentContacts':[{'ContactId':'" + contact + "'}],'unlinkedAttendees':[]}", service), "AppointmentId");
+            Call("POST", "/Appointment/" + id + "/UnlinkedAttendee", "{'unlinkedAttendee':{'DisplayName':'Visitor','ReasonIndicator':'NoMatch'}}", service);
+
+            Assert.Contains("\"DisplayName\":\"Visitor\"", Call("POST", "/Appointment/" + id + "/UnlinkedAttendee/search", "{'unlinkedAttendeeSearchCriteria':{}}", service).Item2);
+            Assert.Contains("\"ContactId\":\"" + contact + "\"", Call("POST", "/AppointmentContact/search", "{'searchCriteria':{'AppointmentId':'" + id + "'}}").Item2);
+            Assert.Contains("\"TotalCount\":1", Call("POST", "/Contact/searchByEmail", "{'contactSearchByEmailCriteria':{'EmailAddresses':['RESWALL@berg.test'],'UserFirmScope':'Firm'}}", service).Item2);
+            Assert.Contains("\"LastName\":\"Reswall\"", Call("POST", "/Contact/Summary", "{'contactId':'" + contact + "','contactReturnOptions':{}}", service).Item2);
+            Assert.Contains("\"ErrorCode\":139", Send("GET", service + "/Contact/updates", null, SignedBy("GET", "/contact/updates", "jsmith", "Welcome1", DateTime.Now)).Item2);
         }
 
         [Fact]

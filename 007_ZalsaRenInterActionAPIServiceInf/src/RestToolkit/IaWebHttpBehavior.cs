@@ -254,7 +254,15 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
                     // Mono passes only invocation exceptions on to the error handlers.
                     throw new TargetInvocationException((Exception)fault);
                 }
-                m_Inner.DeserializeRequest(message, parameters);
+                try
+                {
+                    m_Inner.DeserializeRequest(message, parameters);
+                }
+                catch (Exception ex) when (!(ex is TargetInvocationException))
+                {
+                    // A body that cannot be read (a required member missing) is answered as a fault too.
+                    throw new TargetInvocationException(ex);
+                }
             }
 
             public Message SerializeReply(MessageVersion messageVersion, object[] parameters, object result)
