@@ -214,7 +214,7 @@ namespace SoldeTo
                 if (EnvelopeDocumentCache.Key == templateId && EnvelopeDocumentCache.Value != null)
                 {
                     EnvelopeDocument = EnvelopeDocumentCache.Value;
-                    DocumentPropertyUtil.SaveShortProperty("LX-TEMPLATE-TYPE", ((int)TemplateType.Envelope).ToString(), saveOnSave: true, document: EnvelopeDocument);
+                    DocumentPropertyUtil.SaveShortProperty("LX-TEMPLATE-TYPE", ((int)TemplateType.Envelope).ToString(), true, EnvelopeDocument);
                 }
                 else
                 {
@@ -222,7 +222,7 @@ namespace SoldeTo
                     if (downloadedTemplate?.Document is Document doc)
                     {
                         EnvelopeDocument = doc;
-                        DocumentPropertyUtil.SaveShortProperty("LX-TEMPLATE-TYPE", ((int)TemplateType.Envelope).ToString(), saveOnSave: true, document: EnvelopeDocument);
+                        DocumentPropertyUtil.SaveShortProperty("LX-TEMPLATE-TYPE", ((int)TemplateType.Envelope).ToString(), true, EnvelopeDocument);
                     }
                 }
             }
@@ -253,7 +253,7 @@ namespace SoldeTo
                     ctrl.OnUpdateButtonClick();
                 }
 
-                PaneUtils.InsertGeneralTemplateDTO(EnvelopeDocument, data, TemplateType.Envelope, documentToSendSavedChangesTo: null);
+                PaneUtils.InsertGeneralTemplateDTO(EnvelopeDocument, data, TemplateType.Envelope, null);
                 ResultOK = true;
             }
 
@@ -325,7 +325,7 @@ namespace SoldeTo
                     {
                         if (recipient.Count > 0)
                         {
-                            string attentionContactInfo = BaseUtils.GetAttentionLine(selectedContact, wpfWindow.JobTitleVisibility) + "\n";
+                            string attentionContactInfo = BaseUtils.GetAttentionLine(selectedContact, wpfWindow.JobTitleVisibility, false) + "\n";
 
                             textBoxAttentionEnvelopeMultiPrint.Text += BaseUtils.GetTextToAddToAttentionLine(attentionContactInfo, textBoxAttentionEnvelopeMultiPrint.Text);
                         }
@@ -435,7 +435,7 @@ namespace SoldeTo
                 {
                     // Value must be a boxed int, or this cast throws.
                     var templateId = (int)(cb?.SelectedItem as ComboboxItem).Value;
-                    var downloadedTemplate = Utils.DownloadAndGetTemplate(new TemplateListModel { Id = templateId, Name = (cb?.SelectedItem as ComboboxItem).Text }, currentOpenedTabIndex: null, hideLoadingOverride: true);
+                    var downloadedTemplate = Utils.DownloadAndGetTemplate(new TemplateListModel { Id = templateId, Name = (cb?.SelectedItem as ComboboxItem).Text }, false, false, null, true);
                     // If the download yields no document, the previous document and cache entry
                     // are kept.
                     if (downloadedTemplate != null)

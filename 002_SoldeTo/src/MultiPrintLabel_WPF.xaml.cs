@@ -278,7 +278,7 @@ namespace SoldeTo
                 }
                 else
                 {
-                    var template = Utils.DownloadAndGetTemplate(new TemplateListModel() { Id = selectedTemplateId, Name = selectedTemplateName}, highlightFields: true);
+                    var template = Utils.DownloadAndGetTemplate(new TemplateListModel() { Id = selectedTemplateId, Name = selectedTemplateName}, false, false, null, false);
 
                     if (template?.Document != null)
                     {
@@ -343,7 +343,7 @@ namespace SoldeTo
                 }
 
                 // This runs after the data fill update, so the label answers are written last.
-                PaneUtils.InsertLabelTemplateDTO(this.LabelDocument, dto);
+                PaneUtils.InsertLabelTemplateDTO(this.LabelDocument, dto, false);
                 this.ResultOK = true;
             }
 
@@ -408,7 +408,7 @@ namespace SoldeTo
                     {
                         if (tempLines.Count > 0)
                         {
-                            this.textBoxAttentionLabelMultiPrint.Text += BaseUtils.GetTextToAddToAttentionLine(BaseUtils.GetAttentionLine(contact, contactsSearch.JobTitleVisibility) + "\n", this.textBoxAttentionLabelMultiPrint.Text);
+                            this.textBoxAttentionLabelMultiPrint.Text += BaseUtils.GetTextToAddToAttentionLine(BaseUtils.GetAttentionLine(contact, contactsSearch.JobTitleVisibility, false) + "\n", this.textBoxAttentionLabelMultiPrint.Text);
                         }
                         else
                         {
@@ -527,7 +527,7 @@ namespace SoldeTo
                 using (LoadingWindowWrapper window = new LoadingWindowWrapper())
                 {
                     var selectedTemplateId = (int)(combo?.SelectedItem as ComboboxItem).Value;
-                    var template = Utils.DownloadAndGetTemplate(new TemplateListModel() { Id = selectedTemplateId, Name = (combo?.SelectedItem as ComboboxItem).Text}, updateRepeatBlocks: true);
+                    var template = Utils.DownloadAndGetTemplate(new TemplateListModel() { Id = selectedTemplateId, Name = (combo?.SelectedItem as ComboboxItem).Text}, false, false, null, false);
                     if (template != null && template.Document != null)
                     {
                         this.Cells = DocumentUtils.GetLabelTemplatePositions(template.Document);

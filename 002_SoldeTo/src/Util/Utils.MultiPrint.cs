@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Management;
+using System.Text.RegularExpressions;
 using System.Windows.Controls;
 using SoldeTo.Common;
+using SoldeTo.Common.DTOs;
 using SoldeTo.Common.Models;
 
 namespace SoldeTo.Util
@@ -57,6 +59,17 @@ namespace SoldeTo.Util
             }
             var byDefault = templates.FirstOrDefault(t => t.Id.ToString() == defaultTemplate || string.Equals(t.Name, defaultTemplate, StringComparison.OrdinalIgnoreCase));
             return (byDefault ?? templates.FirstOrDefault())?.Id;
+        }
+
+        /// <summary>
+        /// Takes out of the recipient blocks the lines holding an e-mail address (added to a
+        /// letter's blocks for e-mail delivery); envelopes and labels go by post.
+        /// </summary>
+        public static void RemoveEmailInRecipientTextBox(PaneDTO paneDTO)
+        {
+            if (string.IsNullOrEmpty(paneDTO?.Recipients)) return;
+            var lines = Regex.Split(paneDTO.Recipients, "\r\n|\r|\n");
+            paneDTO.Recipients = string.Join("\r\n", lines.Where(line => !Regex.IsMatch(line, @"[^@\s]+@[^@\s]+\.[^@\s]+")));
         }
     }
 }
