@@ -57,6 +57,19 @@ namespace SoldeTo
                         ToggleNumberingToolbar();
                     }
                     break;
+                case "BtnParagraphNumbering":
+                case "BtnAdvancedParagraphNumberingOptions":
+                    if (HasDocumentOpen() && Login.AssureLogin(OperationType.Paragraph_numbering).HasValue)
+                    {
+                        ShowParagraphNumberingMainWindow(control.Id == "BtnAdvancedParagraphNumberingOptions", false);
+                    }
+                    break;
+                case "BtnAdjustParagraphNumbering":
+                    if (Login.AssureLogin(OperationType.Paragraph_numbering).HasValue)
+                    {
+                        ShowParagraphNumberingOptionsWindow();
+                    }
+                    break;
                 case "BtnInitialBlock":
                     if (Login.AssureLogin(OperationType.Initial_Block).HasValue)
                     {
@@ -105,6 +118,16 @@ namespace SoldeTo
         // The commands below each have their own method, so that a host that cannot load the
         // windows (WPF) still runs the callback and the others up to the command.
         private static void ToggleNumberingToolbar() => ParagraphNumberingToolbarManager.Instance.ToggleVisibility();
+
+        /// <summary>
+        /// Opens the numbering window on the active document; skipToAdvancedOptionsWindow goes
+        /// straight to the advanced options of the scheme in the selection, doNotApply adds the
+        /// scheme without restyling the selection.
+        /// </summary>
+        public void ShowParagraphNumberingMainWindow(bool skipToAdvancedOptionsWindow, bool doNotApply)
+            => new SoldeTo.Windows.ParagraphNumbering.ParagraphNumberingMainWindow(skipToAdvancedOptionsWindow, doNotApply).ShowDialog();
+
+        private static void ShowParagraphNumberingOptionsWindow() => new SoldeTo.Windows.ParagraphNumbering.ParagraphNumberingMainOptionsWindow().ShowDialog();
 
         private static void ToggleInitialBlock() => new InitialBlockToggler().ToggleInitialBlock();
 

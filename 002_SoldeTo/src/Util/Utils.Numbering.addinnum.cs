@@ -15,6 +15,9 @@ namespace SoldeTo.Util
             return Math.Max(0f, Math.Min(value, max));
         }
 
+        /// <summary>The same cap for a value in points: 22 in is 1584 pt.</summary>
+        public static float LimitMaxListLevelValues(float points) => LimitMaxListLevelValues(points, 1584f);
+
         /// <summary>
         /// Takes the given endings off the end of the text as long as one is there ("Arial Bold
         /// Italic" with " Bold" and " Italic" gives "Arial"); found lists those taken, in order.

@@ -304,8 +304,12 @@ namespace SoldeTo.Windows.ParagraphNumbering
         public static void DeleteListTemplateAndLinkedStyles(ParagraphNumberingScheme scheme)
         {
             ListTemplate listTemplate = GetListTemplateByName(GetListTemplateName(scheme));
-            if (listTemplate == null)
-                return;
+            if (listTemplate != null)
+                DeleteListTemplateAndLinkedStyles(listTemplate);
+        }
+
+        public static void DeleteListTemplateAndLinkedStyles(ListTemplate listTemplate)
+        {
 
             foreach (ListLevel listLevel in listTemplate.ListLevels)
             {

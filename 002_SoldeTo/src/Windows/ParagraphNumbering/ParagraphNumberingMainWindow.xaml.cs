@@ -439,7 +439,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
                 TreeViewItem schemeCategoryTree = null;
                 foreach (ParagraphNumberingSchemeCategory category in scheme.Key)
                 {
-                    schemeCategoryTree = FindTreeViewChild(schemeCategoryTree ?? TreeNumberingSchemes, category);
+                    schemeCategoryTree = FindTreeViewChild((ItemsControl)schemeCategoryTree ?? TreeNumberingSchemes, category);
                     if (expandDefault)
                     {
                         category.IsExpanded = true; ;
@@ -1073,7 +1073,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
             // selection was replaced.
             if (!isListTemplateUsedInSelection && ParagraphNumberingSettingRepository.Instance.ShowToolbarAfterInsert)
             {
-                ParagraphNumberingToolbarManager.Instance.ToggleVisibility(close: false);
+                ParagraphNumberingToolbarManager.Instance.ToggleVisibility(alwaysShow: true);
                 ParagraphNumberingSchemeManager.RefreshActiveDocumentParagraphNumberingSchemes(GetSelectedParagraphNumberingScheme());
                 ParagraphNumberingToolbarManager.Instance.SetSelectedParagraphNumberingScheme(SelectedParagraphNumberingScheme);
             }
@@ -1479,7 +1479,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
                 // is just the left indent.
                 float textPosition = app.InchesToPoints(paragraphNumberingLevel.ParagraphFormat.LeftIndent);
 
-                if (paragraphNumberingLevel.ParagraphFormat.SpecialIndentType != WdSpecialIndent.wdSpecialIndentNone)
+                if (paragraphNumberingLevel.ParagraphFormat.SpecialIndentType != SpecialParagraphIndentation.NONE)
                 {
                     textPosition += app.InchesToPoints(paragraphNumberingLevel.ParagraphFormat.SpecialIndentValue);
                 }

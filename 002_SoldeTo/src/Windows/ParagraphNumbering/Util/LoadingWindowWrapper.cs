@@ -8,7 +8,7 @@ namespace SoldeTo.Windows.ParagraphNumbering.Util
     /// </summary>
     public class LoadingWindowWrapper : System.IDisposable
     {
-        public LoadingWindowWrapper(bool changeCursor = true, Window owner = null)
+        public LoadingWindowWrapper(bool takeControl = true, Window owner = null)
         {
             this.loadingWindow = new LoadingWindow();
             if (owner != null)
@@ -23,9 +23,9 @@ namespace SoldeTo.Windows.ParagraphNumbering.Util
                 this.loadingWindow.Show();    
             }
 
-            this.changeCursor = changeCursor;
+            this.changeCursor = takeControl;
 
-            if (changeCursor)
+            if (takeControl)
             {
                 Mouse.OverrideCursor = Cursors.Wait;
             }
