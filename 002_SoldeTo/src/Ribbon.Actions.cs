@@ -59,7 +59,7 @@ namespace SoldeTo
                     break;
                 case "BtnParagraphNumbering":
                 case "BtnAdvancedParagraphNumberingOptions":
-                    if (HasDocumentOpen() && Login.AssureLogin(OperationType.Paragraph_numbering).HasValue)
+                    if (Login.AssureLogin(OperationType.Paragraph_numbering).HasValue)
                     {
                         ShowParagraphNumberingMainWindow(control.Id == "BtnAdvancedParagraphNumberingOptions", false);
                     }
