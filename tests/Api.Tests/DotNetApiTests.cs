@@ -11,6 +11,9 @@ using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
 using ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses;
 using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
+using ZalsaRen.InterAction.API.DotNet.Domain.Activities;
+using ZalsaRen.InterAction.API.DotNet.Domain.Relationships;
+using ZalsaRen.InterAction.API.DotNet.Domain.Tasks;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
 using ZalsaRen.InterAction.API.DotNet.Exceptions;
 using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
@@ -263,6 +266,56 @@ namespace Api.Tests
             Assert.Equal(folderId, found.Id);
             connection.Folders.AddContactToFolder(found, connection.Contacts.GetContact(contactId));
             Assert.Equal(contactId, connection.Contacts.FindContacts(new ContactSearchCriteria { Folder = found }, page).Single().Id);
+        }
+    
+        private static Contact AddPerson(Connection connection, string firstName, string lastName)
+        {
+            return connection.Contacts.GetContact(connection.Contacts.AddContact(new Person { FirstName = firstName, LastName = lastName }, UserFirmScopeIndicator.Firm));
+        }
+
+        [Fact]
+        public void ActivityIsAddedAndFoundByItsContact()
+        {
+            Connection connection = SignIn();
+            var page = new PageContext(PagingMode.StandardPaging);
+            Contact contact = AddPerson(connection, "Rhea", "Salt");
+            ActivityType meeting = connection.Activities.FindActivityTypes(new ActivityTypeSearchCriteria()).First(t => t.Name == "Meeting");
+
+            DomainId activityId = connection.Activities.AddActivity(new Activity { Summary = "Lunch", ActivityType = meeting, ActivityDateTime = DateTime.Now, AccessRights = new ActivityAccessRights { Visibility = ActivityVisibilityIndicator.Private } }, new[] { contact });
+            Assert.Equal(activityId, connection.Activities.FindActivities(new ActivitySearchCriteria { Contact = contact }, new ActivityReturnOptions(), page).Single().Id);
+
+        }
+
+        [Fact]
+        public void TaskIsAddedAndFoundByItsMatter()
+        {
+            Connection connection = SignIn();
+            var page = new PageContext(PagingMode.StandardPaging);
+            var matter = new Matter { Name = "Dock Repair " + Guid.NewGuid(), PrimaryProjectType = connection.Matters.FindMatterTypes(new ProjectTypeSearchCriteria(), new ProjectTypeReturnOptions()).First() };
+            matter = connection.Matters.GetMatter(connection.Matters.AddMatter(matter));
+
+            var task = new Task
+            {
+                Name = "File brief", Type = connection.Tasks.FindTaskTypes(new TaskTypeSearchCriteria()).First(), DueDate = DateTime.Today.AddDays(3),
+                Status = connection.Tasks.FindTaskStatuses(new TaskStatusSearchCriteria()).First(), Priority = connection.Tasks.FindTaskPriorities(new TaskPrioritySearchCriteria()).First()
+            };
+            task.RegardedProjects.Add(matter);
+            DomainId taskId = connection.Tasks.AddTask(task);
+            Assert.Equal(taskId, connection.Tasks.FindTasks(new TaskSearchCriteria { ProjectId = matter.Id }, new TaskReturnOptions(), page).Single().Id);
+
+        }
+
+        [Fact]
+        public void RelationshipIsAddedAndFound()
+        {
+            Connection connection = SignIn();
+            Contact contact = AddPerson(connection, "Tom", "Vale"), related = AddPerson(connection, "Uma", "Wren");
+            RelationshipType knows = connection.Relationships.FindRelationshipTypes(new RelationshipTypeSearchCriteria()).First(t => t.Name == "Knows");
+
+            DomainId id = connection.Relationships.AddRelationship(new Relationship { Contact = contact, RelatedContact = related, RelationshipType = knows });
+            Relationship found = connection.Relationships.FindRelationships(new RelationshipSearchCriteria { Contact = contact }, new RelationshipReturnOptions(), new PageContext(PagingMode.StandardPaging)).Single();
+            Assert.Equal(id, found.Id);
+            Assert.Equal(related.Id, found.RelatedContact.Id);
         }
     }
 }

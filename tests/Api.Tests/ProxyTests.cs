@@ -9,6 +9,8 @@ using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Common.Exceptions;
 using ZalsaRen.InterAction.API.REST.Proxy;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors;
+using ZalsaRen.InterAction.API.Transport.Objects;
+using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.WebServer;
 
 namespace Api.Tests
@@ -79,7 +81,7 @@ namespace Api.Tests
         }
 
         [Fact]
-        public void SignedInUserCallsTheSystemAndProjectServices()
+        public void SignedInUserCallsTheSystemProjectAndCRMServices()
         {
             var connection = new TestConnection { UserName = "jsmith", Password = "Welcome1" };
 
@@ -95,6 +97,13 @@ namespace Api.Tests
             var types = new ProjectProxy(m_Server.BaseAddress).GetProjectType(connection, "5101");
             Assert.Equal(0, types.ErrorCode);
             Assert.Equal("Litigation", Assert.Single(types.ProjectTypes).Name);
+
+            var crm = new CRMProxy(m_Server.BaseAddress);
+            string lastName = "Quill" + Guid.NewGuid().ToString("N");
+            var added = crm.AddContact(connection, new ContactData { FirstName = "Nora", LastName = lastName, ContactEntityType = "Person", UserFirmScope = "Firm" }, null);
+            Assert.Equal(0, added.ErrorCode);
+            var found = crm.FindContacts(connection, new ContactSearchCriteriaData { LastName = lastName, UserFirmScope = "Firm" }, new ContactReturnOptionsData(), new PageContextData { PageNumber = 1, PageSize = 10 });
+            Assert.Equal(added.FirmContactId, Assert.Single(found.Contacts).Id);
         }
 
         [Fact]

@@ -17,7 +17,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
 
     public class ActivityTypeDirector
     {
-        /// <summary>Rows "id = group id, name, user creatable, searchable, watchable, default expiration days".</summary>
+        /// <summary>Rows "id = group id, name, user creatable, searchable, watchable, default expiration days, linkable to an appointment".</summary>
         internal static readonly MemoryTable<ActivityTypeModel> Table = new MemoryTable<ActivityTypeModel>("ActivityTypes", (id, v) => new ActivityTypeModel
         {
             Id = id,
@@ -26,7 +26,8 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             IsUserCreatable = bool.Parse(v[2]),
             IsSearchable = bool.Parse(v[3]),
             IsWatchable = bool.Parse(v[4]),
-            DefaultExpirationDays = int.Parse(v[5])
+            DefaultExpirationDays = int.Parse(v[5]),
+            LinkIndicator = v.Length > 6 && bool.Parse(v[6]) ? Common.Enumeration.Data.ActivityTypeLinkIndicator.IsLinkableToAnAppointment : Common.Enumeration.Data.ActivityTypeLinkIndicator.CannotBeLinkedToAnAppointment
         });
 
         private readonly CoreRequest m_Request;
@@ -70,6 +71,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             stored.IsWatchable = model.IsWatchable ?? stored.IsWatchable;
             stored.DefaultExpirationDays = model.DefaultExpirationDays ?? stored.DefaultExpirationDays;
             stored.DefaultMessageText = model.DefaultMessageText ?? stored.DefaultMessageText;
+            stored.LinkIndicator = model.LinkIndicator ?? stored.LinkIndicator;
             stored.LastEditId = m_Request.Session.UserIDAsDomainId;
             stored.LastEditDateTime = DateTime.Now;
         }

@@ -36,7 +36,8 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             CategoryName = v[7],
             WeightedOrder = int.Parse(v[8]),
             IsActive = bool.Parse(v[9]),
-            StrengthRangeSetId = DomainId.Parse(v[10])
+            StrengthRangeSetId = DomainId.Parse(v[10]),
+            PermissionGroupId = v.Length > 11 && v[11].Length > 0 ? DomainId.Parse(v[11]) : null
         });
 
         /// <summary>Active types matching every criterion given (all active types without criteria), by weighted order.</summary>

@@ -16,6 +16,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public bool? IsWatchable { get; set; }
         public int? DefaultExpirationDays { get; set; }
         public string DefaultMessageText { get; set; }
+        public Common.Enumeration.Data.ActivityTypeLinkIndicator? LinkIndicator { get; set; }
         public DomainId CreateId { get; set; }
         public DateTime? CreateDateTime { get; set; }
         public DomainId LastEditId { get; set; }

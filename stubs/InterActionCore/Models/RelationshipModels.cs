@@ -78,6 +78,8 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public string CategoryName { get; set; }
         public int WeightedOrder { get; set; }
         public DomainId StrengthRangeSetId { get; set; }
+        /// <summary>The group whose members may use the type; null: every user.</summary>
+        public DomainId PermissionGroupId { get; set; }
     }
 
     public class RelationshipTypeSearchCriteriaModel : TransportCopyModel

@@ -22,7 +22,8 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 IsSearchable = data.IsSearchable,
                 IsWatchable = data.IsWatchable,
                 DefaultExpirationDays = data.DefaultExpirationDays,
-                DefaultMessageText = data.DefaultMessageText
+                DefaultMessageText = data.DefaultMessageText,
+                LinkIndicator = string.IsNullOrEmpty(data.LinkIndicator) ? null : (Common.Enumeration.Data.ActivityTypeLinkIndicator?)System.Enum.Parse(typeof(Common.Enumeration.Data.ActivityTypeLinkIndicator), data.LinkIndicator, true)
             };
         }
 
@@ -38,6 +39,7 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 IsWatchable = t.IsWatchable,
                 DefaultExpirationDays = t.DefaultExpirationDays,
                 DefaultMessageText = t.DefaultMessageText,
+                LinkIndicator = (t.LinkIndicator ?? Common.Enumeration.Data.ActivityTypeLinkIndicator.CannotBeLinkedToAnAppointment).ToString(),
                 CreateId = t.CreateId?.ToString(),
                 CreateDateTime = t.CreateDateTime.HasValue ? new GlobalDateTime(t.CreateDateTime.Value).ToString() : null,
                 LastEditId = t.LastEditId?.ToString(),

@@ -35,9 +35,7 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 IsProject = t.IsProject,
                 DisplayOrder = t.DisplayOrder.ToString(),
                 IsSystem = t.IsSystem,
-                GroupingForFolderCreation = t.GroupIdForFolderCreation == null
-                    ? new UserGroupingData { Type = Common.Enumeration.UserGroupingType.AllUsers.ToString() }
-                    : new UserGroupingData { Type = Common.Enumeration.UserGroupingType.Group.ToString(), EntityId = t.GroupIdForFolderCreation.ToString() }
+                GroupingForFolderCreation = ServerObjectTranslator.TranslateGrouping(t.GroupIdForFolderCreation)
             }).ToList();
         }
 

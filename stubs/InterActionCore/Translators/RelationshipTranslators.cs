@@ -13,7 +13,22 @@ namespace ZalsaRen.InterAction.API.Core.Translators
 {
     public static partial class ServerObjectTranslator
     {
-        public static RelationshipTypeData Translate(RelationshipTypeModel model) => Map<RelationshipTypeData>(model);
+        public static RelationshipTypeData Translate(RelationshipTypeModel model)
+        {
+            RelationshipTypeData data = Map<RelationshipTypeData>(model);
+            data.PermissionGrouping = TranslateGrouping(model.PermissionGroupId);
+            // the stand-in calculates no strengths: no range set for them (id 0)
+            data.CalculatedStrengthRangeSetId = "0";
+            return data;
+        }
+
+        /// <summary>The users a group id names: every user when there is none.</summary>
+        internal static UserGroupingData TranslateGrouping(DomainId groupId)
+        {
+            return groupId == null
+                ? new UserGroupingData { Type = Common.Enumeration.UserGroupingType.AllUsers.ToString() }
+                : new UserGroupingData { Type = Common.Enumeration.UserGroupingType.Group.ToString(), EntityId = groupId.ToString() };
+        }
 
         public static List<RelationshipData> TranslateToTransportList(List<RelationshipModel> models) => MapList<RelationshipData>(models);
     }

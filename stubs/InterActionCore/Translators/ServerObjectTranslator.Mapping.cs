@@ -19,7 +19,8 @@ namespace ZalsaRen.InterAction.API.Core.Translators
             return (TTarget)Convert(source, typeof(TTarget));
         }
 
-        /// <summary>Copies the same-named members of source into target.</summary>
+        /// <summary>Copies the same-named members of source into target (a model's X into a transport's XData where
+        /// the transport has no X, as the contact's FirmContactExtended travels in FirmContactExtendedData).</summary>
         internal static void CopyInto(object source, object target)
         {
             if (source == null)
@@ -32,7 +33,7 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 .Concat(source.GetType().GetFields().Where(f => !f.IsStatic).Select(f => Tuple.Create(f.Name, (Func<object>)(() => f.GetValue(source)))));
             foreach (var member in members)
             {
-                var targetProperty = target.GetType().GetProperty(member.Item1);
+                var targetProperty = target.GetType().GetProperty(member.Item1) ?? target.GetType().GetProperty(member.Item1 + "Data");
                 if (targetProperty != null && targetProperty.CanWrite)
                 {
                     targetProperty.SetValue(target, Convert(member.Item2(), targetProperty.PropertyType), null);
