@@ -81,7 +81,7 @@ namespace Server.Tests
             Assert.Equal(id, byEmail.Contacts.Single().Id);
             Assert.Equal(new[] { id }, byEmail.MatchedEmails.Single().ContactIds);
             var byTerms = new FindContactsByTermsImpl().Execute(token, new FindContactsByTermsImpl.Parameters { SearchCriteria = new ContactSearchByTermsCriteriaData { SearchTerms = "vett brun", UserFirmScope = "Firm" } });
-            Assert.Equal(new[] { "LastName", "CompanyName", "FirstName", "Email" }, byTerms.MatchedContacts.Single().MatchedFields);
+            Assert.Equal(new[] { "FirmLastName", "FirmCompanyName", "FirmFirstName", "FirmElectronicAddress" }, byTerms.MatchedContacts.Single().MatchedFields);
             Assert.Throws<InvalidArgumentEnumeratedValueException>(() => new FindContactsByTermsImpl().Execute(token, new FindContactsByTermsImpl.Parameters { SearchCriteria = new ContactSearchByTermsCriteriaData { SearchTerms = "x", UserFirmScope = "Nobody" } }));
 
             Assert.Equal("1001", new GetMyContactCollectionImpl().Execute(token, null).ContactCollections.Single().UserId);

@@ -62,7 +62,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         }
 
         /// <summary>
-        /// Contacts in the scope where every term starts one of the name, title or e-mail fields; the more fields
+        /// Contacts in the scope where every term starts one of the name, company or e-mail fields; the more fields
         /// match, the higher the relevance, and the most relevant come first unless a sort is given.
         /// </summary>
         public FindContactsByTermsResult FindContactsByTerms(ContactSearchByTermsCriteriaModel criteria, ContactReturnOptionsModel returnOptions, PagingOptionsModel pagingOptions, SimpleSortModel sortContext)
@@ -71,13 +71,14 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             var matches = new List<MatchedContact>();
             foreach (ContactModel contact in Contacts.All().Where(c => InScope(c, criteria.UserFirmScope, criteria.ContactEntityType)))
             {
+                // matched fields are named as the client reads them (ContactMatchField), firm or user by the contact's scope
+                bool user = contact.UserFirmScope == UserFirmScopeIndicator.User;
                 var fields = new Dictionary<string, IEnumerable<string>>
                 {
-                    { "FirstName", new[] { contact.FirstName } },
-                    { "LastName", new[] { contact.LastName } },
-                    { "CompanyName", new[] { contact.CompanyName } },
-                    { "JobTitle", new[] { contact.JobTitle } },
-                    { "Email", (contact.ElectronicAddresses ?? new List<ElectronicAddressModel>()).Select(e => e.AddressText) }
+                    { (user ? ContactMatchField.UserFirstName : ContactMatchField.FirmFirstName).ToString(), new[] { contact.FirstName } },
+                    { (user ? ContactMatchField.UserLastName : ContactMatchField.FirmLastName).ToString(), new[] { contact.LastName } },
+                    { (user ? ContactMatchField.UserCompanyName : ContactMatchField.FirmCompanyName).ToString(), new[] { contact.CompanyName } },
+                    { (user ? ContactMatchField.UserBusinessElectronicAddress : ContactMatchField.FirmElectronicAddress).ToString(), (contact.ElectronicAddresses ?? new List<ElectronicAddressModel>()).Select(e => e.AddressText) }
                 };
                 Func<string, List<string>> fieldsStartingWith = term => fields
                     .Where(f => f.Value.Any(v => v != null && v.StartsWith(term, StringComparison.OrdinalIgnoreCase))).Select(f => f.Key).ToList();

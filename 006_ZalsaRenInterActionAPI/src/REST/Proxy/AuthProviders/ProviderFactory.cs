@@ -1,7 +1,10 @@
+using System;
 using System.ServiceModel.Channels;
 using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.AuthProviders;
 using ZalsaRen.InterAction.API.ServiceInfrastructure.AuthProviders.Configuration;
+using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors;
+using ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authentication;
 
 namespace ZalsaRen.InterAction.API.REST.Proxy.AuthProviders
 {
@@ -29,6 +32,14 @@ namespace ZalsaRen.InterAction.API.REST.Proxy.AuthProviders
         public static AuthenticationMessageInterceptorBase InstantiateAuthenticationInterceptor(string baseApiServerPath, string userName, string password, AuthenticationType authenticationType)
         {
             var interceptor = new ClientAuthenticationInterceptor(baseApiServerPath, new ClientAuthProviderConfig());
+            // a server that takes Windows users by signed header reads their sign-in as WindowsUsingHMAC
+            CoreAuthenticationOptions serverMode;
+            if (authenticationType == AuthenticationType.Windows
+                && Enum.TryParse(BehaviorConstants.APIAuthenticationMethodForClient, true, out serverMode)
+                && (serverMode == CoreAuthenticationOptions.WINDOWSHMAC || serverMode == CoreAuthenticationOptions.INTERACTIONHMACORWINDOWSHMAC))
+            {
+                authenticationType = AuthenticationType.WindowsUsingHMAC;
+            }
             interceptor.AuthenticateRequest(userName, password, authenticationType.ToString());
             return interceptor;
         }
