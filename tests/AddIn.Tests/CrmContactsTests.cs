@@ -23,6 +23,11 @@ namespace AddIn.Tests
             // Mono: the first HttpUtility call looks its encoder up in the web configuration, which then replaces the
             // program's appSettings (ContactUrl); with the encoder set, the program's own configuration stays
             HttpEncoder.Current = new HttpEncoder();
+            if (ConfigSettings.ContactUrl == null)
+            {
+                // an earlier test of this process made that call first
+                System.Configuration.ConfigurationManager.AppSettings["ContactUrl"] = "http://127.0.0.1:47652/IAServer/";
+            }
             // the firm's CRM server (examples/WebServerHost's start) at the add-in's ContactUrl, taking Windows users by signed header
             CoreDataStore.Load();
             CoreDataStore.AppDefaults[InterActionConstants.ApplicationDefaultId.APIAuthMethod] = "INTERACTIONHMACORWINDOWSHMAC";
