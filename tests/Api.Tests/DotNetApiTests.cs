@@ -164,7 +164,12 @@ namespace Api.Tests
             string message = "Quarterly export " + Guid.NewGuid();
 
             Assert.Equal(1, connection.Logger.Log(LogLevel.Information, "Export", LogAction.Information, InterActionConstants.ApplicationId.RESTAPI, "Exporter", "Run", message, null));
-            Assert.Contains(System.IO.Directory.GetFiles(ZalsaRen.InterAction.API.Core.Logging.IALog.LogPath), file => System.IO.File.ReadAllText(file).Contains(message));
+            // the log writer may still hold the day's file open, and write it a moment later
+            Func<string, string> read = file => new System.IO.StreamReader(new System.IO.FileStream(file, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite)).ReadToEnd();
+            bool written = false;
+            for (int i = 0; i < 50 && !(written = System.IO.Directory.GetFiles(ZalsaRen.InterAction.API.Core.Logging.IALog.LogPath).Any(file => read(file).Contains(message))); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.True(written);
         }
 
         [Fact]
