@@ -164,12 +164,12 @@ namespace Api.Tests
             string message = "Quarterly export " + Guid.NewGuid();
 
             Assert.Equal(1, connection.Logger.Log(LogLevel.Information, "Export", LogAction.Information, InterActionConstants.ApplicationId.RESTAPI, "Exporter", "Run", message, null));
-            // the log writer may still hold the day's file open, and write it a moment later
-            Func<string, string> read = file => new System.IO.StreamReader(new System.IO.FileStream(file, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite)).ReadToEnd();
-            bool written = false;
-            for (int i = 0; i < 50 && !(written = System.IO.Directory.GetFiles(ZalsaRen.InterAction.API.Core.Logging.IALog.LogPath).Any(file => read(file).Contains(message))); i++)
-                System.Threading.Thread.Sleep(100);
-            Assert.True(written);
+            // the server's database log, archived to a folder of the test's own (the trace file's folder is whichever
+            // TextFileTraceLogWriter of the process was made last)
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+            System.IO.Directory.CreateDirectory(folder);
+            new ZalsaRen.InterAction.API.Core.Logging.IALog().ArchiveDatabaseLog(null, new GlobalDateTime(DateTime.Now.AddHours(-1)), new GlobalDateTime(DateTime.Now.AddHours(1)), folder, null);
+            Assert.Contains(message, System.IO.File.ReadAllText(System.IO.Directory.GetFiles(folder).Single()));
         }
 
         [Fact]
@@ -289,6 +289,19 @@ namespace Api.Tests
             DomainId activityId = connection.Activities.AddActivity(new Activity { Summary = "Lunch", ActivityType = meeting, ActivityDateTime = DateTime.Now, AccessRights = new ActivityAccessRights { Visibility = ActivityVisibilityIndicator.Private } }, new[] { contact });
             Assert.Equal(activityId, connection.Activities.FindActivities(new ActivitySearchCriteria { Contact = contact }, new ActivityReturnOptions(), page).Single().Id);
 
+        }
+
+        [Fact]
+        public void AppointmentIsBookedAndFoundByItsContact()
+        {
+            Connection connection = SignIn();
+            Contact contact = AddPerson(connection, "Ivo", "Brandt");
+            ActivityType meeting = connection.Activities.FindActivityTypes(new ActivityTypeSearchCriteria()).First(t => t.Name == "Meeting");
+            var appointment = new ZalsaRen.InterAction.API.DotNet.Domain.Appointments.Appointment { Summary = "Site visit", ActivityType = meeting,
+                AppointmentStartDateTime = DateTime.Now, AppointmentEndDateTime = DateTime.Now.AddHours(1), AccessRightsExtendedData = new ActivityAccessRights { Visibility = ActivityVisibilityIndicator.Private } };
+
+            DomainId id = connection.Reserved.Appointments.AddAppointment(appointment, new[] { contact });
+            Assert.Equal(id, connection.Appointments.FindAppointments(new AppointmentSearchCriteria { Contact = contact }, new AppointmentReturnOptions(), new PageContext(PagingMode.StandardPaging)).Single().Id);
         }
 
         [Fact]

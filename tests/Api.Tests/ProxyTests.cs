@@ -23,6 +23,9 @@ namespace Api.Tests
 
         public ApiServerFixture()
         {
+            // Mono: the first HttpUtility call looks its encoder up in the web configuration, which then replaces the
+            // process's appSettings (the reserved services' partner key); with the encoder set, they stay
+            System.Web.Util.HttpEncoder.Current = new System.Web.Util.HttpEncoder();
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             BaseAddress = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/api/";
