@@ -305,6 +305,22 @@ namespace Api.Tests
         }
 
         [Fact]
+        public void MilestoneIsAddedAndFoundByItsSubType()
+        {
+            var milestones = SignIn().Milestones;
+            var subType = milestones.FindMilestoneSubTypes(new MilestoneSubTypeSearchCriteria()).First(t => t.Name == "Relationship Goal");
+            var milestone = new ZalsaRen.InterAction.API.DotNet.Domain.Milestones.Milestone
+            {
+                Name = "Grow revenue", Type = milestones.FindMilestoneTypes(new MilestoneTypeSearchCriteria()).First(t => t.Name == "Goal"), SubType = subType,
+                Status = milestones.FindMilestoneStatuses(new MilestoneStatusSearchCriteria()).First(s => s.Name == "Not Complete"),
+                Priority = milestones.FindMilestonePriorities(new MilestonePrioritySearchCriteria()).First()
+            };
+
+            DomainId id = milestones.AddMilestone(milestone);
+            Assert.Contains(milestones.FindMilestones(new MilestoneSearchCriteria { SubTypeId = subType.Id }, null, new PageContext(PagingMode.StandardPaging)), m => m.Id.Equals(id) && m.Name == "Grow revenue");
+        }
+
+        [Fact]
         public void TaskIsAddedAndFoundByItsMatter()
         {
             Connection connection = SignIn();
