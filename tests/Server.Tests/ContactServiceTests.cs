@@ -18,6 +18,7 @@ using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRMService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object;
+using static Server.Tests.CoreSignIn;
 
 namespace Server.Tests
 {
@@ -44,14 +45,6 @@ namespace Server.Tests
             new DeleteContactImpl().Execute(token, new DeleteContactImpl.Parameters { ContactId = id });
             var after = new FindContactsImpl().Execute(token, new FindContactsImpl.Parameters { SearchCriteria = new ContactSearchCriteriaData { Id = id } });
             Assert.Empty(after.Contacts);
-        }
-
-        private static string SignIn()
-        {
-            var session = new CoreSession();
-            session.OpenSession("jsmith", "Welcome1");
-            CoreSessionCache.Instance.Add(session);
-            return session.Token;
         }
 
         [Fact]

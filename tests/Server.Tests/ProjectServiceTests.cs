@@ -9,19 +9,12 @@ using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService;
+using static Server.Tests.CoreSignIn;
 
 namespace Server.Tests
 {
     public class ProjectServiceTests
     {
-        private static string SignIn()
-        {
-            var session = new CoreSession();
-            session.OpenSession("jsmith", "Welcome1");
-            CoreSessionCache.Instance.Add(session);
-            return session.Token;
-        }
-
         [Fact]
         public void AddedProjectIsFoundByNameWithItsField()
         {

@@ -12,19 +12,12 @@ using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.AnalysisService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.SystemService;
+using static Server.Tests.CoreSignIn;
 
 namespace Server.Tests
 {
     public class SystemServiceTests
     {
-        private static string SignIn()
-        {
-            var session = new CoreSession();
-            session.OpenSession("jsmith", "Welcome1");
-            CoreSessionCache.Instance.Add(session);
-            return session.Token;
-        }
-
         [Fact]
         public void DefaultsUsersAndGroupsComeFromTheCore()
         {

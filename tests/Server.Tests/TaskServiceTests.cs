@@ -1,25 +1,17 @@
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
-using ZalsaRen.InterAction.API.Core;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Objects.Milestones;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService;
+using static Server.Tests.CoreSignIn;
 
 namespace Server.Tests
 {
     public class TaskServiceTests
     {
-        private static string SignIn()
-        {
-            var session = new CoreSession();
-            session.OpenSession("jsmith", "Welcome1");
-            CoreSessionCache.Instance.Add(session);
-            return session.Token;
-        }
-
         [Fact]
         public void TaskIsAddedFoundUpdatedAndDeleted()
         {
