@@ -20,6 +20,9 @@ namespace AppServer
     {
         private static readonly Dictionary<string, int> s_CommandsByAccount = new Dictionary<string, int>();
 
+        /// <summary>The form fields AppServerCommand sends for every command; the others are its parameters.</summary>
+        private static readonly string[] s_CommandFields = { "command", "account", "clientAccountId", "application", "authenticationMode" };
+
         /// <summary>Listens on the prefix (http://127.0.0.1:port/path/) until the listener is stopped.</summary>
         public static HttpListener Start(string prefix)
         {
@@ -57,13 +60,14 @@ namespace AppServer
             var results = new XElement("results");
             foreach (string name in form.AllKeys)
             {
-                if (Array.IndexOf(new[] { "command", "account", "clientAccountId", "application", "authenticationMode" }, name) < 0)
+                if (Array.IndexOf(s_CommandFields, name) < 0)
                 {
                     results.Add(new XElement("result", new XAttribute("name", name), new XAttribute("value", form[name])));
                 }
             }
+            int rows = results.Elements().Count();
             results.Add(new XAttribute("resultCode", 0), new XAttribute("resultText", account + " command " + count),
-                new XAttribute("resultCount", results.Elements().Count()), new XAttribute("totalResultCount", results.Elements().Count()));
+                new XAttribute("resultCount", rows), new XAttribute("totalResultCount", rows));
             return new XElement("methodResponse", new XAttribute("methodname", command ?? string.Empty), new XAttribute("errorCode", 0),
                 new XAttribute("errorText", string.Empty), new XAttribute("processingTime", watch.Elapsed.ToString()), results);
         }
