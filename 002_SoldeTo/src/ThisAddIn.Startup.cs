@@ -47,7 +47,7 @@ namespace SoldeTo
 
         /// <summary>
         /// What the add-in runtime does when Word loads the add-in: hands it Word's application,
-        /// asks for the ribbon, then raises start-up.
+        /// asks for the ribbon and the automation object of its COM add-in, then raises start-up.
         /// </summary>
         public static ThisAddIn Load(Microsoft.Office.Interop.Word.Application application)
         {
@@ -55,6 +55,13 @@ namespace SoldeTo
             Instance = addIn;
             addIn.CustomTaskPanes = new CustomTaskPaneCollection(() => application.ActiveWindow);
             addIn.CreateRibbonExtensibilityObject();
+            foreach (Microsoft.Office.Core.COMAddIn comAddIn in application.COMAddIns)
+            {
+                if (string.Equals(comAddIn.ProgId, "SoldeTo", StringComparison.OrdinalIgnoreCase))
+                {
+                    comAddIn.Object = addIn.RequestComAddInAutomationService();
+                }
+            }
             addIn.InternalStartup();
             addIn.Startup?.Invoke(addIn, EventArgs.Empty);
             return addIn;
@@ -69,6 +76,12 @@ namespace SoldeTo
         protected Microsoft.Office.Core.IRibbonExtensibility CreateRibbonExtensibilityObject()
         {
             return Ribbon = new Ribbon();
+        }
+
+        /// <summary>What macros and other add-ins reach through COMAddIns.Item("SoldeTo").Object.</summary>
+        protected object RequestComAddInAutomationService()
+        {
+            return new ComVisibleObject.ComVisibleObject();
         }
 
         private void InternalStartup()

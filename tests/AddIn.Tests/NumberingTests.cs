@@ -1,5 +1,6 @@
 using System.Linq;
 using Microsoft.Office.Interop.Word;
+using Microsoft.Win32;
 using Newtonsoft.Json;
 using SoldeTo;
 using SoldeTo.Common.OfflineMode;
@@ -85,9 +86,13 @@ namespace AddIn.Tests
         {
             var doc = DocumentNumberedWithGen();
             Assert.Equal("[1.] [(a)] [(b)] []", Numbers(doc));
+            Registry.SetValue(@"HKEY_CURRENT_USER\Software\Microsoft\Office\Word\Addins\SoldeTo", "LoadBehavior", 3);
+            app.COMAddIns.Update();
+            ThisAddIn.Load(app);
+            dynamic macros = app.COMAddIns.Item("SoldeTo").Object;
 
             doc.Paragraphs[3].Range.Select();
-            ListTemplateUtil.ChangeListLevelInSelection(1, false, ListTemplateUtil.GetNameOfListTemplateUsedInSelection());
+            macros.ChangeListLevelInSelection(1, false);
             Assert.Equal("[1.] [(a)] [2.] []", Numbers(doc));
 
             doc.Paragraphs[2].Range.Select();
