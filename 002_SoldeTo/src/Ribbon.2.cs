@@ -29,7 +29,7 @@ namespace SoldeTo
 {
 	public partial class Ribbon : IRibbonExtensibility
 	{
-		private sealed partial class RibbonCommands
+		internal sealed partial class RibbonCommands
 		{
 			/// <summary>
 			/// Prints only the page holding the insertion point. Returns silently when no document
@@ -161,6 +161,15 @@ namespace SoldeTo
 				{
 					return;
 				}
+				ChooseDocumentFont();
+			}
+
+			/// <summary>
+			/// The window that asks for the font, in a method of its own so that a host without WPF
+			/// still reaches it past the licence check.
+			/// </summary>
+			private void ChooseDocumentFont()
+			{
 				// The numbering toolbar is hidden while the modal dialog is open and restored
 				// afterwards, whether or not the user confirms.
 				ParagraphNumberingToolbarManager.Instance.EnsureWindowIsHidden();
@@ -173,141 +182,149 @@ namespace SoldeTo
 					// The size list holds whole numbers only. int.Parse throws if an entry is not
 					// an integer.
 					int size = int.Parse((documentFontDialog.SizeComboBox.SelectedItem as ComboBoxItem).Content as string);
-					List<string> source = new List<string>();
-					string text = SettingsManager.GetSetting("KeepDocumentFontSize", "Tools");
-					List<string> list;
-					// The size lists are parsed when the setting exists, even if it is blank. The
-					// name lists below are parsed only when the setting holds non-whitespace text.
-					if (text != null)
+					ApplyDocumentFont(fontName, size, documentFontDialog.AllStyles.IsChecked.GetValueOrDefault());
+				}
+			}
+
+			/// <summary>
+			/// What the dialog's OK leads to: the font name and size set on the styles, all of them or
+			/// only Normal and those based on it.
+			/// </summary>
+			internal void ApplyDocumentFont(string fontName, int size, bool allStyles)
+			{
+				List<string> source = new List<string>();
+				string text = SettingsManager.GetSetting("KeepDocumentFontSize", "Tools");
+				List<string> list;
+				// The size lists are parsed when the setting exists, even if it is blank. The
+				// name lists below are parsed only when the setting holds non-whitespace text.
+				if (text != null)
+				{
+					text = text.ToLower();
+					// Entries are lower-cased, split on commas and trimmed, then unescaped.
+					// For example, "Body Text, Quote" becomes ["body text", "quote"] and
+					// matches the lower-cased style names below.
+					list = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
+				}
+				else
+				{
+					list = source.ToList();
+				}
+				List<string> source2 = new List<string>();
+				string text2 = SettingsManager.GetSetting("KeepDocumentFontSizeBaseStyles", "Tools");
+				List<string> list2;
+				if (text2 != null)
+				{
+					text2 = text2.ToLower();
+					list2 = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text2.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
+				}
+				else
+				{
+					list2 = source2.ToList();
+				}
+				List<string> source3 = new List<string>();
+				string text3 = SettingsManager.GetSetting("KeepDocumentFontName", "Tools");
+				List<string> list3;
+				if (!string.IsNullOrWhiteSpace(text3))
+				{
+					text3 = text3.ToLower();
+					list3 = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text3.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
+				}
+				else
+				{
+					list3 = source3.ToList();
+				}
+				List<string> source4 = new List<string>();
+				string text4 = SettingsManager.GetSetting("KeepDocumentFontNameBaseStyles", "Tools");
+				List<string> list4;
+				if (!string.IsNullOrWhiteSpace(text4))
+				{
+					text4 = text4.ToLower();
+					list4 = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text4.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
+				}
+				else
+				{
+					list4 = source4.ToList();
+				}
+				// The styles are copied into a list first, so setting fonts does not walk the
+				// live COM collection while it changes.
+				List<Style> styles = new List<Style>(ThisAddIn.Instance.Application.ActiveDocument.Styles.Cast<Style>());
+				if (allStyles)
+				{
+					foreach (Style item in styles)
 					{
-						text = text.ToLower();
-						// Entries are lower-cased, split on commas and trimmed, then unescaped.
-						// For example, "Body Text, Quote" becomes ["body text", "quote"] and
-						// matches the lower-cased style names below.
-						list = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
-					}
-					else
-					{
-						list = source.ToList();
-					}
-					List<string> source2 = new List<string>();
-					string text2 = SettingsManager.GetSetting("KeepDocumentFontSizeBaseStyles", "Tools");
-					List<string> list2;
-					if (text2 != null)
-					{
-						text2 = text2.ToLower();
-						list2 = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text2.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
-					}
-					else
-					{
-						list2 = source2.ToList();
-					}
-					List<string> source3 = new List<string>();
-					string text3 = SettingsManager.GetSetting("KeepDocumentFontName", "Tools");
-					List<string> list3;
-					if (!string.IsNullOrWhiteSpace(text3))
-					{
-						text3 = text3.ToLower();
-						list3 = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text3.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
-					}
-					else
-					{
-						list3 = source3.ToList();
-					}
-					List<string> source4 = new List<string>();
-					string text4 = SettingsManager.GetSetting("KeepDocumentFontNameBaseStyles", "Tools");
-					List<string> list4;
-					if (!string.IsNullOrWhiteSpace(text4))
-					{
-						text4 = text4.ToLower();
-						list4 = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text4.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
-					}
-					else
-					{
-						list4 = source4.ToList();
-					}
-					// The styles are copied into a list first, so setting fonts does not walk the
-					// live COM collection while it changes.
-					List<Style> styles = new List<Style>(ThisAddIn.Instance.Application.ActiveDocument.Styles.Cast<Style>());
-					bool? isChecked = documentFontDialog.AllStyles.IsChecked;
-					if (isChecked.GetValueOrDefault())
-					{
-						foreach (Style item in styles)
+						string text5 = item.NameLocal?.ToLower();
+						Style style = item.get_BaseStyle() as Style;
+						string text6 = style?.NameLocal?.ToLower();
+						// Styles with no base style are skipped entirely, so base styles
+						// themselves are never changed here.
+						if (text5 == null || style == null || text6 == null)
 						{
-							string text5 = item.NameLocal?.ToLower();
-							Style style = item.get_BaseStyle() as Style;
-							string text6 = style?.NameLocal?.ToLower();
-							// Styles with no base style are skipped entirely, so base styles
-							// themselves are never changed here.
-							if (text5 == null || style == null || text6 == null)
-							{
-								continue;
-							}
-							// A style counts as a heading when its own name, or its base style's
-							// name, starts with "heading". Headings keep their size but may still
-							// get the new font name.
-							bool notHeading = text5.IndexOf("heading") != 0 && text6.IndexOf("heading") != 0;
-							// Size exemptions skip the whole style, including its font name. Name
-							// exemptions below only prevent the name change.
-							if (list.Contains(text5) || list2.Contains(text5) || list2.Contains(text6))
-							{
-								continue;
-							}
-							// Only character, linked and paragraph styles are changed. Table and
-							// list styles are left alone.
-							if (item.Type != WdStyleType.wdStyleTypeCharacter && item.Type != WdStyleType.wdStyleTypeLinked && item.Type != WdStyleType.wdStyleTypeParagraph && item.Type != WdStyleType.wdStyleTypeParagraphOnly)
-							{
-								continue;
-							}
-							if (!list3.Contains(text5) && !list4.Contains(text5) && !list4.Contains(text6))
-							{
-								item.Font.Name = fontName;
-								Utils.SetNumberingFontName(item, fontName);
-							}
-							if (notHeading)
-							{
-								item.Font.Size = size;
-								Utils.SetNumberingFontSize(item, size);
-							}
+							continue;
+						}
+						// A style counts as a heading when its own name, or its base style's
+						// name, starts with "heading". Headings keep their size but may still
+						// get the new font name.
+						bool notHeading = text5.IndexOf("heading") != 0 && text6.IndexOf("heading") != 0;
+						// Size exemptions skip the whole style, including its font name. Name
+						// exemptions below only prevent the name change.
+						if (list.Contains(text5) || list2.Contains(text5) || list2.Contains(text6))
+						{
+							continue;
+						}
+						// Only character, linked and paragraph styles are changed. Table and
+						// list styles are left alone.
+						if (item.Type != WdStyleType.wdStyleTypeCharacter && item.Type != WdStyleType.wdStyleTypeLinked && item.Type != WdStyleType.wdStyleTypeParagraph && item.Type != WdStyleType.wdStyleTypeParagraphOnly)
+						{
+							continue;
+						}
+						if (!list3.Contains(text5) && !list4.Contains(text5) && !list4.Contains(text6))
+						{
+							item.Font.Name = fontName;
+							Utils.SetNumberingFontName(item, fontName);
+						}
+						if (notHeading)
+						{
+							item.Font.Size = size;
+							Utils.SetNumberingFontSize(item, size);
 						}
 					}
-					else
+				}
+				else
+				{
+					foreach (Style item2 in styles)
 					{
-						foreach (Style item2 in styles)
+						string text7 = item2.NameLocal?.ToLower();
+						Style style3 = item2.get_BaseStyle() as Style;
+						string text8 = style3?.NameLocal?.ToLower();
+						if (text7 == null || style3 == null || text8 == null)
 						{
-							string text7 = item2.NameLocal?.ToLower();
-							Style style3 = item2.get_BaseStyle() as Style;
-							string text8 = style3?.NameLocal?.ToLower();
-							if (text7 == null || style3 == null || text8 == null)
-							{
-								continue;
-							}
-							bool notHeading2 = text7.IndexOf("heading") != 0 && text8.IndexOf("heading") != 0;
-							if (list.Contains(text7) || list2.Contains(text7) || list2.Contains(text8))
-							{
-								continue;
-							}
-							if (item2.Type != WdStyleType.wdStyleTypeCharacter && item2.Type != WdStyleType.wdStyleTypeLinked && item2.Type != WdStyleType.wdStyleTypeParagraph && item2.Type != WdStyleType.wdStyleTypeParagraphOnly)
-							{
-								continue;
-							}
-							// When "all styles" is not checked, only Normal and the styles based
-							// directly on it are changed. The check uses the localized name, so it
-							// works in non-English Word.
-							if (!(text7 == Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal).ToLower()) && !(text8 == Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal).ToLower()))
-							{
-								continue;
-							}
-							if (!list3.Contains(text7) && !list4.Contains(text7) && !list4.Contains(text8))
-							{
-								item2.Font.Name = fontName;
-								Utils.SetNumberingFontName(item2, fontName);
-							}
-							if (notHeading2)
-							{
-								item2.Font.Size = size;
-								Utils.SetNumberingFontSize(item2, size);
-							}
+							continue;
+						}
+						bool notHeading2 = text7.IndexOf("heading") != 0 && text8.IndexOf("heading") != 0;
+						if (list.Contains(text7) || list2.Contains(text7) || list2.Contains(text8))
+						{
+							continue;
+						}
+						if (item2.Type != WdStyleType.wdStyleTypeCharacter && item2.Type != WdStyleType.wdStyleTypeLinked && item2.Type != WdStyleType.wdStyleTypeParagraph && item2.Type != WdStyleType.wdStyleTypeParagraphOnly)
+						{
+							continue;
+						}
+						// When "all styles" is not checked, only Normal and the styles based
+						// directly on it are changed. The check uses the localized name, so it
+						// works in non-English Word.
+						if (!(text7 == Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal).ToLower()) && !(text8 == Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal).ToLower()))
+						{
+							continue;
+						}
+						if (!list3.Contains(text7) && !list4.Contains(text7) && !list4.Contains(text8))
+						{
+							item2.Font.Name = fontName;
+							Utils.SetNumberingFontName(item2, fontName);
+						}
+						if (notHeading2)
+						{
+							item2.Font.Size = size;
+							Utils.SetNumberingFontSize(item2, size);
 						}
 					}
 				}

@@ -106,8 +106,7 @@ namespace SoldeTo
                     case "BtnKeepTogether":
                         // Show is non-modal and returns at once, so the undo record closes before
                         // the user does anything in this window.
-                        KeepTogether keepTogether = new KeepTogether();
-                        keepTogether.Show();
+                        ShowKeepTogether();
                         break;
                     case "BtnToggleAlignment":
                         // Only a left-aligned selection becomes right-aligned. Any other
@@ -137,10 +136,7 @@ namespace SoldeTo
             {
                 // The toolbar window is hidden while the modal dialog blocks here, and restored
                 // once ShowDialog returns.
-                ParagraphNumberingToolbarManager.Instance.EnsureWindowIsHidden();
-                QuotationMarks quotationMarks = new QuotationMarks();
-                quotationMarks.ShowDialog();
-                ParagraphNumberingToolbarManager.Instance.RestoreWindowIfNecessary();
+                ShowQuotationMarks();
             }
         }
 

@@ -33,8 +33,9 @@ namespace SoldeTo
         public void OnCharacterButtonClick(IRibbonControl control) => AddCharacterButton_Click(control);
 
         /// <summary>
-        /// onAction of the static buttons (style tools, numbering toolbar, initial block, data
-        /// fill, and the commands of RibbonCommands); the dynamic menus' buttons have their own.
+        /// onAction of the static buttons (style tools, line spacing, paste as text, numbering
+        /// toolbar, initial block, data fill, and the commands of RibbonCommands); the dynamic
+        /// menus' buttons have their own.
         /// </summary>
         public void OnAction(IRibbonControl control)
         {
@@ -74,6 +75,21 @@ namespace SoldeTo
                     if (Login.AssureLogin(OperationType.Initial_Block).HasValue)
                     {
                         ToggleInitialBlock();
+                    }
+                    break;
+                case "BtnSingleSpacing":
+                case "Btn1dot5Spacing":
+                case "BtnDoubleSpacing":
+                    if (Login.AssureLogin(OperationType.Line_spacing).HasValue)
+                    {
+                        Globals.ThisAddIn.Application.Selection.Range.ParagraphFormat.LineSpacingRule = control.Id == "BtnSingleSpacing" ? WdLineSpacing.wdLineSpaceSingle
+                            : control.Id == "Btn1dot5Spacing" ? WdLineSpacing.wdLineSpace1pt5 : WdLineSpacing.wdLineSpaceDouble;
+                    }
+                    break;
+                case "PasteUnformattedText":
+                    if (Login.AssureLogin(OperationType.Paste_Unformatted_Text).HasValue)
+                    {
+                        Globals.ThisAddIn.Application.Selection.Range.PasteSpecial(DataType: WdPasteDataType.wdPasteText);
                     }
                     break;
                 case "BtnDataFill":
@@ -130,6 +146,15 @@ namespace SoldeTo
         private static void ShowParagraphNumberingOptionsWindow() => new SoldeTo.Windows.ParagraphNumbering.ParagraphNumberingMainOptionsWindow().ShowDialog();
 
         private static void ToggleInitialBlock() => new InitialBlockToggler().ToggleInitialBlock();
+
+        private static void ShowKeepTogether() => new SoldeTo.ToolsForStyles.KeepTogether().Show();
+
+        private static void ShowQuotationMarks()
+        {
+            ParagraphNumberingToolbarManager.Instance.EnsureWindowIsHidden();
+            new SoldeTo.ToolsForStyles.QuotationMarks().ShowDialog();
+            ParagraphNumberingToolbarManager.Instance.RestoreWindowIfNecessary();
+        }
 
         private static void ShowDataFillPane() => TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new DataFillUserControl()).Visible = true;
 

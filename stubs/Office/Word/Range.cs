@@ -57,9 +57,16 @@ namespace Microsoft.Office.Interop.Word
 
         internal override object ReadStyle() => get_Style();
         internal override void WriteStyle(object style) => set_Style(ref style);
-        public object get_Style() => Paragraphs.First.get_Style();
+        /// <summary>The character style on the range's text where it has one, else its first paragraph's style.</summary>
+        public object get_Style() => End > Start && Story.Get(Start, "CharStyle", null) is string c ? Document?.Styles.Find(c) : Paragraphs.First.get_Style();
         public new void set_Style(object style) => set_Style(ref style);
-        public void set_Style(ref object style) { foreach (Paragraph p in Paragraphs) p.set_Style(ref style); }
+        /// <summary>A character style goes on the range's text only; a paragraph style on its paragraphs.</summary>
+        public void set_Style(ref object style)
+        {
+            Style s = Document.Styles.Resolve(style);
+            if (s.Type == WdStyleType.wdStyleTypeCharacter) Story.Set(Start, End, "CharStyle", s.NameLocal);
+            else foreach (Paragraph p in Paragraphs) p.set_Style(ref style);
+        }
 
         public void Collapse(ref object Direction) => Collapse(Direction);
         public void Collapse(object Direction = null)
