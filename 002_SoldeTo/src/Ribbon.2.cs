@@ -506,7 +506,7 @@ namespace SoldeTo
 				// neither was found.
 				if (num == 0)
 				{
-					new VelvirenInformationWindow(LanguageManager.GetTranslation(233, "No date found to update.")).ShowDialog();
+					ShowInformation(LanguageManager.GetTranslation(233, "No date found to update."));
 				}
 			}
 

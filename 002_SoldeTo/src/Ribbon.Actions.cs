@@ -76,6 +76,36 @@ namespace SoldeTo
                         ToggleInitialBlock();
                     }
                     break;
+                case "BtnInsertTable":
+                    if (Login.AssureLogin(OperationType.Insert_Table).HasValue)
+                    {
+                        ShowTableInsertionWindow();
+                    }
+                    break;
+                case "BtnInsertSequentialNumbering":
+                    if (Login.AssureLogin(OperationType.Sequential_Numbering).HasValue)
+                    {
+                        ShowSequentialNumberingDialog();
+                    }
+                    break;
+                case "BtnDocId":
+                    if (Login.AssureLogin(OperationType.Document_Id).HasValue)
+                    {
+                        ShowDocIdWindow();
+                    }
+                    break;
+                case "BtnDraftDateStamp":
+                    if (Login.AssureLogin(OperationType.Draft_Date_Stamp).HasValue)
+                    {
+                        ShowDraftDateStampWindow();
+                    }
+                    break;
+                case "BtnFinalizeDocument":
+                    if (Login.AssureLogin(OperationType.Finalize_Document).HasValue)
+                    {
+                        ShowFinalizeDocumentWindow();
+                    }
+                    break;
                 case "BtnDataFill":
                 case "HomeBtnDataFill":
                     if (Login.AssureLogin(OperationType.DataFill).HasValue)

@@ -132,7 +132,7 @@ namespace SoldeTo.Windows
                 // The state is saved as "true" even when some headers failed inside the loop.
                 if (saveProperty)
                 {
-                    DocumentPropertyUtil.SaveShortProperty("IN-INITIALBLOCK-ON", TRUE);
+                    DocumentPropertyUtil.SaveShortProperty("IN-INITIALBLOCK-ON", TRUE, true);
                 }
             }
             catch (Exception ex)
@@ -301,7 +301,7 @@ namespace SoldeTo.Windows
 
                 if (saveProperty)
                 {
-                    DocumentPropertyUtil.SaveShortProperty("IN-INITIALBLOCK-ON", FALSE);
+                    DocumentPropertyUtil.SaveShortProperty("IN-INITIALBLOCK-ON", FALSE, true);
                 }
             }
         }

@@ -24,8 +24,9 @@ namespace Microsoft.Office.Interop.Word
         {
             var at = Range as Range ?? range;
             int s = at.Start, e = at.End;
-            // Around whole paragraphs the control closes before the last paragraph mark.
-            if (e > s && at.Story.Chars[e - 1] == '\r') e--;
+            // Around whole paragraphs, or at the story's end, the control closes before the last paragraph mark.
+            if (e > s && at.Story.Chars[e - 1] == '\r' || e > 0 && e == at.Story.Chars.Length) e--;
+            s = Math.Min(s, e);
             at.Story.Replace(e, e, Story.CcEnd.ToString());
             at.Story.Replace(s, s, Story.CcStart.ToString());
             var cc = new ContentControl(at.Story, s, e + 1);
