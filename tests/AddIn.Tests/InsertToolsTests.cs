@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -88,8 +87,7 @@ namespace AddIn.Tests
         {
             var settings = new { Sections = new[] { new { SectionName = "Tools", KeyValues = new Dictionary<string, string> { ["SymbolsMenu"] = "#Legal,A7=Section,-,B6=Paragraph" } } } };
             server.Answers["GetCompanySettings"] = q => (200, JsonConvert.SerializeObject(new { StatusCode = 200, Data = settings }));
-            var cache = (IDictionary)typeof(SettingsManager).GetField("companySettings", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            cache.Clear();
+            WebApiServer.ForgetCompanySettings();
             document.Content.Text = "See 4.";
             document.Range(4, 4).Select();
             try
@@ -104,7 +102,7 @@ namespace AddIn.Tests
             finally
             {
                 server.Answers.TryRemove("GetCompanySettings", out _);
-                cache.Clear();
+                WebApiServer.ForgetCompanySettings();
             }
         }
 

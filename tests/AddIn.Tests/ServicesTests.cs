@@ -53,6 +53,7 @@ namespace AddIn.Tests
             this.server = server;
             OfflineModeManager.IsOffline = null;
             OfflineModeManager.Responses.Clear();
+            WebApiServer.ForgetCompanySettings();
             SeedMatters();
         }
 

@@ -73,6 +73,10 @@ namespace AddIn.Tests
         }
 
         public void Dispose() => Stop();
+
+        /// <summary>Empties the add-in's cache of company settings, so its next read asks this server.</summary>
+        public static void ForgetCompanySettings() =>
+            ((System.Collections.IDictionary)typeof(SoldeTo.Util.SettingsManager).GetField("companySettings", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
     }
 
     [CollectionDefinition("WebApi")]
