@@ -1,7 +1,9 @@
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using SoldeTo.Common;
+using SoldeTo.Common.Language;
 using SoldeTo.TaskPaneControls.WordDa;
+using SoldeTo.Managers;
 using SoldeTo.Util;
 using SoldeTo.Windows;
 using ParagraphNumberingToolbarManager = SoldeTo.Windows.ParagraphNumbering.ParagraphNumberingToolbarManager;
@@ -83,6 +85,26 @@ namespace SoldeTo
                         ShowDataFillPane();
                     }
                     break;
+                case "InsertEntity":
+                    if (Login.AssureLogin(OperationType.Insert_Entities).HasValue)
+                    {
+                        InsertEntities();
+                    }
+                    break;
+                case "BtnInsertContacts":
+                case "BtnAddRecipient":
+                    if (Login.AssureLogin(OperationType.Contacts).HasValue)
+                    {
+                        InsertContacts();
+                    }
+                    break;
+                case "BtnAbout":
+                    ShowAboutWindow();
+                    break;
+                case "BtnLanguage":
+                    LanguageManager.SetLanguage(LanguageManager.GetLanguage() == LanguageEnum.English ? LanguageEnum.French : LanguageEnum.English);
+                    Invalidate();
+                    break;
                 default:
                     RunCommand(control.Id);
                     break;
@@ -130,6 +152,24 @@ namespace SoldeTo
         private static void ShowParagraphNumberingOptionsWindow() => new SoldeTo.Windows.ParagraphNumbering.ParagraphNumberingMainOptionsWindow().ShowDialog();
 
         private static void ToggleInitialBlock() => new InitialBlockToggler().ToggleInitialBlock();
+
+        private static void InsertEntities() => new InsertEntityManager().InsertEntities();
+
+        /// <summary>
+        /// The contact picker for a letter's recipients; on OK its contacts go into the recipient
+        /// block as the matter's parties do.
+        /// </summary>
+        private static void InsertContacts()
+        {
+            var picker = new ImportContacts_WPF(RecipientType.Letter, true, withJobTitle: true, withCompanyName: true);
+            picker.ShowDialog();
+            if (picker.ResultOk)
+            {
+                new InsertEntityManager().InsertRecipients(picker.SelectedContacts, picker.JobTitleVisibility, picker.CompanyNameVisibility);
+            }
+        }
+
+        private static void ShowAboutWindow() => AboutWindow.ShowAboutWindow();
 
         private static void ShowDataFillPane() => TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new DataFillUserControl()).Visible = true;
 

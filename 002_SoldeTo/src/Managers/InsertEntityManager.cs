@@ -37,15 +37,27 @@ namespace SoldeTo.Managers
             {
                 var dialog = new SelectEntitiesDialog(DataSourceManager.LoadedMatter.Id, true);
                 dialog.ShowDialog();
+                if (dialog.ResultOK)
+                {
+                    InsertRecipients(dialog.SelectedContacts, dialog.JobTitleVisibility, dialog.CompanyNameVisibility);
+                }
+            }
+        }
+
+        /// <summary>
+        /// What the dialog's OK leads to (also the contact picker's): the chosen contacts as
+        /// recipients in the block around the selection, or in a new one at the selection.
+        /// </summary>
+        public void InsertRecipients(List<SelectedContact> selectedContacts, JobTitleVisibility jobTitleVisibility, bool companyNameVisibility)
+        {
                 // Reset before building the text so recipients and attention lines from an earlier
                 // run are not carried over.
                 attentionText = String.Empty;
                 AddedRecipients = new List<SelectedContact>();
                 List<String> finalRecipientText = new List<String>();
 
-                if (dialog.ResultOK)
                 {
-                    CreateRecipientText(dialog.SelectedContacts, finalRecipientText, dialog.JobTitleVisibility, dialog.CompanyNameVisibility);
+                    CreateRecipientText(selectedContacts, finalRecipientText, jobTitleVisibility, companyNameVisibility);
 
                     // Only a control with this tag that contains the selection is reused, so
                     // recipients are replaced in place instead of a second block being added.
@@ -89,7 +101,6 @@ namespace SoldeTo.Managers
                         PaneUtils.InsertLetterRecipients(Globals.ThisAddIn.Application.ActiveDocument, paneDTO, paneSettings, false, attentionTextArray, contentControl);
                     }
                 }
-            }
         }
 
         private void InsertContentControl()

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Word;
+using Microsoft.Win32;
+using SoldeTo;
+using SoldeTo.Common;
+using SoldeTo.Common.Language;
+using SoldeTo.Common.Models;
+using SoldeTo.Contacts;
+using SoldeTo.Managers;
+using Xunit;
+
+namespace AddIn.Tests
+{
+    /// <summary>The help menu and the recipient buttons as Word calls them, past the licence gate.</summary>
+    [Collection("WebApi")]
+    public class HelpAndRecipientsTests : IDisposable
+    {
+        private class Control : IRibbonControl
+        {
+            public string Id { get; set; }
+            public object Context => null;
+            public string Tag => null;
+        }
+
+        private readonly WebApiServer server;
+        private readonly Application word = new Application();
+        private readonly Document document;
+        private readonly ThisAddIn addIn;
+
+        public HelpAndRecipientsTests(WebApiServer server)
+        {
+            this.server = server;
+            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
+            server.Answers["AssureLogin"] = q => (200, "7");
+            document = word.Documents.Add();
+            addIn = ThisAddIn.Load(word);
+        }
+
+        public void Dispose()
+        {
+            addIn.Unload();
+            server.Answers.TryRemove("AssureLogin", out _);
+            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
+        }
+
+        private void Click(string id) => addIn.Ribbon.OnAction(new Control { Id = id });
+
+        /// <summary>Clicks a button whose pane or window is WPF: the click gets as far as building it (WPF cannot load here).</summary>
+        private void ClickUpToWindow(string id) => Assert.Contains("PresentationFramework", Assert.ThrowsAny<Exception>(() => Click(id)).Message);
+
+        [Fact]
+        public void Help_menu_opens_its_panes_and_the_about_window_and_switches_the_ribbon_to_french_and_back()
+        {
+            foreach (string id in new[] { "BtnHelpGuide", "BtnDownloads", "BtnVideos", "BtnAbout" })
+            {
+                ClickUpToWindow(id);
+            }
+            var blank = new Control { Id = "blankDocument" };
+            try
+            {
+                Click("BtnLanguage");
+                Assert.Equal("Document vierge", addIn.Ribbon.GetLabel(blank));
+                Assert.Equal(1, Registry.GetValue(WebApiServer.SettingsKey, "Language", null));
+                Click("BtnLanguage");
+                Assert.Equal("Blank Document", addIn.Ribbon.GetLabel(blank));
+            }
+            finally
+            {
+                LanguageManager.SetLanguage(LanguageEnum.English);
+            }
+        }
+
+        [Fact]
+        public void Local_contacts_and_then_matter_parties_fill_the_recipient_block_at_the_cursor()
+        {
+            document.Content.Text = "Dear Sirs";
+            document.Range(0, 0).Select();
+            server.Answers["GetAuthor"] = q => (200, "{\"Id\":12,\"FirstName\":\"Anna\",\"LastName\":\"Smith\",\"Addresses\":[{\"Address1\":\"1 Main St\",\"City\":\"Toronto\",\"Province\":\"ON\"}]}");
+            ClickUpToWindow("BtnInsertContacts");
+
+            // As the picker does: a row of the local tab added, then completed from the web API on OK.
+            var picked = new ObservableCollection<SelectedContact>();
+            var local = new LocalContactSource();
+            local.AddSelected(new List<LocalContact> { new LocalContact { Id = 12, FullName = "Anna Smith", JobTitle = "Counsel" } }, picked);
+            local.UpdateContact(picked[0]);
+            var manager = new InsertEntityManager();
+            manager.InsertRecipients(picked.ToList(), JobTitleVisibility.SameRow, true);
+
+            ContentControl block = document.ContentControls.Cast<ContentControl>().Single();
+            Assert.Equal("LX-ENTITIES", block.Tag);
+            Assert.Equal("Anna Smith, Counsel\v1 Main St\vToronto ON", block.Range.Text);
+            Assert.EndsWith("Dear Sirs\r", document.Content.Text);
+
+            // The entity dialog's OK with the cursor in the block: its parties replace the contacts there.
+            ClickUpToWindow("InsertEntity");
+            block.Range.Select();
+            manager.InsertRecipients(new List<SelectedContact> { new SelectedContact { FirstName = "Ben", LastName = "Jones", CompanyName = "Acme Ltd", IsSelected = true } }, JobTitleVisibility.NextRow, true);
+
+            Assert.Single(document.ContentControls.Cast<ContentControl>());
+            Assert.Equal("Acme Ltd", block.Range.Text);
+            Assert.Contains("Ben Jones", document.Content.Text);
+        }
+    }
+}
