@@ -80,6 +80,11 @@ namespace AddIn.Tests
             document.Content.Text = "Dear Sirs";
             document.Range(0, 0).Select();
             server.Answers["GetAuthor"] = q => (200, "{\"Id\":12,\"FirstName\":\"Anna\",\"LastName\":\"Smith\",\"Addresses\":[{\"Address1\":\"1 Main St\",\"City\":\"Toronto\",\"Province\":\"ON\"}]}");
+            // Refused by the gate, the buttons stop before the picker.
+            server.Answers.TryRemove("AssureLogin", out _);
+            Click("BtnInsertContacts");
+            Click("InsertEntity");
+            server.Answers["AssureLogin"] = q => (200, "7");
             ClickUpToWindow("BtnInsertContacts");
 
             // As the picker does: a row of the local tab added, then completed from the web API on OK.
@@ -98,11 +103,10 @@ namespace AddIn.Tests
             // The entity dialog's OK with the cursor in the block: its parties replace the contacts there.
             ClickUpToWindow("InsertEntity");
             block.Range.Select();
-            manager.InsertRecipients(new List<SelectedContact> { new SelectedContact { FirstName = "Ben", LastName = "Jones", CompanyName = "Acme Ltd", IsSelected = true } }, JobTitleVisibility.NextRow, true);
+            manager.InsertRecipients(new List<SelectedContact> { new SelectedContact { FirstName = "Ben", LastName = "Jones", JobTitle = "Director", CompanyName = "Acme Ltd" } }, JobTitleVisibility.NextRow, false);
 
             Assert.Single(document.ContentControls.Cast<ContentControl>());
-            Assert.Equal("Acme Ltd", block.Range.Text);
-            Assert.Contains("Ben Jones", document.Content.Text);
+            Assert.Equal("Ben Jones\vDirector\rDear Sirs\r", document.Content.Text);
         }
     }
 }
