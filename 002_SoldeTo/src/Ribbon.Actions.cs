@@ -2,6 +2,7 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using SoldeTo.Common;
 using SoldeTo.TaskPaneControls.WordDa;
+using SoldeTo.Managers;
 using SoldeTo.Util;
 using SoldeTo.Windows;
 using ParagraphNumberingToolbarManager = SoldeTo.Windows.ParagraphNumbering.ParagraphNumberingToolbarManager;
@@ -129,6 +130,22 @@ namespace SoldeTo
                         ShowDataFillPane();
                     }
                     break;
+                case "InsertEntity":
+                    if (Login.AssureLogin(OperationType.Insert_Entities).HasValue)
+                    {
+                        InsertEntities();
+                    }
+                    break;
+                case "BtnInsertContacts":
+                case "BtnAddRecipient":
+                    if (Login.AssureLogin(OperationType.Contacts).HasValue)
+                    {
+                        InsertContacts();
+                    }
+                    break;
+                case "BtnAbout":
+                    ShowAboutWindow();
+                    break;
                 default:
                     RunCommand(control.Id);
                     break;
@@ -185,6 +202,24 @@ namespace SoldeTo
             new SoldeTo.ToolsForStyles.QuotationMarks().ShowDialog();
             ParagraphNumberingToolbarManager.Instance.RestoreWindowIfNecessary();
         }
+
+        private static void InsertEntities() => new InsertEntityManager().InsertEntities();
+
+        /// <summary>
+        /// The contact picker for a letter's recipients; on OK its contacts go into the recipient
+        /// block as the matter's parties do.
+        /// </summary>
+        private static void InsertContacts()
+        {
+            var picker = new ImportContacts_WPF(RecipientType.Letter, true, withJobTitle: true, withCompanyName: true);
+            picker.ShowDialog();
+            if (picker.ResultOk)
+            {
+                new InsertEntityManager().InsertRecipients(picker.SelectedContacts, picker.JobTitleVisibility, picker.CompanyNameVisibility);
+            }
+        }
+
+        private static void ShowAboutWindow() => AboutWindow.ShowAboutWindow();
 
         private static void ShowDataFillPane() => TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new DataFillUserControl()).Visible = true;
 
