@@ -94,11 +94,13 @@ namespace AddIn.Tests
             doc.Bookmarks.Add("LXLetterhead1", header.Range.Paragraphs[1].Range);
             Utils.SetDocumentVariable(doc, "PreOverlayPaperType", "plain");
             Utils.SetDocumentVariable(doc, "PaperType", "letterhead");
+            LetterheadToggler.SetLetterheadProperty(true);
 
             new LetterheadToggler().ToggleLetterhead();
 
             Assert.Equal("Barristers\r", header.Range.Text);
             Assert.Equal("plain", Utils.GetDocumentVariable(doc, "PaperType"));
+            Assert.Equal("false", DocumentPropertyUtil.ReadProperty("LX-LETTERHEAD-ON"));
         }
     }
 }

@@ -257,7 +257,7 @@ namespace SoldeTo.Letterhead
 
                     if (saveProperty)
                     {
-                        DocumentPropertyUtil.SaveShortProperty("LX-LETTERHEAD-ON", TRUE);
+                        DocumentPropertyUtil.SaveShortProperty("LX-LETTERHEAD-ON", TRUE, true);
                     }
 
                     PaneDTO panelDTO = TaskPaneUtil.LoadAnswers();
@@ -345,7 +345,7 @@ namespace SoldeTo.Letterhead
 
             if (saveProperty)
             {
-                DocumentPropertyUtil.SaveShortProperty("LX-LETTERHEAD-ON", FALSE);
+                DocumentPropertyUtil.SaveShortProperty("LX-LETTERHEAD-ON", FALSE, true);
             }
 
             // PaperType goes back to the value saved before the letterhead, or empty if none was
@@ -362,7 +362,7 @@ namespace SoldeTo.Letterhead
         {
             if (state != null)
             {
-                DocumentPropertyUtil.SaveShortProperty("LX-LETTERHEAD-ON", state == true ? TRUE : FALSE);
+                DocumentPropertyUtil.SaveShortProperty("LX-LETTERHEAD-ON", state == true ? TRUE : FALSE, true);
             }
             else
             {
