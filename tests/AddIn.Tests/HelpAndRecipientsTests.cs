@@ -93,6 +93,11 @@ namespace AddIn.Tests
 
             Assert.Single(document.ContentControls.Cast<ContentControl>());
             Assert.Equal("Ben Jones\vDirector\rDear Sirs\r", document.Content.Text);
+
+            // A party marked for the attention line: its company stays in the block, its name goes on the attention line after it.
+            manager.InsertRecipients(new List<SelectedContact> { new SelectedContact { FirstName = "Ben", LastName = "Jones", CompanyName = "Acme Ltd", IsSelected = true } }, JobTitleVisibility.NextRow, true);
+            Assert.Equal("Acme Ltd\rAttention:\tBen Jones\rDear Sirs\r", document.Content.Text);
+            Assert.Equal("AttnLine", ((Style)document.Paragraphs[2].get_Style()).NameLocal);
         }
     }
 }

@@ -50,57 +50,55 @@ namespace SoldeTo.Managers
         /// </summary>
         public void InsertRecipients(List<SelectedContact> selectedContacts, JobTitleVisibility jobTitleVisibility, bool companyNameVisibility)
         {
-                // Reset before building the text so recipients and attention lines from an earlier
-                // run are not carried over.
-                attentionText = String.Empty;
-                AddedRecipients = new List<SelectedContact>();
-                List<String> finalRecipientText = new List<String>();
+            // Reset before building the text so recipients and attention lines from an earlier
+            // run are not carried over.
+            attentionText = String.Empty;
+            AddedRecipients = new List<SelectedContact>();
+            List<String> finalRecipientText = new List<String>();
 
-                {
-                    CreateRecipientText(selectedContacts, finalRecipientText, jobTitleVisibility, companyNameVisibility);
+            CreateRecipientText(selectedContacts, finalRecipientText, jobTitleVisibility, companyNameVisibility);
 
-                    // Only a control with this tag that contains the selection is reused, so
-                    // recipients are replaced in place instead of a second block being added.
-                    ContentControl foundContentControl = Utils.GetContainingCCWithTag(ThisAddIn.Instance.Application.ActiveDocument, CONTACTS_TAG, ThisAddIn.Instance.Application.Selection.Range);
+            // Only a control with this tag that contains the selection is reused, so
+            // recipients are replaced in place instead of a second block being added.
+            ContentControl foundContentControl = Utils.GetContainingCCWithTag(ThisAddIn.Instance.Application.ActiveDocument, CONTACTS_TAG, ThisAddIn.Instance.Application.Selection.Range);
 
-                    if (foundContentControl != null)
-                    {
-                        contentControl = foundContentControl;
-                    }
-                    else
-                    {
-                        InsertNewParagraphIfNeeded();
+            if (foundContentControl != null)
+            {
+                contentControl = foundContentControl;
+            }
+            else
+            {
+                InsertNewParagraphIfNeeded();
 
-                        InsertContentControl();
-                    }
+                InsertContentControl();
+            }
 
-                    // Stays null when the insert failed in compatibility mode; the retry task then
-                    // runs separately and nothing is inserted here.
-                    if (contentControl != null)
-                    {
-                        PaneDTO paneDTO = new PaneDTO();
-                        // Recipients are joined with a double vertical tab and line breaks become
-                        // vertical tabs, keeping each recipient inside one paragraph of the
-                        // control.
-                        paneDTO.Recipients = string.Join(Constant.VTVT, finalRecipientText).Replace(Constant.CRLF, Constant.VT);
-                        paneDTO.AddedRecipients = AddedRecipients;
-                        paneDTO.AttentionTranslation = MLanguageUtil.GetResource(MLanguageResourceEnum.Attention);
-                        
-                        PaneSettings paneSettings = new PaneSettings();
-                        paneSettings.HorizontalRecipientsColumnCount = SettingsManager.GetSettingAsInt("HorizontalRecipientsColumnCount", "Letters", 3, MsoLanguageID.msoLanguageIDNone);
-                        paneSettings.MinRecipientCountForHorizontal = SettingsManager.GetSettingAsInt("MinRecipientCountForHorizontal", "Letters", 3, MsoLanguageID.msoLanguageIDNone);
+            // Stays null when the insert failed in compatibility mode; the retry task then
+            // runs separately and nothing is inserted here.
+            if (contentControl != null)
+            {
+                PaneDTO paneDTO = new PaneDTO();
+                // Recipients are joined with a double vertical tab and line breaks become
+                // vertical tabs, keeping each recipient inside one paragraph of the
+                // control.
+                paneDTO.Recipients = string.Join(Constant.VTVT, finalRecipientText).Replace(Constant.CRLF, Constant.VT);
+                paneDTO.AddedRecipients = AddedRecipients;
+                paneDTO.AttentionTranslation = MLanguageUtil.GetResource(MLanguageResourceEnum.Attention);
 
-                        // Blank parts are dropped, so an empty or whitespace attention text gives
-                        // an empty array and a null one gives null.
-                        String[] attentionTextArray = attentionText?.Trim()?.Split(new string[] { "\r\n\r\n", "\r\r", "\n\n", Constant.VTVT, "\n"}, StringSplitOptions.RemoveEmptyEntries);
+                PaneSettings paneSettings = new PaneSettings();
+                paneSettings.HorizontalRecipientsColumnCount = SettingsManager.GetSettingAsInt("HorizontalRecipientsColumnCount", "Letters", 3, MsoLanguageID.msoLanguageIDNone);
+                paneSettings.MinRecipientCountForHorizontal = SettingsManager.GetSettingAsInt("MinRecipientCountForHorizontal", "Letters", 3, MsoLanguageID.msoLanguageIDNone);
 
-                        // Styles are created before insertion so the inserted text can use them.
-                        CreateAttnLineStyleIfNotExists();
-                        CreateAddressStyleIfNotExists();
+                // Blank parts are dropped, so an empty or whitespace attention text gives
+                // an empty array and a null one gives null.
+                String[] attentionTextArray = attentionText?.Trim()?.Split(new string[] { "\r\n\r\n", "\r\r", "\n\n", Constant.VTVT, "\n"}, StringSplitOptions.RemoveEmptyEntries);
 
-                        PaneUtils.InsertLetterRecipients(Globals.ThisAddIn.Application.ActiveDocument, paneDTO, paneSettings, false, attentionTextArray, contentControl);
-                    }
-                }
+                // Styles are created before insertion so the inserted text can use them.
+                CreateAttnLineStyleIfNotExists();
+                CreateAddressStyleIfNotExists();
+
+                PaneUtils.InsertLetterRecipients(Globals.ThisAddIn.Application.ActiveDocument, paneDTO, paneSettings, false, attentionTextArray, contentControl);
+            }
         }
 
         private void InsertContentControl()

@@ -1833,7 +1833,7 @@ namespace SoldeTo.Common.General
                 {
                     range.Collapse(WdCollapseDirection.wdCollapseEnd);
                     var paragraphRange = paragraph.Range;
-                    paragraphRange.Collapse(WdCollapseDirection.wdCollapseEnd);
+                    paragraphRange.Collapse(WdCollapseDirection.wdCollapseStart);
 
                     try
                     {
