@@ -85,6 +85,7 @@ namespace SoldeTo
                     break;
                 default:
                     RunCommand(control.Id);
+                    RunCreateCommand(control.Id);
                     break;
             }
         }

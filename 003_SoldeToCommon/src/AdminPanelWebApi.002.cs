@@ -83,6 +83,19 @@ namespace SoldeTo
             return FromContent<T>(call.Response?.Content);
         }
 
+        /// <summary>
+        /// The current author's and assistant's ids and the favourites are cached under this tag,
+        /// the one the users window clears once it has saved them.
+        /// </summary>
+        private const string CURRENT_AUTHOR_CACHING_TAG = "CurrentAuthor";
+
+        private static T ReadCurrentAuthorWebApi<T>(string methodName, params string[] keyValues)
+        {
+            var call = new WebserviceCall(methodName, WebApiParameters(keyValues));
+            call.Execute(cachingTag: CURRENT_AUTHOR_CACHING_TAG);
+            return FromContent<T>(call.Response?.Content);
+        }
+
         private static byte[] DownloadWebApi(string methodName, params string[] keyValues)
         {
             var call = new WebserviceCall(methodName, WebApiParameters(keyValues));
@@ -100,7 +113,7 @@ namespace SoldeTo
         /// </summary>
         public static List<FavouriteAuthorDTO> GetFavouriteAuthors(MsoLanguageID language)
         {
-            return ReadWebApi<List<FavouriteAuthorDTO>>("GetFavouriteAuthors", "languageId", Language(language));
+            return ReadCurrentAuthorWebApi<List<FavouriteAuthorDTO>>("GetFavouriteAuthors", "languageId", Language(language));
         }
 
         public static List<AuthorDTO> GetAuthors(int? languageId = null)
@@ -110,12 +123,12 @@ namespace SoldeTo
 
         public static int GetCurrentAuthorId()
         {
-            return ReadWebApi<int?>("GetSetCurrentAuthorId") ?? 0;
+            return ReadCurrentAuthorWebApi<int?>("GetSetCurrentAuthorId") ?? 0;
         }
 
         public static int GetCurrentAsistantId()
         {
-            return ReadWebApi<int?>("GetCurrentAssistantId") ?? 0;
+            return ReadCurrentAuthorWebApi<int?>("GetCurrentAssistantId") ?? 0;
         }
 
         public static int GetSetCurrentAuthorId(int authorId)

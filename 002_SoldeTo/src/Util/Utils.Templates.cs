@@ -17,13 +17,19 @@ namespace SoldeTo.Util
         /// </summary>
         public static TemplateListModel PresentTemplateToChooseFrom(TemplateType templateType)
         {
-            var settings = ManageUsers.CurrentAuthorSettings;
+            var settings = CurrentAuthorSettings.Current;
             var templates = AdminPanelWebApi.GetTemplateList(templateType, settings?.CompanyId, settings?.LanguageId, settings?.LocationId);
             if (templates == null || templates.Count == 0)
                 return null;
             if (templates.Count == 1)
                 return templates[0];
+            return ChooseTemplate(templateType, templates);
+        }
 
+        // The chooser window has its own method, so that a host that cannot load the windows
+        // (WPF) still gets the single template above.
+        private static TemplateListModel ChooseTemplate(TemplateType templateType, System.Collections.Generic.List<TemplateListModel> templates)
+        {
             var templateChooser = new TemplateChooser(templateType);
             templateChooser.PopulateTemplates(templates);
             templateChooser.ShowDialog();

@@ -61,34 +61,10 @@ namespace SoldeTo.VSTOAuthor
             InitializeComponent();
         }
 
-        private static CurrentAuthorSettings currentAuthorSettings;
         /// <summary>
-        /// Built once from the favourites list and cached statically. A null field means not built
-        /// yet, and SaveFavouriteAuthors sets it back to null. If the current author is not a
-        /// favourite, all three ids are null.
+        /// The current author's company, office and language (CurrentAuthorSettings.Current).
         /// </summary>
-        public static CurrentAuthorSettings CurrentAuthorSettings
-        {
-            get
-            {
-                if (currentAuthorSettings == null)
-                {
-                    var favouriteAuthors = AdminPanelWebApi.GetFavouriteAuthors(MsoLanguageID.msoLanguageIDNone);
-                    var currentUsers = ParseCurrentUsers();
-
-                    var currentAuthorInFavourites = favouriteAuthors?.FirstOrDefault(x => x.Id == currentUsers.AuthorId);
-                    currentAuthorSettings = new CurrentAuthorSettings()
-                    {
-                        LanguageId = currentAuthorInFavourites?.LanguageId,
-                        CompanyId = currentAuthorInFavourites?.CurrentACompanyId,
-                        LocationId = currentAuthorInFavourites?.OfficeLocationId,
-
-                    };
-                }
-
-                return currentAuthorSettings;
-            }
-        }
+        public static CurrentAuthorSettings CurrentAuthorSettings => SoldeTo.VSTOAuthor.CurrentAuthorSettings.Current;
 
         private void OnContentRendered(object sender, EventArgs e)
         {
@@ -148,36 +124,7 @@ namespace SoldeTo.VSTOAuthor
             this.Close();
         }
 
-        /// <summary>
-        /// Office location ids are filled only when the author or assistant is in the favourites,
-        /// so otherwise they stay unset. If one id is both author and assistant, only the author
-        /// location is set because of the else-if.
-        /// </summary>
-        private static CurrentUsers ParseCurrentUsers()
-        {
-            CurrentUsers currentUsers = new CurrentUsers
-            {
-                AuthorId = AdminPanelWebApi.GetCurrentAuthorId(),
-                AssistantId = AdminPanelWebApi.GetCurrentAsistantId(),
-            };
-            var favouriteAuthors = AdminPanelWebApi.GetFavouriteAuthors(MsoLanguageID.msoLanguageIDNone);
-            if (favouriteAuthors != null && favouriteAuthors.Count > 0)
-            {
-                foreach (var favouriteAuthor in favouriteAuthors)
-                {
-                    if (favouriteAuthor.Id == currentUsers.AuthorId)
-                    {
-                        currentUsers.AuthorOfficeLocationId = favouriteAuthor.OfficeLocationId;
-                    }
-                    else if (favouriteAuthor.Id == currentUsers.AssistantId)
-                    {
-                        currentUsers.AssistantOfficeLocationId = favouriteAuthor.OfficeLocationId;
-                    }
-                }
-            }
-
-            return currentUsers;
-        }
+        private static CurrentUsers ParseCurrentUsers() => SoldeTo.VSTOAuthor.CurrentAuthorSettings.ParseCurrentUsers();
 
         /// <summary>
         /// Key 0 is the Select placeholder and always comes first. Favourites follow in source
@@ -746,7 +693,7 @@ namespace SoldeTo.VSTOAuthor
 
             // The static caches are reset so the next read of CurrentAuthor or
             // CurrentAuthorSettings fetches fresh values.
-            currentAuthorSettings = null;
+            SoldeTo.VSTOAuthor.CurrentAuthorSettings.current = null;
             currentAuthor = null;
             currentAuthorGot = false;
         }

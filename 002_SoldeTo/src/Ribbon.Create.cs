@@ -1,0 +1,99 @@
+using System;
+using Microsoft.Office.Interop.Word;
+using SoldeTo.Common;
+using SoldeTo.Common.Models;
+using SoldeTo.TaskPaneControls.WordDa;
+using SoldeTo.Util;
+using SoldeTo.VSTOAuthor;
+using SoldeTo.Windows;
+using SoldeTo.Windows.WordDa.Library;
+
+namespace SoldeTo
+{
+    /// <summary>
+    /// onAction of the Create, document assembly and users groups: new documents from the firm's
+    /// templates, their panes, the clause library, template design and the users window.
+    /// </summary>
+    public partial class Ribbon
+    {
+        private static void RunCreateCommand(string controlId)
+        {
+            switch (controlId)
+            {
+                case "blankDocument":
+                case "LXNewDocsBS":
+                case "LXBlankDocsBS": NewDocumentFromTemplate(OperationType.Blank_Document, TemplateType.BlankDocument); break;
+                case "menuButtonLetterDocument": NewDocumentFromTemplate(OperationType.Letter, TemplateType.Letter); break;
+                case "menuButtonMemoDocument": NewDocumentFromTemplate(OperationType.Memo, TemplateType.Memo); break;
+                case "menuButtonFaxDocument": NewDocumentFromTemplate(OperationType.Fax, TemplateType.Fax); break;
+                case "menuButtonEnvelopeDocument": NewDocumentFromTemplate(OperationType.Envelope, TemplateType.Envelope); break;
+                case "menuButtonLabelsDocument": NewDocumentFromTemplate(OperationType.Labels, TemplateType.Labels); break;
+                case "UpdateData":
+                    if (Login.AssureLogin(OperationType.Update_Data).HasValue) TaskPaneUtil2.RefreshExistingTaskPane();
+                    break;
+                case "BtnCreateDocumentFromSelection":
+                    if (Login.AssureLogin(OperationType.Create_Document_from_Selection).HasValue) ShowCreateDocumentFromSelectionDialog();
+                    break;
+                case "BtnAttachTemplate":
+                    if (Login.AssureLogin(OperationType.AttachTemplate).HasValue) ShowAttachTemplateDialog();
+                    break;
+                case "TemplateDesigner":
+                    if (Login.AssureLogin(OperationType.Template_Creator).HasValue) ShowTemplateDesignerPane();
+                    break;
+                case "BtnLibrary":
+                    if (Login.AssureLogin(OperationType.Clauses).HasValue) ShowClauseLibraryWindow(true, false);
+                    break;
+                case "BtnClauseBuilder":
+                    if (Login.AssureLogin(OperationType.Clause_Builder).HasValue) ShowClauseLibraryWindow(false, true);
+                    break;
+                case "AuthorsManagement__btn":
+                case "HomeAuthorsManagement__btn":
+                    if (Login.AssureLogin(OperationType.Manage_Users).HasValue) ShowManageUsersWindow();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// A new document from the firm's template of the type (the user picks one when there are
+        /// several), marked with its type, then the type's pane to fill it in.
+        /// </summary>
+        private static void NewDocumentFromTemplate(OperationType operationType, TemplateType templateType)
+        {
+            if (!Login.AssureLogin(operationType).HasValue)
+                return;
+            TemplateListModel template = Utils.PresentTemplateToChooseFrom(templateType);
+            if (template == null)
+                return;
+            Document document = Utils.DownloadAndGetTemplate(template, false, false, null, false).Document;
+            DocumentPropertyUtil.SaveShortProperty("LX-TEMPLATE-TYPE", ((int)templateType).ToString(), true, document);
+            ShowTemplatePane(templateType);
+        }
+
+        // Each window has its own method, so that a host that cannot load the windows (WPF) still
+        // runs the callback up to the window.
+        private static void ShowTemplatePane(TemplateType templateType)
+        {
+            Type paneType = TaskPaneUtil2.GetTaskPaneTypeAfterTemplateType(templateType);
+            if (paneType == null)
+                return;
+            var pane = (System.Windows.Controls.UserControl)Activator.CreateInstance(paneType);
+            TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, pane).Visible = true;
+            TaskPaneUtil2.AutoPopulateIfNeeded(pane as IRefreshData);
+        }
+
+        private static void ShowCreateDocumentFromSelectionDialog() => new CreateDocumentFromSelectionDialog().ShowDialog();
+
+        private static void ShowAttachTemplateDialog() => new AttachTemplateDialog().ShowDialog();
+
+        private static void ShowTemplateDesignerPane() => TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new TemplateDesigner()).Visible = true;
+
+        private static void ShowClauseLibraryWindow(bool fixedClauses, bool fixedClausesGroups)
+        {
+            var window = new VelvirenWordDaLibraryWindow(fixedClauses, fixedClausesGroups);
+            if (window.Open)
+                window.ShowDialog();
+        }
+
+        private static void ShowManageUsersWindow() => new ManageUsers().ShowDialog();
+    }
+}

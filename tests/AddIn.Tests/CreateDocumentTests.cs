@@ -1,0 +1,95 @@
+using System;
+using System.Linq;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Word;
+using Microsoft.Win32;
+using SoldeTo;
+using SoldeTo.Common;
+using SoldeTo.Common.OfflineMode;
+using SoldeTo.Util;
+using SoldeTo.VSTOAuthor;
+using Xunit;
+
+namespace AddIn.Tests
+{
+    /// <summary>
+    /// The Create, document assembly and users groups as Word calls them, past the licence gate.
+    /// Their panes and windows are WPF, which cannot open here: the click runs up to the window,
+    /// and the test then does what the window's OK does.
+    /// </summary>
+    [Collection("WebApi")]
+    public class CreateDocumentTests : IDisposable
+    {
+        private class Control : IRibbonControl
+        {
+            public string Id { get; set; }
+            public object Context => null;
+            public string Tag => null;
+        }
+
+        private const string Ok = "{\"StatusCode\":200,\"Data\":true}";
+        private readonly WebApiServer server;
+        private readonly Application word = new Application();
+        private readonly ThisAddIn addIn;
+        private int authorId = 1, companyId = 1;
+
+        public CreateDocumentTests(WebApiServer server)
+        {
+            this.server = server;
+            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
+            server.Answers["AssureLogin"] = q => (200, "7");
+            server.Answers["GetSetCurrentAuthorId"] = q => { if (q.Contains("authorId=")) authorId = Param(q, "authorId"); return (200, authorId.ToString()); };
+            server.Answers["SetFavouriteAuthorACompany"] = q => { companyId = Param(q, "aCompanyId"); return (200, Ok); };
+            server.Answers["GetFavouriteAuthors"] = q => (200, $"[{{\"Id\":1,\"CurrentACompanyId\":1}},{{\"Id\":2,\"CurrentACompanyId\":{companyId}}}]");
+            server.Answers["GetTemplates"] = q => (200, q.Contains("aCompanyId=2") ? "[{\"Id\":21,\"Name\":\"Letter\"}]" : q.Contains("type=0") ? "[{\"Id\":30,\"Name\":\"Blank\"}]" : "[]");
+            server.Answers["ConvertTOOOXMLAndDownloadTemplate"] = q => (200, "\"<w:document xmlns:w='http://schemas.openxmlformats.org/wordprocessingml/2006/main'><w:body><w:p><w:r><w:t>Template " + Param(q, "templateId") + "</w:t></w:r></w:p></w:body></w:document>\"");
+            server.Answers["DownloadTemplate"] = q => (200, "dotx");
+            word.Documents.Add();
+            addIn = ThisAddIn.Load(word);
+            OfflineModeManager.ClearCache("CurrentAuthor");
+            CurrentAuthorSettings.current = null;
+        }
+
+        public void Dispose()
+        {
+            addIn.Unload();
+            foreach (string method in new[] { "AssureLogin", "GetSetCurrentAuthorId", "SetFavouriteAuthorACompany", "GetFavouriteAuthors", "GetTemplates", "ConvertTOOOXMLAndDownloadTemplate", "DownloadTemplate" })
+                server.Answers.TryRemove(method, out _);
+            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
+            CurrentAuthorSettings.current = null;
+        }
+
+        private static int Param(string query, string name) => int.Parse(query.Split('?', '&').First(p => p.StartsWith(name + "=")).Substring(name.Length + 1));
+
+        /// <summary>Clicks the control; an exception can only come from the WPF window or pane, which cannot open here.</summary>
+        private Exception Click(string id) => Record.Exception(() => addIn.Ribbon.OnAction(new Control { Id = id }));
+
+        [Fact]
+        public void The_author_chosen_in_the_users_window_gives_the_next_letter_the_template_of_the_authors_company()
+        {
+            Assert.NotNull(Click("AuthorsManagement__btn"));
+            // As the users window's OK does (SaveFavouriteAuthors) for author 2 at company 2.
+            AdminPanelWebApi.GetSetCurrentAuthorId(2);
+            AdminPanelWebApi.SetFavouriteAuthorACompany(2, 2);
+            OfflineModeManager.ClearCache("CurrentAuthor");
+            CurrentAuthorSettings.current = null;
+
+            Click("menuButtonLetterDocument");
+
+            Document letter = word.ActiveDocument;
+            Assert.Equal(2, word.Documents.Count);
+            Assert.Equal("Template 21\r", letter.Content.Text);
+            Assert.Equal(((int)TemplateType.Letter).ToString(), DocumentPropertyUtil.ReadProperty("LX-TEMPLATE-TYPE", letter));
+        }
+
+        [Fact]
+        public void A_blank_document_comes_from_the_firms_blank_template_and_a_type_without_template_adds_none()
+        {
+            Click("blankDocument");
+            Click("menuButtonMemoDocument");
+
+            Assert.Equal(2, word.Documents.Count);
+            Assert.Equal("Template 30\r", word.ActiveDocument.Content.Text);
+        }
+    }
+}
