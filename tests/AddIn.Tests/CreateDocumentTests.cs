@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Win32;
@@ -9,6 +11,7 @@ using SoldeTo.Common.OfflineMode;
 using SoldeTo.Util;
 using SoldeTo.VSTOAuthor;
 using Xunit;
+using W = DocumentFormat.OpenXml.Wordprocessing;
 
 namespace AddIn.Tests
 {
@@ -90,6 +93,54 @@ namespace AddIn.Tests
 
             Assert.Equal(2, word.Documents.Count);
             Assert.Equal("Template 30\r", word.ActiveDocument.Content.Text);
+        }
+
+        [Fact]
+        public void A_design_saved_under_the_name_of_a_firm_template_of_its_type_asks_to_overwrite_and_is_copied_with_its_type()
+        {
+            server.Answers["GetTemplates"] = q => (200, q.Contains("type=1") && !q.Contains("aCompanyId") ? "[{\"Id\":8,\"Name\":\"Engagement.dotx\"}]" : "[]");
+            word.ActiveDocument.Content.Text = "Dear client";
+            Assert.NotNull(Click("TemplateDesigner"));
+
+            // As the designer's Save does for the name "Engagement" as a letter, then as a memo.
+            TemplateExistence asLetter = BaseUtils.CheckIfTemplateAlreadyExists("Engagement", TemplateType.Letter);
+            TemplateExistence asMemo = BaseUtils.CheckIfTemplateAlreadyExists("Engagement", TemplateType.Memo);
+            DocumentPropertyUtil.SaveShortProperty("LX-TEMPLATE-TYPE", ((int)TemplateType.Letter).ToString(), true);
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            string copy = DocumentUtil.SaveCopyAs(Path.Combine(folder, "Engagement.docx"));
+
+            Assert.Equal(TemplateExistence.ExistsFullyLoaded, asLetter);
+            Assert.Equal(TemplateExistence.DoesNotExist, asMemo);
+            Assert.Equal("Dear client\r", File.ReadAllText(copy));
+            Assert.Equal("1", DocumentPropertyUtil.ReadProperty("LX-TEMPLATE-TYPE", word.ActiveDocument));
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void Attaching_the_firms_letter_template_brings_its_styles_into_the_open_document_and_marks_it_a_letter()
+        {
+            var package = new MemoryStream();
+            using (var template = WordprocessingDocument.Create(package, DocumentFormat.OpenXml.WordprocessingDocumentType.Template))
+            {
+                MainDocumentPart main = template.AddMainDocumentPart();
+                main.Document = new W.Document(new W.Body());
+                main.AddNewPart<StyleDefinitionsPart>().Styles = new W.Styles(new W.Style(new W.StyleName { Val = "Firm Heading" }) { Type = W.StyleValues.Paragraph, StyleId = "FirmHeading" });
+            }
+            server.Answers["GetTemplates"] = q => (200, "[{\"Id\":40,\"Name\":\"Letter.dotx\"}]");
+            server.Answers["DownloadTemplate"] = q => (200, "base64:" + Convert.ToBase64String(package.ToArray()));
+            Document document = word.ActiveDocument;
+            document.Content.Text = "Dear Sir";
+            Assert.NotNull(Click("BtnAttachTemplate"));
+
+            // As the attach window's OK does with Letter checked.
+            Utils.AttachTemplate(TemplateType.Letter);
+
+            Assert.Equal(1, word.Documents.Count);
+            Assert.Equal("Dear Sir\r", document.Content.Text);
+            Assert.Contains("Firm Heading", document.Styles.Cast<Style>().Select(s => s.NameLocal));
+            Assert.Equal("", document.get_AttachedTemplate());
+            Assert.Equal("1", DocumentPropertyUtil.ReadProperty("LX-TEMPLATE-TYPE", document));
         }
     }
 }

@@ -12,7 +12,8 @@ using Xunit;
 namespace AddIn.Tests
 {
     /// <summary>
-    /// The test's own web API on 127.0.0.1: answers GET api/WebApi/{Method} from Answers, drops
+    /// The test's own web API on 127.0.0.1: answers GET api/WebApi/{Method} from Answers (a body
+    /// "base64:..." as its bytes), drops
     /// the connection DropNext times first, counts requests per method; Stop takes it down.
     /// The installer's settings (WebApiUrl) point the add-in at it.
     /// </summary>
@@ -64,7 +65,7 @@ namespace AddIn.Tests
                     Queries.Enqueue(method + target.Query);
                     if (DropNext > 0) { DropNext--; continue; }
                     var (status, body) = Answers.TryGetValue(method, out var answer) ? answer(target.Query) : (404, "");
-                    var bytes = Encoding.UTF8.GetBytes(body);
+                    var bytes = body.StartsWith("base64:") ? Convert.FromBase64String(body.Substring(7)) : Encoding.UTF8.GetBytes(body);
                     var header = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + " X\r\nContent-Type: application/json\r\nContent-Length: " + bytes.Length + "\r\nConnection: close\r\n\r\n");
                     stream.Write(header, 0, header.Length);
                     stream.Write(bytes, 0, bytes.Length);

@@ -1,6 +1,7 @@
 // Stands in for Word's attached template and document closing (Microsoft.Office.Interop.Word): a
 // document keeps the path of the template attached to it; UpdateStyles takes into the document the
-// styles of that template (read from its package) that it lacks; Close takes the document off the list.
+// styles of that template (read from its package) that it lacks; Close takes the document off the list
+// and, when it was the active one, activates the last one opened.
 using System.IO;
 using System.Linq;
 using DocumentFormat.OpenXml.Packaging;
@@ -44,6 +45,7 @@ namespace Microsoft.Office.Interop.Word
         {
             if (Opt.Get(SaveChanges, WdSaveOptions.wdPromptToSaveChanges) == WdSaveOptions.wdSaveChanges) Save();
             Application.Documents.Items.Remove(this);
+            if (Application.ActiveDocument == this && Application.Documents.Count > 0) Application.Activate(Application.Documents.Items.Last());
         }
     }
 }
