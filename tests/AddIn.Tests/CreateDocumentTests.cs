@@ -49,6 +49,7 @@ namespace AddIn.Tests
             server.Answers["DownloadTemplate"] = q => (200, "dotx");
             word.Documents.Add();
             addIn = ThisAddIn.Load(word);
+            OfflineModeManager.ClearCache("");
             OfflineModeManager.ClearCache("CurrentAuthor");
             CurrentAuthorSettings.current = null;
         }
@@ -141,6 +142,22 @@ namespace AddIn.Tests
             Assert.Contains("Firm Heading", document.Styles.Cast<Style>().Select(s => s.NameLocal));
             Assert.Equal("", document.get_AttachedTemplate());
             Assert.Equal("1", DocumentPropertyUtil.ReadProperty("LX-TEMPLATE-TYPE", document));
+        }
+
+        [Fact]
+        public void A_letter_created_from_the_selection_holds_the_selected_text_in_the_firms_letter_template()
+        {
+            server.Answers["GetTemplates"] = q => (200, "[{\"Id\":41,\"Name\":\"Letter.dotx\"}]");
+            Document document = word.ActiveDocument;
+            document.Content.Text = "Recitals\rThe buyer pays on closing.\rSchedule";
+            document.Paragraphs[2].Range.Select();
+            Assert.NotNull(Click("BtnCreateDocumentFromSelection"));
+
+            // As the window's OK does with Letter checked, formatting kept, not saved.
+            Utils.CreateDocumentFromSelection(TemplateType.Letter, false, false);
+
+            Assert.Equal(2, word.Documents.Count);
+            Assert.Equal("The buyer pays on closing.\rTemplate 41\r", word.ActiveDocument.Content.Text);
         }
     }
 }
