@@ -35,11 +35,6 @@ namespace SoldeTo
     public partial class TemplateDesigner : UserControl
     {
         /// <summary>
-        /// This is the multipart form field name under which the template file is posted to
-        /// UploadTemplate.
-        /// </summary>
-        private const string TEMPLATE_FILE_FORM_DATA_NAME = "myFile";
-        /// <summary>
         /// Tag for fields inserted from the firm, author, recipient and formatting lists. Removal
         /// matches on this tag together with the title.
         /// </summary>
@@ -941,82 +936,7 @@ namespace SoldeTo
         }
 
         private void UploadDocument(string fullDocumentPath, TemplateType? templateType, bool overwriteTemplate = false)
-        {
-            // GetAuthKey can return null, and an empty key is treated the same as a missing one.
-            var authKey = AdminPanelWebApi.GetAuthKey();
-            if (authKey != null && !string.IsNullOrWhiteSpace(authKey.ToString())
-                && templateType != null
-                && !Common.OfflineMode.OfflineModeManager.IsForcedOffline)
-            {
-                var client = RestClientFactory.Create(ConfigSettings.WebApiUrl);
-
-                // The template type goes out as its enum integer, the same number stored in
-                // LX-TEMPLATE-TYPE. Reordering or renumbering TemplateType changes what the
-                // service receives. With overwrite and language 3 selected, the query ends
-                // "&overwrite=true&languageId=3".
-                string resourceUrl = $"api/WebApi/UploadTemplate?authKey={authKey}&type={(int)templateType.Value}";
-                if (overwriteTemplate)
-                {
-                    resourceUrl += "&overwrite=true";
-                }
-
-                // SelectedValue is a boxed int or null. The type test keeps the unboxing from
-                // throwing when nothing is selected. Key 0 is the "All languages" entry, so no
-                // languageId is sent for it.
-                if (LanguageCb.SelectedValue is int && (int)LanguageCb.SelectedValue > 0)
-                {
-                    resourceUrl = $"{resourceUrl}&languageId={(int)LanguageCb.SelectedValue}";
-                }
-
-                var request = new RestRequest(resourceUrl, Method.Post);
-                request.AddFile(TEMPLATE_FILE_FORM_DATA_NAME, fullDocumentPath);
-
-                var response = client.Execute(request);
-
-                // The temp copy and its directory are removed right after the request, before the
-                // result is checked. They are gone whether the upload succeeded or failed.
-                // Directory.Delete without the recursive flag needs the directory to be empty,
-                // which holds because the copy is the only file written into it.
-                File.Delete(fullDocumentPath);
-                Directory.Delete(Path.GetDirectoryName(fullDocumentPath));
-
-                if (!response.IsSuccessful)
-                {
-                    ShowTemplateUploadMessage(uploadWasSuccessful: false);
-                    return;
-                }
-
-                JObject rss;
-
-                try
-                {
-                    rss = JsonConvert.DeserializeObject<JObject>(response.Content);
-                }
-                catch (JsonReaderException)
-                {
-                    ShowTemplateUploadMessage(uploadWasSuccessful: false);
-                    return;
-                }
-
-                // Success needs two checks. The HTTP call must succeed, and the JSON body must
-                // also carry a StatusCode of 200. Any other value in the body counts as a failed
-                // upload even on an HTTP 2xx.
-                if (rss["StatusCode"].ToObject<int>() == 200)
-                {
-                    ShowTemplateUploadMessage(uploadWasSuccessful: true);
-                    return;
-                }
-
-                ShowTemplateUploadMessage(uploadWasSuccessful: false);
-                return;
-            }
-
-            // When there is no auth key, no template type, or forced offline mode, nothing is
-            // sent. The saved copy is still cleaned up and the user sees the failure message.
-            File.Delete(fullDocumentPath);
-            Directory.Delete(Path.GetDirectoryName(fullDocumentPath));
-            ShowTemplateUploadMessage(uploadWasSuccessful: false);
-        }
+            => ShowTemplateUploadMessage(Utils.UploadTemplate(fullDocumentPath, templateType, overwriteTemplate, LanguageCb.SelectedValue));
 
         /// <summary>
         /// This shares FileNameMessageOnSave with the validation messages in Save_Click, so the

@@ -97,25 +97,30 @@ namespace AddIn.Tests
         }
 
         [Fact]
-        public void A_design_saved_under_the_name_of_a_firm_template_of_its_type_asks_to_overwrite_and_is_copied_with_its_type()
+        public void A_design_saved_under_the_name_of_a_firm_letter_is_uploaded_as_a_letter_over_it()
         {
             server.Answers["GetTemplates"] = q => (200, q.Contains("type=1") && !q.Contains("aCompanyId") ? "[{\"Id\":8,\"Name\":\"Engagement.dotx\"}]" : "[]");
+            server.Answers["UploadTemplate"] = q => (200, "{\"StatusCode\":200,\"Data\":9}");
             word.ActiveDocument.Content.Text = "Dear client";
             Assert.NotNull(Click("TemplateDesigner"));
 
-            // As the designer's Save does for the name "Engagement" as a letter, then as a memo.
+            // As the designer's Save does for the name "Engagement" as a letter (then as a memo),
+            // the user agreeing to overwrite, in language 3084.
             TemplateExistence asLetter = BaseUtils.CheckIfTemplateAlreadyExists("Engagement", TemplateType.Letter);
             TemplateExistence asMemo = BaseUtils.CheckIfTemplateAlreadyExists("Engagement", TemplateType.Memo);
             DocumentPropertyUtil.SaveShortProperty("LX-TEMPLATE-TYPE", ((int)TemplateType.Letter).ToString(), true);
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(folder);
             string copy = DocumentUtil.SaveCopyAs(Path.Combine(folder, "Engagement.docx"));
+            bool uploaded = Utils.UploadTemplate(copy, TemplateType.Letter, asLetter == TemplateExistence.ExistsFullyLoaded, 3084);
+            server.Answers.TryRemove("UploadTemplate", out _);
 
-            Assert.Equal(TemplateExistence.ExistsFullyLoaded, asLetter);
             Assert.Equal(TemplateExistence.DoesNotExist, asMemo);
-            Assert.Equal("Dear client\r", File.ReadAllText(copy));
+            Assert.True(uploaded);
+            Assert.EndsWith("&type=1&overwrite=true&languageId=3084", server.Queries.Last(q => q.StartsWith("UploadTemplate")));
+            Assert.Matches("name=\"?myFile\"?; filename=\"?Engagement.docx\"?[\\s\\S]*Dear client", server.Posted["UploadTemplate"]);
             Assert.Equal("1", DocumentPropertyUtil.ReadProperty("LX-TEMPLATE-TYPE", word.ActiveDocument));
-            Directory.Delete(folder, true);
+            Assert.False(Directory.Exists(folder));
         }
 
         [Fact]

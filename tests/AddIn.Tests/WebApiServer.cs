@@ -24,6 +24,8 @@ namespace AddIn.Tests
         public readonly ConcurrentDictionary<string, Func<string, (int, string)>> Answers = new ConcurrentDictionary<string, Func<string, (int, string)>>();
         public readonly ConcurrentDictionary<string, int> Hits = new ConcurrentDictionary<string, int>();
         public readonly ConcurrentQueue<string> Queries = new ConcurrentQueue<string>();
+        /// <summary>The last body posted to each method (as Latin-1 text).</summary>
+        public readonly ConcurrentDictionary<string, string> Posted = new ConcurrentDictionary<string, string>();
         public int DropNext;
         private TcpListener listener;
 
@@ -61,6 +63,10 @@ namespace AddIn.Tests
                     while (!head.ToString().EndsWith("\r\n\r\n")) { int b = stream.ReadByte(); if (b < 0) break; head.Append((char)b); }
                     var target = new Uri(new Uri(Url), head.ToString().Split(' ')[1]);
                     var method = target.AbsolutePath.Split('/').Last();
+                    int length = head.ToString().Split('\n').Where(l => l.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)).Select(l => int.Parse(l.Substring(15).Trim())).FirstOrDefault();
+                    var posted = new byte[length];
+                    for (int read = 0, n; read < length && (n = stream.Read(posted, read, length - read)) > 0; read += n) { }
+                    Posted[method] = Encoding.GetEncoding(28591).GetString(posted);
                     Hits.AddOrUpdate(method, 1, (k, v) => v + 1);
                     Queries.Enqueue(method + target.Query);
                     if (DropNext > 0) { DropNext--; continue; }
