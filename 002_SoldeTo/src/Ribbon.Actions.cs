@@ -148,6 +148,7 @@ namespace SoldeTo
                     break;
                 default:
                     RunCommand(control.Id);
+                    RunCreateCommand(control.Id);
                     break;
             }
         }
