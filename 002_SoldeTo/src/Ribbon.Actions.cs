@@ -35,7 +35,7 @@ namespace SoldeTo
 
         /// <summary>
         /// onAction of the static buttons (style tools, line spacing, paste as text, numbering
-        /// toolbar, initial block, data fill, and the commands of RibbonCommands); the dynamic
+        /// toolbar, initial block, letterhead, data fill, and the commands of RibbonCommands); the dynamic
         /// menus' buttons have their own.
         /// </summary>
         public void OnAction(IRibbonControl control)
@@ -76,6 +76,12 @@ namespace SoldeTo
                     if (Login.AssureLogin(OperationType.Initial_Block).HasValue)
                     {
                         ToggleInitialBlock();
+                    }
+                    break;
+                case "BtnLetterhead":
+                    if (Login.AssureLogin(OperationType.Letterhead).HasValue)
+                    {
+                        new SoldeTo.Letterhead.LetterheadToggler().ToggleLetterhead();
                     }
                     break;
                 case "BtnSingleSpacing":

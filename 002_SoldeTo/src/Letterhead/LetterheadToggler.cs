@@ -98,13 +98,21 @@ namespace SoldeTo.Letterhead
 
         private void AddLetterhead(bool saveProperty)
         {
-            CurrentAuthorSettings curAuth = ManageUsers.CurrentAuthorSettings;
+            CurrentAuthorSettings curAuth = CurrentAuthorSettings.Current;
 
             // Both lists are fetched for the company of the current author and the active document
             // language; a language with no designs gives two empty lists.
             List<TemplateListModel> firstTemplatesSource = AdminPanelWebApi.GetTemplateList(TemplateType.Letterhead, curAuth.CompanyId, (int)MLanguageUtil.ActiveDocumentLanguage, letterheadType: LetterheadType.FirstPage);
             List<TemplateListModel> primaryTemplatesSource = AdminPanelWebApi.GetTemplateList(TemplateType.Letterhead, curAuth.CompanyId, (int)MLanguageUtil.ActiveDocumentLanguage, letterheadType: LetterheadType.Primary);
+            ChooseAndInsertLetterhead(saveProperty, firstTemplatesSource, primaryTemplatesSource);
+        }
 
+        /// <summary>
+        /// The letterhead window and the insert of what it picks; a method of its own, so that a
+        /// host that cannot load the window (WPF) still fetches the lists.
+        /// </summary>
+        private void ChooseAndInsertLetterhead(bool saveProperty, List<TemplateListModel> firstTemplatesSource, List<TemplateListModel> primaryTemplatesSource)
+        {
             LetterheadDialog letterheadDialog = new LetterheadDialog();
             letterheadDialog.PopulateTemplates(firstTemplatesSource, primaryTemplatesSource);
 
@@ -119,18 +127,18 @@ namespace SoldeTo.Letterhead
             ParagraphNumberingToolbarManager.Instance.RestoreWindowIfNecessary();
             if (letterheadDialog.ResultOk == true)
             {
-                InsertLetterhead(saveProperty, letterheadDialog);
+                InsertLetterhead(saveProperty, letterheadDialog.FirstPageId, letterheadDialog.PrimaryId, letterheadDialog.AddToFirstPage, letterheadDialog.AddToPrimary);
             }
         }
 
-        private void InsertLetterhead(bool saveProperty, LetterheadDialog letterheadDialog)
+        internal void InsertLetterhead(bool saveProperty, int firstPageId, int primaryId, bool addToFirstPage, bool addToPrimary)
         {
             try
             {
                 // An id of zero or less means nothing was picked for that header, and the matching
                 // header is then left untouched.
-                string firstPageLetterhead = (letterheadDialog.FirstPageId > 0) ? AdminPanelWebApi.GetTemplateAsXml(letterheadDialog.FirstPageId) : null;
-                string primaryPageLetterhead = (letterheadDialog.PrimaryId > 0) ? AdminPanelWebApi.GetTemplateAsXml(letterheadDialog.PrimaryId) : null;
+                string firstPageLetterhead = (firstPageId > 0) ? AdminPanelWebApi.GetTemplateAsXml(firstPageId) : null;
+                string primaryPageLetterhead = (primaryId > 0) ? AdminPanelWebApi.GetTemplateAsXml(primaryId) : null;
                 List<ContentControl> letterheadCCs = new List<ContentControl>();
 
                 if (ThisAddIn.Instance.IsFunctionForLogging("ScreenUpdating"))
@@ -153,7 +161,7 @@ namespace SoldeTo.Letterhead
                             // Skip continuous sections, sections with .Skip Letterhead set
                             if (Utils.IsSectionContinous(section, document) == false && Utils.SkipLetterheadOnThisSection(section) == false)
                             {
-                                if (letterheadDialog.AddToFirstPage && !string.IsNullOrWhiteSpace(firstPageLetterhead))
+                                if (addToFirstPage && !string.IsNullOrWhiteSpace(firstPageLetterhead))
                                 {
                                     // Set DifferentFirstPageHeaderFooter property to true.
                                     section.PageSetup.DifferentFirstPageHeaderFooter = -1;
@@ -197,7 +205,7 @@ namespace SoldeTo.Letterhead
                                         firstParagraph.Format.TabStops = fpLpFormat.TabStops;
                                     }
                                 }
-                                if (letterheadDialog.AddToPrimary && !string.IsNullOrWhiteSpace(primaryPageLetterhead)
+                                if (addToPrimary && !string.IsNullOrWhiteSpace(primaryPageLetterhead)
                                     && !section.Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious)
                                 {
                                     Range hRange = section.Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
@@ -246,13 +254,7 @@ namespace SoldeTo.Letterhead
 
                     if (letterheadCCs.Count > 0)
                     {
-                        TemplateLetterUserControl templateLetterUserControl = new TemplateLetterUserControl();
-                        // The OK handler reads the shared UsedContentControls list, so it is set
-                        // only for this call and cleared right after, leaving no stale controls
-                        // for later callers.
-                        Common.PaneUtils.UsedContentControls = letterheadCCs.ToList<object>();
-                        templateLetterUserControl.OKHandler();
-                        Common.PaneUtils.UsedContentControls = null;
+                        FillLetterheadContentControls(letterheadCCs);
                     }
 
                     if (saveProperty)
@@ -282,13 +284,28 @@ namespace SoldeTo.Letterhead
             {
                 // Word throws NotImplementedException in compatibility mode; the retry is passed
                 // as a task so the whole insertion can be run again after the error is dealt with.
-                DocumentUtil.ShowCompatibilityModeError(new System.Threading.Tasks.Task(() => { InsertLetterhead(saveProperty, letterheadDialog); }));
+                DocumentUtil.ShowCompatibilityModeError(new System.Threading.Tasks.Task(() => { InsertLetterhead(saveProperty, firstPageId, primaryId, addToFirstPage, addToPrimary); }));
             }
             finally
             {
                 // Also reset here so an exception cannot leave undo blocked.
                 BaseUtils.UndoNotAllowed = false;
             }
+        }
+
+        /// <summary>
+        /// The letter pane's OK run on the letterhead's own content controls; a method of its own,
+        /// as the pane is WPF.
+        /// </summary>
+        private static void FillLetterheadContentControls(List<ContentControl> letterheadCCs)
+        {
+            TemplateLetterUserControl templateLetterUserControl = new TemplateLetterUserControl();
+            // The OK handler reads the shared UsedContentControls list, so it is set
+            // only for this call and cleared right after, leaving no stale controls
+            // for later callers.
+            Common.PaneUtils.UsedContentControls = letterheadCCs.ToList<object>();
+            templateLetterUserControl.OKHandler();
+            Common.PaneUtils.UsedContentControls = null;
         }
 
         private List<ContentControl> GetContentControls(ContentControl letterheadCc)

@@ -24,11 +24,7 @@ namespace SoldeTo.ToolsForStyles
 
         private void OK_Click(object sender, RoutedEventArgs e)
         {
-            Word.Range r = Globals.ThisAddIn.Application.Selection.Range;
-            // Both settings are written to the whole current selection, replacing mixed values. An
-            // indeterminate box counts as off.
-            r.ParagraphFormat.KeepTogether = this.KeepLinesTogether.IsChecked.GetValueOrDefault() ? -1 : 0;
-            r.ParagraphFormat.KeepWithNext = this.KeepWithNext.IsChecked.GetValueOrDefault() ? -1 : 0;
+            SoldeTo.Util.Utils.SetKeepTogether(this.KeepLinesTogether.IsChecked, this.KeepWithNext.IsChecked);
             Close();
         }
 

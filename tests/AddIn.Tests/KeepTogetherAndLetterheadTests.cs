@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Word;
+using Microsoft.Win32;
+using SoldeTo;
+using SoldeTo.Common.OfflineMode;
+using SoldeTo.Letterhead;
+using SoldeTo.Util;
+using SoldeTo.VSTOAuthor;
+using Xunit;
+
+namespace AddIn.Tests
+{
+    /// <summary>
+    /// Keep together, quotation marks and the letterhead as the ribbon calls them, past the licence
+    /// gate. Their windows are WPF, which cannot open here: the click runs up to the window, and
+    /// the test then does what the window's OK does.
+    /// </summary>
+    [Collection("WebApi")]
+    public class KeepTogetherAndLetterheadTests : IDisposable
+    {
+        private class Control : IRibbonControl
+        {
+            public string Id { get; set; }
+            public object Context => null;
+            public string Tag => null;
+        }
+
+        private static readonly string[] Methods = { "AssureLogin", "GetSetCurrentAuthorId", "GetFavouriteAuthors", "GetTemplates", "ConvertTOOOXMLAndDownloadTemplate" };
+        private readonly WebApiServer server;
+        private readonly Application word = new Application();
+        private readonly Document document;
+        private readonly ThisAddIn addIn;
+
+        public KeepTogetherAndLetterheadTests(WebApiServer server)
+        {
+            this.server = server;
+            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
+            server.Answers["AssureLogin"] = q => (200, "7");
+            document = word.Documents.Add();
+            addIn = ThisAddIn.Load(word);
+        }
+
+        public void Dispose()
+        {
+            addIn.Unload();
+            foreach (string method in Methods)
+                server.Answers.TryRemove(method, out _);
+            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
+            CurrentAuthorSettings.current = null;
+        }
+
+        /// <summary>Clicks the control; an exception can only come from the WPF window, which cannot open here.</summary>
+        private Exception Click(string id) => Record.Exception(() => addIn.Ribbon.OnAction(new Control { Id = id }));
+
+        [Fact]
+        public void Keep_together_sets_both_flags_on_the_selected_paragraphs_only()
+        {
+            document.Content.Text = "Heading\rFirst clause\rSecond clause";
+            document.Range(2, 12).Select();
+
+            Click("BtnKeepTogether");
+            // As the window's Both button does.
+            Utils.SetKeepTogether(true, true);
+
+            Assert.Equal(new[] { -1, -1, -1, -1, 0, 0 }, document.Paragraphs.Cast<Paragraph>().SelectMany(p => new[] { p.Format.KeepTogether, p.Format.KeepWithNext }));
+        }
+
+        [Fact]
+        public void Quotation_marks_turns_curly_quotes_straight()
+        {
+            document.Content.Text = "The “Buyer” and the ‘Seller’";
+
+            Assert.NotNull(Click("BtnQuotationMarks"));
+            // As the window's OK does with smart to straight checked.
+            Utils.ConvertQuotationMarks(true, false, false, false, false);
+
+            Assert.Equal("The \"Buyer\" and the 'Seller'\r", document.Content.Text);
+        }
+
+        [Fact]
+        public void Letterhead_of_the_authors_firm_goes_into_the_first_page_and_following_headers()
+        {
+            document.Content.Text = "Dear Sir";
+            server.Answers["GetSetCurrentAuthorId"] = q => (200, "3");
+            server.Answers["GetFavouriteAuthors"] = q => (200, "[{\"Id\":3,\"CurrentACompanyId\":4}]");
+            string asked = "";
+            server.Answers["GetTemplates"] = q => { asked += q.Substring(q.IndexOf('?')) + " "; return (200, "[]"); };
+            server.Answers["ConvertTOOOXMLAndDownloadTemplate"] = q => (200, "\"<w:document xmlns:w='http://schemas.openxmlformats.org/wordprocessingml/2006/main'><w:body><w:p><w:r><w:t>"
+                + (q.Contains("templateId=41") ? "Smith and Co LLP" : "Smith and Co") + "</w:t></w:r></w:p></w:body></w:document>\"");
+            OfflineModeManager.ClearCache("");
+            OfflineModeManager.ClearCache("CurrentAuthor");
+            CurrentAuthorSettings.current = null;
+
+            Assert.NotNull(Click("BtnLetterhead"));
+            // As the letterhead window's OK does with the firm's one design on each list.
+            new LetterheadToggler().InsertLetterhead(true, 41, 42, true, true);
+
+            Assert.Contains("type=8&aCompanyId=4&languageId=1033&letterheadType=1 ", asked);
+            Assert.Contains("letterheadType=2 ", asked);
+            Section section = document.Sections[1];
+            Assert.Equal(new[] { "Smith and Co LLP\r", "Smith and Co\r" }, new[] { WdHeaderFooterIndex.wdHeaderFooterFirstPage, WdHeaderFooterIndex.wdHeaderFooterPrimary }.Select(h => section.Headers[h].Range.Text));
+            Assert.Equal(-1, section.PageSetup.DifferentFirstPageHeaderFooter);
+            Assert.Equal("letterhead", Utils.GetDocumentVariable(document, "PaperType"));
+            Assert.Equal(LetterheadToggler.TRUE, DocumentPropertyUtil.ReadProperty("LX-LETTERHEAD-ON"));
+        }
+    }
+}
