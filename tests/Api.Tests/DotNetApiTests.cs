@@ -25,7 +25,7 @@ namespace Api.Tests
     /// The .NET API (005) as a program uses it, against 009's services in-process. One server URL per
     /// process, so every test names the fixture's.
     /// </summary>
-    public class DotNetApiTests : IClassFixture<ApiServerFixture>
+    public partial class DotNetApiTests : IClassFixture<ApiServerFixture>
     {
         private readonly string ServerUrl;
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Runtime.Serialization.Json;
@@ -23,14 +24,16 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
     public class IaWebHttpBehavior : WebHttpBehavior
     {
         /// <summary>
-        /// On Mono, wrapped requests are written by MonoWrappedRequestClientFormatter.
+        /// On Mono, wrapped requests, and requests whose parameters all go in the URI (an empty body, which Mono's JSON
+        /// writer cannot write), are written by MonoWrappedRequestClientFormatter.
         /// </summary>
         protected override IClientMessageFormatter GetRequestClientFormatter(OperationDescription operationDescription, ServiceEndpoint endpoint)
         {
             IClientMessageFormatter formatter = base.GetRequestClientFormatter(operationDescription, endpoint);
             var invoke = operationDescription.Behaviors.Find<WebInvokeAttribute>();
             if (Type.GetType("Mono.Runtime") == null || invoke == null ||
-                (invoke.BodyStyle != WebMessageBodyStyle.WrappedRequest && invoke.BodyStyle != WebMessageBodyStyle.Wrapped))
+                (invoke.BodyStyle != WebMessageBodyStyle.WrappedRequest && invoke.BodyStyle != WebMessageBodyStyle.Wrapped
+                 && operationDescription.Messages[0].Body.Parts.Any(p => !(invoke.UriTemplate ?? string.Empty).ToUpperInvariant().Contains("{" + p.Name.ToUpperInvariant() + "}"))))
             {
                 return formatter;
             }

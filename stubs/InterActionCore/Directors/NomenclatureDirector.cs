@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common;
+using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Data;
 
@@ -36,19 +37,33 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return Find(moduleId + " " + token.TokenValue) ?? Find(token.TokenValue);
         }
 
-        /// <summary>The names of the project types, as their nomenclature.</summary>
+        /// <summary>
+        /// The words of the project modules (a module's own type name; id and project type id: the module number),
+        /// of the project roles (id: the role, project type id: each module the role is for) and of the project
+        /// constants (project type id: the constant's type).
+        /// </summary>
         public List<NomenclatureModel> FindProjectNomenclature(ProjectNomenclatureSearchCriteriaModel searchCriteria)
         {
-            return ProjectReferenceData.Types.Where(t => (searchCriteria.Id == null || t.Id == searchCriteria.Id)
-                    && (searchCriteria.ProjectTypeId == null || t.Id == searchCriteria.ProjectTypeId))
-                .Select(t => new NomenclatureModel
-                {
-                    Id = t.Id,
-                    ProjectTypeId = t.Id,
-                    Value = t.Name,
-                    PluralValue = t.Name.EndsWith("s") ? t.Name : t.Name + "s",
-                    IndefiniteArticle = "AEIOUaeiou".IndexOf(t.Name.Length > 0 ? t.Name[0] : 'x') >= 0 ? "an" : "a"
-                }).ToList();
+            List<ProjectTypeModel> modules = ProjectReferenceData.Types.Where(t => t.ParentId == null).ToList();
+            IEnumerable<NomenclatureModel> all = modules.Select(t => Word(new DomainId(t.Module.Id), new DomainId(t.Module.Id), NomenclatureType.ProjectModule, t.Name, null))
+                .Concat(ProjectReferenceData.Roles.SelectMany(r => modules.Where(t => r.Item2 == null || t.Id == r.Item2)
+                    .Select(t => Word(r.Item1.Id, new DomainId(t.Module.Id), NomenclatureType.ProjectRoleType, r.Item1.Name, r.Item1.PluralName))))
+                .Concat(ProjectReferenceData.Constants.Select(c => Word(c.Id, c.ProjectTypeId, NomenclatureType.ProjectConstant, c.ConstantLabel, null)));
+            return all.Where(n => (searchCriteria.Id == null || n.Id == searchCriteria.Id) && (searchCriteria.ProjectTypeId == null || n.ProjectTypeId == searchCriteria.ProjectTypeId)
+                && (searchCriteria.NomenclatureType == null || n.NomenclatureType == searchCriteria.NomenclatureType)).ToList();
+        }
+
+        private static NomenclatureModel Word(DomainId id, DomainId projectTypeId, NomenclatureType type, string name, string plural)
+        {
+            return new NomenclatureModel
+            {
+                Id = id,
+                ProjectTypeId = projectTypeId,
+                NomenclatureType = type,
+                Value = name,
+                PluralValue = plural ?? (name.EndsWith("s") ? name : name + "s"),
+                IndefiniteArticle = "AEIOUaeiou".IndexOf(name.Length > 0 ? name[0] : 'x') >= 0 ? "an" : "a"
+            };
         }
 
         private static NomenclatureModel Find(string key)

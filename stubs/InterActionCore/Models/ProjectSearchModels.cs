@@ -189,6 +189,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
 
         public DomainId Id { get; set; }
         public DomainId ProjectTypeId { get; set; }
+        public NomenclatureType? NomenclatureType { get; set; }
     }
 
     public class ProjectConstantModel

@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using Interface.Foundation.Common;
+using Xunit;
+using ZalsaRen.InterAction.API.Common.Enumeration;
+using ZalsaRen.InterAction.API.Data;
+using ZalsaRen.InterAction.API.DotNet;
+using ZalsaRen.InterAction.API.DotNet.Domain;
+using ZalsaRen.InterAction.API.DotNet.Domain.Activities;
+using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
+using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
+using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
+
+namespace Api.Tests
+{
+    /// <summary>Reference data, nomenclature, security checks and analysis statistics through the managers.</summary>
+    public partial class DotNetApiTests
+    {
+        [Fact]
+        public void ReferenceDataThroughTheManagers()
+        {
+            Connection connection = SignIn();
+
+            Assert.Equal("United Kingdom", connection.Countries.FindCountries(new CountrySearchCriteria { ISOCode = "GB" }).Single().Name);
+            Country us = connection.Countries.FindCountries(new CountrySearchCriteria()).Single(c => c.ISOCode == "US");
+            Assert.Equal(new[] { "California", "New York" }, us.States.Select(s => s.Name).OrderBy(n => n));
+            Assert.Equal("NY", connection.States.FindStates(new StateSearchCriteria()).Single(s => s.Name == "New York").Abbreviation);
+            Assert.Equal(new[] { "Business", "Mobile" }, connection.Phones.FindPhoneTypes(new PhoneTypeSearchCriteria()).Select(t => t.Name));
+            Assert.Equal("EUR", connection.UnitsOfMeasure.FindUnitsOfMeasure(new UnitOfMeasureSearchCriteria()).Single(u => u.Name == "Euro").ISOCode);
+        }
+
+        [Fact]
+        public void CountriesComeFromTheCacheUntilRefreshedOrMissed()
+        {
+            Connection connection = SignIn();
+            var countries = CoreDataStore.GetSection("Countries");
+            var byId = new CountrySearchCriteria { Id = new DomainId(2) };
+            connection.Countries.FindCountries(byId);
+            try
+            {
+                countries["2"] = "Great Britain, GB, County, Postcode";
+                countries["3"] = "France, FR, Region, Code postal";
+                Assert.Equal("United Kingdom", connection.Countries.FindCountries(byId).Single().Name);
+                // an id the cache lacks refreshes it once
+                Assert.Equal("France", connection.Countries.FindCountries(new CountrySearchCriteria { Id = new DomainId(3) }).Single().Name);
+                Assert.Equal("Great Britain", connection.Countries.FindCountries(byId).Single().Name);
+
+                countries["2"] = "United Kingdom, GB, County, Postcode";
+                connection.RefreshCache();
+                Assert.Equal("United Kingdom", connection.Countries.FindCountries(byId).Single().Name);
+            }
+            finally
+            {
+                countries["2"] = "United Kingdom, GB, County, Postcode";
+                countries.Remove("3");
+                connection.RefreshCache();
+            }
+        }
+
+        [Fact]
+        public void NomenclatureOfTheProjectModulesAndRoles()
+        {
+            var nomenclature = SignIn().Nomenclature;
+
+            Assert.Equal("Matter", nomenclature.Matter);
+            Assert.Equal("Clients", nomenclature.MatterClients);
+            Assert.Equal("Open Matters for Clients, $(Unknown)", nomenclature.ReplaceTokens("Open $(Matters) for $(MatterClients), $(Unknown)"));
+        }
+
+        [Fact]
+        public void SecurityChecksOfAFolderForItsOwnerAndAnother()
+        {
+            Connection owner = SignIn(), other = new Connection("DotNetApiTests", ServerUrl);
+            other.Authenticate("mjones", "Spring2024");
+            var types = owner.Folders.FindFolderTypes(new FolderTypeSearchCriteria());
+            Folder folder = owner.Folders.GetFolder(owner.Folders.AddFolder(new Folder { Name = "Board " + Guid.NewGuid(), FolderType = types.First(t => t.Name == "Personal List") }, null));
+
+            Assert.True(owner.SecurityManager.RetrieveMyAccessRights(folder.Id).CanDeleteFolder);
+            Assert.True(owner.SecurityManager.Folders.CanDelete(folder));
+            Assert.False(other.SecurityManager.Folders.CanDelete(folder));
+            // mailing lists are made by the Administrators group only
+            Assert.True(owner.SecurityManager.Folders.CanAddFolder(types.First(t => t.Name == "Mailing List")));
+            Assert.False(other.SecurityManager.Folders.CanAddFolder(types.First(t => t.Name == "Mailing List")));
+        }
+
+        [Fact]
+        public void AnalysisStatisticsCountTheActivitiesOfAMonth()
+        {
+            Connection connection = SignIn();
+            Contact contact = AddPerson(connection, "Vera", "Quist");
+            ActivityType meeting = connection.Activities.FindActivityTypes(new ActivityTypeSearchCriteria()).First(t => t.Name == "Meeting");
+            connection.Activities.AddActivity(new Activity { Summary = "Audit", ActivityType = meeting, ActivityDateTime = new DateTime(2023, 3, 14, 9, 0, 0),
+                AccessRights = new ActivityAccessRights { Visibility = ActivityVisibilityIndicator.Private } }, new[] { contact });
+            var march = new ClientStatisticsSearchCriteria { StartMonth = 3, StartYear = 2023, EndMonth = 3, EndYear = 2023 };
+
+            connection.AnalysisStatistics.InitializeClientStatistics();
+            Assert.Equal(1, connection.AnalysisStatistics.FindClientStatistics(march).Single(s => s.ClientListingId.Equals(contact.Id)).NumberOfActivities);
+        }
+    }
+}
