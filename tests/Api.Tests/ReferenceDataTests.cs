@@ -6,7 +6,9 @@ using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Data;
 using ZalsaRen.InterAction.API.DotNet;
 using ZalsaRen.InterAction.API.DotNet.Domain;
+using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.DotNet.Domain.Activities;
+using ZalsaRen.InterAction.API.DotNet.Domain.AdditionalFields;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
 using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
@@ -27,6 +29,8 @@ namespace Api.Tests
             Assert.Equal("NY", connection.States.FindStates(new StateSearchCriteria()).Single(s => s.Name == "New York").Abbreviation);
             Assert.Equal(new[] { "Business", "Mobile" }, connection.Phones.FindPhoneTypes(new PhoneTypeSearchCriteria()).Select(t => t.Name));
             Assert.Equal("EUR", connection.UnitsOfMeasure.FindUnitsOfMeasure(new UnitOfMeasureSearchCriteria()).Single(u => u.Name == "Euro").ISOCode);
+            var birthday = (ContactAdditionalFieldDefinition)connection.AdditionalFields.FindAdditionalFieldDefinitions(new AdditionalFieldDefinitionSearchCriteria()).Single(d => d.Name == "Birthday");
+            Assert.Equal(PersonCompanyAllowedIndicator.PersonOnly, birthday.PersonCompanyAllowed);
         }
 
         [Fact]
@@ -95,6 +99,8 @@ namespace Api.Tests
 
             connection.AnalysisStatistics.InitializeClientStatistics();
             Assert.Equal(1, connection.AnalysisStatistics.FindClientStatistics(march).Single(s => s.ClientListingId.Equals(contact.Id)).NumberOfActivities);
+            connection.AnalysisStatistics.PurgeClientStatistics(new GlobalDateTime(new DateTime(2023, 4, 1)));
+            Assert.Empty(connection.AnalysisStatistics.FindClientStatistics(march));
         }
     }
 }

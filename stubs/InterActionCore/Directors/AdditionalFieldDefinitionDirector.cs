@@ -39,7 +39,8 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 IsActive = bool.Parse(r[4]),
                 FolderId = r[5].Length == 0 ? null : DomainId.Parse(r[5]),
                 IsUser = bool.Parse(r[6]),
-                DictionariedFieldId = r[7].Length == 0 ? null : r[7]
+                DictionariedFieldId = r[7].Length == 0 ? null : r[7],
+                PersonCompanyAllowed = r[8]
             });
             if (criteria != null)
             {

@@ -12,6 +12,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
     {
         public DomainId FolderId { get; set; }
         public bool? IsUser { get; set; }
+        public string PersonCompanyAllowed { get; set; }
     }
 
     public class AdditionalFieldDefinitionSearchCriteriaModel

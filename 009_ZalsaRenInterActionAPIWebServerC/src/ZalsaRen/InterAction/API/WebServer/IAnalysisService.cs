@@ -32,7 +32,7 @@ namespace ZalsaRen.InterAction.API.WebServer
         /// </summary>
         [OperationContract]
         [WebInvoke(
-            Method = "Delete",
+            Method = "DELETE",
             RequestFormat = WebMessageFormat.Json,
             UriTemplate = "/Statistics?deleteBefore={deleteBeforeDateTime}",
             ResponseFormat = WebMessageFormat.Json)]
