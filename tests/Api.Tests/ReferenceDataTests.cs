@@ -68,7 +68,8 @@ namespace Api.Tests
 
             Assert.Equal("Matter", nomenclature.Matter);
             Assert.Equal("Clients", nomenclature.MatterClients);
-            Assert.Equal("Open Matters for Clients, $(Unknown)", nomenclature.ReplaceTokens("Open $(Matters) for $(MatterClients), $(Unknown)"));
+            Assert.Equal("Working Lists", nomenclature.WorkingLists);
+            Assert.Equal("Open Matters for Clients, Tasks of the Firm, $(Unknown)", nomenclature.ReplaceTokens("Open $(Matters) for $(MatterClients), $(Tasks) of the $(Firm), $(Unknown)"));
         }
 
         [Fact]

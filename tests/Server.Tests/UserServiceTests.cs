@@ -77,7 +77,7 @@ namespace Server.Tests
             string token = SignIn().Token;
             var classes = new FindFolderClassesImpl().Execute(token, new FindFolderClassesImpl.Parameters { SearchCriteria = new FolderClassSearchCriteriaData() });
             Assert.Equal(new[] { "Marketing List", "Working List" }, classes.FolderClasses.Select(c => c.Name));
-            var matterClass = new GetFolderClassImpl().Execute(token, new FindFolderClassesImpl.Parameters { SearchCriteria = new FolderClassSearchCriteriaData { Id = "3" } });
+            var matterClass = new GetFolderClassImpl().Execute(token, new FindFolderClassesImpl.Parameters { SearchCriteria = new FolderClassSearchCriteriaData { Id = "100" } });
             Assert.True(matterClass.FolderClasses.Single().IsProject);
 
             var types = new FindFolderTypesImpl().Execute(token, new FindFolderTypesImpl.Parameters { SearchCriteria = new FolderTypeSearchCriteriaData { IncludeInactive = true } });
