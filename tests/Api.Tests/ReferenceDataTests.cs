@@ -11,6 +11,9 @@ using ZalsaRen.InterAction.API.DotNet.Domain.Activities;
 using ZalsaRen.InterAction.API.DotNet.Domain.AdditionalFields;
 using ZalsaRen.InterAction.API.DotNet.Domain.ContactLists;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
+using ZalsaRen.InterAction.API.DotNet.Domain.Projects;
+using ZalsaRen.InterAction.API.DotNet.Enumeration;
+using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
 using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
 
 namespace Api.Tests
@@ -73,19 +76,33 @@ namespace Api.Tests
         }
 
         [Fact]
-        public void SecurityChecksOfAFolderForItsOwnerAndAnother()
+        public void SecurityChecksForTheOwnerAndAnotherUser()
         {
             Connection owner = SignIn(), other = new Connection("DotNetApiTests", ServerUrl);
             other.Authenticate("mjones", "Spring2024");
             var types = owner.Folders.FindFolderTypes(new FolderTypeSearchCriteria());
             Folder folder = owner.Folders.GetFolder(owner.Folders.AddFolder(new Folder { Name = "Board " + Guid.NewGuid(), FolderType = types.First(t => t.Name == "Personal List") }, null));
+            var person = new Person { FirstName = "Ines", LastName = "Roth" };
+            person.FirmContactInformation.SourceFolder = folder;
+            Contact contact = owner.Contacts.GetContact(owner.Contacts.AddContact(person, UserFirmScopeIndicator.Firm));
+            ActivityType meeting = owner.Activities.FindActivityTypes(new ActivityTypeSearchCriteria()).First(t => t.Name == "Meeting");
+            owner.Activities.AddActivity(new Activity { Summary = "Board call", ActivityType = meeting, ActivityDateTime = DateTime.Now,
+                AccessRights = new ActivityAccessRights { Visibility = ActivityVisibilityIndicator.UseVisibilityGroup, RestrictEditIndicator = ActivityRestrictEditIndicator.Originator } }, new[] { contact });
+            Func<Connection, Activity> call = c => c.Activities.FindActivities(new ActivitySearchCriteria { Contact = contact }, new ActivityReturnOptions(), new PageContext(PagingMode.StandardPaging)).Single();
 
             Assert.True(owner.SecurityManager.RetrieveMyAccessRights(folder.Id).CanDeleteFolder);
             Assert.True(owner.SecurityManager.Folders.CanDelete(folder));
             Assert.False(other.SecurityManager.Folders.CanDelete(folder));
+            Assert.True(owner.SecurityManager.Contacts.CanEditContact(contact));
+            Assert.False(other.SecurityManager.Contacts.CanEditContact(other.Contacts.GetContact(contact.Id)));
+            Assert.True(owner.SecurityManager.Activities.CanEdit(call(owner)));
+            Assert.False(other.SecurityManager.Activities.CanDelete(call(other)));
             // mailing lists are made by the Administrators group only
             Assert.True(owner.SecurityManager.Folders.CanAddFolder(types.First(t => t.Name == "Mailing List")));
             Assert.False(other.SecurityManager.Folders.CanAddFolder(types.First(t => t.Name == "Mailing List")));
+            var matter = owner.Matters.GetMatter(owner.Matters.AddMatter(new Matter { Name = "Board " + Guid.NewGuid(),
+                PrimaryProjectType = owner.Matters.FindMatterTypes(new ProjectTypeSearchCriteria(), new ProjectTypeReturnOptions()).First() }));
+            Assert.True(owner.SecurityManager.Projects.CanEditMember(matter));
         }
 
         [Fact]

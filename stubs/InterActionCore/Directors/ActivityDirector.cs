@@ -175,7 +175,8 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         private FindActivitiesResult Page(IEnumerable<ActivityModel> activities, bool? includeNotes, bool? includeTotalCount, SimpleSortModel sortContext, PagingOptionsModel pagingOptions)
         {
             List<ActivityModel> found = Sort(activities, sortContext);
-            List<ActivityModel> page = PageItems(m_Request, found, pagingOptions, out bool hasNextPage).Select(a => WithoutNotesUnless(a, includeNotes)).ToList();
+            List<ActivityModel> page = PageItems(m_Request, found, pagingOptions, out bool hasNextPage)
+                .Select(a => WithRightsOf(m_Request.Session.UserIDAsDomainId, WithoutNotesUnless(a, includeNotes))).ToList();
             return new FindActivitiesResult
             {
                 Activities = page,
@@ -300,6 +301,16 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         }
 
         /// <summary>A copy without the notes unless they were asked for.</summary>
+        /// <summary>The user may edit and delete an activity open to everyone for editing, or one they originated.</summary>
+        private static ActivityModel WithRightsOf(DomainId userId, ActivityModel activity)
+        {
+            ActivityRestrictEditIndicator restrict = activity.AccessRights?.RestrictEditIndicator ?? ActivityRestrictEditIndicator.Everyone;
+            bool may = restrict == ActivityRestrictEditIndicator.Everyone || (restrict == ActivityRestrictEditIndicator.Originator && activity.OriginatorId == userId);
+            var rights = activity.AccessRights ?? new ActivityAccessRightsModel();
+            activity.AccessRights = new ActivityAccessRightsModel { RestrictEditIndicator = rights.RestrictEditIndicator, Visibility = rights.Visibility, VisibilityGroupId = rights.VisibilityGroupId, CanEdit = may, CanDelete = may };
+            return activity;
+        }
+
         internal static T WithoutNotesUnless<T>(T activity, bool? includeNotes) where T : ActivityModel
         {
             T copy = (T)activity.Copy();

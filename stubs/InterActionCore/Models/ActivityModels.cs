@@ -52,6 +52,9 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public ActivityRestrictEditIndicator? RestrictEditIndicator { get; set; }
         public ActivityVisibilityIndicator? Visibility { get; set; }
         public DomainId VisibilityGroupId { get; set; }
+        /// <summary>Whether the requesting user may edit and delete the activity (set on the copies a search answers).</summary>
+        public bool? CanEdit { get; set; }
+        public bool? CanDelete { get; set; }
     }
 
     public class AppointmentModel : ActivityModel

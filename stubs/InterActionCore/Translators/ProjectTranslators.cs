@@ -217,7 +217,8 @@ namespace ZalsaRen.InterAction.API.Core.Translators
             return new MyProjectAccessRightsData
             {
                 ProjectId = project.Id.ToString(),
-                ProjectAccessRights = new ProjectAccessRightsData { MemberAccess = right, ActivityAccess = right, OwnMemberAccess = right, WebPartAccess = right, ProjectSecurityAccess = right, DeleteAccess = right }
+                ProjectAccessRights = new ProjectAccessRightsData { MemberAccess = right, ActivityAccess = right, OwnMemberAccess = right, WebPartAccess = right, ProjectSecurityAccess = right, DeleteAccess = right,
+                    SecurityGroupAccess = new List<ProjectAccessRightData>() }
             };
         }
     }
