@@ -300,7 +300,6 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return pagingOptions.PageItems(items, out hasNextPage);
         }
 
-        /// <summary>A copy without the notes unless they were asked for.</summary>
         /// <summary>The user may edit and delete an activity open to everyone for editing, or one they originated.</summary>
         private static ActivityModel WithRightsOf(DomainId userId, ActivityModel activity)
         {
@@ -311,6 +310,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return activity;
         }
 
+        /// <summary>A copy without the notes unless they were asked for.</summary>
         internal static T WithoutNotesUnless<T>(T activity, bool? includeNotes) where T : ActivityModel
         {
             T copy = (T)activity.Copy();
