@@ -5,7 +5,7 @@ using Microsoft.Office.Interop.Word;
 
 namespace SoldeTo
 {
-    public partial class Insert_Closing_Agenda
+    public partial class ClosingAgenda
     {
         private const int BUILT_IN_LABEL_COLUMNS = 3;
 

@@ -423,11 +423,11 @@ namespace SoldeTo
 					ParagraphNumberingToolbarManager.Instance.EnsureWindowIsHidden();
 					if (application.Documents.Count >= 1)
 					{
-						new Insert_Closing_Agenda().ShowDialog();
+						ShowClosingAgendaWindow();
 					}
 					else
 					{
-						new VelvirenInformationWindow(LanguageManager.GetTranslation(1127, "There is no document open.")).ShowDialog();
+						ShowInformation(LanguageManager.GetTranslation(1127, "There is no document open."));
 					}
 					ParagraphNumberingToolbarManager.Instance.RestoreWindowIfNecessary();
 				}

@@ -30,6 +30,8 @@ namespace SoldeTo
 
         private static void ShowDraftDateStampWindow() => new VelvirenDraftDateStampWindow().ShowDialog();
 
+        private static void ShowClosingAgendaWindow() => new Insert_Closing_Agenda().ShowDialog();
+
         private static void ShowFinalizeDocumentWindow() => new FinalizeDocumentWindow().ShowDialog();
 
         private static void ShowInformation(string message) => new VelvirenInformationWindow(message).ShowDialog();

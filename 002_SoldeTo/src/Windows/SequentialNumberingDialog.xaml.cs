@@ -268,64 +268,15 @@ namespace SoldeTo.Windows {
         }
 
         private void Ok_Click(object sender, RoutedEventArgs e) {
-            var selection = ThisAddIn.Instance.Application.ActiveWindow.Selection.Range;
-            var autoFormatQuotes = ThisAddIn.Instance.Application.Options.AutoFormatAsYouTypeReplaceQuotes;
-            // Collapsing first keeps the selected text and inserts the label after it.
-            selection.Collapse(WdCollapseDirection.wdCollapseEnd);
-            var selectedHeading = GetHeadingText();
-            if (!string.IsNullOrWhiteSpace(selectedHeading)) {
-                selection.Text = selectedHeading + NON_BREAKING_SPACE;
-            }
-            // This is the start of the whole label, so the formatting below covers heading, quotes
-            // and number. Without a heading it is the cursor position.
-            var selectionStart = selection.Start;
-
-            selection.Collapse(WdCollapseDirection.wdCollapseEnd);
-            // Curly quotes are used when Word's replace-quotes option is on, so the result matches
-            // what typing would produce. The preview always shows straight quotes.
-            if (UseQuotationMarks.IsChecked.GetValueOrDefault() && autoFormatQuotes != false) {
-                selection.Text = "“";
-                selection.Collapse(WdCollapseDirection.wdCollapseEnd);
-            } else if (UseQuotationMarks.IsChecked.GetValueOrDefault()) {
-                selection.Text = "\"";
-                selection.Collapse(WdCollapseDirection.wdCollapseEnd);
-            }
-            selectedHeading = GetHeadingText(true);
-            // GetHeadingText makes the spaces of a typed heading non-breaking, so either kind of
-            // space means several words. The quotes keep those words together as one SEQ
-            // identifier.
-            if (selectedHeading.Contains(' ') || selectedHeading.Contains(NON_BREAKING_SPACE)) {
-                selectedHeading = "\"" + selectedHeading + "\"";
-            }
-            // Word puts SEQ in front of this code, giving e.g. SEQ exhibit \r 1 \* ROMAN. The
-            // identifier is lowercased here, and GetHeadingFromField uppercases its first letter
-            // when reading it back. The \r 1 switch is added only when earlier fields of this
-            // heading exist, because a heading with none disables continuing and starts at 1
-            // anyway.
-            selection = document.Fields.Add(selection, WdFieldType.wdFieldSequence, selectedHeading.ToLower() + (RestartAt1.IsChecked.GetValueOrDefault() && ContinueExisting.IsEnabled ? " \\r 1" : "") + " \\* " + GetFormatText((SequentialNumberFormat)FormatCb.SelectedValue)).Code;
-            selection.Collapse(WdCollapseDirection.wdCollapseEnd);
-            selection.Move(WdUnits.wdCharacter, 1);
-            if (UseQuotationMarks.IsChecked.GetValueOrDefault() && autoFormatQuotes != false) {
-                selection.Text = "”";
-                selection.Collapse(WdCollapseDirection.wdCollapseEnd);
-            } else if (UseQuotationMarks.IsChecked.GetValueOrDefault()) {
-                selection.Text = "\"";
-                selection.Collapse(WdCollapseDirection.wdCollapseEnd);
-            }
-            selection.Select();
-            // The formatting below uses -1, Word's value for true, for bold and italic.
-            var selectionEnd = selection.End;
-
-            ((Document)document).Range(selectionStart, selectionEnd).Font.Bold = BtnBold.IsChecked.GetValueOrDefault() ? -1 : 0;
-            ((Document)document).Range(selectionStart, selectionEnd).Font.Underline = BtnUnderline.IsChecked.GetValueOrDefault() ? WdUnderline.wdUnderlineSingle : WdUnderline.wdUnderlineNone;
-            ((Document)document).Range(selectionStart, selectionEnd).Font.Italic = BtnItalic.IsChecked.GetValueOrDefault() ? -1 : 0;
+            SequentialNumbering.InsertSequentialNumber(document, GetHeadingText(), GetHeadingText(true), (SequentialNumberFormat)FormatCb.SelectedValue, UseQuotationMarks.IsChecked.GetValueOrDefault(),
+                RestartAt1.IsChecked.GetValueOrDefault() && ContinueExisting.IsEnabled, BtnBold.IsChecked.GetValueOrDefault(), BtnUnderline.IsChecked.GetValueOrDefault(), BtnItalic.IsChecked.GetValueOrDefault());
 
             SaveButtonsState();
 
             Close();
             // This runs after the new field exists, so every SEQ result is recalculated, including
             // later ones that now shift by one.
-            UpdateAllSeqFields();
+            SequentialNumbering.UpdateAllSeqFields(document);
         }
 
         private void ReadButtonsState() {
@@ -358,12 +309,6 @@ namespace SoldeTo.Windows {
             RegistryManager.SaveToRegistry(SEQUENTIALNUMBERING_SETTINGS, result);
         }
 
-        private void UpdateAllSeqFields() {
-            foreach (var field in document.Fields.Cast<Field>().Where(x => x.Type == WdFieldType.wdFieldSequence)) {
-                field.Update();
-            }
-        }
-
         private string GetHeadingText(bool includeEmptyIdentifier = false) {
             var selectedHeading = HeadingCb.Text.Replace(" ", "\u00A0");
             // With no item selected, the typed text is used as it is, with its spaces made
@@ -385,27 +330,6 @@ namespace SoldeTo.Windows {
                 }
             }
             return selectedHeading;
-        }
-
-        /// <summary>
-        /// These strings must stay identical to the ones GetNumberFormatFromField checks, or
-        /// existing sequences are read back as Numeric.
-        /// </summary>
-        private string GetFormatText(SequentialNumberFormat selectedValue) {
-            switch (selectedValue) {
-                case SequentialNumberFormat.Numeric:
-                    return "Arabic";
-                case SequentialNumberFormat.AlphaUpper:
-                    return "ALPHABETIC";
-                case SequentialNumberFormat.AlphaLower:
-                    return "alphabetic";
-                case SequentialNumberFormat.RomanUpper:
-                    return "ROMAN";
-                case SequentialNumberFormat.RomanLower:
-                    return "roman";
-                default:
-                    return "Arabic";
-            }
         }
 
         private void Cancel_Click(object sender, RoutedEventArgs e) {

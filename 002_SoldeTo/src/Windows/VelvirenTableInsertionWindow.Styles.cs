@@ -2,24 +2,24 @@ using SoldeTo.Util;
 
 namespace SoldeTo.Windows
 {
-    public partial class VelvirenTableInsertionWindow
+    public partial class TableInsertion
     {
         /// <summary>
         /// The body-row style: setting TableTextStyle of section Styles, else "Table Text".
         /// </summary>
-        private string TableTextStyleName => tableTextStyleName ?? (tableTextStyleName = SettingsManager.GetSetting("TableTextStyle", "Styles", TABLE_TEXT_STYLE_NAME));
+        internal string TableTextStyleName => tableTextStyleName ?? (tableTextStyleName = SettingsManager.GetSetting("TableTextStyle", "Styles", TABLE_TEXT_STYLE_NAME));
 
         /// <summary>
         /// The heading-row style: setting TableHeadingStyle of section Styles, else "Table Heading"
         /// (as the closing agenda reads it).
         /// </summary>
-        private string TableHeadingStyleName => tableHeadingStyleName ?? (tableHeadingStyleName = SettingsManager.GetSetting("TableHeadingStyle", "Styles", TABLE_HEADING_STYLE_NAME));
+        internal string TableHeadingStyleName => tableHeadingStyleName ?? (tableHeadingStyleName = SettingsManager.GetSetting("TableHeadingStyle", "Styles", TABLE_HEADING_STYLE_NAME));
 
         /// <summary>
         /// The centred heading-row style: setting TableHeadingCenterStyle of section Styles. Without
         /// it the heading style is used and centring is applied directly.
         /// </summary>
-        private string TableHeadingCenterStyleName
+        internal string TableHeadingCenterStyleName
         {
             get
             {

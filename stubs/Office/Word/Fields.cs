@@ -47,6 +47,7 @@ namespace Microsoft.Office.Interop.Word
         {
             var field = new Field(Range.Document, new Span(Range.Story, Range.Start, Range.Start), Opt.Get(Type, WdFieldType.wdFieldEmpty), Opt.Given(Text) ? Text.ToString() : "");
             Range.Document.FieldList.Add(field);
+            field.Update();
             return field;
         }
 
@@ -54,7 +55,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
     }
 
-    public class Field
+    public partial class Field
     {
         private readonly Document document;
         internal readonly Span Span;
@@ -72,7 +73,7 @@ namespace Microsoft.Office.Interop.Word
         public Range Code => new Range(code, 0, code.Length);
         public Range Result => new Range(Span.Story, Span.Start, Span.End);
         public void Delete() => document.FieldList.Remove(this);
-        public bool Update() => true;
+        public bool Update() => UpdateResult();
         public void Unlink() => Delete();
     }
 }

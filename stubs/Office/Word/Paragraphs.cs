@@ -10,8 +10,10 @@ namespace Microsoft.Office.Interop.Word
     public class Paragraphs : StyleHolder, IEnumerable
     {
         private readonly Story story;
-        private readonly List<int[]> items;
-        internal Paragraphs(Story story, int start, int end) { this.story = story; items = story.ParagraphsIn(start, end); }
+        private readonly Span span;
+        /// <summary>The paragraphs the range touches now: the collection follows edits, as Word's does.</summary>
+        private List<int[]> items => story.ParagraphsIn(span.Start, span.End);
+        internal Paragraphs(Story story, int start, int end) { this.story = story; span = new Span(story, start, end); }
 
         public int Count => items.Count;
         public Paragraph First => Count > 0 ? this[1] : null;

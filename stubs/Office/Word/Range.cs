@@ -95,6 +95,7 @@ namespace Microsoft.Office.Interop.Word
         {
             int count = Opt.Get(Count, 1);
             Collapse(count < 0 ? WdCollapseDirection.wdCollapseStart : WdCollapseDirection.wdCollapseEnd);
+            if (count > 0 && Start == Story.Length && LeaveFieldCode()) return 1;
             int target = Step(Start, Opt.Get(Unit, WdUnits.wdCharacter), count);
             int moved = target - Start; Start = target; End = target; return moved;
         }
