@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Microsoft.Office.Interop.Word;
 using SoldeTo.Common;
 using SoldeTo.Common.Models;
@@ -66,7 +67,31 @@ namespace SoldeTo
                 return;
             Document document = Utils.DownloadAndGetTemplate(template, false, false, null, false).Document;
             DocumentPropertyUtil.SaveShortProperty("LX-TEMPLATE-TYPE", ((int)templateType).ToString(), true, document);
+            FillFixedClauses(document);
             ShowTemplatePane(templateType);
+        }
+
+        /// <summary>
+        /// The template's references to the clause library take their clauses: a fixed clause
+        /// from its library, a clause group the clause the user picks; then the libraries'
+        /// data-fill questions join the document's for its pane.
+        /// </summary>
+        private static void FillFixedClauses(Document document)
+        {
+            var references = document.ContentControls.Cast<ContentControl>().Where(x => x.Title?.StartsWith("FCLibrary~") == true).ToList();
+            if (references.Count == 0)
+                return;
+            var fixedClauseHelper = new FixedClauseHelper();
+            var fixedClauseGroupHelper = new FixedClauseGroupHelper();
+            foreach (ContentControl contentControl in references)
+            {
+                if (contentControl.Title.Contains("FCClause~"))
+                    fixedClauseHelper.FillFixedClauseContentControl(contentControl);
+                else
+                    fixedClauseGroupHelper.FillFixedClauseContentControl(contentControl);
+            }
+            fixedClauseHelper.InsertQuestions();
+            fixedClauseGroupHelper.InsertQuestions();
         }
 
         // Each window has its own method, so that a host that cannot load the windows (WPF) still

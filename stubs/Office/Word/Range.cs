@@ -213,7 +213,9 @@ namespace Microsoft.Office.Interop.Word
             var body = doc.Descendants(w + "body").FirstOrDefault() ?? doc.Root;
             var paras = body.Descendants(w + "p").Select(p => string.Concat(p.Descendants().Select(e =>
                 e.Name == w + "t" ? e.Value : e.Name == w + "tab" ? "\t" : e.Name == w + "br" ? "\v" : ""))).ToList();
+            int start = Start;
             Story.Replace(Start, End, string.Join("\r", paras));
+            AddContentControlsOf(body, start);
         }
 
         public dynamic get_Information(WdInformation Type)

@@ -52,7 +52,7 @@ namespace SoldeTo.Windows.WordDa.Library
       var xDocument = XDocument.Parse(ClauseLibraryXml);
       // Every sdt at any depth is visited, including sdt elements nested inside a clause's
       // content.
-      var clauseLibraryContents = xDocument.Descendants(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "sdt");
+      var clauseLibraryContents = xDocument.Descendants(WordDaLibrary.wordNamespace + "sdt");
       foreach (var clauseLibraryContent in clauseLibraryContents)
       {
 
@@ -63,7 +63,7 @@ namespace SoldeTo.Windows.WordDa.Library
         foreach (var element in elements)
         {
           // The alias has the form "Kind:Title". An alias without a colon is skipped.
-          string tag = GetAttributeValue(element.Elements(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "alias").FirstOrDefault(), VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "val");
+          string tag = GetAttributeValue(element.Elements(WordDaLibrary.wordNamespace + "alias").FirstOrDefault(), WordDaLibrary.wordNamespace + "val");
 
           int tagTitlePos = tag.IndexOf(":");
           if (tagTitlePos != -1)
@@ -75,10 +75,10 @@ namespace SoldeTo.Windows.WordDa.Library
               // The group level comes from the first digit of the first paragraph style anywhere
               // under the control, for example "Heading3" gives 3. Without a digit the level stays
               // 1.
-              var pStyle = clauseLibraryContent.Descendants(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "pStyle").FirstOrDefault();
+              var pStyle = clauseLibraryContent.Descendants(WordDaLibrary.wordNamespace + "pStyle").FirstOrDefault();
               if (pStyle != null)
               {
-                if (int.TryParse(Regex.Match(GetAttributeValue(pStyle, VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "val"), @"\d").Value, out int levelResult))
+                if (int.TryParse(Regex.Match(GetAttributeValue(pStyle, WordDaLibrary.wordNamespace + "val"), @"\d").Value, out int levelResult))
                 {
                   level = levelResult;
                 }
@@ -108,14 +108,14 @@ namespace SoldeTo.Windows.WordDa.Library
     private List<XElement> GetGroupOrClauseElements(XElement parentElement)
     {
       var tagElements = new List<XElement>();
-      foreach (var sdtPr in parentElement.Elements(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "sdtPr"))
+      foreach (var sdtPr in parentElement.Elements(WordDaLibrary.wordNamespace + "sdtPr"))
       {
-        XElement tagElement = sdtPr.Elements(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "tag").FirstOrDefault();
-        XElement aliasElement = sdtPr.Elements(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "alias").FirstOrDefault();
+        XElement tagElement = sdtPr.Elements(WordDaLibrary.wordNamespace + "tag").FirstOrDefault();
+        XElement aliasElement = sdtPr.Elements(WordDaLibrary.wordNamespace + "alias").FirstOrDefault();
         if (tagElement != null && aliasElement != null)
         {
-          var tagValue = GetAttributeValue(tagElement, VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "val");
-          var aliasValue = GetAttributeValue(aliasElement, VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "val");
+          var tagValue = GetAttributeValue(tagElement, WordDaLibrary.wordNamespace + "val");
+          var aliasValue = GetAttributeValue(aliasElement, WordDaLibrary.wordNamespace + "val");
           if (tagValue != null && aliasValue != null && tagValue == "LX-WORDDA-CITATION")
           {
             tagElements.Add(sdtPr);
@@ -132,7 +132,7 @@ namespace SoldeTo.Windows.WordDa.Library
     private string GetClauseXmlContent(XElement clauseElement)
     {
       var sb = new StringBuilder();
-      var sdtContent = clauseElement.Elements(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "sdtContent").FirstOrDefault();
+      var sdtContent = clauseElement.Elements(WordDaLibrary.wordNamespace + "sdtContent").FirstOrDefault();
       if (sdtContent == null)
       { return string.Empty; }
       RemoveDispacedByForSurroundingBookmarks(sdtContent);
@@ -144,14 +144,14 @@ namespace SoldeTo.Windows.WordDa.Library
       // sometimes the clause consists of one character or text and the namespace isnt applied except for an initial <w:p> 
       if (xmlContent.IndexOf("<w:p") == -1)
       {
-        xmlContent = $"<w:p xmlns:w=\"{VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace}\">{xmlContent}</w:p>";
+        xmlContent = $"<w:p xmlns:w=\"{WordDaLibrary.wordNamespace}\">{xmlContent}</w:p>";
       }
       // If the control sits between a bookmarkStart and a bookmarkEnd that share an id, both are
       // included in the returned XML so the bookmark travels with the clause.
       if (IsSurroundedByBookmark(clauseElement))
       {
-        ((XElement)clauseElement.PreviousNode).Attribute(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "displacedByCustomXml")?.Remove();
-        ((XElement)clauseElement.NextNode).Attribute(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "displacedByCustomXml")?.Remove();
+        ((XElement)clauseElement.PreviousNode).Attribute(WordDaLibrary.wordNamespace + "displacedByCustomXml")?.Remove();
+        ((XElement)clauseElement.NextNode).Attribute(WordDaLibrary.wordNamespace + "displacedByCustomXml")?.Remove();
         return clauseElement.PreviousNode.ToString()
         + xmlContent
         + clauseElement.NextNode.ToString();
@@ -172,34 +172,34 @@ namespace SoldeTo.Windows.WordDa.Library
       // collect leading bookmarkStart elements
       for (int i = 0; i < elements.Count; i++)
       {
-        if (elements[i].Name != (VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "bookmarkStart"))
+        if (elements[i].Name != (WordDaLibrary.wordNamespace + "bookmarkStart"))
         { break; }
 
-        string bookmarkId = elements[i].Attribute(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "id")?.Value;
+        string bookmarkId = elements[i].Attribute(WordDaLibrary.wordNamespace + "id")?.Value;
         bookmarkStartDict[bookmarkId] = elements[i];
       }
 
       // collect matching bookmarkEnd and update displacedByCustom
       for (int i = elements.Count - 1; i >= 0; i--)
       {
-        if (elements[i].Name != (VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "bookmarkEnd"))
+        if (elements[i].Name != (WordDaLibrary.wordNamespace + "bookmarkEnd"))
         { break; }
 
-        string bookmarkId = elements[i].Attribute(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "id")?.Value;
+        string bookmarkId = elements[i].Attribute(WordDaLibrary.wordNamespace + "id")?.Value;
 
         // Only pairs whose ids match have their displacement markers removed; unpaired bookmark
         // ends are left unchanged.
         if (bookmarkStartDict.TryGetValue(bookmarkId, out XElement bookmarkStartTag))
         {
 
-          if (bookmarkStartTag.Attribute(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "displacedByCustomXml")?.Value == "prev")
+          if (bookmarkStartTag.Attribute(WordDaLibrary.wordNamespace + "displacedByCustomXml")?.Value == "prev")
           {
-            bookmarkStartTag.Attribute(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "displacedByCustomXml").Remove();
+            bookmarkStartTag.Attribute(WordDaLibrary.wordNamespace + "displacedByCustomXml").Remove();
           }
 
-          if (elements[i].Attribute(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "displacedByCustomXml")?.Value == "next")
+          if (elements[i].Attribute(WordDaLibrary.wordNamespace + "displacedByCustomXml")?.Value == "next")
           {
-            elements[i].Attribute(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "displacedByCustomXml").Remove();
+            elements[i].Attribute(WordDaLibrary.wordNamespace + "displacedByCustomXml").Remove();
           }
         }
       }
@@ -214,12 +214,12 @@ namespace SoldeTo.Windows.WordDa.Library
 
       // The previous and next siblings must be elements; the casts would fail on a text or comment
       // node.
-      if (((XElement)clauseElement.PreviousNode)?.Name == (VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "bookmarkStart"))
+      if (((XElement)clauseElement.PreviousNode)?.Name == (WordDaLibrary.wordNamespace + "bookmarkStart"))
       {
-        var startId = ((XElement)clauseElement.PreviousNode)?.Attribute(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "id")?.Value;
-        if (((XElement)clauseElement.NextNode)?.Name == (VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "bookmarkEnd"))
+        var startId = ((XElement)clauseElement.PreviousNode)?.Attribute(WordDaLibrary.wordNamespace + "id")?.Value;
+        if (((XElement)clauseElement.NextNode)?.Name == (WordDaLibrary.wordNamespace + "bookmarkEnd"))
         {
-          var endId = ((XElement)clauseElement.NextNode)?.Attribute(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + "id")?.Value;
+          var endId = ((XElement)clauseElement.NextNode)?.Attribute(WordDaLibrary.wordNamespace + "id")?.Value;
           if (startId == endId)
           {
             return true;
@@ -231,10 +231,9 @@ namespace SoldeTo.Windows.WordDa.Library
 
     public string GetValidXmlDocument(string xmlContent)
     {
-      // Keeps everything up to BodyStartIndex plus one more character, then the clause, then the
-      // text from "</w:body>" onwards. With "<w:body>" ending at offset 100, characters 0 to 100
-      // are kept.
-      return ClauseLibraryXml.Substring(0, BodyStartIndex + 1) + xmlContent + ClauseLibraryXml.Substring(BodyEndIndex);
+      // Keeps everything up to and including "<w:body>", then the clause, then the text from
+      // "</w:body>" onwards.
+      return ClauseLibraryXml.Substring(0, BodyStartIndex) + xmlContent + ClauseLibraryXml.Substring(BodyEndIndex);
     }
 
     public static string GetAttributeValue(XElement element, XName attribute)
@@ -315,7 +314,7 @@ namespace SoldeTo.Windows.WordDa.Library
       {
         var xDocument = XDocument.Parse(xml);
         // First() throws if the document has no body element.
-        var body = xDocument.Descendants(VelvirenWordDaLibraryClauseInsertionWindow.wordNamespace + BODY_TAG).First();
+        var body = xDocument.Descendants(WordDaLibrary.wordNamespace + BODY_TAG).First();
         foreach (var element in body.Elements())
         {
           // Only direct children of the body count; a control nested inside a paragraph does not.

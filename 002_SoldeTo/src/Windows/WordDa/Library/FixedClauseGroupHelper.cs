@@ -23,7 +23,7 @@ namespace SoldeTo.Windows.WordDa.Library
 
     public FixedClauseGroupHelper()
     {
-      this.ClauseLibraries = VelvirenWordDaLibraryWindow.FetchClauseLibraries();
+      this.ClauseLibraries = WordDaLibrary.FetchClauseLibraries();
     }
     /// <summary>
     /// Triggers the ClauseInsertionWindow for the referenced ClauseGroups and inserts
@@ -42,7 +42,7 @@ namespace SoldeTo.Windows.WordDa.Library
         var targetLibrary = ClauseLibraries.Where(x => x.FileName == contentControlReference.LibraryName).FirstOrDefault();
         if (targetLibrary == null)
         { return; }
-        clauseLibraryHelper = new ClauseLibraryHelper(VelvirenWordDaLibraryWindow.FetchClauseLibraryAsXml(targetLibrary.Id));
+        clauseLibraryHelper = new ClauseLibraryHelper(WordDaLibrary.FetchClauseLibraryAsXml(targetLibrary.Id));
         clauseLibraryHelpers.Add(contentControlReference.LibraryName, clauseLibraryHelper);
       }
       List<ClauseGroup> allClauseGroups;
@@ -105,8 +105,7 @@ namespace SoldeTo.Windows.WordDa.Library
     {
       foreach (var clauseLibraryHelper in clauseLibraryHelpers.Values)
       {
-        var insertionWindow = new VelvirenWordDaLibraryClauseInsertionWindow(clauseLibraryHelper.ClauseLibraryXml, false, null, false, null);
-        insertionWindow.UpdateActiveDocument();
+        WordDaLibrary.UpdateActiveDocument(clauseLibraryHelper.ClauseLibraryXml);
       }
     }
 

@@ -21,7 +21,7 @@ namespace SoldeTo.Windows.WordDa.Library
 
     public FixedClauseHelper()
     {
-      this.ClauseLibraries = VelvirenWordDaLibraryWindow.FetchClauseLibraries();
+      this.ClauseLibraries = WordDaLibrary.FetchClauseLibraries();
     }
     /// <summary>
     /// Looks up the clause referenced by the contentControl title
@@ -40,7 +40,7 @@ namespace SoldeTo.Windows.WordDa.Library
         var targetLibrary = ClauseLibraries.Where(x => x.FileName == contentControlReference.LibraryName).FirstOrDefault();
         if (targetLibrary == null)
         { return; }
-        clauseLibraryHelper = new ClauseLibraryHelper(VelvirenWordDaLibraryWindow.FetchClauseLibraryAsXml(targetLibrary.Id));
+        clauseLibraryHelper = new ClauseLibraryHelper(WordDaLibrary.FetchClauseLibraryAsXml(targetLibrary.Id));
         clauseLibraryHelpers.Add(contentControlReference.LibraryName, clauseLibraryHelper);
       }
       List<ClauseGroup> allClauseGroups;
@@ -109,8 +109,7 @@ namespace SoldeTo.Windows.WordDa.Library
     {
       foreach (var clauseLibraryHelper in clauseLibraryHelpers.Values)
       {
-        var insertionWindow = new VelvirenWordDaLibraryClauseInsertionWindow(clauseLibraryHelper.ClauseLibraryXml, false, null, false, null);
-        insertionWindow.UpdateActiveDocument();
+        WordDaLibrary.UpdateActiveDocument(clauseLibraryHelper.ClauseLibraryXml);
       }
     }
 

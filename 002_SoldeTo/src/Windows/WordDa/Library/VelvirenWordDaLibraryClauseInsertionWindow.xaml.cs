@@ -16,10 +16,6 @@ namespace SoldeTo.Windows.WordDa.Library
     /// </summary>
     public partial class VelvirenWordDaLibraryClauseInsertionWindow : VelvirenWindow
     {
-        public static readonly XNamespace wordNamespace = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
-
-        private static readonly string[] QUESTION_FILE_PROPERTY_NAMES = { "LX-WORDDA-QUESTIONFILE", "LX-WORDDA-INTEGERQUESTIONFILE" };
-
         private readonly string clauseLibraryXml;
 
         public List<Clause> SelectedClauses { get; } = new List<Clause>();
@@ -77,27 +73,6 @@ namespace SoldeTo.Windows.WordDa.Library
         /// Merges the library's question files (document properties in pieces) into those of the
         /// active document; a question of the same id takes the library's definition.
         /// </summary>
-        public void UpdateActiveDocument()
-        {
-            foreach (string propertyName in QUESTION_FILE_PROPERTY_NAMES)
-            {
-                string libraryQuestions = ReadLibraryLongProperty(propertyName);
-                if (string.IsNullOrEmpty(libraryQuestions))
-                    continue;
-                JObject questions = JObject.Parse(DocumentPropertyUtil.ReadLongProperty(propertyName) ?? "{}");
-                questions.Merge(JObject.Parse(libraryQuestions));
-                DocumentPropertyUtil.SaveLongProperty(propertyName, questions.ToString(Formatting.None));
-            }
-        }
-
-        private string ReadLibraryLongProperty(string propertyName)
-        {
-            var properties = XDocument.Parse(clauseLibraryXml).Descendants()
-                .Where(x => x.Name.LocalName == "property" && x.Attribute("name") != null)
-                .ToDictionary(x => x.Attribute("name").Value, x => x.Value);
-            if (!properties.TryGetValue(DocumentPropertyUtil.GetLongPropertySizePropertyName(propertyName), out string countText) || !int.TryParse(countText, out int count))
-                return null;
-            return string.Concat(Enumerable.Range(0, count).Select(i => properties.TryGetValue(propertyName + i, out string piece) ? piece : string.Empty));
-        }
+        public void UpdateActiveDocument() => WordDaLibrary.UpdateActiveDocument(clauseLibraryXml);
     }
 }

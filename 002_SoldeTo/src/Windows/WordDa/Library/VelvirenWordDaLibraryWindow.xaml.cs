@@ -25,7 +25,7 @@ namespace SoldeTo.Windows.WordDa.Library
             InitializeComponent();
             this.fixedClauses = fixedClauses;
             Unformatted.Visibility = fixedClauses ? Visibility.Visible : Visibility.Collapsed;
-            List<ClauseLibrary> libraries = FetchClauseLibraries();
+            List<ClauseLibrary> libraries = WordDaLibrary.FetchClauseLibraries();
             Open = libraries.Count > 0;
             if (!Open)
             {
@@ -36,23 +36,11 @@ namespace SoldeTo.Windows.WordDa.Library
             Libraries.SelectedIndex = 0;
         }
 
-        public static List<ClauseLibrary> FetchClauseLibraries()
-        {
-            return (AdminPanelWebApi.GetTemplateList(TemplateType.WordDA, null, null) ?? new List<Common.Models.TemplateListModel>())
-                .Select(t => new ClauseLibrary { Id = t.Id, FileName = t.Name })
-                .ToList();
-        }
-
-        public static string FetchClauseLibraryAsXml(int clauseLibraryId)
-        {
-            return AdminPanelWebApi.GetTemplateAsXml(clauseLibraryId);
-        }
-
         private void Libraries_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ClauseTree.Items.Clear();
             if (Libraries.SelectedItem is ClauseLibrary library)
-                AddGroups(ClauseTree.Items, new ClauseLibraryHelper(FetchClauseLibraryAsXml(library.Id)).GetAllClauseGroups(), "");
+                AddGroups(ClauseTree.Items, new ClauseLibraryHelper(WordDaLibrary.FetchClauseLibraryAsXml(library.Id)).GetAllClauseGroups(), "");
         }
 
         /// <summary>
@@ -78,15 +66,7 @@ namespace SoldeTo.Windows.WordDa.Library
         private void InsertButton_Click(object sender, RoutedEventArgs e)
         {
             var item = ClauseTree.SelectedItem as TreeViewItem;
-            var path = item?.Tag as string;
-            if (path == null || !(Libraries.SelectedItem is ClauseLibrary library) || fixedClauses != path.Contains("FCClause~"))
-                return;
-            string title = "FCLibrary~" + library.FileName + path;
-            if (fixedClauses)
-                title += "FCUnformatted~" + (Unformatted.IsChecked == true ? 1 : 0);
-            Word.ContentControl contentControl = ThisAddIn.Instance.Application.Selection.Range.ContentControls.Add(Word.WdContentControlType.wdContentControlRichText);
-            contentControl.Title = title;
-            contentControl.Range.Text = (string)item.Header;
+            WordDaLibrary.InsertClauseReference(Libraries.SelectedItem as ClauseLibrary, item?.Tag as string, item?.Header as string, fixedClauses, Unformatted.IsChecked);
         }
     }
 }
