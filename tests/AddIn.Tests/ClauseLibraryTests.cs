@@ -92,6 +92,28 @@ namespace AddIn.Tests
         }
 
         [Fact]
+        public void A_clause_picked_for_a_clause_group_unformatted_takes_the_format_of_the_text_before_it()
+        {
+            Assert.NotNull(Click("BtnClauseBuilder"));
+            Document document = word.ActiveDocument;
+            document.Content.Text = "Terms: ";
+            document.Range(0, 7).Font.Bold = -1;
+            document.Range(7, 7).Select();
+            // As the library window's Insert does for the group Rent; then, as a new document's
+            // fill does, the clause Deposit picked in the insertion window with Unformatted checked.
+            ClauseLibrary leases = WordDaLibrary.FetchClauseLibraries().First();
+            WordDaLibrary.InsertClauseReference(leases, "FCGroup~Rent", "Rent", false, null);
+            var library = new ClauseLibraryHelper(WordDaLibrary.FetchClauseLibraryAsXml(leases.Id));
+            ContentControl reference = document.ContentControls[1];
+            reference.Range.Font.Bold = 0;
+            new FixedClauseGroupHelper().InsertClause(reference, library, library.GetAllClauseGroups()[0].Clauses[1], true);
+
+            Assert.Equal("FCLibrary~LeasesFCGroup~Rent", reference.Title);
+            Assert.Equal("Terms: A deposit of two months is held.\r", document.Content.Text);
+            Assert.Equal(-1, reference.Range.Font.Bold);
+        }
+
+        [Fact]
         public void The_letter_panes_answers_fill_the_new_letter_and_its_recipients_stand_one_under_the_other()
         {
             letterTemplate = "<w:p>" + Sdt("Date", "Date") + "</w:p><w:p>" + Sdt("Recipient(s)", "Recipients") + "</w:p><w:p><w:r><w:t>Re: </w:t></w:r>" + Sdt("Re Line", "Re") + "</w:p><w:p>" + Sdt("Closing", "Closing") + "</w:p>";

@@ -57,12 +57,21 @@ namespace SoldeTo.Windows.WordDa.Library
       // Only the first selected clause is inserted. Cancelling leaves the control unchanged.
       var clauseToInsert = insertionWindow.SelectedClauses.FirstOrDefault();
 
+      InsertClause(contentControl, clauseLibraryHelper, clauseToInsert, insertionWindow.Unformatted.IsChecked == true);
+    }
+
+    /// <summary>
+    /// Inserts the clause chosen in the ClauseInsertionWindow into the contentControl; unformatted
+    /// when the window's Unformatted box is checked.
+    /// </summary>
+    public void InsertClause(ContentControl contentControl, ClauseLibraryHelper clauseLibraryHelper, Clause clauseToInsert, bool unformatted)
+    {
       if (clauseToInsert != null)
       {
         var xmlToInsert = clauseLibraryHelper.GetValidXmlDocument(clauseToInsert.XmlContent);
         // For unformatted insertion, the character formatting just before the control is copied,
         // then pasted onto the inserted clause so it matches the surrounding text.
-        if (insertionWindow.Unformatted.IsChecked == true) // unformatted
+        if (unformatted) // unformatted
         {
           Range cc = contentControl.Range;
           object o = WdCollapseDirection.wdCollapseStart;
@@ -94,7 +103,6 @@ namespace SoldeTo.Windows.WordDa.Library
           SoldeTo.Common.General.DocumentUtils.InsertXMLWithoutExtraParagraphOriginal(contentControl, xmlToInsert);
         }
       }
-
     }
 
     /// <summary>
