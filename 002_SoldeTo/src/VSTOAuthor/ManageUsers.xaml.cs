@@ -607,57 +607,14 @@ namespace SoldeTo.VSTOAuthor
             SaveFavouriteAuthors();
         }
 
-        /// <summary>
-        /// languageId starts at the current author's language. It changes only when a changed row
-        /// holds the CurrentAuthor role.
-        /// </summary>
         private void SaveFavouriteAuthors(bool isOkButtonClicked = false)
         {
-            int languageId = authorsLanguage ?? 0;
-
-            // The roles are cleared first, so a role no row holds ends up empty. Changed rows
-            // below then set new holders.
-            if (viewModel.FavouriteAuthors == null || viewModel.FavouriteAuthors.Count(x => x.Role == UserAssignedRole.CurrentAssistant) == 0)
-            {
-                AdminPanelWebApi.GetSetCurrentAssistantId(0); // If no assistant is given on update, clear any current assistant values
-            }
-
-            if (viewModel.FavouriteAuthors == null || viewModel.FavouriteAuthors.Count(x => x.Role == UserAssignedRole.CurrentAuthor) == 0)
-            {
-                AdminPanelWebApi.GetSetCurrentAuthorId(0); // If no author is given on update, clear any current author values
-            }
+            int languageId = SoldeTo.VSTOAuthor.CurrentAuthorSettings.SaveFavouriteAuthors(viewModel, authorsLanguage, out bool sent);
 
             if (viewModel.FavouriteAuthors != null && viewModel.FavouriteAuthors.Count > 0)
             {
-                // Only rows marked HasChanged are sent. Each sends company, location and language,
-                // even if just one of them was edited. A value of 0 from a Select entry is sent as
-                // it is.
-                var changedFavouriteAuthors = viewModel.FavouriteAuthors.Where(x => x.HasChanged).ToList();
-                if (changedFavouriteAuthors != null && changedFavouriteAuthors.Count > 0)
+                if (sent)
                 {
-                    foreach (var changedFavouriteAuthor in changedFavouriteAuthors)
-                    {
-                        if (changedFavouriteAuthor.Role == UserAssignedRole.CurrentAuthor)
-                        {
-                            AdminPanelWebApi.GetSetCurrentAuthorId(changedFavouriteAuthor.Id);
-                            languageId = (int)changedFavouriteAuthor.LanguageID;
-                        }
-                        else if (changedFavouriteAuthor.Role == UserAssignedRole.CurrentAssistant)
-                        {
-                            AdminPanelWebApi.GetSetCurrentAssistantId(changedFavouriteAuthor.Id);
-                        }
-
-                        AdminPanelWebApi.SetFavouriteAuthorACompany(changedFavouriteAuthor.Id, changedFavouriteAuthor.ACompanyId);
-                        AdminPanelWebApi.SetFavouriteAuthorOfficeLocation(changedFavouriteAuthor.Id, changedFavouriteAuthor.OfficeLocationId);
-                        AdminPanelWebApi.SetFavouriteAuthorLanguage(changedFavouriteAuthor.Id, (int)changedFavouriteAuthor.LanguageID);
-
-                        // The flag is cleared so the next Update does not send this row again.
-                        viewModel.FavouriteAuthors.Where(x => x.Id == changedFavouriteAuthor.Id).First().HasChanged = false;
-                    }
-
-                    // Runs only when something was sent.
-                    OfflineModeManager.ClearCache("CurrentAuthor"); // Clear the changed values
-
                     currentUsers = ParseCurrentUsers();
                     RefreshAuthorAndAssistantTextBlocks();
 

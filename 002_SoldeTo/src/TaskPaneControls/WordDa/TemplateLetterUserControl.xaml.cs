@@ -580,15 +580,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
         {
             var paneDTO = GetPaneDTO();
 
-            // Tasks and appointments are separate checks because the combined options create both.
-            if (DiaryDateCB.SelectedValue as DiaryDateOptions? == DiaryDateOptions.OnlyCreateOutlookTask || DiaryDateCB.SelectedValue as DiaryDateOptions? == DiaryDateOptions.CreateOutlookTaskAndInsertInDoc || DiaryDateCB.SelectedValue as DiaryDateOptions? == DiaryDateOptions.CreateOutlookTaskAndOutlookAppointmentAndInsertInDoc || DiaryDateCB.SelectedValue as DiaryDateOptions? == DiaryDateOptions.CreateOutlookAppointmentAndOutlookTask)
-            {
-                diaryDateCreator.CreateTask(paneDTO, dateTimePickerDiaryDate.SelectedDate);
-            }
-            if (DiaryDateCB.SelectedValue as DiaryDateOptions? == DiaryDateOptions.OnlyCreateOutlookAppointment || DiaryDateCB.SelectedValue as DiaryDateOptions? == DiaryDateOptions.CreateOutlookAppointmentAndInsertInDoc || DiaryDateCB.SelectedValue as DiaryDateOptions? == DiaryDateOptions.CreateOutlookTaskAndOutlookAppointmentAndInsertInDoc || DiaryDateCB.SelectedValue as DiaryDateOptions? == DiaryDateOptions.CreateOutlookAppointmentAndOutlookTask)
-            {
-                diaryDateCreator.CreateAppointment(paneDTO, dateTimePickerDiaryDate.SelectedDate);
-            }
+            DiaryDateOutlookManager.CreateDiaryDate(diaryDateCreator, paneDTO, DiaryDateCB.SelectedValue as DiaryDateOptions?, dateTimePickerDiaryDate.SelectedDate);
 
             bool changeLetterhead = false;
             // The letterhead is swapped only when both the previous and the current location are
