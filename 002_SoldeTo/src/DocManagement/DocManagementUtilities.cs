@@ -72,7 +72,7 @@ namespace SoldeTo.DocManagement
                     // Protection is put back only on the success path; when an exception is
                     // thrown, ReProtectIfNeeded is never reached.
                     this.RefreshDocumentId(skipSave, showDocumentIdDialog, variables);
-                    VelvirenDraftDateStampWindow.UpdateDraftDateStampFields(doc);
+                    DraftDateStamp.UpdateDraftDateStampFields(doc);
 
                     pm.ReProtectIfNeeded();
                 }
@@ -81,9 +81,14 @@ namespace SoldeTo.DocManagement
             }
             catch (Exception ex)
             {
-                new VelvirenInformationWindow(ex.Message + "\n\n" + ex.StackTrace, methodName, WordDefaultIconType.Error).ShowDialog();
+                ShowError(ex, methodName);
                 return ex.HResult;
             }
+        }
+
+        private static void ShowError(Exception ex, string title)
+        {
+            new VelvirenInformationWindow(ex.Message + "\n\n" + ex.StackTrace, title, WordDefaultIconType.Error).ShowDialog();
         }
 
         public void AddDocumentIdOnOpen()
@@ -147,7 +152,7 @@ namespace SoldeTo.DocManagement
         {
             try
             {
-                VelvirenDocIdWindow docIdWin = new VelvirenDocIdWindow(true);
+                DocIdStamp docIdWin = new DocIdStamp(true);
                 docIdWin.DMSVariables = variables;
                 docIdWin.DMSOnSave = !skipSave;
                 // A value above zero turns on automatic adding and is also passed on as the mode.
@@ -156,7 +161,7 @@ namespace SoldeTo.DocManagement
             }
             catch (Exception ex)
             {
-                new VelvirenInformationWindow(ex.Message + "\n\n" + ex.StackTrace, "DMS RefreshDocumentId()", WordDefaultIconType.Error).ShowDialog();
+                ShowError(ex, "DMS RefreshDocumentId()");
             }
         }
 
@@ -424,10 +429,10 @@ namespace SoldeTo.DocManagement
                 ThisAddIn.DMSDocumentsFullNames.Add(fullName);
             }
 
-            bool HasDocIDFound = VelvirenDocIdWindow.HasDocIDFound(document);
+            bool HasDocIDFound = DocIdStamp.HasDocIDFound(document);
             // An update is needed only when the document has not opted out and either automatic
             // adding is on or an id is already present.
-            bool NeedsUpdate = !VelvirenDocIdWindow.SkipDocIdAutoUpdateForThisDoc(document) && (SettingsManager.GetAutoAddDocIdOnSaveAsInt() > 0 || HasDocIDFound);
+            bool NeedsUpdate = !DocIdStamp.SkipDocIdAutoUpdateForThisDoc(document) && (SettingsManager.GetAutoAddDocIdOnSaveAsInt() > 0 || HasDocIDFound);
             if (onOpen)
             {
                 NeedsUpdate = NeedsUpdate && SettingsManager.GetSettingAsBool("UpdateDocumentIdOnOpen", "DocumentManagement", SettingsManager.GetSettingAsBool("UpdateDocumentIdOnOpen", "IManage"));

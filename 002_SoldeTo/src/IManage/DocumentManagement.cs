@@ -65,7 +65,7 @@ namespace SoldeTo.IManage
                 if (protectionManager.UnprotectIfNeeded())
                 {
                     RefreshDocumentId(skipSave, showDocumentIdDialog);
-                    Windows.VelvirenDraftDateStampWindow.UpdateDraftDateStampFields(doc);
+                    Windows.DraftDateStamp.UpdateDraftDateStampFields(doc);
                     // If either update above throws, this line is skipped and the document stays
                     // unprotected.
                     protectionManager.ReProtectIfNeeded();
@@ -87,7 +87,7 @@ namespace SoldeTo.IManage
         {
             try
             {
-                var docIdWindow = new Windows.VelvirenDocIdWindow();
+                var docIdWindow = new Windows.DocIdStamp();
                 // The window is told it runs on save exactly when the caller did not ask to skip
                 // saving.
                 docIdWindow.DMSOnSave = !skipSave;

@@ -29,7 +29,7 @@ namespace SoldeTo.Windows
             HasLegacyDraftDateStamp = variable != null;
             if (variable != null)
             {
-                var settings = new VelvirenDraftDateStampWindow.DraftDateSettings();
+                var settings = new DraftDateStamp.DraftDateSettings();
                 settings.Decode(variable.Value ?? "");
                 DraftNumber = settings.Number;
                 Location = settings.Position;

@@ -211,9 +211,28 @@ namespace Microsoft.Office.Interop.Word
             XNamespace w = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
             var doc = XDocument.Parse(XML);
             var body = doc.Descendants(w + "body").FirstOrDefault() ?? doc.Root;
-            var paras = body.Descendants(w + "p").Select(p => string.Concat(p.Descendants().Select(e =>
-                e.Name == w + "t" ? e.Value : e.Name == w + "tab" ? "\t" : e.Name == w + "br" ? "\v" : ""))).ToList();
-            Story.Replace(Start, End, string.Join("\r", paras));
+            Func<XElement, string> textOf = p => string.Concat(p.Descendants().Select(e =>
+                e.Name == w + "t" ? e.Value : e.Name == w + "tab" ? "\t" : e.Name == w + "br" ? "\v" : ""));
+            // The content controls in the paragraphs (w:sdt) become controls over their text, with their tag and alias.
+            var controls = new List<Tuple<int, int, XElement>>();
+            int at = 0;
+            foreach (XElement p in body.Descendants(w + "p"))
+            {
+                foreach (XElement e in p.Descendants())
+                {
+                    if (e.Name == w + "sdt" && !e.Ancestors(w + "sdt").Any(a => a.Ancestors().Contains(p)))
+                        controls.Add(Tuple.Create(at, textOf(e).Length, e.Element(w + "sdtPr")));
+                    at += e.Name == w + "t" ? e.Value.Length : e.Name == w + "tab" || e.Name == w + "br" ? 1 : 0;
+                }
+                at++;
+            }
+            Story.Replace(Start, End, string.Join("\r", body.Descendants(w + "p").Select(textOf)));
+            foreach (var c in controls.OrderByDescending(c => c.Item1))
+            {
+                ContentControl control = ContentControls.Add(WdContentControlType.wdContentControlRichText, new Range(Story, Start + c.Item1, Start + c.Item1 + c.Item2));
+                control.Tag = c.Item3?.Element(w + "tag")?.Attribute(w + "val")?.Value;
+                control.Title = c.Item3?.Element(w + "alias")?.Attribute(w + "val")?.Value;
+            }
         }
 
         public dynamic get_Information(WdInformation Type)

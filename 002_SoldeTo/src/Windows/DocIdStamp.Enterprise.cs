@@ -5,7 +5,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace SoldeTo.Windows
 {
-    public partial class VelvirenDocIdWindow
+    public partial class DocIdStamp
     {
         /// <summary>
         /// Removes the enterprise doc ID of earlier versions: the text under its bookmarks (DocsID...

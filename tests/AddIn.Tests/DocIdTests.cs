@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Word;
+using Microsoft.Win32;
+using Newtonsoft.Json;
+using SoldeTo;
+using SoldeTo.Common;
+using SoldeTo.Common.OfflineMode;
+using SoldeTo.DocManagement;
+using SoldeTo.Util;
+using SoldeTo.Windows;
+using Xunit;
+
+namespace AddIn.Tests
+{
+    /// <summary>
+    /// Doc ID and draft date stamp, past the licence gate: the ribbon click runs up to the window
+    /// (WPF, which cannot open here), then the test does what the window's OK does; and the doc ID
+    /// as the document-management system asks for it.
+    /// </summary>
+    [Collection("WebApi")]
+    public class DocIdTests : IDisposable
+    {
+        private class Control : IRibbonControl
+        {
+            public string Id { get; set; }
+            public object Context => null;
+            public string Tag => null;
+        }
+
+        private readonly WebApiServer server;
+        private readonly Application word = new Application();
+        private readonly Document document;
+        private readonly ThisAddIn addIn;
+
+        public DocIdTests(WebApiServer server)
+        {
+            this.server = server;
+            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
+            server.Answers["AssureLogin"] = q => (200, "7");
+            document = word.Documents.Add();
+            document.Content.Text = "Lease";
+            addIn = ThisAddIn.Load(word);
+            ThisAddIn.UsedDMS = DocumentManagementSystem.iManage;
+        }
+
+        public void Dispose()
+        {
+            addIn.Unload();
+            foreach (string method in new[] { "AssureLogin", "GetCurrentAuthor", "DownloadTopDraftDateStampAsXml", "GetCompanySettings" })
+                server.Answers.TryRemove(method, out _);
+            WebApiServer.ForgetCompanySettings();
+            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
+        }
+
+        private Exception Click(string id) => Record.Exception(() => addIn.Ribbon.OnAction(new Control { Id = id }));
+
+        private Range Footer => document.Sections[1].Footers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
+
+        [Fact]
+        public void Doc_id_goes_into_the_footer_with_the_file_name_and_the_current_author()
+        {
+            server.Answers["GetCurrentAuthor"] = q => (200, "{\"StatusCode\":200,\"Data\":{\"FirstName\":\"Anna\",\"LastName\":\"Smith\"}}");
+            Assert.NotNull(Click("BtnDocId"));
+
+            // As the window's OK does with every page and the author checked.
+            var stamp = new DocIdStamp();
+            stamp.RbEveryPage.IsChecked = true;
+            stamp.CbIncludeAuthorId.IsChecked = true;
+            stamp.OnOkButtonClick();
+
+            ContentControl control = Footer.ContentControls.Cast<ContentControl>().Single();
+            Assert.Equal((DocIdStamp.DOCUMENT_ID_CONTROL_TAG, document.FullName + " - Anna Smith"), (control.Tag, control.Range.Text));
+            Assert.Equal("DocsID", ((Style)control.Range.Paragraphs[1].get_Style()).NameLocal);
+            Assert.Equal("4", DocumentPropertyUtil.ReadProperty(DocIdStamp.DOCUMENT_ID_SETTING_PROP, document));
+            Assert.True(DocIdStamp.HasDocIDFound(document));
+        }
+
+        [Fact]
+        public void Dms_save_stamps_the_doc_id_from_its_profile_and_updates_it_on_the_next_version()
+        {
+            var settings = new { Sections = new[] { new { SectionName = "DocumentManagement", KeyValues = new Dictionary<string, string> { ["AutoAddDocIdOnSave"] = "1", ["DocumentVersionPrefix"] = "v" } } } };
+            server.Answers["GetCompanySettings"] = q => (200, JsonConvert.SerializeObject(new { StatusCode = 200, Data = settings }));
+            WebApiServer.ForgetCompanySettings();
+            OfflineModeManager.ClearCache("");
+            DocManagementUtilities.SaveSettings(new DocManagementSettings { DocumentDescription = false });
+
+            int first = addIn.DocManagementUtilities.AddDocumentID("{\"DocumentNumber\":\"1001\",\"DocumentVersion\":\"1\"}", true);
+            string firstId = Footer.Text;
+            addIn.DocManagementUtilities.AddDocumentID("{\"DocumentNumber\":\"1001\",\"DocumentVersion\":\"2\"}", true);
+
+            Assert.Equal((0, "1001v1\r"), (first, firstId));
+            Assert.Equal("1001v2", Footer.ContentControls.Cast<ContentControl>().Single().Range.Text);
+        }
+
+        [Fact]
+        public void Draft_date_stamp_goes_into_the_header_in_the_firms_layout_and_the_remove_button_takes_it_out()
+        {
+            const string property = "<w:sdt><w:sdtPr><w:alias w:val='{0}'/><w:tag w:val='LX-DRAFTDATESTAMP-PROPERTY'/></w:sdtPr><w:sdtContent><w:r><w:t>#</w:t></w:r></w:sdtContent></w:sdt>";
+            string layout = "<w:document xmlns:w='http://schemas.openxmlformats.org/wordprocessingml/2006/main'><w:body><w:p><w:r><w:t>DRAFT </w:t></w:r>" + string.Format(property, "Number")
+                + "</w:p><w:p>" + string.Format(property, "Date") + "</w:p></w:body></w:document>";
+            server.Answers["DownloadTopDraftDateStampAsXml"] = q => (200, JsonConvert.SerializeObject(layout));
+            Range header = document.Sections[1].Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
+            Assert.NotNull(Click("BtnDraftDateStamp"));
+
+            // As the window's OK does with top margin, draft 3, the current date without the time.
+            var settings = new DraftDateStamp.DraftDateSettings { Position = DraftDateStampLocation.TopMargin, Date = DraftDateStampDateType.CurrentDate, Number = 3 };
+            new DraftDateStamp().OnOkButtonClick(settings, "3", false, "Draft date stamp");
+            ContentControl stamp = header.ContentControls.Cast<ContentControl>().First();
+            (string, string, bool) inserted = (stamp.Tag, stamp.Range.Text, stamp.Title.EndsWith("|8|3"));
+            new DraftDateStamp().OnRemoveButtonClick();
+
+            Assert.Equal(("LX-DRAFTDATESTAMP", "DRAFT 3\r" + DateTime.Now.ToString("MMMM d, yyyy", new CultureInfo("en-US")), true), inserted);
+            Assert.Equal(0, header.ContentControls.Count);
+        }
+    }
+}
