@@ -98,6 +98,28 @@ namespace AddIn.Tests
         }
 
         [Fact]
+        public void A_doc_id_removed_in_the_window_is_not_put_back_by_the_next_dms_save()
+        {
+            var settings = new { Sections = new[] { new { SectionName = "DocumentManagement", KeyValues = new Dictionary<string, string> { ["AutoAddDocIdOnSave"] = "1" } } } };
+            server.Answers["GetCompanySettings"] = q => (200, JsonConvert.SerializeObject(new { StatusCode = 200, Data = settings }));
+            WebApiServer.ForgetCompanySettings();
+            OfflineModeManager.ClearCache("");
+            addIn.DocManagementUtilities.AddDocumentID("{\"DocumentNumber\":\"1002\",\"DocumentVersion\":\"1\"}", true);
+            bool stamped = DocIdStamp.HasDocIDFound(document);
+
+            // As the window's OK does with Remove (whole document) chosen.
+            var stamp = new DocIdStamp();
+            stamp.RbRemove.IsChecked = true;
+            stamp.OnOkButtonClick();
+            addIn.DocManagementUtilities.AddDocumentID("{\"DocumentNumber\":\"1002\",\"DocumentVersion\":\"2\"}", true);
+
+            Assert.True(stamped);
+            Assert.Equal(0, Footer.ContentControls.Count);
+            Assert.True(DocIdStamp.SkipDocIdAutoUpdateForThisDoc(document));
+            Assert.False(addIn.DocManagementUtilities.NeedsDocIdUpdate(false, "1002", "2"));
+        }
+
+        [Fact]
         public void Draft_date_stamp_goes_into_the_header_in_the_firms_layout_and_the_remove_button_takes_it_out()
         {
             const string property = "<w:sdt><w:sdtPr><w:alias w:val='{0}'/><w:tag w:val='LX-DRAFTDATESTAMP-PROPERTY'/></w:sdtPr><w:sdtContent><w:r><w:t>#</w:t></w:r></w:sdtContent></w:sdt>";
