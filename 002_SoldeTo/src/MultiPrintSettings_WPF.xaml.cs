@@ -144,18 +144,9 @@ namespace SoldeTo
 
             try
             {
-                var settingsString = JsonConvert.SerializeObject(MPSettings.RestoreToDefaultWhereSame());
-
-                ThisAddIn.Instance.MPSettings = MPSettings;
-
-                // An empty processor id is sent when SettingsIgnoreProcessorID is true; its
-                // default is false. Any failure in serializing, assigning or uploading is
-                // reported, and the dialog still closes.
-                AdminPanelWebApi.UpdateCustomSetting(
-                    SettingsManager.GetSettingAsBool("SettingsIgnoreProcessorID", "MultiPrint", false) ? "" : Utils.GetProcessorId(),
-                    "MultiPrintSettings",
-                    settingsString,
-                    doNotOverWrite: ThisAddIn.DoNotOverWriteMPSettings);
+                // Any failure in serializing, assigning or uploading is reported, and the dialog
+                // still closes.
+                Utils.SaveMultiPrintSettings(MPSettings);
             }
             catch
             {

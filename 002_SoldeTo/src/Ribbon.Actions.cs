@@ -149,6 +149,18 @@ namespace SoldeTo
                         InsertContacts();
                     }
                     break;
+                case "MultiPrintSettings":
+                    if (Login.AssureLogin(OperationType.MultiPrint_PrinterSetup_Open).HasValue)
+                    {
+                        ShowMultiPrintSettings(MultiPrintSettingsOfUser);
+                    }
+                    break;
+                case "MultiPrintCentralizeSettings":
+                    if (Login.AssureLogin(OperationType.MultiPrint_PrinterSetup_Open).HasValue)
+                    {
+                        ShowPushPaperBinSettings((MultiPrintSettings)MultiPrintSettingsOfUser);
+                    }
+                    break;
                 case "BtnAbout":
                     ShowAboutWindow();
                     break;
@@ -225,6 +237,13 @@ namespace SoldeTo
                 new InsertEntityManager().InsertRecipients(picker.SelectedContacts, picker.JobTitleVisibility, picker.CompanyNameVisibility);
             }
         }
+
+        /// <summary>The multi-print settings of the session, read from the web API at first use.</summary>
+        private static IMultiPrintSettings MultiPrintSettingsOfUser => ThisAddIn.Instance.MPSettings ?? (ThisAddIn.Instance.MPSettings = Utils.GetMultiPrintSettings());
+
+        private static void ShowMultiPrintSettings(IMultiPrintSettings settings) => new MultiPrintSettings_WPF(settings, ThisAddIn.Instance.Application.ActiveDocument).ShowDialog();
+
+        private static void ShowPushPaperBinSettings(MultiPrintSettings settings) => new PushPaperBinSettingsDialog(settings).ShowDialog();
 
         private static void ShowAboutWindow() => AboutWindow.ShowAboutWindow();
 

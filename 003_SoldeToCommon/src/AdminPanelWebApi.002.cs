@@ -270,6 +270,14 @@ namespace SoldeTo
         }
 
         /// <summary>
+        /// The multi-print settings (JSON) pushed to the company for the office; null when none were.
+        /// </summary>
+        public static string GetCompanyMultiPrintSettings(int locationId)
+        {
+            return ReadWebApi("GetCompanyMultiPrintSettings", false, "locationId", locationId.ToString())?.Data as string;
+        }
+
+        /// <summary>
         /// Asks the web API for the current hash of the signing line previews (never from the cache:
         /// it tells whether the cached previews are out of date). The answer is cached like any other.
         /// </summary>

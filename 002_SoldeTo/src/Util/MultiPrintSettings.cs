@@ -82,6 +82,36 @@ namespace SoldeTo.Util
         }
 
         /// <summary>
+        /// The user's stored settings (what RestoreToDefaultWhereSame kept; null when none) over the
+        /// company's: each value the user left open, and each printer or special paper the user has
+        /// not, takes the company's.
+        /// </summary>
+        public static ComposedMultiPrintSettings Compose(string own, MultiPrintSettings company)
+        {
+            JObject mine = own == null ? new JObject() : JObject.Parse(own);
+            JObject theirs = JObject.FromObject(company ?? new MultiPrintSettings());
+            Fill(mine, theirs);
+            foreach (JObject printer in (theirs[nameof(PrinterBinSettings)] as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
+            {
+                JObject match = (mine[nameof(PrinterBinSettings)] as JArray).OfType<JObject>().FirstOrDefault(p => (string)p["Name"] == (string)printer["Name"]);
+                if (match == null) ((JArray)mine[nameof(PrinterBinSettings)]).Add(printer.DeepClone());
+                else Fill(match, printer);
+            }
+            ComposedMultiPrintSettings composed = mine.ToObject<ComposedMultiPrintSettings>();
+            composed.CompanyMultiPrintSettings = company;
+            return composed;
+        }
+
+        private static void Fill(JObject own, JObject company)
+        {
+            foreach (JProperty value in company.Properties())
+            {
+                if (own[value.Name] == null || own[value.Name].Type == JTokenType.Null) own[value.Name] = value.Value.DeepClone();
+                else if (own[value.Name] is JObject inner && value.Value is JObject companyInner) Fill(inner, companyInner);
+            }
+        }
+
+        /// <summary>
         /// Drops the user's own settings: the company's apply again.
         /// </summary>
         public void RestoreToCompanyDefault()

@@ -4,9 +4,11 @@ using System.Linq;
 using System.Management;
 using System.Text.RegularExpressions;
 using System.Windows.Controls;
+using Newtonsoft.Json;
 using SoldeTo.Common;
 using SoldeTo.Common.DTOs;
 using SoldeTo.Common.Models;
+using SoldeTo.VSTOAuthor;
 
 namespace SoldeTo.Util
 {
@@ -31,6 +33,46 @@ namespace SoldeTo.Util
                 Logger.LogException(ex);
             }
             return Environment.MachineName;
+        }
+
+        /// <summary>
+        /// The multi-print settings stored for this computer (as Printer setup's OK saves them) over
+        /// the company's for the current author's office (or the default office).
+        /// </summary>
+        public static IMultiPrintSettings GetMultiPrintSettings()
+        {
+            string own = AdminPanelWebApi.GetCustomSetting(SettingsManager.GetSettingAsBool("SettingsIgnoreProcessorID", "MultiPrint", false) ? "" : GetProcessorId(), "MultiPrintSettings")?.Data as string;
+            string company = AdminPanelWebApi.GetCompanyMultiPrintSettings(CurrentAuthorSettings.Current.LocationId ?? 0) ?? AdminPanelWebApi.GetCompanyMultiPrintSettings(0);
+            return ComposedMultiPrintSettings.Compose(own, company == null ? null : JsonConvert.DeserializeObject<MultiPrintSettings>(company));
+        }
+
+        /// <summary>
+        /// Printer setup's OK: stores the settings for this computer (what differs from the
+        /// company's) and makes them the add-in's.
+        /// </summary>
+        public static void SaveMultiPrintSettings(IMultiPrintSettings MPSettings)
+        {
+            var settingsString = JsonConvert.SerializeObject(MPSettings.RestoreToDefaultWhereSame());
+
+            ThisAddIn.Instance.MPSettings = MPSettings;
+
+            // An empty processor id is sent when SettingsIgnoreProcessorID is true; its
+            // default is false.
+            AdminPanelWebApi.UpdateCustomSetting(
+                SettingsManager.GetSettingAsBool("SettingsIgnoreProcessorID", "MultiPrint", false) ? "" : Utils.GetProcessorId(),
+                "MultiPrintSettings",
+                settingsString,
+                doNotOverWrite: ThisAddIn.DoNotOverWriteMPSettings);
+        }
+
+        /// <summary>
+        /// The push dialog's OK: the settings become the company's for the office (0: Default).
+        /// </summary>
+        public static void PushMultiPrintSettingsToCompany(MultiPrintSettings MPSettings, int locationId, bool overwrite)
+        {
+            // The settings are sent as JSON with the selected location key, which is 0 for
+            // Default. The dialog then closes without any confirmation.
+            SoldeTo.AdminPanelWebApi.PushMultiPrintSettingsToCompany(Newtonsoft.Json.JsonConvert.SerializeObject(MPSettings), locationId, overwrite);
         }
 
         /// <summary>

@@ -34,9 +34,7 @@ namespace SoldeTo.Windows
 
         private void OkButton_Click(object sender, RoutedEventArgs e)
         {            
-            // The settings are sent as JSON with the selected location key, which is 0 for
-            // Default. The dialog then closes without any confirmation.
-            SoldeTo.AdminPanelWebApi.PushMultiPrintSettingsToCompany(Newtonsoft.Json.JsonConvert.SerializeObject(MPSettings), (int)OfficeLocations.SelectedValue, Overwrite.IsChecked == true);
+            Utils.PushMultiPrintSettingsToCompany(MPSettings, (int)OfficeLocations.SelectedValue, Overwrite.IsChecked == true);
 
             Close();
         }
