@@ -152,6 +152,36 @@ namespace SoldeTo
                 case "BtnAbout":
                     ShowAboutWindow();
                     break;
+                case "Addenda__btn":
+                    if (Login.AssureLogin(OperationType.Addenda_Insert).HasValue)
+                    {
+                        ShowAddendaInsert();
+                    }
+                    break;
+                case "AddendaMove":
+                    if (Login.AssureLogin(OperationType.Addenda_Move).HasValue)
+                    {
+                        ShowAddendaMove();
+                    }
+                    break;
+                case "AddendaDelete":
+                    if (Login.AssureLogin(OperationType.Addenda_Delete).HasValue)
+                    {
+                        ShowAddendaDelete();
+                    }
+                    break;
+                case "AddendaXRef":
+                    if (Login.AssureLogin(OperationType.Addenda_XRef).HasValue)
+                    {
+                        ShowAddendaXRef();
+                    }
+                    break;
+                case "AddendaOptions":
+                    if (Login.AssureLogin(OperationType.Addenda_Options).HasValue)
+                    {
+                        ShowAddendaOptions();
+                    }
+                    break;
                 default:
                     RunCommand(control.Id);
                     RunCreateCommand(control.Id);
@@ -172,7 +202,7 @@ namespace SoldeTo
                 case "InsertPrompt":
                 case "HomeInsertPrompt": commands.InsertPromptSymbols(); break;
                 case "DocumentFont": commands.ApplyDocumentFont(); break;
-                case "Addenda__btn": commands.RunAddendumCommand(); break;
+                case "AddendaParaXRef": commands.RunAddendumCommand(); break;
                 case "AddendaRefreshFields": commands.UpdateAddenda(); break;
                 case "AddendaBookmarks": commands.ToggleBookmarks(); break;
                 case "InsertClosingAgenda": commands.ShowClosingAgenda(); break;
@@ -227,6 +257,16 @@ namespace SoldeTo
         }
 
         private static void ShowAboutWindow() => AboutWindow.ShowAboutWindow();
+
+        private static void ShowAddendaInsert() => new SoldeTo.Addenda.AddendaInsert().ShowDialog();
+
+        private static void ShowAddendaMove() => new SoldeTo.Addenda.AddendaMove().ShowDialog();
+
+        private static void ShowAddendaDelete() => new SoldeTo.Addenda.AddendaDelete().ShowDialog();
+
+        private static void ShowAddendaXRef() => new SoldeTo.Addenda.AddendaXRef().ShowDialog();
+
+        private static void ShowAddendaOptions() => new SoldeTo.Addenda.AddendaOptions().ShowDialog();
 
         private static void ShowDataFillPane() => TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new DataFillUserControl()).Visible = true;
 

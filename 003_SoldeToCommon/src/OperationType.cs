@@ -128,7 +128,7 @@ namespace SoldeTo.Common
         //MultiPrint - Print End
         PromptSymbol = Insert_Prompt,
         FAE = Document_Font,
-        Addendum = Addenda_Insert,
+        Addendum = Addenda_Para_XRef,
         UpdateAddenda = Addenda_Refresh_Fields,
         ShowHideBookmarks = Addenda_Bookmarks,
         ClosingAgenda = Insert_Closing_Agenda,

@@ -42,33 +42,10 @@ public partial class AddendaMove
     /// </summary>
     public List<AddendaSection> ReadAddendasFromPage()
     {
-        var addendaSections = new List<AddendaSection>();
-
-        var contentControls = ThisAddIn.Instance.Application.ActiveDocument?.ContentControls;
-
-        if (contentControls != null && contentControls.Count > 0)
+        var addendaSections = AddendaCommands.ReadAddendas();
+        foreach (var addendaSection in addendaSections)
         {
-            foreach (Word.ContentControl cc in contentControls)
-            {
-                if (cc.Title == "Addenda title" && cc.Range.Paragraphs[1] != null)
-                {
-                    var addendaTitleRange = cc.Range.Paragraphs[1].Range;
-
-                    // Strips paragraph marks, line breaks, tabs and the break character so the
-                    // name matches the list box text exactly; OK_Click relies on that equality to
-                    // find the section.
-                    var addendaName = addendaTitleRange.Text.Replace("\r", "").Replace("\n", "").Replace("\t", "")
-                        .Replace("\u000C", "").Trim();
-
-                    addendaSections.Add(new AddendaSection
-                    {
-                        Name = addendaName,
-                        Section = addendaTitleRange.Sections[1]
-                    });
-
-                    ListOfAddendums.Items.Add(new ListBoxItem { Content = addendaName, AllowDrop = true });
-                }
-            }
+            ListOfAddendums.Items.Add(new ListBoxItem { Content = addendaSection.Name, AllowDrop = true });
         }
 
         return addendaSections;
@@ -84,167 +61,9 @@ public partial class AddendaMove
     /// </summary>
     private void OK_Click(object sender, RoutedEventArgs e)
     {
-        try
-        {
-            using (new DocumentUndoTransaction("Addenda Move"))
-            {
-                var doc = ThisAddIn.Instance.Application.ActiveDocument;
-                var items = ListOfAddendums?.Items;
+        AddendaCommands.MoveAddenda(AddendaSections, ListOfAddendums.Items.Cast<ListBoxItem>().Select(item => item.Content.ToString()).ToList(),
+            ReNumberAddenda.IsChecked.GetValueOrDefault());
 
-                if (doc != null && AddendaSections != null && AddendaSections.Count > 0 && items != null &&
-                    items.Count > 0)
-                {
-                    // This is the last addendum in document order, not list order; the reordered
-                    // copies land right after it.
-                    var lastSection = AddendaSections.LastOrDefault()?.Section;
-
-                    if (lastSection != null)
-                    {
-                        var range = lastSection.Range;
-                        range.Collapse(Word.WdCollapseDirection.wdCollapseEnd);
-                        // Widens the collapsed range back one character to test whether the
-                        // section already ends with a break character.
-                        range.MoveStart(Word.WdUnits.wdCharacter, -1);
-
-                        if (range.Text != "\u000C")
-                        {
-                            range.Collapse(Word.WdCollapseDirection.wdCollapseEnd);
-                            // Guarantees a following section to paste in front of, even when the
-                            // last addendum ends the document.
-                            range.InsertBreak(Word.WdBreakType.wdSectionBreakNextPage);
-                        }
-
-                        // Index + 1 exists because of the break check above.
-                        var nextSection = doc.Sections[lastSection.Index + 1];
-
-                        if (nextSection != null)
-                        {
-                            var i = 0;
-                            foreach (ListBoxItem item in items)
-                            {
-                                try
-                                {
-                                    var listForMoveListItemContent = item.Content.ToString();
-                                    if (!string.IsNullOrEmpty(listForMoveListItemContent))
-                                    {
-                                        var sectionToBeMoved = AddendaSections.FirstOrDefault(x =>
-                                            x.Name == listForMoveListItemContent);
-
-                                        sectionToBeMoved.Section.Range.Copy();
-                                        // Pasting at the start of nextSection puts the copy in a
-                                        // new section just before it, so Index - 1 below always
-                                        // addresses the copy just pasted.
-                                        nextSection.Range.Paste();
-
-                                        // Bookmarks.Add with an existing name relocates that
-                                        // bookmark, so the addenda bookmark moves onto the copy
-                                        // before the original is deleted.
-                                        doc.Sections[nextSection.Index - 1].Range.Bookmarks.Add(Utils
-                                            .GetAddendaBookmarkFromBookmarks(
-                                                sectionToBeMoved.Section.Range.Bookmarks));
-
-                                        var hiddenParagraphBookmarks = doc.Sections[nextSection.Index - 1].Range
-                                            .Bookmarks.Cast<Word.Bookmark>().ToList().Where(
-                                                x => x.Name.StartsWith("LX_SPCHND_"));
-
-                                        // Each moved section gets one LX_SPCHND_ marker bookmark.
-                                        // A failure to add it is ignored so the move continues.
-                                        if (!hiddenParagraphBookmarks.Any())
-                                        {
-                                            try
-                                            {
-                                                var name = SoldeTo.Windows.SpecialSectionHandling.AddControlNumber("LX_SPCHND_" + "plain");
-                                                doc.Sections[nextSection.Index - 1].Range.Bookmarks.Add(name);
-                                            }
-                                            catch (Exception)
-                                            {
-                                                // ignored
-                                            }
-                                        }
-
-
-                                        // The first-page and primary headers and footers are
-                                        // copied one by one. After each paste, the last paragraph
-                                        // of the target is trimmed.
-                                        if (sectionToBeMoved.Section.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].Exists)
-                                        {
-                                            sectionToBeMoved.Section.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].Range.Copy();
-                                            doc.Sections[nextSection.Index - 1].Headers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].Range.Paste();
-
-                                            doc.Sections[nextSection.Index - 1].Headers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].Range.Paragraphs.Last
-                                                .Range.Delete(Word.WdUnits.wdCharacter, -1);
-                                        }
-                                        if (sectionToBeMoved.Section.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].Exists)
-                                        {
-                                            sectionToBeMoved.Section.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].Range.Copy();
-                                            doc.Sections[nextSection.Index - 1].Footers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].Range.Paste();
-
-                                            doc.Sections[nextSection.Index - 1].Footers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].Range.Paragraphs.Last
-                                                .Range.Delete(Word.WdUnits.wdCharacter, -1);
-                                        }
-
-                                        if (sectionToBeMoved.Section.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Exists)
-                                        {
-                                            sectionToBeMoved.Section.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Copy();
-                                            doc.Sections[nextSection.Index - 1].Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Paste();
-
-                                            doc.Sections[nextSection.Index - 1].Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Paragraphs.Last
-                                                .Range.Delete(Word.WdUnits.wdCharacter, -1);
-                                        }
-
-                                        if (sectionToBeMoved.Section.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Exists)
-                                        {
-                                            sectionToBeMoved.Section.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Copy();
-                                            doc.Sections[nextSection.Index - 1].Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Paste();
-
-                                            doc.Sections[nextSection.Index - 1].Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Paragraphs.Last
-                                                .Range.Delete(Word.WdUnits.wdCharacter, -1);
-                                        }
-
-                                        // The original is deleted only after its body and
-                                        // headers/footers have been copied, because they are read
-                                        // from it above.
-                                        sectionToBeMoved.Section.Range.Delete();
-
-                                        // For the last item only, deletes the closing break
-                                        // character of the last pasted section.
-                                        if (i == items.Count - 1)
-                                        {
-                                            range = ThisAddIn.Instance.Application.ActiveDocument.Sections[nextSection.Index - 1].Range;
-                                            range.Collapse(Word.WdCollapseDirection.wdCollapseEnd);
-                                            range.MoveStart(Word.WdUnits.wdCharacter, -1);
-                                            range.Delete();
-                                        }
-                                    }
-                                }
-                                catch (Exception) { }
-
-                                // i counts every item, including failed or skipped ones, so the
-                                // last-item check matches the list position.
-                                i++;
-                            }
-
-                            // Indexes are renumbered before cross-references so the references
-                            // pick up the new numbers. Otherwise only the references are
-                            // refreshed.
-                            if (ReNumberAddenda.IsChecked.GetValueOrDefault())
-                            {
-                                Utils.UpdateAddendaIndexes();
-                                Utils.UpdateAddendaCrossReferences();
-                            }
-                            else
-                            {
-                                Utils.UpdateAddendaCrossReferencesForDocument(doc);
-                            }
-                        }
-                    }
-                }
-            }
-        }
-        catch (Exception exception)
-        {
-            SoldeTo.Common.Logger.LogException(exception);
-        }
 
         // Reached on success, on error and when there is nothing to move.
         Close();

@@ -57,12 +57,8 @@ public partial class AddendaOptions
 
     private void StoreOptionsInRegistry()
     {
-        // A bool is written as a string value, "True" or "False", which Boolean.Parse reads back
-        // on load.
-        Registry.SetValue(Common.ConfigSettings.VelvirenKeyFolder, "AddendumColorIsChecked", (addendumColor?.IsChecked).GetValueOrDefault());
-        Registry.SetValue(Common.ConfigSettings.VelvirenKeyFolder, "AddendumQuotationIsChecked", (addendumQuotation?.IsChecked).GetValueOrDefault());
-        Registry.SetValue(Common.ConfigSettings.VelvirenKeyFolder, "AddendumNrInPageIsChecked", (addendumNrInPage?.IsChecked).GetValueOrDefault());
-        Registry.SetValue(Common.ConfigSettings.VelvirenKeyFolder, "AddendumDeleteHighlightIsChecked", (addendumDeleteHighlight?.IsChecked).GetValueOrDefault());
+        AddendaCommands.StoreOptionsInRegistry((addendumColor?.IsChecked).GetValueOrDefault(), (addendumQuotation?.IsChecked).GetValueOrDefault(),
+            (addendumNrInPage?.IsChecked).GetValueOrDefault(), (addendumDeleteHighlight?.IsChecked).GetValueOrDefault());
     }
 
     /// <summary>

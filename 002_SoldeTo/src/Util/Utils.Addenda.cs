@@ -82,6 +82,19 @@ namespace SoldeTo.Util
             }
         }
 
+        /// <summary>
+        /// A bookmark name made of the prefix and the lowest number no bookmark of the active
+        /// document has yet, e.g. "LX_SPCHND_plain3".
+        /// </summary>
+        public static string AddControlNumber(string prefix)
+        {
+            Bookmarks bookmarks = ActiveDocument.Bookmarks;
+            int number = 1;
+            while (bookmarks.Exists(prefix + number))
+                number++;
+            return prefix + number;
+        }
+
         /// <summary>The name of the first "Addenda…" bookmark, or null.</summary>
         public static string GetAddendaBookmarkFromBookmarks(Bookmarks bookmarks)
         {

@@ -18,18 +18,8 @@ namespace SoldeTo.Windows
             InitializeComponent();
         }
 
-        /// <summary>
-        /// A bookmark name made of the prefix and the lowest number no bookmark of the active
-        /// document has yet, e.g. "LX_SPCHND_plain3".
-        /// </summary>
-        public static string AddControlNumber(string prefix)
-        {
-            Word.Bookmarks bookmarks = ThisAddIn.Instance.Application.ActiveDocument.Bookmarks;
-            int number = 1;
-            while (bookmarks.Exists(prefix + number))
-                number++;
-            return prefix + number;
-        }
+        /// <summary>See Utils.AddControlNumber (outside the window, so code without WPF can call it).</summary>
+        public static string AddControlNumber(string prefix) => Util.Utils.AddControlNumber(prefix);
 
         private void OkButton_Click(object sender, RoutedEventArgs e)
         {

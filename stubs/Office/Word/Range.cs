@@ -179,7 +179,7 @@ namespace Microsoft.Office.Interop.Word
                 if (count > 0) End = Math.Min(Story.Length, End + count); else Start = Math.Max(0, Start + count);
             }
             int n = End - Start;
-            Story.Replace(Start, End, "");
+            Document.ReplaceKeepingSections(Story, Start, End, "");
             return n;
         }
 
@@ -202,7 +202,7 @@ namespace Microsoft.Office.Interop.Word
         public void Paste()
         {
             var snap = Application?.Clipboard ?? throw new COMException("The clipboard is empty.");
-            Story.Replace(Start, End, snap.Text, snap.Fmt);
+            Document.ReplaceKeepingSections(Story, Start, End, snap.Text, snap.Fmt);
         }
 
         /// <summary>Puts the paragraphs and runs of a WordprocessingML or Flat OPC document in place of the range.</summary>
