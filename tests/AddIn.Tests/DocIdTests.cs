@@ -139,5 +139,20 @@ namespace AddIn.Tests
             Assert.Equal(("LX-DRAFTDATESTAMP", "DRAFT 3\r" + DateTime.Now.ToString("MMMM d, yyyy", new CultureInfo("en-US")), true), inserted);
             Assert.Equal(0, header.ContentControls.Count);
         }
+
+        [Fact]
+        public void Draft_date_stamp_goes_into_the_header_in_the_built_in_layout_when_the_firm_has_none()
+        {
+            server.Answers["DownloadTopDraftDateStampAsXml"] = q => (200, "\"\"");
+            Range header = document.Sections[1].Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
+            Assert.NotNull(Click("BtnDraftDateStamp"));
+
+            // As the window's OK does with top margin, draft 4, the current date without the time.
+            var settings = new DraftDateStamp.DraftDateSettings { Position = DraftDateStampLocation.TopMargin, Date = DraftDateStampDateType.CurrentDate, Number = 4 };
+            new DraftDateStamp().OnOkButtonClick(settings, "4", false, "Draft date stamp");
+
+            ContentControl stamp = header.ContentControls.Cast<ContentControl>().Single();
+            Assert.Equal(("LX-DRAFTDATESTAMP", "DRAFT 4\r" + DateTime.Now.ToString("MMMM d, yyyy", new CultureInfo("en-US"))), (stamp.Tag, stamp.Range.Text));
+        }
     }
 }
