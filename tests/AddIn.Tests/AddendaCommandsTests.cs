@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Win32;
 using SoldeTo;
@@ -15,43 +14,16 @@ namespace AddIn.Tests
     /// and the test then does what the window reads and its OK does.
     /// </summary>
     [Collection("WebApi")]
-    public class AddendaCommandsTests : IDisposable
+    public class AddendaCommandsTests : RibbonTest
     {
-        private class Control : IRibbonControl
+        public AddendaCommandsTests(WebApiServer server) : base(server)
         {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
-        }
-
-        private readonly WebApiServer server;
-        private readonly Application word = new Application();
-        private readonly Document document;
-        private readonly ThisAddIn addIn;
-
-        public AddendaCommandsTests(WebApiServer server)
-        {
-            this.server = server;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
-            document = word.Documents.Add();
-            addIn = ThisAddIn.Load(word);
             document.Content.Text = "See ";
             string[] names = { "Deeds", "Maps", "Plans" };
             for (int n = 0; n < names.Length; n++) AddAddendum("Appendix", (n + 1).ToString(), names[n]);
             ContentControl[] titles = TitleControls();
             for (int n = 0; n < names.Length; n++) document.Bookmarks.Add("Addenda" + names[n], titles[n].Range);
         }
-
-        public void Dispose()
-        {
-            addIn.Unload();
-            server.Answers.TryRemove("AssureLogin", out _);
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
-        }
-
-        /// <summary>Clicks the control; an exception can only come from the WPF window, which cannot open here.</summary>
-        private Exception Click(string id) => Record.Exception(() => addIn.Ribbon.OnAction(new Control { Id = id }));
 
         /// <summary>An addendum as the insert window leaves it: its own section and the titled controls (the bookmark over the title comes once all are in).</summary>
         private void AddAddendum(string type, string number, string title)
@@ -70,9 +42,9 @@ namespace AddIn.Tests
         public void Moving_addenda_reorders_and_renumbers_them_and_their_references_follow()
         {
             document.Hyperlinks.Add(document.Range(4, 4), "#AddendaPlans", TextToDisplay: "Appendix 3");
-            Assert.NotNull(Click("AddendaMove"));
+            Assert.NotNull(ClickToWindow("AddendaMove"));
             // Delete's window ends in the renumbering AddendaTests covers: the click reaches it past the gate.
-            Assert.NotNull(Click("AddendaDelete"));
+            Assert.NotNull(ClickToWindow("AddendaDelete"));
 
             // As the move window lists the addenda and its OK takes them in the order the user set.
             AddendaCommands.MoveAddenda(AddendaCommands.ReadAddendas(), new[] { "Appendix 3 Plans", "Appendix 1 Deeds", "Appendix 2 Maps" }.ToList(), true);
@@ -86,7 +58,7 @@ namespace AddIn.Tests
         {
             TitleControls()[1].Range.ContentControls[1].Range.Text = "5";
             document.Range(4, 4).Select();
-            Assert.NotNull(Click("AddendaXRef"));
+            Assert.NotNull(ClickToWindow("AddendaXRef"));
 
             // As the cross-reference window's OK does for the addendum picked in its list, renumbering on.
             AddendaCommands.InsertXRef("Appendix 5 Maps", "Appendix 5", document.Bookmarks["AddendaMaps"], false, true);
@@ -103,7 +75,7 @@ namespace AddIn.Tests
             document.Range(4, 4).Select();
             word.BuiltInCommands[775] = () => document.Hyperlinks.Add(word.Selection.Range, "#AddendaDeeds", TextToDisplay: "Appendix 1");
 
-            Click("AddendaParaXRef");
+            ClickToWindow("AddendaParaXRef");
 
             Assert.Equal(WdUnderline.wdUnderlineSingle, document.Hyperlinks[1].Range.Font.Underline);
         }
@@ -111,7 +83,7 @@ namespace AddIn.Tests
         [Fact]
         public void Addenda_options_are_stored_for_the_other_addenda_windows()
         {
-            Assert.NotNull(Click("AddendaOptions"));
+            Assert.NotNull(ClickToWindow("AddendaOptions"));
 
             AddendaCommands.StoreOptionsInRegistry(false, true, false, true);
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Win32;
 using SoldeTo;
 using SoldeTo.Common;
 using SoldeTo.Common.DTOs;
@@ -21,45 +20,29 @@ namespace AddIn.Tests
     /// which cannot open here: the test does what their OK does.
     /// </summary>
     [Collection("WebApi")]
-    public class ClauseLibraryTests : IDisposable
+    public class ClauseLibraryTests : RibbonTest
     {
-        private class Control : IRibbonControl
-        {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
-        }
-
         private const string W = "<w:document xmlns:w='http://schemas.openxmlformats.org/wordprocessingml/2006/main'><w:body>";
-        private readonly WebApiServer server;
-        private readonly Application word = new Application();
-        private readonly ThisAddIn addIn;
         private string letterTemplate = "";
 
-        public ClauseLibraryTests(WebApiServer server)
+        public ClauseLibraryTests(WebApiServer server) : base(server)
         {
-            this.server = server;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
             server.Answers["GetSetCurrentAuthorId"] = q => (200, "1");
             server.Answers["GetFavouriteAuthors"] = q => (200, "[{\"Id\":1,\"CurrentACompanyId\":1}]");
             server.Answers["GetTemplates"] = q => (200, q.Contains("type=1&") ? "[{\"Id\":21,\"Name\":\"Letter\"}]" : q.Contains("type=7") ? "[{\"Id\":40,\"Name\":\"Leases\"}]" : "[]");
             server.Answers["ConvertTOOOXMLAndDownloadTemplate"] = q => (200, Newtonsoft.Json.JsonConvert.SerializeObject(W + (q.Contains("templateId=40") ? Library : letterTemplate) + "</w:body></w:document>"));
             server.Answers["DownloadTemplate"] = q => (200, "dotx");
-            word.Documents.Add();
-            addIn = ThisAddIn.Load(word);
             OfflineModeManager.ClearCache("");
             OfflineModeManager.ClearCache("CurrentAuthor");
             CurrentAuthorSettings.current = null;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            addIn.Unload();
-            foreach (string method in new[] { "AssureLogin", "GetSetCurrentAuthorId", "GetFavouriteAuthors", "GetTemplates", "ConvertTOOOXMLAndDownloadTemplate", "DownloadTemplate" })
+            foreach (string method in new[] { "GetSetCurrentAuthorId", "GetFavouriteAuthors", "GetTemplates", "ConvertTOOOXMLAndDownloadTemplate", "DownloadTemplate" })
                 server.Answers.TryRemove(method, out _);
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
             CurrentAuthorSettings.current = null;
+            base.Dispose();
         }
 
         /// <summary>The clause library "Leases": group Rent (Heading1) with the clauses Review and Deposit, and a question file.</summary>
@@ -72,19 +55,17 @@ namespace AddIn.Tests
         private static string Sdt(string title, string text, string tag = "LX-TEMPLATE") =>
             $"<w:sdt><w:sdtPr><w:alias w:val='{title}'/><w:tag w:val='{tag}'/></w:sdtPr><w:sdtContent><w:r><w:t>{text}</w:t></w:r></w:sdtContent></w:sdt>";
 
-        private Exception Click(string id) => Record.Exception(() => addIn.Ribbon.OnAction(new Control { Id = id }));
-
         [Fact]
         public void A_fixed_clause_chosen_in_the_library_fills_the_new_letter_from_the_template_that_names_it()
         {
-            Assert.NotNull(Click("BtnLibrary"));
+            Assert.NotNull(ClickToWindow("BtnLibrary"));
             // As the library window's Insert does for the clause Review of the group Rent of the first library.
             ClauseLibrary leases = WordDaLibrary.FetchClauseLibraries().First();
             WordDaLibrary.InsertClauseReference(leases, "FCGroup~RentFCClause~Review", "Review", true, false);
             string reference = word.ActiveDocument.ContentControls[1].Title;
             letterTemplate = "<w:p><w:r><w:t>Terms: </w:t></w:r>" + Sdt(reference, "Review", null) + "</w:p>";
 
-            Click("menuButtonLetterDocument");
+            ClickToWindow("menuButtonLetterDocument");
 
             Assert.Equal("FCLibrary~LeasesFCGroup~RentFCClause~ReviewFCUnformatted~0", reference);
             Assert.Equal("Terms: The rent is reviewed every [Term] years.\r", word.ActiveDocument.Content.Text);
@@ -94,7 +75,7 @@ namespace AddIn.Tests
         [Fact]
         public void A_clause_picked_for_a_clause_group_unformatted_takes_the_format_of_the_text_before_it()
         {
-            Assert.NotNull(Click("BtnClauseBuilder"));
+            Assert.NotNull(ClickToWindow("BtnClauseBuilder"));
             Document document = word.ActiveDocument;
             document.Content.Text = "Terms: ";
             document.Range(0, 7).Font.Bold = -1;
@@ -117,7 +98,7 @@ namespace AddIn.Tests
         public void The_letter_panes_answers_fill_the_new_letter_and_its_recipients_stand_one_under_the_other()
         {
             letterTemplate = "<w:p>" + Sdt("Date", "Date") + "</w:p><w:p>" + Sdt("Recipient(s)", "Recipients") + "</w:p><w:p><w:r><w:t>Re: </w:t></w:r>" + Sdt("Re Line", "Re") + "</w:p><w:p>" + Sdt("Closing", "Closing") + "</w:p>";
-            Click("menuButtonLetterDocument");
+            ClickToWindow("menuButtonLetterDocument");
             Document letter = word.ActiveDocument;
             var pane = new PaneDTO { Date = new DateTime(2026, 5, 6), DateFormat = "MMMM d, yyyy", CultureId = "en-US", Recipients = "Anna Smith\vAcme Ltd\v\vBen Ode", ReLine = "Lease renewal", Closing = "Yours truly" };
 

@@ -4,7 +4,6 @@ using System.Linq;
 using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Win32;
 using SoldeTo;
 using SoldeTo.Common;
 using SoldeTo.Common.OfflineMode;
@@ -21,64 +20,45 @@ namespace AddIn.Tests
     /// and the test then does what the window's OK does.
     /// </summary>
     [Collection("WebApi")]
-    public class CreateDocumentTests : IDisposable
+    public class CreateDocumentTests : RibbonTest
     {
-        private class Control : IRibbonControl
-        {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
-        }
-
         private const string Ok = "{\"StatusCode\":200,\"Data\":true}";
-        private readonly WebApiServer server;
-        private readonly Application word = new Application();
-        private readonly ThisAddIn addIn;
         private int authorId = 1, companyId = 1;
 
-        public CreateDocumentTests(WebApiServer server)
+        public CreateDocumentTests(WebApiServer server) : base(server)
         {
-            this.server = server;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
             server.Answers["GetSetCurrentAuthorId"] = q => { if (q.Contains("authorId=")) authorId = Param(q, "authorId"); return (200, authorId.ToString()); };
             server.Answers["SetFavouriteAuthorACompany"] = q => { companyId = Param(q, "aCompanyId"); return (200, Ok); };
             server.Answers["GetFavouriteAuthors"] = q => (200, $"[{{\"Id\":1,\"CurrentACompanyId\":1}},{{\"Id\":2,\"CurrentACompanyId\":{companyId}}}]");
             server.Answers["GetTemplates"] = q => (200, q.Contains("aCompanyId=2") ? "[{\"Id\":21,\"Name\":\"Letter\"}]" : q.Contains("type=0") ? "[{\"Id\":30,\"Name\":\"Blank\"}]" : "[]");
             server.Answers["ConvertTOOOXMLAndDownloadTemplate"] = q => (200, "\"<w:document xmlns:w='http://schemas.openxmlformats.org/wordprocessingml/2006/main'><w:body><w:p><w:r><w:t>Template " + Param(q, "templateId") + "</w:t></w:r></w:p></w:body></w:document>\"");
             server.Answers["DownloadTemplate"] = q => (200, "dotx");
-            word.Documents.Add();
-            addIn = ThisAddIn.Load(word);
             OfflineModeManager.ClearCache("");
             OfflineModeManager.ClearCache("CurrentAuthor");
             CurrentAuthorSettings.current = null;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            addIn.Unload();
-            foreach (string method in new[] { "AssureLogin", "GetSetCurrentAuthorId", "SetFavouriteAuthorACompany", "GetFavouriteAuthors", "GetTemplates", "ConvertTOOOXMLAndDownloadTemplate", "DownloadTemplate" })
+            foreach (string method in new[] { "GetSetCurrentAuthorId", "SetFavouriteAuthorACompany", "GetFavouriteAuthors", "GetTemplates", "ConvertTOOOXMLAndDownloadTemplate", "DownloadTemplate" })
                 server.Answers.TryRemove(method, out _);
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
             CurrentAuthorSettings.current = null;
+            base.Dispose();
         }
 
         private static int Param(string query, string name) => int.Parse(query.Split('?', '&').First(p => p.StartsWith(name + "=")).Substring(name.Length + 1));
 
-        /// <summary>Clicks the control; an exception can only come from the WPF window or pane, which cannot open here.</summary>
-        private Exception Click(string id) => Record.Exception(() => addIn.Ribbon.OnAction(new Control { Id = id }));
-
         [Fact]
         public void The_author_chosen_in_the_users_window_gives_the_next_letter_the_template_of_the_authors_company()
         {
-            Assert.NotNull(Click("AuthorsManagement__btn"));
+            Assert.NotNull(ClickToWindow("AuthorsManagement__btn"));
             // As the users window's OK does (SaveFavouriteAuthors) for author 2 at company 2.
             AdminPanelWebApi.GetSetCurrentAuthorId(2);
             AdminPanelWebApi.SetFavouriteAuthorACompany(2, 2);
             OfflineModeManager.ClearCache("CurrentAuthor");
             CurrentAuthorSettings.current = null;
 
-            Click("menuButtonLetterDocument");
+            ClickToWindow("menuButtonLetterDocument");
 
             Document letter = word.ActiveDocument;
             Assert.Equal(2, word.Documents.Count);
@@ -89,8 +69,8 @@ namespace AddIn.Tests
         [Fact]
         public void A_blank_document_comes_from_the_firms_blank_template_and_a_type_without_template_adds_none()
         {
-            Click("blankDocument");
-            Click("menuButtonMemoDocument");
+            ClickToWindow("blankDocument");
+            ClickToWindow("menuButtonMemoDocument");
 
             Assert.Equal(2, word.Documents.Count);
             Assert.Equal("Template 30\r", word.ActiveDocument.Content.Text);
@@ -102,7 +82,7 @@ namespace AddIn.Tests
             server.Answers["GetTemplates"] = q => (200, q.Contains("type=1") && !q.Contains("aCompanyId") ? "[{\"Id\":8,\"Name\":\"Engagement.dotx\"}]" : "[]");
             server.Answers["UploadTemplate"] = q => (200, "{\"StatusCode\":200,\"Data\":9}");
             word.ActiveDocument.Content.Text = "Dear client";
-            Assert.NotNull(Click("TemplateDesigner"));
+            Assert.NotNull(ClickToWindow("TemplateDesigner"));
 
             // As the designer's Save does for the name "Engagement" as a letter (then as a memo),
             // the user agreeing to overwrite, in language 3084.
@@ -137,7 +117,7 @@ namespace AddIn.Tests
             server.Answers["DownloadTemplate"] = q => (200, "base64:" + Convert.ToBase64String(package.ToArray()));
             Document document = word.ActiveDocument;
             document.Content.Text = "Dear Sir";
-            Assert.NotNull(Click("BtnAttachTemplate"));
+            Assert.NotNull(ClickToWindow("BtnAttachTemplate"));
 
             // As the attach window's OK does with Letter checked.
             Utils.AttachTemplate(TemplateType.Letter);
@@ -156,7 +136,7 @@ namespace AddIn.Tests
             Document document = word.ActiveDocument;
             document.Content.Text = "Recitals\rThe buyer pays on closing.\rSchedule";
             document.Paragraphs[2].Range.Select();
-            Assert.NotNull(Click("BtnCreateDocumentFromSelection"));
+            Assert.NotNull(ClickToWindow("BtnCreateDocumentFromSelection"));
 
             // As the window's OK does with Letter checked, formatting kept, not saved.
             Utils.CreateDocumentFromSelection(TemplateType.Letter, false, false);

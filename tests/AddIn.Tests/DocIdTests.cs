@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Win32;
 using Newtonsoft.Json;
 using SoldeTo;
 using SoldeTo.Common;
@@ -23,41 +22,21 @@ namespace AddIn.Tests
     /// as the document-management system asks for it.
     /// </summary>
     [Collection("WebApi")]
-    public class DocIdTests : IDisposable
+    public class DocIdTests : RibbonTest
     {
-        private class Control : IRibbonControl
+        public DocIdTests(WebApiServer server) : base(server)
         {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
-        }
-
-        private readonly WebApiServer server;
-        private readonly Application word = new Application();
-        private readonly Document document;
-        private readonly ThisAddIn addIn;
-
-        public DocIdTests(WebApiServer server)
-        {
-            this.server = server;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
-            document = word.Documents.Add();
             document.Content.Text = "Lease";
-            addIn = ThisAddIn.Load(word);
             ThisAddIn.UsedDMS = DocumentManagementSystem.iManage;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            addIn.Unload();
-            foreach (string method in new[] { "AssureLogin", "GetCurrentAuthor", "DownloadTopDraftDateStampAsXml", "GetCompanySettings" })
+            foreach (string method in new[] { "GetCurrentAuthor", "DownloadTopDraftDateStampAsXml", "GetCompanySettings" })
                 server.Answers.TryRemove(method, out _);
             WebApiServer.ForgetCompanySettings();
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
+            base.Dispose();
         }
-
-        private Exception Click(string id) => Record.Exception(() => addIn.Ribbon.OnAction(new Control { Id = id }));
 
         private Range Footer => document.Sections[1].Footers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
 
@@ -65,7 +44,7 @@ namespace AddIn.Tests
         public void Doc_id_goes_into_the_footer_with_the_file_name_and_the_current_author()
         {
             server.Answers["GetCurrentAuthor"] = q => (200, "{\"StatusCode\":200,\"Data\":{\"FirstName\":\"Anna\",\"LastName\":\"Smith\"}}");
-            Assert.NotNull(Click("BtnDocId"));
+            Assert.NotNull(ClickToWindow("BtnDocId"));
 
             // As the window's OK does with every page and the author checked.
             var stamp = new DocIdStamp();
@@ -127,7 +106,7 @@ namespace AddIn.Tests
                 + "</w:p><w:p>" + string.Format(property, "Date") + "</w:p></w:body></w:document>";
             server.Answers["DownloadTopDraftDateStampAsXml"] = q => (200, JsonConvert.SerializeObject(layout));
             Range header = document.Sections[1].Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
-            Assert.NotNull(Click("BtnDraftDateStamp"));
+            Assert.NotNull(ClickToWindow("BtnDraftDateStamp"));
 
             // As the window's OK does with top margin, draft 3, the current date without the time.
             var settings = new DraftDateStamp.DraftDateSettings { Position = DraftDateStampLocation.TopMargin, Date = DraftDateStampDateType.CurrentDate, Number = 3 };
@@ -145,7 +124,7 @@ namespace AddIn.Tests
         {
             server.Answers["DownloadTopDraftDateStampAsXml"] = q => (200, "\"\"");
             Range header = document.Sections[1].Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
-            Assert.NotNull(Click("BtnDraftDateStamp"));
+            Assert.NotNull(ClickToWindow("BtnDraftDateStamp"));
 
             // As the window's OK does with top margin, draft 4, the current date without the time.
             var settings = new DraftDateStamp.DraftDateSettings { Position = DraftDateStampLocation.TopMargin, Date = DraftDateStampDateType.CurrentDate, Number = 4 };

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Win32;
 using SoldeTo;
 using SoldeTo.Common;
 using SoldeTo.Common.Models;
@@ -16,37 +14,11 @@ namespace AddIn.Tests
 {
     /// <summary>The help menu and the recipient buttons as Word calls them, past the licence gate.</summary>
     [Collection("WebApi")]
-    public class HelpAndRecipientsTests : IDisposable
+    public class HelpAndRecipientsTests : RibbonTest
     {
-        private class Control : IRibbonControl
+        public HelpAndRecipientsTests(WebApiServer server) : base(server)
         {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
         }
-
-        private readonly WebApiServer server;
-        private readonly Application word = new Application();
-        private readonly Document document;
-        private readonly ThisAddIn addIn;
-
-        public HelpAndRecipientsTests(WebApiServer server)
-        {
-            this.server = server;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
-            document = word.Documents.Add();
-            addIn = ThisAddIn.Load(word);
-        }
-
-        public void Dispose()
-        {
-            addIn.Unload();
-            server.Answers.TryRemove("AssureLogin", out _);
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
-        }
-
-        private void Click(string id) => addIn.Ribbon.OnAction(new Control { Id = id });
 
         /// <summary>Clicks a button whose pane or window is WPF: the click gets as far as building it (WPF cannot load here).</summary>
         private void ClickUpToWindow(string id) => Assert.Contains("PresentationFramework", Assert.ThrowsAny<Exception>(() => Click(id)).Message);

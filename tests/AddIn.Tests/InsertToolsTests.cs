@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Win32;
 using Newtonsoft.Json;
 using SoldeTo;
 using SoldeTo.Util;
@@ -16,37 +15,11 @@ namespace AddIn.Tests
 {
     /// <summary>The Insert group's and document info's commands as Word calls them, past the licence gate.</summary>
     [Collection("WebApi")]
-    public class InsertToolsTests : IDisposable
+    public class InsertToolsTests : RibbonTest
     {
-        private class Control : IRibbonControl
+        public InsertToolsTests(WebApiServer server) : base(server)
         {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag { get; set; }
         }
-
-        private readonly WebApiServer server;
-        private readonly Application word = new Application();
-        private readonly Document document;
-        private readonly ThisAddIn addIn;
-
-        public InsertToolsTests(WebApiServer server)
-        {
-            this.server = server;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
-            document = word.Documents.Add();
-            addIn = ThisAddIn.Load(word);
-        }
-
-        public void Dispose()
-        {
-            addIn.Unload();
-            server.Answers.TryRemove("AssureLogin", out _);
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
-        }
-
-        private void Click(string id) => addIn.Ribbon.OnAction(new Control { Id = id });
 
         [Fact]
         public void Initial_block_puts_a_boxed_caption_in_the_header_and_takes_it_out_again()

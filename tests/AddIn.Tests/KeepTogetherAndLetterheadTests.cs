@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Win32;
 using SoldeTo;
 using SoldeTo.Common.OfflineMode;
 using SoldeTo.Letterhead;
@@ -18,41 +17,21 @@ namespace AddIn.Tests
     /// the test then does what the window's OK does.
     /// </summary>
     [Collection("WebApi")]
-    public class KeepTogetherAndLetterheadTests : IDisposable
+    public class KeepTogetherAndLetterheadTests : RibbonTest
     {
-        private class Control : IRibbonControl
+        private static readonly string[] Methods = { "GetSetCurrentAuthorId", "GetFavouriteAuthors", "GetTemplates", "ConvertTOOOXMLAndDownloadTemplate" };
+
+        public KeepTogetherAndLetterheadTests(WebApiServer server) : base(server)
         {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
         }
 
-        private static readonly string[] Methods = { "AssureLogin", "GetSetCurrentAuthorId", "GetFavouriteAuthors", "GetTemplates", "ConvertTOOOXMLAndDownloadTemplate" };
-        private readonly WebApiServer server;
-        private readonly Application word = new Application();
-        private readonly Document document;
-        private readonly ThisAddIn addIn;
-
-        public KeepTogetherAndLetterheadTests(WebApiServer server)
+        public override void Dispose()
         {
-            this.server = server;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
-            document = word.Documents.Add();
-            addIn = ThisAddIn.Load(word);
-        }
-
-        public void Dispose()
-        {
-            addIn.Unload();
             foreach (string method in Methods)
                 server.Answers.TryRemove(method, out _);
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
             CurrentAuthorSettings.current = null;
+            base.Dispose();
         }
-
-        /// <summary>Clicks the control; an exception can only come from the WPF window, which cannot open here.</summary>
-        private Exception Click(string id) => Record.Exception(() => addIn.Ribbon.OnAction(new Control { Id = id }));
 
         [Fact]
         public void Keep_together_sets_both_flags_on_the_selected_paragraphs_only()
@@ -60,7 +39,7 @@ namespace AddIn.Tests
             document.Content.Text = "Heading\rFirst clause\rSecond clause";
             document.Range(2, 12).Select();
 
-            Click("BtnKeepTogether");
+            ClickToWindow("BtnKeepTogether");
             // As the window's Both button does.
             Utils.SetKeepTogether(true, true);
 
@@ -72,7 +51,7 @@ namespace AddIn.Tests
         {
             document.Content.Text = "The “Buyer” and the ‘Seller’";
 
-            Assert.NotNull(Click("BtnQuotationMarks"));
+            Assert.NotNull(ClickToWindow("BtnQuotationMarks"));
             // As the window's OK does with smart to straight checked.
             Utils.ConvertQuotationMarks(true, false, false, false, false);
 
@@ -93,7 +72,7 @@ namespace AddIn.Tests
             OfflineModeManager.ClearCache("CurrentAuthor");
             CurrentAuthorSettings.current = null;
 
-            Assert.NotNull(Click("BtnLetterhead"));
+            Assert.NotNull(ClickToWindow("BtnLetterhead"));
             // As the letterhead window's OK does with the firm's one design on each list.
             new LetterheadToggler().InsertLetterhead(true, 41, 42, true, true);
 

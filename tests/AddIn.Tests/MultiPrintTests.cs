@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Win32;
 using SoldeTo;
 using SoldeTo.Util;
 using SoldeTo.VSTOAuthor;
@@ -17,41 +15,25 @@ namespace AddIn.Tests
     /// The test's web API keeps the settings as the firm's web API would.
     /// </summary>
     [Collection("WebApi")]
-    public class MultiPrintTests : IDisposable
+    public class MultiPrintTests : RibbonTest
     {
-        private class Control : IRibbonControl
-        {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
-        }
-
-        private static readonly string[] Methods = { "AssureLogin", "GetCustomSetting", "UpdateCustomSetting", "GetCompanyMultiPrintSettings", "PushMultiPrintSettingsToCompany" };
-        private readonly WebApiServer server;
-        private readonly ThisAddIn addIn;
+        private static readonly string[] Methods = { "GetCustomSetting", "UpdateCustomSetting", "GetCompanyMultiPrintSettings", "PushMultiPrintSettingsToCompany" };
         private readonly ConcurrentDictionary<string, string> stored = new ConcurrentDictionary<string, string>();
 
-        public MultiPrintTests(WebApiServer server)
+        public MultiPrintTests(WebApiServer server) : base(server)
         {
-            this.server = server;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
             server.Answers["GetCustomSetting"] = q => Answer(Arg(q, "customerCode") + "/" + Arg(q, "settingName"));
             server.Answers["UpdateCustomSetting"] = q => Store(Arg(q, "customerCode") + "/" + Arg(q, "settingName"), Arg(q, "value"));
             server.Answers["GetCompanyMultiPrintSettings"] = q => Answer("company/" + Arg(q, "locationId"));
             server.Answers["PushMultiPrintSettingsToCompany"] = q => Store("company/" + Arg(q, "locationId"), Arg(q, "settings"));
             CurrentAuthorSettings.current = new CurrentAuthorSettings { LocationId = 5 };
-            var word = new Application();
-            word.Documents.Add();
-            addIn = ThisAddIn.Load(word);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            addIn.Unload();
             foreach (string method in Methods) server.Answers.TryRemove(method, out _);
             CurrentAuthorSettings.current = null;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
+            base.Dispose();
         }
 
         private static string Arg(string query, string name) =>
@@ -70,7 +52,7 @@ namespace AddIn.Tests
         private MultiPrintSettings Open(string id)
         {
             addIn.MPSettings = null;
-            Assert.NotNull(Record.Exception(() => addIn.Ribbon.OnAction(new Control { Id = id })));
+            Assert.NotNull(ClickToWindow(id));
             return (MultiPrintSettings)addIn.MPSettings;
         }
 

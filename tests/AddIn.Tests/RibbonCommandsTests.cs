@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Win32;
 using SoldeTo;
 using Xunit;
 
@@ -10,37 +8,11 @@ namespace AddIn.Tests
 {
     /// <summary>The ribbon's commands as Word calls them, past the licence gate (the test's web API lets the user in).</summary>
     [Collection("WebApi")]
-    public class RibbonCommandsTests : IDisposable
+    public class RibbonCommandsTests : RibbonTest
     {
-        private class Control : IRibbonControl
+        public RibbonCommandsTests(WebApiServer server) : base(server)
         {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
         }
-
-        private readonly WebApiServer server;
-        private readonly Application word = new Application();
-        private readonly Document document;
-        private readonly ThisAddIn addIn;
-
-        public RibbonCommandsTests(WebApiServer server)
-        {
-            this.server = server;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
-            document = word.Documents.Add();
-            addIn = ThisAddIn.Load(word);
-        }
-
-        public void Dispose()
-        {
-            addIn.Unload();
-            server.Answers.TryRemove("AssureLogin", out _);
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
-        }
-
-        private void Click(string id) => addIn.Ribbon.OnAction(new Control { Id = id });
 
         [Fact]
         public void Print_current_page_sends_the_page_holding_the_selection_to_the_active_printer()

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Win32;
 using Newtonsoft.Json;
 using SoldeTo;
 using Xunit;
@@ -11,49 +9,29 @@ namespace AddIn.Tests
 {
     /// <summary>The style and formatting tools as the ribbon calls them, past the licence gate.</summary>
     [Collection("WebApi")]
-    public class StyleToolsTests : IDisposable
+    public class StyleToolsTests : RibbonTest
     {
-        private class Control : IRibbonControl
-        {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
-        }
-
         /// <summary>The document's language, whose firm settings the test's web API answers (and no other's).</summary>
         private const int Dutch = 1043;
 
-        private readonly WebApiServer server;
         private readonly Func<string, (int, string)> otherSettings;
-        private readonly Application word = new Application();
-        private readonly Document document;
-        private readonly ThisAddIn addIn;
 
-        public StyleToolsTests(WebApiServer server)
+        public StyleToolsTests(WebApiServer server) : base(server)
         {
-            this.server = server;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
             var styles = new Dictionary<string, string> { ["CustomParagraphStyles"] = "Body Text=Body,-", ["CustomIndentStyles"] = "Indent 1", ["CustomCharacterStyles"] = "Defined Term=Term" };
             string settings = JsonConvert.SerializeObject(new { StatusCode = 200, Data = new { Sections = new[] { new { SectionName = "Styles", KeyValues = styles } } } });
             server.Answers.TryGetValue("GetCompanySettings", out otherSettings);
             server.Answers["GetCompanySettings"] = q => q.Contains("languageId=" + Dutch) ? (200, settings) : otherSettings?.Invoke(q) ?? (404, "");
-            document = word.Documents.Add();
             document.Content.Text = "Recitals\rThe parties agree.\rSigned";
             document.Content.LanguageID = (WdLanguageID)Dutch;
-            addIn = ThisAddIn.Load(word);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            addIn.Unload();
-            server.Answers.TryRemove("AssureLogin", out _);
             server.Answers.TryRemove("GetCompanySettings", out _);
             if (otherSettings != null) server.Answers["GetCompanySettings"] = otherSettings;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
+            base.Dispose();
         }
-
-        private void Click(string id) => addIn.Ribbon.OnAction(new Control { Id = id });
 
         private string StyleOf(int paragraph) => ((Style)document.Paragraphs[paragraph].get_Style()).NameLocal;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Win32;
 using SoldeTo;
 using SoldeTo.Util;
 using SoldeTo.Windows;
@@ -16,38 +15,11 @@ namespace AddIn.Tests
     /// window, and the test then does what the window's OK does.
     /// </summary>
     [Collection("WebApi")]
-    public class TablesAndAgendaTests : IDisposable
+    public class TablesAndAgendaTests : RibbonTest
     {
-        private class Control : IRibbonControl
+        public TablesAndAgendaTests(WebApiServer server) : base(server)
         {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
         }
-
-        private readonly WebApiServer server;
-        private readonly Application word = new Application();
-        private readonly Document document;
-        private readonly ThisAddIn addIn;
-
-        public TablesAndAgendaTests(WebApiServer server)
-        {
-            this.server = server;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
-            document = word.Documents.Add();
-            addIn = ThisAddIn.Load(word);
-        }
-
-        public void Dispose()
-        {
-            addIn.Unload();
-            server.Answers.TryRemove("AssureLogin", out _);
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
-        }
-
-        /// <summary>Clicks the control; an exception can only come from the WPF window, which cannot open here.</summary>
-        private Exception Click(string id) => Record.Exception(() => addIn.Ribbon.OnAction(new Control { Id = id }));
 
         private static string StyleOf(Range range) => ((Style)range.get_Style()).NameLocal;
 
@@ -56,7 +28,7 @@ namespace AddIn.Tests
         {
             document.Content.Text = "Schedule";
             document.Range(8, 8).Select();
-            Assert.NotNull(Click("BtnInsertTable"));
+            Assert.NotNull(ClickToWindow("BtnInsertTable"));
 
             new TableInsertion { HasHeadingRow = true, HeadingRowsRepeat = true, AddBorders = true, FormatNonHeadingRows = true }.InsertTable("3", "2");
 
@@ -74,7 +46,7 @@ namespace AddIn.Tests
         {
             document.Content.Text = "See ";
             document.Range(4, 4).Select();
-            Assert.NotNull(Click("BtnInsertSequentialNumbering"));
+            Assert.NotNull(ClickToWindow("BtnInsertSequentialNumbering"));
             SequentialNumbering.InsertSequentialNumber(document, "Exhibit", "Exhibit", SequentialNumberFormat.RomanUpper, false, false, false, false, false);
             word.Selection.TypeText(" and ");
 
@@ -96,7 +68,7 @@ namespace AddIn.Tests
             object heading = "Table Heading";
             agenda.Rows[1].Range.set_Style(ref heading);
             document.Range(agenda.Cell(2, 1).Range.Start, agenda.Cell(2, 1).Range.Start).Select();
-            Assert.NotNull(Click("InsertClosingAgenda"));
+            Assert.NotNull(ClickToWindow("InsertClosingAgenda"));
 
             // As the window's OK does with file labels chosen and no firm label template.
             Assert.True(new ClosingAgenda().InsertClosingAgenda(true, false, null, null));
@@ -116,7 +88,7 @@ namespace AddIn.Tests
             document.ContentControls.Add(WdContentControlType.wdContentControlRichText, document.Paragraphs[2].Range);
             document.ContentControls.Add(WdContentControlType.wdContentControlText, document.Paragraphs[3].Range).Tag = "LX-DOCUMENTID";
             DocumentPropertyUtil.SaveShortProperty("LX-SAVEDATA1", "answers");
-            Assert.NotNull(Click("BtnFinalizeDocument"));
+            Assert.NotNull(ClickToWindow("BtnFinalizeDocument"));
 
             // As the window's OK does for the current document.
             Utils.FinalizeDocument(true, false);
