@@ -78,9 +78,7 @@ namespace SoldeTo
 
         private static T ReadWebApi<T>(string methodName, params string[] keyValues)
         {
-            var call = new WebserviceCall(methodName, WebApiParameters(keyValues));
-            call.Execute();
-            return FromContent<T>(call.Response?.Content);
+            return ReadCachedWebApi<T>("", methodName, keyValues);
         }
 
         /// <summary>
@@ -89,10 +87,11 @@ namespace SoldeTo
         /// </summary>
         private const string CURRENT_AUTHOR_CACHING_TAG = "CurrentAuthor";
 
-        private static T ReadCurrentAuthorWebApi<T>(string methodName, params string[] keyValues)
+        /// <summary>The answer read as T, cached under cachingTag (clearing the tag drops it).</summary>
+        private static T ReadCachedWebApi<T>(string cachingTag, string methodName, params string[] keyValues)
         {
             var call = new WebserviceCall(methodName, WebApiParameters(keyValues));
-            call.Execute(cachingTag: CURRENT_AUTHOR_CACHING_TAG);
+            call.Execute(cachingTag: cachingTag);
             return FromContent<T>(call.Response?.Content);
         }
 
@@ -113,7 +112,7 @@ namespace SoldeTo
         /// </summary>
         public static List<FavouriteAuthorDTO> GetFavouriteAuthors(MsoLanguageID language)
         {
-            return ReadCurrentAuthorWebApi<List<FavouriteAuthorDTO>>("GetFavouriteAuthors", "languageId", Language(language));
+            return ReadCachedWebApi<List<FavouriteAuthorDTO>>(CURRENT_AUTHOR_CACHING_TAG, "GetFavouriteAuthors", "languageId", Language(language));
         }
 
         public static List<AuthorDTO> GetAuthors(int? languageId = null)
@@ -123,12 +122,12 @@ namespace SoldeTo
 
         public static int GetCurrentAuthorId()
         {
-            return ReadCurrentAuthorWebApi<int?>("GetSetCurrentAuthorId") ?? 0;
+            return ReadCachedWebApi<int?>(CURRENT_AUTHOR_CACHING_TAG, "GetSetCurrentAuthorId") ?? 0;
         }
 
         public static int GetCurrentAsistantId()
         {
-            return ReadCurrentAuthorWebApi<int?>("GetCurrentAssistantId") ?? 0;
+            return ReadCachedWebApi<int?>(CURRENT_AUTHOR_CACHING_TAG, "GetCurrentAssistantId") ?? 0;
         }
 
         public static int GetSetCurrentAuthorId(int authorId)

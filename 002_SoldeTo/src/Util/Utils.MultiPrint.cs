@@ -36,12 +36,21 @@ namespace SoldeTo.Util
         }
 
         /// <summary>
+        /// The key the multi-print settings of this computer are kept under: its processor id, or
+        /// empty when the firm's SettingsIgnoreProcessorID is set.
+        /// </summary>
+        private static string MultiPrintCustomerCode()
+        {
+            return SettingsManager.GetSettingAsBool("SettingsIgnoreProcessorID", "MultiPrint", false) ? "" : GetProcessorId();
+        }
+
+        /// <summary>
         /// The multi-print settings stored for this computer (as Printer setup's OK saves them) over
         /// the company's for the current author's office (or the default office).
         /// </summary>
         public static IMultiPrintSettings GetMultiPrintSettings()
         {
-            string own = AdminPanelWebApi.GetCustomSetting(SettingsManager.GetSettingAsBool("SettingsIgnoreProcessorID", "MultiPrint", false) ? "" : GetProcessorId(), "MultiPrintSettings")?.Data as string;
+            string own = AdminPanelWebApi.GetCustomSetting(MultiPrintCustomerCode(), "MultiPrintSettings")?.Data as string;
             string company = AdminPanelWebApi.GetCompanyMultiPrintSettings(CurrentAuthorSettings.Current.LocationId ?? 0) ?? AdminPanelWebApi.GetCompanyMultiPrintSettings(0);
             return ComposedMultiPrintSettings.Compose(own, company == null ? null : JsonConvert.DeserializeObject<MultiPrintSettings>(company));
         }
@@ -59,7 +68,7 @@ namespace SoldeTo.Util
             // An empty processor id is sent when SettingsIgnoreProcessorID is true; its
             // default is false.
             AdminPanelWebApi.UpdateCustomSetting(
-                SettingsManager.GetSettingAsBool("SettingsIgnoreProcessorID", "MultiPrint", false) ? "" : Utils.GetProcessorId(),
+                MultiPrintCustomerCode(),
                 "MultiPrintSettings",
                 settingsString,
                 doNotOverWrite: ThisAddIn.DoNotOverWriteMPSettings);
