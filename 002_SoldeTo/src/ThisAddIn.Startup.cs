@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Security.Principal;
 using LordeTro.RemoteConnector;
 using LordeTro.RemoteConnectorV2;
 using Microsoft.Office.Interop.Word;
@@ -98,8 +99,27 @@ namespace SoldeTo
             Application.NewDocument += Application_NewDocument;
             Application.WindowActivate += Application_WindowActivate;
             Application.WindowSelectionChange += Application_WindowSelectionChange;
+            RecordCurrentUserForUpdater();
             startupCompleted = true;
             Ribbon.Invalidate();
+        }
+
+        /// <summary>
+        /// Records the signed-in user's SID in the updater's State.json, so the updater, running as SYSTEM,
+        /// reads that user's AutoUpdate value. A fault is logged and the start goes on.
+        /// </summary>
+        private void RecordCurrentUserForUpdater()
+        {
+            try
+            {
+                var state = UpdaterState.ReadState();
+                state.CurrentUserSID = WindowsIdentity.GetCurrent().User.Value;
+                state.SaveState();
+            }
+            catch (Exception ex)
+            {
+                Logger.LogException(ex);
+            }
         }
 
         private void ThisAddIn_Shutdown(object sender, EventArgs e)

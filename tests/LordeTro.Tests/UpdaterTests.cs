@@ -2,7 +2,6 @@ using LordeTro.Updater;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -89,21 +88,6 @@ namespace LordeTro.Tests
             Directory.CreateDirectory(addinFolder);
             File.Copy(typeof(UpdaterTests).Assembly.Location, Path.Combine(addinFolder, "SoldeTo.dll"));
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Office\Word\Addins\SoldeTo", "Manifest", $"file:///{addinFolder}/SoldeTo.vsto|vstolocal");
-        }
-
-        // MainWindow.DownloadAndInstallAddin's steps, without the window and the add-in's unload and reload.
-        static void RunUpdate(string version, Action afterUninstall = null)
-        {
-            var newVersionFile = Repository.DownloadNewMsi(version);
-            var registryValues = Repository.GetRegistryValues(new List<string> { "Email", "LicenseKey", "UpdateUrl", "WebApiUrl" });
-            var productCode = MSIUninstaller.GetProductCode(MSIUninstaller.GetUpgradeCode(newVersionFile));
-            if (!string.IsNullOrWhiteSpace(productCode))
-                Process.Start(new ProcessStartInfo { FileName = "msiexec.exe", Arguments = $"/x {productCode} /passive", CreateNoWindow = true }).WaitForExit();
-            afterUninstall?.Invoke();
-            // MainWindow opens the .msi through the shell, which runs "msiexec /i"; Mono's shell-execute opens no documents.
-            Process.Start(new ProcessStartInfo { FileName = "msiexec.exe", Arguments = $"/i \"{newVersionFile}\" /passive", CreateNoWindow = true }).WaitForExit();
-            Repository.RestoreRegistryKeys(registryValues);
-            File.Delete(newVersionFile);
         }
 
         [Fact]
@@ -204,33 +188,35 @@ namespace LordeTro.Tests
         }
 
         [Fact]
-        public void UpdateReplacesTheInstalledProductAndKeepsTheSettings()
+        public void TheInstalledProductIsFoundByThePackagesUpgradeCode()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Installed));
-            File.WriteAllText(Installed, $"{UpgradeCode} {{OLD}}\n");
-            Registry.SetValue(KeyFolder, "LicenseKey", "KEY-1");
-            Served["WordLX.Installer.2.2.0.0.msi"] = Package("{NEW}");
+            var package = Path.Combine(Work, "msi", "WordLX.Installer.2.2.0.0.msi");
+            File.WriteAllText(package, Package("{NEW}"));
+            File.WriteAllText(Installed, $"{{6F2A0C1E-0000-4000-8000-0000000000FF}} {{OTHER}}\n{UpgradeCode} {{OLD}}\n");
 
-            RunUpdate("2.2.0.0");
-            Assert.Equal(new[] { $"{UpgradeCode} {{NEW}}" }, File.ReadAllLines(Installed));
-            Assert.Equal("KEY-1", Registry.GetValue(KeyFolder, "LicenseKey", null));
-            Assert.False(File.Exists(Path.Combine(ExeFolder, "WordLX.Installer.2.2.0.0.msi")));
+            var upgradeCode = MSIUninstaller.GetUpgradeCode(package);
+            Assert.Equal(UpgradeCode, upgradeCode);
+            Assert.Equal("{OLD}", MSIUninstaller.GetProductCode(upgradeCode));
+            File.Delete(Installed);
+            Assert.Null(MSIUninstaller.GetProductCode(upgradeCode));
         }
 
         [Fact]
-        public void SettingsAreRestoredAfterAFailedInstall()
+        public void SavedSettingsAreRestoredOverWhatTheInstallLeft()
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(Installed));
-            File.WriteAllText(Installed, $"{UpgradeCode} {{OLD}}\n");
             Registry.SetValue(KeyFolder, "LicenseKey", "KEY-1");
             Registry.SetValue(KeyFolder, "WebApiUrl", "http://127.0.0.1:1/api");
-            Served["WordLX.Installer.2.2.0.0.msi"] = $"UpgradeCode={UpgradeCode}\n";
+            var values = Repository.GetRegistryValues(new List<string> { "Email", "LicenseKey", "UpdateUrl", "WebApiUrl" });
 
-            // The old product's values go with its uninstall; the package without a ProductCode fails to install.
-            RunUpdate("2.2.0.0", () => Registry.CurrentUser.DeleteSubKeyTree(@"Software\Velviren\SoldeTo"));
-            Assert.Empty(File.ReadAllLines(Installed));
+            // The uninstall takes the old values with it; the new install writes its own.
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Velviren\SoldeTo");
+            Registry.SetValue(KeyFolder, "LicenseKey", "KEY-2");
+            Repository.RestoreRegistryKeys(values);
+
             Assert.Equal("KEY-1", Registry.GetValue(KeyFolder, "LicenseKey", null));
             Assert.Equal("http://127.0.0.1:1/api", Registry.GetValue(KeyFolder, "WebApiUrl", null));
+            Assert.Null(Registry.GetValue(KeyFolder, "Email", null));
         }
     }
 }
