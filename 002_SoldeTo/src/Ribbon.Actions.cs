@@ -20,18 +20,33 @@ namespace SoldeTo
         /// <summary>Whether the firm has the court forms (asked of the web API once per ribbon).</summary>
         private bool? hasInformEnabled;
 
-        public bool HasInformEnabled(IRibbonControl control) => new InformEnabledCheck { control = control, ribbon = this }.IsInformEnabled();
+        public bool HasInformEnabled(IRibbonControl control)
+        {
+            return new InformEnabledCheck { control = control, ribbon = this }.IsInformEnabled();
+        }
 
-        private bool HasDocumentOpen() => ThisAddIn.Instance.Application.Documents.Count > 0;
+        private bool HasDocumentOpen()
+        {
+            return ThisAddIn.Instance.Application.Documents.Count > 0;
+        }
 
         /// <summary>Block indent added or removed on both sides: half an inch.</summary>
         private const float BLOCK_INDENT = 36f;
 
-        public void OnParagraphButtonClick(IRibbonControl control) => BtnNormal_Click(control);
+        public void OnParagraphButtonClick(IRibbonControl control)
+        {
+            BtnNormal_Click(control);
+        }
 
-        public void OnIndentButtonClick(IRibbonControl control) => AddIndentButton_Click(control);
+        public void OnIndentButtonClick(IRibbonControl control)
+        {
+            AddIndentButton_Click(control);
+        }
 
-        public void OnCharacterButtonClick(IRibbonControl control) => AddCharacterButton_Click(control);
+        public void OnCharacterButtonClick(IRibbonControl control)
+        {
+            AddCharacterButton_Click(control);
+        }
 
         /// <summary>
         /// onAction of the static buttons (style tools, line spacing, paste as text, numbering
@@ -210,26 +225,55 @@ namespace SoldeTo
             var commands = new RibbonCommands();
             switch (controlId)
             {
-                case "PrintCurrentPage": commands.PrintCurrentPage(); break;
+                case "PrintCurrentPage":
+                    commands.PrintCurrentPage();
+                    break;
                 case "InsertPrompt":
-                case "HomeInsertPrompt": commands.InsertPromptSymbols(); break;
-                case "DocumentFont": commands.ApplyDocumentFont(); break;
-                case "AddendaParaXRef": commands.RunAddendumCommand(); break;
-                case "AddendaRefreshFields": commands.UpdateAddenda(); break;
-                case "AddendaBookmarks": commands.ToggleBookmarks(); break;
-                case "InsertClosingAgenda": commands.ShowClosingAgenda(); break;
-                case "RemoveTrailingSectionBreak": commands.DeleteEmptyLastSection(); break;
-                case "UpdateDate": commands.UpdateDates(); break;
-                case "BtnHelpGuide": commands.ShowOnlineHelpGuide(); break;
-                case "BtnDownloads": commands.ShowHelpDownloads(); break;
-                case "BtnVideos": commands.ShowHelpVideos(); break;
-                case "BtnExtractNumberingSchemes": commands.ExportNumberingSchemes(); break;
+                case "HomeInsertPrompt":
+                    commands.InsertPromptSymbols();
+                    break;
+                case "DocumentFont":
+                    commands.ApplyDocumentFont();
+                    break;
+                case "AddendaParaXRef":
+                    commands.RunAddendumCommand();
+                    break;
+                case "AddendaRefreshFields":
+                    commands.UpdateAddenda();
+                    break;
+                case "AddendaBookmarks":
+                    commands.ToggleBookmarks();
+                    break;
+                case "InsertClosingAgenda":
+                    commands.ShowClosingAgenda();
+                    break;
+                case "RemoveTrailingSectionBreak":
+                    commands.DeleteEmptyLastSection();
+                    break;
+                case "UpdateDate":
+                    commands.UpdateDates();
+                    break;
+                case "BtnHelpGuide":
+                    commands.ShowOnlineHelpGuide();
+                    break;
+                case "BtnDownloads":
+                    commands.ShowHelpDownloads();
+                    break;
+                case "BtnVideos":
+                    commands.ShowHelpVideos();
+                    break;
+                case "BtnExtractNumberingSchemes":
+                    commands.ExportNumberingSchemes();
+                    break;
             }
         }
 
         // The commands below each have their own method, so that a host that cannot load the
         // windows (WPF) still runs the callback and the others up to the command.
-        private static void ToggleNumberingToolbar() => ParagraphNumberingToolbarManager.Instance.ToggleVisibility();
+        private static void ToggleNumberingToolbar()
+        {
+            ParagraphNumberingToolbarManager.Instance.ToggleVisibility();
+        }
 
         /// <summary>
         /// Opens the numbering window on the active document; skipToAdvancedOptionsWindow goes
@@ -237,13 +281,24 @@ namespace SoldeTo
         /// scheme without restyling the selection.
         /// </summary>
         public void ShowParagraphNumberingMainWindow(bool skipToAdvancedOptionsWindow, bool doNotApply)
-            => new SoldeTo.Windows.ParagraphNumbering.ParagraphNumberingMainWindow(skipToAdvancedOptionsWindow, doNotApply).ShowDialog();
+        {
+            new SoldeTo.Windows.ParagraphNumbering.ParagraphNumberingMainWindow(skipToAdvancedOptionsWindow, doNotApply).ShowDialog();
+        }
 
-        private static void ShowParagraphNumberingOptionsWindow() => new SoldeTo.Windows.ParagraphNumbering.ParagraphNumberingMainOptionsWindow().ShowDialog();
+        private static void ShowParagraphNumberingOptionsWindow()
+        {
+            new SoldeTo.Windows.ParagraphNumbering.ParagraphNumberingMainOptionsWindow().ShowDialog();
+        }
 
-        private static void ToggleInitialBlock() => new InitialBlockToggler().ToggleInitialBlock();
+        private static void ToggleInitialBlock()
+        {
+            new InitialBlockToggler().ToggleInitialBlock();
+        }
 
-        private static void ShowKeepTogether() => new SoldeTo.ToolsForStyles.KeepTogether().Show();
+        private static void ShowKeepTogether()
+        {
+            new SoldeTo.ToolsForStyles.KeepTogether().Show();
+        }
 
         private static void ShowQuotationMarks()
         {
@@ -252,7 +307,10 @@ namespace SoldeTo
             ParagraphNumberingToolbarManager.Instance.RestoreWindowIfNecessary();
         }
 
-        private static void InsertEntities() => new InsertEntityManager().InsertEntities();
+        private static void InsertEntities()
+        {
+            new InsertEntityManager().InsertEntities();
+        }
 
         /// <summary>
         /// The contact picker for a letter's recipients; on OK its contacts go into the recipient
@@ -269,25 +327,58 @@ namespace SoldeTo
         }
 
         /// <summary>The multi-print settings of the session, read from the web API at first use.</summary>
-        private static IMultiPrintSettings MultiPrintSettingsOfUser => ThisAddIn.Instance.MPSettings ?? (ThisAddIn.Instance.MPSettings = Utils.GetMultiPrintSettings());
+        private static IMultiPrintSettings MultiPrintSettingsOfUser
+        {
+            get
+            {
+                return ThisAddIn.Instance.MPSettings ?? (ThisAddIn.Instance.MPSettings = Utils.GetMultiPrintSettings());
+            }
+        }
 
-        private static void ShowMultiPrintSettings(IMultiPrintSettings settings) => new MultiPrintSettings_WPF(settings, ThisAddIn.Instance.Application.ActiveDocument).ShowDialog();
+        private static void ShowMultiPrintSettings(IMultiPrintSettings settings)
+        {
+            new MultiPrintSettings_WPF(settings, ThisAddIn.Instance.Application.ActiveDocument).ShowDialog();
+        }
 
-        private static void ShowPushPaperBinSettings(MultiPrintSettings settings) => new PushPaperBinSettingsDialog(settings).ShowDialog();
+        private static void ShowPushPaperBinSettings(MultiPrintSettings settings)
+        {
+            new PushPaperBinSettingsDialog(settings).ShowDialog();
+        }
 
-        private static void ShowAboutWindow() => AboutWindow.ShowAboutWindow();
+        private static void ShowAboutWindow()
+        {
+            AboutWindow.ShowAboutWindow();
+        }
 
-        private static void ShowAddendaInsert() => new SoldeTo.Addenda.AddendaInsert().ShowDialog();
+        private static void ShowAddendaInsert()
+        {
+            new SoldeTo.Addenda.AddendaInsert().ShowDialog();
+        }
 
-        private static void ShowAddendaMove() => new SoldeTo.Addenda.AddendaMove().ShowDialog();
+        private static void ShowAddendaMove()
+        {
+            new SoldeTo.Addenda.AddendaMove().ShowDialog();
+        }
 
-        private static void ShowAddendaDelete() => new SoldeTo.Addenda.AddendaDelete().ShowDialog();
+        private static void ShowAddendaDelete()
+        {
+            new SoldeTo.Addenda.AddendaDelete().ShowDialog();
+        }
 
-        private static void ShowAddendaXRef() => new SoldeTo.Addenda.AddendaXRef().ShowDialog();
+        private static void ShowAddendaXRef()
+        {
+            new SoldeTo.Addenda.AddendaXRef().ShowDialog();
+        }
 
-        private static void ShowAddendaOptions() => new SoldeTo.Addenda.AddendaOptions().ShowDialog();
+        private static void ShowAddendaOptions()
+        {
+            new SoldeTo.Addenda.AddendaOptions().ShowDialog();
+        }
 
-        private static void ShowDataFillPane() => TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new DataFillUserControl()).Visible = true;
+        private static void ShowDataFillPane()
+        {
+            TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new DataFillUserControl()).Visible = true;
+        }
 
         /// <summary>
         /// Indents the paragraphs of the range on both sides, or takes the block indent away when

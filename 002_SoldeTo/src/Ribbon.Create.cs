@@ -23,33 +23,66 @@ namespace SoldeTo
             {
                 case "blankDocument":
                 case "LXNewDocsBS":
-                case "LXBlankDocsBS": NewDocumentFromTemplate(OperationType.Blank_Document, TemplateType.BlankDocument); break;
-                case "menuButtonLetterDocument": NewDocumentFromTemplate(OperationType.Letter, TemplateType.Letter); break;
-                case "menuButtonMemoDocument": NewDocumentFromTemplate(OperationType.Memo, TemplateType.Memo); break;
-                case "menuButtonFaxDocument": NewDocumentFromTemplate(OperationType.Fax, TemplateType.Fax); break;
-                case "menuButtonEnvelopeDocument": NewDocumentFromTemplate(OperationType.Envelope, TemplateType.Envelope); break;
-                case "menuButtonLabelsDocument": NewDocumentFromTemplate(OperationType.Labels, TemplateType.Labels); break;
+                case "LXBlankDocsBS":
+                    NewDocumentFromTemplate(OperationType.Blank_Document, TemplateType.BlankDocument);
+                    break;
+                case "menuButtonLetterDocument":
+                    NewDocumentFromTemplate(OperationType.Letter, TemplateType.Letter);
+                    break;
+                case "menuButtonMemoDocument":
+                    NewDocumentFromTemplate(OperationType.Memo, TemplateType.Memo);
+                    break;
+                case "menuButtonFaxDocument":
+                    NewDocumentFromTemplate(OperationType.Fax, TemplateType.Fax);
+                    break;
+                case "menuButtonEnvelopeDocument":
+                    NewDocumentFromTemplate(OperationType.Envelope, TemplateType.Envelope);
+                    break;
+                case "menuButtonLabelsDocument":
+                    NewDocumentFromTemplate(OperationType.Labels, TemplateType.Labels);
+                    break;
                 case "UpdateData":
-                    if (Login.AssureLogin(OperationType.Update_Data).HasValue) TaskPaneUtil2.RefreshExistingTaskPane();
+                    if (Login.AssureLogin(OperationType.Update_Data).HasValue)
+                    {
+                        TaskPaneUtil2.RefreshExistingTaskPane();
+                    }
                     break;
                 case "BtnCreateDocumentFromSelection":
-                    if (Login.AssureLogin(OperationType.Create_Document_from_Selection).HasValue) ShowCreateDocumentFromSelectionDialog();
+                    if (Login.AssureLogin(OperationType.Create_Document_from_Selection).HasValue)
+                    {
+                        ShowCreateDocumentFromSelectionDialog();
+                    }
                     break;
                 case "BtnAttachTemplate":
-                    if (Login.AssureLogin(OperationType.AttachTemplate).HasValue) ShowAttachTemplateDialog();
+                    if (Login.AssureLogin(OperationType.AttachTemplate).HasValue)
+                    {
+                        ShowAttachTemplateDialog();
+                    }
                     break;
                 case "TemplateDesigner":
-                    if (Login.AssureLogin(OperationType.Template_Creator).HasValue) ShowTemplateDesignerPane();
+                    if (Login.AssureLogin(OperationType.Template_Creator).HasValue)
+                    {
+                        ShowTemplateDesignerPane();
+                    }
                     break;
                 case "BtnLibrary":
-                    if (Login.AssureLogin(OperationType.Clauses).HasValue) ShowClauseLibraryWindow(true, false);
+                    if (Login.AssureLogin(OperationType.Clauses).HasValue)
+                    {
+                        ShowClauseLibraryWindow(true, false);
+                    }
                     break;
                 case "BtnClauseBuilder":
-                    if (Login.AssureLogin(OperationType.Clause_Builder).HasValue) ShowClauseLibraryWindow(false, true);
+                    if (Login.AssureLogin(OperationType.Clause_Builder).HasValue)
+                    {
+                        ShowClauseLibraryWindow(false, true);
+                    }
                     break;
                 case "AuthorsManagement__btn":
                 case "HomeAuthorsManagement__btn":
-                    if (Login.AssureLogin(OperationType.Manage_Users).HasValue) ShowManageUsersWindow();
+                    if (Login.AssureLogin(OperationType.Manage_Users).HasValue)
+                    {
+                        ShowManageUsersWindow();
+                    }
                     break;
             }
         }
@@ -61,10 +94,14 @@ namespace SoldeTo
         private static void NewDocumentFromTemplate(OperationType operationType, TemplateType templateType)
         {
             if (!Login.AssureLogin(operationType).HasValue)
+            {
                 return;
+            }
             TemplateListModel template = Utils.PresentTemplateToChooseFrom(templateType);
             if (template == null)
+            {
                 return;
+            }
             Document document = Utils.DownloadAndGetTemplate(template, false, false, null, false).Document;
             DocumentPropertyUtil.SaveShortProperty("LX-TEMPLATE-TYPE", ((int)templateType).ToString(), true, document);
             FillFixedClauses(document);
@@ -80,15 +117,21 @@ namespace SoldeTo
         {
             var references = document.ContentControls.Cast<ContentControl>().Where(x => x.Title?.StartsWith("FCLibrary~") == true).ToList();
             if (references.Count == 0)
+            {
                 return;
+            }
             var fixedClauseHelper = new FixedClauseHelper();
             var fixedClauseGroupHelper = new FixedClauseGroupHelper();
             foreach (ContentControl contentControl in references)
             {
                 if (contentControl.Title.Contains("FCClause~"))
+                {
                     fixedClauseHelper.FillFixedClauseContentControl(contentControl);
+                }
                 else
+                {
                     fixedClauseGroupHelper.FillFixedClauseContentControl(contentControl);
+                }
             }
             fixedClauseHelper.InsertQuestions();
             fixedClauseGroupHelper.InsertQuestions();
@@ -100,25 +143,41 @@ namespace SoldeTo
         {
             Type paneType = TaskPaneUtil2.GetTaskPaneTypeAfterTemplateType(templateType);
             if (paneType == null)
+            {
                 return;
+            }
             var pane = (System.Windows.Controls.UserControl)Activator.CreateInstance(paneType);
             TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, pane).Visible = true;
             TaskPaneUtil2.AutoPopulateIfNeeded(pane as IRefreshData);
         }
 
-        private static void ShowCreateDocumentFromSelectionDialog() => new CreateDocumentFromSelectionDialog().ShowDialog();
+        private static void ShowCreateDocumentFromSelectionDialog()
+        {
+            new CreateDocumentFromSelectionDialog().ShowDialog();
+        }
 
-        private static void ShowAttachTemplateDialog() => new AttachTemplateDialog().ShowDialog();
+        private static void ShowAttachTemplateDialog()
+        {
+            new AttachTemplateDialog().ShowDialog();
+        }
 
-        private static void ShowTemplateDesignerPane() => TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new TemplateDesigner()).Visible = true;
+        private static void ShowTemplateDesignerPane()
+        {
+            TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new TemplateDesigner()).Visible = true;
+        }
 
         private static void ShowClauseLibraryWindow(bool fixedClauses, bool fixedClausesGroups)
         {
             var window = new VelvirenWordDaLibraryWindow(fixedClauses, fixedClausesGroups);
             if (window.Open)
+            {
                 window.ShowDialog();
+            }
         }
 
-        private static void ShowManageUsersWindow() => new ManageUsers().ShowDialog();
+        private static void ShowManageUsersWindow()
+        {
+            new ManageUsers().ShowDialog();
+        }
     }
 }

@@ -22,18 +22,39 @@ namespace SoldeTo
             }
         }
 
-        private static void ShowTableInsertionWindow() => new VelvirenTableInsertionWindow().ShowDialog();
+        private static void ShowTableInsertionWindow()
+        {
+            new VelvirenTableInsertionWindow().ShowDialog();
+        }
 
-        private static void ShowSequentialNumberingDialog() => new SequentialNumberingDialog().ShowDialog();
+        private static void ShowSequentialNumberingDialog()
+        {
+            new SequentialNumberingDialog().ShowDialog();
+        }
 
-        private static void ShowDocIdWindow() => new VelvirenDocIdWindow().ShowDialog();
+        private static void ShowDocIdWindow()
+        {
+            new VelvirenDocIdWindow().ShowDialog();
+        }
 
-        private static void ShowDraftDateStampWindow() => new VelvirenDraftDateStampWindow().ShowDialog();
+        private static void ShowDraftDateStampWindow()
+        {
+            new VelvirenDraftDateStampWindow().ShowDialog();
+        }
 
-        private static void ShowClosingAgendaWindow() => new Insert_Closing_Agenda().ShowDialog();
+        private static void ShowClosingAgendaWindow()
+        {
+            new Insert_Closing_Agenda().ShowDialog();
+        }
 
-        private static void ShowFinalizeDocumentWindow() => new FinalizeDocumentWindow().ShowDialog();
+        private static void ShowFinalizeDocumentWindow()
+        {
+            new FinalizeDocumentWindow().ShowDialog();
+        }
 
-        private static void ShowInformation(string message) => new VelvirenInformationWindow(message).ShowDialog();
+        private static void ShowInformation(string message)
+        {
+            new VelvirenInformationWindow(message).ShowDialog();
+        }
     }
 }
