@@ -52,17 +52,17 @@ namespace SoldeTo
 
         private void PopulateParagraphOptions()
         {
-            customParagraphStylesList = ReadStyleMenu("CustomParagraphStyles", "Styles", CUSTOM_PARAGHRAPH_STYLE_BUTTONID_PREFIX);
+            customParagraphStylesList = ReadStyleMenu("CustomParagraphStyles", "Styles", CUSTOM_PARAGHRAPH_STYLE_BUTTONID_PREFIX, false);
         }
 
         private void PopulateIndentOptions()
         {
-            customIndentStylesList = ReadStyleMenu("CustomIndentStyles", "Styles", CUSTOM_INDENT_STYLE_BUTTONID_PREFIX);
+            customIndentStylesList = ReadStyleMenu("CustomIndentStyles", "Styles", CUSTOM_INDENT_STYLE_BUTTONID_PREFIX, false);
         }
 
         private void PopulateCharacterOptions()
         {
-            customCharacterStylesList = ReadStyleMenu("CustomCharacterStyles", "Styles", CUSTOM_CHARACTER_STYLE_BUTTONID_PREFIX);
+            customCharacterStylesList = ReadStyleMenu("CustomCharacterStyles", "Styles", CUSTOM_CHARACTER_STYLE_BUTTONID_PREFIX, false);
         }
 
         /// <summary>
@@ -70,15 +70,16 @@ namespace SoldeTo
         /// </summary>
         private void PopulateMenuSymbols()
         {
-            customSymbolsMenuList = ReadStyleMenu("SymbolsMenu", "Tools", CUSTOM_SYMBOL_BUTTONID_PREFIX);
+            customSymbolsMenuList = ReadStyleMenu("SymbolsMenu", "Tools", CUSTOM_SYMBOL_BUTTONID_PREFIX, true);
         }
 
         /// <summary>
         /// A menu from a comma-separated setting of the document's language: "style name=label"
-        /// (or just the style name) per button, "-" for a separator, "#title" for a titled one.
-        /// Button ids are the prefix and the entry's position.
+        /// (or just the style name) per button, "-" for a separator and, where the menu has them
+        /// (the symbols menu), "#title" for a titled one. Button ids are the prefix and the entry's
+        /// position.
         /// </summary>
-        private static List<ICustomStyle> ReadStyleMenu(string key, string section, string buttonIdPrefix)
+        private static List<ICustomStyle> ReadStyleMenu(string key, string section, string buttonIdPrefix, bool withTitledSeparators)
         {
             var menu = new List<ICustomStyle>();
             string setting = SettingsManager.GetSetting(key, section, null, MultiLanguage.MLanguageUtil.ActiveDocumentLanguage);
@@ -95,7 +96,7 @@ namespace SoldeTo
                 {
                     menu.Add(new CustomStyleSeparator());
                 }
-                else if (entry.StartsWith("#"))
+                else if (withTitledSeparators && entry.StartsWith("#"))
                 {
                     menu.Add(new CustomStyle(buttonId, null, entry.Substring(1).Trim()));
                 }
