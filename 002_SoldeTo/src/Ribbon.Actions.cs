@@ -114,6 +114,24 @@ namespace SoldeTo
                         Globals.ThisAddIn.Application.Selection.Range.PasteSpecial(DataType: WdPasteDataType.wdPasteText);
                     }
                     break;
+                case "RunInHeadings":
+                    if (Login.AssureLogin(OperationType.Run_In_Headings).HasValue)
+                    {
+                        ShowRunInHeadingsWindow();
+                    }
+                    break;
+                case "TableOfContent":
+                    if (Login.AssureLogin(OperationType.Table_Of_Contents).HasValue)
+                    {
+                        ShowTableOfContentsWindow();
+                    }
+                    break;
+                case "DataSource":
+                    if (Login.AssureLogin(OperationType.Data_Source).HasValue)
+                    {
+                        ShowDataSourceWindow();
+                    }
+                    break;
                 case "BtnInsertTable":
                     if (Login.AssureLogin(OperationType.Insert_Table).HasValue)
                     {
@@ -378,6 +396,33 @@ namespace SoldeTo
         private static void ShowDataFillPane()
         {
             TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new DataFillUserControl()).Visible = true;
+        }
+
+        /// <summary>
+        /// Run-in headings of the active document: define, apply or remove them, or make the
+        /// table of contents they lead to.
+        /// </summary>
+        private static void ShowRunInHeadingsWindow()
+        {
+            new Run_in_Headings_WPF().ShowDialog();
+        }
+
+        private static void ShowTableOfContentsWindow()
+        {
+            new TableOfContents().ShowDialog();
+        }
+
+        /// <summary>
+        /// The matters of the firm's data source, to load one (or unload it) for the data fill and
+        /// the parties; only when a data source is set.
+        /// </summary>
+        private static void ShowDataSourceWindow()
+        {
+            var window = new DataSourceWindow();
+            if (window.CanOpen)
+            {
+                window.ShowDialog();
+            }
         }
 
         /// <summary>

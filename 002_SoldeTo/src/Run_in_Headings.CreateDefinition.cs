@@ -7,12 +7,19 @@ namespace SoldeTo
     public abstract partial class RunInHeadingDefinition
     {
         /// <summary>
+        /// Whether the firm makes run-in headings with style separators (setting
+        /// RunInHeadingsUseStyleSeparators, section Styles) rather than TC fields; here, outside
+        /// the window, so that the definitions run without it.
+        /// </summary>
+        internal static bool IsUsingStyleSeparators => SettingsManager.GetSettingAsBool("RunInHeadingsUseStyleSeparators", "Styles", false);
+
+        /// <summary>
         /// A new definition for a style of the active document, of the kind in use: style
         /// separators, or TC fields whose font starts as the style's own, kept as the base style.
         /// </summary>
         internal static RunInHeadingDefinition CreateNewObject(string styleName)
         {
-            if (Run_in_Headings_WPF.IsUsingStyleSeparators)
+            if (IsUsingStyleSeparators)
                 return StyleSeparatorRunInHeadingDefinition.CreateNewObject(styleName);
 
             object name = styleName;

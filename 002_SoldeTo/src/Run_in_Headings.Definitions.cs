@@ -13,7 +13,7 @@ namespace SoldeTo
         /// Run-in headings are made with style separators when setting
         /// RunInHeadingsUseStyleSeparators (section Styles) is on, else with TC fields.
         /// </summary>
-        public static bool IsUsingStyleSeparators => SettingsManager.GetSettingAsBool("RunInHeadingsUseStyleSeparators", "Styles", false);
+        public static bool IsUsingStyleSeparators => RunInHeadingDefinition.IsUsingStyleSeparators;
 
         /// <summary>
         /// The run-in definitions of the active document by style name, read once from the
