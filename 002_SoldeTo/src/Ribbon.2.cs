@@ -71,6 +71,15 @@ namespace SoldeTo
 				{
 					return;
 				}
+				InsertPromptSymbolsAtSelection();
+			}
+
+			/// <summary>
+			/// The prompt symbols, in the prompt style, at the selection:
+			/// what the command runs once the licence check has passed.
+			/// </summary>
+			internal void InsertPromptSymbolsAtSelection()
+			{
 				Style orCreatePromptStyle = Utils.GetOrCreatePromptStyle();
 				// The setting is compared case-insensitively with "true". A missing setting means
 				// false, so the selection is kept and insertion happens after it.
@@ -359,18 +368,27 @@ namespace SoldeTo
 			{
 				if (Login.AssureLogin(OperationType.Addendum).HasValue)
 				{
-					Application application = ThisAddIn.Instance.Application;
-					// The temporary command bar is created in Normal.dot. It runs built-in control
-					// 775 and is deleted straight away.
-					application.CustomizationContext = application.NormalTemplate;
-					CommandBar commandBar = application.CommandBars.Add("InfoTemp");
-					commandBar.Controls.Add(MsoControlType.msoControlButton, 775).Execute();
-					Utils.SetAddendaHyperlinkUnderline();
-					commandBar.Delete();
-					// Marks Normal as saved so that adding and deleting the temporary bar does not
-					// trigger a save prompt on exit.
-					application.NormalTemplate.Saved = true;
+					RunWordCrossReference();
 				}
+			}
+
+			/// <summary>
+			/// Word's cross-reference command, then the links to addenda underlined:
+			/// what the command runs once the licence check has passed.
+			/// </summary>
+			internal void RunWordCrossReference()
+			{
+				Application application = ThisAddIn.Instance.Application;
+				// The temporary command bar is created in Normal.dot. It runs built-in control
+				// 775 and is deleted straight away.
+				application.CustomizationContext = application.NormalTemplate;
+				CommandBar commandBar = application.CommandBars.Add("InfoTemp");
+				commandBar.Controls.Add(MsoControlType.msoControlButton, 775).Execute();
+				Utils.SetAddendaHyperlinkUnderline();
+				commandBar.Delete();
+				// Marks Normal as saved so that adding and deleting the temporary bar does not
+				// trigger a save prompt on exit.
+				application.NormalTemplate.Saved = true;
 			}
 
 			internal void UpdateAddenda()
@@ -404,6 +422,15 @@ namespace SoldeTo
 				{
 					return;
 				}
+				ToggleBookmarksView();
+			}
+
+			/// <summary>
+			/// Shows or hides the bookmarks of the active document:
+			/// what the command runs once the licence check has passed.
+			/// </summary>
+			internal void ToggleBookmarksView()
+			{
 				Document activeDocument = ThisAddIn.Instance.Application.ActiveDocument;
 				if (activeDocument.ActiveWindow.View.ShowBookmarks)
 				{
@@ -439,6 +466,15 @@ namespace SoldeTo
 				{
 					return;
 				}
+				RemoveEmptyLastSection();
+			}
+
+			/// <summary>
+			/// Removes the active document's last section when it is empty:
+			/// what the command runs once the licence check has passed.
+			/// </summary>
+			internal void RemoveEmptyLastSection()
+			{
 				Document activeDocument = ThisAddIn.Instance.Application.ActiveDocument;
 				// A document with a single section is never changed.
 				if (activeDocument.Sections.Count > 1)
@@ -473,6 +509,15 @@ namespace SoldeTo
 				{
 					return;
 				}
+				UpdateDateFieldsAndControls();
+			}
+
+			/// <summary>
+			/// Today's date into the date fields and date controls:
+			/// what the command runs once the licence check has passed.
+			/// </summary>
+			internal void UpdateDateFieldsAndControls()
+			{
 				string resource = MLanguageUtil.GetResource(MLanguageResourceEnum.DateCultureID);
 				Document activeDocument = ThisAddIn.Instance.Application.ActiveDocument;
 				int num = 0;

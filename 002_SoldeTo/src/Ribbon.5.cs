@@ -25,6 +25,15 @@ namespace SoldeTo
                 return;
             }
 
+            ApplyParagraphStyleOf(control);
+        }
+
+        /// <summary>
+        /// The paragraph style of the button (Normal for BtnNormalParagraph) on the selection: what the
+        /// button runs once the licence check has passed.
+        /// </summary>
+        internal void ApplyParagraphStyleOf(Microsoft.Office.Core.IRibbonControl control)
+        {
             _ = Globals.ThisAddIn.Application.Selection.Range;
             Microsoft.Office.Interop.Word.UndoRecord undo = Globals.ThisAddIn.Application.UndoRecord;
             undo.StartCustomRecord("Paragraph formatting");
@@ -91,6 +100,15 @@ namespace SoldeTo
                 return;
             }
 
+            RunStyleTool(control);
+        }
+
+        /// <summary>
+        /// The style tool of the button on the selection: what the button runs once the licence check
+        /// has passed.
+        /// </summary>
+        internal void RunStyleTool(Microsoft.Office.Core.IRibbonControl control)
+        {
             // The range is taken once, before the undo record opens, so every later action works
             // on the selection as it was at the click.
             Microsoft.Office.Interop.Word.Range activeSelection = Globals.ThisAddIn.Application.Selection.Range;
@@ -148,6 +166,15 @@ namespace SoldeTo
                 return;
             }
 
+            ApplyIndentStyleOf(control);
+        }
+
+        /// <summary>
+        /// The indent style of the button (the standard style for BtnNoIndent) on the selection: what the
+        /// button runs once the licence check has passed.
+        /// </summary>
+        internal void ApplyIndentStyleOf(Microsoft.Office.Core.IRibbonControl control)
+        {
             Microsoft.Office.Interop.Word.Range activeSelection = Globals.ThisAddIn.Application.Selection.Range;
             Microsoft.Office.Interop.Word.UndoRecord undo = Globals.ThisAddIn.Application.UndoRecord;
             undo.StartCustomRecord("Indent");
@@ -186,6 +213,15 @@ namespace SoldeTo
                 return;
             }
 
+            ApplyCharacterStyleOf(control);
+        }
+
+        /// <summary>
+        /// The character style of the button on the selection: what the button runs once the licence
+        /// check has passed.
+        /// </summary>
+        internal void ApplyCharacterStyleOf(Microsoft.Office.Core.IRibbonControl control)
+        {
             // The outer catch swallows any failure here, including errors from the undo calls
             // themselves, and logs nothing.
             try

@@ -89,14 +89,13 @@ namespace SoldeTo
                 case "BtnDoubleSpacing":
                     if (Login.AssureLogin(OperationType.Line_spacing).HasValue)
                     {
-                        Globals.ThisAddIn.Application.Selection.Range.ParagraphFormat.LineSpacingRule = control.Id == "BtnSingleSpacing" ? WdLineSpacing.wdLineSpaceSingle
-                            : control.Id == "Btn1dot5Spacing" ? WdLineSpacing.wdLineSpace1pt5 : WdLineSpacing.wdLineSpaceDouble;
+                        SetLineSpacing(control);
                     }
                     break;
                 case "PasteUnformattedText":
                     if (Login.AssureLogin(OperationType.Paste_Unformatted_Text).HasValue)
                     {
-                        Globals.ThisAddIn.Application.Selection.Range.PasteSpecial(DataType: WdPasteDataType.wdPasteText);
+                        PasteUnformattedText();
                     }
                     break;
                 case "BtnInsertTable":
@@ -225,6 +224,19 @@ namespace SoldeTo
                 case "BtnVideos": commands.ShowHelpVideos(); break;
                 case "BtnExtractNumberingSchemes": commands.ExportNumberingSchemes(); break;
             }
+        }
+
+        /// <summary>The line spacing of the button on the selection: what it runs once the licence check has passed.</summary>
+        internal static void SetLineSpacing(IRibbonControl control)
+        {
+            Globals.ThisAddIn.Application.Selection.Range.ParagraphFormat.LineSpacingRule = control.Id == "BtnSingleSpacing" ? WdLineSpacing.wdLineSpaceSingle
+                : control.Id == "Btn1dot5Spacing" ? WdLineSpacing.wdLineSpace1pt5 : WdLineSpacing.wdLineSpaceDouble;
+        }
+
+        /// <summary>The clipboard as plain text at the selection: what the button runs once the licence check has passed.</summary>
+        internal static void PasteUnformattedText()
+        {
+            Globals.ThisAddIn.Application.Selection.Range.PasteSpecial(DataType: WdPasteDataType.wdPasteText);
         }
 
         // The commands below each have their own method, so that a host that cannot load the

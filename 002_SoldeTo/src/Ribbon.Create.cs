@@ -62,6 +62,12 @@ namespace SoldeTo
         {
             if (!Login.AssureLogin(operationType).HasValue)
                 return;
+            NewDocumentFromTemplate(templateType);
+        }
+
+        /// <summary>What the command runs once the licence check has passed.</summary>
+        internal static void NewDocumentFromTemplate(TemplateType templateType)
+        {
             TemplateListModel template = Utils.PresentTemplateToChooseFrom(templateType);
             if (template == null)
                 return;

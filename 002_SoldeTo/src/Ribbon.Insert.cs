@@ -18,8 +18,14 @@ namespace SoldeTo
         {
             if (Login.AssureLogin(OperationType.Insert_Symbol).HasValue)
             {
-                ThisAddIn.Instance.Application.Selection.TypeText(char.ConvertFromUtf32(int.Parse(control.Tag, NumberStyles.HexNumber)));
+                TypeSymbolOf(control);
             }
+        }
+
+        /// <summary>The button's symbol typed at the selection: what it runs once the licence check has passed.</summary>
+        internal static void TypeSymbolOf(IRibbonControl control)
+        {
+            ThisAddIn.Instance.Application.Selection.TypeText(char.ConvertFromUtf32(int.Parse(control.Tag, NumberStyles.HexNumber)));
         }
 
         private static void ShowTableInsertionWindow() => new VelvirenTableInsertionWindow().ShowDialog();

@@ -9,9 +9,8 @@ using Xunit;
 namespace AddIn.Tests
 {
     /// <summary>
-    /// The addenda buttons as Word calls them, past the licence gate. Move, delete and
-    /// cross-reference open WPF windows, which cannot open here: the click runs up to the window,
-    /// and the test then does what the window reads and its OK does.
+    /// The addenda buttons, from behind the licence gate. Move, delete, cross-reference and options
+    /// open WPF windows, which cannot open here: the test does what the window reads and its OK does.
     /// </summary>
     [Collection("WebApi")]
     public class AddendaCommandsTests : RibbonTest
@@ -42,9 +41,6 @@ namespace AddIn.Tests
         public void Moving_addenda_reorders_and_renumbers_them_and_their_references_follow()
         {
             document.Hyperlinks.Add(document.Range(4, 4), "#AddendaPlans", TextToDisplay: "Appendix 3");
-            Assert.NotNull(ClickToWindow("AddendaMove"));
-            // Delete's window ends in the renumbering AddendaTests covers: the click reaches it past the gate.
-            Assert.NotNull(ClickToWindow("AddendaDelete"));
 
             // As the move window lists the addenda and its OK takes them in the order the user set.
             AddendaCommands.MoveAddenda(AddendaCommands.ReadAddendas(), new[] { "Appendix 3 Plans", "Appendix 1 Deeds", "Appendix 2 Maps" }.ToList(), true);
@@ -58,8 +54,6 @@ namespace AddIn.Tests
         {
             TitleControls()[1].Range.ContentControls[1].Range.Text = "5";
             document.Range(4, 4).Select();
-            Assert.NotNull(ClickToWindow("AddendaXRef"));
-
             // As the cross-reference window's OK does for the addendum picked in its list, renumbering on.
             AddendaCommands.InsertXRef("Appendix 5 Maps", "Appendix 5", document.Bookmarks["AddendaMaps"], false, true);
 
@@ -75,7 +69,7 @@ namespace AddIn.Tests
             document.Range(4, 4).Select();
             word.BuiltInCommands[775] = () => document.Hyperlinks.Add(word.Selection.Range, "#AddendaDeeds", TextToDisplay: "Appendix 1");
 
-            ClickToWindow("AddendaParaXRef");
+            new Ribbon.RibbonCommands().RunWordCrossReference();
 
             Assert.Equal(WdUnderline.wdUnderlineSingle, document.Hyperlinks[1].Range.Font.Underline);
         }
@@ -83,8 +77,6 @@ namespace AddIn.Tests
         [Fact]
         public void Addenda_options_are_stored_for_the_other_addenda_windows()
         {
-            Assert.NotNull(ClickToWindow("AddendaOptions"));
-
             AddendaCommands.StoreOptionsInRegistry(false, true, false, true);
 
             Assert.Equal("True", Registry.GetValue(SoldeTo.Common.ConfigSettings.VelvirenKeyFolder, "AddendumDeleteHighlightIsChecked", null)?.ToString());

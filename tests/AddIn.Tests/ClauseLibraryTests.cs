@@ -16,8 +16,8 @@ namespace AddIn.Tests
 {
     /// <summary>
     /// New documents from the firm's templates with the clause library and the letter pane's fill,
-    /// as Word calls the ribbon, past the licence gate. The library window and the pane are WPF,
-    /// which cannot open here: the test does what their OK does.
+    /// from behind the licence gate. The library window and the pane are WPF, which cannot open
+    /// here: the test does what their OK does.
     /// </summary>
     [Collection("WebApi")]
     public class ClauseLibraryTests : RibbonTest
@@ -58,14 +58,13 @@ namespace AddIn.Tests
         [Fact]
         public void A_fixed_clause_chosen_in_the_library_fills_the_new_letter_from_the_template_that_names_it()
         {
-            Assert.NotNull(ClickToWindow("BtnLibrary"));
             // As the library window's Insert does for the clause Review of the group Rent of the first library.
             ClauseLibrary leases = WordDaLibrary.FetchClauseLibraries().First();
             WordDaLibrary.InsertClauseReference(leases, "FCGroup~RentFCClause~Review", "Review", true, false);
             string reference = word.ActiveDocument.ContentControls[1].Title;
             letterTemplate = "<w:p><w:r><w:t>Terms: </w:t></w:r>" + Sdt(reference, "Review", null) + "</w:p>";
 
-            ClickToWindow("menuButtonLetterDocument");
+            UpToWindow(() => Ribbon.NewDocumentFromTemplate(TemplateType.Letter));
 
             Assert.Equal("FCLibrary~LeasesFCGroup~RentFCClause~ReviewFCUnformatted~0", reference);
             Assert.Equal("Terms: The rent is reviewed every [Term] years.\r", word.ActiveDocument.Content.Text);
@@ -75,7 +74,6 @@ namespace AddIn.Tests
         [Fact]
         public void A_clause_picked_for_a_clause_group_unformatted_takes_the_format_of_the_text_before_it()
         {
-            Assert.NotNull(ClickToWindow("BtnClauseBuilder"));
             Document document = word.ActiveDocument;
             document.Content.Text = "Terms: ";
             document.Range(0, 7).Font.Bold = -1;
@@ -98,7 +96,7 @@ namespace AddIn.Tests
         public void The_letter_panes_answers_fill_the_new_letter_and_its_recipients_stand_one_under_the_other()
         {
             letterTemplate = "<w:p>" + Sdt("Date", "Date") + "</w:p><w:p>" + Sdt("Recipient(s)", "Recipients") + "</w:p><w:p><w:r><w:t>Re: </w:t></w:r>" + Sdt("Re Line", "Re") + "</w:p><w:p>" + Sdt("Closing", "Closing") + "</w:p>";
-            ClickToWindow("menuButtonLetterDocument");
+            UpToWindow(() => Ribbon.NewDocumentFromTemplate(TemplateType.Letter));
             Document letter = word.ActiveDocument;
             var pane = new PaneDTO { Date = new DateTime(2026, 5, 6), DateFormat = "MMMM d, yyyy", CultureId = "en-US", Recipients = "Anna Smith\vAcme Ltd\v\vBen Ode", ReLine = "Lease renewal", Closing = "Yours truly" };
 

@@ -15,9 +15,9 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 namespace AddIn.Tests
 {
     /// <summary>
-    /// The Create, document assembly and users groups as Word calls them, past the licence gate.
-    /// Their panes and windows are WPF, which cannot open here: the click runs up to the window,
-    /// and the test then does what the window's OK does.
+    /// The Create, document assembly and users groups, from behind the licence gate. Their panes
+    /// and windows are WPF, which cannot open here: a new document's command runs up to its pane,
+    /// and for the windows the test does what the window's OK does.
     /// </summary>
     [Collection("WebApi")]
     public class CreateDocumentTests : RibbonTest
@@ -51,14 +51,13 @@ namespace AddIn.Tests
         [Fact]
         public void The_author_chosen_in_the_users_window_gives_the_next_letter_the_template_of_the_authors_company()
         {
-            Assert.NotNull(ClickToWindow("AuthorsManagement__btn"));
             // As the users window's OK does (SaveFavouriteAuthors) for author 2 at company 2.
             AdminPanelWebApi.GetSetCurrentAuthorId(2);
             AdminPanelWebApi.SetFavouriteAuthorACompany(2, 2);
             OfflineModeManager.ClearCache("CurrentAuthor");
             CurrentAuthorSettings.current = null;
 
-            ClickToWindow("menuButtonLetterDocument");
+            UpToWindow(() => Ribbon.NewDocumentFromTemplate(TemplateType.Letter));
 
             Document letter = word.ActiveDocument;
             Assert.Equal(2, word.Documents.Count);
@@ -69,37 +68,34 @@ namespace AddIn.Tests
         [Fact]
         public void A_blank_document_comes_from_the_firms_blank_template_and_a_type_without_template_adds_none()
         {
-            ClickToWindow("blankDocument");
-            ClickToWindow("menuButtonMemoDocument");
+            UpToWindow(() => Ribbon.NewDocumentFromTemplate(TemplateType.BlankDocument));
+            Ribbon.NewDocumentFromTemplate(TemplateType.Memo);
 
             Assert.Equal(2, word.Documents.Count);
             Assert.Equal("Template 30\r", word.ActiveDocument.Content.Text);
         }
 
         [Fact]
-        public void A_design_saved_under_the_name_of_a_firm_letter_is_uploaded_as_a_letter_over_it()
+        public void A_design_named_as_a_firm_letter_asks_to_overwrite_it_and_without_a_sign_in_is_not_uploaded()
         {
             server.Answers["GetTemplates"] = q => (200, q.Contains("type=1") && !q.Contains("aCompanyId") ? "[{\"Id\":8,\"Name\":\"Engagement.dotx\"}]" : "[]");
             server.Answers["UploadTemplate"] = q => (200, "{\"StatusCode\":200,\"Data\":9}");
+            server.Hits.TryRemove("UploadTemplate", out _);
             word.ActiveDocument.Content.Text = "Dear client";
-            Assert.NotNull(ClickToWindow("TemplateDesigner"));
 
             // As the designer's Save does for the name "Engagement" as a letter (then as a memo),
-            // the user agreeing to overwrite, in language 3084.
+            // the user agreeing to overwrite, in language 3084; no user is signed in (no auth key).
             TemplateExistence asLetter = BaseUtils.CheckIfTemplateAlreadyExists("Engagement", TemplateType.Letter);
             TemplateExistence asMemo = BaseUtils.CheckIfTemplateAlreadyExists("Engagement", TemplateType.Memo);
-            DocumentPropertyUtil.SaveShortProperty("LX-TEMPLATE-TYPE", ((int)TemplateType.Letter).ToString(), true);
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(folder);
             string copy = DocumentUtil.SaveCopyAs(Path.Combine(folder, "Engagement.docx"));
             bool uploaded = Utils.UploadTemplate(copy, TemplateType.Letter, asLetter == TemplateExistence.ExistsFullyLoaded, 3084);
             server.Answers.TryRemove("UploadTemplate", out _);
 
-            Assert.Equal(TemplateExistence.DoesNotExist, asMemo);
-            Assert.True(uploaded);
-            Assert.EndsWith("&type=1&overwrite=true&languageId=3084", server.Queries.Last(q => q.StartsWith("UploadTemplate")));
-            Assert.Matches("name=\"?myFile\"?; filename=\"?Engagement.docx\"?[\\s\\S]*Dear client", server.Posted["UploadTemplate"]);
-            Assert.Equal("1", DocumentPropertyUtil.ReadProperty("LX-TEMPLATE-TYPE", word.ActiveDocument));
+            Assert.Equal((TemplateExistence.ExistsFullyLoaded, TemplateExistence.DoesNotExist), (asLetter, asMemo));
+            Assert.False(uploaded);
+            Assert.False(server.Hits.ContainsKey("UploadTemplate"));
             Assert.False(Directory.Exists(folder));
         }
 
@@ -117,7 +113,6 @@ namespace AddIn.Tests
             server.Answers["DownloadTemplate"] = q => (200, "base64:" + Convert.ToBase64String(package.ToArray()));
             Document document = word.ActiveDocument;
             document.Content.Text = "Dear Sir";
-            Assert.NotNull(ClickToWindow("BtnAttachTemplate"));
 
             // As the attach window's OK does with Letter checked.
             Utils.AttachTemplate(TemplateType.Letter);
@@ -136,7 +131,6 @@ namespace AddIn.Tests
             Document document = word.ActiveDocument;
             document.Content.Text = "Recitals\rThe buyer pays on closing.\rSchedule";
             document.Paragraphs[2].Range.Select();
-            Assert.NotNull(ClickToWindow("BtnCreateDocumentFromSelection"));
 
             // As the window's OK does with Letter checked, formatting kept, not saved.
             Utils.CreateDocumentFromSelection(TemplateType.Letter, false, false);

@@ -22,22 +22,15 @@ using Xunit;
 namespace AddIn.Tests
 {
     /// <summary>
-    /// The letter pane's diary date and the users window's save, as the add-in runs them past the
-    /// licence gate. Pane and window are WPF, which cannot open here: the test runs what their OK runs.
+    /// The letter pane's diary date and the users window's save, from behind the licence gate. Pane and
+    /// window are WPF, which cannot open here: the test runs what their OK runs.
     /// </summary>
     [Collection("WebApi")]
     public class DiaryDateAndAuthorsTests : IDisposable
     {
-        private class Control : IRibbonControl
-        {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
-        }
-
         private const string GraphUrl = "http://127.0.0.1:47651/v1.0/";
         private const string OutlookPreferences = @"HKEY_CURRENT_USER\SOFTWARE\Microsoft\Office\16.0\Outlook\Preferences";
-        private static readonly string[] Methods = { "AssureLogin", "GetCompanySettings", "GetSetCurrentAuthorId", "SetFavouriteAuthorACompany", "SetFavouriteAuthorOfficeLocation", "SetFavouriteAuthorLanguage" };
+        private static readonly string[] Methods = { "GetCompanySettings", "GetSetCurrentAuthorId", "SetFavouriteAuthorACompany", "SetFavouriteAuthorOfficeLocation", "SetFavouriteAuthorLanguage" };
         private readonly WebApiServer server;
         private readonly ThisAddIn addIn;
 
@@ -48,8 +41,6 @@ namespace AddIn.Tests
             OfflineModeManager.IsOffline = null;
             OfflineModeManager.Responses.Clear();
             OfflineModeManager.CachedResponseSignatures = null;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
             var word = new Application();
             word.Documents.Add();
             addIn = ThisAddIn.Load(word);
@@ -61,7 +52,6 @@ namespace AddIn.Tests
             foreach (string method in Methods)
                 server.Answers.TryRemove(method, out _);
             WebApiServer.ForgetCompanySettings();
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
             Registry.SetValue(OutlookPreferences, "UseNewOutlook", 0);
             ForgetOutlookKind();
         }
@@ -124,9 +114,8 @@ namespace AddIn.Tests
         [Fact]
         public void An_author_made_current_in_the_users_window_is_saved_with_company_office_and_language()
         {
-            foreach (string method in Methods.Skip(2))
+            foreach (string method in Methods.Skip(1))
                 server.Answers[method] = q => (200, "{\"StatusCode\":200,\"Data\":true}");
-            Assert.NotNull(Record.Exception(() => addIn.Ribbon.OnAction(new Control { Id = "AuthorsManagement__btn" })));
             int before = server.Queries.Count;
 
             // The window's rows after the user made author 9 the current author at company 3, office 5,
@@ -141,7 +130,7 @@ namespace AddIn.Tests
             Assert.False(viewModel.FavouriteAuthors[0].HasChanged);
             Assert.Equal(new[] { "GetSetCurrentAuthorId?authorId=9", "SetFavouriteAuthorACompany?authorId=9&aCompanyId=3",
                 "SetFavouriteAuthorOfficeLocation?authorId=9&locationId=5", "SetFavouriteAuthorLanguage?authorId=9&languageId=3084" },
-                server.Queries.Skip(before).Select(q => q.Replace("authKey=key-7&", "")));
+                server.Queries.Skip(before).Select(q => q.Replace("authKey=&", "")));
         }
     }
 }

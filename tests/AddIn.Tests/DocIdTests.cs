@@ -17,9 +17,9 @@ using Xunit;
 namespace AddIn.Tests
 {
     /// <summary>
-    /// Doc ID and draft date stamp, past the licence gate: the ribbon click runs up to the window
-    /// (WPF, which cannot open here), then the test does what the window's OK does; and the doc ID
-    /// as the document-management system asks for it.
+    /// Doc ID and draft date stamp, from behind the licence gate: their windows are WPF, which cannot
+    /// open here, so the test does what the window's OK does; and the doc ID as the
+    /// document-management system asks for it.
     /// </summary>
     [Collection("WebApi")]
     public class DocIdTests : RibbonTest
@@ -32,7 +32,7 @@ namespace AddIn.Tests
 
         public override void Dispose()
         {
-            foreach (string method in new[] { "GetCurrentAuthor", "DownloadTopDraftDateStampAsXml", "GetCompanySettings" })
+            foreach (string method in new[] { "DownloadTopDraftDateStampAsXml", "GetCompanySettings" })
                 server.Answers.TryRemove(method, out _);
             WebApiServer.ForgetCompanySettings();
             base.Dispose();
@@ -41,10 +41,10 @@ namespace AddIn.Tests
         private Range Footer => document.Sections[1].Footers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
 
         [Fact]
-        public void Doc_id_goes_into_the_footer_with_the_file_name_and_the_current_author()
+        public void Doc_id_goes_into_the_footer_with_the_file_name_and_the_author()
         {
-            server.Answers["GetCurrentAuthor"] = q => (200, "{\"StatusCode\":200,\"Data\":{\"FirstName\":\"Anna\",\"LastName\":\"Smith\"}}");
-            Assert.NotNull(ClickToWindow("BtnDocId"));
+            // With no user signed in (no auth key) the author is the document's last author.
+            document.BuiltInDocumentProperties[WdBuiltInProperty.wdPropertyLastAuthor].Value = "Anna Smith";
 
             // As the window's OK does with every page and the author checked.
             var stamp = new DocIdStamp();
@@ -106,7 +106,6 @@ namespace AddIn.Tests
                 + "</w:p><w:p>" + string.Format(property, "Date") + "</w:p></w:body></w:document>";
             server.Answers["DownloadTopDraftDateStampAsXml"] = q => (200, JsonConvert.SerializeObject(layout));
             Range header = document.Sections[1].Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
-            Assert.NotNull(ClickToWindow("BtnDraftDateStamp"));
 
             // As the window's OK does with top margin, draft 3, the current date without the time.
             var settings = new DraftDateStamp.DraftDateSettings { Position = DraftDateStampLocation.TopMargin, Date = DraftDateStampDateType.CurrentDate, Number = 3 };
@@ -124,7 +123,6 @@ namespace AddIn.Tests
         {
             server.Answers["DownloadTopDraftDateStampAsXml"] = q => (200, "\"\"");
             Range header = document.Sections[1].Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
-            Assert.NotNull(ClickToWindow("BtnDraftDateStamp"));
 
             // As the window's OK does with top margin, draft 4, the current date without the time.
             var settings = new DraftDateStamp.DraftDateSettings { Position = DraftDateStampLocation.TopMargin, Date = DraftDateStampDateType.CurrentDate, Number = 4 };

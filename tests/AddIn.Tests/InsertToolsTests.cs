@@ -13,7 +13,7 @@ using Xunit;
 
 namespace AddIn.Tests
 {
-    /// <summary>The Insert group's and document info's commands as Word calls them, past the licence gate.</summary>
+    /// <summary>The Insert group's and document info's commands, from behind the licence gate.</summary>
     [Collection("WebApi")]
     public class InsertToolsTests : RibbonTest
     {
@@ -33,7 +33,7 @@ namespace AddIn.Tests
             string caption = box.TextFrame.TextRange.Paragraphs[1].Range.Text;
             string style = ((Style)box.TextFrame.TextRange.Paragraphs[1].get_Style()).NameLocal;
             string tag = header.Range.ContentControls[1].Tag;
-            Click("BtnInitialBlock");
+            new InitialBlockToggler().ToggleInitialBlock();
 
             Assert.Equal(("Please Initial\r", "Please Initial", "IN-INITIALBLOCK"), (caption, style, tag));
             // The box goes with the control it is anchored in (the stand-in keeps no anchors).
@@ -47,7 +47,7 @@ namespace AddIn.Tests
             document.Content.Text = "Dear ";
             document.Range(5, 5).Select();
 
-            Click("InsertPrompt");
+            new Ribbon.RibbonCommands().InsertPromptSymbolsAtSelection();
 
             // On the first use in a session the symbol replaces the space before it.
             Range symbol = document.Range(document.Content.End - 2, document.Content.End - 1);
@@ -66,7 +66,7 @@ namespace AddIn.Tests
             try
             {
                 string menu = addIn.Ribbon.GetDynamicContent(new Control { Id = "MenuSymbols" });
-                addIn.Ribbon.OnSymbolButtonClick(new Control { Id = "LXCustomSymbol2", Tag = "A7" });
+                Ribbon.TypeSymbolOf(new Control { Id = "LXCustomSymbol2", Tag = "A7" });
 
                 Assert.Contains("<menuSeparator id =\"LXCustomSymbol1\" title =\"Legal\"/>", menu);
                 Assert.Contains("<button id=\"LXCustomSymbol2\" label=\" § (Section) \" onAction=\"OnSymbolButtonClick\"  tag=\"A7\"/>", menu);
@@ -88,7 +88,7 @@ namespace AddIn.Tests
             date.Title = "Date";
             date.Tag = "LX-TEMPLATE";
 
-            Click("UpdateDate");
+            new Ribbon.RibbonCommands().UpdateDateFieldsAndControls();
 
             string today = DateTime.Now.ToString("d MMMM yyyy", CultureInfo.CreateSpecificCulture("en-US"));
             Assert.Equal("Dated " + today, document.Paragraphs[1].Range.Text.TrimEnd('\r'));

@@ -12,9 +12,9 @@ using Xunit;
 namespace AddIn.Tests
 {
     /// <summary>
-    /// Keep together, quotation marks and the letterhead as the ribbon calls them, past the licence
-    /// gate. Their windows are WPF, which cannot open here: the click runs up to the window, and
-    /// the test then does what the window's OK does.
+    /// Keep together, quotation marks and the letterhead, from behind the licence gate. Their windows
+    /// are WPF, which cannot open here: the letterhead toggle runs up to its window, and the test
+    /// then does what the window's OK does.
     /// </summary>
     [Collection("WebApi")]
     public class KeepTogetherAndLetterheadTests : RibbonTest
@@ -39,7 +39,6 @@ namespace AddIn.Tests
             document.Content.Text = "Heading\rFirst clause\rSecond clause";
             document.Range(2, 12).Select();
 
-            ClickToWindow("BtnKeepTogether");
             // As the window's Both button does.
             Utils.SetKeepTogether(true, true);
 
@@ -51,7 +50,6 @@ namespace AddIn.Tests
         {
             document.Content.Text = "The “Buyer” and the ‘Seller’";
 
-            Assert.NotNull(ClickToWindow("BtnQuotationMarks"));
             // As the window's OK does with smart to straight checked.
             Utils.ConvertQuotationMarks(true, false, false, false, false);
 
@@ -72,7 +70,7 @@ namespace AddIn.Tests
             OfflineModeManager.ClearCache("CurrentAuthor");
             CurrentAuthorSettings.current = null;
 
-            Assert.NotNull(ClickToWindow("BtnLetterhead"));
+            UpToWindow(() => new LetterheadToggler().ToggleLetterhead());
             // As the letterhead window's OK does with the firm's one design on each list.
             new LetterheadToggler().InsertLetterhead(true, 41, 42, true, true);
 

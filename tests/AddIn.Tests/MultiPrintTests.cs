@@ -10,8 +10,9 @@ using Xunit;
 namespace AddIn.Tests
 {
     /// <summary>
-    /// Printer setup and the push of paper bin settings to the company, from the ribbon past the
-    /// licence gate. Their windows are WPF, which cannot open here: the test runs what their OK runs.
+    /// Printer setup and the push of paper bin settings to the company, from behind the licence
+    /// gate. Their windows are WPF, which cannot open here: the test reads the settings the
+    /// commands open them on and runs what their OK runs.
     /// The test's web API keeps the settings as the firm's web API would.
     /// </summary>
     [Collection("WebApi")]
@@ -48,13 +49,8 @@ namespace AddIn.Tests
             return (200, "{\"StatusCode\":200,\"Data\":true}");
         }
 
-        /// <summary>Clicks the button (its window cannot open here) and gives the settings it opened on.</summary>
-        private MultiPrintSettings Open(string id)
-        {
-            addIn.MPSettings = null;
-            Assert.NotNull(ClickToWindow(id));
-            return (MultiPrintSettings)addIn.MPSettings;
-        }
+        /// <summary>The settings the two buttons open their windows on (the session's, read at first use).</summary>
+        private static MultiPrintSettings Open() => (MultiPrintSettings)Utils.GetMultiPrintSettings();
 
         [Fact]
         public void Printer_setup_opens_on_this_computers_settings_over_the_company_and_its_OK_stores_them_for_the_next_time()
@@ -62,7 +58,7 @@ namespace AddIn.Tests
             stored["company/5"] = "{\"SpecialPrinterSettings\":{\"EnvelopePrinter\":\"Front desk\"},\"PrinterBinSettings\":[{\"Name\":\"Floor 2\",\"PlainPaperBin\":\"Tray 1\",\"Letterhead1Bin\":\"Tray 2\"}]}";
             stored[Utils.GetProcessorId() + "/MultiPrintSettings"] = "{\"PrinterBinSettings\":[{\"Name\":\"Floor 2\",\"PlainPaperBin\":null,\"Letterhead1Bin\":\"Tray 3\"}]}";
 
-            MultiPrintSettings settings = Open("MultiPrintSettings");
+            MultiPrintSettings settings = Open();
             Assert.Equal("Front desk", settings.SpecialPrinterSettings.EnvelopePrinter);
             Assert.Equal(new[] { "Tray 1", "Tray 3" }, settings.PrinterBinSettings.Select(p => new[] { p.PlainPaperBin, p.Letterhead1Bin }).Single());
 
@@ -71,7 +67,7 @@ namespace AddIn.Tests
             settings.PrinterBinSettings.Single().Letterhead2IsDuplex = true;
             Utils.SaveMultiPrintSettings(settings);
 
-            PrinterGeneralSetting again = Open("MultiPrintSettings").PrinterBinSettings.Single();
+            PrinterGeneralSetting again = Open().PrinterBinSettings.Single();
             Assert.Equal(new object[] { "Tray 1", "Tray 3", "Tray 4", true }, new object[] { again.PlainPaperBin, again.Letterhead1Bin, again.Letterhead2Bin, again.Letterhead2IsDuplex });
         }
 
@@ -79,13 +75,13 @@ namespace AddIn.Tests
         public void Paper_bin_settings_pushed_for_an_office_become_the_company_settings_its_users_open_on()
         {
             stored[Utils.GetProcessorId() + "/MultiPrintSettings"] = "{\"SpecialPrinterSettings\":{\"LetterheadPrinter\":\"Floor 3\",\"Letterhead1Bin\":\"Upper\"}}";
-            MultiPrintSettings mine = Open("MultiPrintCentralizeSettings");
+            MultiPrintSettings mine = Open();
 
             // As the dialog's OK does for office 5, not overwriting.
             Utils.PushMultiPrintSettingsToCompany(mine, 5, false);
             stored.TryRemove(Utils.GetProcessorId() + "/MultiPrintSettings", out _);
 
-            var company = (ComposedMultiPrintSettings)Open("MultiPrintSettings");
+            var company = (ComposedMultiPrintSettings)Open();
             Assert.Equal(new[] { "Floor 3", "Upper" }, new[] { company.SpecialPrinterSettings.LetterheadPrinter, company.SpecialPrinterSettings.Letterhead1Bin });
             Assert.Equal("Upper", company.CompanyMultiPrintSettings.SpecialPrinterSettings.Letterhead1Bin);
         }

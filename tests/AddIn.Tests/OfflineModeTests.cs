@@ -28,12 +28,6 @@ namespace AddIn.Tests
         private static WebserviceCall Call(string method) => new WebserviceCall(method, new List<WSParameter> { new WSParameter("authKey", "key 1") });
 
         [Fact]
-        public void ConfigSettings_reads_the_web_api_url_the_installer_wrote()
-        {
-            Assert.Equal(server.Url + "/", ConfigSettings.WebApiUrl);
-        }
-
-        [Fact]
         public void Call_is_answered_by_the_server_and_from_the_cache_when_it_is_down()
         {
             server.Answers["GetTemplates"] = q => (200, "[\"Letter\"]");

@@ -1,12 +1,16 @@
 using System;
 using System.Linq;
 using Microsoft.Office.Interop.Word;
+using Microsoft.Win32;
 using SoldeTo;
 using Xunit;
 
 namespace AddIn.Tests
 {
-    /// <summary>The ribbon's commands as Word calls them, past the licence gate (the test's web API lets the user in).</summary>
+    /// <summary>
+    /// The commands of RibbonCommands: print current page (no licence check) as Word calls it; the others from behind
+    /// the licence gate, and the gate refusing them.
+    /// </summary>
     [Collection("WebApi")]
     public class RibbonCommandsTests : RibbonTest
     {
@@ -32,7 +36,7 @@ namespace AddIn.Tests
             document.Content.Text = "Agreement";
             document.Range(9, 9).InsertBreak(WdBreakType.wdSectionBreakNextPage);
 
-            Click("RemoveTrailingSectionBreak");
+            new Ribbon.RibbonCommands().RemoveEmptyLastSection();
 
             Assert.Equal(1, document.Sections.Count);
             Assert.Equal("Agreement\r", document.Content.Text);
@@ -41,24 +45,40 @@ namespace AddIn.Tests
         [Fact]
         public void Bookmarks_view_toggles()
         {
-            Click("AddendaBookmarks");
+            new Ribbon.RibbonCommands().ToggleBookmarksView();
             bool shown = document.ActiveWindow.View.ShowBookmarks;
-            Click("AddendaBookmarks");
+            new Ribbon.RibbonCommands().ToggleBookmarksView();
 
             Assert.True(shown);
             Assert.False(document.ActiveWindow.View.ShowBookmarks);
         }
 
         [Fact]
-        public void Commands_do_nothing_when_the_licence_gate_refuses()
+        public void Commands_do_nothing_without_a_sign_in_or_when_the_web_api_refuses_the_auth_key()
         {
-            server.Answers.TryRemove("AssureLogin", out _);
             document.Content.Text = "Agreement";
             document.Range(9, 9).InsertBreak(WdBreakType.wdSectionBreakNextPage);
+            server.Hits.TryRemove("AssureLogin", out _);
 
             Click("RemoveTrailingSectionBreak");
             Click("AddendaBookmarks");
+            bool asked = server.Hits.ContainsKey("AssureLogin");
+            // An auth key the licence server (the test's web API) refuses, as the web API stand-in refuses every one.
+            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "refused-key");
+            server.Answers["AssureLogin"] = q => (403, "{\"StatusCode\":403,\"Message\":\"licence refused\",\"Data\":null}");
+            try
+            {
+                Click("RemoveTrailingSectionBreak");
+                Click("AddendaBookmarks");
+            }
+            finally
+            {
+                server.Answers.TryRemove("AssureLogin", out _);
+                Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
+            }
 
+            Assert.False(asked);
+            Assert.Equal(2, server.Hits["AssureLogin"]);
             Assert.Equal(2, document.Sections.Count);
             Assert.False(document.ActiveWindow.View.ShowBookmarks);
         }

@@ -1,15 +1,15 @@
 using System;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Win32;
 using SoldeTo;
 using Xunit;
 
 namespace AddIn.Tests
 {
     /// <summary>
-    /// Word's part for the tests of the ribbon's commands: a document in the Word stand-in, the add-in loaded, and the
-    /// user past the licence gate (the test's web API lets the user in); Dispose unloads the add-in and locks the gate.
+    /// Word's part for the tests of the ribbon's commands: a document in the Word stand-in and the add-in loaded, with
+    /// no sign-in, so the licence gate refuses every command. The tests begin behind the gate: they call what a command
+    /// runs once the check has passed. Dispose unloads the add-in.
     /// </summary>
     public abstract class RibbonTest : IDisposable
     {
@@ -28,8 +28,6 @@ namespace AddIn.Tests
         protected RibbonTest(WebApiServer server)
         {
             this.server = server;
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "key-7");
-            server.Answers["AssureLogin"] = q => (200, "7");
             document = word.Documents.Add();
             addIn = ThisAddIn.Load(word);
         }
@@ -37,13 +35,11 @@ namespace AddIn.Tests
         public virtual void Dispose()
         {
             addIn.Unload();
-            server.Answers.TryRemove("AssureLogin", out _);
-            Registry.SetValue(WebApiServer.SettingsKey, "AuthKey", "");
         }
 
         protected void Click(string id) => addIn.Ribbon.OnAction(new Control { Id = id });
 
-        /// <summary>Clicks the control; an exception can only come from its WPF window or pane, which cannot open here.</summary>
-        protected Exception ClickToWindow(string id) => Record.Exception(() => Click(id));
+        /// <summary>Runs a command whose window (WPF) cannot open here: it must get as far as building the window.</summary>
+        protected static void UpToWindow(Action command) => Assert.Contains("PresentationFramework", Assert.ThrowsAny<Exception>(command).Message);
     }
 }

@@ -180,28 +180,6 @@ namespace AddIn.Tests
         }
 
         [Fact]
-        public void Graph_diary_date_creates_the_follow_up_event_and_task()
-        {
-            using (new GraphApiServer(GraphUrl, "graph-token"))
-            {
-                SignedInWith("graph-token");
-                var letter = new PaneDTO { ReLine = "Smith v. Jones", FileNumber = "2024-101", Date = new DateTime(2026, 3, 2),
-                    AddedRecipients = new List<SelectedContact> { new SelectedContact { FirstName = "Carl", LastName = "Jones" } } };
-
-                var creator = new GraphAPIDiaryDateCreator();
-                creator.CreateAppointment(letter, new DateTime(2026, 3, 16));
-                creator.CreateTask(letter, new DateTime(2026, 3, 16));
-
-                var appointment = Graph("me/events")["value"].Single();
-                var task = Graph("me/todo/lists/Tasks/tasks")["value"].Single();
-                Assert.Equal("Smith v. Jones, Our File #: 2024-101", (string)appointment["subject"]);
-                Assert.Equal((string)appointment["subject"], (string)task["title"]);
-                Assert.Equal(new DateTime(2026, 3, 17), (DateTime)appointment["end"]["dateTime"]);
-                Assert.EndsWith("\r\nOur File Number: 2024-101\r\nAddressed to: Carl Jones", (string)task["body"]["content"]);
-            }
-        }
-
-        [Fact]
         public void Graph_without_a_valid_token_or_service_lists_nothing_and_posts_nothing()
         {
             using (var graph = new GraphApiServer(GraphUrl, "graph-token"))

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace AddIn.Tests
 {
-    /// <summary>The style and formatting tools as the ribbon calls them, past the licence gate.</summary>
+    /// <summary>The style and formatting tools, from behind the licence gate.</summary>
     [Collection("WebApi")]
     public class StyleToolsTests : RibbonTest
     {
@@ -42,9 +42,9 @@ namespace AddIn.Tests
             document.Range(12, 12).Select();
 
             string menu = addIn.Ribbon.GetDynamicContent(new Control { Id = "GalleryParagraphOptions" });
-            addIn.Ribbon.OnParagraphButtonClick(new Control { Id = "LXCustomParagraphStyle1" });
+            addIn.Ribbon.ApplyParagraphStyleOf(new Control { Id = "LXCustomParagraphStyle1" });
             string styled = StyleOf(2);
-            addIn.Ribbon.OnParagraphButtonClick(new Control { Id = "BtnNormalParagraph" });
+            addIn.Ribbon.ApplyParagraphStyleOf(new Control { Id = "BtnNormalParagraph" });
 
             Assert.Contains("<button id=\"LXCustomParagraphStyle1\" getLabel=\"GetLabel\" onAction=\"OnParagraphButtonClick\" /><menuSeparator id =\"LXPSSep1\"/></menu>", menu);
             Assert.Equal(new[] { "Body Text", "Normal" }, new[] { styled, StyleOf(2) });
@@ -57,9 +57,9 @@ namespace AddIn.Tests
             document.Range(3, 15).Select();
 
             string menu = addIn.Ribbon.GetDynamicContent(new Control { Id = "GalleryIndentOptions" });
-            addIn.Ribbon.OnIndentButtonClick(new Control { Id = "LXCustomIndentStyle1" });
+            addIn.Ribbon.ApplyIndentStyleOf(new Control { Id = "LXCustomIndentStyle1" });
             string[] indented = { StyleOf(1), StyleOf(2), StyleOf(3) };
-            addIn.Ribbon.OnIndentButtonClick(new Control { Id = "BtnNoIndent" });
+            addIn.Ribbon.ApplyIndentStyleOf(new Control { Id = "BtnNoIndent" });
 
             Assert.Contains("<button id=\"BtnNoIndent\" getLabel=\"GetLabel\" onAction=\"OnIndentButtonClick\" /> <button id=\"LXCustomIndentStyle1\"", menu);
             Assert.Equal(new[] { "Indent 1", "Indent 1", "Normal" }, indented);
@@ -74,7 +74,7 @@ namespace AddIn.Tests
 
             bool shown = addIn.Ribbon.GetVisible(new Control { Id = "GalleryCharacterOptions" });
             addIn.Ribbon.GetDynamicContent(new Control { Id = "GalleryCharacterOptions" });
-            addIn.Ribbon.OnCharacterButtonClick(new Control { Id = "LXCustomCharacterStyle1" });
+            addIn.Ribbon.ApplyCharacterStyleOf(new Control { Id = "LXCustomCharacterStyle1" });
 
             Assert.True(shown);
             Assert.Equal("Defined Term", ((Style)document.Range(13, 20).get_Style()).NameLocal);
@@ -86,9 +86,9 @@ namespace AddIn.Tests
         {
             document.Range(12, 12).Select();
 
-            Click("BtnToggleBlockIndent");
+            addIn.Ribbon.RunStyleTool(new Control { Id = "BtnToggleBlockIndent" });
             float[] indented = { document.Paragraphs[2].Format.LeftIndent, document.Paragraphs[2].Format.RightIndent };
-            Click("BtnToggleBlockIndent");
+            addIn.Ribbon.RunStyleTool(new Control { Id = "BtnToggleBlockIndent" });
 
             Assert.Equal(new[] { 36f, 36f }, indented);
             Assert.Equal(0f, document.Paragraphs[2].Format.RightIndent);
@@ -99,9 +99,9 @@ namespace AddIn.Tests
         {
             document.Range(12, 12).Select();
 
-            Click("BtnToggleAlignment");
+            addIn.Ribbon.RunStyleTool(new Control { Id = "BtnToggleAlignment" });
             WdParagraphAlignment toggled = document.Paragraphs[2].Alignment;
-            Click("BtnToggleAlignment");
+            addIn.Ribbon.RunStyleTool(new Control { Id = "BtnToggleAlignment" });
 
             Assert.Equal(WdParagraphAlignment.wdAlignParagraphRight, toggled);
             Assert.Equal(WdParagraphAlignment.wdAlignParagraphLeft, document.Paragraphs[2].Alignment);
@@ -112,7 +112,7 @@ namespace AddIn.Tests
         {
             document.Range(13, 20).Select();
 
-            Click("BtnMakeSelectionParagraph");
+            addIn.Ribbon.RunStyleTool(new Control { Id = "BtnMakeSelectionParagraph" });
 
             Assert.Equal("Recitals\rThe \rparties\r agree.\rSigned\r", document.Content.Text);
         }
@@ -122,7 +122,7 @@ namespace AddIn.Tests
         {
             document.Range(3, 15).Select();
 
-            Click("BtnDoubleSpacing");
+            Ribbon.SetLineSpacing(new Control { Id = "BtnDoubleSpacing" });
 
             Assert.Equal(new[] { WdLineSpacing.wdLineSpaceDouble, WdLineSpacing.wdLineSpaceDouble, WdLineSpacing.wdLineSpaceSingle },
                 new[] { document.Paragraphs[1].LineSpacingRule, document.Paragraphs[2].LineSpacingRule, document.Paragraphs[3].LineSpacingRule });
@@ -135,7 +135,7 @@ namespace AddIn.Tests
             document.Range(0, 8).Copy();
             document.Range(28, 28).Select();
 
-            Click("PasteUnformattedText");
+            Ribbon.PasteUnformattedText();
 
             Assert.Equal("Recitals\rThe parties agree.\rRecitalsSigned\r", document.Content.Text);
             Assert.Equal(0, document.Range(28, 36).Font.Bold);

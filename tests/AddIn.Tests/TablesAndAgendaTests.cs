@@ -10,9 +10,8 @@ using Xunit;
 namespace AddIn.Tests
 {
     /// <summary>
-    /// Tables, sequential numbering, closing agenda and finalize as Word calls them, past the
-    /// licence gate. Each opens a WPF window, which cannot open here: the click runs up to the
-    /// window, and the test then does what the window's OK does.
+    /// Tables, sequential numbering, closing agenda and finalize, from behind the licence gate. Each
+    /// command opens a WPF window, which cannot open here: the test does what the window's OK does.
     /// </summary>
     [Collection("WebApi")]
     public class TablesAndAgendaTests : RibbonTest
@@ -28,7 +27,6 @@ namespace AddIn.Tests
         {
             document.Content.Text = "Schedule";
             document.Range(8, 8).Select();
-            Assert.NotNull(ClickToWindow("BtnInsertTable"));
 
             new TableInsertion { HasHeadingRow = true, HeadingRowsRepeat = true, AddBorders = true, FormatNonHeadingRows = true }.InsertTable("3", "2");
 
@@ -46,7 +44,6 @@ namespace AddIn.Tests
         {
             document.Content.Text = "See ";
             document.Range(4, 4).Select();
-            Assert.NotNull(ClickToWindow("BtnInsertSequentialNumbering"));
             SequentialNumbering.InsertSequentialNumber(document, "Exhibit", "Exhibit", SequentialNumberFormat.RomanUpper, false, false, false, false, false);
             word.Selection.TypeText(" and ");
 
@@ -68,7 +65,6 @@ namespace AddIn.Tests
             object heading = "Table Heading";
             agenda.Rows[1].Range.set_Style(ref heading);
             document.Range(agenda.Cell(2, 1).Range.Start, agenda.Cell(2, 1).Range.Start).Select();
-            Assert.NotNull(ClickToWindow("InsertClosingAgenda"));
 
             // As the window's OK does with file labels chosen and no firm label template.
             Assert.True(new ClosingAgenda().InsertClosingAgenda(true, false, null, null));
@@ -88,7 +84,6 @@ namespace AddIn.Tests
             document.ContentControls.Add(WdContentControlType.wdContentControlRichText, document.Paragraphs[2].Range);
             document.ContentControls.Add(WdContentControlType.wdContentControlText, document.Paragraphs[3].Range).Tag = "LX-DOCUMENTID";
             DocumentPropertyUtil.SaveShortProperty("LX-SAVEDATA1", "answers");
-            Assert.NotNull(ClickToWindow("BtnFinalizeDocument"));
 
             // As the window's OK does for the current document.
             Utils.FinalizeDocument(true, false);

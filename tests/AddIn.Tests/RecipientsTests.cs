@@ -12,24 +12,15 @@ using Xunit;
 
 namespace AddIn.Tests
 {
-    /// <summary>The help menu and the recipient buttons as Word calls them, past the licence gate.</summary>
+    /// <summary>
+    /// The recipient buttons from behind the licence gate. The contact picker and the entity dialog are WPF, which
+    /// cannot open here: the test runs what their OK runs.
+    /// </summary>
     [Collection("WebApi")]
-    public class HelpAndRecipientsTests : RibbonTest
+    public class RecipientsTests : RibbonTest
     {
-        public HelpAndRecipientsTests(WebApiServer server) : base(server)
+        public RecipientsTests(WebApiServer server) : base(server)
         {
-        }
-
-        /// <summary>Clicks a button whose pane or window is WPF: the click gets as far as building it (WPF cannot load here).</summary>
-        private void ClickUpToWindow(string id) => Assert.Contains("PresentationFramework", Assert.ThrowsAny<Exception>(() => Click(id)).Message);
-
-        [Fact]
-        public void Help_menu_opens_its_panes_and_the_about_window()
-        {
-            foreach (string id in new[] { "BtnHelpGuide", "BtnDownloads", "BtnVideos", "BtnAbout" })
-            {
-                ClickUpToWindow(id);
-            }
         }
 
         [Fact]
@@ -38,12 +29,6 @@ namespace AddIn.Tests
             document.Content.Text = "Dear Sirs";
             document.Range(0, 0).Select();
             server.Answers["GetAuthor"] = q => (200, "{\"Id\":12,\"FirstName\":\"Anna\",\"LastName\":\"Smith\",\"Addresses\":[{\"Address1\":\"1 Main St\",\"City\":\"Toronto\",\"Province\":\"ON\"}]}");
-            // Refused by the gate, the buttons stop before the picker.
-            server.Answers.TryRemove("AssureLogin", out _);
-            Click("BtnInsertContacts");
-            Click("InsertEntity");
-            server.Answers["AssureLogin"] = q => (200, "7");
-            ClickUpToWindow("BtnInsertContacts");
 
             // As the picker does: a row of the local tab added, then completed from the web API on OK.
             var picked = new ObservableCollection<SelectedContact>();
@@ -59,7 +44,6 @@ namespace AddIn.Tests
             Assert.EndsWith("Dear Sirs\r", document.Content.Text);
 
             // The entity dialog's OK with the cursor in the block: its parties replace the contacts there.
-            ClickUpToWindow("InsertEntity");
             block.Range.Select();
             manager.InsertRecipients(new List<SelectedContact> { new SelectedContact { FirstName = "Ben", LastName = "Jones", JobTitle = "Director", CompanyName = "Acme Ltd" } }, JobTitleVisibility.NextRow, false);
 
