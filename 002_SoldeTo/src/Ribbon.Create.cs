@@ -97,6 +97,12 @@ namespace SoldeTo
             {
                 return;
             }
+            NewDocumentFromTemplate(templateType);
+        }
+
+        /// <summary>What the command runs once the licence check has passed.</summary>
+        internal static void NewDocumentFromTemplate(TemplateType templateType)
+        {
             TemplateListModel template = Utils.PresentTemplateToChooseFrom(templateType);
             if (template == null)
             {

@@ -1,12 +1,16 @@
 using System;
 using System.Linq;
 using Microsoft.Office.Interop.Word;
+using Microsoft.Win32;
 using SoldeTo;
 using Xunit;
 
 namespace AddIn.Tests
 {
-    /// <summary>The ribbon's commands as Word calls them, past the licence gate (the test's web API lets the user in).</summary>
+    /// <summary>
+    /// The commands of RibbonCommands: print current page (no licence check) as Word calls it; the others from behind
+    /// the licence gate, and the gate refusing them.
+    /// </summary>
     [Collection("WebApi")]
     public class RibbonCommandsTests : RibbonTest
     {
@@ -32,7 +36,7 @@ namespace AddIn.Tests
             document.Content.Text = "Agreement";
             document.Range(9, 9).InsertBreak(WdBreakType.wdSectionBreakNextPage);
 
-            Click("RemoveTrailingSectionBreak");
+            new Ribbon.RibbonCommands().RemoveEmptyLastSection();
 
             Assert.Equal(1, document.Sections.Count);
             Assert.Equal("Agreement\r", document.Content.Text);
@@ -41,24 +45,25 @@ namespace AddIn.Tests
         [Fact]
         public void Bookmarks_view_toggles()
         {
-            Click("AddendaBookmarks");
+            new Ribbon.RibbonCommands().ToggleBookmarksView();
             bool shown = document.ActiveWindow.View.ShowBookmarks;
-            Click("AddendaBookmarks");
+            new Ribbon.RibbonCommands().ToggleBookmarksView();
 
             Assert.True(shown);
             Assert.False(document.ActiveWindow.View.ShowBookmarks);
         }
 
         [Fact]
-        public void Commands_do_nothing_when_the_licence_gate_refuses()
+        public void Commands_do_nothing_without_a_sign_in()
         {
-            server.Answers.TryRemove("AssureLogin", out _);
             document.Content.Text = "Agreement";
             document.Range(9, 9).InsertBreak(WdBreakType.wdSectionBreakNextPage);
+            server.Hits.TryRemove("AssureLogin", out _);
 
             Click("RemoveTrailingSectionBreak");
             Click("AddendaBookmarks");
 
+            Assert.False(server.Hits.ContainsKey("AssureLogin"));
             Assert.Equal(2, document.Sections.Count);
             Assert.False(document.ActiveWindow.View.ShowBookmarks);
         }

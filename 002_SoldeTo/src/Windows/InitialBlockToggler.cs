@@ -72,7 +72,7 @@ namespace SoldeTo.Windows
             InsertInitialBlock(saveProperty);
         }
 
-        private void InsertInitialBlock(bool saveProperty)
+        internal void InsertInitialBlock(bool saveProperty)
         {
             // Screen updating stays off during the header loop. The finally block turns it back
             // on, even after the early return below.
