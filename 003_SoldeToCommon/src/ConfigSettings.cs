@@ -28,8 +28,6 @@ namespace SoldeTo.Common
             }
         }
 
-        private static string velvirenKeyFolder;
-
         /// <summary>
         /// Registry key path used for the WebApiUrl lookup.
         /// </summary>
@@ -37,8 +35,7 @@ namespace SoldeTo.Common
         {
             get
             {
-                // Read once and kept: Mono drops the loaded appSettings after the first web request.
-                return velvirenKeyFolder ?? (velvirenKeyFolder = ConfigurationManager.AppSettings["VelvirenKeyFolder"]);
+                return ConfigurationManager.AppSettings["VelvirenKeyFolder"];
             }
         }
 

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Security.Principal;
 using System.Threading;
-using System.Web.Util;
 using SoldeTo.Common;
 using SoldeTo.Common.Models;
 using SoldeTo.Contacts;
@@ -20,14 +19,6 @@ namespace AddIn.Tests
         [Fact]
         public void Crm_contacts_found_by_name_are_picked_with_their_details()
         {
-            // Mono: the first HttpUtility call looks its encoder up in the web configuration, which then replaces the
-            // program's appSettings (ContactUrl); with the encoder set, the program's own configuration stays
-            HttpEncoder.Current = new HttpEncoder();
-            if (ConfigSettings.ContactUrl == null)
-            {
-                // an earlier test of this process made that call first
-                System.Configuration.ConfigurationManager.AppSettings["ContactUrl"] = "http://127.0.0.1:47652/IAServer/";
-            }
             // the firm's CRM server (examples/WebServerHost's start) at the add-in's ContactUrl, taking Windows users by signed header
             CoreDataStore.Load();
             CoreDataStore.AppDefaults[InterActionConstants.ApplicationDefaultId.APIAuthMethod] = "INTERACTIONHMACORWINDOWSHMAC";

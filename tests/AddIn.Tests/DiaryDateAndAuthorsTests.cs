@@ -78,11 +78,6 @@ namespace AddIn.Tests
             server.Answers["GetCompanySettings"] = q => (200, JsonConvert.SerializeObject(new { StatusCode = 200, Data = settings }));
             WebApiServer.ForgetCompanySettings();
             Registry.SetValue(OutlookPreferences, "UseNewOutlook", 1);
-            if (ConfigSettings.GraphApiUrl != GraphUrl)
-            {
-                // Mono: an earlier test's first HttpUtility call replaced the program's appSettings (see CrmContactsTests).
-                System.Configuration.ConfigurationManager.AppSettings["GraphApiUrl"] = GraphUrl;
-            }
             ForgetOutlookKind();
             using (new GraphApiServer(GraphUrl, "graph-token"))
             {
