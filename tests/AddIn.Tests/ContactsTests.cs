@@ -42,7 +42,6 @@ namespace AddIn.Tests
             Assert.Equal("Lyon", picked[1].Addresses.Single().City);
             Assert.Null(alternates.Single().City);
             Assert.Single(source.GetContacts("birch", CancellationToken.None, ContactSourceType.Personal, companySearch: true));
-            Assert.Empty(source.GetContacts("vandersloot", CancellationToken.None));
         }
     }
 }

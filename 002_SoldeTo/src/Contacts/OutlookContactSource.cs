@@ -18,8 +18,9 @@ namespace SoldeTo.Contacts
     public class OutlookContactSource : IContactSource
     {
         /// <summary>
-        /// Without a sourceType nothing is searched and an empty list is returned; cancellation is
-        /// checked before and after the author lookup.
+        /// Without a sourceType (the picker's search) the profile's folders of every kind are
+        /// searched: the user's own, other accounts' and shared ones; cancellation is checked before
+        /// and after the author lookup.
         /// </summary>
         public List<AuthorWithPathsDTO> GetContacts(string filter, CancellationToken ct, 
             ContactSourceType? sourceType = null, int? authorId = null, bool companySearch = false)
@@ -57,7 +58,8 @@ namespace SoldeTo.Contacts
 
                 return result;
             }
-            return new List<AuthorWithPathsDTO>();
+            return new[] { ContactSourceType.Personal, ContactSourceType.OtherAccounts, ContactSourceType.Shared }
+                .SelectMany(type => GetContacts(filter, ct, type, authorId, companySearch)).ToList();
         }
 
         /// <summary>
