@@ -42,11 +42,12 @@ namespace SoldeTo.Common
         /// </summary>
         public static string ReadProperty(Document document, string name)
         {
-            foreach (dynamic property in document.CustomDocumentProperties)
+            // Typed, not dynamic: the binder would load BaseUtils' WPF-typed members, which Mono cannot.
+            foreach (Microsoft.Office.Core.DocumentProperty property in (Microsoft.Office.Core.DocumentProperties)(object)document.CustomDocumentProperties)
             {
                 if (property.Name == name)
                 {
-                    return property.Value?.ToString();
+                    return ((object)property.Value)?.ToString();
                 }
             }
             return null;

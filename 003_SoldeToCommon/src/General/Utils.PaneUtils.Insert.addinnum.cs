@@ -97,7 +97,8 @@ namespace SoldeTo.Common.General
 
         /// <summary>
         /// Fills a labels template: one recipient (blocks separated by a blank line, or the first
-        /// one on every label) per "Address(es)"/"Recipient(s)" control from the starting label,
+        /// one on every label) per "Recipient" (the designer's title), "Address(es)" or
+        /// "Recipient(s)" control from the starting label,
         /// each repeated the number of copies; labels before the start and after the last stay
         /// empty. The labels page is copied as often as the labels need.
         /// </summary>
@@ -112,7 +113,7 @@ namespace SoldeTo.Common.General
             }
             int start = Math.Max(1, paneDTO.StartAtLabelNumber);
             Func<List<ContentControl>> labelControls = () => DocumentUtils.GetAllContentControls(document, "LX-TEMPLATE")
-                .Where(x => x.Title == "Address(es)" || x.Title == "Recipient(s)").ToList();
+                .Where(x => x.Title == "Address(es)" || x.Title == "Recipient(s)" || x.Title == "Recipient").ToList();
             int perPage = labelControls().Count;
             if (perPage == 0)
             {
