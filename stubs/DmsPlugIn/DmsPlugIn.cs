@@ -1,7 +1,9 @@
 // Stands in for the document-management system and its Word plug-in, which the add-in reaches through the
 // remote connectors of 011/012 (iManage), a COM add-in's automation object (NetDocuments) and Word macros
 // (OpenText eDocs). Documents are files in a folder, each with its profile beside it
-// (<number>_<version>.profile.json); the add-in's data-fill answers are filed there too.
+// (<number>_<version>.profile.json); the add-in's data-fill answers are filed there too. Through the connector
+// the load answers the filed file's path; through the COM add-in and the macros it hands the path back to the
+// add-in's own COM object (COMAddIns "SoldeTo", LoadDMSDataFile), as those plug-ins do.
 using System;
 using System.IO;
 using System.Linq;
@@ -49,19 +51,42 @@ namespace DmsPlugIn
             connectorV2?.HookupPlugIn(this);
         }
 
-        /// <summary>Registers the plug-in as the COM add-in progId in Word and hands out itself as its automation object.</summary>
+        /// <summary>Registers the plug-in as the COM add-in progId in Word and hands out its automation object.</summary>
         public void RegisterComAddIn(Application word, string progId)
         {
             Registry.SetValue(@"HKEY_CURRENT_USER\Software\Microsoft\Office\Word\Addins\" + progId, "LoadBehavior", 3);
             word.COMAddIns.Update();
-            word.COMAddIns.Item(progId).Object = this;
+            word.COMAddIns.Item(progId).Object = new AutomationObject(this, word);
         }
 
-        /// <summary>Offers the profile look-ups as Word macros.</summary>
+        /// <summary>Offers the profile look-ups and the data-file calls as Word macros.</summary>
         public void RegisterMacros(Application word)
         {
             word.Macros["GetDMSVariables"] = args => GetDMSVariables((string)args[0]);
             word.Macros["IsThisDocumentFromDMS"] = args => IsThisDocumentFromDMS((string)args[0]);
+            word.Macros["SaveDataFile"] = args => { SaveDataFile(); return null; };
+            word.Macros["LoadDataFile"] = args => { HandBack(word); return null; };
+        }
+
+        /// <summary>The COM add-in's automation object: the profile look-ups, and the data-file calls.</summary>
+        public class AutomationObject
+        {
+            private readonly DmsPlugIn plugIn;
+            private readonly Application word;
+
+            internal AutomationObject(DmsPlugIn plugIn, Application word) { this.plugIn = plugIn; this.word = word; }
+
+            public string GetDMSVariables(string fullName) => plugIn.GetDMSVariables(fullName);
+            public bool IsThisDocumentFromDMS(string fullName) => plugIn.IsThisDocumentFromDMS(fullName);
+            public void SaveDataFile() => plugIn.SaveDataFile();
+            public void LoadDataFile() => plugIn.HandBack(word);
+        }
+
+        /// <summary>Hands the add-in a copy of the answers filed last through its COM object; "" when none are filed.</summary>
+        private void HandBack(Application word)
+        {
+            dynamic addIn = word.COMAddIns.Item("SoldeTo").Object;
+            addIn.LoadDMSDataFile(LoadDataFile() ?? "");
         }
 
         /// <summary>
