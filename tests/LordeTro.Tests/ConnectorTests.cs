@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using LordeTro.RemoteConnector;
 using LordeTro.RemoteConnectorV2;
 using RemoteConnectors;
@@ -10,14 +12,16 @@ namespace LordeTro.Tests
         [Fact]
         public void SecondHookupReplacesFirstWrapper()
         {
+            string store = Path.Combine(Path.GetTempPath(), "dms-" + Guid.NewGuid().ToString("N"));
             var connector = WordLXRemoteConnector.CreateInstance();
             var connectorV2 = LordeTroRemoteConnectorV2.CreateInstance();
-            Program.StartPlugIn(connector, connectorV2);
-            string first = connector.PlugInWrapper.LoadDataFile();
-            var second = Program.StartPlugIn(connector, connectorV2);
+            File.WriteAllText(DmsPlugIn.DmsPlugIn.AnswersFile, "{}");
+            Program.StartPlugIn(connector, connectorV2, store).SaveDataFile();
+            bool firstHasFile = connector.PlugInWrapper.LoadDataFile() != null;
+            Program.StartPlugIn(connector, connectorV2, store + "-second");
 
-            Assert.Equal(second.LoadDataFile(), connector.PlugInWrapper.LoadDataFile());
-            Assert.NotEqual(first, connector.PlugInWrapper.LoadDataFile());
+            Assert.True(firstHasFile);
+            Assert.Null(connector.PlugInWrapper.LoadDataFile());
             Assert.Same(WordLXRemoteConnector.Instance, connector);
         }
     }
