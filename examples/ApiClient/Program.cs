@@ -3,6 +3,7 @@ using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.DotNet;
 using ZalsaRen.InterAction.API.DotNet.Domain.Contacts;
 using ZalsaRen.InterAction.API.DotNet.Enumeration;
+using ZalsaRen.InterAction.API.DotNet.Exceptions;
 using ZalsaRen.InterAction.API.DotNet.Manager.ReturnOptions;
 using ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria;
 
@@ -10,7 +11,7 @@ namespace ApiClient
 {
     /// <summary>
     /// Uses the .NET API as a program would: connects to the server named on the command line, signs
-    /// in, adds a person and prints what a search for that person returns.
+    /// in (a refusal prints one line), adds a person and prints what a search for that person returns.
     /// </summary>
     internal static class Program
     {
@@ -23,7 +24,15 @@ namespace ApiClient
             }
 
             Connection connection = new Connection("ApiClient", args[0]);
-            connection.Authenticate(args[1], args[2]);
+            try
+            {
+                connection.Authenticate(args[1], args[2]);
+            }
+            catch (DotNetAPIException e)
+            {
+                Console.WriteLine("sign-in refused: {0} (error {1})", e.Message, e.ErrorCode);
+                return 1;
+            }
             Console.WriteLine("signed in as {0} ({1})", connection.UserName, connection.UserId);
 
             Person person = new Person { FirstName = args[3], LastName = args[4] };

@@ -133,18 +133,29 @@ namespace Api.Tests
         }
 
         [Fact]
-        public void MatterIsAddedAndFound()
+        public void MatterIsAddedRenamedAndFoundWithItsMembersRoles()
         {
             Connection connection = SignIn();
+            var page = new PageContext(PagingMode.StandardPaging);
             var type = connection.Matters.FindMatterTypes(new ProjectTypeSearchCriteria(), new ProjectTypeReturnOptions()).First(t => t.Name == "Litigation");
-            var matter = new Matter { Name = "Quarry Lease " + Guid.NewGuid(), PrimaryProjectType = type };
+            var matter = new Matter { Name = "Quarry Lease " + Guid.NewGuid(), PrimaryProjectType = type, Description = "North quarry" };
             DomainId id = connection.Matters.AddMatter(matter);
-            Matter found = connection.Matters.FindMatters(new MatterSearchCriteria { Name = matter.Name }, new PageContext(PagingMode.StandardPaging)).Single();
+            Matter found = connection.Matters.FindMatters(new MatterSearchCriteria { Name = matter.Name }, page).Single();
             Assert.Equal(id, found.Id);
+            Assert.Equal(matter.Name, found.Name);
+            Assert.Equal("North quarry", found.Description);
 
+            found.Name = "Quarry Sale " + Guid.NewGuid();
+            found.Description = "South quarry";
+            connection.Matters.UpdateMatter(found);
+            Assert.Equal("South quarry", connection.Matters.FindMatters(new MatterSearchCriteria { Name = found.Name }, page).Single().Description);
+
+            ProjectRole partner = connection.Matters.FindMatterRoles(new ProjectRoleSearchCriteria()).Single(r => r.Name == "Partner");
             Contact lead = connection.Contacts.GetContact(connection.Contacts.AddContact(new Person { FirstName = "Lena", LastName = "Ortiz" }, UserFirmScopeIndicator.Firm));
-            connection.Matters.AddContactToMatter(found, lead, "Lead");
-            Assert.Equal("Lead", connection.Matters.FindMatterMembers(new ProjectMemberSearchCriteria { ProjectId = id }, null, new PageContext(PagingMode.StandardPaging)).Single().Responsibility);
+            connection.Matters.AddContactToMatter(found, lead, "Lead", partner);
+            ProjectMember member = connection.Matters.FindMatterMembers(new ProjectMemberSearchCriteria { ProjectId = id }, null, page).Single();
+            Assert.Equal("Lead", member.Responsibility);
+            Assert.Equal(partner.Id, member.Roles.Single().Id);
         }
     
         [Fact]
@@ -155,6 +166,7 @@ namespace Api.Tests
 
             Assert.Equal(new DomainId(1001), connection.Users.FindUsers(new UserSearchCriteria { AccountName = "jsmith" }, new PageContext(PagingMode.StandardPaging)).Single().Id);
             Assert.Equal("jsmith", connection.Users.GetUsersWhoCanProxyForMe().Single().AccountName);
+            Assert.Equal("Mary Jones", connection.Users.GetLocaleSpecificUserDisplayName(connection.UserId));
         }
 
         [Fact]
@@ -271,6 +283,9 @@ namespace Api.Tests
             Assert.Equal(folderId, found.Id);
             connection.Folders.AddContactToFolder(found, connection.Contacts.GetContact(contactId));
             Assert.Equal(contactId, connection.Contacts.FindContacts(new ContactSearchCriteria { Folder = found }, page).Single().Id);
+            // a folder that has an id is not added again
+            var again = Assert.Throws<InvalidOperationException>(() => connection.Folders.AddFolder(DomainObject.Instance<Folder>(folderId, connection), null));
+            Assert.Equal("This type of object cannot have Id values added.", again.Message);
         }
     
         private static Contact AddPerson(Connection connection, string firstName, string lastName)

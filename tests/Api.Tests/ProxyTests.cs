@@ -110,13 +110,6 @@ namespace Api.Tests
         }
 
         [Fact]
-        public void WrongPasswordSurfacesAsInvalidLoginFault()
-        {
-            var connection = new TestConnection { UserName = "jsmith", Password = "wrong" };
-            Assert.Equal(ErrorCode.AuthenticateInvalidLogin, RefusedCode(() => new ConnectionProxy(m_Server.BaseAddress).AuthenticateInterActionSession(connection, "jsmith")));
-        }
-
-        [Fact]
         public void RequestSignedWithAnotherKeyIsRefused()
         {
             var proxy = new ConnectionProxy(m_Server.BaseAddress);

@@ -102,7 +102,11 @@ namespace Api.Tests
             Assert.False(other.SecurityManager.Folders.CanAddFolder(types.First(t => t.Name == "Mailing List")));
             var matter = owner.Matters.GetMatter(owner.Matters.AddMatter(new Matter { Name = "Board " + Guid.NewGuid(),
                 PrimaryProjectType = owner.Matters.FindMatterTypes(new ProjectTypeSearchCriteria(), new ProjectTypeReturnOptions()).First() }));
-            Assert.True(owner.SecurityManager.Projects.CanEditMember(matter));
+            // a view-only grant on the matter's members gives the other user view only
+            owner.Matters.AddProjectSecurity(new ProjectSecurity { EntityId = matter.Id, EntityType = ProjectAccessEntityType.Project, GroupIdForProjectModification = other.UserId,
+                ProjectAccessRights = new ProjectAccessRights { MemberAccess = new ProjectAccessRight { IsViewAllowed = true, IsEditAllowed = false } } });
+            Assert.True(other.SecurityManager.Projects.CanViewMember(matter));
+            Assert.False(other.SecurityManager.Projects.CanEditMember(matter));
         }
 
         [Fact]

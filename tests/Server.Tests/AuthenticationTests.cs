@@ -126,13 +126,6 @@ namespace Server.Tests
             headers["x-ln-authentication"] = ClientBehaviorHelper.GenerateSignature("GET " + relativeUrl, signedUser ?? user, stamp);
         }
 
-        private static int FaultCode(Tuple<HttpStatusCode, string> response)
-        {
-            Assert.Equal(HttpStatusCode.BadRequest, response.Item1);
-            var serializer = new DataContractJsonSerializer(typeof(BaseServiceServerFault));
-            return ((BaseServiceServerFault)serializer.ReadObject(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(response.Item2)))).ErrorCode;
-        }
-
         [Fact]
         public void SignedRequestOpensSessionForTheUser()
         {
@@ -140,19 +133,6 @@ namespace Server.Tests
 
             Assert.Equal(HttpStatusCode.OK, response.Item1);
             Assert.Equal("\"jsmith\"", response.Item2);
-        }
-
-        [Fact]
-        public void RefusedRequestsCarryTheirErrorCode()
-        {
-            // signature made for another user
-            Assert.Equal(ErrorCode.AuthenticateInvalidLogin, FaultCode(Send("/Account/me", h => SignedHeaders(h, "/account/me", "jsmith", "Welcome1", DateTime.Now, "mjones"))));
-            // timestamp older than the session timeout (20 minutes)
-            Assert.Equal(ErrorCode.InvalidSessionToken, FaultCode(Send("/Account/me", h => SignedHeaders(h, "/account/me", "jsmith", "Welcome1", DateTime.Now.AddMinutes(-30)))));
-            // signed, but without the timestamp header
-            Assert.Equal(ErrorCode.InvalidAuthHeaders, FaultCode(Send("/Account/me", h => { SignedHeaders(h, "/account/me", "jsmith", "Welcome1", DateTime.Now); h.Remove("x-ln-timestamp"); })));
-            // right signature, wrong password
-            Assert.Equal(ErrorCode.AuthenticateInvalidLogin, FaultCode(Send("/Account/me", h => SignedHeaders(h, "/account/me", "jsmith", "Spring2024", DateTime.Now))));
         }
 
         [Fact]

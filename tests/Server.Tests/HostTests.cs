@@ -392,7 +392,7 @@ namespace Server.Tests
         }
 
         [Fact]
-        public void SignInRefusesWrongPasswordBadSignatureAndOldTimestamp()
+        public void SignInRefusesWrongPasswordBadSignatureOldOrMissingTimestamp()
         {
             const string path = "Authentication/ConnectionService.svc/IAServer/IAAuthenticate";
             Func<Action<WebHeaderCollection>, int> errorCode = headers => Read<BaseServiceServerFault>(Send("PUT", path, "{\"accountName\":\"jsmith\"}", headers)).ErrorCode;
@@ -400,6 +400,7 @@ namespace Server.Tests
             Assert.Equal(ErrorCode.AuthenticateInvalidLogin, errorCode(SignedBy("PUT", "/iaserver/iaauthenticate", "jsmith", "Spring2024", DateTime.Now)));
             Assert.Equal(ErrorCode.AuthenticateInvalidLogin, errorCode(SignedBy("PUT", "/iaserver/iaauthenticate", "jsmith", "Welcome1", DateTime.Now, "/iaserver/other")));
             Assert.Equal(ErrorCode.InvalidSessionToken, errorCode(SignedBy("PUT", "/iaserver/iaauthenticate", "jsmith", "Welcome1", DateTime.Now.AddMinutes(-30))));
+            Assert.Equal(ErrorCode.InvalidAuthHeaders, errorCode(headers => { SignedBy("PUT", "/iaserver/iaauthenticate", "jsmith", "Welcome1", DateTime.Now)(headers); headers.Remove("x-ln-timestamp"); }));
         }
 
         [Fact]

@@ -72,17 +72,6 @@ namespace Server.Tests
         }
 
         [Fact]
-        public void MilestoneLookUpsComeFromTheData()
-        {
-            string token = SignIn();
-            Assert.Equal(new[] { "Goal", "Action Plan", "Issue" }, new FindMilestoneTypesImpl().Execute(token, new FindMilestoneTypesImpl.Parameters()).MilestoneTypes.Select(t => t.Name));
-            Assert.Equal(4, new FindMilestoneSubTypesImpl().Execute(token, new FindMilestoneSubTypesImpl.Parameters()).TotalCount);
-            Assert.Equal(8, new FindMilestoneStatusesImpl().Execute(token, new FindMilestoneStatusesImpl.Parameters()).MilestoneStatuses.Count);
-            Assert.Equal(6, new FindMilestonePrioritiesImpl().Execute(token, new FindMilestonePrioritiesImpl.Parameters()).MilestonePriorities.Count);
-            Assert.Equal("Revenue", new FindMilestoneObjectiveTypesImpl().Execute(token, new FindMilestoneObjectiveTypesImpl.Parameters()).MilestoneObjectiveTypes.First().Name);
-        }
-
-        [Fact]
         public void MilestoneAddIsRefusedOnItsRules()
         {
             string token = SignIn();

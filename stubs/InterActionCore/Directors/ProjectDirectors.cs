@@ -9,6 +9,7 @@ using System.Linq;
 using Interface.Foundation.Common;
 using ZalsaRen.InterAction.API.Common;
 using ZalsaRen.InterAction.API.Common.Enumeration;
+using ZalsaRen.InterAction.API.Common.Enumeration.Data;
 using ZalsaRen.InterAction.API.Core.Exceptions;
 using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Core.Models.AdvancedSearch;
@@ -78,11 +79,13 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 {
                     type.Module = m_Types.First(t => t.Id == type.ParentId).Module;
                 }
-                // id = name, plural name, module type id, display order
+                // id = name, plural name, module type id, display order, persons and/or companies allowed
                 m_Roles = CoreDataStore.GetSection("ProjectRoles").Select(pair =>
                 {
                     string[] p = Parts(pair.Value);
-                    return Tuple.Create(new ProjectRoleModel { Id = DomainId.Parse(pair.Key), Name = p[0], PluralName = p.Length > 1 ? p[1] : p[0], DisplayOrder = p.Length > 3 ? int.Parse(p[3]) : 0 },
+                    return Tuple.Create(new ProjectRoleModel { Id = DomainId.Parse(pair.Key), Name = p[0], PluralName = p.Length > 1 ? p[1] : p[0], DisplayOrder = p.Length > 3 ? int.Parse(p[3]) : 0,
+                            IsActive = true, IsSearchable = true,
+                            PersonCompanyAllowed = p.Length > 4 ? (PersonCompanyAllowedIndicator)Enum.Parse(typeof(PersonCompanyAllowedIndicator), p[4], true) : PersonCompanyAllowedIndicator.Both },
                         p.Length > 2 && p[2].Length > 0 ? DomainId.Parse(p[2]) : null);
                 }).ToList();
                 // id = name, data type, multi-value (true/false)
@@ -260,10 +263,11 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return new FindResult { ProjectTypes = found, TotalCount = found.Count };
         }
 
-        /// <summary>The modules: the types without a parent.</summary>
+        /// <summary>The licensed modules: none. The client's module check is a licence check, and the stand-in
+        /// licenses no module at all.</summary>
         public IList<ProjectTypeModel> GetLicensedModules()
         {
-            return ProjectReferenceData.Types.Where(t => t.ParentId == null).ToList();
+            return new List<ProjectTypeModel>();
         }
     }
 
@@ -379,7 +383,12 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 member.IsProjectMemberActive = projectMember.IsProjectMemberActive;
                 if (projectMember.ProjectRoleTypes != null && projectMember.ProjectRoleTypes.Count > 0)
                 {
-                    member.ProjectRoleTypes = projectMember.ProjectRoleTypes;
+                    var roles = projectMember.ProjectRoleTypes.Select(r => ProjectReferenceData.Roles.Select(t => t.Item1).FirstOrDefault(t => t.Id == r.Id)).ToList();
+                    if (roles.Any(r => r == null))
+                    {
+                        InvalidArgumentException.Throw("RoleIds");
+                    }
+                    member.ProjectRoleTypes = roles;
                 }
             }
         }

@@ -753,6 +753,12 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public string Name { get; set; }
 
         public string PluralName { get; set; }
+
+        public bool IsActive { get; set; }
+
+        public bool IsSearchable { get; set; }
+
+        public PersonCompanyAllowedIndicator PersonCompanyAllowed { get; set; }
     }
 
 

@@ -84,7 +84,8 @@ namespace ZalsaRen.InterAction.API.Core.Translators
             foreach (ProjectFieldData field in data.Fields ?? new List<ProjectFieldData>())
             {
                 IProjectFieldDefinition definition;
-                if (!definitions.TryGetValue(DomainId.Parse(field.DefinitionId), out definition) || definition is ProjectMasterFieldDefinitionModel)
+                // the types travel in PrimaryType and Types; the name is also a field (9001)
+                if (!definitions.TryGetValue(DomainId.Parse(field.DefinitionId), out definition) || definition == ProjectModel.TypeDefinition)
                 {
                     continue;
                 }
@@ -96,7 +97,16 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 }
                 foreach (FieldValueData value in field.Values ?? new List<FieldValueData>())
                 {
-                    IProjectFieldValue existing = target.Values.FirstOrDefault(v => value.Id != null && v.Id == DomainId.Parse(value.Id));
+                    IProjectFieldValue existing = target.Values.FirstOrDefault(v => (value.Id != null && v.Id == DomainId.Parse(value.Id)) || v is ProjectMasterFieldValue);
+                    if (existing is ProjectMasterFieldValue)
+                    {
+                        // the name's one value lives in the project row
+                        if (UpdateAction(value) != UpdateActionIndicator.Delete && !string.IsNullOrEmpty(value.Value))
+                        {
+                            existing.StringValue = value.Value;
+                        }
+                        continue;
+                    }
                     if (UpdateAction(value) == UpdateActionIndicator.Delete)
                     {
                         target.Values.Remove(existing);
@@ -130,11 +140,13 @@ namespace ZalsaRen.InterAction.API.Core.Translators
         }
     }
 
+    /// <summary>A type's projects may be added and viewed only when its module is licensed (none is).</summary>
     public class ProjectTypeTranslator
     {
         public ProjectTypeData TranslateToTransport(ProjectTypeModel model)
         {
-            return new ProjectTypeData { Id = model.Id.ToString(), Name = model.Name, PluralName = model.Name, IsActive = true, IsSearchable = true, CanAdd = true, CanView = true };
+            bool licensed = new Directors.ProjectTypeDirector(null).GetLicensedModules().Any(m => m.Module.Id == model.Module.Id);
+            return new ProjectTypeData { Id = model.Id.ToString(), Name = model.Name, PluralName = model.Name, IsActive = true, IsSearchable = true, CanAdd = licensed, CanView = licensed };
         }
     }
 
@@ -208,17 +220,53 @@ namespace ZalsaRen.InterAction.API.Core.Translators
         }
     }
 
-    /// <summary>The signed-in user's rights on a project: every project found may be viewed and edited.</summary>
+    /// <summary>The signed-in user's rights on a project, from the security entries stored: each entry for the
+    /// project, one of its types, a role the user's firm contact has on it, or all projects, given to the user, a
+    /// group of the user or everyone, adds the rights it grants (a view-only grant gives view only).</summary>
     public class MyProjectAccessRightsTranslator
     {
         public MyProjectAccessRightsData TranslateToTransport(ProjectModel project)
         {
-            var right = new ProjectAccessRightData { IsViewAllowed = true, IsEditAllowed = true };
+            CoreRequest request = CoreRequest.CurrentInstance;
+            DomainId userId = request.Session.UserIDAsDomainId;
+            DomainId contactId = request.User?.FirmContactId;
+            var groups = request.Directors.GroupDirector.FindGroup(new GroupSearchCriteriaModel(new GroupSearchCriteriaData { UserId = userId.ToString() }), null, null).Groups.Select(g => g.Id).ToList();
+            List<DomainId> roles;
+            lock (Directors.ProjectMemberDirector.Members)
+            {
+                roles = Directors.ProjectMemberDirector.Members.Where(m => m.ProjectId == project.Id && m.FirmContactId == contactId)
+                    .SelectMany(m => m.ProjectRoleTypes).Select(r => r.Id).ToList();
+            }
+            List<ProjectAccessRightsData> grants = Directors.ProjectSecurityDirector.Entries.All().Where(s =>
+                    (s.EntityType == ProjectAccessEntityType.All
+                        || (s.EntityType == ProjectAccessEntityType.Project && s.EntityId == project.Id)
+                        || (s.EntityType == ProjectAccessEntityType.Type && project.Types.Any(t => t.Id == s.EntityId))
+                        || (s.EntityType == ProjectAccessEntityType.Role && roles.Contains(s.EntityId)))
+                    && (s.AccessorType == AccessorType.All
+                        || (s.AccessorType == AccessorType.User && s.AccessorId == userId)
+                        || (s.AccessorType == AccessorType.Group && groups.Contains(s.AccessorId))))
+                .Select(s => s.ProjectAccessRights).Where(r => r != null).ToList();
+            Func<IEnumerable<ProjectAccessRightData>, ProjectAccessRightData> any = rights => new ProjectAccessRightData
+            {
+                IsViewAllowed = rights.Any(r => r?.IsViewAllowed == true),
+                IsEditAllowed = rights.Any(r => r?.IsEditAllowed == true)
+            };
+            // field security groups by their position
+            int groupCount = grants.Select(g => g.SecurityGroupAccess?.Count ?? 0).DefaultIfEmpty(0).Max();
             return new MyProjectAccessRightsData
             {
                 ProjectId = project.Id.ToString(),
-                ProjectAccessRights = new ProjectAccessRightsData { MemberAccess = right, ActivityAccess = right, OwnMemberAccess = right, WebPartAccess = right, ProjectSecurityAccess = right, DeleteAccess = right,
-                    SecurityGroupAccess = new List<ProjectAccessRightData>() }
+                ProjectAccessRights = new ProjectAccessRightsData
+                {
+                    MemberAccess = any(grants.Select(g => g.MemberAccess)),
+                    ActivityAccess = any(grants.Select(g => g.ActivityAccess)),
+                    OwnMemberAccess = any(grants.Select(g => g.OwnMemberAccess)),
+                    WebPartAccess = any(grants.Select(g => g.WebPartAccess)),
+                    ProjectSecurityAccess = any(grants.Select(g => g.ProjectSecurityAccess)),
+                    DeleteAccess = any(grants.Select(g => g.DeleteAccess)),
+                    SecurityGroupAccess = Enumerable.Range(0, groupCount)
+                        .Select(i => any(grants.Select(g => g.SecurityGroupAccess?.ElementAtOrDefault(i)))).ToList()
+                }
             };
         }
     }
@@ -238,7 +286,7 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                     DefinitionId = InterActionConstants.ProjectFieldId.ProjectType.ToString(),
                     Values = project.Types.Select(t => new FieldValueData { Value = t.Id.ToString(), DisplayValue = t.Name }).ToList()
                 },
-                Fields = project.Fields.Values.Where(f => !(f.Definition is ProjectMasterFieldDefinitionModel)).Select(f => new ProjectFieldData
+                Fields = project.Fields.Values.Where(f => f.Definition != ProjectModel.TypeDefinition).Select(f => new ProjectFieldData
                 {
                     DefinitionId = f.Definition.Id.ToString(),
                     Values = f.Values.Select(v => new FieldValueData { Id = v.Id?.ToString(), Value = v.StringValue, DisplayValue = v.DisplayValue, SecondaryValue = v.SecondaryValue }).ToList()

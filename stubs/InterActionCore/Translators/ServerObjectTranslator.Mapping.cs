@@ -1,5 +1,5 @@
 // Stands in for the core's ServerObjectTranslator (ZalsaRen.InterAction.API.Core.Translators): copies a
-// core model into its 008 transport class and back, member by member of the same name. Ids travel as
+// core model into its 008 transport class and back, member (property or field) by member of the same name. Ids travel as
 // DomainId text, enumerations as their names, dates as round-trip text; nested models and lists are
 // copied the same way. Each area adds its typed overloads to this partial class.
 using System;
@@ -34,9 +34,15 @@ namespace ZalsaRen.InterAction.API.Core.Translators
             foreach (var member in members)
             {
                 var targetProperty = target.GetType().GetProperty(member.Item1) ?? target.GetType().GetProperty(member.Item1 + "Data");
+                // and some (ProjectRoleData.Id) are written to fields
+                var targetField = targetProperty == null ? target.GetType().GetField(member.Item1) : null;
                 if (targetProperty != null && targetProperty.CanWrite)
                 {
                     targetProperty.SetValue(target, Convert(member.Item2(), targetProperty.PropertyType), null);
+                }
+                else if (targetField != null && !targetField.IsStatic && !targetField.IsInitOnly)
+                {
+                    targetField.SetValue(target, Convert(member.Item2(), targetField.FieldType));
                 }
             }
         }
