@@ -256,6 +256,7 @@ namespace Api.Tests
             Assert.Equal("555-0100", found.Phones.Single().PhoneNumber);
             Assert.Equal("Leeds", found.Addresses.Single().City);
             Assert.Equal("ada@example.com", found.ElectronicAddresses.Single().AddressText);
+            Assert.Equal(new[] { "Business", "Mobile" }, connection.Phones.FindPhoneTypes(new PhoneTypeSearchCriteria()).Select(t => t.Name));
         }
     
         [Fact]
@@ -350,6 +351,9 @@ namespace Api.Tests
             Relationship found = connection.Relationships.FindRelationships(new RelationshipSearchCriteria { Contact = contact }, new RelationshipReturnOptions(), new PageContext(PagingMode.StandardPaging)).Single();
             Assert.Equal(id, found.Id);
             Assert.Equal(related.Id, found.RelatedContact.Id);
+
+            connection.Relationships.AddRelationship(new Relationship { Contact = connection.CurrentUser.Contact, RelatedContact = related, RelationshipType = knows });
+            Assert.Equal(new[] { related.Id, related.Id }, connection.Reserved.Relationships.FindMutualRelationships(contact.Id).Select(r => r.RelatedContact.Id));
         }
     }
 }

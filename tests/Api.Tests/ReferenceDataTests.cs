@@ -70,6 +70,7 @@ namespace Api.Tests
             var nomenclature = SignIn().Nomenclature;
 
             Assert.Equal("Matter", nomenclature.Matter);
+            Assert.Equal("Opportunities", nomenclature.Opportunities);
             Assert.Equal("Clients", nomenclature.MatterClients);
             Assert.Equal("Working Lists", nomenclature.WorkingLists);
             Assert.Equal("Open Matters for Clients, Tasks of the Firm, $(Unknown)", nomenclature.ReplaceTokens("Open $(Matters) for $(MatterClients), $(Tasks) of the $(Firm), $(Unknown)"));

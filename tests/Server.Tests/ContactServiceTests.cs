@@ -174,6 +174,31 @@ namespace Server.Tests
             Assert.Equal("Orr", copy.DisplayName);
             Assert.Throws<MissingArgumentException>(() => new AddContactImpl().Execute(token, new AddContactImpl.Parameters { Contact = new ContactData { LastName = "Orr", UserFirmScope = "Firm" } }));
         }
+
+        [Fact]
+        public void ContactUpdateAppliesEachItemsActionAndRenamesTheContact()
+        {
+            string token = SignIn();
+            Func<string, string, PhoneData> phone = (number, type) => new PhoneData { PhoneNumber = number, TypeId = type, LocationTypeId = "1" };
+            string id = new AddContactImpl().Execute(token, new AddContactImpl.Parameters { Contact = new ContactData { FirstName = "Ada", LastName = "Brook", ContactEntityType = "Person", UserFirmScope = "Firm",
+                Phones = new List<PhoneData> { phone("555-0100", "1"), phone("555-0101", "1") },
+                ElectronicAddresses = new List<ElectronicAddressData> { new ElectronicAddressData { AddressText = "ada@brook.test", TypeId = "1", LocationTypeId = "1" } } } }).FirmContactId;
+            Func<ContactData> get = () => new GetContactImpl().Execute(token, new FindContactsImpl.Parameters { SearchCriteria = new ContactSearchCriteriaData { Id = id } }).Contacts.Single();
+            List<PhoneData> phones = get().Phones;
+            Assert.Equal("Business E-mail", get().ElectronicAddresses.Single().Type);
+
+            PhoneData added = phone("555-0300", "2");
+            added.UpdateAction = "Add";
+            new UpdateContactImpl().Execute(token, new UpdateContactImpl.Parameters { Id = id, Contact = new ContactData { Id = id, UpdateAction = "Update", ContactEntityType = "Person", UserFirmScope = "Firm", FirstName = "Ada", LastName = "Stone",
+                Phones = new List<PhoneData> { new PhoneData { Id = phones[0].Id, UpdateAction = "Update", PhoneNumber = "555-0199" }, new PhoneData { Id = phones[1].Id, UpdateAction = "Delete" }, added } } });
+            ContactData updated = get();
+            Assert.Equal("Ada Stone", updated.DisplayName);
+            Assert.Equal(new[] { "555-0199 Business", "555-0300 Mobile" }, updated.Phones.Select(p => p.PhoneNumber + " " + p.Type));
+            Func<string, Action> updatePhone = phoneId => () => new UpdateContactImpl().Execute(token, new UpdateContactImpl.Parameters { Id = id, Contact = new ContactData { Id = id, ContactEntityType = "Person", UserFirmScope = "Firm",
+                Phones = new List<PhoneData> { new PhoneData { Id = phoneId, UpdateAction = "Update", PhoneNumber = "555-0111" } } } });
+            Assert.Throws<InputIdNotFoundInDatabaseException>(updatePhone(phones[1].Id));
+            Assert.Equal("Phone.Id", Assert.Throws<InvalidArgumentException>(updatePhone("7")).ArgumentName);
+        }
     }
 
     public class ContactHttpTests : IClassFixture<HostFixture>

@@ -47,6 +47,8 @@ namespace Server.Tests
             Assert.Equal(userId, user.Id);
             Assert.Equal(contactId, user.FirmContactId);
             Assert.False(user.IsActive);
+            var signIn = new AuthenticateInterActionSessionImpl.Parameters { AccountName = "ahill", Password = "Pw1" };
+            Assert.Equal(ErrorCode.AuthenticateInvalidLogin, new AuthenticateInterActionSessionImpl().Execute(signIn).ErrorCode);
 
             new UpdateUserGroupAssociationImpl().Execute(token, new UpdateUserGroupAssociationImpl.Parameters { AssociationData = new UserGroupAssociationData { UserId = userId, GroupName = "Administrators", AssociationAction = "Add" } });
             var group = new FindGroupsImpl().Execute(token, new FindGroupsImpl.Parameters { SearchCriteria = new GroupSearchCriteriaData { Id = "2002" } }).Groups.Single();
@@ -60,6 +62,12 @@ namespace Server.Tests
             new AssociateUserToFirmPersonnelContactImpl().Execute(token, new AssociateUserToFirmPersonnelContactImpl.Parameters { AssociatedContactOptions = new AssociatedContactForUserData { UserId = userId, ContactId = otherContactId } });
             var linked = new FindUsersImpl().Execute(token, new FindUsersImpl.Parameters { SearchCriteria = new UserSearchCriteriaData { ContactId = otherContactId } });
             Assert.Equal("ahill", linked.Users.Single().AccountName);
+            var withContact = new FindUsersImpl().Execute(token, new FindUsersImpl.Parameters { SearchCriteria = new UserSearchCriteriaData { AccountName = "ahill" }, ReturnOptions = new UserReturnOptionsData { IncludeContact = true } });
+            Assert.Equal("Moor", withContact.Users.Single().FirmContact.LastName);
+            var mjones = new CoreSession();
+            mjones.OpenSession("mjones", "Spring2024");
+            CoreSessionCache.Instance.Add(mjones);
+            Assert.Equal(otherContactId, new GetProxyForImpl().Execute(mjones.Token, new GetProxyForImpl.Parameters { ProxyUserId = userId }).ProxyForContactId);
         }
 
         [Fact]

@@ -12,8 +12,8 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
     {
         public void Validate(PhoneData phone, ActionContext actionContext)
         {
-            // Phone is dereferenced without a null check. Errors are reported under Address and
-            // Contact.Address paths, as they appear.
+            // Phone is dereferenced without a null check. Errors other than the phone's own fields are
+            // reported under Address and Contact.Address paths, as they appear.
             UpdateActionIndicator updateActionValue;
             bool unknownValueWasPopulated;
             this.ValidateEnumeratedTypeArgument(phone.UpdateAction, "Address.UpdateAction", RequiredIndicator.Optional, out updateActionValue, out unknownValueWasPopulated);
@@ -27,7 +27,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 
             this.ValidateDomainIdArgument(phone.OwningContactId, "Address.OwningContactId", Interface.Foundation.Common.DomainId.IdType.Cnt, RequiredIndicator.Optional);
             this.ValidateDomainIdArgument(phone.ContactId, "Address.ContactId", Interface.Foundation.Common.DomainId.IdType.Cnt, RequiredIndicator.Optional);
-            this.ValidateDomainIdArgument(phone.Id, "Address.Id", Interface.Foundation.Common.DomainId.IdType.Cne, RequiredIndicator.Optional);
+            this.ValidateDomainIdArgument(phone.Id, "Phone.Id", Interface.Foundation.Common.DomainId.IdType.Cne, RequiredIndicator.Optional);
             this.ValidateDomainIdArgument(phone.LocationTypeId, "Phone.LocationTypeId", Interface.Foundation.Common.DomainId.IdType.Undefined, RequiredIndicator.Optional);
             this.ValidateDomainIdArgument(phone.TypeId, "Phone.TypeId", Interface.Foundation.Common.DomainId.IdType.Undefined, RequiredIndicator.Optional);
             // The owning contact and contact ids are checked again under Contact.Address paths, so

@@ -20,7 +20,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
 
     public partial class ContactDirector
     {
-        internal static readonly ModelStore<ContactModel> Contacts = new ModelStore<ContactModel>(10000);
+        internal static readonly ModelStore<ContactModel> Contacts = PersonnelContacts();
 
         /// <summary>The folders each contact is in, keyed by contact id.</summary>
         private static readonly Dictionary<DomainId, HashSet<DomainId>> FolderLinks = new Dictionary<DomainId, HashSet<DomainId>>();
@@ -71,18 +71,16 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             model.CreateDateTime = model.LastEditDateTime = DateTime.Now.ToString("s");
             if (string.IsNullOrEmpty(model.DisplayName))
             {
-                model.DisplayName = model.ContactEntityType == ContactEntityTypeIndicator.Person
-                    ? string.Join(" ", new[] { model.FirstName, model.MiddleName, model.LastName }.Where(n => !string.IsNullOrEmpty(n)))
-                    : model.CompanyName;
+                model.DisplayName = DisplayNameOf(model);
             }
             if (model.UserFirmScope == UserFirmScopeIndicator.User)
             {
-                model.Id = result.UserContactId = Contacts.Add(model, n => new DomainId(DomainId.DomainIdClassType.UserContact, n));
+                model.Id = result.UserContactId = Contacts.Add(model, n => new DomainId(DomainId.DomainIdClassType.UserContact, n, 1));
                 model.UserContactExtended = UserExtended(model.UserContactExtended, null);
                 StampItems(model);
                 return result;
             }
-            model.Id = result.FirmContactId = Contacts.Add(model, n => new DomainId(DomainId.DomainIdClassType.FirmContact, n));
+            model.Id = result.FirmContactId = Contacts.Add(model, n => new DomainId(DomainId.DomainIdClassType.FirmContact, n, 1));
             StampItems(model);
             if (model.UserFirmScope == UserFirmScopeIndicator.FirmAndUser || hookUp == ContactHookUp.OneToLoggedInUser)
             {
@@ -93,6 +91,29 @@ namespace ZalsaRen.InterAction.API.Core.Directors
 
         private static int m_LastItemId;
 
+        /// <summary>The contacts held at start: each user's firm personnel contact of the [Users] rows, with the user's names.</summary>
+        private static ModelStore<ContactModel> PersonnelContacts()
+        {
+            var store = new ModelStore<ContactModel>(10000);
+            CoreDataStore.Load();
+            foreach (UserAccount user in CoreDataStore.Users.Values.Where(u => u.FirmContactId.ClassType == DomainId.DomainIdClassType.FirmContact))
+            {
+                var contact = new ContactModel { Id = user.FirmContactId, FirstName = user.FirstName, LastName = user.LastName, ContactEntityType = ContactEntityTypeIndicator.Person,
+                    UserFirmScope = UserFirmScopeIndicator.Firm, FirmContactExtended = new FirmContactExtendedModel() };
+                contact.DisplayName = DisplayNameOf(contact);
+                store.Put(contact.Id, contact);
+            }
+            return store;
+        }
+
+        /// <summary>A person's first, middle and last names; a company's name.</summary>
+        private static string DisplayNameOf(ContactModel contact)
+        {
+            return contact.ContactEntityType == ContactEntityTypeIndicator.Person
+                ? string.Join(" ", new[] { contact.FirstName, contact.MiddleName, contact.LastName }.Where(n => !string.IsNullOrEmpty(n)))
+                : contact.CompanyName;
+        }
+
         /// <summary>A user contact's own part: the firm contact it copies (when given) and the user's collection.</summary>
         private UserContactExtendedModel UserExtended(UserContactExtendedModel given, DomainId associatedId)
         {
@@ -102,8 +123,8 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return extended;
         }
 
-        /// <summary>Gives the contact's addresses, phones and e-addresses their ids, owner and creation stamp, as the
-        /// core stores them with the contact.</summary>
+        /// <summary>Gives the contact's addresses, phones and e-addresses their (dual) ids, owner, creation stamp and the
+        /// names of their types, as the core stores them with the contact.</summary>
         private void StampItems(ContactModel contact)
         {
             string now = DateTime.Now.ToString("s");
@@ -119,7 +140,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                         property.SetValue(item, property.PropertyType == typeof(string) ? value.ToString() : value, null);
                     }
                 };
-                set("Id", new DomainId(System.Threading.Interlocked.Increment(ref m_LastItemId)), true);
+                set("Id", new DomainId(System.Threading.Interlocked.Increment(ref m_LastItemId), 1), true);
                 set("ContactId", contact.Id, false);
                 set("OwningContactId", contact.Id, false);
                 set("CreateId", m_Request.Session.UserIDAsDomainId, true);
@@ -133,6 +154,64 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 address.CountryId = DomainId.Parse(CoreDataStore.AppDefaults[ZalsaRen.InterAction.API.Common.InterActionConstants.ApplicationDefaultId.DefaultSiteCountry]);
                 address.CountryName = CoreDataStore.GetSetting("Countries", address.CountryId.ToString()).Split(',')[0];
             }
+            foreach (PhoneModel phone in contact.Phones ?? new List<PhoneModel>())
+            {
+                phone.Type = TypeName("PhoneTypes", phone.TypeId) ?? phone.Type;
+                phone.LocationType = TypeName("LocationTypes", phone.LocationTypeId) ?? phone.LocationType;
+            }
+            foreach (ElectronicAddressModel address in contact.ElectronicAddresses ?? new List<ElectronicAddressModel>())
+            {
+                address.Type = TypeName("ElectronicAddressTypes", address.TypeId) ?? address.Type;
+                address.LocationType = TypeName("LocationTypes", address.LocationTypeId) ?? address.LocationType;
+            }
+            foreach (AddressModel address in contact.Addresses ?? new List<AddressModel>())
+            {
+                address.LocationType = TypeName("LocationTypes", address.LocationTypeId) ?? address.LocationType;
+            }
+        }
+
+        /// <summary>The name of the type the id names in a type section of InterActionCore.data; null for none.</summary>
+        private static string TypeName(string section, DomainId typeId)
+        {
+            return typeId == null ? null : CoreDataStore.GetSetting(section, typeId.ToString())?.Split(',')[0].Trim();
+        }
+
+        /// <summary>
+        /// The stored items with each changed item's update action applied: Add stores it, Update replaces the item
+        /// of its id (fields it leaves unset keep their stored values), Delete removes that item; items with no
+        /// action leave the stored ones as they are. An id naming no stored item is refused.
+        /// </summary>
+        private static List<T> ApplyItemChanges<T>(List<T> stored, List<T> changes, Func<T, DomainId> id, Func<T, UpdateActionIndicator> action, string argumentName)
+        {
+            var result = new List<T>(stored ?? new List<T>());
+            foreach (T change in changes ?? new List<T>())
+            {
+                if (action(change) == UpdateActionIndicator.Add)
+                {
+                    result.Add(change);
+                }
+                else if (action(change) != UpdateActionIndicator.DoNothing)
+                {
+                    int index = result.FindIndex(item => id(item) == id(change));
+                    if (index < 0)
+                    {
+                        InputIdNotFoundInDatabaseException.Throw(argumentName, id(change));
+                    }
+                    foreach (var property in typeof(T).GetProperties().Where(p => p.CanWrite && !p.PropertyType.IsValueType && p.GetValue(change, null) == null))
+                    {
+                        property.SetValue(change, property.GetValue(result[index], null), null);
+                    }
+                    if (action(change) == UpdateActionIndicator.Delete)
+                    {
+                        result.RemoveAt(index);
+                    }
+                    else
+                    {
+                        result[index] = change;
+                    }
+                }
+            }
+            return result;
         }
 
         /// <summary>The contact as stored; an unknown id is refused.</summary>
@@ -146,7 +225,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return contact;
         }
 
-        /// <summary>Fields the update leaves unset keep their stored values.</summary>
+        /// <summary>Fields the update leaves unset keep their stored values; new names give a new display name.</summary>
         public DataChangeManagementResultModel UpdateContact(ContactModel model)
         {
             ContactModel stored = Contacts.Get(model.Id);
@@ -158,14 +237,15 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             stored.MiddleName = model.MiddleName ?? stored.MiddleName;
             stored.LastName = model.LastName ?? stored.LastName;
             stored.CompanyName = model.CompanyName ?? stored.CompanyName;
-            stored.DisplayName = model.DisplayName ?? stored.DisplayName;
+            stored.DisplayName = model.DisplayName != null && model.DisplayName != stored.DisplayName ? model.DisplayName
+                : new[] { model.FirstName, model.MiddleName, model.LastName, model.CompanyName }.Any(n => n != null) ? DisplayNameOf(stored) : stored.DisplayName;
             stored.JobTitle = model.JobTitle ?? stored.JobTitle;
             stored.Department = model.Department ?? stored.Department;
             stored.Salutation = model.Salutation ?? stored.Salutation;
             stored.Suffix = model.Suffix ?? stored.Suffix;
-            stored.Addresses = model.Addresses ?? stored.Addresses;
-            stored.Phones = model.Phones ?? stored.Phones;
-            stored.ElectronicAddresses = model.ElectronicAddresses ?? stored.ElectronicAddresses;
+            stored.Addresses = ApplyItemChanges(stored.Addresses, model.Addresses, a => a.Id, a => a.UpdateAction, "Address.Id");
+            stored.Phones = ApplyItemChanges(stored.Phones, model.Phones, p => p.Id, p => p.UpdateAction, "Phone.Id");
+            stored.ElectronicAddresses = ApplyItemChanges(stored.ElectronicAddresses, model.ElectronicAddresses, e => e.Id, e => e.UpdateAction, "ElectronicAddress.Id");
             StampItems(stored);
             stored.LastEditId = m_Request.Session.UserIDAsDomainId;
             stored.LastEditDateTime = DateTime.Now.ToString("s");
@@ -212,7 +292,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                     copy.UserContactExtended = UserExtended(null, firmContactId);
                     copy.UserFirmScope = UserFirmScopeIndicator.User;
                     copy.CreateId = copy.LastEditId = m_Request.Session.UserIDAsDomainId;
-                    userContactId = Contacts.Add(copy, n => new DomainId(DomainId.DomainIdClassType.UserContact, n));
+                    userContactId = Contacts.Add(copy, n => new DomainId(DomainId.DomainIdClassType.UserContact, n, 1));
                     copy.Id = userContactId;
                     MyCollection[key] = userContactId;
                 }
@@ -244,9 +324,14 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             public List<AdditionalFieldDefinitionModel> AdditionalFieldDefinitions { get; set; }
         }
 
-        /// <summary>Contacts matching every criterion given; names match whole or, with StartsWithSearch, by their start.</summary>
+        /// <summary>Contacts matching every criterion given; names match whole or, with StartsWithSearch, by their start.
+        /// A folder that does not exist is refused.</summary>
         public FindContactsResult FindContacts(ContactSearchCriteriaModel criteria, ContactReturnOptionsModel returnOptions, PagingOptionsModel pagingOptions, SimpleSortModel sortContext = null)
         {
+            if (!string.IsNullOrEmpty(criteria.FolderId))
+            {
+                CheckFolderExists(DomainId.Parse(criteria.FolderId));
+            }
             bool startsWith = criteria.StartsWithSearch == true;
             Func<string, string, bool> matches = (value, wanted) => string.IsNullOrEmpty(wanted)
                 || (value != null && (startsWith ? value.StartsWith(wanted, StringComparison.OrdinalIgnoreCase) : value.Equals(wanted, StringComparison.OrdinalIgnoreCase)));
@@ -259,6 +344,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 && matches(c.JobTitle, criteria.JobTitle)
                 && (string.IsNullOrEmpty(criteria.FolderId) || IsInFolder(c, criteria.FolderId))
                 && (criteria.UserFirmScope == null || InScope(c, criteria.UserFirmScope.Value, null))
+                && (criteria.ContactEntityType == null || c.ContactEntityType == criteria.ContactEntityType)
                 && (string.IsNullOrEmpty(criteria.Email) || (c.ElectronicAddresses ?? new List<ElectronicAddressModel>()).Any(e => matches(e.AddressText, criteria.Email))));
             return Page(found, pagingOptions, sortContext);
         }
@@ -284,9 +370,10 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             return new FindContactsResult { Contacts = page, TotalCount = found.Count, HasNextPage = hasNextPage };
         }
 
-        /// <summary>Links the firm contact into the folder; the sponsor choice is not kept.</summary>
+        /// <summary>Links the firm contact into the folder, which must exist; the sponsor choice is not kept.</summary>
         public DataChangeManagementResultModel AddContactToFolder(DomainId firmContactId, DomainId folderId, bool? setUserAsSponsor)
         {
+            CheckFolderExists(folderId);
             if (Contacts.Get(firmContactId) == null)
             {
                 InputIdNotFoundInDatabaseException.Throw("firmContactId", firmContactId);
@@ -365,7 +452,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 }
                 ContactModel firm = user.Copy();
                 firm.UserFirmScope = UserFirmScopeIndicator.Firm;
-                firm.Id = Contacts.Add(firm, n => new DomainId(DomainId.DomainIdClassType.FirmContact, n));
+                firm.Id = Contacts.Add(firm, n => new DomainId(DomainId.DomainIdClassType.FirmContact, n, 1));
                 user.ParentId = firm.Id;
                 user.UserContactExtended = UserExtended(user.UserContactExtended, firm.Id);
                 lock (MyCollection)
@@ -417,6 +504,14 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             lock (MyCollection)
             {
                 return MyCollection.Count(e => e.Key.Item1 == userId && PendingUpdates.Contains(e.Value));
+            }
+        }
+
+        private static void CheckFolderExists(DomainId folderId)
+        {
+            if (FolderDirector.Folders.Get(folderId) == null)
+            {
+                throw new SimpleErrorCodeException(ZalsaRen.InterAction.API.Common.ErrorCode.InvalidFolderId);
             }
         }
 

@@ -38,7 +38,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
 
     public class FolderDirector
     {
-        internal static readonly ModelStore<FolderModel> Folders = new ModelStore<FolderModel>();
+        internal static readonly ModelStore<FolderModel> Folders = PredefinedFolders();
 
         /// <summary>The frequently used folders of each user, keyed by user id.</summary>
         private static readonly Dictionary<DomainId, List<DomainId>> MyFolders = new Dictionary<DomainId, List<DomainId>>();
@@ -48,6 +48,29 @@ namespace ZalsaRen.InterAction.API.Core.Directors
         public FolderDirector(CoreRequest request)
         {
             m_Request = request;
+        }
+
+        /// <summary>The folders held at start: the predefined ones of [PredefinedFolders] (the public people and companies).</summary>
+        private static ModelStore<FolderModel> PredefinedFolders()
+        {
+            var store = new ModelStore<FolderModel>();
+            foreach (var row in CoreDataStore.GetSection("PredefinedFolders"))
+            {
+                string[] values = row.Value.Split(',').Select(v => v.Trim()).ToArray();
+                DomainId typeId = DomainId.Parse(values[2]);
+                string[] type = CoreDataStore.GetSetting("FolderTypes", typeId.ToString()).Split(',').Select(v => v.Trim()).ToArray();
+                store.Put(DomainId.Parse(row.Key), new FolderModel
+                {
+                    FolderId = DomainId.Parse(row.Key),
+                    PredefinedFolder = (PredefinedFolder)Enum.Parse(typeof(PredefinedFolder), values[0]),
+                    Name = values[1],
+                    FolderTypeId = typeId,
+                    FolderClassId = DomainId.Parse(type[0]),
+                    IsEnterpriseFolder = bool.Parse(type[3]),
+                    PersonCompanyAllowed = values[3]
+                });
+            }
+            return store;
         }
 
         /// <summary>Set by the caller before AddFolder.</summary>
@@ -83,6 +106,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 && (criteria.FolderTypeId == null || criteria.FolderTypeId.Equals(f.FolderTypeId))
                 && (criteria.FolderClassId == null || criteria.FolderClassId.Equals(f.FolderClassId))
                 && (criteria.IsEnterpriseFolder == null || criteria.IsEnterpriseFolder == f.IsEnterpriseFolder)
+                && (criteria.PredefinedFolder == null || criteria.PredefinedFolder == f.PredefinedFolder)
                 && (criteria.IsFrequentlyUsed == null || criteria.IsFrequentlyUsed == mine.Contains(f.FolderId))
                 && (criteria.FirmContactId == null || ContactDirector.IsInFolder(criteria.FirmContactId, f.FolderId)));
             List<FolderModel> sorted = sortContext != null ? sortContext.Sort(found) : found.OrderBy(f => f.Name).ToList();

@@ -61,9 +61,16 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 ProjectTypeId = projectTypeId,
                 NomenclatureType = type,
                 Value = name,
-                PluralValue = plural ?? (name.EndsWith("s") ? name : name + "s"),
+                PluralValue = plural ?? PluralOf(name),
                 IndefiniteArticle = "AEIOUaeiou".IndexOf(name.Length > 0 ? name[0] : 'x') >= 0 ? "an" : "a"
             };
+        }
+
+        /// <summary>The plural the [Nomenclature] rows give the word; else the word with an "s".</summary>
+        private static string PluralOf(string name)
+        {
+            string[] row = CoreDataStore.GetSection("Nomenclature").Values.Select(v => v.Split(',').Select(p => p.Trim()).ToArray()).FirstOrDefault(v => v[0] == name);
+            return row != null ? row[1] : (name.EndsWith("s") ? name : name + "s");
         }
 
         private static NomenclatureModel Find(string key)

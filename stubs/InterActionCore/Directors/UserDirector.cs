@@ -59,6 +59,10 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 paging.FillInDefaultValues(m_Request);
             }
             List<UserModel> page = paging != null ? paging.PageItems(found, out hasAnotherPage) : found;
+            foreach (UserModel user in page.Where(u => returnOptions != null && returnOptions.IncludeContact))
+            {
+                user.FirmContact = ContactDirector.Contacts.Get(user.FirmContactId);
+            }
             return new FindResult { Users = page, TotalCount = found.Count, HasAnotherPage = hasAnotherPage };
         }
 

@@ -28,6 +28,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public string Email { get; set; }
         public string FolderId { get; set; }
         public UserFirmScopeIndicator? UserFirmScope { get; set; }
+        public ContactEntityTypeIndicator? ContactEntityType { get; set; }
         public bool? StartsWithSearch { get; set; }
     }
 

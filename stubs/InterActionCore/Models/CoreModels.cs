@@ -45,8 +45,10 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public DomainId ContactCollectionId { get; set; }
         public string Locale { get; set; }
         public bool IsActive { get; set; }
+        /// <summary>The firm contact, when the search asked for it (IncludeContact) and it is stored.</summary>
+        public ContactModel FirmContact { get; set; }
 
-        /// <summary>A firm contact id is a dual id (from the data file) or a class-typed single id (added).</summary>
+        /// <summary>A firm contact id is a class-typed dual id (FirmContact:5.1); "0.0" names none.</summary>
         public bool HasFirmContact => FirmContactId.SingleId != 0 || !FirmContactId.DualId.IsEmpty();
 
         public static UserModel From(UserAccount account)

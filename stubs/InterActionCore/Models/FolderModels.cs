@@ -2,6 +2,7 @@
 // folder director and 009's folder services read and set.
 using System.Collections.Generic;
 using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Common.Enumeration;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 
@@ -22,6 +23,8 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public List<FolderAccessorWithFlagsData> AccessRightsList { get; set; }
         /// <summary>True for a folder that holds the firm's personnel.</summary>
         public bool IsFirmPersonnelFolder { get; set; }
+        /// <summary>Which predefined folder this is; null for a folder added by a user.</summary>
+        public PredefinedFolder? PredefinedFolder { get; set; }
     }
 
     /// <summary>The accessors given rights on a new folder, as the request sent them.</summary>
@@ -48,6 +51,8 @@ namespace ZalsaRen.InterAction.API.Core.Models
             FolderClassId = string.IsNullOrEmpty(data.FolderClassId) ? null : DomainId.Parse(data.FolderClassId);
             IsFrequentlyUsed = data.IsFrequentlyUsed;
             IsEnterpriseFolder = data.IsEnterpriseFolder;
+            PredefinedFolder = string.IsNullOrEmpty(data.PredefinedFolder) ? (PredefinedFolder?)null
+                : ExtensibleEnum<PredefinedFolder>.Parse(data.PredefinedFolder);
         }
 
         public DomainId Id { get; set; }
@@ -56,6 +61,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public DomainId FolderClassId { get; set; }
         public bool? IsFrequentlyUsed { get; set; }
         public bool? IsEnterpriseFolder { get; set; }
+        public PredefinedFolder? PredefinedFolder { get; set; }
         /// <summary>Only the folders this contact is in.</summary>
         public DomainId FirmContactId { get; set; }
     }

@@ -40,9 +40,9 @@ namespace ZalsaRen.InterAction.API.Core
         public override void OpenSession(string userName, string password)
         {
             UserAccount account = FindAccount(userName);
-            if (account == null || account.Password != password)
+            if (account == null || account.Password != password || !account.IsActive)
             {
-                HandleInvalidLogin("Invalid user name or password for '" + userName + "'.");
+                HandleInvalidLogin("Invalid user name or password, or inactive account, for '" + userName + "'.");
             }
             Start(account.AccountName, account.Id);
         }
@@ -50,9 +50,9 @@ namespace ZalsaRen.InterAction.API.Core
         public void OpenSessionForKnownUser(string accountName)
         {
             UserAccount account = FindAccount(accountName);
-            if (account == null)
+            if (account == null || !account.IsActive)
             {
-                HandleInvalidLogin("No InterAction user for account '" + accountName + "'.");
+                HandleInvalidLogin("No active InterAction user for account '" + accountName + "'.");
             }
             Start(account.AccountName, account.Id);
         }

@@ -35,6 +35,7 @@ namespace ZalsaRen.InterAction.API.Core.Translators
                 LastName = model.LastName,
                 DisplayName = model.FirstName + " " + model.LastName,
                 FirmContactId = !model.HasFirmContact ? null : model.FirmContactId.ToString(),
+                FirmContact = model.FirmContact == null ? null : Map<ContactData>(model.FirmContact),
                 ContactCollectionId = model.ContactCollectionId.ToString(),
                 UserLocale = model.Locale,
                 IsActive = model.IsActive

@@ -189,7 +189,7 @@ namespace ZalsaRen.InterAction.API.WebServer
         FindFolderClassesResponse GetFolderClass(string folderClassId);
 
         [OperationContract]
-        [WebInvoke(UriTemplate = "/FolderClasse/search", Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [WebInvoke(UriTemplate = "/FolderClass/search", Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         FindFolderClassesResponse FindFolderClasses(FolderClassSearchCriteriaData criteria);
 
         [OperationContract]
