@@ -9,7 +9,7 @@ using Microsoft.Win32;
 
 namespace Microsoft.Office.Core
 {
-    public partial class COMAddIns : IEnumerable
+    public class COMAddIns : IEnumerable
     {
         private const string AddinsKey = @"Software\Microsoft\Office\Word\Addins";
         private readonly List<COMAddIn> items = new List<COMAddIn>();
@@ -44,6 +44,8 @@ namespace Microsoft.Office.Core
             : items[Convert.ToInt32(Index) - 1];
 
         public IEnumerator GetEnumerator() => items.GetEnumerator();
+
+        public COMAddIn Item(object Index) => Item(ref Index);
     }
 
     public class COMAddIn

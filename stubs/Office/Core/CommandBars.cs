@@ -10,7 +10,7 @@ namespace Microsoft.Office.Core
 {
     public enum MsoControlType { msoControlButton = 1 }
 
-    public partial class CommandBars : IEnumerable
+    public class CommandBars : IEnumerable
     {
         private readonly Action<int> run;
         private readonly List<CommandBar> items = new List<CommandBar>();
@@ -28,6 +28,9 @@ namespace Microsoft.Office.Core
 
         internal void Remove(CommandBar bar) => items.Remove(bar);
         public IEnumerator GetEnumerator() => items.GetEnumerator();
+
+        public CommandBarControl FindControl(object Type = null, object Id = null, object Tag = null, object Visible = null, object Recursive = null)
+            => new CommandBarControl(System.Convert.ToInt32(Id), run);
     }
 
     public class CommandBar

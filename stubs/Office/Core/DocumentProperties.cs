@@ -10,7 +10,7 @@ namespace Microsoft.Office.Core
 {
     public enum MsoDocProperties { msoPropertyTypeNumber = 1, msoPropertyTypeBoolean = 2, msoPropertyTypeDate = 3, msoPropertyTypeString = 4, msoPropertyTypeFloat = 5 }
 
-    public partial class DocumentProperties : IEnumerable
+    public class DocumentProperties : IEnumerable
     {
         private readonly List<DocumentProperty> items = new List<DocumentProperty>();
         public int Count => items.Count;
@@ -29,6 +29,18 @@ namespace Microsoft.Office.Core
 
         internal void Remove(DocumentProperty p) => items.Remove(p);
         public IEnumerator GetEnumerator() => items.ToList().GetEnumerator();
+
+        private static string BuiltInName(Enum id)
+        {
+            switch ((Microsoft.Office.Interop.Word.WdBuiltInProperty)System.Convert.ToInt32(id))
+            {
+                case Microsoft.Office.Interop.Word.WdBuiltInProperty.wdPropertyTitle: return "Title";
+                case Microsoft.Office.Interop.Word.WdBuiltInProperty.wdPropertyAuthor: return "Author";
+                case Microsoft.Office.Interop.Word.WdBuiltInProperty.wdPropertyLastAuthor: return "Last Author";
+                case Microsoft.Office.Interop.Word.WdBuiltInProperty.wdPropertyTimeCreated: return "Creation Date";
+                default: return "Last Save Time";
+            }
+        }
     }
 
     public class DocumentProperty

@@ -16,8 +16,4 @@ namespace Microsoft.Office.Core
 
 namespace Microsoft.Office.Interop.Word
 {
-    public partial class Application
-    {
-        public Microsoft.Office.Core.LanguageSettings LanguageSettings { get; } = new Microsoft.Office.Core.LanguageSettings();
-    }
 }

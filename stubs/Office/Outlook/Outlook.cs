@@ -7,7 +7,7 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public enum OlItemType { olMailItem = 0, olAppointmentItem = 1, olContactItem = 2, olTaskItem = 3 }
 
-    public partial class Application
+    public class Application
     {
         /// <summary>The items saved so far.</summary>
         public List<object> SavedItems { get; } = new List<object>();
@@ -22,6 +22,10 @@ namespace Microsoft.Office.Interop.Outlook
                 default: throw new NotSupportedException("Only appointment, task and contact items can be created here.");
             }
         }
+
+        private static readonly NameSpace session = new NameSpace();
+        public NameSpace Session => session;
+        public NameSpace GetNamespace(string Type) => session;
     }
 
     public class AppointmentItem

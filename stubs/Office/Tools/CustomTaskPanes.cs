@@ -1,13 +1,15 @@
 // Stands in for the add-in runtime's task panes (Microsoft.Office.Tools): a pane holds a WinForms control
-// beside one Word window; the collection is the add-in's list of panes.
+// beside one Word window; the collection is the add-in's list of panes. A pane is docked (moving it
+// raises DockPositionChanged) and has a height.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Tools
 {
-    public partial class CustomTaskPane : IDisposable
+    public class CustomTaskPane : IDisposable
     {
         internal CustomTaskPane(UserControl control, string title, object window)
         {
@@ -22,6 +24,23 @@ namespace Microsoft.Office.Tools
         public bool Visible { get; set; }
         public int Width { get; set; }
         public void Dispose() => Control.Dispose();
+
+        private MsoCTPDockPosition dockPosition = MsoCTPDockPosition.msoCTPDockPositionRight;
+
+        public event EventHandler DockPositionChanged;
+
+        public MsoCTPDockPosition DockPosition
+        {
+            get => dockPosition;
+            set
+            {
+                if (dockPosition == value) return;
+                dockPosition = value;
+                DockPositionChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public int Height { get; set; }
     }
 
     public class CustomTaskPaneCollection : IEnumerable<CustomTaskPane>

@@ -1,17 +1,18 @@
-// Stands in for Word's borders per side (Microsoft.Office.Interop.Word.Border): each side of a table row
-// keeps its own visibility, line style, width and colour on the row's text.
+// Stands in for Word's Borders, Border and Shading (Microsoft.Office.Interop.Word): each side of a table
+// row or range keeps its own visibility, line style, width and colour on the text; a paragraph's borders
+// and shading are held on its paragraph mark, a section's and a style's with the section or style.
+using System;
+using System.Collections;
+using System.Linq;
+
 namespace Microsoft.Office.Interop.Word
 {
     public enum WdBorderType { wdBorderTop = -1, wdBorderLeft = -2, wdBorderBottom = -3, wdBorderRight = -4, wdBorderHorizontal = -5, wdBorderVertical = -6 }
     public enum WdLineStyle { wdLineStyleNone = 0, wdLineStyleSingle = 1, wdLineStyleDot = 2, wdLineStyleDashSmallGap = 3, wdLineStyleDouble = 7 }
     public enum WdLineWidth { wdLineWidth025pt = 2, wdLineWidth050pt = 4, wdLineWidth075pt = 6, wdLineWidth100pt = 8, wdLineWidth150pt = 12, wdLineWidth225pt = 18 }
+    public enum WdTextureIndex { wdTextureNone = 0, wdTextureSolid = 1000 }
 
-    public partial class Row
-    {
-        public Borders Borders => new Borders(Range);
-    }
-
-    public partial class Borders
+    public class Borders : IEnumerable
     {
         private readonly Range range;
 
@@ -31,6 +32,28 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public Border this[WdBorderType Index] => props != null ? new Border(props, Index) : new Border(range, Index);
+
+        private readonly Action<int> set; private readonly Func<int> get;
+        internal Borders(Action<int> set, Func<int> get) { this.set = set; this.get = get; }
+        public int Enable { get => get(); set => set(value); }
+
+        // A style's borders, held with the style: Enable, Shadow, the distances and its sides.
+        private readonly Props props;
+
+        internal Borders(Props props) : this(v => props["Enable"] = v, () => props.TryGetValue("Enable", out var v) ? (int)v : 0)
+        {
+            this.props = props;
+        }
+
+        private T Get<T>(string key, T dflt) => props != null && props.TryGetValue(key, out var v) ? (T)v : dflt;
+
+        public bool Shadow { get => Get("Shadow", false); set => props["Shadow"] = value; }
+        public int DistanceFromLeft { get => Get("DistanceFromLeft", 4); set => props["DistanceFromLeft"] = value; }
+        public int DistanceFromTop { get => Get("DistanceFromTop", 1); set => props["DistanceFromTop"] = value; }
+        public int DistanceFromRight { get => Get("DistanceFromRight", 4); set => props["DistanceFromRight"] = value; }
+        public int DistanceFromBottom { get => Get("DistanceFromBottom", 1); set => props["DistanceFromBottom"] = value; }
+
+        public IEnumerator GetEnumerator() => new[] { WdBorderType.wdBorderTop, WdBorderType.wdBorderLeft, WdBorderType.wdBorderBottom, WdBorderType.wdBorderRight }.Select(t => this[t]).GetEnumerator();
     }
 
     public class Border
@@ -51,9 +74,13 @@ namespace Microsoft.Office.Interop.Word
         public WdColor Color { get => Get("Color", WdColor.wdColorAutomatic); set => Set("Color", value); }
     }
 
-    public partial class Font
+    public class Shading
     {
-        public string NameAscii { get => Get("NameAscii", Name); set => Set("NameAscii", value); }
-        public string NameBi { get => Get("NameBi", Name); set => Set("NameBi", value); }
+        private readonly Props props;
+        internal Shading(Props props) { this.props = props; }
+        public WdColor BackgroundPatternColor { get => props.TryGetValue("Shading.Background", out var v) ? (WdColor)v : WdColor.wdColorAutomatic; set => props["Shading.Background"] = value; }
+
+        public WdColor ForegroundPatternColor { get => props.TryGetValue("Shading.Foreground", out var v) ? (WdColor)v : WdColor.wdColorAutomatic; set => props["Shading.Foreground"] = value; }
+        public WdTextureIndex Texture { get => props.TryGetValue("Shading.Texture", out var v) ? (WdTextureIndex)v : WdTextureIndex.wdTextureNone; set => props["Shading.Texture"] = value; }
     }
 }

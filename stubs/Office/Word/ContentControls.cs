@@ -8,7 +8,9 @@ using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public partial class ContentControls : IEnumerable
+    public enum WdCalendarType { wdCalendarWestern = 0, wdCalendarArabic = 1, wdCalendarHebrew = 2 }
+
+    public class ContentControls : IEnumerable
     {
         private readonly Range range;
         internal ContentControls(Range range) { this.range = range; }
@@ -35,9 +37,11 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
+
+        public ContentControl Add(WdContentControlType Type, ref object Range) => Add(Type, Range);
     }
 
-    public partial class ContentControl
+    public class ContentControl
     {
         private readonly Span span;
         internal ContentControl(Story story, int open, int close) { span = new Span(story, open, close + 1, true); }
@@ -65,6 +69,23 @@ namespace Microsoft.Office.Interop.Word
             int s = span.Start, e = span.End;
             Story.Replace(e - 1, e, "");
             Story.Replace(s, s + 1, "");
+        }
+
+        public string DateDisplayFormat { get => Get("DateDisplayFormat") as string ?? "yyyy-MM-dd"; set => Set("DateDisplayFormat", value); }
+        public WdLanguageID DateDisplayLocale { get => (WdLanguageID)(Get("DateDisplayLocale") ?? WdLanguageID.wdEnglishUS); set => Set("DateDisplayLocale", value); }
+
+        public WdCalendarType DateCalendarType { get => (WdCalendarType)(Get("DateCalendarType") ?? WdCalendarType.wdCalendarWestern); set => Set("DateCalendarType", value); }
+
+        /// <summary>Two wrappers of the same control are equal, as Word hands back the same object for it.</summary>
+        public override bool Equals(object obj) => obj is ContentControl other && other.span.Story == span.Story && other.span.Start == span.Start;
+        public override int GetHashCode() => span.Start;
+
+        public string PlaceholderText { get => Get("Placeholder") as string; private set => Set("Placeholder", value); }
+
+        /// <summary>The text the control shows while it is empty.</summary>
+        public void SetPlaceholderText(object BuildingBlock = null, object Range = null, object Text = null)
+        {
+            PlaceholderText = Opt.Given(Text) ? Text.ToString() : (Range as Range)?.Text;
         }
     }
 }

@@ -1,7 +1,9 @@
 // Stands in for Word's Find and Replacement (Microsoft.Office.Interop.Word): searches a range's text,
-// plain or with Word's wildcards, moves the range onto the match and replaces one or all matches.
+// plain or with Word's wildcards, moves the range onto the match and replaces one or all matches; a
+// format-only search finds paragraphs by style and gives them the replacement style.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -10,14 +12,7 @@ namespace Microsoft.Office.Interop.Word
     public enum WdReplace { wdReplaceNone = 0, wdReplaceOne = 1, wdReplaceAll = 2 }
     public enum WdFindWrap { wdFindStop = 0, wdFindContinue = 1, wdFindAsk = 2 }
 
-    public partial class Range
-    {
-        private Find find;
-        /// <summary>The range's search; a match moves the range onto it.</summary>
-        public Find Find => find ?? (find = new Find(this));
-    }
-
-    public partial class Find
+    public class Find
     {
         private readonly Range range;
         internal Find(Range range) { this.range = range; Replacement = new Replacement(); }
@@ -139,11 +134,31 @@ namespace Microsoft.Office.Interop.Word
             }
             return sb.ToString();
         }
+
+        public void set_Style(object style) => set_Style(ref style);
+
+        private object findStyle;
+        public void set_Style(ref object style) => findStyle = style;
+
+        /// <summary>Format-only search: every paragraph of the range in the style looked for; replacing gives them the replacement style.</summary>
+        private bool ReplaceStyle(WdReplace replace)
+        {
+            var doc = range.Document;
+            string name = doc.Styles.Resolve(findStyle).NameLocal;
+            var hits = range.Paragraphs.Cast<Paragraph>().Where(p => (p.get_Style() as Style)?.NameLocal == name).ToList();
+            Found = hits.Count > 0;
+            if (replace == WdReplace.wdReplaceNone || Replacement.Style == null) return Found;
+            foreach (var p in replace == WdReplace.wdReplaceOne ? hits.Take(1) : hits) { object s = Replacement.Style; p.set_Style(ref s); }
+            return Found;
+        }
     }
 
-    public partial class Replacement
+    public class Replacement
     {
         public string Text { get; set; } = "";
         public void ClearFormatting() { }
+
+        internal object Style;
+        public void set_Style(ref object style) => Style = style;
     }
 }

@@ -12,20 +12,6 @@ namespace Microsoft.Office.Interop.Word
     public enum WdListNumberStyle { wdListNumberStyleArabic = 0, wdListNumberStyleUppercaseRoman = 1, wdListNumberStyleLowercaseRoman = 2, wdListNumberStyleUppercaseLetter = 3, wdListNumberStyleLowercaseLetter = 4, wdListNumberStyleBullet = 23, wdListNumberStyleNone = 255 }
     public enum WdListLevelAlignment { wdListLevelAlignLeft = 0, wdListLevelAlignCenter = 1, wdListLevelAlignRight = 2 }
 
-    public partial class Document
-    {
-        private ListTemplates listTemplates;
-        public ListTemplates ListTemplates => listTemplates ?? (listTemplates = new ListTemplates());
-
-        /// <summary>One list per list template in use, in the order of their first paragraphs.</summary>
-        public Lists Lists => new Lists(this);
-    }
-
-    public partial class Range
-    {
-        public ListFormat ListFormat => new ListFormat(this);
-    }
-
     public class ListTemplates : IEnumerable
     {
         private readonly List<ListTemplate> items = new List<ListTemplate>();

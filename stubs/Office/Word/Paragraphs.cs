@@ -37,7 +37,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() { for (int i = 1; i <= Count; i++) yield return this[i]; }
     }
 
-    public partial class Paragraph : StyleHolder
+    public class Paragraph : StyleHolder
     {
         private readonly Range range;
         internal Paragraph(Story story, int start, int end) { range = new Range(story, start, end); }
@@ -77,10 +77,20 @@ namespace Microsoft.Office.Interop.Word
             int n = Opt.Get(Count, 1);
             return before.Count >= n ? new Paragraph(range.Story, before[before.Count - n][0], before[before.Count - n][1]) : null;
         }
+
+        /// <summary>Held on the paragraph mark, as its other paragraph settings.</summary>
+        public Borders Borders => new Borders(range.Story.Fmt[Mark]);
+        public Shading Shading => new Shading(range.Story.Fmt[Mark]);
+
+        public bool IsStyleSeparator
+        {
+            get => (bool)range.Story.Get(Mark, "StyleSeparator", false);
+            internal set => range.Story.Fmt[Mark]["StyleSeparator"] = value;
+        }
     }
 
     /// <summary>Paragraph settings of a range (held on its paragraph marks) or of a style.</summary>
-    public partial class ParagraphFormat
+    public class ParagraphFormat
     {
         private readonly Range range;
         private readonly Props own;
@@ -119,5 +129,28 @@ namespace Microsoft.Office.Interop.Word
         public float SpaceBefore { get => Get("SpaceBefore", 0f); set => Set("SpaceBefore", value); }
         public float LineSpacing { get => Get("LineSpacing", 12f); set => Set("LineSpacing", value); }
         public WdLineSpacing LineSpacingRule { get => Get("LineSpacingRule", WdLineSpacing.wdLineSpaceSingle); set => Set("LineSpacingRule", value); }
+
+        public WdOutlineLevel OutlineLevel { get => Get("OutlineLevel", WdOutlineLevel.wdOutlineLevelBodyText); set => Set("OutlineLevel", value); }
+
+        /// <summary>The paragraph's tabs; setting copies the given tabs.</summary>
+        public TabStops TabStops
+        {
+            get
+            {
+                var tabs = Get<TabStops>("TabStops", null);
+                if (tabs == null) { tabs = new TabStops(); Set("TabStops", tabs); }
+                return tabs;
+            }
+            set => Set("TabStops", new TabStops(value?.Items));
+        }
+
+        public float LeftIndent { get => Get("LeftIndent", 0f); set => Set("LeftIndent", value); }
+        public float RightIndent { get => Get("RightIndent", 0f); set => Set("RightIndent", value); }
+        /// <summary>Negative for a hanging indent.</summary>
+        public float FirstLineIndent { get => Get("FirstLineIndent", 0f); set => Set("FirstLineIndent", value); }
+        public int KeepWithNext { get => Get("KeepWithNext", 0); set => Set("KeepWithNext", value); }
+        public int KeepTogether { get => Get("KeepTogether", 0); set => Set("KeepTogether", value); }
+        public int WidowControl { get => Get("WidowControl", -1); set => Set("WidowControl", value); }
+        public int PageBreakBefore { get => Get("PageBreakBefore", 0); set => Set("PageBreakBefore", value); }
     }
 }

@@ -1,6 +1,10 @@
 // Stands in for Word's Range (Microsoft.Office.Interop.Word.Range): a live stretch of one story of a
-// document held in memory. Methods whose interop parameters are "ref object" come in both forms.
+// document held in memory. Methods whose interop parameters are "ref object" come in both forms. Also
+// its words, highlight, symbols, pasting as text, its text as WordprocessingML (get_XML), and InsertXML's
+// content controls (w:sdt) of the inserted WordprocessingML, with their title (alias) and tag, around
+// their text.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -8,7 +12,9 @@ using System.Xml.Linq;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public partial class Range : StyleHolder
+    public enum WdPasteDataType { wdPasteOLEObject = 0, wdPasteRTF = 1, wdPasteText = 2, wdPasteMetafilePicture = 3, wdPasteBitmap = 4, wdPasteHTML = 10 }
+
+    public class Range : StyleHolder
     {
         internal readonly Span Span;
         internal Story Story => Span.Story;
@@ -247,6 +253,113 @@ namespace Microsoft.Office.Interop.Word
 
         public bool InRange(Range Range) => Range != null && Range.Story == Story && Start >= Range.Start && End <= Range.End;
         public void Select() { if (Application != null) { Application.SelectedRange = Duplicate; Application.OnWindowSelectionChange(); } }
+
+        /// <summary>The fields placed within the range.</summary>
+        public Fields Fields => new Fields(this);
+
+        private Find find;
+        /// <summary>The range's search; a match moves the range onto it.</summary>
+        public Find Find => find ?? (find = new Find(this));
+
+        public ListFormat ListFormat => new ListFormat(this);
+
+        /// <summary>Word's words: a run of letters and digits, or one other character, each with the spaces after it.</summary>
+        public Words Words
+        {
+            get
+            {
+                var list = new List<Range>();
+                int i = Start;
+                while (i < End)
+                {
+                    int s = i;
+                    if (char.IsLetterOrDigit(Story.Chars[i])) while (i < End && char.IsLetterOrDigit(Story.Chars[i])) i++;
+                    else i++;
+                    while (i < End && Story.Chars[i] == ' ') i++;
+                    list.Add(new Range(Story, s, i));
+                }
+                return new Words(list);
+            }
+        }
+
+        public Borders Borders => new Borders(this);
+        public int Bold { get => Font.Bold; set => Font.Bold = value; }
+
+        /// <summary>Puts the character of the font in place of the range.</summary>
+        public void InsertSymbol(int CharacterNumber, object Font = null, object Unicode = null, object Bias = null)
+        {
+            Text = ((char)CharacterNumber).ToString();
+            if (Opt.Given(Font)) this.Font.Name = Font.ToString();
+        }
+
+        /// <summary>The range's paragraphs as WordprocessingML, one run of text each.</summary>
+        public string get_XML(bool DataOnly = false)
+        {
+            var w = System.Xml.Linq.XNamespace.Get("http://schemas.microsoft.com/office/word/2003/wordml");
+            var body = new System.Xml.Linq.XElement(w + "body");
+            foreach (var text in (Text ?? string.Empty).Split('\r'))
+                body.Add(new System.Xml.Linq.XElement(w + "p", new System.Xml.Linq.XElement(w + "r", new System.Xml.Linq.XElement(w + "t",
+                    System.Text.RegularExpressions.Regex.Replace(text, "[\\x00-\\x08\\x0B\\x0C\\x0E-\\x1F]", "")))));
+            return new System.Xml.Linq.XElement(w + "wordDocument", body).ToString();
+        }
+
+        /// <summary>Moves a range at the end of a field's code to just after the field, as Word does.</summary>
+        private bool LeaveFieldCode()
+        {
+            Field field = Document?.FieldList.FirstOrDefault(f => f.IsCode(Story));
+            if (field == null) return false;
+            Span.Story = field.Span.Story;
+            Span.Start = Span.End = field.Span.End;
+            Span.Story.Track(Span);
+            return true;
+        }
+
+        public WdColorIndex HighlightColorIndex
+        {
+            get => (WdColorIndex)Story.Get(Start, "F.Highlight", WdColorIndex.wdNoHighlight);
+            set => Story.Set(Start, End, "F.Highlight", value);
+        }
+
+        public void PasteSpecial(ref object IconIndex, ref object Link, ref object Placement, ref object DisplayAsIcon, object DataType, ref object IconFileName, ref object IconLabel)
+            => PasteSpecial(IconIndex, Link, Placement, DisplayAsIcon, DataType, IconFileName, IconLabel);
+
+        /// <summary>Wraps the text of each w:sdt of body, inserted as paragraphs at start, in a content control.</summary>
+        internal void AddContentControlsOf(XElement body, int start)
+        {
+            XNamespace w = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
+            // The offset of each piece of text, counted as InsertXML joins the paragraphs.
+            var offsets = new Dictionary<XElement, int>();
+            int at = start;
+            foreach (XElement p in body.Descendants(w + "p"))
+            {
+                foreach (XElement e in p.Descendants().Where(e => e.Name == w + "t" || e.Name == w + "tab" || e.Name == w + "br"))
+                {
+                    offsets[e] = at;
+                    at += e.Name == w + "t" ? e.Value.Length : 1;
+                }
+                at++;
+            }
+            var controls = body.Descendants(w + "sdt").Select(sdt => new { sdt, texts = sdt.Descendants().Where(offsets.ContainsKey).ToList() })
+                .Where(c => c.texts.Count > 0).ToList();
+            // From the last, so the marks of one control do not move the text of those before it.
+            foreach (var c in controls.OrderByDescending(c => offsets[c.texts[0]]))
+            {
+                XElement last = c.texts.Last();
+                var cc = ContentControls.Add(WdContentControlType.wdContentControlRichText,
+                    new Range(Story, offsets[c.texts[0]], offsets[last] + (last.Name == w + "t" ? last.Value.Length : 1)));
+                XElement pr = c.sdt.Element(w + "sdtPr");
+                cc.Title = (string)pr?.Element(w + "alias")?.Attribute(w + "val");
+                cc.Tag = (string)pr?.Element(w + "tag")?.Attribute(w + "val");
+            }
+        }
+
+        /// <summary>Pastes the clipboard; as text (wdPasteText) it takes the range's own formatting.</summary>
+        public void PasteSpecial(object IconIndex = null, object Link = null, object Placement = null, object DisplayAsIcon = null, object DataType = null, object IconFileName = null, object IconLabel = null)
+        {
+            if (!(Opt.Given(DataType) && System.Convert.ToInt32(DataType) == (int)WdPasteDataType.wdPasteText)) { Paste(); return; }
+            var snap = Application?.Clipboard ?? throw new System.Runtime.InteropServices.COMException("The clipboard is empty.");
+            Text = string.Concat(snap.Text.Where(c => !Story.IsMark(c)));
+        }
     }
 
     /// <summary>Text with its formatting, as Copy and FormattedText carry it.</summary>
@@ -266,5 +379,16 @@ namespace Microsoft.Office.Interop.Word
         public Range this[int index] => new Range(range.Story, range.Start + index - 1, range.Start + index);
         public IEnumerator<Range> GetEnumerator() { for (int i = 1; i <= Count; i++) yield return this[i]; }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class Words : IEnumerable
+    {
+        private readonly List<Range> items;
+        internal Words(List<Range> items) { this.items = items; }
+        public int Count => items.Count;
+        public Range First => items.FirstOrDefault();
+        public Range Last => items.LastOrDefault();
+        public Range this[int Index] => items[Index - 1];
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 }

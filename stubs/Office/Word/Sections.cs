@@ -1,6 +1,7 @@
-// Stands in for Word's Sections, Section, HeadersFooters, HeaderFooter and PageSetup
+// Stands in for Word's Sections, Section, HeadersFooters, HeaderFooter, PageNumbers and PageSetup
 // (Microsoft.Office.Interop.Word): sections of the main story are parted by section breaks; each has its
-// own header and footer stories, linked to the previous section's until unlinked.
+// own header and footer stories, linked to the previous section's until unlinked; PageNumbers.Add puts a
+// PAGE field on a paragraph of its own.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,6 +9,9 @@ using System.Linq;
 
 namespace Microsoft.Office.Interop.Word
 {
+    public enum WdPageNumberAlignment { wdAlignPageNumberLeft = 0, wdAlignPageNumberCenter = 1, wdAlignPageNumberRight = 2, wdAlignPageNumberInside = 3, wdAlignPageNumberOutside = 4 }
+    public enum WdPageNumberStyle { wdPageNumberStyleArabic = 0, wdPageNumberStyleUppercaseRoman = 1, wdPageNumberStyleLowercaseRoman = 2, wdPageNumberStyleUppercaseLetter = 3, wdPageNumberStyleLowercaseLetter = 4 }
+
     public class Sections : IEnumerable
     {
         private readonly Document document; private readonly Range within;
@@ -36,7 +40,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
     }
 
-    public partial class Section
+    public class Section
     {
         internal readonly Document Document;
         internal readonly HeaderFooter[] HeaderItems = new HeaderFooter[3], FooterItems = new HeaderFooter[3];
@@ -56,6 +60,10 @@ namespace Microsoft.Office.Interop.Word
         public HeadersFooters Footers => new HeadersFooters(FooterItems);
         public PageSetup PageSetup { get; } = new PageSetup();
         internal Section Previous => Index > 1 ? Document.SectionObjects[Index - 2] : null;
+
+        private readonly Props borderProps = new Props();
+        /// <summary>The page borders of the section.</summary>
+        public Borders Borders => new Borders(borderProps);
     }
 
     public class HeadersFooters : IEnumerable
@@ -67,7 +75,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
-    public partial class HeaderFooter
+    public class HeaderFooter
     {
         private readonly Section section; private readonly bool header;
         internal readonly Story OwnStory;
@@ -95,9 +103,15 @@ namespace Microsoft.Office.Interop.Word
                 || Index == WdHeaderFooterIndex.wdHeaderFooterEvenPages && section.PageSetup.OddAndEvenPagesHeaderFooter != 0;
             set { if (Index == WdHeaderFooterIndex.wdHeaderFooterFirstPage) section.PageSetup.DifferentFirstPageHeaderFooter = value ? -1 : 0; else if (Index == WdHeaderFooterIndex.wdHeaderFooterEvenPages) section.PageSetup.OddAndEvenPagesHeaderFooter = value ? -1 : 0; }
         }
+
+        private Shapes shapes;
+        public Shapes Shapes => shapes ?? (shapes = new Shapes(section.Document));
+
+        private PageNumbers pageNumbers;
+        public PageNumbers PageNumbers => pageNumbers ?? (pageNumbers = new PageNumbers(this));
     }
 
-    public partial class PageSetup
+    public class PageSetup
     {
         public int DifferentFirstPageHeaderFooter { get; set; }
         public int OddAndEvenPagesHeaderFooter { get; set; }
@@ -114,6 +128,33 @@ namespace Microsoft.Office.Interop.Word
             p.DifferentFirstPageHeaderFooter = DifferentFirstPageHeaderFooter; p.OddAndEvenPagesHeaderFooter = OddAndEvenPagesHeaderFooter;
             p.TopMargin = TopMargin; p.BottomMargin = BottomMargin; p.LeftMargin = LeftMargin; p.RightMargin = RightMargin;
             p.PageWidth = PageWidth; p.PageHeight = PageHeight; p.HeaderDistance = HeaderDistance; p.FooterDistance = FooterDistance;
+        }
+
+        public WdSectionStart SectionStart { get; set; } = WdSectionStart.wdSectionNewPage;
+    }
+
+    /// <summary>The page-number settings of a header or footer; Add puts a PAGE field on a paragraph of its own.</summary>
+    public class PageNumbers
+    {
+        private readonly HeaderFooter owner;
+        internal PageNumbers(HeaderFooter owner) { this.owner = owner; }
+
+        public bool RestartNumberingAtSection { get; set; }
+        public int StartingNumber { get; set; }
+        public WdPageNumberStyle NumberStyle { get; set; }
+        public int Count => owner.Range.Fields.Cast<Field>().Count(f => f.Type == WdFieldType.wdFieldPage);
+
+        public void Add(object PageNumberAlignment = null, object FirstPage = null)
+        {
+            Range at = owner.Range;
+            if (at.Text.Trim('\r').Length > 0)
+            {
+                at.InsertParagraphAfter();
+                at = owner.Range.Paragraphs.Last.Range;
+            }
+            at.ParagraphFormat.Alignment = (WdParagraphAlignment)Opt.Get(PageNumberAlignment, WdPageNumberAlignment.wdAlignPageNumberRight);
+            at.Collapse(WdCollapseDirection.wdCollapseStart);
+            at.Fields.Add(at, WdFieldType.wdFieldPage, "PAGE");
         }
     }
 }

@@ -1,13 +1,12 @@
 // Stands in for Word's Selection (Microsoft.Office.Interop.Word): the range last selected in the active
-// document, or its start when nothing was selected there.
+// document, or its start when nothing was selected there; typing over it, copying and pasting character
+// formatting, and style separators.
+using System;
+using System.Linq;
+
 namespace Microsoft.Office.Interop.Word
 {
-    public partial class Application
-    {
-        public Selection Selection => ActiveDocument == null ? null : new Selection(this);
-    }
-
-    public partial class Selection
+    public class Selection
     {
         private readonly Application application;
         internal Selection(Application application) { this.application = application; }
@@ -31,12 +30,41 @@ namespace Microsoft.Office.Interop.Word
             range.Collapse(Direction);
             range.Select();
         }
-    }
 
-    public partial class Style
-    {
-        public int Priority { get; set; } = 99;
-        /// <summary>True hides the style from the gallery and styles pane.</summary>
-        public bool Visibility { get; set; }
+        public Sections Sections => Range.Sections;
+
+        public void InsertAfter(string Text) { var range = Range; range.InsertAfter(Text); range.Select(); }
+        public void set_Style(ref object Style) { var range = Range; range.set_Style(ref Style); }
+        public void Collapse(ref object Direction) => Collapse(Direction);
+
+        /// <summary>Replaces the selected text with Text and leaves the insertion point after it.</summary>
+        public void TypeText(string Text)
+        {
+            var range = Range;
+            range.Text = Text;
+            range.Collapse(WdCollapseDirection.wdCollapseEnd);
+            range.Select();
+        }
+
+        public Tables Tables => Range.Tables;
+
+        public void InsertParagraphAfter() { var r = Range; r.InsertParagraphAfter(); r.Select(); }
+
+        /// <summary>Hides the mark of the selection's first paragraph, so it runs on into the next one.</summary>
+        public void InsertStyleSeparator() => Range.Paragraphs.First.IsStyleSeparator = true;
+
+        public void CopyFormat()
+        {
+            var r = Range;
+            application.CopiedFormat = r.Story.Fmt[Math.Min(r.Start, r.Story.Length - 1)].Where(p => p.Key != "Style").ToDictionary(p => p.Key, p => p.Value);
+        }
+
+        public void PasteFormat()
+        {
+            var r = Range;
+            if (application.CopiedFormat == null) return;
+            for (int i = r.Start; i < r.End; i++)
+                foreach (var p in application.CopiedFormat) r.Story.Fmt[i][p.Key] = p.Value;
+        }
     }
 }

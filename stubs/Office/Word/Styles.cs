@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public partial class Styles : IEnumerable
+    public class Styles : IEnumerable
     {
         private readonly List<Style> items = new List<Style>();
         internal Styles() { Add("Normal"); Add("Default Paragraph Font", WdStyleType.wdStyleTypeCharacter); Add("Table Normal", WdStyleType.wdStyleTypeTable); }
@@ -47,6 +47,10 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public IEnumerator GetEnumerator() => items.GetEnumerator();
+
+        public Style Add(string Name, ref object Type) => Add(Name, Type);
+
+        internal void Remove(Style style) => items.Remove(style);
     }
 
     /// <summary>Gives the Style property next to the get_Style/set_Style methods that Word's interop offers both of.</summary>
@@ -57,7 +61,7 @@ namespace Microsoft.Office.Interop.Word
         internal abstract void WriteStyle(object style);
     }
 
-    public partial class Style
+    public class Style
     {
         private readonly Styles styles;
         internal readonly Props FontProps = new Props();
@@ -75,5 +79,39 @@ namespace Microsoft.Office.Interop.Word
         public object get_BaseStyle() => baseStyle == null ? "" : (object)styles.Resolve(baseStyle);
         public void set_BaseStyle(ref object style) => baseStyle = style is string s && s.Length == 0 ? null : styles.Resolve(style);
         public override string ToString() => NameLocal;
+
+        public int Priority { get; set; } = 99;
+        /// <summary>True hides the style from the gallery and styles pane.</summary>
+        public bool Visibility { get; set; }
+
+        private readonly Props borderProps = new Props();
+        private object nextParagraphStyle;
+
+        public Borders Borders => new Borders(borderProps);
+
+        /// <summary>Removes the style; its paragraphs read as Normal.</summary>
+        public void Delete() => styles.Remove(this);
+        public bool NoSpaceBetweenParagraphsOfSameStyle { get; set; }
+
+        /// <summary>The style of the paragraph Word starts after one of this style; the style itself until set.</summary>
+        public object NextParagraphStyle => nextParagraphStyle == null ? this : styles.Resolve(nextParagraphStyle);
+        public void set_NextParagraphStyle(ref object style) => nextParagraphStyle = style;
+
+        internal void CopyFrom(Style other)
+        {
+            foreach (var p in other.FontProps) FontProps[p.Key] = p.Value;
+            foreach (var p in other.paraProps) paraProps[p.Key] = p.Value;
+            foreach (var p in other.borderProps) borderProps[p.Key] = p.Value;
+            NoSpaceBetweenParagraphsOfSameStyle = other.NoSpaceBetweenParagraphsOfSameStyle;
+            if (other.baseStyle != null && styles.Find(other.baseStyle.ToString()) is Style b) baseStyle = b;
+        }
+
+        public WdLanguageID LanguageID { get => FontProps.TryGetValue("LanguageID", out var v) ? (WdLanguageID)v : WdLanguageID.wdEnglishUS; set => FontProps["LanguageID"] = value; }
+        public WdLanguageID LanguageIDFarEast { get => FontProps.TryGetValue("LanguageIDFarEast", out var v) ? (WdLanguageID)v : WdLanguageID.wdEnglishUS; set => FontProps["LanguageIDFarEast"] = value; }
+
+        /// <summary>The level of the list template the style is linked to; 0 when it is not linked to one.</summary>
+        public int ListLevelNumber { get; set; }
+
+        public void set_BaseStyle(object style) => set_BaseStyle(ref style);
     }
 }

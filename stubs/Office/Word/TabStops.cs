@@ -8,21 +8,7 @@ namespace Microsoft.Office.Interop.Word
 {
     public enum WdTabAlignment { wdAlignTabLeft = 0, wdAlignTabCenter = 1, wdAlignTabRight = 2, wdAlignTabDecimal = 3, wdAlignTabBar = 4 }
     public enum WdTabLeader { wdTabLeaderSpaces = 0, wdTabLeaderDots = 1, wdTabLeaderDashes = 2, wdTabLeaderLines = 3 }
-
-    public partial class ParagraphFormat
-    {
-        /// <summary>The paragraph's tabs; setting copies the given tabs.</summary>
-        public TabStops TabStops
-        {
-            get
-            {
-                var tabs = Get<TabStops>("TabStops", null);
-                if (tabs == null) { tabs = new TabStops(); Set("TabStops", tabs); }
-                return tabs;
-            }
-            set => Set("TabStops", new TabStops(value?.Items));
-        }
-    }
+    public enum WdAlignmentTabAlignment { wdLeft = 0, wdCenter = 1, wdRight = 2 }
 
     public class TabStops : IEnumerable
     {

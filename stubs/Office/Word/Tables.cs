@@ -1,7 +1,8 @@
 // Stands in for Word's tables (Microsoft.Office.Interop.Word: Tables, Table, Rows, Row, Columns, Column,
-// Cells, Cell, Borders): a table is held in the story between two marks, each cell ending with an
+// Cells, Cell): a table is held in the story between two marks, each cell ending with an
 // end-of-cell mark and each row with an end-of-row mark, so it is copied and deleted with its text.
-using System;
+// Rows keep their alignment, shading, repeated heading and breaking across pages; tables their autofit,
+// preferred width and style; cells their width and vertical alignment, and merge within a row.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +11,10 @@ using System.Text;
 
 namespace Microsoft.Office.Interop.Word
 {
+    public enum WdRowAlignment { wdAlignRowLeft = 0, wdAlignRowCenter = 1, wdAlignRowRight = 2 }
+    public enum WdCellVerticalAlignment { wdCellAlignVerticalTop = 0, wdCellAlignVerticalCenter = 1, wdCellAlignVerticalBottom = 3 }
+    public enum WdAutoFitBehavior { wdAutoFitFixed = 0, wdAutoFitContent = 1, wdAutoFitWindow = 2 }
+
     public class Tables : IEnumerable
     {
         private readonly Range range;
@@ -36,7 +41,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
     }
 
-    public partial class Table
+    public class Table
     {
         private readonly Span span;
         internal Table(Story story, int open, int close, int level) { span = new Span(story, open, close + 1, true); NestingLevel = level; }
@@ -114,9 +119,18 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public void Delete() => Story.Replace(span.Start, span.End, "");
+
+        public bool AllowAutoFit { get => (bool)Get("AllowAutoFit", true); set => Set("AllowAutoFit", value); }
+        public void AutoFitBehavior(WdAutoFitBehavior Behavior) { Set("AutoFitBehavior", Behavior); AllowAutoFit = Behavior != WdAutoFitBehavior.wdAutoFitFixed; }
+        public WdPreferredWidthType PreferredWidthType { get => (WdPreferredWidthType)Get("PreferredWidthType", WdPreferredWidthType.wdPreferredWidthAuto); set => Set("PreferredWidthType", value); }
+        public float PreferredWidth { get => (float)Get("PreferredWidth", 0f); set => Set("PreferredWidth", value); }
+
+        /// <summary>The table style; tables start without one.</summary>
+        public object get_Style() => Get("Style", null) is string name ? Range.Document.Styles.Find(name) : null;
+        public void set_Style(ref object Style) => Set("Style", Range.Document.Styles.Resolve(Style).NameLocal);
     }
 
-    public partial class Rows : IEnumerable
+    public class Rows : IEnumerable
     {
         private readonly Table table; private readonly List<int> indexes;
         internal Rows(Table table, List<int> indexes) { this.table = table; this.indexes = indexes; }
@@ -126,9 +140,21 @@ namespace Microsoft.Office.Interop.Word
         public Row Last => this[Count];
         public float LeftIndent { get => (float)table.Range.Story.Get(table.Range.Start, "t.RowIndent", 0f); set => table.Range.Story.Fmt[table.Range.Start]["t.RowIndent"] = value; }
         public IEnumerator GetEnumerator() { for (int i = 1; i <= Count; i++) yield return this[i]; }
+
+        public WdRowAlignment Alignment { get => (WdRowAlignment)table.Range.Story.Get(table.Range.Start, "t.RowAlignment", WdRowAlignment.wdAlignRowLeft); set => table.Range.Story.Fmt[table.Range.Start]["t.RowAlignment"] = value; }
+
+        /// <summary>A row like the last one, with empty cells, at the end of the table.</summary>
+        public Row Add(object BeforeRow = null)
+        {
+            Row last = Last;
+            Range end = last.Range;
+            int at = end.End;
+            end.Story.Replace(at, at, new string(Story.CellEnd, last.Cells.Count) + Story.RowEnd);
+            return table.Rows.Last;
+        }
     }
 
-    public partial class Row
+    public class Row
     {
         private readonly Table table;
         internal Row(Table table, int index) { this.table = table; Index = index; }
@@ -136,6 +162,15 @@ namespace Microsoft.Office.Interop.Word
         public Range Range => table.RowRange(Index);
         public Cells Cells => new Cells(Enumerable.Range(1, table.Layout()[Index - 1].Count).Select(c => table.Cell(Index, c)).ToList());
         public void Delete() => Range.Delete();
+
+        public Borders Borders => new Borders(Range);
+
+        /// <summary>The row's settings, held on its first character.</summary>
+        private Props RowProps => Range.Story.Fmt[Range.Start];
+        public Shading Shading => new Shading(RowProps);
+        /// <summary>-1 when the row repeats at the top of each page.</summary>
+        public int HeadingFormat { get => RowProps.TryGetValue("r.HeadingFormat", out var v) ? (int)v : 0; set => RowProps["r.HeadingFormat"] = value; }
+        public int AllowBreakAcrossPages { get => RowProps.TryGetValue("r.AllowBreak", out var v) ? (int)v : -1; set => RowProps["r.AllowBreak"] = value; }
     }
 
     public class Columns : IEnumerable
@@ -147,25 +182,41 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() { for (int i = 1; i <= Count; i++) yield return this[i]; }
     }
 
-    public partial class Column
+    public class Column
     {
         private readonly Table table; private readonly int index;
         internal Column(Table table, int index) { this.table = table; this.index = index; }
         private Props Props => table.Range.Story.Fmt[table.Range.Start];
         public float PreferredWidth { get => Props.TryGetValue("t.Width" + index, out var v) ? (float)v : 0f; set => Props["t.Width" + index] = value; }
         public WdPreferredWidthType PreferredWidthType { get => Props.TryGetValue("t.WidthType" + index, out var v) ? (WdPreferredWidthType)v : WdPreferredWidthType.wdPreferredWidthAuto; set => Props["t.WidthType" + index] = value; }
+
+        /// <summary>The column's width in points; unset, the text width of a letter page parted evenly.</summary>
+        public float Width { get => PreferredWidth > 0 ? PreferredWidth : 468f / table.Columns.Count; set { PreferredWidth = value; PreferredWidthType = WdPreferredWidthType.wdPreferredWidthPoints; } }
     }
 
-    public partial class Cells : IEnumerable
+    public class Cells : IEnumerable
     {
         private readonly List<Cell> items;
         internal Cells(List<Cell> items) { this.items = items; }
         public int Count => items.Count;
         public Cell this[int Index] => items[Index - 1];
         public IEnumerator GetEnumerator() => items.GetEnumerator();
+
+        public WdCellVerticalAlignment VerticalAlignment
+        {
+            get => items.Select(c => c.VerticalAlignment).FirstOrDefault();
+            set { foreach (var cell in items) cell.VerticalAlignment = value; }
+        }
+
+        /// <summary>Gives the cells the same width, their widths' total shared evenly.</summary>
+        public void DistributeWidth()
+        {
+            float total = items.Sum(c => c.Width);
+            foreach (var cell in items) cell.Width = total / items.Count;
+        }
     }
 
-    public partial class Cell
+    public class Cell
     {
         private readonly Table table; private readonly Span span;
         internal Cell(Table table, Story story, int start, int mark, int row, int column) { this.table = table; span = new Span(story, start, mark + 1); RowIndex = row; ColumnIndex = column; }
@@ -176,12 +227,33 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>The cell's text with its end-of-cell mark, as Word gives it.</summary>
         public Range Range => new Range(span.Story, span.Start, span.End);
         public float TopPadding { get => (float)span.Story.Get(span.End - 1, "c.TopPadding", 0f); set => span.Story.Fmt[span.End - 1]["c.TopPadding"] = value; }
-    }
 
-    public partial class Borders
-    {
-        private readonly Action<int> set; private readonly Func<int> get;
-        internal Borders(Action<int> set, Func<int> get) { this.set = set; this.get = get; }
-        public int Enable { get => get(); set => set(value); }
+        public float PreferredWidth { get => Width; set => Width = value; }
+
+        /// <summary>Joins this cell and the ones up to MergeTo in its row into one; their texts become paragraphs.</summary>
+        public void Merge(Cell MergeTo)
+        {
+            var story = span.Story;
+            int from = System.Math.Min(span.Start, MergeTo.span.Start), to = System.Math.Max(span.End, MergeTo.span.End) - 1;
+            for (int i = from, depth = 0; i < to; i++)
+            {
+                char c = story.Chars[i];
+                if (c == Story.TableStart) depth++;
+                else if (c == Story.TableEnd) depth--;
+                else if (c == Story.RowEnd && depth == 0) throw new COMException("Cells in different rows cannot be merged here.");
+            }
+            // Cell ends of tables nested in the cells stay.
+            for (int i = to - 1, depth = 0; i >= from; i--)
+            {
+                char c = story.Chars[i];
+                if (c == Story.TableEnd) depth++;
+                else if (c == Story.TableStart) depth--;
+                else if (c == Story.CellEnd && depth == 0) story.Replace(i, i + 1, "\r");
+            }
+        }
+
+        public WdCellVerticalAlignment VerticalAlignment { get => (WdCellVerticalAlignment)span.Story.Get(span.End - 1, "c.VerticalAlignment", WdCellVerticalAlignment.wdCellAlignVerticalTop); set => span.Story.Fmt[span.End - 1]["c.VerticalAlignment"] = value; }
+
+        public float Width { get => table.Columns[ColumnIndex].Width; set => table.Columns[ColumnIndex].Width = value; }
     }
 }

@@ -1,29 +1,10 @@
-// Stands in for Word's footnotes, endnotes and options (Microsoft.Office.Interop.Word): each note of a document
-// keeps its text in a story of its own; Options holds the AutoFormat-as-you-type setting for quotes.
+// Stands in for Word's footnotes and endnotes (Microsoft.Office.Interop.Word): each note of a document
+// keeps its text in a story of its own.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public partial class Document
-    {
-        private Footnotes footnotes;
-        private Endnotes endnotes;
-        public Footnotes Footnotes => footnotes ?? (footnotes = new Footnotes());
-        public Endnotes Endnotes => endnotes ?? (endnotes = new Endnotes());
-    }
-
-    public partial class Application
-    {
-        private Options options;
-        public Options Options => options ?? (options = new Options());
-    }
-
-    public class Options
-    {
-        public bool AutoFormatAsYouTypeReplaceQuotes { get; set; } = true;
-    }
-
     public class Footnote
     {
         private readonly Story story;

@@ -9,13 +9,6 @@ using System.Text.RegularExpressions;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public partial class Document
-    {
-        internal readonly List<TableOfContents> TocList = new List<TableOfContents>();
-        public TablesOfContents TablesOfContents => new TablesOfContents(this);
-        public Fields Fields => Content.Fields;
-    }
-
     public class TablesOfContents : IEnumerable
     {
         private readonly Document doc;

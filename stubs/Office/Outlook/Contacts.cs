@@ -13,13 +13,6 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public enum OlDefaultFolders { olFolderContacts = 10 }
 
-    public partial class Application
-    {
-        private static readonly NameSpace session = new NameSpace();
-        public NameSpace Session => session;
-        public NameSpace GetNamespace(string Type) => session;
-    }
-
     public class NameSpace
     {
         private readonly List<Store> stores = new List<Store> { new Store("Mailbox") };

@@ -1,27 +1,12 @@
-// Stands in for Word's Hyperlinks, Hyperlink and WdColorIndex (Microsoft.Office.Interop.Word), and the
-// highlight of a Range: links held by the document over live stretches of its text. An address
-// starting with "#" points at a bookmark of the same document (its SubAddress).
+// Stands in for Word's Hyperlinks and Hyperlink (Microsoft.Office.Interop.Word): links held by the
+// document over live stretches of its text. An address starting with "#" points at a bookmark of the same
+// document (its SubAddress).
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public partial class Document
-    {
-        internal readonly List<Hyperlink> HyperlinkList = new List<Hyperlink>();
-        public Hyperlinks Hyperlinks => new Hyperlinks(this);
-    }
-
-    public partial class Range
-    {
-        public WdColorIndex HighlightColorIndex
-        {
-            get => (WdColorIndex)Story.Get(Start, "F.Highlight", WdColorIndex.wdNoHighlight);
-            set => Story.Set(Start, End, "F.Highlight", value);
-        }
-    }
-
     public class Hyperlinks : IEnumerable
     {
         private readonly Document document;
@@ -58,11 +43,5 @@ namespace Microsoft.Office.Interop.Word
         public Range Range => new Range(Span.Story, Span.Start, Span.End);
         public string TextToDisplay { get => Range.Text; set => Range.Text = value; }
         public void Delete() => Span.Story.Doc.HyperlinkList.Remove(this);
-    }
-
-    public enum WdColorIndex
-    {
-        wdNoHighlight = 0, wdBlack = 1, wdBlue = 2, wdTurquoise = 3, wdBrightGreen = 4, wdPink = 5, wdRed = 6, wdYellow = 7,
-        wdWhite = 8, wdDarkBlue = 9, wdTeal = 10, wdGreen = 11, wdViolet = 12, wdDarkRed = 13, wdDarkYellow = 14, wdGray50 = 15, wdGray25 = 16
     }
 }
