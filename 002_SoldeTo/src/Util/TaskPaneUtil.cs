@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Microsoft.Office.Interop.Word;
 using Newtonsoft.Json;
 using SoldeTo.Common.DTOs;
@@ -9,7 +10,7 @@ namespace SoldeTo.Util
     /// The answers a template pane saved in the document (property "LX-SAVEDATA", JSON of the
     /// PaneDTO) and the values of the loaded matter.
     /// </summary>
-    public static partial class TaskPaneUtil
+    public static class TaskPaneUtil
     {
         private const string SAVE_DATA_PROPERTY = "LX-SAVEDATA";
 
@@ -50,6 +51,21 @@ namespace SoldeTo.Util
         public static PaneDTO GetNewPaneDTO(DataSourceValues dataSourceValues)
         {
             return dataSourceValues?.PaneDTO ?? new PaneDTO();
+        }
+
+        /// <summary>
+        /// Takes the e-mail lines (with or without the e-mail label) out of the recipient blocks,
+        /// with the blank line put before them.
+        /// </summary>
+        public static void TrimEmails(PaneDTO paneDTO)
+        {
+            if (paneDTO?.Recipients == null)
+            {
+                return;
+            }
+            string label = string.IsNullOrWhiteSpace(paneDTO.RecipientBlocksEmailLabel) ? null : paneDTO.RecipientBlocksEmailLabel.Replace(' ', '\xa0');
+            var email = new Regex(@"[\v\r\n]+(?:[ \xa0]*[\v\r\n]+)?" + (label == null ? "" : "(?:" + Regex.Escape(label) + "[ \xa0])?") + @"[^\s@]+@[^\s@]+(?=$|\r|\n)");
+            paneDTO.Recipients = email.Replace(paneDTO.Recipients, "");
         }
     }
 }

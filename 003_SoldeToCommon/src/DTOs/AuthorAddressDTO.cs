@@ -1,9 +1,13 @@
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+
 namespace SoldeTo.Common.DTOs
 {
     /// <summary>
     /// An office address (location) of a company or author.
     /// </summary>
-    public partial class AuthorAddressDTO
+    public class AuthorAddressDTO
     {
         public int Id { get; set; }
         public string Name { get; set; }
@@ -16,5 +20,23 @@ namespace SoldeTo.Common.DTOs
         public string Country { get; set; }
         public string Phone { get; set; }
         public string Fax { get; set; }
+
+        /// <summary>
+        /// The address as written under a name: street lines, "City Province  PostalCode", country;
+        /// empty parts left out.
+        /// </summary>
+        [JsonIgnore]
+        public List<string> LinesFormat
+        {
+            get
+            {
+                string cityLine = string.Join(" ", new[] { City, Province }.Where(x => !string.IsNullOrWhiteSpace(x)));
+                if (!string.IsNullOrWhiteSpace(PostalCode))
+                {
+                    cityLine = cityLine.Length > 0 ? cityLine + "  " + PostalCode : PostalCode;
+                }
+                return new[] { Address1, Address2, cityLine, Country }.Where(x => !string.IsNullOrWhiteSpace(x)).ToList();
+            }
+        }
     }
 }
