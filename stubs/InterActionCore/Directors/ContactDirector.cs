@@ -152,7 +152,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             foreach (AddressModel address in (contact.Addresses ?? new List<AddressModel>()).Where(a => a.CountryId == null))
             {
                 address.CountryId = DomainId.Parse(CoreDataStore.AppDefaults[ZalsaRen.InterAction.API.Common.InterActionConstants.ApplicationDefaultId.DefaultSiteCountry]);
-                address.CountryName = CoreDataStore.GetSetting("Countries", address.CountryId.ToString()).Split(',')[0];
+                address.CountryName = TypeName("Countries", address.CountryId);
             }
             foreach (PhoneModel phone in contact.Phones ?? new List<PhoneModel>())
             {
@@ -170,7 +170,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             }
         }
 
-        /// <summary>The name of the type the id names in a type section of InterActionCore.data; null for none.</summary>
+        /// <summary>The name the id has in a section of InterActionCore.data (a type, a country); null for none.</summary>
         private static string TypeName(string section, DomainId typeId)
         {
             return typeId == null ? null : CoreDataStore.GetSetting(section, typeId.ToString())?.Split(',')[0].Trim();
