@@ -6,7 +6,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         Global = 1,
         Folder = 3,
         Project = 2,
-
-        NoRegarding = 0, Activity = NoRegarding,
+        NoRegarding = 0,
+        Activity = NoRegarding,
     }
 }

@@ -13,9 +13,15 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         Other = 32,
         MailingAddress = 64,
         All = 127,
-
-        BusinessAddress1 = Business, BusinessAddress2 = Business2, HomeAddress = Home, OtherAddress = Other,
-        BusinessAddress3 = 128, Primary = 256, Preferred = 512, Actual = 1024, Count_NoPreferences_NotNet = 2048,
+        BusinessAddress1 = Business,
+        BusinessAddress2 = Business2,
+        HomeAddress = Home,
+        OtherAddress = Other,
+        BusinessAddress3 = 128,
+        Primary = 256,
+        Preferred = 512,
+        Actual = 1024,
+        Count_NoPreferences_NotNet = 2048,
         BusinessPrimary = Business | Primary,
     }
 }

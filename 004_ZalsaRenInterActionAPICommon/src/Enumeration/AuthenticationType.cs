@@ -13,8 +13,14 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         /// will be cached for use by other client applications to specify their connection parameters.
         /// </summary>
         None = 2,
-
-        Windows = IntegratedWindows, UserNamePassword = NamePassword, InterAction = NamePassword, InterActionLogin = NamePassword,
-        InteractionSecureHash = NamePassword, NotSet = None, AnonymousAllowed = None, Anonymous = None, WindowsUsingHMAC = 3,
+        Windows = IntegratedWindows,
+        UserNamePassword = NamePassword,
+        InterAction = NamePassword,
+        InterActionLogin = NamePassword,
+        InteractionSecureHash = NamePassword,
+        NotSet = None,
+        AnonymousAllowed = None,
+        Anonymous = None,
+        WindowsUsingHMAC = 3,
     }
 }

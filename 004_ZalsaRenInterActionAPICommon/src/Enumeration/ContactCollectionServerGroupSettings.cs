@@ -5,7 +5,6 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
     {
         AddToServerGroup = 0,
         RemoveFromAnyServerGroup = 1,
-
         UseFirmDefaultServerGroup = 2,
     }
 }

@@ -6,7 +6,8 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         NoAction = 0,
         EnableSynchronization = 1,
         DisableSynchronization = 2,
-
-        None = NoAction, DoNothing = NoAction, DoNotSynchronizeInformation = DisableSynchronization,
+        None = NoAction,
+        DoNothing = NoAction,
+        DoNotSynchronizeInformation = DisableSynchronization,
     }
 }

@@ -5,7 +5,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
     {
         Automatic = 1,
         Manual = 2,
-
-        None = 0, OneToLoggedInUser = 3,
+        None = 0,
+        OneToLoggedInUser = 3,
     }
 }

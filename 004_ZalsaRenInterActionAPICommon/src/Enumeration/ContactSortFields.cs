@@ -10,7 +10,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         MiddleName = 4,
         CompanyName = 5,
         JobTitle = 6,
-
-        ContactName = DisplayName, Name = DisplayName,
+        ContactName = DisplayName,
+        Name = DisplayName,
     }
 }

@@ -17,7 +17,6 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         ContactSourcedInEngagement = 200,
         ContactSourcedInOpportunity = 300,
         ContactSourcedInAccountPlan = 400,
-
         Complete = 500,
     }
 }

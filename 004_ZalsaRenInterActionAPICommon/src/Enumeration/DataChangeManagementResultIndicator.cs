@@ -7,7 +7,8 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         Accept = 100,
         Review = 101,
         Submit = 102,
-
-        ApplyWarning = Accept, ReviewWarning = Review, SubmitWarning = Submit,
+        ApplyWarning = Accept,
+        ReviewWarning = Review,
+        SubmitWarning = Submit,
     }
 }

@@ -9,7 +9,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         /// with this option will return an error. 
         /// </summary>
         Archive = 1,
-
-        DeleteSharedFolderIfPossible = 2, Unknown = -1,
+        DeleteSharedFolderIfPossible = 2,
+        Unknown = -1,
     }
 }

@@ -13,9 +13,14 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         Other = 32,
         PrimaryEmail = 64,
         All = 127,
-
-        Primary = PrimaryEmail, HomeEmail = Home, OtherEmail1 = Other,
-        OtherEmail2 = 128, OtherEmail3 = 256, PersonalEmail = 512, WebSite = 1024, Count_NoPreferences_NotNet = 2048,
+        Primary = PrimaryEmail,
+        HomeEmail = Home,
+        OtherEmail1 = Other,
+        OtherEmail2 = 128,
+        OtherEmail3 = 256,
+        PersonalEmail = 512,
+        WebSite = 1024,
+        Count_NoPreferences_NotNet = 2048,
         BusinessPrimary = Business | PrimaryEmail,
     }
 }

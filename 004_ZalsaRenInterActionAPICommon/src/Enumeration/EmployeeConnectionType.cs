@@ -19,7 +19,6 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
     {
         CoworkersKnow = 0,
         CoworkersAndIKnow = 1,
-
         Connections = 2,
     }
 }

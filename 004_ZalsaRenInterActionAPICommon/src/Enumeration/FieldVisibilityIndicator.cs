@@ -5,7 +5,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
     {
         On = 0,
         Off = 1,
-
-        Visible = On, Hidden = Off,
+        Visible = On,
+        Hidden = Off,
     }
 }

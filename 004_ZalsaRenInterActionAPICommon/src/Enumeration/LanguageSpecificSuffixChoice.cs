@@ -7,7 +7,6 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         NoLanguageSpecificSuffixes = 1,
         SuffixesForMyLanguage = 2,
         UseLanguageIdProperty = 3,
-
         CurrentLanguageOnly = SuffixesForMyLanguage,
     }
 }

@@ -7,7 +7,6 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         NoLanguageSpecificTitles = 1,
         TitlesForMyLanguage = 2,
         UseLanguageIdProperty = 3,
-
         AllLanguages = 4,
     }
 }

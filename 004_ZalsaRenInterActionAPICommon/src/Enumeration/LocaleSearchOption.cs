@@ -5,7 +5,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
     {
         AllActiveLocales = 0,
         UnusedActiveLocalesForContact = 1,
-
-        AnyLocales = AllActiveLocales, LocalesInGivenFirm = 2,
+        AnyLocales = AllActiveLocales,
+        LocalesInGivenFirm = 2,
     }
 }

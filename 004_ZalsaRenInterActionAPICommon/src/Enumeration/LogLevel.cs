@@ -8,8 +8,13 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         Information = 3,
         Debug = 4,
         Developer = 5,
-
-        Critical = 0, Fatal = Critical, InformationNormal = Information, Essential = 6, InformationMinor = 7, Performance = 8,
-        Trace = 9, All = 10,
+        Critical = 0,
+        Fatal = Critical,
+        InformationNormal = Information,
+        Essential = 6,
+        InformationMinor = 7,
+        Performance = 8,
+        Trace = 9,
+        All = 10,
     }
 }

@@ -34,8 +34,12 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         /// or for projects belonging to a particular Project Type.
         /// </summary>
         ProjectCustomDef = 6,
-
-        CONSTANT = ProjectConstant, Constants = ProjectConstant, MODULE = ProjectModule, Module = ProjectModule,
-        ProjectRole = ProjectRoleType, ROLETYPE = ProjectRoleType, Role = ProjectRoleType,
+        CONSTANT = ProjectConstant,
+        Constants = ProjectConstant,
+        MODULE = ProjectModule,
+        Module = ProjectModule,
+        ProjectRole = ProjectRoleType,
+        ROLETYPE = ProjectRoleType,
+        Role = ProjectRoleType,
     }
 }

@@ -6,7 +6,8 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         None = 0,
         RetrieveHasNotesIndicator = 1,
         RetrieveNotes = 2,
-
-        AllNotes = 3, AllVisibility = 4, UserContact = 5,
+        AllNotes = 3,
+        AllVisibility = 4,
+        UserContact = 5,
     }
 }

@@ -13,8 +13,12 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         Other = 32,
         Primary = 64,
         All = 127,
-
-        HomePhone = Home, OtherPhone = Other,
-        Cellular = 128, MobilePhone = 256, Fax = 512, Pager = 1024, Count_NoPreferences_NotNet = 2048,
+        HomePhone = Home,
+        OtherPhone = Other,
+        Cellular = 128,
+        MobilePhone = 256,
+        Fax = 512,
+        Pager = 1024,
+        Count_NoPreferences_NotNet = 2048,
     }
 }

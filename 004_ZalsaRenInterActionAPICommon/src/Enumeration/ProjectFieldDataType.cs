@@ -12,7 +12,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         Boolean = 5,
         User = 7,
         UnitOfMeasure = 100,
-
-        String = Text, UNIT_OF_MEASURE = UnitOfMeasure,
+        String = Text,
+        UNIT_OF_MEASURE = UnitOfMeasure,
     }
 }

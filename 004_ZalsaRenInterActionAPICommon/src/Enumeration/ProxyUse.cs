@@ -5,7 +5,8 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
     {
         ProxiesFor = 0,
         IsAProxyFor = 1,
-
-        Other = 2, Proxy = 3, UPAccess = 4,
+        Other = 2,
+        Proxy = 3,
+        UPAccess = 4,
     }
 }

@@ -14,7 +14,6 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         ManagedBy = 8,
         AssociatedContacts = 9,
         ActionPlan = 10,
-
         Subject = DisplayName,
     }
 }

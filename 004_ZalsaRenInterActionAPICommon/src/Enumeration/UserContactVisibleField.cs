@@ -19,8 +19,12 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         BusinessElectronicAddress = 15,
         HomeElectronicAddress = 16,
         BusinessWebSite = 17,
-
-        Goesby = GoesBy, BusinessPhone2Number = Business2PhoneNumber, BusinessFax = BusinessFaxNumber, MobileNumber = MobilePhone,
-        BusinessEmail = BusinessElectronicAddress, HomeEmail = HomeElectronicAddress, Secretary = 18,
+        Goesby = GoesBy,
+        BusinessPhone2Number = Business2PhoneNumber,
+        BusinessFax = BusinessFaxNumber,
+        MobileNumber = MobilePhone,
+        BusinessEmail = BusinessElectronicAddress,
+        HomeEmail = HomeElectronicAddress,
+        Secretary = 18,
     }
 }

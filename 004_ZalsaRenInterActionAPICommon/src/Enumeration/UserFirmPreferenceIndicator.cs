@@ -5,8 +5,15 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
     {
         User = 0,
         Firm = 1,
-
-        BlendFirmFirst = 2, FirmContacts = 3, FirmOnly = 4, None = 5, Preferred = 6, Unknown = 7, UserLeaf = 8, Default = 9,
-        NoUpdateNeeded = 10, UpdateFirmPreferenceNeeded = 11,
+        BlendFirmFirst = 2,
+        FirmContacts = 3,
+        FirmOnly = 4,
+        None = 5,
+        Preferred = 6,
+        Unknown = 7,
+        UserLeaf = 8,
+        Default = 9,
+        NoUpdateNeeded = 10,
+        UpdateFirmPreferenceNeeded = 11,
     }
 }

@@ -6,9 +6,17 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         Firm = 0,
         User = 1,
         FirmAndUser = 2,
-
-        UserOnly = User, UserScope = User, Both = FirmAndUser, UserAndFirm = FirmAndUser, UserFirm = FirmAndUser,
-        FirmUserScope = FirmAndUser, Disabled = 3, MyContacts = 4, Share = 5, UserLogicalFirm = 6,
-        FirmFilteredProfilePageNoInheritance = 7, UserCreatedOnly = 8,
+        UserOnly = User,
+        UserScope = User,
+        Both = FirmAndUser,
+        UserAndFirm = FirmAndUser,
+        UserFirm = FirmAndUser,
+        FirmUserScope = FirmAndUser,
+        Disabled = 3,
+        MyContacts = 4,
+        Share = 5,
+        UserLogicalFirm = 6,
+        FirmFilteredProfilePageNoInheritance = 7,
+        UserCreatedOnly = 8,
     }
 }

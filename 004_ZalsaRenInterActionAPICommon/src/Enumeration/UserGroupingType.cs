@@ -7,7 +7,11 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration
         Group = 1,
         All = 2,
         SystemAdministrator = 3,
-
-        AllUsers = All, FirmGroup = Group, AdminOnly = 4, DBAdminOnly = 5, FirmEveryone = 6, PersonalGroup = 7,
+        AllUsers = All,
+        FirmGroup = Group,
+        AdminOnly = 4,
+        DBAdminOnly = 5,
+        FirmEveryone = 6,
+        PersonalGroup = 7,
     }
 }

@@ -15,9 +15,14 @@ namespace ZalsaRen.InterAction.API.Common.Logging
         /// </summary>
         DoNotUseBrackets = 1,
 
-        Yes = UseBrackets, Square = UseBrackets, WithBrackets = UseBrackets, Curly = UseBrackets, CurlyBrackets = UseBrackets,
-        DoubleQuote = UseBrackets, None = DoNotUseBrackets,
-
-        Brackets = UseBrackets, DoNotLog = DoNotUseBrackets
+        Yes = UseBrackets,
+        Square = UseBrackets,
+        WithBrackets = UseBrackets,
+        Curly = UseBrackets,
+        CurlyBrackets = UseBrackets,
+        DoubleQuote = UseBrackets,
+        None = DoNotUseBrackets,
+        Brackets = UseBrackets,
+        DoNotLog = DoNotUseBrackets
      }
 }

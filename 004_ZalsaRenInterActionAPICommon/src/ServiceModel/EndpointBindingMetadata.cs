@@ -20,8 +20,8 @@ namespace ZalsaRen.InterAction.API.Common.ServiceModel
             BasicHttp,
             WsHttp,
             WebHttp,
-
-            BasicHttpBinding = BasicHttp, WebHttpBinding = WebHttp
+            BasicHttpBinding = BasicHttp,
+            WebHttpBinding = WebHttp
         }
 
         private static EndpointBindingMetadata m_instance;

@@ -26,8 +26,9 @@ namespace ZalsaRen.InterAction.API.Common.ServiceModel
             /// A RESTful web service running as the Configuration Service
             /// </summary>
             ConfigurationServer,
-
-            Configuration = ConfigurationClient, Unspecified = Default, SSO = 3
+            Configuration = ConfigurationClient,
+            Unspecified = Default,
+            SSO = 3
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         Activity = 0,
         Appointment = 1,
         Document = 2,
-
-        Email = 3, PendingChange = 4,
+        Email = 3,
+        PendingChange = 4,
     }
 }

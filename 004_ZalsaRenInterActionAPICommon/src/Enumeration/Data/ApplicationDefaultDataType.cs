@@ -12,7 +12,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         DualId = 5,
         GroupId = 6,
         TextList = 7,
-
-        DomainId = Id, Library = 8,
+        DomainId = Id,
+        Library = 8,
     }
 }

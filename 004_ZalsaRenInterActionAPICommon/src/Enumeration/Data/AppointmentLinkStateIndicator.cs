@@ -6,7 +6,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
     {
         NotSynchronizing = 0,
         Synchronizing = 1,
-
-        FullyLinked = 2, Synchronized = 3,
+        FullyLinked = 2,
+        Synchronized = 3,
     }
 }

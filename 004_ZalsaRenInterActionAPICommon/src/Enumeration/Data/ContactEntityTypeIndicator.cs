@@ -7,7 +7,8 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         Person = 0,
         Company = 1,
         Unknown = 2,
-
-        COMPANY = Company, Corporate = Company, Firm = 3,
+        COMPANY = Company,
+        Corporate = Company,
+        Firm = 3,
     }
 }

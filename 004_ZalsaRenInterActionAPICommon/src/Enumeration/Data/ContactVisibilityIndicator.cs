@@ -8,7 +8,8 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         Confidential = 1,
         Personal = 2,
         Business = 3,
-
-        FirmUserScope = 4, Public = 5, Both = 6,
+        FirmUserScope = 4,
+        Public = 5,
+        Both = 6,
     }
 }

@@ -18,8 +18,14 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         Binary = 10,
         ProjectIdentifier = 11,
         UserIdentifier = 12,
-
-        DateTime = Date, ShortString = String, Unspecified = Unknown,
-        Address = 13, Contact = 14, Email = 15, ExternalAddress = 16, File = 17, Float = 18,
+        DateTime = Date,
+        ShortString = String,
+        Unspecified = Unknown,
+        Address = 13,
+        Contact = 14,
+        Email = 15,
+        ExternalAddress = 16,
+        File = 17,
+        Float = 18,
     }
 }

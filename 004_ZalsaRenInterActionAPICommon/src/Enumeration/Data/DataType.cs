@@ -15,8 +15,12 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         Boolean = 5,
         User = 7,
         UnitOfMeasure = 100,
-
-        DateTime = Date, DateAndTime = Date, String = Text, ListItem = List, ListOfChoices = List, UnitOf = UnitOfMeasure,
+        DateTime = Date,
+        DateAndTime = Date,
+        String = Text,
+        ListItem = List,
+        ListOfChoices = List,
+        UnitOf = UnitOfMeasure,
         UserRelationship = 6,
     }
 }

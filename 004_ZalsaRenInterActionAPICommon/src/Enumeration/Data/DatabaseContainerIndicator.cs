@@ -6,7 +6,6 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
     {
         Table = 0,
         Column = 1,
-
         Child = 2,
     }
 }

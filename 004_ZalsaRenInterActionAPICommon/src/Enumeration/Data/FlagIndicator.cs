@@ -15,7 +15,10 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         Purple = 8,
         Black = 9,
         Grey = 10,
-
-        None = NotFlagged, Off = NotFlagged, Default = Red, On = Red, SNred = DarkBlue,
+        None = NotFlagged,
+        Off = NotFlagged,
+        Default = Red,
+        On = Red,
+        SNred = DarkBlue,
     }
 }

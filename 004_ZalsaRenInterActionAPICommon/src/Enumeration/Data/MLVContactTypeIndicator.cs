@@ -7,7 +7,8 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         NotMLV = 0,
         Primary = 1,
         Alternate = 2,
-
-        None = NotMLV, AlternateLanguage = Alternate, Unknown = 3,
+        None = NotMLV,
+        AlternateLanguage = Alternate,
+        Unknown = 3,
     }
 }

@@ -17,7 +17,7 @@ namespace ZalsaRen.InterAction.API.Common.Enumeration.Data
         /// or EntityTypeIndicator.Company
         /// </summary>
         Both = 3,
-
-        BothAllowed = Both, Undefined = 0,
+        BothAllowed = Both,
+        Undefined = 0,
     }
 }
