@@ -288,6 +288,15 @@ namespace Api.Tests
             var again = Assert.Throws<InvalidOperationException>(() => connection.Folders.AddFolder(DomainObject.Instance<Folder>(folderId, connection), null));
             Assert.Equal("This type of object cannot have Id values added.", again.Message);
         }
+
+        [Fact]
+        public void PublicFoldersNameTheirOwner()
+        {
+            Connection connection = SignIn();
+
+            Assert.Equal(new DomainId(1001), connection.Folders.GetPublicPeopleFolder().Owner.Id);
+            Assert.Equal(new DomainId(1001), connection.Folders.GetPublicCompaniesFolder().Owner.Id);
+        }
     
         private static Contact AddPerson(Connection connection, string firstName, string lastName)
         {

@@ -67,7 +67,8 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                     FolderTypeId = typeId,
                     FolderClassId = DomainId.Parse(type[0]),
                     IsEnterpriseFolder = bool.Parse(type[3]),
-                    PersonCompanyAllowed = values[3]
+                    PersonCompanyAllowed = values[3],
+                    OwnerId = DomainId.Parse(values[4])
                 });
             }
             return store;
