@@ -170,6 +170,19 @@ namespace Api.Tests
         }
 
         [Fact]
+        public void ConnectionActsForAnotherUserAndBackForSelf()
+        {
+            Connection connection = SignIn();
+
+            connection.ProxyFor("1002");
+            Assert.Equal("Mary Jones", connection.CurrentActiveUser.Contact.DisplayName);
+            Assert.Equal(new DomainId(1002, 1), connection.CurrentActiveUser.ContactCollectionId);
+
+            connection.ProxyFor("1001");
+            Assert.Equal(new DomainId(1001), connection.CurrentActiveUser.Id);
+        }
+
+        [Fact]
         public void LogEntryReachesTheServerLog()
         {
             Connection connection = SignIn();

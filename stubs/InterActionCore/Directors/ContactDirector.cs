@@ -39,7 +39,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             m_Request = request;
         }
 
-        /// <summary>The contact with its names only; null when there is none.</summary>
+        /// <summary>The contact with its names, scope and firm or user part only; null when there is none.</summary>
         public ContactModel FindContactLiteById(DomainId contactId)
         {
             ContactModel contact = Contacts.Get(contactId);
@@ -50,7 +50,10 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 LastName = contact.LastName,
                 CompanyName = contact.CompanyName,
                 DisplayName = contact.DisplayName,
-                ContactEntityType = contact.ContactEntityType
+                ContactEntityType = contact.ContactEntityType,
+                UserFirmScope = contact.UserFirmScope,
+                FirmContactExtended = contact.FirmContactExtended,
+                UserContactExtended = contact.UserContactExtended
             };
         }
 
