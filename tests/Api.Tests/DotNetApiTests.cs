@@ -283,6 +283,18 @@ namespace Api.Tests
             Assert.Equal("ada@example.com", found.ElectronicAddresses.Single().AddressText);
             Assert.Equal(new[] { "Business", "Mobile" }, connection.Phones.FindPhoneTypes(new PhoneTypeSearchCriteria()).Select(t => t.Name));
         }
+
+        [Fact]
+        public void AddressIsNamedByItsCountry()
+        {
+            Connection connection = SignIn();
+            var person = new Person { FirstName = "Ewan", LastName = "Hale" };
+            person.Addresses.Add(new Address(new DomainId(1)) { City = "York", CountryId = new DomainId(2) });
+
+            Address found = connection.Contacts.GetContact(connection.Contacts.AddContact(person, UserFirmScopeIndicator.Firm)).Addresses.Single();
+            Assert.Equal(new DomainId(2), found.CountryId);
+            Assert.Equal("United Kingdom", found.CountryName);
+        }
     
         [Fact]
         public void FolderIsAddedFilledAndFound()

@@ -151,12 +151,6 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 set("LastEditId", m_Request.Session.UserIDAsDomainId, false);
                 set("LastEditDateTime", now, false);
             }
-            // an address given without a country is in the site's default country
-            foreach (AddressModel address in (contact.Addresses ?? new List<AddressModel>()).Where(a => a.CountryId == null))
-            {
-                address.CountryId = DomainId.Parse(CoreDataStore.AppDefaults[ZalsaRen.InterAction.API.Common.InterActionConstants.ApplicationDefaultId.DefaultSiteCountry]);
-                address.CountryName = TypeName("Countries", address.CountryId);
-            }
             foreach (PhoneModel phone in contact.Phones ?? new List<PhoneModel>())
             {
                 phone.Type = TypeName("PhoneTypes", phone.TypeId) ?? phone.Type;
@@ -169,6 +163,9 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             }
             foreach (AddressModel address in contact.Addresses ?? new List<AddressModel>())
             {
+                // an address given without a country is in the site's default country
+                address.CountryId = address.CountryId ?? DomainId.Parse(CoreDataStore.AppDefaults[ZalsaRen.InterAction.API.Common.InterActionConstants.ApplicationDefaultId.DefaultSiteCountry]);
+                address.CountryName = TypeName("Countries", address.CountryId);
                 address.LocationType = TypeName("LocationTypes", address.LocationTypeId) ?? address.LocationType;
             }
         }
