@@ -170,6 +170,19 @@ namespace Api.Tests
         }
 
         [Fact]
+        public void ConnectionActsForAnotherUserAndBackForSelf()
+        {
+            Connection connection = SignIn();
+
+            connection.ProxyFor("1002");
+            Assert.Equal("Mary Jones", connection.CurrentActiveUser.Contact.DisplayName);
+            Assert.Equal(new DomainId(1002, 1), connection.CurrentActiveUser.ContactCollectionId);
+
+            connection.ProxyFor("1001");
+            Assert.Equal(new DomainId(1001), connection.CurrentActiveUser.Id);
+        }
+
+        [Fact]
         public void LogEntryReachesTheServerLog()
         {
             Connection connection = SignIn();
@@ -270,6 +283,18 @@ namespace Api.Tests
             Assert.Equal("ada@example.com", found.ElectronicAddresses.Single().AddressText);
             Assert.Equal(new[] { "Business", "Mobile" }, connection.Phones.FindPhoneTypes(new PhoneTypeSearchCriteria()).Select(t => t.Name));
         }
+
+        [Fact]
+        public void AddressIsNamedByItsCountry()
+        {
+            Connection connection = SignIn();
+            var person = new Person { FirstName = "Ewan", LastName = "Hale" };
+            person.Addresses.Add(new Address(new DomainId(1)) { City = "York", CountryId = new DomainId(2) });
+
+            Address found = connection.Contacts.GetContact(connection.Contacts.AddContact(person, UserFirmScopeIndicator.Firm)).Addresses.Single();
+            Assert.Equal(new DomainId(2), found.CountryId);
+            Assert.Equal("United Kingdom", found.CountryName);
+        }
     
         [Fact]
         public void FolderIsAddedFilledAndFound()
@@ -287,6 +312,15 @@ namespace Api.Tests
             // a folder that has an id is not added again
             var again = Assert.Throws<InvalidOperationException>(() => connection.Folders.AddFolder(DomainObject.Instance<Folder>(folderId, connection), null));
             Assert.Equal("This type of object cannot have Id values added.", again.Message);
+        }
+
+        [Fact]
+        public void PublicFoldersNameTheirOwner()
+        {
+            Connection connection = SignIn();
+
+            Assert.Equal(new DomainId(1001), connection.Folders.GetPublicPeopleFolder().Owner.Id);
+            Assert.Equal(new DomainId(1001), connection.Folders.GetPublicCompaniesFolder().Owner.Id);
         }
     
         private static Contact AddPerson(Connection connection, string firstName, string lastName)

@@ -39,7 +39,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             m_Request = request;
         }
 
-        /// <summary>The contact with its names only; null when there is none.</summary>
+        /// <summary>The contact with its names, scope and firm or user part only; null when there is none.</summary>
         public ContactModel FindContactLiteById(DomainId contactId)
         {
             ContactModel contact = Contacts.Get(contactId);
@@ -50,7 +50,10 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 LastName = contact.LastName,
                 CompanyName = contact.CompanyName,
                 DisplayName = contact.DisplayName,
-                ContactEntityType = contact.ContactEntityType
+                ContactEntityType = contact.ContactEntityType,
+                UserFirmScope = contact.UserFirmScope,
+                FirmContactExtended = contact.FirmContactExtended,
+                UserContactExtended = contact.UserContactExtended
             };
         }
 
@@ -148,12 +151,6 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 set("LastEditId", m_Request.Session.UserIDAsDomainId, false);
                 set("LastEditDateTime", now, false);
             }
-            // an address given without a country is in the site's default country
-            foreach (AddressModel address in (contact.Addresses ?? new List<AddressModel>()).Where(a => a.CountryId == null))
-            {
-                address.CountryId = DomainId.Parse(CoreDataStore.AppDefaults[ZalsaRen.InterAction.API.Common.InterActionConstants.ApplicationDefaultId.DefaultSiteCountry]);
-                address.CountryName = TypeName("Countries", address.CountryId);
-            }
             foreach (PhoneModel phone in contact.Phones ?? new List<PhoneModel>())
             {
                 phone.Type = TypeName("PhoneTypes", phone.TypeId) ?? phone.Type;
@@ -166,6 +163,9 @@ namespace ZalsaRen.InterAction.API.Core.Directors
             }
             foreach (AddressModel address in contact.Addresses ?? new List<AddressModel>())
             {
+                // an address given without a country is in the site's default country
+                address.CountryId = address.CountryId ?? DomainId.Parse(CoreDataStore.AppDefaults[ZalsaRen.InterAction.API.Common.InterActionConstants.ApplicationDefaultId.DefaultSiteCountry]);
+                address.CountryName = TypeName("Countries", address.CountryId);
                 address.LocationType = TypeName("LocationTypes", address.LocationTypeId) ?? address.LocationType;
             }
         }
