@@ -1,7 +1,8 @@
 // Stands in for the core's CustomEntityDirector and CustomEntityDefinitionDirector: the definitions of custom
 // entities and their fields read from the [CustomEntityDefinitions] and [CustomEntityFields] sections of
-// InterActionCore.data; records of those entities added, updated, found and deleted in memory. A field of data
-// type Contact or Project holds ids of contacts or projects, which a search returns with the records.
+// InterActionCore.data, each field in a column of its own; records of those entities added, updated, found and
+// deleted in memory. A field of data type Contact or ProjectIdentifier holds ids of contacts or projects, which a
+// search returns with the records.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,7 +56,8 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 IsSearchable = bool.Parse(f.V[5]),
                 IsVisible = bool.Parse(f.V[6]),
                 DisplayOrder = int.Parse(f.V[7]),
-                DatabaseContainerName = f.V[1]
+                DatabaseContainerName = f.V[1],
+                DatabaseContainerIndicator = "Column"
             }).ToList();
             return CoreDataStore.GetSection("CustomEntityDefinitions").Select(pair => new { Id = pair.Key, V = values(pair.Value) }).Select(d => new CustomEntityDefinitionModel
             {
@@ -162,7 +164,7 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 CustomEntityFieldDefinitions = returnOptions?.IncludeCustomEntityFieldDefinition == true
                     ? definition.FieldDefinitionsByFieldIdentifier.Values.ToList() : new List<CustomEntityFieldDefinitionModel>(),
                 Contacts = ids("Contact").Select(ContactDirector.Contacts.Get).Where(c => c != null).ToList(),
-                Projects = ids("Project").Select(ProjectDirector.Projects.Get).Where(p => p != null).ToList()
+                Projects = ids("ProjectIdentifier").Select(ProjectDirector.Projects.Get).Where(p => p != null).ToList()
             };
         }
 

@@ -38,6 +38,7 @@ namespace ZalsaRen.InterAction.API.Core.Models
         public string DisplayName { get; set; }
         public string DataType { get; set; }
         public string DatabaseContainerName { get; set; }
+        public string DatabaseContainerIndicator { get; set; }
         public bool IsRequired { get; set; }
         public bool IsSearchable { get; set; }
         public bool IsVisible { get; set; }
