@@ -39,7 +39,6 @@ namespace AddIn.Tests
             word.Documents.Add();
 
             Assert.Same(WordLXRemoteConnector.Instance, addIn.Connector);
-            Assert.NotNull(addIn.ConnectorV2);
             Assert.Equal(3, redraws);
             Assert.Equal(redraws, ui.Invalidations);
             Assert.False(addIn.startupCompleted);

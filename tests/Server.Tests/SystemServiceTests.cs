@@ -29,11 +29,11 @@ namespace Server.Tests
             Assert.Throws<ZalsaRen.InterAction.API.Core.Exceptions.SimpleErrorCodeException>(() => new FindUsersImpl().Execute(token,
                 new FindUsersImpl.Parameters { SearchCriteria = new UserSearchCriteriaData(), AdvancedSearchCriteria = new UserAdvancedSearchCriteriaData() }));
             var groups = new FindGroupsImpl().Execute(token, new FindGroupsImpl.Parameters { SearchCriteria = new GroupSearchCriteriaData { UserId = users.Users.Single().Id } });
-            Assert.NotNull(groups.Groups);
+            Assert.Equal("Marketing", groups.Groups.Single().Name);
             var locale = new GetUserLocaleImpl().Execute(token, new GetUserLocaleImpl.Parameters { UserID = users.Users.Single().Id });
             Assert.Equal("en-GB", locale.Locale);
             var userDefaults = new FindUserDefaultsImpl().Execute(token, new FindUserDefaultsImpl.Parameters { SearchCriteria = new UserDefaultSearchCriteriaData { UserId = users.Users.Single().Id } });
-            Assert.NotNull(userDefaults.UserDefaults);
+            Assert.Equal("25", userDefaults.UserDefaults.Single().Value);
             Assert.Equal(0, new RefreshServerCacheImpl().Execute(token, new RefreshServerCacheImpl.Request()).ErrorCode);
         }
 
