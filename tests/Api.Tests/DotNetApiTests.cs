@@ -180,7 +180,7 @@ namespace Api.Tests
             // TextFileTraceLogWriter of the process was made last)
             string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
             System.IO.Directory.CreateDirectory(folder);
-            new ZalsaRen.InterAction.API.Core.Logging.IALog().ArchiveDatabaseLog(null, new GlobalDateTime(DateTime.Now.AddHours(-1)), new GlobalDateTime(DateTime.Now.AddHours(1)), folder, null);
+            new ZalsaRen.InterAction.API.REST.Proxy.SystemProxy(ServerUrl).ArchiveDatabaseLog(connection, DateTime.Now.AddHours(-1).ToString("s"), DateTime.Now.AddHours(1).ToString("s"), folder, null);
             Assert.Contains(message, System.IO.File.ReadAllText(System.IO.Directory.GetFiles(folder).Single()));
         }
 

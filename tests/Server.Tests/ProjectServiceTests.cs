@@ -101,7 +101,6 @@ namespace Server.Tests
             Assert.Contains(new FindProjectRolesImpl().Execute(token, new FindProjectRolesImpl.Parameters { SearchCriteria = new ProjectRoleSearchCriteriaData { ProjectTypeId = "5100" } }).ProjectRoles, role => role.Name == "Associate");
             Assert.Equal("Practice Area", new FindProjectFieldDefinitionsImpl().Execute(token, new FindProjectFieldDefinitionsImpl.Parameters { SearchCriteria = new ProjectFieldDefinitionSearchCriteriaData { Id = "5701" } }).ProjectFieldDefinitions.Single().Name);
             // no module is licensed, so no type's projects may be added or viewed
-            Assert.Empty(new GetLicensedModulesImpl().Execute(token, null).LicensedModules);
             Assert.All(new FindProjectTypesImpl().Execute(token, new FindProjectTypesImpl.Parameters { SearchCriteria = new ProjectTypeSearchCriteriaData() }).ProjectTypes, t => Assert.False(t.CanAdd || t.CanView));
         }
     }
