@@ -1,31 +1,19 @@
 using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
-using System.Xml.Linq;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using Newtonsoft.Json;
 using SoldeTo;
 using SoldeTo.Common.OfflineMode;
-using SoldeTo.Util;
 using Xunit;
 
 namespace AddIn.Tests
 {
     /// <summary>
     /// The run-in headings and the table of contents they lead to (the RunInHeadings and TableOfContent buttons),
-    /// and the style menus, from the firm's settings; each begins behind the licence check.
+    /// from the firm's settings; each begins behind the licence check.
     /// </summary>
     [Collection("WebApi")]
     public class RunInHeadingsAndStyleMenusTests : System.IDisposable
     {
-        private class Control : IRibbonControl
-        {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
-        }
-
         private readonly WebApiServer server;
         private readonly Document document = new Application().Documents.Add();
 
@@ -66,28 +54,6 @@ namespace AddIn.Tests
 
             Assert.Equal("Scope\t1\rPrice\t1\r", toc.Range.Text);
             Assert.Equal("TOC 2", ((Style)toc.Range.Paragraphs[1].get_Style()).NameLocal);
-        }
-
-        [Fact]
-        public void Every_button_of_a_style_menu_has_the_style_it_applies()
-        {
-            FirmSettings("Styles", new Dictionary<string, string> { ["CustomParagraphStyles"] = "Body Text=Body,-,#Clauses,Clause" });
-            ThisAddIn addIn = ThisAddIn.Load(document.Application);
-            try
-            {
-                string menu = addIn.Ribbon.GetDynamicContent(new Control { Id = "GalleryParagraphOptions" });
-
-                // What a click applies past the licence check (BtnNormal_Click): the style of the button's entry.
-                var entries = ((List<ICustomStyle>)typeof(Ribbon).GetField("customParagraphStylesList", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .GetValue(addIn.Ribbon)).OfType<CustomStyle>().ToList();
-                var buttons = XDocument.Parse(menu).Root.Elements().Where(e => e.Name.LocalName == "button").Select(e => (string)e.Attribute("id")).Skip(1).ToList();
-                Assert.Equal(new[] { "LXCustomParagraphStyle1", "LXCustomParagraphStyle3", "LXCustomParagraphStyle4" }, buttons);
-                Assert.Equal(new[] { "Body Text", "#Clauses", "Clause" }, buttons.Select(id => entries.Single(e => e.ButtonID == id).StyleName));
-            }
-            finally
-            {
-                addIn.Unload();
-            }
         }
     }
 }

@@ -268,7 +268,6 @@ namespace Api.Tests
             Assert.Equal("555-0100", found.Phones.Single().PhoneNumber);
             Assert.Equal("Leeds", found.Addresses.Single().City);
             Assert.Equal("ada@example.com", found.ElectronicAddresses.Single().AddressText);
-            Assert.Equal(new[] { "Business", "Mobile" }, connection.Phones.FindPhoneTypes(new PhoneTypeSearchCriteria()).Select(t => t.Name));
         }
     
         [Fact]

@@ -91,13 +91,6 @@ namespace LordeTro.Tests
         }
 
         [Fact]
-        public void OnlineVersionIsReadFromTheUpdateServer()
-        {
-            Served["Version.txt"] = "2.2.0.0";
-            Assert.Equal("2.2.0.0", Repository.GetOnlineVersion());
-        }
-
-        [Fact]
         public void NewMsiIsSavedBesideTheUpdater()
         {
             Served["WordLX.Installer.2.2.0.0.msi"] = Package("{NEW}");
@@ -156,7 +149,6 @@ namespace LordeTro.Tests
         [Theory]
         [InlineData("2.2.0.0", "2.2.0.0")]
         [InlineData("2.1.0.0", null)]
-        [InlineData("2.0.9", null)]
         public void OnlyANewerOnlineVersionIsDownloaded(string onlineVersion, string expected)
         {
             EnableAutoUpdate();

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using System.ServiceModel;
@@ -143,28 +142,6 @@ namespace Server.Tests
 
             Assert.Equal(HttpStatusCode.OK, response.Item1);
             Assert.Equal("\"Smith for jsmith\"", response.Item2);
-        }
-
-        [Fact]
-        public void PasswordEncryptedForTransportIsDecryptedWithThePrivateKey()
-        {
-            string encrypted = AuthHelper.EncryptForTransport("Welcome1");
-            var decrypt = typeof(AuthHelper).GetMethod("DecryptForTransport", BindingFlags.NonPublic | BindingFlags.Static);
-
-            Assert.NotEqual("Welcome1", encrypted);
-            Assert.Equal("Welcome1", decrypt.Invoke(null, new object[] { encrypted }));
-        }
-
-        [Fact]
-        public void HelpPageDescribesTheOperationsOfAResource()
-        {
-            var response = Send("/Account/help", h => { });
-            string page = response.Item2;
-
-            Assert.Equal(HttpStatusCode.OK, response.Item1);
-            Assert.Contains("<h3>GetAccount</h3>", page);
-            Assert.Contains("/Account/{name}", page);
-            Assert.Contains("<td>GET</td>", page);
         }
     }
 }

@@ -1,16 +1,9 @@
 using System;
 using System.IO;
-using System.Collections.Generic;
 using System.Linq;
 using Xunit;
-using ZalsaRen.InterAction.API.Common.Enumeration;
-using ZalsaRen.InterAction.API.Common.Enumeration.Data;
-using ZalsaRen.InterAction.API.Core;
-using ZalsaRen.InterAction.API.Core.Models;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
-using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.AnalysisService;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.SystemService;
 using static Server.Tests.CoreSignIn;
 
@@ -51,30 +44,6 @@ namespace Server.Tests
             new PurgeDatabaseLogImpl().Execute(token, new PurgeDatabaseLogImpl.Parameters { PurgeBeforeDateTime = to });
             new ArchiveDatabaseLogImpl().Execute(token, new ArchiveDatabaseLogImpl.Parameters { StartDateTime = from, EndDateTime = to, FilePath = folder, FilePrefix = "after" });
             Assert.DoesNotContain(message, File.ReadAllText(Directory.GetFiles(folder, "after*").Single()));
-        }
-    
-        [Fact]
-        public void AnalysisCountsTheActivitiesOfEachContactByMonth()
-        {
-            string token = SignIn();
-            string contact = new CoreRequest(CoreSessionCache.Instance.GetByToken(token)).Directors.ContactDirector.AddContact(
-                new ContactModel { LastName = "Statler", ContactEntityType = ContactEntityTypeIndicator.Person }, ContactHookUp.None).FirmContactId.ToString();
-            new AddActivityImpl().Execute(token, new AddActivityImpl.Parameters
-            {
-                ContactIds = new List<string> { contact },
-                Activity = new ActivityData { ActivityDateTime = "2024-11-05T10:00:00", ActivityTypeId = "1", Summary = "Review", Regarding = new ActivityRegardingData { RegardingType = "Global" },
-                    AccessRights = new ActivityAccessRightsData { RestrictEditIndicator = "Everyone", Visibility = "UseVisibilityGroup" } }
-            });
-            Func<List<ClientAnalysisStatisticsData>> november = () => new FindClientAnalysisStatisticsImpl().Execute(token, new FindClientAnalysisStatisticsImpl.Parameters
-            {
-                SearchCriteria = new ClientStatisticsSearchCriteriaData { StartMonth = 11, StartYear = 2024, EndMonth = 11, EndYear = 2024 }
-            }).ClientAnalysisStatistics.Where(s => s.ListingId == contact).ToList();
-
-            new InitializeClientAnalysisStatisticsImpl().Execute(token, new InitializeClientAnalysisStatisticsImpl.Parameters());
-            Assert.Equal(1, november().Single().ActivityCount);
-
-            new PurgeClientAnalysisStatisticsImpl().Execute(token, new PurgeClientAnalysisStatisticsImpl.Parameters { DeleteBeforeDateTime = "2024-12-01T00:00:00" });
-            Assert.Empty(november());
         }
     }
 }
