@@ -11,13 +11,6 @@ namespace AddIn.Tests
     [Collection("WebApi")]
     public class AddInStartTests
     {
-        private class Control : IRibbonControl
-        {
-            public string Id { get; set; }
-            public object Context => null;
-            public string Tag => null;
-        }
-
         private class RibbonUI : IRibbonUI
         {
             public int Invalidations;
@@ -51,7 +44,7 @@ namespace AddIn.Tests
             word.Documents.Add();
             ThisAddIn addIn = ThisAddIn.Load(word);
             var controls = XDocument.Parse(addIn.Ribbon.GetCustomUI("Microsoft.Word.Document")).Descendants()
-                .Where(e => (string)e.Attribute("getLabel") == "GetLabel").Select(e => new Control { Id = (string)e.Attribute("id") }).ToList();
+                .Where(e => (string)e.Attribute("getLabel") == "GetLabel").Select(e => new RibbonTest.Control { Id = (string)e.Attribute("id") }).ToList();
 
             var unlabelled = controls.Where(c => string.IsNullOrWhiteSpace(addIn.Ribbon.GetLabel(c))).Select(c => c.Id).ToList();
             addIn.startupCompleted = false;

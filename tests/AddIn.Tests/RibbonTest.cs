@@ -13,7 +13,7 @@ namespace AddIn.Tests
     /// </summary>
     public abstract class RibbonTest : IDisposable
     {
-        protected class Control : IRibbonControl
+        internal class Control : IRibbonControl
         {
             public string Id { get; set; }
             public object Context => null;
