@@ -66,6 +66,7 @@ namespace AddIn.Tests
             settings.PrinterBinSettings.Single().Letterhead2Bin = "Tray 4";
             settings.PrinterBinSettings.Single().Letterhead2IsDuplex = true;
             Utils.SaveMultiPrintSettings(settings);
+            Assert.DoesNotContain("Front desk", stored[Utils.GetProcessorId() + "/MultiPrintSettings"]);
 
             PrinterGeneralSetting again = Open().PrinterBinSettings.Single();
             Assert.Equal(new object[] { "Tray 1", "Tray 3", "Tray 4", true }, new object[] { again.PlainPaperBin, again.Letterhead1Bin, again.Letterhead2Bin, again.Letterhead2IsDuplex });

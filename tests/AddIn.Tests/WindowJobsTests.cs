@@ -44,21 +44,16 @@ namespace AddIn.Tests
         }
 
         [Fact]
-        public void Multi_print_settings_store_only_what_differs_from_the_company_and_restore_to_it()
+        public void Restore_to_company_defaults_takes_the_companys_settings_again()
         {
             var company = new MultiPrintSettings();
-            company.SpecialPrinterSettings.EnvelopePrinter = "Front desk";
             company.PrinterBinSettings.Add(new PrinterGeneralSetting { Name = "Floor 2", PlainPaperBin = "Tray 1", Letterhead1Bin = "Tray 2" });
             var mine = new ComposedMultiPrintSettings { CompanyMultiPrintSettings = company };
             mine.RestoreToCompanyDefault();
-            // As the settings window's OK leaves them: one bin changed for this user.
             mine.PrinterBinSettings.Single().Letterhead1Bin = "Tray 3";
 
-            MultiPrintSettings stored = mine.RestoreToDefaultWhereSame();
-
-            Assert.Null(stored.SpecialPrinterSettings.EnvelopePrinter);
-            Assert.Equal(new[] { "Floor 2", null, "Tray 3" }, stored.PrinterBinSettings.Select(p => new[] { p.Name, p.PlainPaperBin, p.Letterhead1Bin }).Single());
             mine.RestoreToCompanyDefault();
+
             Assert.Equal("Tray 2", mine.PrinterBinSettings.Single().Letterhead1Bin);
         }
     
