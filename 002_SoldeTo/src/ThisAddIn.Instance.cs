@@ -20,9 +20,4 @@ namespace SoldeTo
         /// </summary>
         public string Build => Application.Build;
     }
-
-    internal partial class Globals
-    {
-        internal static ThisAddIn ThisAddIn => SoldeTo.ThisAddIn.Instance;
-    }
 }

@@ -2,6 +2,8 @@ namespace SoldeTo
 {
     internal partial class Globals
     {
+        internal static ThisAddIn ThisAddIn => SoldeTo.ThisAddIn.Instance;
+
         /// <summary>
         /// The runtime's factory for host items over Word's documents.
         /// </summary>
