@@ -1,5 +1,9 @@
+using Microsoft.Office.Interop.Word;
 using Newtonsoft.Json;
+using SoldeTo.Util;
+using SoldeTo.Windows.RunInHeading;
 using System.ComponentModel;
+using System.Text;
 
 namespace SoldeTo
 {
@@ -157,5 +161,101 @@ namespace SoldeTo
 
 		[JsonIgnore]
 		protected RunInHeadingDefinition BaseStyle { get => this.baseStyle; set => this.baseStyle = value; }
+
+		/// <summary>
+		/// Whether the ending mark (EndsWith) belongs to the heading part.
+		/// </summary>
+		public bool IncludeEndsWith { get; set; }
+
+		protected abstract bool IsDifferentThanBaseStyle();
+
+		protected virtual RunInHeadingDefinition GetBaseStyle()
+		{
+			return BaseStyle;
+		}
+
+		public abstract bool HasRunInHeadingApplied(Paragraph paragraph);
+
+		public abstract void ApplyRunInHeading(Paragraph paragraph);
+
+		public abstract void RemoveRunInHeading(Paragraph paragraph);
+
+		public abstract bool ContainsEndsWith(Paragraph paragraph);
+
+		/// <summary>
+		/// The ending mark as a wildcard search text: wildcard characters escaped, and each quote
+		/// matching its straight and typographic forms.
+		/// </summary>
+		protected static string ReplaceQuotationMarkForRangeFind(string endsWith)
+		{
+			var builder = new StringBuilder();
+			foreach (char c in endsWith ?? string.Empty)
+			{
+				switch (c)
+				{
+					case '"': case '\u201C': case '\u201D': builder.Append("[\"\u201C\u201D]"); break;
+					case '\'': case '\u2018': case '\u2019': builder.Append("['\u2018\u2019]"); break;
+					case '(': case ')': case '[': case ']': case '{': case '}': case '<': case '>':
+					case '?': case '*': case '@': case '!': case '\\':
+						builder.Append('\\').Append(c); break;
+					default: builder.Append(c); break;
+				}
+			}
+			return builder.ToString();
+		}
+
+		/// <summary>
+		/// The outline level (1 to 9) of the active document's style, 0 for body text or an unknown
+		/// style.
+		/// </summary>
+		protected static int GetOutlineLeveOFStyle(string styleName)
+		{
+			foreach (Style style in ThisAddIn.Instance.Application.ActiveDocument.Styles)
+			{
+				if (style.NameLocal == styleName)
+				{
+					int level = (int)style.ParagraphFormat.OutlineLevel;
+					return level >= 1 && level <= 9 ? level : 0;
+				}
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// Whether the firm makes run-in headings with style separators (setting
+		/// RunInHeadingsUseStyleSeparators, section Styles) rather than TC fields; here, outside
+		/// the window, so that the definitions run without it.
+		/// </summary>
+		internal static bool IsUsingStyleSeparators => SettingsManager.GetSettingAsBool("RunInHeadingsUseStyleSeparators", "Styles", false);
+
+		/// <summary>
+		/// A new definition for a style of the active document, of the kind in use: style
+		/// separators, or TC fields whose font starts as the style's own, kept as the base style.
+		/// </summary>
+		internal static RunInHeadingDefinition CreateNewObject(string styleName)
+		{
+			if (IsUsingStyleSeparators)
+				return StyleSeparatorRunInHeadingDefinition.CreateNewObject(styleName);
+
+			object name = styleName;
+			Font font = ThisAddIn.Instance.Application.ActiveDocument.Styles[name].Font;
+			TCFieldRunInHeadingDefinition FromStyle() => new TCFieldRunInHeadingDefinition
+			{
+				StyleName = styleName,
+				Font = font.Name,
+				Size = (int)font.Size,
+				Bold = font.Bold != 0,
+				Italic = font.Italic != 0,
+				Underline = font.Underline != WdUnderline.wdUnderlineNone,
+				AllCaps = font.AllCaps != 0,
+				SmallCaps = font.SmallCaps != 0,
+				EndsWith = SettingsManager.GetSetting("RunInHeadingEndsWith", "Styles", ". "),
+				OutlineLevel = GetOutlineLeveOFStyle(styleName)
+			};
+			var definition = FromStyle();
+			definition.BaseStyle = FromStyle();
+			definition.IsChanged = false;
+			return definition;
+		}
 	}
 }
