@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 namespace SoldeTo.Windows.ParagraphNumbering
 {
     /// <summary>
+    /// Helpers over the active document's list templates and their linked styles.
     /// How a numbering scheme meets Word: its list template is named after the scheme, and level n
     /// is linked to the paragraph style Name + "_L" + n (or RootStylePrefix + n when the scheme has
     /// one), with ",StyleAliasPrefix + n" as the style's alias when the scheme has an alias prefix.
@@ -231,6 +232,18 @@ namespace SoldeTo.Windows.ParagraphNumbering
             return GetParagraphStyleByName(styleName) != null;
         }
 
+        /// <summary>
+        /// Whether the active document has a style of that local name.
+        /// </summary>
+        public static bool CheckStyleExists(string styleName)
+        {
+            foreach (Style style in ThisAddIn.Instance.Application.ActiveDocument.Styles)
+            {
+                if (style.NameLocal == styleName) return true;
+            }
+            return false;
+        }
+
         public static ParagraphNumberingLevel GetFirstLevelOfParagraphScheme(ParagraphNumberingScheme scheme)
         {
             return scheme.ParagraphNumberingLevels.FirstOrDefault(level => level.Index == 1) ?? scheme.ParagraphNumberingLevels.FirstOrDefault();
@@ -320,6 +333,24 @@ namespace SoldeTo.Windows.ParagraphNumbering
                 listLevel.LinkedStyle = "";
                 levelStyle?.Delete();
             }
+        }
+
+        /// <summary>
+        /// The number of the paragraph, or, when it has none, of the nearest numbered paragraph
+        /// among the lookBack paragraphs before it; an empty LevelNumber when none is numbered.
+        /// </summary>
+        public static ParagraphNumberAndRange GetSelectionParagraphNumberAndRange(Paragraph paragraph, int lookBack)
+        {
+            for (int i = 0; paragraph != null && i <= lookBack; i++)
+            {
+                string number = paragraph.Range.ListFormat?.ListString;
+                if (!string.IsNullOrEmpty(number))
+                {
+                    return new ParagraphNumberAndRange { LevelNumber = number, Range = paragraph.Range };
+                }
+                paragraph = paragraph.Previous();
+            }
+            return new ParagraphNumberAndRange { LevelNumber = string.Empty };
         }
     }
 }
