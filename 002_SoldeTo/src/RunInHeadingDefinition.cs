@@ -193,12 +193,34 @@ namespace SoldeTo
 			{
 				switch (c)
 				{
-					case '"': case '\u201C': case '\u201D': builder.Append("[\"\u201C\u201D]"); break;
-					case '\'': case '\u2018': case '\u2019': builder.Append("['\u2018\u2019]"); break;
-					case '(': case ')': case '[': case ']': case '{': case '}': case '<': case '>':
-					case '?': case '*': case '@': case '!': case '\\':
-						builder.Append('\\').Append(c); break;
-					default: builder.Append(c); break;
+					case '"':
+					case '\u201C':
+					case '\u201D':
+						builder.Append("[\"\u201C\u201D]");
+						break;
+					case '\'':
+					case '\u2018':
+					case '\u2019':
+						builder.Append("['\u2018\u2019]");
+						break;
+					case '(':
+					case ')':
+					case '[':
+					case ']':
+					case '{':
+					case '}':
+					case '<':
+					case '>':
+					case '?':
+					case '*':
+					case '@':
+					case '!':
+					case '\\':
+						builder.Append('\\').Append(c);
+						break;
+					default:
+						builder.Append(c);
+						break;
 				}
 			}
 			return builder.ToString();
