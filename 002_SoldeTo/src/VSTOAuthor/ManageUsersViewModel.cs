@@ -39,10 +39,42 @@ namespace SoldeTo.VSTOAuthor
         public string Name { get; set; }
         public string JobTitle { get; set; }
         public string Company { get; set; }
-        public int ACompanyId { get => aCompanyId; set => Set(ref aCompanyId, value); }
-        public int OfficeLocationId { get => officeLocationId; set => Set(ref officeLocationId, value); }
-        public MsoLanguageID LanguageID { get => languageID; set => Set(ref languageID, value); }
-        public UserAssignedRole Role { get => role; set => Set(ref role, value); }
+        public int ACompanyId
+        {
+            get => aCompanyId;
+            set
+            {
+                Set(ref aCompanyId, value);
+            }
+        }
+
+        public int OfficeLocationId
+        {
+            get => officeLocationId;
+            set
+            {
+                Set(ref officeLocationId, value);
+            }
+        }
+
+        public MsoLanguageID LanguageID
+        {
+            get => languageID;
+            set
+            {
+                Set(ref languageID, value);
+            }
+        }
+
+        public UserAssignedRole Role
+        {
+            get => role;
+            set
+            {
+                Set(ref role, value);
+            }
+        }
+
         /// <summary>True while the row is new, so its combo boxes binding does not count as an edit.</summary>
         public bool CurrentlyAdded { get; set; }
         public bool HasChanged { get; set; }

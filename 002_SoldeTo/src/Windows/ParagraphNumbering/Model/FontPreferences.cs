@@ -41,20 +41,123 @@ namespace SoldeTo.Windows.ParagraphNumbering
             this.isItalicBi = isItalicBi;
         }
 
-        public string Name { get => name; set => Set(ref name, value); }
-        public float? Size { get => size; set => Set(ref size, value); }
-        public bool? IsBold { get => isBold; set => Set(ref isBold, value); }
-        public bool? IsItalic { get => isItalic; set => Set(ref isItalic, value); }
-        public bool? IsAllCaps { get => isAllCaps; set => Set(ref isAllCaps, value); }
-        public bool? IsSmallCaps { get => isSmallCaps; set => Set(ref isSmallCaps, value); }
-        public WdUnderline? UnderlineType { get => underlineType; set => Set(ref underlineType, value); }
+        public string Name
+        {
+            get => name;
+            set
+            {
+                Set(ref name, value);
+            }
+        }
+
+        public float? Size
+        {
+            get => size;
+            set
+            {
+                Set(ref size, value);
+            }
+        }
+
+        public bool? IsBold
+        {
+            get => isBold;
+            set
+            {
+                Set(ref isBold, value);
+            }
+        }
+
+        public bool? IsItalic
+        {
+            get => isItalic;
+            set
+            {
+                Set(ref isItalic, value);
+            }
+        }
+
+        public bool? IsAllCaps
+        {
+            get => isAllCaps;
+            set
+            {
+                Set(ref isAllCaps, value);
+            }
+        }
+
+        public bool? IsSmallCaps
+        {
+            get => isSmallCaps;
+            set
+            {
+                Set(ref isSmallCaps, value);
+            }
+        }
+
+        public WdUnderline? UnderlineType
+        {
+            get => underlineType;
+            set
+            {
+                Set(ref underlineType, value);
+            }
+        }
+
         /// <summary>Colour as "#RRGGBB".</summary>
-        public string HexColor { get => hexColor; set => Set(ref hexColor, value); }
-        public WdLanguageID? LanguageId { get => languageId; set => Set(ref languageId, value); }
-        public string NameBi { get => nameBi; set => Set(ref nameBi, value); }
-        public float? SizeBi { get => sizeBi; set => Set(ref sizeBi, value); }
-        public bool? IsBoldBi { get => isBoldBi; set => Set(ref isBoldBi, value); }
-        public bool? IsItalicBi { get => isItalicBi; set => Set(ref isItalicBi, value); }
+        public string HexColor
+        {
+            get => hexColor;
+            set
+            {
+                Set(ref hexColor, value);
+            }
+        }
+
+        public WdLanguageID? LanguageId
+        {
+            get => languageId;
+            set
+            {
+                Set(ref languageId, value);
+            }
+        }
+
+        public string NameBi
+        {
+            get => nameBi;
+            set
+            {
+                Set(ref nameBi, value);
+            }
+        }
+
+        public float? SizeBi
+        {
+            get => sizeBi;
+            set
+            {
+                Set(ref sizeBi, value);
+            }
+        }
+
+        public bool? IsBoldBi
+        {
+            get => isBoldBi;
+            set
+            {
+                Set(ref isBoldBi, value);
+            }
+        }
+
+        public bool? IsItalicBi
+        {
+            get => isItalicBi;
+            set
+            {
+                Set(ref isItalicBi, value);
+            }
+        }
 
         public virtual void Copy(FontPreferences other)
         {
@@ -82,9 +185,24 @@ namespace SoldeTo.Windows.ParagraphNumbering
         private bool applyToNumberStyle, applyToUnnumbererdStyle;
 
         /// <summary>The number takes the paragraph's font.</summary>
-        public bool ApplyToNumberStyle { get => applyToNumberStyle; set => Set(ref applyToNumberStyle, value); }
+        public bool ApplyToNumberStyle
+        {
+            get => applyToNumberStyle;
+            set
+            {
+                Set(ref applyToNumberStyle, value);
+            }
+        }
+
         /// <summary>The level's continuation (unnumbered) paragraphs take this font too.</summary>
-        public bool ApplyToUnnumbererdStyle { get => applyToUnnumbererdStyle; set => Set(ref applyToUnnumbererdStyle, value); }
+        public bool ApplyToUnnumbererdStyle
+        {
+            get => applyToUnnumbererdStyle;
+            set
+            {
+                Set(ref applyToUnnumbererdStyle, value);
+            }
+        }
 
         public override void Copy(FontPreferences other)
         {

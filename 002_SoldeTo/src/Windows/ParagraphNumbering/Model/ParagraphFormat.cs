@@ -59,57 +59,408 @@ namespace SoldeTo.Windows.ParagraphNumbering
             this.fontPreferences = fontPreferences ?? new ParagraphFontPreferences();
         }
 
-        public ParagraphFontPreferences FontPreferences { get => fontPreferences; set => Set(ref fontPreferences, value ?? new ParagraphFontPreferences()); }
-        public float? SpacingBefore { get => spacingBefore; set => Set(ref spacingBefore, value); }
-        public float? SpacingAfter { get => spacingAfter; set => Set(ref spacingAfter, value); }
-        public WdLineSpacing? LineSpacingType { get => lineSpacingType; set => Set(ref lineSpacingType, value); }
-        public float? LineSpacingValue { get => lineSpacingValue; set => Set(ref lineSpacingValue, value); }
-        public float LeftIndent { get => leftIndent; set => Set(ref leftIndent, value); }
-        public float? RightIndent { get => rightIndent; set => Set(ref rightIndent, value); }
-        public SpecialParagraphIndentation SpecialIndentType { get => specialIndentType; set => Set(ref specialIndentType, value); }
-        public float SpecialIndentValue { get => specialIndentValue; set => Set(ref specialIndentValue, value); }
+        public ParagraphFontPreferences FontPreferences
+        {
+            get => fontPreferences;
+            set
+            {
+                Set(ref fontPreferences, value ?? new ParagraphFontPreferences());
+            }
+        }
+
+        public float? SpacingBefore
+        {
+            get => spacingBefore;
+            set
+            {
+                Set(ref spacingBefore, value);
+            }
+        }
+
+        public float? SpacingAfter
+        {
+            get => spacingAfter;
+            set
+            {
+                Set(ref spacingAfter, value);
+            }
+        }
+
+        public WdLineSpacing? LineSpacingType
+        {
+            get => lineSpacingType;
+            set
+            {
+                Set(ref lineSpacingType, value);
+            }
+        }
+
+        public float? LineSpacingValue
+        {
+            get => lineSpacingValue;
+            set
+            {
+                Set(ref lineSpacingValue, value);
+            }
+        }
+
+        public float LeftIndent
+        {
+            get => leftIndent;
+            set
+            {
+                Set(ref leftIndent, value);
+            }
+        }
+
+        public float? RightIndent
+        {
+            get => rightIndent;
+            set
+            {
+                Set(ref rightIndent, value);
+            }
+        }
+
+        public SpecialParagraphIndentation SpecialIndentType
+        {
+            get => specialIndentType;
+            set
+            {
+                Set(ref specialIndentType, value);
+            }
+        }
+
+        public float SpecialIndentValue
+        {
+            get => specialIndentValue;
+            set
+            {
+                Set(ref specialIndentValue, value);
+            }
+        }
 
         /// <summary>The three kinds of special indent by the names the style reader uses.</summary>
         [JsonIgnore]
-        public bool? IsHangIndent { get => SpecialIndentType == SpecialParagraphIndentation.HANGING; set { if (value == true) SpecialIndentType = SpecialParagraphIndentation.HANGING; } }
-        [JsonIgnore]
-        public bool? IsWrapToMarginIndent { get => SpecialIndentType == SpecialParagraphIndentation.FIRST_LINE; set { if (value == true) SpecialIndentType = SpecialParagraphIndentation.FIRST_LINE; } }
-        [JsonIgnore]
-        public bool? IsWrapToNumberIndent { get => SpecialIndentType == SpecialParagraphIndentation.NONE; set { if (value == true) SpecialIndentType = SpecialParagraphIndentation.NONE; } }
+        public bool? IsHangIndent
+        {
+            get => SpecialIndentType == SpecialParagraphIndentation.HANGING;
+            set
+            {
+                if (value == true)
+                    SpecialIndentType = SpecialParagraphIndentation.HANGING;
+            }
+        }
 
-        public WdOutlineLevel OutlineLevel { get => outlineLevel; set => Set(ref outlineLevel, value); }
-        public bool? IsLeftAligned { get => isLeftAligned; set => Set(ref isLeftAligned, value); }
-        public bool? IsCenterAligned { get => isCenterAligned; set => Set(ref isCenterAligned, value); }
-        public bool? IsRightAligned { get => isRightAligned; set => Set(ref isRightAligned, value); }
-        public bool? IsJustifiedAligned { get => isJustifiedAligned; set => Set(ref isJustifiedAligned, value); }
-        public bool? NoSpaceBetweenParagraphsOfSameStyle { get => noSpaceBetweenParagraphsOfSameStyle; set => Set(ref noSpaceBetweenParagraphsOfSameStyle, value); }
-        public bool? WindowControl { get => windowControl; set => Set(ref windowControl, value); }
-        public bool? KeepWithNext { get => keepWithNext; set => Set(ref keepWithNext, value); }
-        public bool? KeepLinesTogether { get => keepLinesTogether; set => Set(ref keepLinesTogether, value); }
-        public bool? PageBreakBefore { get => pageBreakBefore; set => Set(ref pageBreakBefore, value); }
-        public string StyleToFollow { get => styleToFollow; set => Set(ref styleToFollow, value); }
-        public string PredefinedStyleName { get => predefinedStyleName; set => Set(ref predefinedStyleName, value); }
-        public bool HideUntilUsed { get => hideUntilUsed; set => Set(ref hideUntilUsed, value); }
-        public WdStyleType? StyleType { get => styleType; set => Set(ref styleType, value); }
+        [JsonIgnore]
+        public bool? IsWrapToMarginIndent
+        {
+            get => SpecialIndentType == SpecialParagraphIndentation.FIRST_LINE;
+            set
+            {
+                if (value == true)
+                    SpecialIndentType = SpecialParagraphIndentation.FIRST_LINE;
+            }
+        }
 
-        public bool? BordersAreEnabled { get => bordersAreEnabled; set => Set(ref bordersAreEnabled, value); }
-        public bool? BorderHasShadow { get => borderHasShadow; set => Set(ref borderHasShadow, value); }
-        public int? BorderDistanceFromLeft { get => borderDistanceFromLeft; set => Set(ref borderDistanceFromLeft, value); }
-        public int? BorderDistanceFromTop { get => borderDistanceFromTop; set => Set(ref borderDistanceFromTop, value); }
-        public int? BorderDistanceFromRight { get => borderDistanceFromRight; set => Set(ref borderDistanceFromRight, value); }
-        public int? BorderDistanceFromBottom { get => borderDistanceFromBottom; set => Set(ref borderDistanceFromBottom, value); }
-        public WdLineStyle? LeftBorderLineStyle { get => leftBorderLineStyle; set => Set(ref leftBorderLineStyle, value); }
-        public WdLineStyle? TopBorderLineStyle { get => topBorderLineStyle; set => Set(ref topBorderLineStyle, value); }
-        public WdLineStyle? RightBorderLineStyle { get => rightBorderLineStyle; set => Set(ref rightBorderLineStyle, value); }
-        public WdLineStyle? BottomBorderLineStyle { get => bottomBorderLineStyle; set => Set(ref bottomBorderLineStyle, value); }
-        public WdLineWidth? LeftBorderLineWidth { get => leftBorderLineWidth; set => Set(ref leftBorderLineWidth, value); }
-        public WdLineWidth? TopBorderLineWidth { get => topBorderLineWidth; set => Set(ref topBorderLineWidth, value); }
-        public WdLineWidth? RightBorderLineWidth { get => rightBorderLineWidth; set => Set(ref rightBorderLineWidth, value); }
-        public WdLineWidth? BottomBorderLineWidth { get => bottomBorderLineWidth; set => Set(ref bottomBorderLineWidth, value); }
-        public WdColor? LeftBorderColor { get => leftBorderColor; set => Set(ref leftBorderColor, value); }
-        public WdColor? TopBorderColor { get => topBorderColor; set => Set(ref topBorderColor, value); }
-        public WdColor? RightBorderColor { get => rightBorderColor; set => Set(ref rightBorderColor, value); }
-        public WdColor? BottomBorderColor { get => bottomBorderColor; set => Set(ref bottomBorderColor, value); }
+        [JsonIgnore]
+        public bool? IsWrapToNumberIndent
+        {
+            get => SpecialIndentType == SpecialParagraphIndentation.NONE;
+            set
+            {
+                if (value == true)
+                    SpecialIndentType = SpecialParagraphIndentation.NONE;
+            }
+        }
+
+        public WdOutlineLevel OutlineLevel
+        {
+            get => outlineLevel;
+            set
+            {
+                Set(ref outlineLevel, value);
+            }
+        }
+
+        public bool? IsLeftAligned
+        {
+            get => isLeftAligned;
+            set
+            {
+                Set(ref isLeftAligned, value);
+            }
+        }
+
+        public bool? IsCenterAligned
+        {
+            get => isCenterAligned;
+            set
+            {
+                Set(ref isCenterAligned, value);
+            }
+        }
+
+        public bool? IsRightAligned
+        {
+            get => isRightAligned;
+            set
+            {
+                Set(ref isRightAligned, value);
+            }
+        }
+
+        public bool? IsJustifiedAligned
+        {
+            get => isJustifiedAligned;
+            set
+            {
+                Set(ref isJustifiedAligned, value);
+            }
+        }
+
+        public bool? NoSpaceBetweenParagraphsOfSameStyle
+        {
+            get => noSpaceBetweenParagraphsOfSameStyle;
+            set
+            {
+                Set(ref noSpaceBetweenParagraphsOfSameStyle, value);
+            }
+        }
+
+        public bool? WindowControl
+        {
+            get => windowControl;
+            set
+            {
+                Set(ref windowControl, value);
+            }
+        }
+
+        public bool? KeepWithNext
+        {
+            get => keepWithNext;
+            set
+            {
+                Set(ref keepWithNext, value);
+            }
+        }
+
+        public bool? KeepLinesTogether
+        {
+            get => keepLinesTogether;
+            set
+            {
+                Set(ref keepLinesTogether, value);
+            }
+        }
+
+        public bool? PageBreakBefore
+        {
+            get => pageBreakBefore;
+            set
+            {
+                Set(ref pageBreakBefore, value);
+            }
+        }
+
+        public string StyleToFollow
+        {
+            get => styleToFollow;
+            set
+            {
+                Set(ref styleToFollow, value);
+            }
+        }
+
+        public string PredefinedStyleName
+        {
+            get => predefinedStyleName;
+            set
+            {
+                Set(ref predefinedStyleName, value);
+            }
+        }
+
+        public bool HideUntilUsed
+        {
+            get => hideUntilUsed;
+            set
+            {
+                Set(ref hideUntilUsed, value);
+            }
+        }
+
+        public WdStyleType? StyleType
+        {
+            get => styleType;
+            set
+            {
+                Set(ref styleType, value);
+            }
+        }
+
+        public bool? BordersAreEnabled
+        {
+            get => bordersAreEnabled;
+            set
+            {
+                Set(ref bordersAreEnabled, value);
+            }
+        }
+
+        public bool? BorderHasShadow
+        {
+            get => borderHasShadow;
+            set
+            {
+                Set(ref borderHasShadow, value);
+            }
+        }
+
+        public int? BorderDistanceFromLeft
+        {
+            get => borderDistanceFromLeft;
+            set
+            {
+                Set(ref borderDistanceFromLeft, value);
+            }
+        }
+
+        public int? BorderDistanceFromTop
+        {
+            get => borderDistanceFromTop;
+            set
+            {
+                Set(ref borderDistanceFromTop, value);
+            }
+        }
+
+        public int? BorderDistanceFromRight
+        {
+            get => borderDistanceFromRight;
+            set
+            {
+                Set(ref borderDistanceFromRight, value);
+            }
+        }
+
+        public int? BorderDistanceFromBottom
+        {
+            get => borderDistanceFromBottom;
+            set
+            {
+                Set(ref borderDistanceFromBottom, value);
+            }
+        }
+
+        public WdLineStyle? LeftBorderLineStyle
+        {
+            get => leftBorderLineStyle;
+            set
+            {
+                Set(ref leftBorderLineStyle, value);
+            }
+        }
+
+        public WdLineStyle? TopBorderLineStyle
+        {
+            get => topBorderLineStyle;
+            set
+            {
+                Set(ref topBorderLineStyle, value);
+            }
+        }
+
+        public WdLineStyle? RightBorderLineStyle
+        {
+            get => rightBorderLineStyle;
+            set
+            {
+                Set(ref rightBorderLineStyle, value);
+            }
+        }
+
+        public WdLineStyle? BottomBorderLineStyle
+        {
+            get => bottomBorderLineStyle;
+            set
+            {
+                Set(ref bottomBorderLineStyle, value);
+            }
+        }
+
+        public WdLineWidth? LeftBorderLineWidth
+        {
+            get => leftBorderLineWidth;
+            set
+            {
+                Set(ref leftBorderLineWidth, value);
+            }
+        }
+
+        public WdLineWidth? TopBorderLineWidth
+        {
+            get => topBorderLineWidth;
+            set
+            {
+                Set(ref topBorderLineWidth, value);
+            }
+        }
+
+        public WdLineWidth? RightBorderLineWidth
+        {
+            get => rightBorderLineWidth;
+            set
+            {
+                Set(ref rightBorderLineWidth, value);
+            }
+        }
+
+        public WdLineWidth? BottomBorderLineWidth
+        {
+            get => bottomBorderLineWidth;
+            set
+            {
+                Set(ref bottomBorderLineWidth, value);
+            }
+        }
+
+        public WdColor? LeftBorderColor
+        {
+            get => leftBorderColor;
+            set
+            {
+                Set(ref leftBorderColor, value);
+            }
+        }
+
+        public WdColor? TopBorderColor
+        {
+            get => topBorderColor;
+            set
+            {
+                Set(ref topBorderColor, value);
+            }
+        }
+
+        public WdColor? RightBorderColor
+        {
+            get => rightBorderColor;
+            set
+            {
+                Set(ref rightBorderColor, value);
+            }
+        }
+
+        public WdColor? BottomBorderColor
+        {
+            get => bottomBorderColor;
+            set
+            {
+                Set(ref bottomBorderColor, value);
+            }
+        }
 
         /// <summary>
         /// Takes every value of the other format; the font settings are copied into this format's own
