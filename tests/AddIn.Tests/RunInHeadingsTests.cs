@@ -12,12 +12,12 @@ namespace AddIn.Tests
     /// from the firm's settings; each begins behind the licence check.
     /// </summary>
     [Collection("WebApi")]
-    public class RunInHeadingsAndStyleMenusTests : System.IDisposable
+    public class RunInHeadingsTests : System.IDisposable
     {
         private readonly WebApiServer server;
         private readonly Document document = new Application().Documents.Add();
 
-        public RunInHeadingsAndStyleMenusTests(WebApiServer server)
+        public RunInHeadingsTests(WebApiServer server)
         {
             this.server = server;
         }
