@@ -52,28 +52,28 @@ namespace PrinterApis.WinNative
     /// <summary>
     /// Contains information about the PRINTER_INFO_2 API call.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
     public struct PRINTER_INFO_2
     {
-        [MarshalAs(UnmanagedType.LPTStr)]
+        [MarshalAs(UnmanagedType.LPStr)]
         public string pServerName;
 
-        [MarshalAs(UnmanagedType.LPTStr)]
+        [MarshalAs(UnmanagedType.LPStr)]
         public string pPrinterName;
 
-        [MarshalAs(UnmanagedType.LPTStr)]
+        [MarshalAs(UnmanagedType.LPStr)]
         public string pShareName;
 
-        [MarshalAs(UnmanagedType.LPTStr)]
+        [MarshalAs(UnmanagedType.LPStr)]
         public string pPortName;
 
-        [MarshalAs(UnmanagedType.LPTStr)]
+        [MarshalAs(UnmanagedType.LPStr)]
         public string pDriverName;
 
-        [MarshalAs(UnmanagedType.LPTStr)]
+        [MarshalAs(UnmanagedType.LPStr)]
         public string pComment;
 
-        [MarshalAs(UnmanagedType.LPTStr)]
+        [MarshalAs(UnmanagedType.LPStr)]
         public string pLocation;
 
         /// <summary>
@@ -82,16 +82,16 @@ namespace PrinterApis.WinNative
         /// </summary>
         public IntPtr pDevMode;
 
-        [MarshalAs(UnmanagedType.LPTStr)]
+        [MarshalAs(UnmanagedType.LPStr)]
         public string pSepFile;
 
-        [MarshalAs(UnmanagedType.LPTStr)]
+        [MarshalAs(UnmanagedType.LPStr)]
         public string pPrintProcessor;
 
-        [MarshalAs(UnmanagedType.LPTStr)]
+        [MarshalAs(UnmanagedType.LPStr)]
         public string pDatatype;
 
-        [MarshalAs(UnmanagedType.LPTStr)]
+        [MarshalAs(UnmanagedType.LPStr)]
         public string pParameters;
 
         public IntPtr pSecurityDescriptor;
