@@ -75,10 +75,11 @@ namespace SoldeTo.Addenda
                     Range range = item.Range.Paragraphs[1].Range;
                     AddendaDelete.ForAllSectionClass forAllSectionClass = new AddendaDelete.ForAllSectionClass();
                     CheckBox checkBox = new CheckBox();
-                    // Control characters are stripped so the checkbox text equals the lookup key
-                    // used when OK is pressed.
+                    // Control characters are stripped from the checkbox text. The checkbox's tag
+                    // holds the section that OK deletes.
                     string text = range.Text.Replace("\r", string.Empty).Replace("\n", string.Empty).Replace("\t", string.Empty).Replace("\f", string.Empty);
                     checkBox.Content = text;
+                    checkBox.Tag = forAllSectionClass;
                     this.ListOfAddendums.Items.Add(checkBox);
                     forAllSectionClass.section = range.Sections[1].Range;
                     this.AllAddendums[text] = forAllSectionClass;
@@ -107,17 +108,18 @@ namespace SoldeTo.Addenda
                             isChecked = ((CheckBox)item).IsChecked;
                             if (isChecked.GetValueOrDefault())
                             {
+                                AddendaDelete.ForAllSectionClass entry = (AddendaDelete.ForAllSectionClass)((CheckBox)item).Tag;
                                 // The duplicate keeps the section's full extent for the bookmark
                                 // scan. The stored range is changed by the moves that follow.
-                                Range range = this.AllAddendums[(string)((CheckBox)item).Content].section.Duplicate;
-                                Range section = this.AllAddendums[(string)((CheckBox)item).Content].section;
+                                Range range = entry.section.Duplicate;
+                                Range section = entry.section;
                                 object unit = Microsoft.Office.Interop.Word.WdUnits.wdCharacter;
                                 object step = (object)-1;
                                 // Both moves act on the stored range. This one pulls the end back
                                 // one character, leaving the section's final character out of the
                                 // deletion.
                                 section.MoveEnd(ref unit, ref step);
-                                Range section2 = this.AllAddendums[(string)((CheckBox)item).Content].section;
+                                Range section2 = entry.section;
                                 step = Microsoft.Office.Interop.Word.WdUnits.wdCharacter;
                                 unit = (object)-1;
                                 // This one pulls the start back one character, so the deleted span
@@ -146,7 +148,7 @@ namespace SoldeTo.Addenda
                                 // After the start moved back, the range can span the previous
                                 // section as well. Each later section in it takes the first
                                 // section's page setup before the range is deleted.
-                                if (this.AllAddendums[(string)((CheckBox)item).Content].section.Sections.Count > 1)
+                                if (entry.section.Sections.Count > 1)
                                 {
                                     ThisAddIn.Instance.Application.ScreenUpdating = false;
                                     try
@@ -155,11 +157,11 @@ namespace SoldeTo.Addenda
                                         {
                                             Logger.Log("Disabled Screen Updating (AddendaDelete.xaml.cs > OK_Click)");
                                         }
-                                        Section section3 = this.AllAddendums[(string)((CheckBox)item).Content].section.Sections.First;
+                                        Section section3 = entry.section.Sections.First;
                                         // Sections.Count is read again on every pass.
-                                        for (int i = 2; i <= this.AllAddendums[(string)((CheckBox)item).Content].section.Sections.Count; i++)
+                                        for (int i = 2; i <= entry.section.Sections.Count; i++)
                                         {
-                                            Section section4 = this.AllAddendums[(string)((CheckBox)item).Content].section.Sections[i];
+                                            Section section4 = entry.section.Sections[i];
                                             Utils.SetSectionHeaderFooterProperties(section4.Headers, true, false, false);
                                             Utils.SetSectionHeaderFooterProperties(section4.Footers, true, false, false);
                                             Utils.CopySectionPageSetup(section3, section4);
@@ -177,7 +179,7 @@ namespace SoldeTo.Addenda
                                         Logger.Log("Enabled Screen Updating (AddendaDelete.xaml.cs > OK_Click)");
                                     }
                                 }
-                                Range section5 = this.AllAddendums[(string)((CheckBox)item).Content].section;
+                                Range section5 = entry.section;
                                 object missing = System.Type.Missing;
                                 object missing2 = System.Type.Missing;
                                 section5.Delete(ref missing, ref missing2);
