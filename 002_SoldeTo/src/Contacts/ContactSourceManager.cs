@@ -17,7 +17,7 @@ namespace SoldeTo.Contacts
             rtn[ContactSearchTab.Local] = new LocalContactSource();
             // Uses the Graph source only when the new Outlook is in use and Graph is enabled;
             // otherwise it falls back to the COM-based Outlook source.
-            if (contactSearchSources == ContactSearchSources.Default || contactSearchSources == ContactSearchSources.OutlookAndInterAction)
+            if (contactSearchSources == ContactSearchSources.OutlookOnly || contactSearchSources == ContactSearchSources.OutlookAndInterAction)
                 rtn[ContactSearchTab.Outlook] = (GraphAPIAuthenticator.UsesNewOutlook == false || GraphAPIAuthenticator.GraphAPIEnabled == false) ?
                     (IContactSource)new OutlookContactSource() :
                     (IContactSource)new GraphAPIContactSource(currentDispatcher);
