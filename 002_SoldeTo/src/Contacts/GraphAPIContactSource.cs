@@ -582,7 +582,7 @@ namespace SoldeTo.Contacts
                 }
             }
 
-            return "$filter=" + String.Join(" and ", returnCriterias.ToArray());
+            return "$filter=" + Uri.EscapeDataString(String.Join(" and ", returnCriterias.ToArray()));
         }
 
         /// <summary>
