@@ -210,7 +210,9 @@ namespace SoldeTo.DataSource
                 if (ccNames.Where(x => ccs.Where(y => y.Title?.ToLower().StartsWith(x) == true).Count() == 0).Count() == 0)
                 {
                     var firstCell = GetCell(ccs.FirstOrDefault());
-                    bool parties = true;
+                    // Controls outside a table have no cells to merge, so with SSOC in use they
+                    // are filled as usual.
+                    bool parties = firstCell != null || !useSSOC;
                     if (firstCell != null)
                     {
                         foreach (var cc in ccs.Skip(1))
@@ -427,7 +429,7 @@ namespace SoldeTo.DataSource
                             // acting for its first party title, or when that title is also one the
                             // firm's clients hold. For example, "Lawyers for the Defendants, A and
                             // B".
-                            if (!CompanyRepsAllPartiesOfType(company2.PartyTitles[0], company2, companies) || partyTypesWeRep.Contains(company2.PartyTitles[0]))
+                            if (!CompanyRepsAllPartiesOfType(company2.PartyTitles[0], company2, companies) || partyTypesWeRep?.Contains(company2.PartyTitles[0]) == true)
                             {
                                 lawyerFor += ", ";
                                 lawyerFor += CommaAnd(company2.PartyNames[company2.PartyTitles[0]]);
@@ -562,7 +564,7 @@ namespace SoldeTo.DataSource
             var partyTypesWeRep = GetPartyTypesWeRep();
             var fieldRange = GetSigningLineOtherLawyersRange(document.Content);
             var lawyerPargraphs = new List<KeyValuePair<LawyerCompany, Word.Paragraph>>();
-            if (fieldRange != null && companies.Count > 0)
+            if (fieldRange != null && companies?.Count > 0)
             {
                 lawyerPargraphs.Add(new KeyValuePair<LawyerCompany, Word.Paragraph>(companies.First(), fieldRange.Paragraphs.First));
                 // The untouched paragraph is copied before the signing line is added, so each
@@ -631,7 +633,7 @@ namespace SoldeTo.DataSource
                                 }
                             }
                             lawyerFor += CommaAnd(partyTypes);
-                            if (!CompanyRepsAllPartiesOfType(company2.PartyTitles[0], company2, companies) || partyTypesWeRep.Contains(company2.PartyTitles[0]))
+                            if (!CompanyRepsAllPartiesOfType(company2.PartyTitles[0], company2, companies) || partyTypesWeRep?.Contains(company2.PartyTitles[0]) == true)
                             {
                                 lawyerFor += ", ";
                                 lawyerFor += CommaAnd(company2.PartyNames[company2.PartyTitles[0]]);
@@ -1978,11 +1980,14 @@ namespace SoldeTo.DataSource
                 {
                     foreach (DataRow entryRow in dtclientCLientXref.Rows)
                     {
-                        int? maybeInt = dtclientCLientXref.Rows[0].ItemArray[0] as int?;
+                        int? maybeInt = entryRow.ItemArray[0] as int?;
                         if (maybeInt.HasValue)
                         {
                             clientXrefs.Add(maybeInt.Value);
-                            firstSoicitorXref = maybeInt.Value;
+                            if (firstSoicitorXref == 0)
+                            {
+                                firstSoicitorXref = maybeInt.Value;
+                            }
                         }
                         else
                         {
