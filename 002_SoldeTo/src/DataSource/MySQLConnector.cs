@@ -551,7 +551,7 @@ namespace SoldeTo.DataSource
             DataTable result = new DataTable();
             // With caching on, queries without joins are served from the cache, whatever the
             // columns requested.
-            if (!noCache && cacheEnabled && cacheMemory != null && joinTable == null)
+            if (!noCache && cacheEnabled && cacheMemory != null && joinTable == null && table != null && condition != null && columns != null)
             {
                 return GetChachedData(table, condition, columns, parameters);
             }
