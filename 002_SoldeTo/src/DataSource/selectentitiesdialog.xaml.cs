@@ -64,7 +64,7 @@ public partial class SelectEntitiesDialog : VelvirenWindow
                 }
             }
 
-			return JobTitleVisibility.DisplayInSeparateLine;
+			return JobTitleVisibility.None;
         }
     }
 
