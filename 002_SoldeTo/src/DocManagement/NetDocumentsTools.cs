@@ -18,7 +18,15 @@ namespace SoldeTo.DocManagement
         public DMSVariables GetDMSVariables(string fullName)
         {
             bool hasErrors = false;
-            var addIn = ThisAddIn.Instance.Application.COMAddIns.Item(NetDocumentsProgId);
+            Microsoft.Office.Core.COMAddIn addIn = null;
+            try
+            {
+                addIn = ThisAddIn.Instance.Application.COMAddIns.Item(NetDocumentsProgId);
+            }
+            catch (Exception ex)
+            {
+                Common.Logger.LogException(ex);
+            }
 
             if (addIn == null)
             {
@@ -63,7 +71,15 @@ namespace SoldeTo.DocManagement
         public bool? IsThisDocumentFromDMS(string fullName)
         {
             bool hasErrors = false;
-            var addIn = ThisAddIn.Instance.Application.COMAddIns.Item(NetDocumentsProgId);
+            Microsoft.Office.Core.COMAddIn addIn = null;
+            try
+            {
+                addIn = ThisAddIn.Instance.Application.COMAddIns.Item(NetDocumentsProgId);
+            }
+            catch (Exception ex)
+            {
+                Common.Logger.LogException(ex);
+            }
 
             if (addIn == null)
             {
