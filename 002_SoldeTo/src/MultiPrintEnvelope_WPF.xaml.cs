@@ -305,7 +305,7 @@ namespace SoldeTo
                     var companies = selectedContact.Companies;
                     if (!selectedContact.IsSelected && companies != null)
                     {
-                        ACompanyDTO authorCompany = companies.OrderBy(x => x.IsDefault).FirstOrDefault();
+                        ACompanyDTO authorCompany = companies.OrderByDescending(x => x.IsDefault).FirstOrDefault();
                         if (authorCompany != null && !Extenders.IsEmpty(authorCompany.Name))
                         {
                             recipient.Add(authorCompany.Name);
