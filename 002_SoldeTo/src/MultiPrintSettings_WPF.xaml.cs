@@ -344,6 +344,8 @@ namespace SoldeTo
             currentPrinter.LetterHeadPrePrinted = General_CheckBox_LetterHeadPrePrinted.IsChecked ?? false;
             currentPrinter.ForcePromptsBlackAndWhite = General_CheckBox_ForcePrompts.IsChecked ?? false;
 
+            if (MPSettings.SpecialPrinterSettings != null)
+            {
             MPSettings.SpecialPrinterSettings.A4Bin = Special_Combo_A4_Bin.SelectedValue as string;
             MPSettings.SpecialPrinterSettings.A4Printer = Special_Combo_A4_Printer.SelectedValue as string;
 
@@ -365,8 +367,10 @@ namespace SoldeTo
 
             MPSettings.SpecialPrinterSettings.PdfBin = Special_Combo_PDF_Bin.SelectedValue as string;
             MPSettings.SpecialPrinterSettings.PdfPrinter = Special_Combo_PDF_Printer.SelectedValue as string;
+            }
 
-            SelectedPrinterName = MPSettingsUtils.GetFullPrinterName(MPSettingsUtils.GetPrinterNames(), Printer_Combo.SelectedValue.ToString());
+            if (Printer_Combo.SelectedValue != null)
+                SelectedPrinterName = MPSettingsUtils.GetFullPrinterName(MPSettingsUtils.GetPrinterNames(), Printer_Combo.SelectedValue.ToString());
 
             MPSettings.InEditMode = false;
         }
