@@ -41,6 +41,14 @@ namespace SoldeTo.MyControls
             public string WithoutDiacritics { get; set; }
         }
 
+        // Holds every filter on a shared view so that an item is shown only when all of them accept it.
+        private sealed class FilterChain
+        {
+            public Predicate<object> Parts;
+
+            public bool Evaluate(object item) => Parts == null || Parts.GetInvocationList().All(p => ((Predicate<object>)p)(item));
+        }
+
         public FilterCombobox()
         {
             IsEditable = true;
@@ -49,6 +57,8 @@ namespace SoldeTo.MyControls
             IsTextSearchEnabled = false;
             VerticalContentAlignment = VerticalAlignment.Center;
             this.StaysOpenOnEdit = true;
+            Loaded += (s, e) => HookFilter();
+            Unloaded += (s, e) => UnhookFilter();
         }
 
         protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
@@ -57,8 +67,7 @@ namespace SoldeTo.MyControls
             if (view != null)
             {
                 // Detached so the previous collection's view stops calling this control.
-                view.Filter -= FilterItem;
-                filterHooked = false;
+                UnhookFilter();
                 view = null;
             }
 
@@ -71,8 +80,7 @@ namespace SoldeTo.MyControls
                 view = CollectionViewSource.GetDefaultView(newValue);
                 if (view != null)
                 {
-                    view.Filter += FilterItem;
-                    filterHooked = true;
+                    HookFilter();
                 }
             }
 
@@ -109,14 +117,41 @@ namespace SoldeTo.MyControls
                     view = CollectionViewSource.GetDefaultView(itemsSource);
                     if (view != null)
                     {
-                        view.Filter += FilterItem;
-                        filterHooked = true;
+                        HookFilter();
                     }
                 }
 
                 AttachTextBoxEvents();
                 attachOnRender = false;
             }
+        }
+
+        private void HookFilter()
+        {
+            if (view == null || filterHooked)
+                return;
+
+            var chain = view.Filter?.Target as FilterChain ?? new FilterChain { Parts = view.Filter };
+            chain.Parts += FilterItem;
+            view.Filter = chain.Evaluate;
+            filterHooked = true;
+        }
+
+        private void UnhookFilter()
+        {
+            if (view == null || !filterHooked)
+                return;
+
+            if (view.Filter?.Target is FilterChain chain)
+            {
+                chain.Parts -= FilterItem;
+                view.Filter = chain.Parts == null ? null : (Predicate<object>)chain.Evaluate;
+            }
+            else
+            {
+                view.Filter -= FilterItem;
+            }
+            filterHooked = false;
         }
 
         private void AttachTextBoxEvents()
