@@ -320,9 +320,10 @@ namespace SoldeTo
             // Run In Headings
             else if (MainTabControl.SelectedIndex == 2)
             {
-                // This only stages every not-applied style for applying; paragraphs are edited in
-                // Apply_Click.
+                // Every not-applied style is staged for applying, then Apply_Click edits the
+                // paragraphs.
                 ApplyAll_Click(null, null);
+                Apply_Click(null, null);
             }
             // Table of contents
             else if (MainTabControl.SelectedIndex == 3)
