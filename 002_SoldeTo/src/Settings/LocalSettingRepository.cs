@@ -34,7 +34,7 @@ namespace SoldeTo.Settings
                 File.CreateText(configurationFilePath).Dispose();
             }
 
-            iniData = fileIniDataParser.ReadFile(configurationFilePath);
+            iniData = fileIniDataParser.ReadFile(configurationFilePath, new UTF8Encoding(false));
         }
 
         public Setting Retrieve(string settingKey)
