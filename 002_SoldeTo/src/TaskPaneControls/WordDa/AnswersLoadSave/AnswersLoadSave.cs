@@ -184,7 +184,11 @@ namespace SoldeTo.TaskPaneControls.WordDa.AnswersLoadSave
                 }
                 catch (COMException) { }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                Logger.Log("Failed to save answers: " + ex.Message);
+                System.Windows.Forms.MessageBox.Show(ex.Message);
+            }
         }
     }
 
@@ -258,7 +262,11 @@ namespace SoldeTo.TaskPaneControls.WordDa.AnswersLoadSave
                 }
                 catch (COMException) { }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                Logger.Log("Failed to save answers: " + ex.Message);
+                System.Windows.Forms.MessageBox.Show(ex.Message);
+            }
         }
     }
 
@@ -348,7 +356,11 @@ namespace SoldeTo.TaskPaneControls.WordDa.AnswersLoadSave
 
                 Plugin?.SaveDataFile();
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                Logger.Log("Failed to save answers: " + ex.Message);
+                System.Windows.Forms.MessageBox.Show(ex.Message);
+            }
         }
     }
 }
