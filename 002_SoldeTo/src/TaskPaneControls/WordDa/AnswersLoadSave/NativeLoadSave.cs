@@ -76,8 +76,8 @@ namespace SoldeTo.TaskPaneControls.WordDa.AnswersLoadSave
                     }
                 }
 
-                // In append mode, a file that fails to read or merge is swallowed below and this
-                // empty object is written, replacing the file's previous contents.
+                // In append mode, a file that fails to read or merge is reported below and nothing
+                // is written, so the file's previous contents stay as they were.
                 DataFillAnswers existingFillAnswers = new DataFillAnswers();
                 if (appendToFile)
                 {
@@ -112,7 +112,8 @@ namespace SoldeTo.TaskPaneControls.WordDa.AnswersLoadSave
                     }
                     catch (Exception ex)
                     {
-                        // do nothing
+                        System.Windows.Forms.MessageBox.Show(ex.Message);
+                        return;
                     }
                 }
                 else
