@@ -1693,17 +1693,21 @@ namespace SoldeTo.TaskPaneControls.WordDa
                     var findIndices = GetConditionalDataFieldAskRefIndices(control.Title);
                     // Each pass replaces exactly one leaf and then rescans the changed text,
                     // because every replacement shifts the later indices. The loop ends when no
-                    // ask prefix is left. An answer that cannot be applied leaves its code in
-                    // place.
+                    // ask prefix is left or no code can be resolved. An answer that cannot be
+                    // applied leaves its code in place.
                     while (findIndices.Count > 0)
                     {
+                        var previousText = text;
                         foreach (var findIndex in findIndices)
                         {
                             if (IsConditionalDataFieldAskRefALeaf(findIndex, text) == false)
                                 continue;
                             text = ReplaceConditionalDataField(findIndex, text, conditionalDataFieldContentDictionary);
-                            break;
+                            if (text != previousText)
+                                break;
                         }
+                        if (text == previousText)
+                            break;
                         findIndices = GetConditionalDataFieldAskRefIndices(text);
                     }
 
@@ -1765,13 +1769,17 @@ namespace SoldeTo.TaskPaneControls.WordDa
                     // prefix.
                     while (findIndices.Count > 0)
                     {
+                        var previousText = text;
                         foreach (var findIndex in findIndices)
                         {
                             if (IsIntegerConditionalDataFieldAskRefALeaf(findIndex, text) == false)
                                 continue;
                             text = ReplaceIntegerConditionalDataField(findIndex, text, conditionalDataFieldContentDictionary);
-                            break;
+                            if (text != previousText)
+                                break;
                         }
+                        if (text == previousText)
+                            break;
                         findIndices = GetIntegerConditionalDataFieldAskRefIndices(text);
                     }
                     // An empty result is written as a zero-width character, so the control always
