@@ -494,7 +494,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                     CreateRecipientText(paneDTO.AddedRecipients, recipients);
                     textBoxRecipients.Text = string.Join("\r\n\r\n", recipients);
                 }
-                else if (String.IsNullOrWhiteSpace(paneDTO.Recipients))
+                else if (!String.IsNullOrWhiteSpace(paneDTO.Recipients))
                 {
                     textBoxRecipients.Text = paneDTO.Recipients;
                 }
@@ -504,27 +504,27 @@ namespace SoldeTo.TaskPaneControls.WordDa
                     AddedRecipients = paneDTO.AddedRecipients;
                 }
 
-                if (String.IsNullOrWhiteSpace(paneDTO.CC))
+                if (!String.IsNullOrWhiteSpace(paneDTO.CC))
                 {
                     textBoxCC.Text = paneDTO.CC;
                 }
 
-                if (String.IsNullOrWhiteSpace(paneDTO.FileNumber))
+                if (!String.IsNullOrWhiteSpace(paneDTO.FileNumber))
                 {
                     textBoxFileNumber.Text = paneDTO.FileNumber;
                 }
 
-                if (String.IsNullOrWhiteSpace(paneDTO.ClientFileNumber))
+                if (!String.IsNullOrWhiteSpace(paneDTO.ClientFileNumber))
                 {
                     textBoxClientFileNumber.Text = paneDTO.ClientFileNumber;
                 }
 
-                if (String.IsNullOrWhiteSpace(paneDTO.BCC))
+                if (!String.IsNullOrWhiteSpace(paneDTO.BCC))
                 {
                     textBoxBCC.Text = paneDTO.BCC;
                 }
 
-                if (String.IsNullOrWhiteSpace(paneDTO.ReLine))
+                if (!String.IsNullOrWhiteSpace(paneDTO.ReLine))
                 {
                     textBoxReLine.Text = paneDTO.ReLine;
                 }
@@ -561,8 +561,8 @@ namespace SoldeTo.TaskPaneControls.WordDa
                     }
                 }
 
-                // The combo box values are restored only when Recipients is null or whitespace.
-                if (String.IsNullOrWhiteSpace(paneDTO.Recipients))
+                // Each combo box value is restored only when its saved value is not blank.
+                if (!String.IsNullOrWhiteSpace(paneDTO.OfficeLocation))
                 {
                     Utils.SetComboBoxValue(comboBoxOfficeLocation, paneDTO.OfficeLocation);
                 }
@@ -575,27 +575,27 @@ namespace SoldeTo.TaskPaneControls.WordDa
                     this.previousOfficeLocationId = paneDTO.OfficeLocationId;
                 }
 
-                if (String.IsNullOrWhiteSpace(paneDTO.Recipients))
+                if (!String.IsNullOrWhiteSpace(paneDTO.Delivery))
                 {
                     Utils.SetComboBoxValue(comboBoxDelivery, paneDTO.Delivery);
                 }
 
-                if (String.IsNullOrWhiteSpace(paneDTO.Recipients))
+                if (!String.IsNullOrWhiteSpace(paneDTO.Handling))
                 {
                     Utils.SetComboBoxValue(comboBoxHandling, paneDTO.Handling);
                 }
 
-                if (String.IsNullOrWhiteSpace(paneDTO.Recipients))
+                if (!String.IsNullOrWhiteSpace(paneDTO.Salutation))
                 {
                     Utils.SetComboBoxValue(comboBoxSalutation, paneDTO.Salutation);
                 }
 
-                if (String.IsNullOrWhiteSpace(paneDTO.Recipients))
+                if (!String.IsNullOrWhiteSpace(paneDTO.Closing))
                 {
                     Utils.SetComboBoxValue(comboBoxClosing, paneDTO.Closing);
                 }
 
-                if (String.IsNullOrWhiteSpace(paneDTO.Recipients))
+                if (!String.IsNullOrWhiteSpace(paneDTO.Enclosures))
                 {
                     Utils.SetComboBoxValue(comboBoxEnclosures, paneDTO.Enclosures);
                 }
@@ -851,9 +851,9 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 {
                     if (selected.Companies != null && selected.Companies.Count > 0)
                     {
-                        // OrderBy on a bool puts false first, so a non-default company is picked
-                        // before a default one when both exist.
-                        var company = selected.Companies.OrderBy(x => x.IsDefault).FirstOrDefault();
+                        // OrderByDescending on a bool puts true first, so the default company is
+                        // picked before a non-default one when both exist.
+                        var company = selected.Companies.OrderByDescending(x => x.IsDefault).FirstOrDefault();
                         if (company != null && !string.IsNullOrEmpty(company.Name))
                         {
                             lines.Add(company.Name);
@@ -1260,7 +1260,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
         {
             // Set while the selection handler writes the number itself, so the number change it
             // causes does not switch the selected enclosure back and start a feedback loop.
-            if (!doNotChangeSelectedEnclosure)
+            if (!doNotChangeSelectedEnclosure && enclosures != null)
             {
                 // Tracks whether the count was above one before this call, so a switch is made
                 // only when the count crosses between one and many. Despite its name, this flag is
