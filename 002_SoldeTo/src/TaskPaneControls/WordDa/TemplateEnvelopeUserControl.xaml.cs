@@ -673,9 +673,9 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 {
                     if (selectedContact.Companies != null && selectedContact.Companies.Count > 0)
                     {
-                        // OrderBy on a bool puts false first, so FirstOrDefault returns a company
-                        // whose IsDefault is false whenever one exists.
-                        var defaultComp = selectedContact.Companies.OrderBy(x => x.IsDefault).FirstOrDefault();
+                        // OrderByDescending on a bool puts true first, so FirstOrDefault returns the
+                        // company whose IsDefault is true whenever one exists.
+                        var defaultComp = selectedContact.Companies.OrderByDescending(x => x.IsDefault).FirstOrDefault();
                         if (defaultComp != null && !String.IsNullOrEmpty(defaultComp.Name))
                             recipientsLines.Add($"{defaultComp.Name}");
                     }
@@ -928,7 +928,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
         /// </summary>
         private void ChangeEnclosuresIfNeeded()
         {
-            if (!doNotChangeSelectedEnclosure)
+            if (!doNotChangeSelectedEnclosure && enclosures != null)
             {
                 // A null number counts as singular. A value of 1 while "none" (index 0) is
                 // selected picks the default singular. Crossing from singular to plural, or back,
