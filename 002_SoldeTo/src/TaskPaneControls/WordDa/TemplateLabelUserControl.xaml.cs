@@ -727,7 +727,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                     var companies = contact.Companies;
                     if (companies != null && companies.Count > 0)
                     {
-                        var companyName = companies.OrderBy(x => x.IsDefault).FirstOrDefault();
+                        var companyName = companies.OrderByDescending(x => x.IsDefault).FirstOrDefault();
                         if (companyName != null && !String.IsNullOrEmpty(companyName.Name))
                         {
                             recipientRows.Add(companyName.Name);
@@ -1017,7 +1017,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
         /// </summary>
         private void ChangeEnclosuresIfNeeded()
         {
-            if (!doNotChangeSelectedEnclosure)
+            if (!doNotChangeSelectedEnclosure && enclosures != null)
             {
                 bool newValueIsPlural = numericUpDownNumber.Value != null && numericUpDownNumber.Value > 1;
                 if (numericUpDownNumber.Value == 1 && comboBoxEnclosures.SelectedIndex == 0)
