@@ -745,6 +745,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                     textBoxRecipients.Text += "\r\n\r\n" + recipientText;
                 }
             }
+            suppressRemoveAddedRecipient = false;
         }
 
         public void CreateRecipientText(List<SelectedContact> selectedContacts, List<string> recipients, JobTitleVisibility jobTitleVisibility = JobTitleVisibility.Hidden, bool companyNameVisibility = true, bool departmentVisibility = false)
@@ -1208,7 +1209,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
         /// </summary>
         private void ChangeEnclosuresIfNeeded()
         {
-            if (!doNotChangeSelectedEnclosure)
+            if (!doNotChangeSelectedEnclosure && enclosures != null)
             {
                 bool newValueIsPlural = numericUpDownNumber.Value.HasValue && numericUpDownNumber.Value.Value > 1;
 
