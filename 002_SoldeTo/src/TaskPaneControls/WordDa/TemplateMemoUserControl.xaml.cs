@@ -700,9 +700,9 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
         List<ACompanyDTO> companies = selectedContact.Companies;
         if (companies != null && companies.Count > 0)
         {
-          // OrderBy on a bool puts false first, so a non-default company is taken ahead of the
-          // default one when both exist.
-          ACompanyDTO companyDto = companies.OrderBy<ACompanyDTO, bool>((Func<ACompanyDTO, bool>) (x => x.IsDefault)).FirstOrDefault<ACompanyDTO>();
+          // OrderByDescending on a bool puts true first, so the default company is taken ahead of
+          // the others when both exist.
+          ACompanyDTO companyDto = companies.OrderByDescending<ACompanyDTO, bool>((Func<ACompanyDTO, bool>) (x => x.IsDefault)).FirstOrDefault<ACompanyDTO>();
           if (companyDto != null && !string.IsNullOrEmpty(companyDto.Name))
             lines.Add(companyDto.Name);
         }
@@ -955,7 +955,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
   /// </summary>
   private void ChangeEnclosuresIfNeeded()
   {
-    if (this.doNotChangeSelectedEnclosure)
+    if (this.doNotChangeSelectedEnclosure || this.enclosures == null)
       return;
     double? value = this.numericUpDownNumber.Value;
     bool isPlural = value.HasValue && value.Value > 1.0;
