@@ -15,10 +15,15 @@ namespace SoldeTo.Util
 
         public static void SaveLongProperty(string propertyName, string propertyValue)
         {
-            // Removing by prefix clears the old size marker and every old piece, so a shorter new
-            // value leaves no stale pieces behind. It also removes any other property whose name
-            // starts with this name.
-            RemovePropertiesByNamePrefix(propertyName);
+            // Removing the old size marker and every old piece by exact name means a shorter new
+            // value leaves no stale pieces behind, while other properties are kept.
+            int oldCount;
+            int.TryParse(ReadProperty(propertyName + PROPERTY_VALUE_SIZE_SUFFIX), out oldCount);
+            RemovePropertyByExactName(propertyName + PROPERTY_VALUE_SIZE_SUFFIX);
+            for (int i = 0; i < oldCount; i++)
+            {
+                RemovePropertyByExactName(propertyName + i.ToString());
+            }
 
             // Example: 600 characters gives ceil(600 / 255) = 3 pieces of 255, 255 and 90
             // characters. An empty value gives 0 pieces, so only the size marker "0" is saved.
