@@ -72,8 +72,15 @@ namespace SoldeTo.Util
                                 // An element can have only one parent, so it must leave Children
                                 // before it is inserted again.
                                 parent.Children.Remove(child);
-                                parent.Children.Insert(startingPoint, child);
-                                startingPoint++;
+                                if (startingPoint == -1)
+                                {
+                                    parent.Children.Add(child);
+                                }
+                                else
+                                {
+                                    parent.Children.Insert(startingPoint, child);
+                                    startingPoint++;
+                                }
                             }
                         }
                     }
@@ -112,6 +119,10 @@ namespace SoldeTo.Util
 
                             if (child != null)
                             {
+                                if (parent.Children.IndexOf(child) < moveIndex)
+                                {
+                                    moveIndex--;
+                                }
                                 parent.Children.Remove(child);
                                 parent.Children.Insert(moveIndex, child);
                             }
