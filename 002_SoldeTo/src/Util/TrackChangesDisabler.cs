@@ -128,10 +128,11 @@ namespace SoldeTo.Util
             if (disposed || disposeRequested) return; // does nothing if already disposed
 
             disposeRequested = true;
+            bool restorePending = restoreCount > 0;
             // If restores are still pending, this call only decrements the count.
             RestoreTrackChanges();
 
-            if(restoreCount == 0)
+            if(!restorePending)
             {
                 disposed = true;
             }
