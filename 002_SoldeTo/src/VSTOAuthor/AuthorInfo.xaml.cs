@@ -216,9 +216,9 @@ namespace SoldeTo.VSTOAuthor
                 var client = new RestClient(Common.ConfigSettings.WebApiUrl);
                 var request = new RestRequest($"api/WebApi/GetAuthors?authKey={authKey}&type=0");
                 var response = client.Execute(request);
-                var responseObject = JsonConvert.DeserializeObject<JObject>(response.Content);
+                var responseObject = string.IsNullOrEmpty(response.Content) ? null : JsonConvert.DeserializeObject<JObject>(response.Content);
                 // StatusCode is a field in the JSON body, not the HTTP status of the response.
-                int statusCode = responseObject["StatusCode"].ToObject<int>();
+                int statusCode = responseObject?["StatusCode"]?.ToObject<int>() ?? 0;
                 if (statusCode == 200)
                 {
                     var data = responseObject["Data"];
@@ -420,8 +420,8 @@ namespace SoldeTo.VSTOAuthor
                     var client = new RestClient(Common.ConfigSettings.WebApiUrl);
                     var request = new RestRequest($"api/WebApi/GetCurrentAuthor?authKey={authKey}");
                     var response = client.Execute(request);
-                    var responseObject = JsonConvert.DeserializeObject<JObject>(response.Content);
-                    int statusCode = responseObject["StatusCode"].ToObject<int>();
+                    var responseObject = string.IsNullOrEmpty(response.Content) ? null : JsonConvert.DeserializeObject<JObject>(response.Content);
+                    int statusCode = responseObject?["StatusCode"]?.ToObject<int>() ?? 0;
                     if (statusCode == 200)
                     {
                         var data = responseObject["Data"];
@@ -709,10 +709,13 @@ namespace SoldeTo.VSTOAuthor
                     int statusCode = responseObject["StatusCode"].ToObject<int>();
                 }
             }
-            // Every press of OK goes through SaveBtn_Click. A filled form is posted again, as a
-            // create or an update depending on EditId. A blank form only gets its required fields
-            // highlighted. The window closes on the next line either way.
-            SaveBtn_Click(sender, e);
+            // OK goes through SaveBtn_Click only when the form has unsaved changes. A filled form
+            // is then posted as a create or an update depending on EditId. A blank form only gets
+            // its required fields highlighted. The window closes on the next line either way.
+            if (textHasChanged)
+            {
+                SaveBtn_Click(sender, e);
+            }
             this.Close();
         }
 
