@@ -85,8 +85,8 @@ namespace SoldeTo.VSTOAuthor
             {
                 var client = new RestClient(ConfigSettings.WebApiUrl);
                 var request = new RestRequest("api/WebApi/GetCurrentAssistantId" + "?authKey=" + authKeyString);
-                var result = JsonConvert.DeserializeObject<JObject>(client.Execute(request).Content);
-                int statusCode = result["StatusCode"].ToObject<Int32>();
+                var result = JsonConvert.DeserializeObject<JObject>(client.Execute(request).Content ?? "");
+                int statusCode = result == null ? 0 : result["StatusCode"].ToObject<Int32>();
                 if (statusCode == 200)
                 {
                     var data = result["Data"];
@@ -125,8 +125,8 @@ namespace SoldeTo.VSTOAuthor
             {
                 var client = new RestClient(ConfigSettings.WebApiUrl);
                 var request = new RestRequest("api/WebApi/GetAuthors" + "?authKey=" + authKeyString + "&type=0");
-                var result = JsonConvert.DeserializeObject<JObject>(client.Execute(request).Content);
-                int statusCode = result["StatusCode"].ToObject<Int32>();
+                var result = JsonConvert.DeserializeObject<JObject>(client.Execute(request).Content ?? "");
+                int statusCode = result == null ? 0 : result["StatusCode"].ToObject<Int32>();
                 if (statusCode == 200)
                 {
                     var data = result["Data"];
