@@ -84,8 +84,8 @@ namespace SoldeTo.VSTOAuthor
             {
                 var client = new RestClient(ConfigSettings.WebApiUrl);
                 var request = new RestRequest("api/WebApi/GetCurrentAuthor" + "?authKey=" + authKeyString);
-                var result = JsonConvert.DeserializeObject<JObject>(client.Execute(request).Content);
-                int statusCode = result["StatusCode"].ToObject<Int32>();
+                var result = JsonConvert.DeserializeObject<JObject>(client.Execute(request).Content ?? "");
+                int statusCode = result != null ? result["StatusCode"].ToObject<Int32>() : 0;
                 if (statusCode == 200)
                 {
                     var data = result["Data"];
@@ -122,8 +122,8 @@ namespace SoldeTo.VSTOAuthor
             {
                 var client = new RestClient(ConfigSettings.WebApiUrl);
                 var request = new RestRequest("api/WebApi/GetAuthors" + "?authKey=" + authKeyString + "&type=0");
-                var result = JsonConvert.DeserializeObject<JObject>(client.Execute(request).Content);
-                int statusCode = result["StatusCode"].ToObject<Int32>();
+                var result = JsonConvert.DeserializeObject<JObject>(client.Execute(request).Content ?? "");
+                int statusCode = result != null ? result["StatusCode"].ToObject<Int32>() : 0;
                 if (statusCode == 200)
                 {
                     var data = result["Data"];
