@@ -133,7 +133,7 @@ namespace SoldeTo.VSTOAuthor
         /// </summary>
         public static List<KeyValuePair<int, string>> ParseAuthors(List<AuthorDTO> authors)
         {
-            var favouriteAuthors = authors.Where(x => x.IsFavorite).ToList();
+            var favouriteAuthors = authors?.Where(x => x.IsFavorite).ToList();
             var keyValuePairList = new List<KeyValuePair<int, string>>
             {
                 new KeyValuePair<int, string>(0, "- " + LanguageManager.GetTranslation(103, "Select") + " -")
@@ -439,6 +439,9 @@ namespace SoldeTo.VSTOAuthor
                         if (result)
                         {
                             OfflineModeManager.ClearCache("CurrentAuthor"); // Clear the changed values
+                            SoldeTo.VSTOAuthor.CurrentAuthorSettings.current = null;
+                            currentAuthor = null;
+                            currentAuthorGot = false;
 
                             // If the removed person held a role, that role is cleared on the
                             // service as well. Otherwise the labels would still name them.
