@@ -216,7 +216,7 @@ namespace SoldeTo
             if (tries > TRY_COUNT) { StopTimer(); }
 
             //if window still exists
-            if (!WindowBlockingDisabled && Visibility == Visibility.Visible)
+            if (!WindowBlockingDisabled && (dispatcher?.Invoke(() => Visibility == Visibility.Visible) ?? false))
             {
                 List<IntPtr> windows = new List<IntPtr>();
                 try
