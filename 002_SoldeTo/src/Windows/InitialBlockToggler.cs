@@ -284,9 +284,7 @@ namespace SoldeTo.Windows
             {
                 trackChangesDisabler.DisableTrackChanges();
 
-                var contentControls = GetHeaderContentControls(WdHeaderFooterIndex.wdHeaderFooterPrimary);
-                contentControls.AddRange(GetHeaderContentControls(WdHeaderFooterIndex.wdHeaderFooterFirstPage));
-                contentControls.AddRange(GetHeaderContentControls(WdHeaderFooterIndex.wdHeaderFooterEvenPages));
+                var contentControls = GetInitialBlockContentControls();
 
                 if (contentControls.Count > 0)
                 {
@@ -304,6 +302,23 @@ namespace SoldeTo.Windows
                     DocumentPropertyUtil.SaveShortProperty("IN-INITIALBLOCK-ON", FALSE, true);
                 }
             }
+        }
+
+        /// <summary>
+        /// Searches the same headers that InsertInitialBlock fills, including those of continuous
+        /// sections.
+        /// </summary>
+        private List<ContentControl> GetInitialBlockContentControls()
+        {
+            List<ContentControl> contentControls = new List<ContentControl>();
+
+            foreach (Object sectionObject in document.Sections)
+                foreach (HeaderFooter header in ((Section)sectionObject).Headers)
+                    if (header.Exists && header.LinkToPrevious == false)
+                        foreach (ContentControl CC in header.Range.ContentControls)
+                            contentControls.Add(CC);
+
+            return contentControls;
         }
 
         /// <summary>
