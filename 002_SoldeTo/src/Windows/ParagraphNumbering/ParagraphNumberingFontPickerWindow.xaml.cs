@@ -327,7 +327,10 @@ namespace SoldeTo.Windows.ParagraphNumbering
             }
 
             fontPreferences.HexColor = new ColorConverter().ConvertToString(FontColor.SelectedColor);
-            fontPreferences.UnderlineType = ((UnderliningOption)CbUnderliningType.SelectedItem).Value;
+            if (CbUnderliningType.SelectedItem != null)
+            {
+                fontPreferences.UnderlineType = ((UnderliningOption)CbUnderliningType.SelectedItem).Value;
+            }
             fontPreferences.IsBold = CbIsBold.IsChecked.Value;
             fontPreferences.IsItalic = CbIsItalic.IsChecked.Value;
             fontPreferences.IsAllCaps = CbIsAllCaps.IsChecked.Value;
