@@ -341,6 +341,15 @@ namespace SoldeTo.Windows.ParagraphNumbering
                 }
             }
 
+            foreach (var scheme in GetAllParagraphNumberingSchemes())
+            {
+                RemoveParagraphNumberingLevelPropertyChangeHandler(scheme);
+            }
+            if (SelectedParagraphNumberingScheme != null)
+            {
+                RemoveParagraphNumberingLevelPropertyChangeHandler(SelectedParagraphNumberingScheme);
+            }
+
             // Persists the unknown-lists toggle, which the next constructor reads back.
             RegistryManager.SaveToRegistry(UNKNOWN_LISTS_HIDDEN, UnknownListsHidden.ToString());
 
@@ -445,14 +454,20 @@ namespace SoldeTo.Windows.ParagraphNumbering
                         category.IsExpanded = true; ;
                     }
                 }
-                var schemeTreeIten = FindTreeViewChild(schemeCategoryTree, scheme.Value);
-                schemeTreeIten.IsSelected = true;
+                var schemeTreeIten = schemeCategoryTree == null ? null : FindTreeViewChild(schemeCategoryTree, scheme.Value);
+                if (schemeTreeIten != null)
+                {
+                    schemeTreeIten.IsSelected = true;
+                }
                 SetSelectedParagraphNumberingScheme(scheme.Value);
             }
             else if (scheme.Value != null)
             {
                 var schemeTreeIten = FindTreeViewChild(TreeNumberingSchemes, scheme.Value);
-                schemeTreeIten.IsSelected = true;
+                if (schemeTreeIten != null)
+                {
+                    schemeTreeIten.IsSelected = true;
+                }
                 SetSelectedParagraphNumberingScheme(scheme.Value);
             }
         }
@@ -742,15 +757,25 @@ namespace SoldeTo.Windows.ParagraphNumbering
             foreach (var level in paragraphNumberingScheme.ParagraphNumberingLevels)
             {
                 // Any change to a level or to its paragraph format redraws the preview.
-                level.PropertyChanged += (sender, e) =>
-                {
-                    OnParagraphNumberingLevelPropertyChanged();
-                };
-                level.ParagraphFormat.PropertyChanged += (sender, e) =>
-                {
-                    OnParagraphNumberingLevelPropertyChanged();
-                };
+                level.PropertyChanged -= OnParagraphNumberingLevelPropertyChanged;
+                level.PropertyChanged += OnParagraphNumberingLevelPropertyChanged;
+                level.ParagraphFormat.PropertyChanged -= OnParagraphNumberingLevelPropertyChanged;
+                level.ParagraphFormat.PropertyChanged += OnParagraphNumberingLevelPropertyChanged;
             }
+        }
+
+        private void RemoveParagraphNumberingLevelPropertyChangeHandler(ParagraphNumberingScheme paragraphNumberingScheme)
+        {
+            foreach (var level in paragraphNumberingScheme.ParagraphNumberingLevels)
+            {
+                level.PropertyChanged -= OnParagraphNumberingLevelPropertyChanged;
+                level.ParagraphFormat.PropertyChanged -= OnParagraphNumberingLevelPropertyChanged;
+            }
+        }
+
+        private void OnParagraphNumberingLevelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            OnParagraphNumberingLevelPropertyChanged();
         }
 
         private void OnParagraphNumberingLevelPropertyChanged()
@@ -1914,6 +1939,7 @@ If not, answer No and the new scheme will be added in a new paragraph"),
 
         private void ClearParagraphNumberingSchemeSelection()
         {
+            allLevelsSelected = false;
             SelectedParagraphNumberingLevel = null;
             SelectedParagraphNumberingScheme = null;
             selectedParagraphIndex = CbParagraphNumberingLevels.SelectedIndex = 0;
