@@ -43,6 +43,10 @@ namespace SoldeTo.Windows.ParagraphNumbering
 
         private void SyncSelectedParagraphNumberingSchemeWithUi()
         {
+            if (this.firstParagraphNumberingLevel == null || this.AllLevelsOption == null)
+            {
+                return;
+            }
             this.firstParagraphNumberingLevel.NumberIndent = Utils.LimitMaxListLevelValues(this.AllLevelsOption.FirstLevelNumberIndent, 22f);
             // The tab sits where the text starts, at number indent plus text indent: 1.0 + 0.5 =
             // 1.5. Each spinner stops at 22, but their sum can go past it (15 + 10 = 25 becomes
@@ -95,7 +99,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
                         // Each level steps in from the previous left indent. For example, 1.0 plus
                         // 0.5 gives 1.5 for both number indent and left indent, capped at 22.
                         paragraphNumberingLevel.NumberIndent = Utils.LimitMaxListLevelValues(previousParagraphNumberingLevel.ParagraphFormat.LeftIndent + this.AllLevelsOption.AdditionalLevelIndent, 22f);
-                        paragraphNumberingLevel.TabPosition = Utils.LimitMaxListLevelValues(previousParagraphNumberingLevel.ParagraphFormat.LeftIndent + this.AllLevelsOption.AdditionalLinesParagraphIndentationValue + this.AllLevelsOption.AdditionalLinesParagraphIndentationValue, 22f);
+                        paragraphNumberingLevel.TabPosition = Utils.LimitMaxListLevelValues(previousParagraphNumberingLevel.ParagraphFormat.LeftIndent + this.AllLevelsOption.AdditionalLevelIndent + this.AllLevelsOption.AdditionalLinesParagraphIndentationValue, 22f);
                         paragraphNumberingLevel.ParagraphFormat.LeftIndent = Utils.LimitMaxListLevelValues(previousParagraphNumberingLevel.ParagraphFormat.LeftIndent + this.AllLevelsOption.AdditionalLevelIndent, 22f);
                         paragraphNumberingLevel.ParagraphFormat.SpecialIndentType = this.AllLevelsOption.AdditionalLinesParagraphIndentationType.Value;
                         paragraphNumberingLevel.ContinuationParagraphFormat.MirrorNumberingParagraphFormat = false;
