@@ -176,9 +176,9 @@ namespace SoldeTo.Windows.ParagraphNumbering
                 ParagraphNumberingSettingRepository.Instance.RestoreIfNeverRestored();
                 bool large = ParagraphNumberingSettingRepository.Instance.UseLargeToolbarButtons;
 
-                // Floating and right docking share a vertical layout; every other position takes
+                // Left and right docking share a vertical layout; every other position takes
                 // the branch below.
-                if (TaskpanePosition == MsoCTPDockPosition.msoCTPDockPositionFloating || TaskpanePosition == MsoCTPDockPosition.msoCTPDockPositionRight)
+                if (TaskpanePosition == MsoCTPDockPosition.msoCTPDockPositionLeft || TaskpanePosition == MsoCTPDockPosition.msoCTPDockPositionRight)
                 {
                     CustomTaskPane taskpane = null;
                     var existingTaskpane = TaskPaneUtil2.GetExistingTaskpane(typeof(NumberingTaskpane));
