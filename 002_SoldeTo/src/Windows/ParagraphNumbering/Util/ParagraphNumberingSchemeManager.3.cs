@@ -255,7 +255,7 @@ namespace SoldeTo.Windows.ParagraphNumbering.Util
             // With SyncOnlyDifferences, any font value equal to the linked style's value is set to
             // null so the level keeps only overrides. Underline and color compare the raw list
             // values, not the converted ones.
-            if (numberingScheme.SyncOnlyDifferences)
+            if (numberingScheme.SyncOnlyDifferences && paragraphStyle != null)
             {
                 if (numberingLevel.FontPreferences.Name == paragraphStyle.Font.Name)
                     numberingLevel.FontPreferences.Name = null;
