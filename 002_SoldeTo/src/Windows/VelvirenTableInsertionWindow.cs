@@ -97,7 +97,7 @@ namespace SoldeTo.Windows
                 (int)WdColor.wdColorAutomatic, Microsoft.Office.Core.MsoLanguageID.msoLanguageIDNone);
 
             WdColor capturedShading = firstRow.Shading.ForegroundPatternColor;
-            score += capturedShading.Equals(HeadingShading) ? 2 : 0;
+            score += HeadingShading != WdColor.wdColorAutomatic && capturedShading.Equals(HeadingShading) ? 2 : 0;
             score += (firstRow.Range.get_Style() as Style)?.NameLocal == tableInsertion.TableHeadingStyleName ? 1 : 0;
             score += firstRow.HeadingFormat == -1 ? 1 : 0;
 
