@@ -138,6 +138,7 @@ namespace SoldeTo.Common.General
             {
                 return;
             }
+            Range placeholder = null;
             try
             {
                 string fieldValueOriginal;
@@ -156,6 +157,7 @@ namespace SoldeTo.Common.General
                 // A temporary " \r" paragraph ahead of the control. It is removed by the last two
                 // deletions.
                 startRange.Text = " \r";
+                placeholder = startRange;
                 missing = Type.Missing;
                 cc.Range.InsertXML(fieldValueOriginal, ref missing);
                 var afterr = cc.Range;
@@ -166,7 +168,7 @@ namespace SoldeTo.Common.General
                 // Extends from the control's end to just before the next CR or LF, then drops the
                 // first character and clears the rest.
                 afterr.MoveEndUntil(ref missing, ref misss);
-                misss = WdUnits.wdCharacterFormatting;
+                misss = WdUnits.wdCharacter;
                 afterr.MoveStart(ref misss, 1);
                 afterr.Text = "";
                 var aa = cc.Range.Paragraphs.Last;
@@ -208,7 +210,16 @@ namespace SoldeTo.Common.General
                 missing = Missing.Value;
                 foo.Delete(ref indexxs, ref missing);
             }
-            catch (Exception ex) { }
+            catch (Exception ex)
+            {
+                if (placeholder != null && placeholder.Start != placeholder.End)
+                {
+                    object unitArg = Missing.Value;
+                    object countArg = Missing.Value;
+                    placeholder.Delete(ref unitArg, ref countArg);
+                }
+                throw;
+            }
         }
 
         /// <summary>
