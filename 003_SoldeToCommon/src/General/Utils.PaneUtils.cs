@@ -1006,8 +1006,8 @@ namespace SoldeTo.Common.General
                     }
                 }
             }
-            // This loop has no null check, so the list must be set before this method is called.
-            foreach (ContentControl cc in ContentControlsToHideWhenLineEmpty)
+            // This loop also does nothing when the list is not set.
+            foreach (ContentControl cc in ContentControlsToHideWhenLineEmpty ?? new List<ContentControl>())
             {
                 if (string.IsNullOrWhiteSpace(cc.Range.Text))
                 {
@@ -2004,7 +2004,7 @@ namespace SoldeTo.Common.General
             DeleteARBCopiesTables(doc);
             var arbcPrefix = "LXARBC";
             var toDelete = doc.Bookmarks.Cast<Bookmark>().Where(x => x.Name.StartsWith(arbcPrefix));
-            foreach (Bookmark b in toDelete)
+            foreach (Bookmark b in toDelete.ToList())
             {
                 Paragraph paragraphToDelete = null;
                 Range toDelete2 = null;
