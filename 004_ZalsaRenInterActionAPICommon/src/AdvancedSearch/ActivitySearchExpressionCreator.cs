@@ -28,10 +28,9 @@ namespace ZalsaRen.InterAction.API.Common.AdvancedSearch
         /// </summary>
         protected virtual SearchAttribute TryGetAttribute(string AttributeName)
         {
-            // The attributes are built from a fresh default instance, so they carry the path
-            // "Activity" even when this instance was built with another module; only the prefixed
-            // name to match uses m_attributePath.
-            ActivitySearchExpressionCreatorBase sec = new ActivitySearchExpressionCreatorBase();
+            // The attributes are built from this instance, so they carry m_attributePath, the
+            // same path that the prefixed name to match uses.
+            ActivitySearchExpressionCreatorBase sec = this;
             SearchAttribute att = null;
 
             if (String.Compare(AttributeName, "Id", StringComparison.OrdinalIgnoreCase) == 0 || String.Compare(AttributeName, m_attributePath + ".Id", StringComparison.OrdinalIgnoreCase) == 0)
