@@ -34,10 +34,9 @@ namespace ZalsaRen.InterAction.API.Common.AdvancedSearch
 		/// </summary>
 		protected virtual SearchAttribute TryGetAttribute(string AttributeName)
 		{
-			// Attributes are taken from a default-path instance, so the returned AttributePath is
-			// always "Appointment" even when this instance was built with another module; only the
-			// accepted name prefix follows m_attributePath.
-			AppointmentSearchExpressionCreatorBase appointmentSearchExpressionCreatorBase = new AppointmentSearchExpressionCreatorBase();
+			// Attributes are taken from an instance with the same path, so both the returned
+			// AttributePath and the accepted name prefix follow m_attributePath.
+			AppointmentSearchExpressionCreatorBase appointmentSearchExpressionCreatorBase = new AppointmentSearchExpressionCreatorBase(m_attributePath);
 			SearchAttribute searchAttribute = null;
 			// Comparison ignores case, so "id" and "APPOINTMENT.ID" both match.
 			if (string.Compare(AttributeName, "Id", true) == 0 || string.Compare(AttributeName, m_attributePath + ".Id", true) == 0)
