@@ -145,7 +145,7 @@ namespace ZalsaRen.InterAction.API.Common.AdvancedSearch
                 DateTime time;
                 // Date values may arrive as strings, from the helpers or from Parse, so anything
                 // whose text parses as a date is accepted.
-                flag1 = DateTime.TryParse(searchValue.ToString(), out time);
+                flag1 = searchValue != null && DateTime.TryParse(searchValue.ToString(), out time);
             }
             else if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.DateTimeType)
             {
@@ -153,7 +153,7 @@ namespace ZalsaRen.InterAction.API.Common.AdvancedSearch
                 types[0] = typeof(DateTime);
                 type = helper3.GetType();
                 DateTime time2;
-                flag1 = DateTime.TryParse(searchValue.ToString(), out time2);
+                flag1 = searchValue != null && DateTime.TryParse(searchValue.ToString(), out time2);
             }
             else if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.DomainId)
             {
@@ -163,7 +163,7 @@ namespace ZalsaRen.InterAction.API.Common.AdvancedSearch
                 Interface.Foundation.Common.DomainId id;
                 // By this point Initialize has already turned string values into DomainId
                 // instances; the check goes through the text form so either one passes.
-                flag1 = Interface.Foundation.Common.DomainId.TryParse(searchValue.ToString(), out id);
+                flag1 = searchValue != null && Interface.Foundation.Common.DomainId.TryParse(searchValue.ToString(), out id);
             }
             else if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.DoubleType)
             {
@@ -847,7 +847,7 @@ namespace ZalsaRen.InterAction.API.Common.AdvancedSearch
         /// operator. The second takes a name followed by a word operator with optional quoted
         /// values, or by a symbol operator such as "=" or "!=" directly followed by a quoted value.
         /// </summary>
-        private static string m_regExpForParse = "[ \t]*[(][ \t]*(?<Attribute>[A-Za-z.]+(TrueExpression|FalseExpression))" +
+        private static string m_regExpForParse = "[ \t]*[(][ \t]*(?<Attribute>[A-Za-z.]*(TrueExpression|FalseExpression))" +
             "|(?<Attribute>[A-Za-z0-9.-]+)(([ \t]+(?<WhereOp>[A-Za-z]+)(?<Values>([ \t]+'[^)\r\n]*)?))|([ \t]*(?<WhereOp>[=!<>]+)[ \t]*(?<Values>'[^)\r\n]*)))[ \t]*[)][ \t]*";              
         #endregion
     }
