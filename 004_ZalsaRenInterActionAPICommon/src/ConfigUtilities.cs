@@ -45,7 +45,7 @@ namespace ZalsaRen.InterAction.API.Common
         
         public static string GetConfigString(NameValueCollection config, string key, string defaultVal)
         {
-            return GetConfigValue<string>(config, key, defaultVal, null);
+            return GetConfigValue<string>(config, key, defaultVal, s => s);
         }
 
         public static int GetConfigInt(NameValueCollection config, string key, int defaultVal)
