@@ -44,11 +44,18 @@ namespace ZalsaRen.InterAction.API.Common
         public static void WriteExceptionToEventLog(ILogEntry logEntry, Exception ex)
         {
             string logSource = "Application";
-            // These source calls sit outside the try in WriteMessageToEventVwr, so exceptions from
-            // them reach the caller. Creating a source usually needs administrative rights.
-            if (!EventLog.SourceExists(EventLogSource))
+            // These source calls are guarded here, so exceptions from them do not reach the
+            // caller. Creating a source usually needs administrative rights.
+            try
             {
-                EventLog.CreateEventSource(EventLogSource, logSource);
+                if (!EventLog.SourceExists(EventLogSource))
+                {
+                    EventLog.CreateEventSource(EventLogSource, logSource);
+                }
+            }
+            catch
+            {
+                // Nothing to do - source check or creation failed (likely need security.)
             }
 
             StringBuilder eventMessageText = new StringBuilder();
@@ -70,9 +77,16 @@ namespace ZalsaRen.InterAction.API.Common
         public static void WriteExceptionToEventLog(string message, Exception ex)
         {
             string logSource = "Application";
-            if (!EventLog.SourceExists(EventLogSource))
+            try
             {
-                EventLog.CreateEventSource(EventLogSource, logSource);
+                if (!EventLog.SourceExists(EventLogSource))
+                {
+                    EventLog.CreateEventSource(EventLogSource, logSource);
+                }
+            }
+            catch
+            {
+                // Nothing to do - source check or creation failed (likely need security.)
             }
 
             StringBuilder eventMessageText = new StringBuilder();
