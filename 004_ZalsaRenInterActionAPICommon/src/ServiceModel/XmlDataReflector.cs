@@ -210,7 +210,7 @@ namespace ZalsaRen.InterAction.API.Common.ServiceModel
 		{
 			foreach(PropertyInfo prop in typ.GetProperties(BindingFlags.Public | BindingFlags.Instance))
 			{
-				if(prop.CanRead)
+				if(prop.CanRead && prop.GetIndexParameters().Length == 0)
 				{
 					yield return prop;
 				}
