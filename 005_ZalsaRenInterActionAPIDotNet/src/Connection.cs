@@ -998,6 +998,7 @@ namespace ZalsaRen.InterAction.API.DotNet
         {
             // The password kept from the last password sign-in is reused; any other method falls
             // back to Windows authentication.
+            this.m_UserId = null;
             if (this.AuthenticationMethod == AuthenticationType.UserNamePassword)
             {
                 this.Authenticate(this.UserName, this.m_password);
@@ -1028,6 +1029,7 @@ namespace ZalsaRen.InterAction.API.DotNet
                 // The password is kept in memory for Reauthenticate, RetrieveCurrentUser and
                 // GetAppServerAccountParam until CloseSession nulls it.
                 this.m_password = password;
+                this.m_authenticationFailed = false;
                 this.RetrieveCurrentUser();
 
                 this.InitializeCaches();
@@ -2335,8 +2337,8 @@ namespace ZalsaRen.InterAction.API.DotNet
             if (this.Status.AuthenticationMode == AppServerAuthenticationMode.UsernamePassword)
             {
                 result.Append("accountName=" + this.CurrentUser.AccountName);
-                // The password is appended as plain text, without URL encoding.
-                result.Append("&userPassword=" + this.m_password);
+                // The password is URL-encoded so reserved characters stay within its value.
+                result.Append("&userPassword=" + Uri.EscapeDataString(this.m_password ?? string.Empty));
             }
 
             if (this.Status.AuthenticationMode == AppServerAuthenticationMode.SingleSignonUsernameOnly)
