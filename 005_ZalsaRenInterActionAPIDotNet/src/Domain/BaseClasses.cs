@@ -44,9 +44,17 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain
                     // Marking Loading first means IsGhost is false while Load runs, so property
                     // getters called from inside Load do not start a second load.
                     MarkLoading();
-                    Load();
-                    // If Load throws, this line is skipped and the object stays in Loading, so
-                    // later calls will not retry the load.
+                    try
+                    {
+                        Load();
+                    }
+                    catch
+                    {
+                        MarkGhost();
+                        throw;
+                    }
+                    // If Load throws, this line is skipped and the object goes back to Ghost, so
+                    // later calls will retry the load.
                     MarkLoaded();
                 }
             }
