@@ -75,12 +75,12 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Contacts
                         // sponsors.
                         options.IncludeSponsors = false;
                         options.UserFirmPreference = UserFirmPreferenceIndicator.Preferred;
-                        // Takes element 0 without a check, so the exact id search is expected to
-                        // find the contact.
-                        return new List<Contact> { sponsor.Connection.Contacts.FindContacts(new ContactSearchCriteria
+                        // Takes at most the first match; an empty list is returned when the exact
+                        // id search finds no contact.
+                        return sponsor.Connection.Contacts.FindContacts(new ContactSearchCriteria
                         {
                             Id = sponsor.ContactId, ContactSearchType = ContactSearchType.Exact
-                        }, options, new PageContext(PagingMode.NoPaging))[0] };
+                        }, options, new PageContext(PagingMode.NoPaging)).Take(1).ToList();
                     }
                     return new List<Contact>();
                 }
