@@ -22,9 +22,9 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Contacts
         #region PermissionFields
 
         /// <summary>
-        /// Read-only view over m_fieldVisibilityItemsInternal, built once on first use. If
-        /// setFieldVisibilityItems later replaces the internal list, this view keeps wrapping the
-        /// old list.
+        /// Read-only view over m_fieldVisibilityItemsInternal, built on first use. If
+        /// setFieldVisibilityItems later replaces the internal list, this view is rebuilt on the
+        /// next use.
         /// </summary>
         private ReadOnlyCollection<FieldVisibilityItem> m_fieldVisibilityItems;
         /// <summary>
@@ -156,6 +156,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Contacts
             // Replaces the list outright. Null is allowed and is replaced by a new empty list on
             // the next access.
             m_fieldVisibilityItemsInternal = value;    
+            m_fieldVisibilityItems = null;
         }
 
         internal IList<FieldVisibilityItem> InternalFieldVisibilityItems
