@@ -66,7 +66,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.CustomEntities
             if (Definition.DataType.Equals(CustomEntityFieldDataType.Unspecified))
                 throw new InvalidOperationException();
             else if (Definition.DataType.Equals(CustomEntityFieldDataType.Float))
-                return new IntegerAttribute();
+                return new DecimalAttribute();
             else if (Definition.DataType.Equals(CustomEntityFieldDataType.Integer))
                 return new IntegerAttribute();
             else if (Definition.DataType.Equals(CustomEntityFieldDataType.DateTime))
