@@ -116,7 +116,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain
             lock (this)
             {
                 this.SyncExposedList();
-                return this.ExposedList.GetEnumerator();
+                return this.ExposedList.ToList().GetEnumerator();
             }
         }
 
@@ -172,7 +172,11 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain
 
         public void CopyTo(T[] array, int arrayIndex)
         {
-            this.InternalList.CopyTo(array, arrayIndex);
+            lock (this)
+            {
+                this.SyncExposedList();
+                this.ExposedList.CopyTo(array, arrayIndex);
+            }
         }
 
         /// <summary>
