@@ -131,15 +131,16 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Milestones
         }
 
         /// <summary>
-        /// This hashes the stored fields, not the resolved contacts, so two equal objects can give
-        /// different hash codes when one gets its contacts from the relationship.
+        /// This hashes the resolved contacts, the same values that Equals compares.
         /// </summary>
         public override int GetHashCode()
         {
             unchecked
             {
-                var result = m_contact != null ? m_contact.GetHashCode() : 0;
-                result = (result * 397) ^ (m_relatedContact != null ? m_relatedContact.GetHashCode() : 0);
+                var contact = Contact;
+                var relatedContact = RelatedContact;
+                var result = contact != null ? contact.GetHashCode() : 0;
+                result = (result * 397) ^ (relatedContact != null ? relatedContact.GetHashCode() : 0);
                 result = (result * 397) ^ (Relationship != null ? Relationship.GetHashCode() : 0);
                 return result;
             }
