@@ -167,18 +167,18 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses {
         }
 
         /// <summary>
-        /// The cast throws for a non-null object that is not an Address, and a null argument also
-        /// fails on the first member access.
+        /// A null argument or an object that is not an Address is reported as not equal.
         /// </summary>
         public override bool Equals(object obj) {
             bool baseEquals = base.Equals(obj);
             if (baseEquals) {
                 return true;
             }
-            Address address = (Address)obj;
+            Address address = obj as Address;
             // Without an identical base match, two addresses count as equal only when the other
             // has a formatted text and location type and both match this one.
-            return address.FormattedAddress != null &&
+            return address != null &&
+                   address.FormattedAddress != null &&
                    address.LocationType != null &&
                    address.LocationType.Equals(LocationType) &&
                    FormattedAddress == address.FormattedAddress;
