@@ -99,9 +99,9 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses
                     // global unique address
                     foreach (Address currentAddress in this)
                     {
-                        // In the global branch the folder is not compared, so a folder-specific
-                        // address of the same type is demoted too if it comes first in the list.
-                        if (currentAddress.LocationType.Equals(targetType))
+                        // A global unique address only clashes with another global address;
+                        // folder-specific addresses of the same type are left alone.
+                        if (currentAddress.LocationType.Equals(targetType) && currentAddress.Folder == null)
                         {
                             currentAddress.LocationType = new LocationType.AlternateLocationType(targetType).Get();
                             break;
