@@ -104,7 +104,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses {
         }
 
         /// <summary>
-        /// A non-ElectronicAddress argument makes the cast throw; otherwise equal means same text,
+        /// A null or non-ElectronicAddress argument is not equal; otherwise equal means same text,
         /// location type and electronic address type.
         /// </summary>
         public override bool Equals(object obj) {
@@ -112,7 +112,10 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses {
             if (baseEquals) {
                 return true;
             }
-            ElectronicAddress address = (ElectronicAddress)obj;
+            ElectronicAddress address = obj as ElectronicAddress;
+            if (address == null) {
+                return false;
+            }
             return address.AddressText != null &&
                    address.LocationType != null &&
                    address.ElectronicAddressType != null &&
