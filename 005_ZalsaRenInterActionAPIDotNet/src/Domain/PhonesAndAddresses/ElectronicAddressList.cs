@@ -92,9 +92,9 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses
                     // global unique address
                     foreach (ElectronicAddress currentAddress in this)
                     {
-                        // Global items clash on location type and electronic address type
-                        // regardless of folder.
-                        if (currentAddress.LocationType.Equals(targetType) && currentAddress.ElectronicAddressType.Equals(item.ElectronicAddressType))
+                        // Global items clash only with other global items of the same location type
+                        // and electronic address type.
+                        if (currentAddress.LocationType.Equals(targetType) && currentAddress.Folder == null && currentAddress.ElectronicAddressType.Equals(item.ElectronicAddressType))
                         {
                             currentAddress.LocationType = new LocationType.AlternateLocationType(targetType).Get();
                             break;
