@@ -119,9 +119,10 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses {
             if (baseEquals) {
                 return true;
             }
-            // A non-Phone argument makes the cast throw; the extension is not part of equality.
-            Phone phone = (Phone)obj;
-            return phone.PhoneNumber != null &&
+            // A null or non-Phone argument is never equal; the extension is not part of equality.
+            Phone phone = obj as Phone;
+            return phone != null &&
+                   phone.PhoneNumber != null &&
                    phone.LocationType != null &&
                    phone.PhoneType != null &&
                    phone.LocationType.Equals(LocationType) &&
