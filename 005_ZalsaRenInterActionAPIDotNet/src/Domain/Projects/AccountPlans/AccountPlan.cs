@@ -66,8 +66,13 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Projects.AccountPlans
                     return PlanningCycle.Perpetual;
                 }
 
-                // Looks up the cycle for the open date's year using the plan's connection.
+                // Looks up the cycle containing the open date using the plan's connection; a date
+                // before the cycle start in its year belongs to the previous year's cycle.
                 PlanningCycle cycle = PlanningCycle.GetInstance(OpenDate.Value.Year, Connection);
+                if (OpenDate.Value.Year == cycle.Start.GetValueOrDefault().Year && OpenDate.Value < cycle.Start.GetValueOrDefault())
+                {
+                    cycle = PlanningCycle.GetInstance(OpenDate.Value.Year - 1, Connection);
+                }
 
                 // Checks the adapter's stage before reading Stage, because the Stage getter reads
                 // SingleId on it and would fail on null.
