@@ -53,6 +53,13 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Projects
                 // writes the loaded name back through the setter and can mark the Name field as
                 // changed.
                 Name = p.Name;
+                m_client = p.m_client;
+                m_managedBy = p.m_managedBy;
+                m_types = p.m_types;
+                m_primaryProjectType = p.m_primaryProjectType;
+                m_IsFavorite = p.m_IsFavorite;
+                SetCreatedInfo(p.GetCreatedInfo());
+                SetLastModifiedInfo(p.GetLastModifiedInfo());
             }
         }
 
