@@ -21,8 +21,8 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Relationships
 
         #region Backing Fields
         /// <summary>
-        /// IsSystem can only be set inside the library, and its getter skips HandleGhost, unlike
-        /// the other properties.
+        /// IsSystem can only be set inside the library; like the other properties, its getter
+        /// calls HandleGhost.
         /// </summary>
         private bool m_isSystem;
         /// <summary>
@@ -272,9 +272,8 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Relationships
         /// </summary>
         public bool IsSystem
         {
-            // Reads the field directly without loading it first, so a partly loaded type reports
-            // its default value of false.
-            get { return m_isSystem; }
+            // Read through HandleGhost so that a partly loaded type is filled in first.
+            get { HandleGhost(); return m_isSystem; }
             internal set { SetValue("IsSystem", ref this.m_isSystem, value); }
         }
 
