@@ -201,8 +201,8 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         /// <exceptions cref="ZalsaRen.InterAction.API.DotNet.Exceptions.WorkspaceInternalException"></exceptions>
         public void PurgeClientStatistics(GlobalDateTime purgeUntilDateTime)
         {
-            // The purge sends no criteria and checks no response; only transport exceptions are
-            // handled.
+            // The purge sends no criteria; a non-success response code is raised, and transport
+            // exceptions are handled.
             PerformanceMeasure.ExecuteAndAggregate(Layer.DotNetAPIInternal, "AnalysisStatisticsManager.PurgeClientStatistics(GlobalDateTime)", () =>
             {
                 try
@@ -212,7 +212,13 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                     // The cutoff goes over the wire as a string in GlobalDateTime.ToString()'s
                     // format. A null purgeUntilDateTime throws NullReferenceException here.
-                    analysisProxy.PurgeClientAnalysisStatistics(CurrentConnection, purgeUntilDateTime.ToString());
+                    var response = analysisProxy.PurgeClientAnalysisStatistics(CurrentConnection, purgeUntilDateTime.ToString());
+
+                    if (response.ErrorCode != ErrorCode.Success)
+                    {
+                        LogClientAPIException(GetType().ToString(), new StackFrame().GetMethod().Name.ToString(), response);
+                        throw new DotNetAPIException(response.ErrorCode, response.ErrorText);
+                    }
                 }
                 catch (FaultException faultException)
                 {
