@@ -169,14 +169,14 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
 
 		/// <summary>
 		/// Like the single-argument overload, but swaps the project and originator ghosts for
-		/// preloaded objects when their ids appear in the dictionaries. Regarding must not be null,
-		/// because it is dereferenced before the check.
+		/// preloaded objects when their ids appear in the dictionaries. Regarding may be null,
+		/// in which case no project is swapped in.
 		/// </summary>
 		public Activity BuildDomainObject(ActivityData activityData, Dictionary<DomainId, Project> projects, Dictionary<DomainId, User> originators)
 		{
 			DomainId projectId = null;
 			DomainId originatorId = null;
-			if (!string.IsNullOrEmpty(activityData.Regarding.ProjectId))
+			if (activityData.Regarding != null && !string.IsNullOrEmpty(activityData.Regarding.ProjectId))
 				projectId = DomainId.Parse(activityData.Regarding.ProjectId);
 			if (!string.IsNullOrEmpty(activityData.OriginatorId))
 				originatorId = DomainId.Parse(activityData.OriginatorId);
