@@ -40,6 +40,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
 
             transportData.IsSearchable = additionalFieldListItem.IsSearchable;
             transportData.Name = additionalFieldListItem.Name;
+            transportData.IsActive = additionalFieldListItem.IsActive;
 
             return transportData;
         }
