@@ -178,6 +178,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
             // The basic build runs first and leaves ghosts; the dictionaries below then swap in
             // fully loaded objects where they hold a match.
             Appointment appointment = this.BuildDomainObject(appointmentData);
+            appointment.MarkLoading();
 
             // Regarding is known to be non-null here, because projectId is only set when Regarding
             // exists; ids missing from a dictionary keep their ghosts.
@@ -193,10 +194,11 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
 
             if (ownerId != null && owners.Count > 0 && owners.ContainsKey(ownerId))
             {
-                // This replaces the owner ghost after MarkLoaded has run.
+                // This replaces the owner ghost while the appointment is still loading.
                 appointment.Owner = owners[ownerId];
             }
 
+            appointment.MarkLoaded();
             return appointment;
         }
 
