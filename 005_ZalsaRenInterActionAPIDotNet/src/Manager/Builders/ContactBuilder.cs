@@ -186,17 +186,19 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders {
 				contact.UserFirmScope = UserFirmScopeIndicator.Firm;
 
 				// The folder is created holding only its Id; no other folder data is loaded here.
-				if ( CurrentContactData.FirmContactExtendedData.SourceFolderId != null ) {
+				if ( CurrentContactData.FirmContactExtendedData != null && CurrentContactData.FirmContactExtendedData.SourceFolderId != null ) {
 					contact.FirmContactInformation.SourceFolderInternal = new Folder();
 					contact.FirmContactInformation.SourceFolderInternal.Id =
 						DomainId.Parse( CurrentContactData.FirmContactExtendedData.SourceFolderId );
 				}
 
 				// External System Objects
-				contact.FirmContactInformation.ExternalSystemInformation =
-					BuildExternalSystemInformation( CurrentContactData.FirmContactExtendedData.ExternalSystemId,
-													CurrentContactData.FirmContactExtendedData.ExternalSystemSourceId,
-													CurrentContactData.FirmContactExtendedData.IsExternalSystemManaged );
+				if ( CurrentContactData.FirmContactExtendedData != null ) {
+					contact.FirmContactInformation.ExternalSystemInformation =
+						BuildExternalSystemInformation( CurrentContactData.FirmContactExtendedData.ExternalSystemId,
+														CurrentContactData.FirmContactExtendedData.ExternalSystemSourceId,
+														CurrentContactData.FirmContactExtendedData.IsExternalSystemManaged );
+				}
 
 				if ( contactData.FirmContactExtendedData != null ) {
 					if ( CurrentContactData.FirmContactExtendedData.Sponsors != null ) {
