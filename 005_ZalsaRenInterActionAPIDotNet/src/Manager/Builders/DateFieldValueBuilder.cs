@@ -21,9 +21,9 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
 
         public override FieldValueData BuildTransportObject(Domain.Fields.FieldValue fieldValue)
         {
-            // The cast happens before the type check, so a null DateValue throws
-            // InvalidOperationException ahead of the field value error.
-            DateTime date = (DateTime)fieldValue.DateValue;
+            // The date is read before the type check; a null DateValue is sent
+            // as an empty value.
+            DateTime? date = fieldValue.DateValue;
 
             FieldValueData data = base.BuildTransportObject(fieldValue);
 
@@ -37,7 +37,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
             // to do this, the date needs to be stored in a predeterminate
             // style. ToShortDateString() doesn't offer this, but the
             // ToString() method provides specific values.
-            data.Value = date.ToString(GlobalDate.FormatString);
+            data.Value = date.HasValue ? date.Value.ToString(GlobalDate.FormatString) : string.Empty;
 
             return data;
         }
