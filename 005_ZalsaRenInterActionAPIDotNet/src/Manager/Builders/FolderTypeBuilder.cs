@@ -48,7 +48,6 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
 
             transportObject.Id = source.Id.ToString();
             transportObject.Name = source.Name;
-            source.IsActive = false;
             transportObject.IsActive = source.IsActive;
             transportObject.GroupingForFolderCreation = ConvertGroupIdToUserGrouping(source.GroupIdForFolderCreation);
             transportObject.IsEnterpriseFolder = source.IsEnterpriseFolder;
