@@ -23,7 +23,10 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
             FieldValue fieldValue = base.BuildDomainObject(fieldValueData, definition);
 
             // Add unit of measure fields.
-            fieldValue.UnitOfMeasureValue = double.Parse(fieldValueData.Value, NumberStyles.Any, CultureInfo.InvariantCulture);
+            if (!string.IsNullOrEmpty(fieldValueData.Value))
+            {
+                fieldValue.UnitOfMeasureValue = double.Parse(fieldValueData.Value, NumberStyles.Any, CultureInfo.InvariantCulture);
+            }
             // NumberStyles.Any with the invariant culture accepts forms such as "1,234.5" or
             // "$12", regardless of the machine's culture.
             if (!string.IsNullOrEmpty(fieldValueData.RelatedData))
