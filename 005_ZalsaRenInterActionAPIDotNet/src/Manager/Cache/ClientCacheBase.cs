@@ -215,17 +215,23 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Cache
                             threadCallback =
                                 delegate(object obj)
                                     {
-                                        // Inside the background thread, RefreshCacheIfDirtyNow
-                                        // only reloads when IsInitialExecute or IsDirty is set.
-                                        this.RefreshCacheIfDirtyNow(obj as Connection, serverMethod);
+                                        try
+                                        {
+                                            // Inside the background thread, RefreshCacheIfDirtyNow
+                                            // reloads because the cache has expired.
+                                            this.RefreshCacheIfDirtyNow(obj as Connection, serverMethod);
+                                        }
+                                        catch (Exception)
+                                        {
+                                            // RefreshCache has logged the failure; this thread has no
+                                            // caller to pass it to, so the cache stays expired.
+                                        }
                                         bool cacheRefreshInitatedCallbackLockAcquired = false;
                                         try
                                         {
                                             Monitor.Enter(CacheRefreshInitiationLock, ref cacheRefreshInitatedCallbackLockAcquired);
-                                            // Cleared after the refresh attempt, so a later expiry
-                                            // can start a new thread. If RefreshCacheIfDirtyNow
-                                            // throws, this line is not reached and the flag stays
-                                            // set.
+                                            // Cleared after the refresh attempt, failed or not, so a
+                                            // later lookup can start a new thread.
                                             IsCacheRefreshInitiated = false;                                            
                                         }
                                         finally
@@ -263,9 +269,8 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Cache
         /// </summary>
         protected void RefreshCacheIfDirtyNow(Connection connection, ServerMethod<TBasicObject, TBasicCriteria> serverMethod)
         {
-            // Only dirty or first-time caches reload here; a cache that has merely expired is left
-            // as it is.
-            if (this.IsDirty || IsInitialExecute)
+            // Dirty, expired or first-time caches reload here.
+            if (this.NeedsRefresh || IsInitialExecute)
             {
                 bool lockAcquired = false;
                 try
