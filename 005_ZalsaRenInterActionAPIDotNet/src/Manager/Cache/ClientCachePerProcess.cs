@@ -51,7 +51,10 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Cache
 
             List<TBasicObject> matchList = new List<TBasicObject>();
 
-            matchList = this.CachedItems.GetValues();
+            lock (this.LockObject)
+            {
+                matchList = this.CachedItems.GetValues();
+            }
             matchList = this.RetrieveDomainObjectsFromCache(matchList, criteria);
 
             return matchList;
