@@ -126,9 +126,8 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Cache
                         }
                         foreach (TProjectNomenclature nomen in allCachedObjects)
                         {
-                            // Here nomen.Id is not null-checked, so a cached item with a null Id
-                            // throws NullReferenceException.
-                            if (!(nomen.Id.Equals(searchCriteria.Id) && nomen.ProjectTypeId == null))
+                            // A cached item with a null Id never matches and is removed.
+                            if (!(nomen.Id != null && nomen.Id.Equals(searchCriteria.Id) && nomen.ProjectTypeId == null))
                             {
                                 if (projectNomenclatures.Contains(nomen))
                                 {
@@ -153,9 +152,8 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Cache
                 {
                     foreach (TProjectNomenclature pNomenclature in allCachedObjects)
                     {
-                        // Here pNomenclature.Id is not null-checked, so a cached item with a null
-                        // Id throws NullReferenceException.
-                        if (!pNomenclature.Id.Equals(searchCriteria.Id))
+                        // A cached item with a null Id never matches and is removed.
+                        if (!(pNomenclature.Id != null && pNomenclature.Id.Equals(searchCriteria.Id)))
                         {
                             if (projectNomenclatures.Contains(pNomenclature))
                             {
