@@ -1217,9 +1217,9 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                         var contacts = this.PrepareDomainObjects(
                             this.BuildContactDomainObjects<ContactData>(response, null, null));
-                        // The first contact is taken. GetContact expects the response to hold the
-                        // requested contact.
-                        contact = contacts[0];
+                        // The first contact is taken, or null when the response holds no
+                        // contact.
+                        contact = contacts.Count > 0 ? contacts[0] : null;
                     }
 
                     catch (FaultException faultException)
