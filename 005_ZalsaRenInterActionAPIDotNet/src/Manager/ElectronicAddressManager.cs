@@ -294,12 +294,18 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         //This version of find() does not perform cacheing.
         internal IList<ElectronicAddressType> FindElectronicAddressTypesServer(ElectronicAddressTypeSearchCriteria criteria)
         {
-            // Unlike the other server methods, this one never checks response.ErrorCode. A failed
-            // response with no types returns an empty list unless CheckForSystemWarnings throws.
+            // Like the other server methods, a non-success response.ErrorCode is logged and
+            // thrown before any types are built.
             try
             {
                 CRMProxy proxy = new CRMProxy(Connection.RESTAPIUrl);
                 FindElectronicAddressTypesResponse response = proxy.FindElectronicAddressTypes(CurrentConnection, criteria.BuildTransportQueryFields());
+                if (response.ErrorCode != ErrorCode.Success)
+                {
+                    //Log response("text/xml") and throw exception
+                    LogClientAPIException(this.GetType().ToString(), new System.Diagnostics.StackFrame().GetMethod().Name.ToString(), response);
+                    throw new DotNetAPIException(response.ErrorCode, response.ErrorText);
+                }
                 IList<ElectronicAddressType> electronicAddressTypes = new List<ElectronicAddressType>();
                 // A null type list gives an empty result instead of an exception.
                 if (response.ElectronicAddressTypes != null)
