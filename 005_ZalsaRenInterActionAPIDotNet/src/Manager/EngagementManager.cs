@@ -659,7 +659,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 "EngagementManager.RemoveRoleFromProjectMember(ProjectMember, ProjectRole)",
                 delegate
                 {
-                    CurrentConnection.Projects.AddRoleToProjectMember(projectMember, roleToRemove);
+                    CurrentConnection.Projects.RemoveRoleFromProjectMember(projectMember, roleToRemove);
                 });
         }
 
