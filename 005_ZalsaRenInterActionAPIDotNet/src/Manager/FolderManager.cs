@@ -715,6 +715,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
             ManagerArgumentValidator.ValidateArguments(folder, contacts);
 
             List<string> list = new List<string>();
+            List<Contact> sentContacts = new List<Contact>();
 
             foreach (Contact contact in contacts)
             {
@@ -741,6 +742,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                     // The firm id is added before the scope check, but the throw below discards
                     // the list, so nothing partial is ever sent.
                     list.Add(firmContact.Id.ToString());
+                    sentContacts.Add(firmContact);
 
                     if (firmContact.UserFirmScope == UserFirmScopeIndicator.UserFirm)
                     {
@@ -751,6 +753,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 else
                 {
                     list.Add(contact.Id.ToString());
+                    sentContacts.Add(contact);
                 }
             }
 
@@ -773,11 +776,11 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                     {
                         foreach (DataChangeManagementResultData dcmResult in response.DataChangeManagementResults)
                         {
-                            // Each result is matched back to a passed contact by parsing its
-                            // ContactId; Single throws if no passed contact has that id, or if
-                            // more than one does.
+                            // Each result is matched back to a sent contact (the firm record where
+                            // one replaced a user contact) by parsing its ContactId; Single throws
+                            // if no sent contact has that id, or if more than one does.
                             Contact tempContact =
-                                contacts.Single(contact => contact.Id.Equals(DomainId.Parse(dcmResult.ContactId)));
+                                sentContacts.Single(contact => contact.Id.Equals(DomainId.Parse(dcmResult.ContactId)));
                             DataChangeManagementWarning tempDcm = new DataChangeManagementWarning(tempContact, dcmResult.Result);
                             dcmWarningList.Add(tempDcm);
                         }
