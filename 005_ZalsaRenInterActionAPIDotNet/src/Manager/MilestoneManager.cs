@@ -694,15 +694,14 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         /// <returns>A list of Milestone domain objects.</returns>
         private IList<Milestone> GetMilestoneDomainObjects(MilestoneSearchCriteriaData criteria, MilestoneReturnOptionsData options, PageContext pageContext)
         {
-            // throw an exception if any arguments are null.
-            ManagerArgumentValidator.ValidateArguments(criteria, options, pageContext);
+            // throw an exception if the criteria or options are null. A null page context is allowed.
+            ManagerArgumentValidator.ValidateArguments(criteria, options);
 
             try
             {
                 CRMProxy crmProxy = new CRMProxy(Connection.RESTAPIUrl);
-                // The page context is validated as non-null above, so it can be converted here
-                // without a null check.
-                FindMilestonesResponse response = crmProxy.FindMilestones(CurrentConnection, criteria, options, pageContext.BuildTransportPageContext());
+                // The page context may be null, in which case no transport page context is sent.
+                FindMilestonesResponse response = crmProxy.FindMilestones(CurrentConnection, criteria, options, pageContext == null ? null : pageContext.BuildTransportPageContext());
                 if (response.ErrorCode != ErrorCode.Success)
                 {
                     LogClientAPIException(GetType().ToString(), new StackFrame().GetMethod().Name.ToString(), response);
