@@ -191,7 +191,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
         /// <summary>
         /// Picks the per-module cache refresher for field definitions. Returns null for any module
-        /// outside the four known ones, and callers invoke the result directly.
+        /// outside the four known ones, and callers then skip the refresh.
         /// </summary>
         private UpdateProjectFieldDefinitionCache GetProjectFieldDefnCacheUpdater(DomainId moduleId)
         {
@@ -293,7 +293,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                         }
                         // After preparation, only the first project is returned.
                         projects = this.PrepareDomainObjects(projects);
-                        rawProject = projects[0];
+                        rawProject = projects.Count > 0 ? projects[0] : null;
                     }
                     catch (FaultException e)
                     {
@@ -348,14 +348,17 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                     catch (FaultException e)
                     {
                         HandleException(e);
+                        throw;
                     }
                     catch (SocketException e)
                     {
                         HandleException(e);
+                        throw;
                     }
                     catch (CommunicationException e)
                     {
                         HandleException(e);
+                        throw;
                     }
                 });
         }
@@ -444,7 +447,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 // Paging state is written back into the caller's PageContext. After the call it
                 // describes the page just returned: its size, the total match count (0 when the
                 // server sends none) and whether another page exists.
-                pageContext.ApparentPageSize = response.Projects.Count;
+                pageContext.ApparentPageSize = response.Projects == null ? 0 : response.Projects.Count;
                 pageContext.TotalResultCount = response.TotalCount ?? 0;
                 pageContext.HasNextPage = response.HasNextPage;
 
@@ -461,7 +464,11 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                         // Refreshes the module's cached field definitions before the projects are
                         // built, so the builder can resolve the fields in the response.
-                        GetProjectFieldDefnCacheUpdater(moduleId)(projectFieldDefinitions);
+                        UpdateProjectFieldDefinitionCache updater = GetProjectFieldDefnCacheUpdater(moduleId);
+                        if (updater != null)
+                        {
+                            updater(projectFieldDefinitions);
+                        }
                     }
 
                     RawProjectBuilder rpBuilder = CreateRawProjectBuilder();
@@ -554,7 +561,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                 // Paging state is written back into the caller's PageContext and describes the
                 // page just returned. The total count defaults to 0 when the server omits it.
-                pageContext.ApparentPageSize = response.Projects.Count;
+                pageContext.ApparentPageSize = response.Projects == null ? 0 : response.Projects.Count;
                 pageContext.TotalResultCount = response.TotalCount ?? 0;
                 pageContext.HasNextPage = response.HasNextPage;
 
@@ -569,7 +576,11 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
 
                         // Refreshes the module's cached field definitions before the projects are
                         // built, so the builder can resolve the fields in the response.
-                        GetProjectFieldDefnCacheUpdater(moduleId)(projectFieldDefinitions);
+                        UpdateProjectFieldDefinitionCache updater = GetProjectFieldDefnCacheUpdater(moduleId);
+                        if (updater != null)
+                        {
+                            updater(projectFieldDefinitions);
+                        }
                     }
 
                     RawProjectBuilder rpBuilder = CreateRawProjectBuilder();
@@ -1120,14 +1131,17 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                     catch (FaultException e)
                     {
                         HandleException(e);
+                        throw;
                     }
                     catch (SocketException e)
                     {
                         HandleException(e);
+                        throw;
                     }
                     catch (CommunicationException e)
                     {
                         HandleException(e);
+                        throw;
                     }
                 });
         }
