@@ -268,8 +268,8 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                     {
                         // Each user contact is indexed under its own id and also under its
                         // associated firm contact id, so a connection that refers to either id
-                        // finds the same object. Dictionary.Add throws if the server sends a
-                        // duplicate id.
+                        // finds the same object. A repeated id keeps the contact indexed last
+                        // under it.
                         contactLookup = new Dictionary<DomainId, Contact>();
                         foreach (ContactData transportContact in transportResponse.Contacts)
                         {
@@ -277,10 +277,10 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                             Contact domainContact = builder.BuildDomainObject(transportContact);
                             if (domainContact != null && domainContact.Id != null)
                             {
-                                contactLookup.Add(domainContact.Id, domainContact);
+                                contactLookup[domainContact.Id] = domainContact;
                                 if (domainContact.Id.ClassType == DomainId.DomainIdClassType.UserContact && domainContact.UserContactInformation != null && null != domainContact.UserContactInformation.AssociatedFirmContactId)
                                 {
-                                    contactLookup.Add(domainContact.UserContactInformation.AssociatedFirmContactId, domainContact);
+                                    contactLookup[domainContact.UserContactInformation.AssociatedFirmContactId] = domainContact;
                                 }
                             }
                         }
