@@ -33,9 +33,15 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria
 			}
 			set
 			{
-				// Every set appends another status field without removing the earlier one, so the
-				// getter keeps returning the first value. Assigning null throws, because
-				// value.Value is read.
+				// Every set replaces any earlier status field; assigning null only clears it.
+				foreach (ProjectSearchField existing in this.RawProjectCriteria.Fields.Where(p => p.DefinitionId == Common.InterActionConstants.ProjectFieldId.Status).ToList())
+				{
+					this.RawProjectCriteria.Fields.Remove(existing);
+				}
+				if (!value.HasValue)
+				{
+					return;
+				}
 				ProjectSearchField statusField = new ProjectSearchField()
 				{
 					DefinitionId = Common.InterActionConstants.ProjectFieldId.Status
