@@ -56,13 +56,6 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.AuthProviders
         /// </summary>
         public static bool IncludedPerformanceData { get; set; }
 
-        /// <summary>
-        /// Holds the identity current before RevertToSelf so AfterReceiveReply can restore it. It
-        /// is one field per interceptor, so overlapping requests on the same instance overwrite
-        /// each other's saved identity.
-        /// </summary>
-        private WindowsIdentity callingUser;
-
         static ClientAuthenticationInterceptor()
         {
             // The static constructor hooks the server setting once per process, so
@@ -158,9 +151,10 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.AuthProviders
             // Mirrors the condition in BeforeSendRequest so the identity is restored only when it
             // was reverted. The null check covers replies that arrive before any revert took
             // place.
-            if (ShouldRevertToSelfBeCalled && !ImpersonateCallerToTalkToApi && callingUser != null)
+            var revertedUser = correlationState as WindowsIdentity;
+            if (ShouldRevertToSelfBeCalled && !ImpersonateCallerToTalkToApi && revertedUser != null)
             {
-                callingUser.Impersonate();
+                revertedUser.Impersonate();
             }
         }
 
@@ -172,6 +166,7 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.AuthProviders
         /// <returns>Nothing.</returns>
         public override object BeforeSendRequest(ref Message request, IClientChannel channel)
         {
+            WindowsIdentity revertedUser = null;
             // Talk to the API as the process identity instead of the impersonated caller.
             if (ShouldRevertToSelfBeCalled && !ImpersonateCallerToTalkToApi)
             {
@@ -179,7 +174,7 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.AuthProviders
 
                 // Captured before RevertToSelf, because after the revert GetCurrent would return
                 // the process identity.
-                callingUser = WindowsIdentity.GetCurrent();
+                revertedUser = WindowsIdentity.GetCurrent();
 
                 RevertToSelf();
             }
@@ -213,7 +208,7 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.AuthProviders
                 }
             }
 
-            return null;
+            return revertedUser;
         }
 
         /// <summary>
@@ -281,10 +276,10 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.AuthProviders
                         var configProxy = new ConfigurationProxy(restServiceBasePath);
                         var result = configProxy.GetBindingConfiguration();
 
-                        // RawXml is set before parsing, so if CreateInstanceFromXml throws, the
-                        // raw text stays cached and is not fetched again.
+                        // RawXml is set after parsing, so if CreateInstanceFromXml throws, the
+                        // raw text is not cached and is fetched again.
+                        EndpointBindingMetadata.CreateInstanceFromXml(result);
                         EndpointBindingMetadata.RawXml = result;
-                        EndpointBindingMetadata.CreateInstanceFromXml(EndpointBindingMetadata.RawXml);
                     }
                 }
             }
