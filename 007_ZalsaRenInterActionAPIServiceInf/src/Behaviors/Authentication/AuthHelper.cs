@@ -92,10 +92,11 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authenticatio
                     if (rsa == null)
                     {
                         RSACryptoServiceProvider.UseMachineKeyStore = true;
-                        rsa = RSA.Create() as RSACryptoServiceProvider;
+                        RSACryptoServiceProvider decryptor = RSA.Create() as RSACryptoServiceProvider;
 
-                        rsa.PersistKeyInCsp = false;
-                        rsa.FromXmlString(GetPrivateKeyForEncryption());
+                        decryptor.PersistKeyInCsp = false;
+                        decryptor.FromXmlString(GetPrivateKeyForEncryption());
+                        rsa = decryptor;
                     }
                 }
             }
