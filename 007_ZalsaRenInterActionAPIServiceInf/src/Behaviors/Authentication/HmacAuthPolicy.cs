@@ -154,9 +154,9 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authenticatio
             // token are recorded.
             LogAuthenticationCall(hmacAuthenticatedUser, windowsAuthenticatedUser, userToUse);
 
-            // If userToUse is still null here (no branch matched) this dereference throws. The
+            // If userToUse is still null here (no branch matched) no session is tagged. The
             // cached session is tagged with the Windows caller's name.
-            if (windowsAuthenticatedUser != null && !userToUse.IsAnonymous)
+            if (windowsAuthenticatedUser != null && userToUse != null && !userToUse.IsAnonymous)
             {
                 CoreSession session = CoreSessionCache.Instance.GetByToken(BehaviorHelper.GetCurrentIdentity().SessionToken);
                 session.WindowsUserName = windowsAuthenticatedUser.Name;
