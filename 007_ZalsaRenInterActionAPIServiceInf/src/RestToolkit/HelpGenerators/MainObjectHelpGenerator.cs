@@ -124,6 +124,10 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit.HelpGenerat
                     objExample.SetPropertyValue(prop.Name, value);
                 }
             }
+            else if (Nullable.GetUnderlyingType(objToGenerateExampleType) != null)
+            {
+                objExample = PopulateExampleObject(Nullable.GetUnderlyingType(objToGenerateExampleType));
+            }
             else if(objToGenerateExampleType.IsGenericType == true)
             {
                 Type genericParam = objToGenerateExampleType.GetGenericArguments()[0];
