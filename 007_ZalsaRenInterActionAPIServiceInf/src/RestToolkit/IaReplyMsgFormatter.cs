@@ -81,8 +81,8 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
                 Errortext = Errortext.ReplaceAll("\r", " ");
                 httpResponseHeater.Headers.Add("x-ln-error-code", resultText.ErrorCode.ToString());
                 httpResponseHeater.Headers.Add("x-ln-error-message", Errortext);
-                httpResponseHeater.Headers.Add("x-ln-error-message-detail", resultText.ErrorAdditionalText);
-                httpResponseHeater.Headers.Add("x-ln-error-fix-suggestion", resultText.ErrorFixSuggestion);
+                httpResponseHeater.Headers.Add("x-ln-error-message-detail", resultText.ErrorAdditionalText == null ? null : resultText.ErrorAdditionalText.ReplaceAll("\n", " ").ReplaceAll("\r", " "));
+                httpResponseHeater.Headers.Add("x-ln-error-fix-suggestion", resultText.ErrorFixSuggestion == null ? null : resultText.ErrorFixSuggestion.ReplaceAll("\n", " ").ReplaceAll("\r", " "));
                 httpResponseHeater.Headers.Add("x-ln-error-fix-support-contact", resultText.ErrorFixSupportContact);
                 httpResponseHeater.Headers.Add("X-LN-IA-API-SERIALIZATION-TIME", SerializationTime.TotalMilliseconds.ToString());
                 httpResponseHeater.Headers.Add("X-LN-IA-API-DESERIALIZATION-TIME", deserializationTime.TotalMilliseconds.ToString());
