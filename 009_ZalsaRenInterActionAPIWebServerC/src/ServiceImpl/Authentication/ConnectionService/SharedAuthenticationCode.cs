@@ -51,7 +51,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.Authenticat
 
             // Source and Aux both zero mark a user with no linked contact, and then ContactId is
             // sent as null.
-            if ((firmContactId.DualId.Source == 0) && (firmContactId.DualId.Aux == 0))
+            if (firmContactId == null || ((firmContactId.DualId.Source == 0) && (firmContactId.DualId.Aux == 0)))
             {
                 response.ContactId = null;
             }
