@@ -38,7 +38,12 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl
         /// <summary>
         /// Get/set instance
         /// </summary>
-        private static BaseSummaryImpl Instance { set; get; }
+        private static BaseSummaryImpl Instance { set { _instance.Value = value; } get { return _instance.Value; } }
+
+        /// <summary>
+        /// Instance held per execution flow
+        /// </summary>
+        private static readonly System.Threading.AsyncLocal<BaseSummaryImpl> _instance = new System.Threading.AsyncLocal<BaseSummaryImpl>();
 
         /// <summary>
         /// List of tasks to run
@@ -72,9 +77,8 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl
         /// </summary>
         protected BaseSummaryImpl()
         {
-            // The instance is kept in a static property that the static helpers below use. Every
-            // new instance replaces it, so with several live instances the static helpers use
-            // whichever was built last.
+            // The instance is kept in a static property that the static helpers below use. It is
+            // held per execution flow, so concurrent requests each see the instance they built.
             Instance = this;
            
         }
@@ -234,11 +238,9 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl
             }
             else
             {
-                // Subtracting the local UTC offset from UtcNow applies the offset in reverse; for
-                // a zone at UTC+2 this gives two hours before UTC, not local time. Date-only
-                // callers see the effect only near midnight.
+                // The local UTC offset is added to UtcNow to get local time.
                 var offset = new TimeSpan(0, 0, (int)DateTimeOffset.Now.Offset.TotalMinutes, 0);
-                var date = DateTime.UtcNow.Subtract(offset);
+                var date = DateTime.UtcNow.Add(offset);
                 TimeSpan pastTimeSpan = new TimeSpan(days, 0, 0, 0);
                 var datePast = date.Subtract(pastTimeSpan);
                 // The time is truncated to midnight so the lower bound covers whole days; for days
@@ -425,15 +427,14 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl
                 ContactAlertDateRange = new SimpleDateRangeData()
             };
 
-            // The same reversed UTC offset as in CalculatedPastDateToString is used here, so both
-            // date bounds shift by the zone offset.
+            // The local UTC offset is added to UtcNow to get local time for the date bounds.
             var offset = new TimeSpan(0, 0, (int)DateTimeOffset.Now.Offset.TotalMinutes, 0);
 
             if (!isPastSearch)
             {
                 // A future search runs from now to the end of the day numberOfDays ahead, using
                 // 23:59:59 to include that whole last day.
-                var date = DateTime.UtcNow.Subtract(offset);
+                var date = DateTime.UtcNow.Add(offset);
                 searchCriteria.ContactAlertDateRange.FromDate = GlobalDateTime.CreateUnspecifiedDateTime(date).ToString();
                 var futureTimeSpan = new TimeSpan(numberOfDays, 0, 0, 0);
                 var dateFuture = date.Add(futureTimeSpan);
@@ -445,7 +446,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl
                 // A past search with a positive day count runs from 00:01 on the starting day up
                 // to now. Alerts between midnight and 00:01 on that first day fall outside the
                 // range.
-                var date = DateTime.UtcNow.Subtract(offset);
+                var date = DateTime.UtcNow.Add(offset);
                 searchCriteria.ContactAlertDateRange.ToDate = GlobalDateTime.CreateUnspecifiedDateTime(date).ToString();
                 TimeSpan pastTimeSpan = new TimeSpan(numberOfDays, 0, 0, 0);
                 var datePast = date.Subtract(pastTimeSpan);
