@@ -25,12 +25,12 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
             // Initialize must run first, because the director below is read from RequestContext.
             Initialize(token, request.RequestId);
 
-            // The validator is created here but Validate is never called on it, so nothing is
-            // checked before the search.
+            // The search criteria are checked by the validator before the search.
             var validator = new Validators.FindRelationshipsTranslateValidator();
+            validator.Validate(request.SearchCriteria);
 
-            // The criteria model is built even when SearchCriteria is null, because this method
-            // does no null check of its own.
+            // The criteria model is built from criteria the validator has already checked; this
+            // method does no null check of its own.
             Core.Models.RelationshipSearchCriteriaModel searchCriteria = new Core.Models.RelationshipSearchCriteriaModel(request.SearchCriteria);
 
             var director = RequestContext.Directors.RelationshipDirector;
