@@ -25,7 +25,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
             FolderDirector folderDirector = RequestContext.Directors.FolderDirector;
             // The request has no parameters; the folder ids depend only on what Initialize sets up
             // from the token.
-            List<DomainId> folderIds = folderDirector.FindFirmPersonnelFolderIds();
+            var folderIds = folderDirector.FindFirmPersonnelFolderIds();
 
             // Capacity matches the id count; an empty result gives an empty list, not null.
             List<string> idStrings = new List<string>(folderIds.Count);
