@@ -39,6 +39,8 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
 				throw new MissingArgumentException { ArgumentName = "CustomEntity.Id" };
 			}
 
+			CheckIdParameterIsConsistentWithObject(request.Id, request.CustomEntity.Id, "Id", "CustomEntity");
+
 			if (string.IsNullOrEmpty(request.CustomEntity.CustomEntityIdentifier))
 			{
 				throw new MissingArgumentException { ArgumentName = "CustomEntity.CustomEntityIdentifier" };
