@@ -23,7 +23,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.Configurati
                 }
                 else
                 {
-                    Common.ServiceModel.EndpointBindingMetadata.GetInstance().WebHttpBindingDefaults.Security.Mode = WebHttpSecurityMode.None;
+                    Common.ServiceModel.EndpointBindingMetadata.GetInstance().WebHttpBindingDefaults.Security.Mode = (WebHttpSecurityMode)Enum.Parse(typeof(WebHttpSecurityMode), m_row.Value, true);
                 }
             }
         }
