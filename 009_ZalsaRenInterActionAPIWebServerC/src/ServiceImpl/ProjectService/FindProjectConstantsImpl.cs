@@ -33,9 +33,12 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectServ
 			var validator = new SimpleTranslateValidator();
 
 			// Both ids are optional, but any id that is supplied must be a V4 guid. These lines
-			// read request.SearchCriteria before the null check below.
-			validator.ValidateDomainIdArgument(request.SearchCriteria.Id, "Id", DomainId.IdType.V4Guid, RequiredIndicator.Optional);
-			validator.ValidateDomainIdArgument(request.SearchCriteria.ProjectTypeId, "ProjectTypeId", DomainId.IdType.V4Guid, RequiredIndicator.Optional);
+			// run only when search criteria are supplied.
+			if (request.SearchCriteria != null)
+			{
+				validator.ValidateDomainIdArgument(request.SearchCriteria.Id, "Id", DomainId.IdType.V4Guid, RequiredIndicator.Optional);
+				validator.ValidateDomainIdArgument(request.SearchCriteria.ProjectTypeId, "ProjectTypeId", DomainId.IdType.V4Guid, RequiredIndicator.Optional);
+			}
 
 			ProjectConstantSearchCriteriaModel apiModel = null;
 
