@@ -268,10 +268,9 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRM
                 // connection refers to a contact that is not in Contacts.
                 var lookup = coworkerResults.Contacts.ToDictionary(v => v.Id);
                 int maxCount = 0;
-                // TakeWhile keeps only the first MostContactConnections entries in source order,
-                // before sorting; with a limit of 4 and 10 connections, entries 5 to 10 are
-                // dropped even if they have more relationships than the kept ones.
-                var bone = coworkerResults.Connections.TakeWhile(data =>
+                // Connections are ordered by relationship count descending first, so TakeWhile
+                // keeps the MostContactConnections entries with the most relationships.
+                var bone = coworkerResults.Connections.OrderByDescending(data => data.Relationships.Count).TakeWhile(data =>
                 {
                     maxCount++;
                     return maxCount <= RequestParam.ReturnOptionsData.MostContactConnections;
@@ -284,8 +283,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRM
                         ContactId = lookup[data.ContactId].Id
                     }
                 ).ToList();
-                // The sort runs after the cut, so it orders the kept entries by relationship count
-                // descending and does not pick the top ones.
+                // The kept entries are ordered by relationship count descending.
                 bone.Sort(new ContactConnectionsSummaryComparer());
 
                 if (bone.Count > 0)
