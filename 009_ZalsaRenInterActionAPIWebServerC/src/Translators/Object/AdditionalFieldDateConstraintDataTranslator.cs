@@ -18,14 +18,14 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
         /// <returns>The model instance.</returns>
         public AdditionalFieldDateConstraintModel TranslateToModel(AdditionalFieldDateConstraintData data)
         {
-            // Every field is parsed, so an unknown DefaultValueType or a badly formed date makes
+            // Every field present is parsed, so an unknown DefaultValueType or a badly formed date makes
             // the whole translation throw.
             return new AdditionalFieldDateConstraintModel()
             {
                 DefaultValueType = ExtensibleEnum<DateDefaultType>.Parse(data.DefaultValueType),
-                DefaultDate = GlobalDate.Parse(data.DefaultDate),
+                DefaultDate = data.DefaultDate == null ? null : GlobalDate.Parse(data.DefaultDate),
                 DefaultRelativeDays = data.DefaultRelativeDays,
-                DefaultValue = GlobalDate.Parse(data.DefaultValue)
+                DefaultValue = data.DefaultValue == null ? null : GlobalDate.Parse(data.DefaultValue)
             };
         }
 
