@@ -32,8 +32,11 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
                     result.ListItems.Add(converted);
                 }
             }
-            // DefaultValueId is parsed with no emptiness check, unlike the other translators.
-            result.DefaultValueId = DomainId.Parse(data.DefaultValueId);
+            // DefaultValueId is parsed only when present.
+            if (!string.IsNullOrEmpty(data.DefaultValueId))
+            {
+                result.DefaultValueId = DomainId.Parse(data.DefaultValueId);
+            }
             return result;
         }
 
