@@ -174,13 +174,13 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
             //// LocationTypeId => LocationTypeId
             if (model.LocationTypeId == null)
             {
-                // The error is logged and then ToString is still called on the same value, so a
-                // null here is reported before the next line runs.
+                // The error is logged and the transport value is left null, so a null here is
+                // reported before the next line runs.
                 IALog.AddMessage(LogLevel.Error, CoreRequest.CurrentInstance, "AddressDataTranslator", "TranslateToTransport(AddressModel)", "LocationTypeId is null, " + logMessage);
             }
 
             // Runs even when LocationTypeId was null; the log entry above comes first.
-            addressData.LocationTypeId = model.LocationTypeId.ToString();
+            addressData.LocationTypeId = model.LocationTypeId == null ? null : model.LocationTypeId.ToString();
 
             //// Description => Description
             addressData.Description = model.Description;
@@ -207,11 +207,11 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
             if (model.CountryId == null)
             {
                 // Same pattern as for LocationTypeId: the error is logged first, then the value is
-                // converted regardless.
+                // left null.
                 IALog.AddMessage(LogLevel.Error, CoreRequest.CurrentInstance, "AddressDataTranslator", "TranslateToTransport(AddressModel)", "CountryId is null, " + logMessage);
             }
 
-            addressData.CountryId = model.CountryId.ToString();
+            addressData.CountryId = model.CountryId == null ? null : model.CountryId.ToString();
 
             //// CountryName => CountryName
             addressData.CountryName = model.CountryName;
@@ -360,12 +360,12 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
         /// <returns>Destination</returns>
         public MailingAddressData TranslateToTransport(MailingAddressModel model)
         {
-            // All three identifiers are converted unconditionally, so each must be set on the
-            // model.
+            // AddressId is optional; ContactId and MailingAddressFolderId are converted
+            // unconditionally, so each must be set on the model.
             return new MailingAddressData
             {
                 //// AddressId => AddressId
-                AddressId = model.AddressId.ToString(),
+                AddressId = model.AddressId == null ? null : model.AddressId.ToString(),
 
                 //// ContactId => ContactId
                 ContactId = model.ContactId.ToString(),
