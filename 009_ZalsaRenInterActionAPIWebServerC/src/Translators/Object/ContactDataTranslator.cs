@@ -110,7 +110,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
             else
             {
                 // no user firm scope is specified so let's look at the id to figure it out
-                if (Interface.Foundation.Common.DomainId.DomainIdClassType.UserContact == contactModel.Id.ClassType)
+                if (contactModel.Id != null && Interface.Foundation.Common.DomainId.DomainIdClassType.UserContact == contactModel.Id.ClassType)
                 {
                     contactModel.UserFirmScope = UserFirmScopeIndicator.User;
                 }
