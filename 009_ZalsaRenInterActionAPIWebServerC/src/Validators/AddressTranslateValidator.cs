@@ -62,9 +62,8 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
 
                 foreach (var creation in address.FolderSpecificMailingAddresses)
                 {
-                    // The address's own UpdateAction is validated for each mailing entry, not the
-                    // entry's.
-                    this.ValidateEnumeratedTypeArgument(address.UpdateAction, "Address.MailingAddress.UpdateAction", RequiredIndicator.Required, out mailingActionIndicator, out mailingTypeIsValid);
+                    // Each mailing entry's own UpdateAction is validated.
+                    this.ValidateEnumeratedTypeArgument(creation.UpdateAction, "Address.MailingAddress.UpdateAction", RequiredIndicator.Required, out mailingActionIndicator, out mailingTypeIsValid);
 
                     // During an update, entries whose action is None are skipped; other actions
                     // always validate.
@@ -94,7 +93,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
                             }
 
                             // A delete does not need the address id; any other action does.
-                            if (actionIndicator != UpdateActionIndicator.Delete)
+                            if (mailingActionIndicator != UpdateActionIndicator.Delete)
                             {
                                 this.ValidateDomainIdArgument(creation.AddressId, "Address.MailingAddress.AddressId", DomainId.IdType.SystemRecord, RequiredIndicator.Required);
                             }
