@@ -28,9 +28,9 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
                 if (contact.FirmContactExtendedData != null
                     && contact.FirmContactExtendedData.MyKnowsRelationship != null)
                 {
-                    // This reads contact.UpdateAction again, not the relationship's own value. On
-                    // this branch it is missing or DoNothing.
-                    ValidateEnumeratedTypeArgument(contact.UpdateAction, "Contact.FirmContactExtendedData.MyKnowsRelationship.UpdateAction", RequiredIndicator.Optional, out UpdateActionIndicator firmMyKnowsUpdateActionIndicator, out _);
+                    // This reads the relationship's own UpdateAction, which may differ from the
+                    // contact's.
+                    ValidateEnumeratedTypeArgument(contact.FirmContactExtendedData.MyKnowsRelationship.UpdateAction, "Contact.FirmContactExtendedData.MyKnowsRelationship.UpdateAction", RequiredIndicator.Optional, out UpdateActionIndicator firmMyKnowsUpdateActionIndicator, out _);
                     if (firmMyKnowsUpdateActionIndicator != UpdateActionIndicator.DoNothing)
                     {
                         var validator = new RelationshipTranslateValidator();
