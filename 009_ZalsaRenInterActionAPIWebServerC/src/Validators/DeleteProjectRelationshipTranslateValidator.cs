@@ -18,9 +18,9 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
             // The related project id is checked as an activity-type id, the same as the owning
             // project id.
             ValidateDomainIdArgument(projectRelationship.RelatedProjectId, "ProjectRelationship.RelatedProjectId", DomainId.IdType.Activity, RequiredIndicator.Required);
-            // This reads ProjectRelationshipType.Id directly, so ProjectRelationshipType itself
-            // must be present.
-            ValidateDomainIdArgument(projectRelationship.ProjectRelationshipType.Id, "ProjectRelationship.ProjectRelationshipType.Id", DomainId.IdType.Activity, RequiredIndicator.Required);
+            // This reads ProjectRelationshipType.Id, so a missing ProjectRelationshipType is
+            // reported as a missing id.
+            ValidateDomainIdArgument(projectRelationship.ProjectRelationshipType?.Id, "ProjectRelationship.ProjectRelationshipType.Id", DomainId.IdType.Activity, RequiredIndicator.Required);
         }
     }
 }
