@@ -13,12 +13,12 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
     {
         public void Validate(Frm.Parameters parameters)
         {
-            if (parameters == null)
+            if (parameters == null || parameters.SearchCriteria == null)
             {
                 MissingArgumentException.Throw("searchCriteria");
             }
 
-            // SearchCriteria is read without its own null check.
+            // SearchCriteria is known to be present at this point.
             var projectIds = parameters.SearchCriteria.ProjectIds;
 
             // An empty list is treated the same as a missing one.
