@@ -11,9 +11,9 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
     {
         public void Validate(Parameters parameters)
         {
-            // AdvancedSearchCriteria is dereferenced without a null check. ModuleId is required
+            // A simple search has no AdvancedSearchCriteria. ModuleId is required
             // only when the search options object is present.
-            if (parameters.AdvancedSearchCriteria.ServerProjectSearchOptions != null)
+            if (parameters.AdvancedSearchCriteria != null && parameters.AdvancedSearchCriteria.ServerProjectSearchOptions != null)
             {
                 this.ValidateDomainIdArgument(
                     parameters.AdvancedSearchCriteria.ServerProjectSearchOptions.ModuleId,
