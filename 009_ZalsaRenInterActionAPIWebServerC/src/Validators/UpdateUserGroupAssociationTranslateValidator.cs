@@ -18,6 +18,11 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
         public void Validate(Parameters parameters)
         {
             var associationData = parameters.AssociationData;
+            if (associationData == null)
+            {
+                MissingArgumentException.Throw("UserGroupAssociationData");
+                return;
+            }
             // Either an id or a name identifies the user. Whitespace-only counts as missing.
             if(string.IsNullOrWhiteSpace(associationData.UserId) && string.IsNullOrWhiteSpace(associationData.UserAccountName))
             {
