@@ -33,7 +33,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
             {
                 // Only a non-blank UserId is parsed; a request naming only the account skips this
                 // check.
-                ValidateDomainIdArgument(userStatusOptions.UserId, "UpdateUserStatusData.UserId", DomainId.IdType.Activity, RequiredIndicator.Optional);
+                ValidateDomainIdArgument(userStatusOptions.UserId, "UpdateUserStatusData.UserId", DomainId.IdType.GuidId, RequiredIndicator.Optional);
             }     
         }
     }
