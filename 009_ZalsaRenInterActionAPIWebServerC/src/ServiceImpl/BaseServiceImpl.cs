@@ -70,8 +70,11 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl
                                                           m_request.Session.AppServerVersion);
         }
 
-        // Refreshes the shared app server details after a successful check.
-        director.RetrieveAppServerDetails(AppServerStatus.AppServerDetails);
+        // Refreshes the shared app server details after a successful check. They are null while
+        // the application server cannot be read; the next read tries again.
+        var appServerDetails = AppServerStatus.AppServerDetails;
+        if (appServerDetails != null)
+          director.RetrieveAppServerDetails(appServerDetails);
       }
     }
 

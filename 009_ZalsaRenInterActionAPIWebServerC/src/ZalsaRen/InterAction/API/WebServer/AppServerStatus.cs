@@ -50,6 +50,7 @@ namespace ZalsaRen.InterAction.API.WebServer
           catch (Exception ex)
           {
             Logger.LogException("VersionChecksDirector.AppServerEvnAndDatabaseVersion", "", ex);
+            _appServerDetails = null;
           }
           finally
           {

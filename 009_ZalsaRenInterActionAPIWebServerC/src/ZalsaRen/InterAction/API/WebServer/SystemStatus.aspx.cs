@@ -137,10 +137,12 @@ namespace ZalsaRen.InterAction.API.WebServer {
 		private void BuildAppServerDetails() {
 			appServerStatus = AppServerStatus.CheckAppServerStatus();
 			appServerStatus += Config("", string.Format("Server: <a href=\"{0}\">{1}</a>", AppServerStatus.Url, AppServerStatus.Url));
-			appServerStatus += Config("", string.Format("Version: {0}", AppServerStatus.AppServerDetails.AppServerVersion));
-			appServerStatus += Config("", string.Format("DB Host: {0}", AppServerStatus.AppServerDetails.AppServerDbHostName));
-			appServerStatus += Config("", string.Format("DB Version: {0}", AppServerStatus.AppServerDetails.DatabaseVersion));
-			appServerStatus += Config("", string.Format("DB Name: {0}", AppServerStatus.AppServerDetails.AppServerDbInstance));
+			// The details are null while the application server cannot be read; the fields are then shown blank.
+			var appServerDetails = AppServerStatus.AppServerDetails ?? new ZalsaRen.InterAction.API.Core.Directors.VersionChecksDirector.AppServerEvnAndDatabaseVersion();
+			appServerStatus += Config("", string.Format("Version: {0}", appServerDetails.AppServerVersion));
+			appServerStatus += Config("", string.Format("DB Host: {0}", appServerDetails.AppServerDbHostName));
+			appServerStatus += Config("", string.Format("DB Version: {0}", appServerDetails.DatabaseVersion));
+			appServerStatus += Config("", string.Format("DB Name: {0}", appServerDetails.AppServerDbInstance));
 			appServerStatus += Config("", string.Format("Polling Intervals: {0} {1}",
 				AppServerStatus.PollingIncrement <= 0 ? "OFF" : AppServerStatus.PollingIncrement.ToString(),
 				AppServerStatus.PollingIncrement > 1 ? "seconds" : AppServerStatus.PollingIncrement == 1 ? "second" : ""));
