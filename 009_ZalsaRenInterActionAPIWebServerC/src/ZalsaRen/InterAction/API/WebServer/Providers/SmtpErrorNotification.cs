@@ -344,8 +344,8 @@ namespace ZalsaRen.InterAction.API.WebServer.Providers
               , System.ServiceModel.OperationContext.Current == null ? "" : System.ServiceModel.OperationContext.Current.RequestContext.RequestMessage.Headers.To.Host
               , DateTime.Now.ToString("o")
               , typeof(SmtpErrorNotification).Assembly.GetName().Version
-              , CoreRequest.CurrentInstance.Session.ClientIPAddress
-              , CoreRequest.CurrentInstance.Session.WindowsUserName
+              , CoreRequest.CurrentInstance == null ? "" : CoreRequest.CurrentInstance.Session.ClientIPAddress
+              , CoreRequest.CurrentInstance == null ? "" : CoreRequest.CurrentInstance.Session.WindowsUserName
               , userAccount
               , settings.DatabaseName
               , settings.Port
