@@ -50,6 +50,15 @@ namespace ZalsaRen.InterAction.API.WebServer {
 
 		public static void AddMexEndpoint(ServiceHost host, string address) {
 			Binding mexBinding = CreateMexBinding();
+			Uri absoluteAddress;
+			bool useHttps = Uri.TryCreate(address, UriKind.Absolute, out absoluteAddress)
+				? absoluteAddress.Scheme == Uri.UriSchemeHttps
+				: (!host.BaseAddresses.Any(url => url.Scheme == Uri.UriSchemeHttp) && host.BaseAddresses.Any(url => url.Scheme == Uri.UriSchemeHttps));
+			if (useHttps) {
+				var httpsMexBinding = new CustomBinding(new HttpsTransportBindingElement());
+				httpsMexBinding.Name = "CustomMexBinding";
+				mexBinding = httpsMexBinding;
+			}
 			try {
 				ServiceEndpoint mexEndpoint = host.AddServiceEndpoint("IMetadataExchange", mexBinding, address);
 
