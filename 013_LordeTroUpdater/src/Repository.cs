@@ -175,7 +175,7 @@ namespace LordeTro.Updater
             var keysValues = new Dictionary<string, string>();
             foreach (var registryKey in registryKeys)
             {
-                var value = Registry.GetValue(ConfigSettings.VelvirenKeyFolder, registryKey, null) as string;
+                var value = Registry.GetValue(GetUserKeyFolder(), registryKey, null) as string;
                 if (value != null)
                     keysValues[registryKey] = value;
             }
@@ -187,8 +187,16 @@ namespace LordeTro.Updater
         {
             foreach (var kvp in values)
             {
-                Registry.SetValue(ConfigSettings.VelvirenKeyFolder, kvp.Key, kvp.Value);
+                Registry.SetValue(GetUserKeyFolder(), kvp.Key, kvp.Value);
             }
+        }
+
+        private static string GetUserKeyFolder()
+        {
+            var updaterState = UpdaterState.ReadState();
+            if (updaterState.CurrentUserSID == null)
+                return ConfigSettings.VelvirenKeyFolder;
+            return ConfigSettings.VelvirenKeyFolder.Replace("HKEY_CURRENT_USER", $"HKEY_USERS\\{updaterState.CurrentUserSID}");
         }
     }
 }
