@@ -167,8 +167,7 @@ namespace SoldeTo.Addenda
             // Each existing addendum is found by its content control titled "Addenda title". Its
             // first paragraph's text, with CR, LF, tab and form feed removed, is both the list
             // entry and the key in AllAddendums. For example, "Schedule 2\r" becomes "Schedule 2".
-            // The insert methods look the section up again by the selected item's text, so the two
-            // must stay identical.
+            // The list entry's tag holds the section that the insert methods insert before.
             foreach (Word.ContentControl CC in ThisAddIn.Instance.Application.ActiveDocument.ContentControls)
             {
                 if (CC.Title == "Addenda title" && CC.Range.Paragraphs[1] != null)
@@ -180,6 +179,7 @@ namespace SoldeTo.Addenda
                     var ctrlData = new ListBoxItem();
                     String addendaType = sec.Text.Replace("\r", "").Replace("\n", "").Replace("\t", "").Replace("\f", "");
                     ctrlData.Content = addendaType;
+                    ctrlData.Tag = addendum;
                     this.LocationsOfAddendum.Items.Add(ctrlData);
 
                     // The stored range is the whole section holding the title, captured when the
@@ -888,7 +888,7 @@ namespace SoldeTo.Addenda
                 // translation call, not by item identity.
                 if (LocationsOfAddendumtext != SoldeTo.Common.Language.LanguageManager.GetTranslation(414, "End of Document"))
                 {
-                    addendumRange = AllAddendums[LocationsOfAddendumtext].section;
+                    addendumRange = ((ForAllSectionClass)((ListBoxItem)this.LocationsOfAddendum.SelectedItem).Tag).section;
                     addendumRange = addendumRange.Previous(Word.WdUnits.wdCharacter);
                     addendumRange.InsertBreak(Word.WdBreakType.wdSectionBreakNextPage);
                 }
@@ -1123,7 +1123,7 @@ namespace SoldeTo.Addenda
 
                     if (LocationsOfAddendumSelectedText != SoldeTo.Common.Language.LanguageManager.GetTranslation(414, "End of Document"))
                     {
-                        addendaRange = AllAddendums[LocationsOfAddendumSelectedText].section;
+                        addendaRange = ((ForAllSectionClass)((ListBoxItem)this.LocationsOfAddendum.SelectedItem).Tag).section;
                         addendaRange = addendaRange.Previous(Word.WdUnits.wdCharacter);
                         addendaRange.InsertBreak(Word.WdBreakType.wdSectionBreakNextPage);
                     }
