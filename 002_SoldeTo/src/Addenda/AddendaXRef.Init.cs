@@ -50,7 +50,7 @@ public partial class AddendaXRef
                     break;
                 }
             }
-            ListOfAddendums.Items.Add(new ListBoxItem { Content = title });
+            ListOfAddendums.Items.Add(new ListBoxItem { Content = title, Tag = addendum });
             InitAddendums[title] = addendum;
         }
     }

@@ -84,8 +84,8 @@ public partial class AddendaXRef
         if (ListOfAddendums.SelectedItem == null)
             return;
 
-        var item = (ListOfAddendums.SelectedItem as ListBoxItem).Content;
-        AddendaCommands.InsertXRef(InitAddendums[(string)item].OldTitle, InitAddendums[(string)item].newtitle, InitAddendums[(string)item].bookmark,
+        var addendum = (ForAllSectionClass)(ListOfAddendums.SelectedItem as ListBoxItem).Tag;
+        AddendaCommands.InsertXRef(addendum.OldTitle, addendum.newtitle, addendum.bookmark,
             IncludeTitle.IsChecked == true, ReNumberAddenda.IsChecked == true);
 
         Close();
