@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Microsoft.Office.Interop.Word;
+using Microsoft.Win32;
 using Newtonsoft.Json;
 using SoldeTo;
 using SoldeTo.Common;
@@ -107,6 +108,17 @@ namespace AddIn.Tests
             Assert.True(new NetDocumentsTools().IsThisDocumentFromDMS(filed.FullName));
             Assert.Equal("LONDON", new OpenTextEDocsTools().GetDMSVariables(filed.FullName).DatabaseName);
             Assert.False(new OpenTextEDocsTools().IsThisDocumentFromDMS(word.Documents.Add().FullName));
+        }
+
+        [Fact]
+        public void NetDocuments_not_registered_in_Word_gives_no_answer()
+        {
+            string filed = Filed("Deed", "Deed of trust").FullName;
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Office\Word\Addins\word lx nd integration", false);
+            ThisAddIn.Load(new Application());
+
+            Assert.Null(new NetDocumentsTools().GetDMSVariables(filed));
+            Assert.Null(new NetDocumentsTools().IsThisDocumentFromDMS(filed));
         }
     }
 }
