@@ -745,8 +745,8 @@ namespace SoldeTo.TaskPaneControls.WordDa
 
         private void buttonFindRecipients_Click(object sender, EventArgs e)
         {
-            // Stays true from here on, so editing the recipients box never prunes AddedRecipients
-            // again after the contact dialog has been used once.
+            // Set before the import dialog writes into the box, so TextChanged does not drop
+            // contacts that were just added.
             suppressRemoveAddedRecipient = true;
             ImportContacts_WPF importContact = new ImportContacts_WPF(RecipientType.Tos, false, DataGridSelectionMode.Extended,
                 Authors.FirstOrDefault()?.Id, this.AddedRecipients, true, false, false, false, false);
@@ -774,6 +774,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                     textBoxRecipients.Text += "\r\n\r\n" + selection;
                 }
             }
+            suppressRemoveAddedRecipient = false;
         }
 
         private void buttonToday_Click(object sender, EventArgs e)
