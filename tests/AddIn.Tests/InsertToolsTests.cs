@@ -41,6 +41,22 @@ namespace AddIn.Tests
         }
 
         [Fact]
+        public void Initial_block_comes_out_of_the_own_header_of_a_continuous_section_too()
+        {
+            document.Content.Text = "Agreement\rSchedule";
+            document.Range(10, 10).InsertBreak(WdBreakType.wdSectionBreakContinuous);
+            HeaderFooter header = document.Sections[2].Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary];
+            header.LinkToPrevious = false;
+
+            new InitialBlockToggler().InsertInitialBlock(true);
+            int inserted = header.Range.ContentControls.Count;
+            new InitialBlockToggler().ToggleInitialBlock();
+
+            Assert.Equal((1, 0), (inserted, header.Range.ContentControls.Count));
+            Assert.Equal("false", DocumentPropertyUtil.ReadProperty("IN-INITIALBLOCK-ON"));
+        }
+
+        [Fact]
         public void Insert_prompt_adds_the_prompt_symbol_in_the_prompt_style_after_the_selection()
         {
             document.Content.Text = "Dear ";
