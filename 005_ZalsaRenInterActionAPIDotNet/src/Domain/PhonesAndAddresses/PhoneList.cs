@@ -92,9 +92,9 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses
                     // global unique address
                     foreach (Phone currentPhone in this)
                     {
-                        // Global phones clash on location type and phone type regardless of
-                        // folder.
-                        if (currentPhone.LocationType.Equals(targetType) && currentPhone.PhoneType.Equals(item.PhoneType))
+                        // Global phones clash only with other global phones of the same location
+                        // type and phone type.
+                        if (currentPhone.LocationType.Equals(targetType) && currentPhone.Folder == null && currentPhone.PhoneType.Equals(item.PhoneType))
                         {
                             currentPhone.LocationType = new LocationType.AlternateLocationType(targetType).Get();
                             break;
