@@ -284,6 +284,23 @@ namespace Api.Tests
         }
 
         [Fact]
+        public void PhonesOfAContactAfterOneIsRemoved()
+        {
+            Connection connection = SignIn();
+            var person = new Person { FirstName = "Noor", LastName = "Vale" };
+            person.Phones.Add(new Phone(new DomainId(1), new DomainId(1)) { PhoneNumber = "555-0101" });
+            person.Phones.Add(new Phone(new DomainId(2), new DomainId(1)) { PhoneNumber = "555-0102" });
+            Contact found = connection.Contacts.GetContact(connection.Contacts.AddContact(person, UserFirmScopeIndicator.Firm));
+
+            found.Phones.Remove(found.Phones.First(p => p.PhoneNumber == "555-0101"));
+            Assert.Equal(new[] { "555-0102" }, found.Phones.ToList().Select(p => p.PhoneNumber));
+            foreach (Phone phone in found.Phones)
+            {
+                Assert.Single(found.Phones);
+            }
+        }
+
+        [Fact]
         public void AddressIsNamedByItsCountry()
         {
             Connection connection = SignIn();
