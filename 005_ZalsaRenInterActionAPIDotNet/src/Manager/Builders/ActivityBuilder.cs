@@ -181,12 +181,14 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
 			if (!string.IsNullOrEmpty(activityData.OriginatorId))
 				originatorId = DomainId.Parse(activityData.OriginatorId);
 			Activity activityObj = BuildDomainObject(activityData);
+			activityObj.MarkLoading();
 			// The Count check only skips the lookup; it does not change the result.
 			if (projectId != null && projects.Count > 0 && projects.ContainsKey(projectId))
 				activityObj.Regarding.Project = projects[projectId];
 
 			if (originatorId != null && originators.Count > 0 && originators.ContainsKey(originatorId))
 				activityObj.Originator = originators[originatorId];
+			activityObj.MarkLoaded();
 			return activityObj;
 		}
 		#endregion
