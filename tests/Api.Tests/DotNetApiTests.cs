@@ -156,6 +156,10 @@ namespace Api.Tests
             ProjectMember member = connection.Matters.FindMatterMembers(new ProjectMemberSearchCriteria { ProjectId = id }, null, page).Single();
             Assert.Equal("Lead", member.Responsibility);
             Assert.Equal(partner.Id, member.Roles.Single().Id);
+            member = connection.Matters.FindMatterMembers(new ProjectMemberSearchCriteria { ProjectId = id }, ProjectMemberReturnOptions.EasyOptions.IncludeContact, page).Single();
+            connection.Matters.AddRoleToProjectMember(member, connection.Matters.FindMatterRoles(new ProjectRoleSearchCriteria()).Single(r => r.Name == "Associate"));
+            connection.Engagements.RemoveRoleFromProjectMember(member, member.Roles.First(r => r.Id.Equals(partner.Id)));
+            Assert.Equal("Associate", connection.Matters.FindMatterMembers(new ProjectMemberSearchCriteria { ProjectId = id }, null, page).Single().Roles.Single().Name);
         }
     
         [Fact]
