@@ -415,6 +415,16 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void HelpExampleFillsNullableEnumMembers()
+        {
+            // The filters are TypeStatusFilters?, a nullable type with no sample value of its own.
+            var example = Send("GET", "ConfigurationService.svc/help/request/ZalsaRen|InterAction|API|Transport|Requests|ProjectSummaryDetailSearchCriteriaData/example");
+
+            Assert.Equal(HttpStatusCode.OK, example.Item1);
+            Assert.Contains("\"MattersFilter\":0", example.Item2);
+        }
+
+        [Fact]
         public void StatusPagesRunThroughAspNet()
         {
             var status = Send("GET", "SystemStatus.aspx");
