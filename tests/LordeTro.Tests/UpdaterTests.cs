@@ -210,5 +210,21 @@ namespace LordeTro.Tests
             Assert.Equal("http://127.0.0.1:1/api", Registry.GetValue(KeyFolder, "WebApiUrl", null));
             Assert.Null(Registry.GetValue(KeyFolder, "Email", null));
         }
+
+        [Fact]
+        public void SavedSettingsOfTheSignedInUserAreRestoredToTheirHive()
+        {
+            // Run as SYSTEM, the updater's own HKEY_CURRENT_USER is not the user's; State.json names the user.
+            var userKeyFolder = KeyFolder.Replace("HKEY_CURRENT_USER", $@"HKEY_USERS\{Sid}");
+            new UpdaterState(null) { CurrentUserSID = Sid }.SaveState();
+            Registry.SetValue(userKeyFolder, "WebApiUrl", "http://127.0.0.1:1/api");
+            var values = Repository.GetRegistryValues(new List<string> { "WebApiUrl" });
+
+            Registry.SetValue(userKeyFolder, "WebApiUrl", "http://127.0.0.1:2/api");
+            Repository.RestoreRegistryKeys(values);
+
+            Assert.Equal("http://127.0.0.1:1/api", Registry.GetValue(userKeyFolder, "WebApiUrl", null));
+            Assert.Null(Registry.GetValue(KeyFolder, "WebApiUrl", null));
+        }
     }
 }
