@@ -98,6 +98,7 @@ namespace Server.Tests
         {
             string token = SignIn();
             Assert.Equal("LIT", new FindProjectConstantsImpl().Execute(token, new FindProjectConstantsImpl.Parameters { SearchCriteria = new ProjectConstantSearchCriteriaData { ProjectTypeId = "5101" } }).ProjectConstants.Single().ConstantValue);
+            Assert.Contains(new FindProjectConstantsImpl().Execute(token, new FindProjectConstantsImpl.Parameters()).ProjectConstants, constant => constant.ConstantValue == "LIT");
             Assert.Contains(new FindProjectRolesImpl().Execute(token, new FindProjectRolesImpl.Parameters { SearchCriteria = new ProjectRoleSearchCriteriaData { ProjectTypeId = "5100" } }).ProjectRoles, role => role.Name == "Associate");
             Assert.Equal("Practice Area", new FindProjectFieldDefinitionsImpl().Execute(token, new FindProjectFieldDefinitionsImpl.Parameters { SearchCriteria = new ProjectFieldDefinitionSearchCriteriaData { Id = "5701" } }).ProjectFieldDefinitions.Single().Name);
             // no module is licensed, so no type's projects may be added or viewed

@@ -188,6 +188,19 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void CustomEntityUpdateWhosePathNamesAnotherRecordIsRefused()
+        {
+            string token = SignIn("jsmith", "Welcome1");
+            string ada = AddContact(token, "Ada");
+            string named = new AddCustomEntityImpl().Execute(token, Referral("Source", "Law fair", "ReferredContact", ada)).CustomEntityId;
+            var update = Referral("Source", "Chamber event");
+            update.CustomEntity.Id = new AddCustomEntityImpl().Execute(token, Referral("Source", "Alumni lunch", "ReferredContact", ada)).CustomEntityId;
+
+            Assert.Throws<InconsistentInputException>(() => new UpdateCustomEntityImpl().Execute(token, new UpdateCustomEntityImpl.Parameters { Id = named, CustomEntity = update.CustomEntity }));
+            Assert.Equal(1, FindReferrals(token, "Alumni lunch").TotalCount);
+        }
+
+        [Fact]
         public void CustomEntityDefinitionsAndFieldDefinitionsAreFound()
         {
             string token = SignIn("jsmith", "Welcome1");
