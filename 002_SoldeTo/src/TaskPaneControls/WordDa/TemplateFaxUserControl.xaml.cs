@@ -1025,7 +1025,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
             // Set while comboBoxEnclosures_SelectionChanged writes the count itself; without this
             // guard, setting the count from the combo box would come back here and overwrite the
             // item the user just picked.
-            if (!doNotChangeSelectedEnclosure)
+            if (!doNotChangeSelectedEnclosure && enclosures != null)
             {
                 bool numberIsPlural = numericUpDownNumber.Value != null && numericUpDownNumber.Value > 1;
                 if (numericUpDownNumber.Value == 1 && comboBoxEnclosures.SelectedIndex == 0)
