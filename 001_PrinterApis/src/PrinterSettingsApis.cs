@@ -64,7 +64,7 @@ namespace PrinterApis
             IntPtr pDevModeOutput;
 
             //Set the printer access to use printer.
-            pd.DesiredAccess = (int)PRINTER_DEFAULTS_DesiredAccess.PRINTER_ACCESS_USE;
+            pd.DesiredAccess = PRINTER_DEFAULTS_DesiredAccess.PRINTER_ACCESS_USE;
 
             //Get a handle to the specified printer.
             iRet = WinApis.OpenPrinter(printerName, out hPrinter, ref pd);
@@ -271,7 +271,7 @@ namespace PrinterApis
 
 
             //Set the printer access to use printer.
-            pd.DesiredAccess = (int)PRINTER_DEFAULTS_DesiredAccess.PRINTER_ACCESS_USE;
+            pd.DesiredAccess = PRINTER_DEFAULTS_DesiredAccess.PRINTER_ACCESS_USE;
 
             //Get a handle to the specified printer.
             iRet = WinApis.OpenPrinter(printerName, out hPrinter, ref pd);
@@ -375,7 +375,7 @@ namespace PrinterApis
 
 
             //Set the printer access to use printer.
-            pd.DesiredAccess = (int)PRINTER_DEFAULTS_DesiredAccess.PRINTER_ACCESS_USE;
+            pd.DesiredAccess = PRINTER_DEFAULTS_DesiredAccess.PRINTER_ACCESS_USE;
 
             //Get a handle to the specified printer.
             iRetval = WinApis.OpenPrinter(sPrinterName, out hPrinter, ref pd);
@@ -463,7 +463,7 @@ namespace PrinterApis
 
 
             //Set the printer access to use printer.
-            pd.DesiredAccess = (int)PRINTER_DEFAULTS_DesiredAccess.PRINTER_ACCESS_USE;
+            pd.DesiredAccess = PRINTER_DEFAULTS_DesiredAccess.PRINTER_ACCESS_USE;
 
             //Get a handle to the specified printer.
             iRetval = WinApis.OpenPrinter(sPrinterName, out hPrinter, ref pd);
@@ -552,7 +552,7 @@ namespace PrinterApis
 
 
             //Set the printer access to use printer.
-            pd.DesiredAccess = (int)PRINTER_DEFAULTS_DesiredAccess.PRINTER_ACCESS_USE;
+            pd.DesiredAccess = PRINTER_DEFAULTS_DesiredAccess.PRINTER_ACCESS_USE;
 
             //Get a handle to the specified printer.
             iRetval = WinApis.OpenPrinter(sPrinterName, out hPrinter, ref pd);
@@ -662,7 +662,7 @@ namespace PrinterApis
 
             // The second call reuses the size reported by the first, so the enumeration can hold
             // every entry returned.
-            var bufferSize = (int)pcbNeeded;
+            var bufferSize = pcbNeeded;
             var printerEnumBuffer = Marshal.AllocHGlobal(bufferSize);
 
             try
@@ -678,7 +678,7 @@ namespace PrinterApis
                     // at the buffer address plus n times the structure size. For example, with an
                     // entry size of 20 bytes, entry 2 starts 40 bytes in.
                     var pi5 = (PRINTER_INFO_5)Marshal.PtrToStructure(
-                        new IntPtr(((int)n) * Marshal.SizeOf(typeof(PRINTER_INFO_5)) + (long)printerEnumBuffer),
+                        new IntPtr(n * Marshal.SizeOf(typeof(PRINTER_INFO_5)) + (long)printerEnumBuffer),
                         typeof(PRINTER_INFO_5));
 
                     // This is an exact, case-sensitive comparison. A name that differs only in
