@@ -29,9 +29,9 @@ namespace LordeTro.RemoteConnector
         /// </summary>
         public static IWordLXRemoteConnector CreateInstance()
         {
-            var creator = new WordLXRemoteConnector();
-            Instance = creator;
-            return creator;
+            var connector = new WordLXRemoteConnector();
+            Instance = connector;
+            return connector;
         }
 
         public void HookupPlugIn(IWordLXPlugInWrapper wrapper)
