@@ -37,8 +37,8 @@ namespace SoldeTo
 			/// </summary>
 			internal void PrintCurrentPage()
 			{
-				Document object2 = ThisAddIn.Instance.Application.ActiveDocument;
-				if (object2 == null)
+				Document document = ThisAddIn.Instance.Application.ActiveDocument;
+				if (document == null)
 				{
 					return;
 				}
@@ -62,7 +62,7 @@ namespace SoldeTo
 				object reference16 = Missing.Value;
 				object reference17 = Missing.Value;
 				object reference18 = Missing.Value;
-				((_Document)object2).PrintOut(ref reference, ref reference2, ref reference3, ref reference4, ref reference5, ref reference6, ref reference7, ref reference8, ref reference9, ref reference10, ref reference11, ref reference12, ref reference13, ref reference14, ref reference15, ref reference16, ref reference17, ref reference18);
+				((_Document)document).PrintOut(ref reference, ref reference2, ref reference3, ref reference4, ref reference5, ref reference6, ref reference7, ref reference8, ref reference9, ref reference10, ref reference11, ref reference12, ref reference13, ref reference14, ref reference15, ref reference16, ref reference17, ref reference18);
 			}
 
 			internal void InsertPromptSymbols()
@@ -83,10 +83,10 @@ namespace SoldeTo
 				Style orCreatePromptStyle = Utils.GetOrCreatePromptStyle();
 				// The setting is compared case-insensitively with "true". A missing setting means
 				// false, so the selection is kept and insertion happens after it.
-				bool flag = SettingsManager.GetSetting("DeleteSelOnInsert", "PromptBullets")?.ToLower() == "true";
+				bool deleteSelection = SettingsManager.GetSetting("DeleteSelOnInsert", "PromptBullets")?.ToLower() == "true";
 				Range range = ThisAddIn.Instance.Application.ActiveWindow.Selection.Range;
 				object direction;
-				if (flag)
+				if (deleteSelection)
 				{
 					// Clearing the text replaces the selection. Otherwise the range is collapsed
 					// to its end and the selection stays in the document.
@@ -201,58 +201,54 @@ namespace SoldeTo
 			/// </summary>
 			internal void ApplyDocumentFont(string fontName, int size, bool allStyles)
 			{
-				List<string> source = new List<string>();
-				string text = SettingsManager.GetSetting("KeepDocumentFontSize", "Tools");
-				List<string> list;
+				string sizeStylesSetting = SettingsManager.GetSetting("KeepDocumentFontSize", "Tools");
+				List<string> keepSizeStyles;
 				// The size lists are parsed when the setting exists, even if it is blank. The
 				// name lists below are parsed only when the setting holds non-whitespace text.
-				if (text != null)
+				if (sizeStylesSetting != null)
 				{
-					text = text.ToLower();
+					sizeStylesSetting = sizeStylesSetting.ToLower();
 					// Entries are lower-cased, split on commas and trimmed, then unescaped.
 					// For example, "Body Text, Quote" becomes ["body text", "quote"] and
 					// matches the lower-cased style names below.
-					list = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
+					keepSizeStyles = SettingsManager.UnescapeCommaCharacter(sizeStylesSetting.Split(',').Select((string str) => str.Trim()).ToArray()).ToList();
 				}
 				else
 				{
-					list = source.ToList();
+					keepSizeStyles = new List<string>();
 				}
-				List<string> source2 = new List<string>();
-				string text2 = SettingsManager.GetSetting("KeepDocumentFontSizeBaseStyles", "Tools");
-				List<string> list2;
-				if (text2 != null)
+				string sizeBaseStylesSetting = SettingsManager.GetSetting("KeepDocumentFontSizeBaseStyles", "Tools");
+				List<string> keepSizeBaseStyles;
+				if (sizeBaseStylesSetting != null)
 				{
-					text2 = text2.ToLower();
-					list2 = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text2.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
-				}
-				else
-				{
-					list2 = source2.ToList();
-				}
-				List<string> source3 = new List<string>();
-				string text3 = SettingsManager.GetSetting("KeepDocumentFontName", "Tools");
-				List<string> list3;
-				if (!string.IsNullOrWhiteSpace(text3))
-				{
-					text3 = text3.ToLower();
-					list3 = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text3.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
+					sizeBaseStylesSetting = sizeBaseStylesSetting.ToLower();
+					keepSizeBaseStyles = SettingsManager.UnescapeCommaCharacter(sizeBaseStylesSetting.Split(',').Select((string str) => str.Trim()).ToArray()).ToList();
 				}
 				else
 				{
-					list3 = source3.ToList();
+					keepSizeBaseStyles = new List<string>();
 				}
-				List<string> source4 = new List<string>();
-				string text4 = SettingsManager.GetSetting("KeepDocumentFontNameBaseStyles", "Tools");
-				List<string> list4;
-				if (!string.IsNullOrWhiteSpace(text4))
+				string nameStylesSetting = SettingsManager.GetSetting("KeepDocumentFontName", "Tools");
+				List<string> keepNameStyles;
+				if (!string.IsNullOrWhiteSpace(nameStylesSetting))
 				{
-					text4 = text4.ToLower();
-					list4 = SettingsManager.UnescapeCommaCharacter(((IEnumerable<string>)text4.Split(',')).Select((string str) => str.Trim()).ToArray()).ToList();
+					nameStylesSetting = nameStylesSetting.ToLower();
+					keepNameStyles = SettingsManager.UnescapeCommaCharacter(nameStylesSetting.Split(',').Select((string str) => str.Trim()).ToArray()).ToList();
 				}
 				else
 				{
-					list4 = source4.ToList();
+					keepNameStyles = new List<string>();
+				}
+				string nameBaseStylesSetting = SettingsManager.GetSetting("KeepDocumentFontNameBaseStyles", "Tools");
+				List<string> keepNameBaseStyles;
+				if (!string.IsNullOrWhiteSpace(nameBaseStylesSetting))
+				{
+					nameBaseStylesSetting = nameBaseStylesSetting.ToLower();
+					keepNameBaseStyles = SettingsManager.UnescapeCommaCharacter(nameBaseStylesSetting.Split(',').Select((string str) => str.Trim()).ToArray()).ToList();
+				}
+				else
+				{
+					keepNameBaseStyles = new List<string>();
 				}
 				// The styles are copied into a list first, so setting fonts does not walk the
 				// live COM collection while it changes.
@@ -261,22 +257,22 @@ namespace SoldeTo
 				{
 					foreach (Style item in styles)
 					{
-						string text5 = item.NameLocal?.ToLower();
-						Style style = item.get_BaseStyle() as Style;
-						string text6 = style?.NameLocal?.ToLower();
+						string styleName = item.NameLocal?.ToLower();
+						Style baseStyle = item.get_BaseStyle() as Style;
+						string baseStyleName = baseStyle?.NameLocal?.ToLower();
 						// Styles with no base style are skipped entirely, so base styles
 						// themselves are never changed here.
-						if (text5 == null || style == null || text6 == null)
+						if (styleName == null || baseStyle == null || baseStyleName == null)
 						{
 							continue;
 						}
 						// A style counts as a heading when its own name, or its base style's
 						// name, starts with "heading". Headings keep their size but may still
 						// get the new font name.
-						bool notHeading = text5.IndexOf("heading") != 0 && text6.IndexOf("heading") != 0;
+						bool notHeading = styleName.IndexOf("heading") != 0 && baseStyleName.IndexOf("heading") != 0;
 						// Size exemptions skip the whole style, including its font name. Name
 						// exemptions below only prevent the name change.
-						if (list.Contains(text5) || list2.Contains(text5) || list2.Contains(text6))
+						if (keepSizeStyles.Contains(styleName) || keepSizeBaseStyles.Contains(styleName) || keepSizeBaseStyles.Contains(baseStyleName))
 						{
 							continue;
 						}
@@ -286,7 +282,7 @@ namespace SoldeTo
 						{
 							continue;
 						}
-						if (!list3.Contains(text5) && !list4.Contains(text5) && !list4.Contains(text6))
+						if (!keepNameStyles.Contains(styleName) && !keepNameBaseStyles.Contains(styleName) && !keepNameBaseStyles.Contains(baseStyleName))
 						{
 							item.Font.Name = fontName;
 							Utils.SetNumberingFontName(item, fontName);
@@ -300,40 +296,40 @@ namespace SoldeTo
 				}
 				else
 				{
-					foreach (Style item2 in styles)
+					foreach (Style item in styles)
 					{
-						string text7 = item2.NameLocal?.ToLower();
-						Style style3 = item2.get_BaseStyle() as Style;
-						string text8 = style3?.NameLocal?.ToLower();
-						if (text7 == null || style3 == null || text8 == null)
+						string styleName = item.NameLocal?.ToLower();
+						Style baseStyle = item.get_BaseStyle() as Style;
+						string baseStyleName = baseStyle?.NameLocal?.ToLower();
+						if (styleName == null || baseStyle == null || baseStyleName == null)
 						{
 							continue;
 						}
-						bool notHeading2 = text7.IndexOf("heading") != 0 && text8.IndexOf("heading") != 0;
-						if (list.Contains(text7) || list2.Contains(text7) || list2.Contains(text8))
+						bool notHeading = styleName.IndexOf("heading") != 0 && baseStyleName.IndexOf("heading") != 0;
+						if (keepSizeStyles.Contains(styleName) || keepSizeBaseStyles.Contains(styleName) || keepSizeBaseStyles.Contains(baseStyleName))
 						{
 							continue;
 						}
-						if (item2.Type != WdStyleType.wdStyleTypeCharacter && item2.Type != WdStyleType.wdStyleTypeLinked && item2.Type != WdStyleType.wdStyleTypeParagraph && item2.Type != WdStyleType.wdStyleTypeParagraphOnly)
+						if (item.Type != WdStyleType.wdStyleTypeCharacter && item.Type != WdStyleType.wdStyleTypeLinked && item.Type != WdStyleType.wdStyleTypeParagraph && item.Type != WdStyleType.wdStyleTypeParagraphOnly)
 						{
 							continue;
 						}
 						// When "all styles" is not checked, only Normal and the styles based
 						// directly on it are changed. The check uses the localized name, so it
 						// works in non-English Word.
-						if (!(text7 == Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal).ToLower()) && !(text8 == Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal).ToLower()))
+						if (!(styleName == Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal).ToLower()) && !(baseStyleName == Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal).ToLower()))
 						{
 							continue;
 						}
-						if (!list3.Contains(text7) && !list4.Contains(text7) && !list4.Contains(text8))
+						if (!keepNameStyles.Contains(styleName) && !keepNameBaseStyles.Contains(styleName) && !keepNameBaseStyles.Contains(baseStyleName))
 						{
-							item2.Font.Name = fontName;
-							Utils.SetNumberingFontName(item2, fontName);
+							item.Font.Name = fontName;
+							Utils.SetNumberingFontName(item, fontName);
 						}
-						if (notHeading2)
+						if (notHeading)
 						{
-							item2.Font.Size = size;
-							Utils.SetNumberingFontSize(item2, size);
+							item.Font.Size = size;
+							Utils.SetNumberingFontSize(item, size);
 						}
 					}
 				}
@@ -488,9 +484,9 @@ namespace SoldeTo
 						// copied. Removing the break then leaves the merged text laid out as
 						// before.
 						Utils.SectionSetLinkToPrevious(section);
-						Section section2 = activeDocument.Sections[activeDocument.Sections.Count - 1];
-						Utils.CopySectionPageSetup(section2, section);
-						Range range = section2.Range.Duplicate;
+						Section previousSection = activeDocument.Sections[activeDocument.Sections.Count - 1];
+						Utils.CopySectionPageSetup(previousSection, section);
+						Range range = previousSection.Range.Duplicate;
 						range.Collapse(WdCollapseDirection.wdCollapseEnd);
 						// Steps back one character from the end of the second-to-last section. The
 						// break is deleted only if that character is the section break "\f".
@@ -520,53 +516,53 @@ namespace SoldeTo
 			{
 				string resource = MLanguageUtil.GetResource(MLanguageResourceEnum.DateCultureID);
 				Document activeDocument = ThisAddIn.Instance.Application.ActiveDocument;
-				int num = 0;
+				int updatedCount = 0;
 				// Only DATE and CREATEDATE fields are rewritten.
 				foreach (Field item in from x in activeDocument.Fields.Cast<Field>()
 					where x.Type == WdFieldType.wdFieldDate || x.Type == WdFieldType.wdFieldCreateDate
 					select x)
 				{
 					item.Update();
-					num++;
-					string text2 = item.Code.Text;
+					updatedCount++;
+					string fieldCode = item.Code.Text;
 					// The format is taken from the first to the last quote in the field code. For
 					// DATE \@ "d MMMM yyyy" that gives d MMMM yyyy. A field with no quoted format
 					// keeps Word's own updated result.
-					int num2 = text2.IndexOf('"');
-					int num3 = text2.LastIndexOf('"');
-					if (num2 < 0 || num3 <= num2)
+					int firstQuote = fieldCode.IndexOf('"');
+					int lastQuote = fieldCode.LastIndexOf('"');
+					if (firstQuote < 0 || lastQuote <= firstQuote)
 					{
 						continue;
 					}
-					string dateTimeFormat = text2.Substring(num2 + 1, num3 - num2 - 1);
+					string dateTimeFormat = fieldCode.Substring(firstQuote + 1, lastQuote - firstQuote - 1);
 					// Word's "am/pm" becomes .NET's "tt". The rest of the picture is assumed to
 					// share .NET format syntax.
 					dateTimeFormat = dateTimeFormat.Replace("am/pm", "tt");
 					item.Result.Text = DateTime.Now.ToString(dateTimeFormat, CultureInfo.CreateSpecificCulture(resource));
 				}
-				foreach (ContentControl item2 in DocumentUtils.GetAllContentControls(activeDocument).Where((ContentControl x) => x.Title == "Date"))
+				foreach (ContentControl control in DocumentUtils.GetAllContentControls(activeDocument).Where((ContentControl x) => x.Title == "Date"))
 				{
 					// Both tag spellings are accepted. Date pickers use their own display format,
 					// and rich-text controls use the default date format.
-					if (item2.Tag == "LX-Template" || item2.Tag == "LX-TEMPLATE")
+					if (control.Tag == "LX-Template" || control.Tag == "LX-TEMPLATE")
 					{
-						if (item2.Type == WdContentControlType.wdContentControlDate)
+						if (control.Type == WdContentControlType.wdContentControlDate)
 						{
-							num++;
-							item2.DateCalendarType = WdCalendarType.wdCalendarWestern;
-							string dateTimeFormat2 = item2.DateDisplayFormat.Replace("am/pm", "tt");
-							BaseUtils.UpdateContentControl(item2, DateTime.Now.ToString(dateTimeFormat2, CultureInfo.CreateSpecificCulture(resource)));
+							updatedCount++;
+							control.DateCalendarType = WdCalendarType.wdCalendarWestern;
+							string dateTimeFormat2 = control.DateDisplayFormat.Replace("am/pm", "tt");
+							BaseUtils.UpdateContentControl(control, DateTime.Now.ToString(dateTimeFormat2, CultureInfo.CreateSpecificCulture(resource)));
 						}
-						if (item2.Type == WdContentControlType.wdContentControlRichText)
+						if (control.Type == WdContentControlType.wdContentControlRichText)
 						{
-							num++;
-							BaseUtils.UpdateContentControl(item2, DateTime.Now.ToString(Utils.GetDefaultDateFormat(), CultureInfo.CreateSpecificCulture(resource)));
+							updatedCount++;
+							BaseUtils.UpdateContentControl(control, DateTime.Now.ToString(Utils.GetDefaultDateFormat(), CultureInfo.CreateSpecificCulture(resource)));
 						}
 					}
 				}
 				// The counter covers fields and controls together. The message appears only when
 				// neither was found.
-				if (num == 0)
+				if (updatedCount == 0)
 				{
 					ShowInformation(LanguageManager.GetTranslation(233, "No date found to update."));
 				}
@@ -627,7 +623,7 @@ namespace SoldeTo
 				{
 					return;
 				}
-				int num = 0;
+				int filesCreated = 0;
 				foreach (KeyValuePair<string, string> item in dictionary)
 				{
 					try
@@ -635,7 +631,7 @@ namespace SoldeTo
 						// File names come straight from scheme names. A write failure is logged
 						// and counted as not created, and the loop goes on with the other schemes.
 						File.WriteAllText(commonOpenFileDialog.FileName + "\\" + item.Key + ".json", BaseUtils.RemoveUnicodeControlCharacters(item.Value));
-						num++;
+						filesCreated++;
 					}
 					catch (Exception e)
 					{
@@ -643,7 +639,7 @@ namespace SoldeTo
 						Common.Logger.LogException(e);
 					}
 				}
-				new VelvirenInformationWindow($"Schemes found: {dictionary.Count}. \r\nJSON files created: {num}.", "Schemes extracted").ShowDialog();
+				new VelvirenInformationWindow($"Schemes found: {dictionary.Count}. \r\nJSON files created: {filesCreated}.", "Schemes extracted").ShowDialog();
 			}
 		}
 
