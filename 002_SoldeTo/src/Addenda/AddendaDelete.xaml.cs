@@ -130,16 +130,16 @@ namespace SoldeTo.Addenda
                                     // Only bookmarks named with the "Addenda" prefix inside the
                                     // appendix are matched. Every hyperlink in the document is
                                     // checked against each one.
-                                    foreach (Bookmark item2 in (IEnumerable)range.Bookmarks)
+                                    foreach (Bookmark bookmark in (IEnumerable)range.Bookmarks)
                                     {
-                                        if (item2.Name.StartsWith("Addenda"))
+                                        if (bookmark.Name.StartsWith("Addenda"))
                                         {
-                                            foreach (Microsoft.Office.Interop.Word.Hyperlink item3 in activeDocument.Hyperlinks)
+                                            foreach (Microsoft.Office.Interop.Word.Hyperlink hyperlink in activeDocument.Hyperlinks)
                                             {
-                                                if (item3.SubAddress == item2.Name)
+                                                if (hyperlink.SubAddress == bookmark.Name)
                                                 {
-                                                    item3.TextToDisplay = string.Concat("[ The Following Addendum was Deleted: ", item3.TextToDisplay, " ]");
-                                                    item3.Range.HighlightColorIndex = Microsoft.Office.Interop.Word.WdColorIndex.wdDarkYellow;
+                                                    hyperlink.TextToDisplay = string.Concat("[ The Following Addendum was Deleted: ", hyperlink.TextToDisplay, " ]");
+                                                    hyperlink.Range.HighlightColorIndex = Microsoft.Office.Interop.Word.WdColorIndex.wdDarkYellow;
                                                 }
                                             }
                                         }
@@ -157,14 +157,14 @@ namespace SoldeTo.Addenda
                                         {
                                             Logger.Log("Disabled Screen Updating (AddendaDelete.xaml.cs > OK_Click)");
                                         }
-                                        Section section3 = entry.section.Sections.First;
+                                        Section firstSection = entry.section.Sections.First;
                                         // Sections.Count is read again on every pass.
                                         for (int i = 2; i <= entry.section.Sections.Count; i++)
                                         {
-                                            Section section4 = entry.section.Sections[i];
-                                            Utils.SetSectionHeaderFooterProperties(section4.Headers, true, false, false);
-                                            Utils.SetSectionHeaderFooterProperties(section4.Footers, true, false, false);
-                                            Utils.CopySectionPageSetup(section3, section4);
+                                            Section laterSection = entry.section.Sections[i];
+                                            Utils.SetSectionHeaderFooterProperties(laterSection.Headers, true, false, false);
+                                            Utils.SetSectionHeaderFooterProperties(laterSection.Footers, true, false, false);
+                                            Utils.CopySectionPageSetup(firstSection, laterSection);
                                         }
                                     }
                                     catch (Exception exception)
