@@ -175,7 +175,6 @@ namespace SoldeTo.Addenda
                     Range sec = CC.Range.Paragraphs[1].Range;
                     ForAllSectionClass addendum = new ForAllSectionClass();
 
-                    // HB-4810
                     var ctrlData = new ListBoxItem();
                     String addendaType = sec.Text.Replace("\r", "").Replace("\n", "").Replace("\t", "").Replace("\f", "");
                     ctrlData.Content = addendaType;
@@ -293,7 +292,7 @@ namespace SoldeTo.Addenda
             }
         }
 
-        // HB-4813 Method is used to add page numbering in the section, based on Backend Page numbering settings
+        // Method is used to add page numbering in the section, based on Backend Page numbering settings
         private void AddPageNumbering(Word.Section section)
         {
             var position = POSITION_FOOTER;
@@ -363,7 +362,7 @@ namespace SoldeTo.Addenda
                 headerFooters.Add(section.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterEvenPages]);
             }
 
-            // HB-4813 Check If continue Page Numbering Option is Off or On
+            // Check If continue Page Numbering Option is Off or On
             if (!SettingsManager.GetSettingAsBool("ContinuousPageNumbering", "Tools")) // If continues page numbering is not enable then
             {
                 var FirstPageHasPageNumber = SettingsManager.GetSettingAsInt("FirstPageHasPageNumber", "Sections", -1);
@@ -488,7 +487,7 @@ namespace SoldeTo.Addenda
             }
         }
 
-        // HB-4803 verify and cath alignment for legacy page numbering
+        // verify and cath alignment for legacy page numbering
         private string GetLegacyPageNumberInfo()
         {
             string position = null;
@@ -586,7 +585,7 @@ namespace SoldeTo.Addenda
             return null;
         }
 
-        // HB-4803 look for the first page numbering content control: LX-PAGENUMBERING
+        // look for the first page numbering content control: LX-PAGENUMBERING
         private string GetFirstPageNumberCC()
         {
             Word.ContentControl cc = null;
@@ -627,7 +626,7 @@ namespace SoldeTo.Addenda
             return cc?.Title;
         }
 
-        // HB-4991 overhaul logic to support continuous and non-continuous page numbering
+        // overhaul logic to support continuous and non-continuous page numbering
         private void RestartPageNumberingIfNeeded(Word.Section section)
         {
             // non-continuous numbering: restart at 1 in the section of the new addendum
@@ -839,7 +838,6 @@ namespace SoldeTo.Addenda
             if (this.TypesOfAddendum.SelectedValue as string == AddendaType.Exhibit.ToString())
             {
                 var connection = ManageUsers.CurrentAuthorSettings;
-                // HB-4814
                 var templates = AdminPanelWebApi.GetTemplateList(TemplateType.ExhibitTemplate, connection.CompanyId, connection.LanguageId, connection.LocationId);
                 if (templates.Count > 0)
                 {
@@ -905,7 +903,7 @@ namespace SoldeTo.Addenda
                     }
                     catch (Exception)
                     {
-                        // HB-4818 Word 2016 fails to add a section at the end after the last page full of addenda was deleted
+                        // Word 2016 fails to add a section at the end after the last page full of addenda was deleted
                         // workaround
                         var range = doc.Content.Duplicate;
                         range.Collapse(WdCollapseDirection.wdCollapseEnd);
@@ -930,12 +928,11 @@ namespace SoldeTo.Addenda
                         }
                         addendumRange = doc.Sections.Last.Range;
                     }
-                    // HB-4818 end
                 }
 
                 DisableLinkToPrevious(addendumRange.Sections.First);
                 /*
-                * Page numbering configrution implementation # HB-4813 
+                * Page numbering configrution implementation
                 */
                 RestartPageNumberingIfNeeded(addendumRange.Sections.First);
                 AddHeaderAfterSpace(addendumRange.Sections.First);
@@ -1118,7 +1115,7 @@ namespace SoldeTo.Addenda
 
                     Range addendaRange = doc.Range(0, 0);
 
-                    // HB-4818 avoid multiple "\r" empty lines at the end, so that the new section is not merged into the previous addendum
+                    // avoid multiple "\r" empty lines at the end, so that the new section is not merged into the previous addendum
                     if (doc.Sections.Last.Range.Paragraphs.Last.Range.Text == "\r") doc.Paragraphs.Add();
 
                     if (LocationsOfAddendumSelectedText != SoldeTo.Common.Language.LanguageManager.GetTranslation(414, "End of Document"))
@@ -1136,7 +1133,7 @@ namespace SoldeTo.Addenda
 
                     DisableLinkToPrevious(addendaRange.Sections.First);
                     /*
-                    * Page numbering configrution implementation # HB-4813 
+                    * Page numbering configrution implementation
                     */
                     RestartPageNumberingIfNeeded(addendaRange.Sections.First);
 
@@ -1181,7 +1178,7 @@ namespace SoldeTo.Addenda
                     var bookmarkName_LX = SoldeTo.Windows.SpecialSectionHandling.AddControlNumber("LX_SPCHND_plain");
                     addendaRange.Bookmarks.Add(bookmarkName_LX);
 
-                    //Page numbering configrution implementation HB-1569 
+                    //Page numbering configrution implementation
                     this.AddPageNumbering(addendaRange.Sections.First);
                     this.AddHeaderAfterSpace(addendaRange.Sections.First); 
 
@@ -1313,14 +1310,14 @@ namespace SoldeTo.Addenda
             return addendaTypes;
         }
 
-        // HB-5019 HB-3947 Addenda options – Actions menu
+        // Addenda options – Actions menu
         private void AddendaOptions_Click(object sender, RoutedEventArgs e)
         {
             var addendaOptions = new AddendaOptions();
             addendaOptions.ShowDialog();
         }
 
-        // HB-5019 HB-1937 Addenda / Exhibit / Schedule dialog defaults
+        // Addenda / Exhibit / Schedule dialog defaults
         private void numericUpDownNumber_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
             ChangeCrossReferenceCursorIfNeeded();
@@ -1341,7 +1338,7 @@ namespace SoldeTo.Addenda
             CrossReferenceCursor.IsEnabled = !IsDisableCrossReference;
         }
 
-        // HB-7242 the number of addenda accepts numeric input only
+        // the number of addenda accepts numeric input only
         private void NumericUpDownNumber_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             Regex regex = new Regex("^\\d+$");
@@ -1351,7 +1348,7 @@ namespace SoldeTo.Addenda
             }
         }
 
-        // HB-5020 HB-3944 Default type of addendum
+        // Default type of addendum
         private void SetTypesOfAddendumSelectedIndex()
         {
             var AddendaDefaultType = SettingsManager.GetSettingAsInt("AddendaDefaultType", "Sections", 0, MLanguageUtil.ActiveDocumentLanguage);
