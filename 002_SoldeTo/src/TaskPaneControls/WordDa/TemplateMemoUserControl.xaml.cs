@@ -114,7 +114,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
   public TemplateMemoUserControl()
   {
     this.InitializeComponent();
-    this.MainContentControl.Content = (object) new DataFillInnerUserControl(false, true, false, false, false, (IRefreshData) this, 0, (Microsoft.Office.Interop.Word.Document) null);
+    this.MainContentControl.Content = new DataFillInnerUserControl(false, true, false, false, false, this, 0, null);
     this.HasAuthorRepeatBlock = Utils.DocumentHasAuthorRepeatBlock(ThisAddIn.Instance.Application.ActiveDocument);
     this.dispatcher = Dispatcher.CurrentDispatcher;
     this.Authors = new ObservableCollection<AuthorDTO>();
@@ -191,11 +191,11 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
     }
     // -1 means nothing was found, and the combo keeps its default selection.
     if (locationId >= 0)
-      this.comboBoxOfficeLocation.SelectedValue = (object) locationId;
+      this.comboBoxOfficeLocation.SelectedValue = locationId;
     this.AddedRecipients = new List<SelectedContact>();
     this.AddedCCRecipients = new List<SelectedContact>();
     this.AddedBCCRecipients = new List<SelectedContact>();
-    this.DataContext = (object) this;
+    this.DataContext = this;
     SettingsManager.PopulateComboboxWithHandlingOptions(this.comboBoxHandling);
     SettingsManager.PopulateComboboxWithDeliveryOptions(this.comboBoxDelivery);
     this.checkBoxIncludeAuthorFax.IsChecked = new bool?(CheckboxStatePreserver.LoadValue("IncludeAuthorFax", "IncludeAuthorFax", new bool?(true)));
@@ -279,9 +279,9 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
     List<KeyValuePair<Control, string>> keyValuePairList = new List<KeyValuePair<Control, string>>();
     if (setting != null)
     {
-      foreach (string fieldDefinition in ((IEnumerable<string>) setting.Split(';')).Select<string, string>((Func<string, string>) (x => x.Trim())).ToList<string>())
+      foreach (string fieldDefinition in setting.Split(';').Select<string, string>(x => x.Trim()).ToList<string>())
       {
-        List<string> parts = ((IEnumerable<string>) fieldDefinition.Split(',')).Select<string, string>((Func<string, string>) (x => x.Trim())).ToList<string>();
+        List<string> parts = fieldDefinition.Split(',').Select<string, string>(x => x.Trim()).ToList<string>();
         if (parts.Count > 1)
         {
           Control control = this.TranslateFieldToControl(parts[0]);
@@ -298,7 +298,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
 
   private void Control_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
   {
-    string function = this.FieldFunctionList.Where<KeyValuePair<Control, string>>((Func<KeyValuePair<Control, string>, bool>) (x => x.Key == sender as Control)).FirstOrDefault<KeyValuePair<Control, string>>().Value;
+    string function = this.FieldFunctionList.Where<KeyValuePair<Control, string>>(x => x.Key == sender as Control).FirstOrDefault<KeyValuePair<Control, string>>().Value;
     if (function == null)
       return;
     string text = (string) null;
@@ -379,10 +379,10 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
       // Pipes are used as the separator only when present, so closings that contain commas can be
       // listed. Otherwise the split is on commas, with escaped commas restored.
       char separator = !setting.Contains<char>('|') ? ',' : '|';
-      this.ClosingStatements = ((IEnumerable<string>) SettingsManager.UnescapeCommaCharacter(setting.Split(separator))).Select<string, string>((Func<string, string>) (it => it.Trim())).ToList<string>();
+      this.ClosingStatements = SettingsManager.UnescapeCommaCharacter(setting.Split(separator)).Select<string, string>(it => it.Trim()).ToList<string>();
       // The key keeps the raw text with "###" and only the displayed value shows it as a bullet,
       // so the saved closing keeps the placeholder.
-      List<KeyValuePair<string, string>> list = this.ClosingStatements.Select<string, KeyValuePair<string, string>>((Func<string, KeyValuePair<string, string>>) (x => new KeyValuePair<string, string>(x, x.Replace("###", "⚫")))).ToList<KeyValuePair<string, string>>();
+      List<KeyValuePair<string, string>> list = this.ClosingStatements.Select<string, KeyValuePair<string, string>>(x => new KeyValuePair<string, string>(x, x.Replace("###", "⚫"))).ToList<KeyValuePair<string, string>>();
       this.comboBoxClosing.ItemsSource = (IEnumerable) list;
       this.comboBoxClosing.DisplayMemberPath = "Value";
       this.comboBoxClosing.SelectedValuePath = "Key";
@@ -450,7 +450,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
     if (loadedPane.Authors?.Count > 0)
     {
       this.Authors.Clear();
-      foreach (AuthorDTO authorDto in loadedPane.Authors.Select<AuthorWithPathsDTO, AuthorDTO>((Func<AuthorWithPathsDTO, AuthorDTO>) (x => x.ToAuthorDTO())))
+      foreach (AuthorDTO authorDto in loadedPane.Authors.Select<AuthorWithPathsDTO, AuthorDTO>(x => x.ToAuthorDTO()))
         this.Authors.Add(authorDto);
     }
     else
@@ -507,7 +507,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
     // baseline for the letterhead comparison on OK.
     if (loadedPane.OfficeLocationId.HasValue)
     {
-      this.comboBoxOfficeLocation.SelectedValue = (object) loadedPane.OfficeLocationId.Value;
+      this.comboBoxOfficeLocation.SelectedValue = loadedPane.OfficeLocationId.Value;
       this.previousOfficeLocationId = loadedPane.OfficeLocationId;
     }
     // The closing is reset to the first author's default after loading, overriding the loaded
@@ -546,7 +546,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
     PaneDTO answers = TaskPaneUtil.LoadAnswers(writeField: true);
     (this.MainContentControl.Content as DataFillInnerUserControl)?.OnUpdateButtonClick();
     PaneUtils.InsertGeneralTemplateDTO(ThisAddIn.Instance.Application.ActiveDocument, paneDTO, new TemplateType?(TemplateType.Memo), (PaneSettings) null, answers: answers, locationChanged: isLetterhead);
-    Utils.AddPromptInClosing((object) PaneUtils.ClosingsFound, paneDTO, answers);
+    Utils.AddPromptInClosing(PaneUtils.ClosingsFound, paneDTO, answers);
     RegistryManager.SaveToRegistry(INCLUDE_JOBTITLE_CLOSING_KEY, paneDTO.IsIncludeJobTitleChecked ? 1 : 0);
     // The selection is restored only on the first OK of a newly created document, so later OKs
     // leave the cursor where the user put it.
@@ -702,7 +702,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
         {
           // OrderByDescending on a bool puts true first, so the default company is taken ahead of
           // the others when both exist.
-          ACompanyDTO companyDto = companies.OrderByDescending<ACompanyDTO, bool>((Func<ACompanyDTO, bool>) (x => x.IsDefault)).FirstOrDefault<ACompanyDTO>();
+          ACompanyDTO companyDto = companies.OrderByDescending<ACompanyDTO, bool>(x => x.IsDefault).FirstOrDefault<ACompanyDTO>();
           if (companyDto != null && !string.IsNullOrEmpty(companyDto.Name))
             lines.Add(companyDto.Name);
         }
@@ -846,7 +846,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
     List<string> salutations = new List<string>();
     string setting = SettingsManager.GetSetting("Salutations", "Letters", (string) null, MLanguageUtil.ActiveDocumentLanguage);
     if (!string.IsNullOrEmpty(setting))
-      salutations.AddRange((IEnumerable<string>) ((IEnumerable<string>) SettingsManager.UnescapeCommaCharacter(setting.Split(',')))?.Select<string, string>((Func<string, string>) (x => x.Trim())).ToList<string>());
+      salutations.AddRange(SettingsManager.UnescapeCommaCharacter(setting.Split(','))?.Select<string, string>(x => x.Trim()).ToList<string>());
     else
       salutations.AddRange((IEnumerable<string>) this.DefaultSalutations);
     return salutations;
@@ -857,7 +857,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
     List<string> salutationsToExclude = new List<string>();
     string setting = SettingsManager.GetSetting("SalutationsToExclude", "Letters", (string) null, MLanguageUtil.ActiveDocumentLanguage);
     if (!string.IsNullOrEmpty(setting))
-      salutationsToExclude.AddRange((IEnumerable<string>) ((IEnumerable<string>) SettingsManager.UnescapeCommaCharacter(setting.Split(',')))?.Select<string, string>((Func<string, string>) (x => x.Trim())).ToList<string>());
+      salutationsToExclude.AddRange(SettingsManager.UnescapeCommaCharacter(setting.Split(','))?.Select<string, string>(x => x.Trim()).ToList<string>());
     else
       salutationsToExclude.AddRange((IEnumerable<string>) this.DefaultExcludedSalutations);
     return salutationsToExclude;
@@ -865,7 +865,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
 
   private void LoadDS_Click(object sender, RoutedEventArgs e) => this.LoadAnswers(fromDS: true);
 
-  public void OKHandler() => this.buttonOK_Click((object) null, (EventArgs) null);
+  public void OKHandler() => this.buttonOK_Click(null, null);
 
   private void textBoxBCC_TextChanged(object sender, TextChangedEventArgs e)
   {
@@ -960,11 +960,11 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
     double? value = this.numericUpDownNumber.Value;
     bool isPlural = value.HasValue && value.Value > 1.0;
     if (value.HasValue && value.Value == 1.0 && this.comboBoxEnclosures.SelectedIndex == 0)
-      this.comboBoxEnclosures.SelectedItem = (object) this.enclosures.DefaultSingular;
+      this.comboBoxEnclosures.SelectedItem = this.enclosures.DefaultSingular;
     else if (isPlural && !this.enclosureIsPlural && !this.enclosures.PluralValues.Contains<object>(this.comboBoxEnclosures.SelectedItem))
-      this.comboBoxEnclosures.SelectedItem = (object) this.enclosures.DefaultPlural;
+      this.comboBoxEnclosures.SelectedItem = this.enclosures.DefaultPlural;
     else if (this.enclosureIsPlural && !isPlural && !this.enclosures.SingularValues.Contains<object>(this.comboBoxEnclosures.SelectedItem))
-      this.comboBoxEnclosures.SelectedItem = (object) this.enclosures.DefaultSingular;
+      this.comboBoxEnclosures.SelectedItem = this.enclosures.DefaultSingular;
     // enclosureIsPlural records the count seen last, so the next call can detect a crossing
     // between singular and plural instead of reacting to every change.
     this.enclosureIsPlural = isPlural;
@@ -1088,10 +1088,10 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
         if (e.LeftButton == MouseButtonState.Pressed)
         {
           DataObject data = new DataObject();
-          data.SetData("Source", (object) this.Authors.IndexOf((sender as Button).DataContext as AuthorDTO));
+          data.SetData("Source", this.Authors.IndexOf((sender as Button).DataContext as AuthorDTO));
           try
           {
-            DragDrop.DoDragDrop((DependencyObject) (sender as Button), (object) data, DragDropEffects.Move);
+            DragDrop.DoDragDrop(sender as Button, data, DragDropEffects.Move);
           }
           catch (Exception)
           {
