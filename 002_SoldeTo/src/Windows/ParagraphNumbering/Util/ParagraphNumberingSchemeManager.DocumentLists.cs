@@ -94,7 +94,7 @@ namespace SoldeTo.Windows.ParagraphNumbering.Util {
 			return result.Distinct().ToList();
 		}
 
-		private void AddToFirmDocumentSchemes(ParagraphNumberingScheme it) { FirmDocumentParagraphNumberingSchemeType.ParagraphNumberingSchemesOrCategories.Add((object)it); }
+		private void AddToFirmDocumentSchemes(ParagraphNumberingScheme it) { FirmDocumentParagraphNumberingSchemeType.ParagraphNumberingSchemesOrCategories.Add(it); }
 
 		private void AddToSyncedSchemes(ParagraphNumberingScheme it) {
 			SyncedParagraphNumberingSchemeType.ParagraphNumberingSchemesOrCategories.Add(it);
