@@ -123,7 +123,6 @@ namespace SoldeTo.TaskPaneControls.WordDa.AnswersLoadSave
                 }
                 if (!string.IsNullOrWhiteSpace(LoadSaveManager.LoadFilePath))
                 {
-                    var result = new DataFillAnswers();
                     try
                     {
                         return JsonConvert.DeserializeObject<DataFillAnswers>(File.ReadAllText(LoadSaveManager.LoadFilePath));
@@ -218,7 +217,6 @@ namespace SoldeTo.TaskPaneControls.WordDa.AnswersLoadSave
                 }
                 if (!string.IsNullOrWhiteSpace(LoadSaveManager.LoadFilePath))
                 {
-                    var result = new DataFillAnswers();
                     try
                     {
                         return JsonConvert.DeserializeObject<DataFillAnswers>(File.ReadAllText(LoadSaveManager.LoadFilePath));
@@ -312,7 +310,6 @@ namespace SoldeTo.TaskPaneControls.WordDa.AnswersLoadSave
                 });
                 if (!string.IsNullOrWhiteSpace(newFile))
                 {
-                    var result = new DataFillAnswers();
                     try
                     {
                         return JsonConvert.DeserializeObject<DataFillAnswers>(File.ReadAllText(newFile));
