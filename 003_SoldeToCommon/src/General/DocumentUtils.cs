@@ -141,16 +141,13 @@ namespace SoldeTo.Common.General
             Range placeholder = null;
             try
             {
-                string fieldValueOriginal;
-                fieldValueOriginal = xml;
-
                 // The paragraph that follows the control before insertion, used later to detect a
                 // paragraph mark added by InsertXML.
-                var xx = cc.Range.Paragraphs.Last;
-                Paragraph bb;
+                var lastParagraph = cc.Range.Paragraphs.Last;
+                Paragraph nextParagraph;
                 object missing;
                 object indexxs;
-                bb = xx.Next();
+                nextParagraph = lastParagraph.Next();
                 var startRange = cc.Range.Paragraphs.First.Range;
                 missing = WdCollapseDirection.wdCollapseStart;
                 startRange.Collapse(ref missing);
@@ -159,56 +156,56 @@ namespace SoldeTo.Common.General
                 startRange.Text = " \r";
                 placeholder = startRange;
                 missing = Type.Missing;
-                cc.Range.InsertXML(fieldValueOriginal, ref missing);
-                var afterr = cc.Range;
+                cc.Range.InsertXML(xml, ref missing);
+                var trailingText = cc.Range;
                 missing = WdCollapseDirection.wdCollapseEnd;
-                afterr.Collapse(ref missing);
+                trailingText.Collapse(ref missing);
                 missing = "\r\n";
                 object misss = Missing.Value;
                 // Extends from the control's end to just before the next CR or LF, then drops the
                 // first character and clears the rest.
-                afterr.MoveEndUntil(ref missing, ref misss);
+                trailingText.MoveEndUntil(ref missing, ref misss);
                 misss = WdUnits.wdCharacter;
-                afterr.MoveStart(ref misss, 1);
-                afterr.Text = "";
-                var aa = cc.Range.Paragraphs.Last;
+                trailingText.MoveStart(ref misss, 1);
+                trailingText.Text = "";
+                var newLastParagraph = cc.Range.Paragraphs.Last;
                 missing = Type.Missing;
-                var closA = aa.Next(ref missing);
+                var newNextParagraph = newLastParagraph.Next(ref missing);
                 // A changed following paragraph means an extra paragraph mark was added, so the
                 // last character of the control's last paragraph is deleted.
-                if (bb?.Range?.Start != closA?.Range?.Start)
+                if (nextParagraph?.Range?.Start != newNextParagraph?.Range?.Start)
                 {
-                    var rr = cc.Range.Paragraphs.Last.Range;
+                    var lastCharacter = cc.Range.Paragraphs.Last.Range;
                     missing = WdCollapseDirection.wdCollapseEnd;
-                    rr.Collapse(ref missing);
+                    lastCharacter.Collapse(ref missing);
                     missing = WdUnits.wdCharacter;
                     indexxs = -1;
-                    rr.MoveStart(ref missing, ref indexxs);
+                    lastCharacter.MoveStart(ref missing, ref indexxs);
                     try
                     {
                         indexxs = Missing.Value;
                         missing = Missing.Value;
-                        rr.Delete(ref indexxs, ref missing);
+                        lastCharacter.Delete(ref indexxs, ref missing);
                     }
                     catch { }
                 }
-                var sss = cc.Range.Paragraphs.First;
+                var firstParagraph = cc.Range.Paragraphs.First;
                 missing = Type.Missing;
                 // The previous paragraph is the " \r" placeholder. Deleting one character back,
                 // twice, removes "\r" and then " ".
-                var foo = sss.Previous(ref missing).Range;
+                var placeholderEnd = firstParagraph.Previous(ref missing).Range;
                 missing = WdCollapseDirection.wdCollapseEnd;
-                foo.Collapse(ref missing);
+                placeholderEnd.Collapse(ref missing);
                 missing = WdUnits.wdCharacter;
-                foo.MoveStart(ref missing, -1);
+                placeholderEnd.MoveStart(ref missing, -1);
                 indexxs = Missing.Value;
                 missing = Missing.Value;
-                foo.Delete(ref indexxs, ref missing);
+                placeholderEnd.Delete(ref indexxs, ref missing);
                 missing = WdUnits.wdCharacter;
-                foo.MoveStart(ref missing, -1);
+                placeholderEnd.MoveStart(ref missing, -1);
                 indexxs = Missing.Value;
                 missing = Missing.Value;
-                foo.Delete(ref indexxs, ref missing);
+                placeholderEnd.Delete(ref indexxs, ref missing);
             }
             catch (Exception ex)
             {
@@ -232,28 +229,28 @@ namespace SoldeTo.Common.General
             {
                 return;
             }
-            var xx = cc.Range.Paragraphs.Last;
-            Paragraph bb;
+            var lastParagraph = cc.Range.Paragraphs.Last;
+            Paragraph nextParagraph;
             object missing;
-            bb = xx.Next();
+            nextParagraph = lastParagraph.Next();
             missing = Type.Missing;
             cc.Range.InsertXML(xml, ref missing);
-            var aa = cc.Range.Paragraphs.Last;
+            var newLastParagraph = cc.Range.Paragraphs.Last;
             missing = Type.Missing;
-            var closA = aa.Next(ref missing);
-            if (bb?.Range?.Start != closA?.Range?.Start)
+            var newNextParagraph = newLastParagraph.Next(ref missing);
+            if (nextParagraph?.Range?.Start != newNextParagraph?.Range?.Start)
             {
-                var rr = cc.Range.Paragraphs.Last.Range;
+                var lastCharacter = cc.Range.Paragraphs.Last.Range;
                 missing = WdCollapseDirection.wdCollapseEnd;
-                rr.Collapse(ref missing);
+                lastCharacter.Collapse(ref missing);
                 missing = WdUnits.wdCharacter;
                 object indexxs = -1;
-                rr.MoveStart(ref missing, ref indexxs);
+                lastCharacter.MoveStart(ref missing, ref indexxs);
                 try
                 {
                     indexxs = Missing.Value;
                     missing = Missing.Value;
-                    rr.Delete(ref indexxs, ref missing);
+                    lastCharacter.Delete(ref indexxs, ref missing);
                 }
                 catch { }
             }
