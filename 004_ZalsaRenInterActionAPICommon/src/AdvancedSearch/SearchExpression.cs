@@ -121,8 +121,8 @@ namespace ZalsaRen.InterAction.API.Common.AdvancedSearch
             SearchAttribute searchAttribute,
             object searchValue)
         {
-            bool flag1 = false;
-            bool flag2 = false;
+            bool isValueValid = false;
+            bool isOperatorSupported = false;
             Type[] types = new Type[1];
             Type type = null;
 
@@ -131,84 +131,75 @@ namespace ZalsaRen.InterAction.API.Common.AdvancedSearch
             // for this attribute type.
             if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.BoolType)
             {
-                BoolExpressionHelper helper = new BoolExpressionHelper();
                 types[0] = typeof(bool);
-                type = helper.GetType();
-                flag1 = searchValue is bool;
+                type = typeof(BoolExpressionHelper);
+                isValueValid = searchValue is bool;
 
             }
             else if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.DateType)
             {
-                DateExpressionHelper helper2 = new DateExpressionHelper();
                 types[0] = typeof(DateTime);
-                type = helper2.GetType();
+                type = typeof(DateExpressionHelper);
                 DateTime time;
                 // Date values may arrive as strings, from the helpers or from Parse, so anything
                 // whose text parses as a date is accepted.
-                flag1 = searchValue != null && DateTime.TryParse(searchValue.ToString(), out time);
+                isValueValid = searchValue != null && DateTime.TryParse(searchValue.ToString(), out time);
             }
             else if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.DateTimeType)
             {
-                DateTimeExpressionHelper helper3 = new DateTimeExpressionHelper();
                 types[0] = typeof(DateTime);
-                type = helper3.GetType();
+                type = typeof(DateTimeExpressionHelper);
                 DateTime time2;
-                flag1 = searchValue != null && DateTime.TryParse(searchValue.ToString(), out time2);
+                isValueValid = searchValue != null && DateTime.TryParse(searchValue.ToString(), out time2);
             }
             else if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.DomainId)
             {
-                DomainIdExpressionHelper helper4 = new DomainIdExpressionHelper();
                 types[0] = typeof(Interface.Foundation.Common.DomainId);
-                type = helper4.GetType();
+                type = typeof(DomainIdExpressionHelper);
                 Interface.Foundation.Common.DomainId id;
                 // By this point Initialize has already turned string values into DomainId
                 // instances; the check goes through the text form so either one passes.
-                flag1 = searchValue != null && Interface.Foundation.Common.DomainId.TryParse(searchValue.ToString(), out id);
+                isValueValid = searchValue != null && Interface.Foundation.Common.DomainId.TryParse(searchValue.ToString(), out id);
             }
             else if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.DoubleType)
             {
-                DoubleExpressionHelper helper5 = new DoubleExpressionHelper();
                 types[0] = typeof(double);
-                type = helper5.GetType();
-                flag1 = searchValue is double;
+                type = typeof(DoubleExpressionHelper);
+                isValueValid = searchValue is double;
 
             }
             else if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.EnumType)
             {
-                EnumExpressionHelper<int> helper6 = new EnumExpressionHelper<int>();
                 types[0] = typeof(int);
-                type = helper6.GetType();
-                flag1 = searchValue is int;
+                type = typeof(EnumExpressionHelper<int>);
+                isValueValid = searchValue is int;
 
             }
             else if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.IntegerType)
             {
-                IntegerExpressionHelper helper7 = new IntegerExpressionHelper();
                 types[0] = typeof(int);
-                type = helper7.GetType();
-                flag1 = searchValue is int;
+                type = typeof(IntegerExpressionHelper);
+                isValueValid = searchValue is int;
 
             }
             else if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.StringType)
             {
-                StringExpressionHelper helper8 = new StringExpressionHelper();
                 types[0] = typeof(string);
-                type = helper8.GetType();
-                flag1 = searchValue is string;
+                type = typeof(StringExpressionHelper);
+                isValueValid = searchValue is string;
 
             }
             else if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.FieldType)
             {
-                FieldExpressionHelper helper9 = new FieldExpressionHelper();
                 types[0] = typeof(Interface.Foundation.Common.DomainId);
-                type = helper9.GetType();
+                type = typeof(FieldExpressionHelper);
                 // For a field attribute the id sits in the attribute name, not in the value;
                 // IsNull and IsNotNull must carry no value at all.
                 if (searchOperator == Enumeration.ExpressionOperatorIndicator.IsNull || searchOperator == Enumeration.ExpressionOperatorIndicator.IsNotNull)
                 {
                     if (searchValue == null)
                     {
-                        flag1 = true;
+                        isValueValid = true;
                     }
                 }
                 else
@@ -216,26 +207,25 @@ namespace ZalsaRen.InterAction.API.Common.AdvancedSearch
                     Interface.Foundation.Common.DomainId id2;
                     // Any operator other than IsNull or IsNotNull needs an attribute name that
                     // parses as a DomainId; the value itself is not checked.
-                    flag1 = Interface.Foundation.Common.DomainId.TryParse(searchAttribute.AttributeName, out id2);
+                    isValueValid = Interface.Foundation.Common.DomainId.TryParse(searchAttribute.AttributeName, out id2);
                 }
             }
             else if (searchAttribute.AttributeType == Enumeration.SearchAttributeTypeIndicator.StringWithSoundsLikeType)
             {
-                StringWithSoundsLikeExpressionHelper helper10 = new StringWithSoundsLikeExpressionHelper();
                 types[0] = typeof(string);
-                type = helper10.GetType();
-                flag1 = searchValue is string;
+                type = typeof(StringWithSoundsLikeExpressionHelper);
+                isValueValid = searchValue is string;
             }
             // The operator is checked before the value, so an unsupported operator is reported
             // even when the value is also wrong.
-            flag2 = CheckMethodExists(type, searchOperator.ToString(), types);
-            if (!flag2)
+            isOperatorSupported = CheckMethodExists(type, searchOperator.ToString(), types);
+            if (!isOperatorSupported)
             {
                 // UnsupportedSearchOperation takes the parameters in the order operator,
                 // attribute; InvalidSearchValue below takes them in the order attribute, operator.
                 throw new Exceptions.ErrorCodeWithParametersCommonException(ErrorCode.UnsupportedSearchOperation, new Object[] { searchOperator, searchAttribute });
             }
-            if (!flag1)
+            if (!isValueValid)
             {
                 throw new Exceptions.ErrorCodeWithParametersCommonException(ErrorCode.InvalidSearchValue, new Object[] { searchAttribute, searchOperator });
             }
