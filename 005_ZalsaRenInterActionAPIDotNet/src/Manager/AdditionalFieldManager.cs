@@ -180,7 +180,6 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 IList<AdditionalFieldDefinition> definitions = new List<AdditionalFieldDefinition>();
                 IList<Transport.Objects.ContactAdditionalFieldDefinitionData> data;
 
-                //tt10137211: move additional field definitions to /crm/
                 CRMProxy crmProxy = new CRMProxy(Connection.RESTAPIUrl);
 
                 Transport.Responses.FindAdditionalFieldDefinitionsResponse response = crmProxy.FindAdditionalFieldDefinitions(this.CurrentConnection, searchCriteria.BuildTransportQueryFields(), 

@@ -105,7 +105,6 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
             {
                 //Issue a CRM client call to find matching addresses
 
-                // tt10137211: move find addresses to /crm/
                 CRMProxy crmProxy = new CRMProxy(Connection.RESTAPIUrl);
 
                 Transport.Responses.FindAddressesResponse response = crmProxy.FindAddresses(this.CurrentConnection, criteria.BuildTransportQueryFields(),
@@ -154,7 +153,6 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 //Issue a CRM client call to find matching Addresses
                 PageContext pageContext = new PageContext(PagingMode.NoPaging);
 
-                // tt10137211: move find addresses to /crm/
                 CRMProxy crmProxy = new CRMProxy(Connection.RESTAPIUrl);
 
                 Transport.Responses.FindAddressesResponse response = crmProxy.FindAddresses(this.CurrentConnection, criteria.BuildTransportQueryFields(),
