@@ -356,11 +356,11 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                                     })[0];
                         // The item is matched by its well-known Id rather than by position. If no
                         // item matches, the method returns null instead of throwing.
-                        foreach (RelationshipStrengthRangeItem item0 in set.RangeSetItems)
+                        foreach (RelationshipStrengthRangeItem rangeItem in set.RangeSetItems)
                         {
-                            if (item0.Id == InterActionConstants.RelationshipStrengthRangeItemId.Knows)
+                            if (rangeItem.Id == InterActionConstants.RelationshipStrengthRangeItemId.Knows)
                             {
-                                item = item0;
+                                item = rangeItem;
                                 return;
                             }
                         }
