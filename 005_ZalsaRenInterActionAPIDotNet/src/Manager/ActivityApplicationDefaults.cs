@@ -1,4 +1,5 @@
 using Interface.Foundation.Common;
+using ZalsaRen.InterAction.API.Common;
 
 namespace ZalsaRen.InterAction.API.DotNet.Manager
 {
@@ -55,7 +56,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         {
             get
             {
-                return bool.Parse(m_appDefaultsManager.GetApplicationDefault(new DomainId(3324)).Value);
+                return bool.Parse(m_appDefaultsManager.GetApplicationDefault(InterActionConstants.ApplicationDefaultId.AddInternalPersonnelToActivity).Value);
             }
         }
 
@@ -66,7 +67,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         {
             get
             {
-                return bool.Parse(m_appDefaultsManager.GetApplicationDefault(new DomainId(3323)).Value);
+                return bool.Parse(m_appDefaultsManager.GetApplicationDefault(InterActionConstants.ApplicationDefaultId.AddPersonsAssociatedCompanyToActivity).Value);
             }
         }
 
@@ -77,7 +78,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         {
             get
             {
-                return bool.Parse(m_appDefaultsManager.GetApplicationDefault(new DomainId(3326)).Value);
+                return bool.Parse(m_appDefaultsManager.GetApplicationDefault(InterActionConstants.ApplicationDefaultId.IncludeTextIndicator).Value);
             }
         }
 
@@ -88,7 +89,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         {
             get
             {
-                return m_appDefaultsManager.GetApplicationDefault(new DomainId(3322)).ValueAsDomainId;
+                return m_appDefaultsManager.GetApplicationDefault(InterActionConstants.ApplicationDefaultId.DefaultActivityTypeId).ValueAsDomainId;
             }
         }
     }
