@@ -34,7 +34,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
         /// Id of the application default whose Value GetUserFromServer uses as the locale code when
         /// it is asked to use the site definition language.
         /// </summary>
-        private static readonly DomainId LocaleSiteDefinitionAppDefaultId = (DomainId)3280;
+        private static readonly DomainId LocaleSiteDefinitionAppDefaultId = InterActionConstants.ApplicationDefaultId.DefaultSiteLocale;
 
         /// <summary>
         /// Creates a manager with a null connection through the base constructor.
