@@ -35,8 +35,8 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria
         /// <param name="transportQueryFields">The fields.</param>
         protected override void PopulateTransportQueryFields(ProjectRoleSearchCriteriaData transportQueryFields)
         {
-            // ModuleId is never copied into the request, so setting it has no effect on the
-            // search.
+            // ModuleId is not a query field: RawProjectManager.FindProjectRoles sends it in the
+            // request's URI.
             transportQueryFields.Id = GetValueAsString(this.Id);
             transportQueryFields.ProjectId = GetValueAsString(this.ProjectId);
             transportQueryFields.ProjectTypeId = GetValueAsString(this.ProjectTypeId);
