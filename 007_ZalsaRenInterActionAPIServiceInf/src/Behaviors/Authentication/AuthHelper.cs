@@ -23,7 +23,7 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authenticatio
 
         private static string GetPrivateKeyForEncryption()
         {
-            DomainId appDefaultId = (DomainId)3479;
+            DomainId appDefaultId = InterActionConstants.ApplicationDefaultId.APIPrivateKeyForEncryption;
 
             string privateKey = InfrastructureProviders.GetAppDefault(appDefaultId, false);
 
