@@ -72,20 +72,20 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.RestToolkit
                 // other result is passed through unchanged.
                 WebOperationContext.Current.OutgoingResponse.Headers.Add(HttpResponseHeader.CacheControl, "no-cache");
 
-                var httpResponseHeater = BehaviorHelper.FindHttpResponseHeader(message);
+                var httpResponseHeader = BehaviorHelper.FindHttpResponseHeader(message);
                 // The enum is parsed by name, so the response's status must be a name or number
                 // that HttpStatusCode understands, or Parse throws.
-                httpResponseHeater.StatusCode = (HttpStatusCode)Enum.Parse(typeof(HttpStatusCode), resultText.HttpStatusCode.ToString());
+                httpResponseHeader.StatusCode = (HttpStatusCode)Enum.Parse(typeof(HttpStatusCode), resultText.HttpStatusCode.ToString());
                 // Line breaks are replaced with spaces so the text fits in a single header value.
                 var Errortext = resultText.ErrorText.ReplaceAll("\n", " ");
                 Errortext = Errortext.ReplaceAll("\r", " ");
-                httpResponseHeater.Headers.Add("x-ln-error-code", resultText.ErrorCode.ToString());
-                httpResponseHeater.Headers.Add("x-ln-error-message", Errortext);
-                httpResponseHeater.Headers.Add("x-ln-error-message-detail", resultText.ErrorAdditionalText == null ? null : resultText.ErrorAdditionalText.ReplaceAll("\n", " ").ReplaceAll("\r", " "));
-                httpResponseHeater.Headers.Add("x-ln-error-fix-suggestion", resultText.ErrorFixSuggestion == null ? null : resultText.ErrorFixSuggestion.ReplaceAll("\n", " ").ReplaceAll("\r", " "));
-                httpResponseHeater.Headers.Add("x-ln-error-fix-support-contact", resultText.ErrorFixSupportContact);
-                httpResponseHeater.Headers.Add("X-LN-IA-API-SERIALIZATION-TIME", SerializationTime.TotalMilliseconds.ToString());
-                httpResponseHeater.Headers.Add("X-LN-IA-API-DESERIALIZATION-TIME", deserializationTime.TotalMilliseconds.ToString());
+                httpResponseHeader.Headers.Add("x-ln-error-code", resultText.ErrorCode.ToString());
+                httpResponseHeader.Headers.Add("x-ln-error-message", Errortext);
+                httpResponseHeader.Headers.Add("x-ln-error-message-detail", resultText.ErrorAdditionalText == null ? null : resultText.ErrorAdditionalText.ReplaceAll("\n", " ").ReplaceAll("\r", " "));
+                httpResponseHeader.Headers.Add("x-ln-error-fix-suggestion", resultText.ErrorFixSuggestion == null ? null : resultText.ErrorFixSuggestion.ReplaceAll("\n", " ").ReplaceAll("\r", " "));
+                httpResponseHeader.Headers.Add("x-ln-error-fix-support-contact", resultText.ErrorFixSupportContact);
+                httpResponseHeader.Headers.Add("X-LN-IA-API-SERIALIZATION-TIME", SerializationTime.TotalMilliseconds.ToString());
+                httpResponseHeader.Headers.Add("X-LN-IA-API-DESERIALIZATION-TIME", deserializationTime.TotalMilliseconds.ToString());
                 
 
 
