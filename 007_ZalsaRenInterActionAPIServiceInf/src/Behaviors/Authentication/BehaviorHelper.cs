@@ -91,7 +91,7 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authenticatio
             return (authMethod == CoreAuthenticationOptions.INTERACTIONHMACORWINDOWS || authMethod == CoreAuthenticationOptions.WINDOWS);
         }
 
-        internal static bool IsWindowsViaHamcTurnedOn(CoreAuthenticationOptions authMethod)
+        internal static bool IsWindowsViaHmacTurnedOn(CoreAuthenticationOptions authMethod)
         {
             return (authMethod == CoreAuthenticationOptions.INTERACTIONHMACORWINDOWSHMAC || authMethod == CoreAuthenticationOptions.WINDOWSHMAC);
         }

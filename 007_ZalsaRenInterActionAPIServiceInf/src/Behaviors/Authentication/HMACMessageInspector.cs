@@ -28,7 +28,7 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authenticatio
         public HMACMessageInspector(CoreAuthenticationOptions authType, double tokenTimeoutInMinutes)
         {
             hMacOn = BehaviorHelper.IsInterActionAuthTurnedOn(authType);
-            isWindowsViaHmacOn = BehaviorHelper.IsWindowsViaHamcTurnedOn(authType);
+            isWindowsViaHmacOn = BehaviorHelper.IsWindowsViaHmacTurnedOn(authType);
             isIntegratedWindowsOn = BehaviorHelper.IsIntegratedWindowsAuthTurnedOn(authType);
             m_TokenExpirationInMilliSeconds = tokenTimeoutInMinutes * 60 * 1000;
         }

@@ -101,7 +101,7 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authenticatio
             {
                 // The signed-message user wins unless it claims Windows authentication and is not
                 // anonymous.
-                if ((BehaviorHelper.IsInterActionAuthTurnedOn(m_AuthMethod) || BehaviorHelper.IsWindowsViaHamcTurnedOn(m_AuthMethod))
+                if ((BehaviorHelper.IsInterActionAuthTurnedOn(m_AuthMethod) || BehaviorHelper.IsWindowsViaHmacTurnedOn(m_AuthMethod))
                     && hmacAuthenticatedUser != null
                     && (hmacAuthenticatedUser.Authentication != AuthenticationType.Windows
                         || hmacAuthenticatedUser.IsAnonymous))
@@ -109,7 +109,7 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors.Authenticatio
                     // With Windows-via-signed-message on, an InterAction user is accepted only if
                     // the Windows caller is the same account or is listed as trusted.
                     if (hmacAuthenticatedUser.Authentication == AuthenticationType.InterAction
-                        && BehaviorHelper.IsWindowsViaHamcTurnedOn(m_AuthMethod))
+                        && BehaviorHelper.IsWindowsViaHmacTurnedOn(m_AuthMethod))
                     {
                         if (windowsAuthenticatedUser != null)
                         {
