@@ -195,7 +195,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
             // Build the search criteria for relationships
             List<Interface.Foundation.Common.DomainId> personnelFolderIds = ContactConnectionHelper.FindPersonnelFolderIds(RequestContext);
 
-            var magicExpression = new CompoundSearchExpressionCreator();
+            var expressionCreator = new CompoundSearchExpressionCreator();
 
             var builder = new RelationshipSearchExpressionCreator();
 
@@ -213,7 +213,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
             }
 
             // "Known by" relationships are excluded.
-            ISearchExpression relationshipSearchExpression = magicExpression.AND(
+            ISearchExpression relationshipSearchExpression = expressionCreator.AND(
                         builder.ContactFolderId.In(personnelFolderIds),
                         contactRestriction,
                         builder.Contact.Id.IsNotEqualTo(RequestContext.User.FirmContactId),

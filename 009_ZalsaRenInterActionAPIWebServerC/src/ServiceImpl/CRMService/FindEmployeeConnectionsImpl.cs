@@ -183,11 +183,11 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
             // Build the search criteria for relationship
             List<Interface.Foundation.Common.DomainId> personnelFolderIds = ContactConnectionHelper.FindPersonnelFolderIds(RequestContext);
 
-            var magicExpression = new CompoundSearchExpressionCreator();
+            var expressionCreator = new CompoundSearchExpressionCreator();
 
             var builder = new RelationshipSearchExpressionCreator();
 
-            ISearchExpression relationshipSearchExpression = magicExpression.AND(
+            ISearchExpression relationshipSearchExpression = expressionCreator.AND(
                         builder.ContactFolderId.In(personnelFolderIds),
                         builder.RelatedContact.CompanyId.IsEqualTo(criteria.CompanyContactId),
                         builder.RelationshipType.Id.IsNotEqualTo(InterActionConstants.RelationshipTypeId.KnownBy));
@@ -195,7 +195,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
             // Unless trying to get just connections, should NOT include result of me
             if (criteria.ConnectionType != EmployeeConnectionType.Connections)
             {
-                relationshipSearchExpression = magicExpression.AND(
+                relationshipSearchExpression = expressionCreator.AND(
                         relationshipSearchExpression,
                         builder.Contact.Id.IsNotEqualTo(RequestContext.User.FirmContactId));
             }

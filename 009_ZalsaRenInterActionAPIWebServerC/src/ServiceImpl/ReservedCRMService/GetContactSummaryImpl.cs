@@ -270,7 +270,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRM
                 int maxCount = 0;
                 // Connections are ordered by relationship count descending first, so TakeWhile
                 // keeps the MostContactConnections entries with the most relationships.
-                var bone = coworkerResults.Connections.OrderByDescending(data => data.Relationships.Count).TakeWhile(data =>
+                var connectionsSummary = coworkerResults.Connections.OrderByDescending(data => data.Relationships.Count).TakeWhile(data =>
                 {
                     maxCount++;
                     return maxCount <= RequestParam.ReturnOptionsData.MostContactConnections;
@@ -284,10 +284,10 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRM
                     }
                 ).ToList();
                 // The kept entries are ordered by relationship count descending.
-                bone.Sort(new ContactConnectionsSummaryComparer());
+                connectionsSummary.Sort(new ContactConnectionsSummaryComparer());
 
-                if (bone.Count > 0)
-                    ContactResponse.ConnectionsSummary = bone;
+                if (connectionsSummary.Count > 0)
+                    ContactResponse.ConnectionsSummary = connectionsSummary;
             }
         }
         private void UpcomingActivities()
@@ -619,8 +619,8 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ReservedCRM
             /// </summary>
             public int Compare(ContactConnectionsData x, ContactConnectionsData y)
             {
-                var width = y.ConnectionCount ?? 0;
-                return width.CompareTo(x.ConnectionCount);
+                var yConnectionCount = y.ConnectionCount ?? 0;
+                return yConnectionCount.CompareTo(x.ConnectionCount);
             }
         }
 
