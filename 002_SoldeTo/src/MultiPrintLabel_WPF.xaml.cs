@@ -549,7 +549,7 @@ namespace SoldeTo
                         // Visibility is compared before and after HideUnusedFields so that text
                         // moves only when the attention field actually appears or disappears.
                         var attentionVisibleBeforeTemplateChange = (this.AttentionField.Visibility == Visibility.Visible);
-                        TaskPaneUtil2.HideUnusedFields(this, this.LabelDocument, forMultiPrint: true, forRepeatBlock: false);
+                        CustomTaskPaneUtil.HideUnusedFields(this, this.LabelDocument, forMultiPrint: true, forRepeatBlock: false);
                         var attentionVisibleAfterChange = (this.AttentionField.Visibility == Visibility.Visible);
 
                         if (attentionVisibleBeforeTemplateChange && !attentionVisibleAfterChange)

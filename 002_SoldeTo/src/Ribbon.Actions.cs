@@ -407,7 +407,7 @@ namespace SoldeTo
 
         private static void ShowDataFillPane()
         {
-            TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new DataFillUserControl()).Visible = true;
+            CustomTaskPaneUtil.CreateCustomTaskPane(VELVIREN, new DataFillUserControl()).Visible = true;
         }
 
         /// <summary>

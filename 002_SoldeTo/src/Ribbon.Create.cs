@@ -44,7 +44,7 @@ namespace SoldeTo
                 case "UpdateData":
                     if (Login.AssureLogin(OperationType.Update_Data).HasValue)
                     {
-                        TaskPaneUtil2.RefreshExistingTaskPane();
+                        CustomTaskPaneUtil.RefreshExistingTaskPane();
                     }
                     break;
                 case "BtnCreateDocumentFromSelection":
@@ -147,14 +147,14 @@ namespace SoldeTo
         // runs the callback up to the window.
         private static void ShowTemplatePane(TemplateType templateType)
         {
-            Type paneType = TaskPaneUtil2.GetTaskPaneTypeAfterTemplateType(templateType);
+            Type paneType = CustomTaskPaneUtil.GetTaskPaneTypeAfterTemplateType(templateType);
             if (paneType == null)
             {
                 return;
             }
             var pane = (System.Windows.Controls.UserControl)Activator.CreateInstance(paneType);
-            TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, pane).Visible = true;
-            TaskPaneUtil2.AutoPopulateIfNeeded(pane as IRefreshData);
+            CustomTaskPaneUtil.CreateCustomTaskPane(VELVIREN, pane).Visible = true;
+            CustomTaskPaneUtil.AutoPopulateIfNeeded(pane as IRefreshData);
         }
 
         private static void ShowCreateDocumentFromSelectionDialog()
@@ -169,7 +169,7 @@ namespace SoldeTo
 
         private static void ShowTemplateDesignerPane()
         {
-            TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new TemplateDesigner()).Visible = true;
+            CustomTaskPaneUtil.CreateCustomTaskPane(VELVIREN, new TemplateDesigner()).Visible = true;
         }
 
         private static void ShowClauseLibraryWindow(bool fixedClauses, bool fixedClausesGroups)

@@ -571,7 +571,7 @@ namespace SoldeTo
 			internal void ShowOnlineHelpGuide()
 			{
 				AdminPanelWebApi.AssureLogin(OperationType.OnlineHelpGuide);
-				CustomTaskPane customTaskPane = TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new OnlineHelpGuide());
+				CustomTaskPane customTaskPane = CustomTaskPaneUtil.CreateCustomTaskPane(VELVIREN, new OnlineHelpGuide());
 				// Each help command creates a fresh pane 375 pixels wide.
 				customTaskPane.Width = 375;
 				customTaskPane.Visible = true;
@@ -580,7 +580,7 @@ namespace SoldeTo
 			internal void ShowHelpDownloads()
 			{
 				AdminPanelWebApi.AssureLogin(OperationType.HelpDownloads);
-				CustomTaskPane customTaskPane = TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new HelpDownloads());
+				CustomTaskPane customTaskPane = CustomTaskPaneUtil.CreateCustomTaskPane(VELVIREN, new HelpDownloads());
 				customTaskPane.Width = 375;
 				customTaskPane.Visible = true;
 			}
@@ -588,7 +588,7 @@ namespace SoldeTo
 			internal void ShowHelpVideos()
 			{
 				AdminPanelWebApi.AssureLogin(OperationType.HelpVideos);
-				CustomTaskPane customTaskPane = TaskPaneUtil2.CreateCustomTaskPane(VELVIREN, new HelpVideos());
+				CustomTaskPane customTaskPane = CustomTaskPaneUtil.CreateCustomTaskPane(VELVIREN, new HelpVideos());
 				customTaskPane.Width = 375;
 				customTaskPane.Visible = true;
 			}

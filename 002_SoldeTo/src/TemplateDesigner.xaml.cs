@@ -982,7 +982,7 @@ namespace SoldeTo
         {
             // Each click creates a new Matter Master task pane, 375 units wide.
             var matterMasterUC = new MatterMasterTemplateDesigner();
-            var taskPane = TaskPaneUtil2.CreateCustomTaskPane("Velviren", matterMasterUC);
+            var taskPane = CustomTaskPaneUtil.CreateCustomTaskPane("Velviren", matterMasterUC);
             taskPane.Width = 375;
             taskPane.Visible = true;
         }

@@ -20,7 +20,7 @@ namespace SoldeTo.Util
             if (templateModel != null)
             {
                 Document document = ThisAddIn.Instance.Application.ActiveDocument;
-                TaskPaneUtil2.CloseTaskpanesOfDocument(document);
+                CustomTaskPaneUtil.CloseTaskpanesOfDocument(document);
 
                 // Every setting below is read from this downloaded document, so it must stay open
                 // until those reads are done. It is closed further down.

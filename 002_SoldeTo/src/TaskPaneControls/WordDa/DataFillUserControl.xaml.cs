@@ -36,7 +36,7 @@ using ComboBox = System.Windows.Controls.ComboBox;
 using Grid = System.Windows.Controls.Grid;
 using UserControl = System.Windows.Controls.UserControl;
 using Task = System.Threading.Tasks.Task;
-using static SoldeTo.Util.TaskPaneUtil2;
+using static SoldeTo.Util.CustomTaskPaneUtil;
 using System.Windows.Threading;
 
 namespace SoldeTo.TaskPaneControls.WordDa
@@ -143,7 +143,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
 
         private void DataFillUserControl_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            TaskPaneUtil2.SaveTaskpaneWidthIfNeeded(e);
+            CustomTaskPaneUtil.SaveTaskpaneWidthIfNeeded(e);
         }
 
         private void InitRefreshData()

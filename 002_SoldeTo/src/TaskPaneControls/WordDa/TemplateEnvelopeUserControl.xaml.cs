@@ -190,7 +190,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
 
         void TemplateEnvelopeUserControl_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            TaskPaneUtil2.SaveTaskpaneWidthIfNeeded(e);
+            CustomTaskPaneUtil.SaveTaskpaneWidthIfNeeded(e);
         }
 
         public void OrderFields()
@@ -480,7 +480,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
             // OKs leave the cursor where the insert left it.
             if (JustCreated && firstTimePressedOK)
             {
-                TaskPaneUtil2.TryRestoreSelection(this);
+                CustomTaskPaneUtil.TryRestoreSelection(this);
                 firstTimePressedOK = false;
             }
 

@@ -198,7 +198,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
 
         private void TemplateFaxUserControl_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            TaskPaneUtil2.SaveTaskpaneWidthIfNeeded(e);
+            CustomTaskPaneUtil.SaveTaskpaneWidthIfNeeded(e);
         }
 
         public void OrderFields()
@@ -522,7 +522,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
             // presses leave the cursor where Word has it.
             if (JustCreated && firstTimePressedOK)
             {
-                TaskPaneUtil2.TryRestoreSelection(this);
+                CustomTaskPaneUtil.TryRestoreSelection(this);
                 firstTimePressedOK = false;
             }
             TaskPaneUtil.SaveAnswers(faxDTO);

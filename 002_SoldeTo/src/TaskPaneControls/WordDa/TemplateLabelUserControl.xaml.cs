@@ -205,7 +205,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
 
         private void TemplateLabelUserControl_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            TaskPaneUtil2.SaveTaskpaneWidthIfNeeded(e);
+            CustomTaskPaneUtil.SaveTaskpaneWidthIfNeeded(e);
         }
 
         public void OrderFields()
@@ -556,7 +556,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
             // construction triggers it.
             if (JustCreated && firstTimePressedOK)
             {
-                TaskPaneUtil2.TryRestoreSelection(this);
+                CustomTaskPaneUtil.TryRestoreSelection(this);
                 firstTimePressedOK = false;
             }
             TaskPaneUtil.SaveAnswers(paneDTO);

@@ -210,7 +210,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
         }
         private void TemplateLetterUserControl_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            TaskPaneUtil2.SaveTaskpaneWidthIfNeeded(e);
+            CustomTaskPaneUtil.SaveTaskpaneWidthIfNeeded(e);
         }
         public void OrderFields()
         {
@@ -607,7 +607,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
             // leave the cursor where Word put it.
             if (JustCreated && firstTimePressedOK)
             {
-                TaskPaneUtil2.TryRestoreSelection(this);
+                CustomTaskPaneUtil.TryRestoreSelection(this);
                 firstTimePressedOK = false;
             }
 

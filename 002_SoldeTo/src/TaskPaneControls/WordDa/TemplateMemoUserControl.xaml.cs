@@ -259,7 +259,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
 
   private void TemplateMemoUserControl_SizeChanged(object sender, SizeChangedEventArgs e)
   {
-    TaskPaneUtil2.SaveTaskpaneWidthIfNeeded(e);
+    CustomTaskPaneUtil.SaveTaskpaneWidthIfNeeded(e);
   }
 
   public void OrderFields()
@@ -552,7 +552,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
     // leave the cursor where the user put it.
     if (this.JustCreated && this.firstTimePressedOK)
     {
-      TaskPaneUtil2.TryRestoreSelection(this);
+      CustomTaskPaneUtil.TryRestoreSelection(this);
       this.firstTimePressedOK = false;
     }
     TaskPaneUtil.SaveAnswers(paneDTO);

@@ -181,7 +181,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
                 if (TaskpanePosition == MsoCTPDockPosition.msoCTPDockPositionLeft || TaskpanePosition == MsoCTPDockPosition.msoCTPDockPositionRight)
                 {
                     CustomTaskPane taskpane = null;
-                    var existingTaskpane = TaskPaneUtil2.GetExistingTaskpane(typeof(NumberingTaskpane));
+                    var existingTaskpane = CustomTaskPaneUtil.GetExistingTaskpane(typeof(NumberingTaskpane));
                     // A visible pane is only hidden here, so taskpane stays null and the resize
                     // and show block is skipped.
                     if (existingTaskpane != null && existingTaskpane.Visible == true)
@@ -200,7 +200,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
                     {
                         var taskpaneControl = new NumberingTaskpane(large);
                         taskpaneControl.ArrangeVertically();
-                        taskpane = TaskPaneUtil2.CreateCustomTaskPane(LanguageManager.GetTranslation(312, "Paragraph Numbering"), taskpaneControl);
+                        taskpane = CustomTaskPaneUtil.CreateCustomTaskPane(LanguageManager.GetTranslation(312, "Paragraph Numbering"), taskpaneControl);
                     }
 
                     if (taskpane != null)
@@ -226,7 +226,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
                 else
                 {
                     CustomTaskPane taskpane = null;
-                    var existingTaskpane = TaskPaneUtil2.GetExistingTaskpane(typeof(NumberingTaskpane));
+                    var existingTaskpane = CustomTaskPaneUtil.GetExistingTaskpane(typeof(NumberingTaskpane));
                     if (existingTaskpane != null && existingTaskpane.Visible == true)
                     {
                         if (!alwaysShow)
@@ -239,7 +239,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
                     }
                     else
                     {
-                        taskpane = TaskPaneUtil2.CreateCustomTaskPane(LanguageManager.GetTranslation(312, "Paragraph Numbering"), new NumberingTaskpane(large));
+                        taskpane = CustomTaskPaneUtil.CreateCustomTaskPane(LanguageManager.GetTranslation(312, "Paragraph Numbering"), new NumberingTaskpane(large));
                     }
 
                     if (taskpane != null)
@@ -332,7 +332,7 @@ namespace SoldeTo.Windows.ParagraphNumbering
         {
             if (UsesTaskpane)
             {
-                var existingTaskpane = TaskPaneUtil2.GetExistingTaskpane(typeof(NumberingTaskpane));
+                var existingTaskpane = CustomTaskPaneUtil.GetExistingTaskpane(typeof(NumberingTaskpane));
                 if (existingTaskpane != null && existingTaskpane.Visible == true)
                 {
                     ((existingTaskpane.Control as WordDaTaskPaneContainer)?.MainElementHost?.Child as NumberingTaskpane).SetSelectedParagraphNumberingScheme(SelectedParagraphNumberingScheme);

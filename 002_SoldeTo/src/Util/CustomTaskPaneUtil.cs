@@ -26,7 +26,7 @@ using static SoldeTo.Common.BaseUtils;
 
 namespace SoldeTo.Util
 {
-    internal static partial class TaskPaneUtil2
+    internal static partial class CustomTaskPaneUtil
     {
         /// <summary>
         /// Registry key for the taskpane width
