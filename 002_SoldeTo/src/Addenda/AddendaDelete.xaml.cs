@@ -119,12 +119,11 @@ namespace SoldeTo.Addenda
                                 // one character, leaving the section's final character out of the
                                 // deletion.
                                 section.MoveEnd(ref unit, ref step);
-                                Range section2 = entry.section;
                                 step = Microsoft.Office.Interop.Word.WdUnits.wdCharacter;
                                 unit = (object)-1;
                                 // This one pulls the start back one character, so the deleted span
                                 // takes in the character just before the appendix section.
-                                section2.MoveStart(ref step, ref unit);
+                                section.MoveStart(ref step, ref unit);
                                 if (this.AddendaOptions.DeleteHighlightsIsChecked)
                                 {
                                     // Only bookmarks named with the "Addenda" prefix inside the
@@ -179,10 +178,9 @@ namespace SoldeTo.Addenda
                                         Logger.Log("Enabled Screen Updating (AddendaDelete.xaml.cs > OK_Click)");
                                     }
                                 }
-                                Range section5 = entry.section;
                                 object missing = System.Type.Missing;
                                 object missing2 = System.Type.Missing;
-                                section5.Delete(ref missing, ref missing2);
+                                section.Delete(ref missing, ref missing2);
                             }
                         }
                     }
