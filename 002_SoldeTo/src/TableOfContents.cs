@@ -297,10 +297,10 @@ namespace SoldeTo
                 foreach (string stylePair in stylePairs)
                 {
                     string[] array = stylePair.Split(usingSeparator ? '|' : ',');
-                    int num5 = 0;
-                    if (array.Length > 2 && int.TryParse(array[2], out num5))
+                    int level = 0;
+                    if (array.Length > 2 && int.TryParse(array[2], out level))
                     {
-                        lists[num5 - 1].Add(array[1].Trim());
+                        lists[level - 1].Add(array[1].Trim());
                     }
                 }
             }
@@ -1318,12 +1318,12 @@ namespace SoldeTo
                 var prefix = array[0];
                 var suffix = array[1];
 
-                int num3 = -1;
-                if (!int.TryParse(array[2], out num3))
+                int numberStyleValue = -1;
+                if (!int.TryParse(array[2], out numberStyleValue))
                 {
-                    num3 = 2;
+                    numberStyleValue = 2;
                 }
-                WdPageNumberStyle numberStyle = (WdPageNumberStyle)num3;
+                WdPageNumberStyle numberStyle = (WdPageNumberStyle)numberStyleValue;
                 footerRange = footer.Range;
                 footerRange.Collapse(WdCollapseDirection.wdCollapseStart);
                 // The prefix goes at the start of the first footer paragraph and the suffix just

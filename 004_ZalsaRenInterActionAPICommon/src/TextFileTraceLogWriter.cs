@@ -203,17 +203,17 @@ namespace ZalsaRen.InterAction.API.Common
 
             List<string> filesToReturn = new List<string>();
 
-            StringBuilder str1 = new StringBuilder();
-            str1.Append(m_baseLogPath);
+            StringBuilder startElementBuilder = new StringBuilder();
+            startElementBuilder.Append(m_baseLogPath);
             // This indexes the last character, so it relies on m_baseLogPath never being empty;
             // the constructors only store a non-empty path.
             if (m_baseLogPath[m_baseLogPath.Length - 1] != Path.DirectorySeparatorChar)
             {
-                str1.Append(Path.DirectorySeparatorChar);
+                startElementBuilder.Append(Path.DirectorySeparatorChar);
             }
-            str1.Append(m_standardPrefix);
-            str1.Append("-");
-            string startElement = str1.ToString();
+            startElementBuilder.Append(m_standardPrefix);
+            startElementBuilder.Append("-");
+            string startElement = startElementBuilder.ToString();
 
             int startElementLength = startElement.Length;
             int dateLength = "yyyy-MM-dd".Length;

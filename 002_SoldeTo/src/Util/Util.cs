@@ -155,11 +155,11 @@ namespace SoldeTo.Util {
 
             StringBuilder essbuffer = new StringBuilder(result);
 
-            int result2 = GetLocaleInfoA(uiLang, lcid, essbuffer, result);
+            int copiedLength = GetLocaleInfoA(uiLang, lcid, essbuffer, result);
 
             string language = null;
             //If the call fails  
-            if (result2 == 0) {
+            if (copiedLength == 0) {
                 language = "English"; // Return invariant English if call fails.
             }
             else {

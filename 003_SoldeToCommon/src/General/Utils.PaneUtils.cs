@@ -844,9 +844,9 @@ namespace SoldeTo.Common.General
                 var widths = widthsProp.Split(',');
                 foreach (var width in widths)
                 {
-                    if (float.TryParse(width, out float result1))
+                    if (float.TryParse(width, out float parsedWidth))
                     {
-                        result.Add(result1);
+                        result.Add(parsedWidth);
                     }
                     else
                     {
@@ -1880,14 +1880,14 @@ namespace SoldeTo.Common.General
             int max = input.End;
             Range range = input.Duplicate;
             range.Collapse(WdCollapseDirection.wdCollapseStart);
-            int result1 = 1;
+            int movedCount = 1;
             // Ranges split only on the full separator; a moveUntil match that is not the separator
             // is stepped over by one character. The rest up to the end of the input is always
             // added as the last range, so an input with no separator gives one range.
-            while (result1 > 0 && range.End <= max)
+            while (movedCount > 0 && range.End <= max)
             {
-                result1 = range.MoveEndUntil(moveUntil, Missing.Value);
-                if (result1 > 0 && range.End <= max)
+                movedCount = range.MoveEndUntil(moveUntil, Missing.Value);
+                if (movedCount > 0 && range.End <= max)
                 {
                     var rangeCopy = range.Duplicate;
                     rangeCopy.Collapse(WdCollapseDirection.wdCollapseEnd);
