@@ -284,7 +284,9 @@ namespace SoldeTo.Windows
             {
                 trackChangesDisabler.DisableTrackChanges();
 
-                var contentControls = GetInitialBlockContentControls();
+                var contentControls = GetHeaderContentControls(WdHeaderFooterIndex.wdHeaderFooterPrimary);
+                contentControls.AddRange(GetHeaderContentControls(WdHeaderFooterIndex.wdHeaderFooterFirstPage));
+                contentControls.AddRange(GetHeaderContentControls(WdHeaderFooterIndex.wdHeaderFooterEvenPages));
 
                 if (contentControls.Count > 0)
                 {
@@ -305,33 +307,15 @@ namespace SoldeTo.Windows
         }
 
         /// <summary>
-        /// Searches the same headers that InsertInitialBlock fills, including those of continuous
-        /// sections.
-        /// </summary>
-        private List<ContentControl> GetInitialBlockContentControls()
-        {
-            List<ContentControl> contentControls = new List<ContentControl>();
-
-            foreach (Object sectionObject in document.Sections)
-                foreach (HeaderFooter header in ((Section)sectionObject).Headers)
-                    if (header.Exists && header.LinkToPrevious == false)
-                        foreach (ContentControl CC in header.Range.ContentControls)
-                            contentControls.Add(CC);
-
-            return contentControls;
-        }
-
-        /// <summary>
-        /// Skips continuous sections and headers linked to the previous section. A linked header
-        /// would return the same controls twice.
+        /// Searches every section's header, continuous sections included, as InsertInitialBlock
+        /// fills them. Headers linked to the previous section are skipped: a linked header would
+        /// return the same controls twice.
         /// </summary>
         public List<ContentControl> GetHeaderContentControls(WdHeaderFooterIndex headerIndex)
         {
             List<ContentControl> contentControls = new List<ContentControl>();
 
             foreach (Microsoft.Office.Interop.Word.Section Section in document.Sections)
-
-                if (!Utils.IsSectionContinous(Section, document))
 
                 {
                     var Header = Section.Headers[headerIndex];
