@@ -12,21 +12,29 @@ namespace SoldeTo.DocManagement
         private const string NetDocumentsProgId = "word lx nd integration";
 
         /// <summary>
+        /// Null when the add-in is not registered in Word: the lookup's exception is logged.
+        /// </summary>
+        private static Microsoft.Office.Core.COMAddIn FindAddIn()
+        {
+            try
+            {
+                return ThisAddIn.Instance.Application.COMAddIns.Item(NetDocumentsProgId);
+            }
+            catch (Exception ex)
+            {
+                Common.Logger.LogException(ex);
+                return null;
+            }
+        }
+
+        /// <summary>
         /// Returns null when the add-in is missing, exposes no automation object, or the call or
         /// JSON parsing throws; callers cannot tell these cases apart.
         /// </summary>
         public DMSVariables GetDMSVariables(string fullName)
         {
             bool hasErrors = false;
-            Microsoft.Office.Core.COMAddIn addIn = null;
-            try
-            {
-                addIn = ThisAddIn.Instance.Application.COMAddIns.Item(NetDocumentsProgId);
-            }
-            catch (Exception ex)
-            {
-                Common.Logger.LogException(ex);
-            }
+            var addIn = FindAddIn();
 
             if (addIn == null)
             {
@@ -71,15 +79,7 @@ namespace SoldeTo.DocManagement
         public bool? IsThisDocumentFromDMS(string fullName)
         {
             bool hasErrors = false;
-            Microsoft.Office.Core.COMAddIn addIn = null;
-            try
-            {
-                addIn = ThisAddIn.Instance.Application.COMAddIns.Item(NetDocumentsProgId);
-            }
-            catch (Exception ex)
-            {
-                Common.Logger.LogException(ex);
-            }
+            var addIn = FindAddIn();
 
             if (addIn == null)
             {
