@@ -173,9 +173,10 @@ namespace LordeTro.Updater
         public static Dictionary<string, string> GetRegistryValues(List<string> registryKeys)
         {
             var keysValues = new Dictionary<string, string>();
+            var userKeyFolder = GetUserKeyFolder();
             foreach (var registryKey in registryKeys)
             {
-                var value = Registry.GetValue(GetUserKeyFolder(), registryKey, null) as string;
+                var value = Registry.GetValue(userKeyFolder, registryKey, null) as string;
                 if (value != null)
                     keysValues[registryKey] = value;
             }
@@ -185,9 +186,10 @@ namespace LordeTro.Updater
 
         public static void RestoreRegistryKeys(Dictionary<string, string> values)
         {
+            var userKeyFolder = GetUserKeyFolder();
             foreach (var kvp in values)
             {
-                Registry.SetValue(GetUserKeyFolder(), kvp.Key, kvp.Value);
+                Registry.SetValue(userKeyFolder, kvp.Key, kvp.Value);
             }
         }
 
