@@ -131,7 +131,7 @@ namespace ZalsaRen.InterAction.API.Common
 
             // Compared as unpadded Base64Url text, so a signature sent with '=' padding does not
             // match.
-            if (signature != Base64UrlEncode(hash))
+            if (!InterActionHMAC.FixedTimeEquals(Base64UrlEncode(hash), signature))
             {
                 LogError("Invalid Jwt: Invalid Signature.", "IsValid");
                 return false;
