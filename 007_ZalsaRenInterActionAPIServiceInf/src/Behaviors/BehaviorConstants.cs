@@ -174,9 +174,9 @@ namespace ZalsaRen.InterAction.API.ServiceInfrastructure.Behaviors
         public static string HmacKeyForClient { get; set; }
 
         /// <summary>
-        /// Derived from an all-zero Guid, so this is the same fixed string on every run.
+        /// Derived from a new random Guid, so no one outside this process can know it.
         /// </summary>
-        public readonly static string EncryptionKey = (new Guid("{00000000-0000-0000-0000-000000000000}")).ToString();
+        public readonly static string EncryptionKey = Guid.NewGuid().ToString();
         
         public static string APIPublicKeyForClient { get; set; }
     }
