@@ -691,10 +691,9 @@ namespace PrinterApis
                     Console.WriteLine("Printer: '{0}', Port:'{1}'", pi5.pPrinterName, pi5.pPortName);
                 }
 
-                IntPtr pOutput;
-                // pOutput receives nothing useful for capabilities that return their answer as the
-                // result, as duplex and colour-device queries do here.
-                returnValue = WinApis.DeviceCapabilities(printerName, portName, capability, out pOutput, IntPtr.Zero);
+                // No output buffer: duplex and colour-device queries return their answer as the
+                // result, and an array capability returns the number of entries it would write.
+                returnValue = WinApis.DeviceCapabilities(printerName, portName, capability, IntPtr.Zero, IntPtr.Zero);
 
             }
             catch (Exception ex)

@@ -210,7 +210,7 @@ namespace PrinterApis.WinNative
         /// pPort strings must match the entry point that gets resolved.
         /// </summary>
         [DllImport("winspool.drv", SetLastError = true)]
-        public static extern int DeviceCapabilities(string pDevice, string pPort, ushort fwCapability, out IntPtr pOutput, IntPtr pDevMode);
+        public static extern int DeviceCapabilities(string pDevice, string pPort, ushort fwCapability, IntPtr pOutput, IntPtr pDevMode);
 
         /// <summary>
         /// Level 5 fills the buffer with PRINTER_INFO_5 entries. The first call, with a zero-size
