@@ -214,6 +214,8 @@ namespace Server.Tests
             });
             Assert.Equal(new[] { "Source", "Referred contact", "Matter", "Fee" }, fields.CustomEntityFieldDefinitions.Select(f => f.DisplayName));
             Assert.Equal(4, fields.TotalCount);
+            var plain = new FindCustomEntityFieldDefinitionsImpl().Execute(token, new FindCustomEntityFieldDefinitionsImpl.Parameters { SearchCriteria = new CustomEntityFieldDefinitionSearchCriteriaData { EntityIdentifier = "Referral" } });
+            Assert.Equal(4, plain.CustomEntityFieldDefinitions.Count);
         }
 
         [Fact]

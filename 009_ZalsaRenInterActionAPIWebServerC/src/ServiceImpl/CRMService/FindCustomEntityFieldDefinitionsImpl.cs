@@ -20,9 +20,9 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
         }
 
         /// <summary>
-        /// Execute reads SearchCriteria and ReturnOptions without a null check, so both must be
-        /// supplied; an empty or missing EntityIdentifier is rejected before any director is
-        /// touched.
+        /// Execute reads SearchCriteria without a null check, so it must be supplied; missing
+        /// ReturnOptions read as the default options. An empty or missing EntityIdentifier is
+        /// rejected before any director is touched.
         /// </summary>
         public FindCustomEntityFieldDefinitionsResponse Execute(string token, Parameters request)
         {
@@ -32,6 +32,8 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
             {
                 throw new MissingArgumentException {ArgumentName = "CustomEntityFieldDefinitionSearchCriteriaData.EntityIdentifier" };
             }
+            if (request.ReturnOptions == null)
+                request.ReturnOptions = new CustomEntityFieldDefinitionReturnOptionsData();
             var response = new FindCustomEntityFieldDefinitionsResponse()
             {
                 CustomEntityFieldDefinitions = new List<Transport.Objects.CustomEntityFieldDefinitionData>()
