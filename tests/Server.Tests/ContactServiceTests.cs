@@ -36,6 +36,7 @@ namespace Server.Tests
 
             var got = new GetContactImpl().Execute(token, new FindContactsImpl.Parameters { SearchCriteria = new ContactSearchCriteriaData { Id = id } });
             Assert.Equal("Quill", got.Contacts.Single().LastName);
+            Assert.Throws<MissingArgumentException>(() => new GetContactImpl().Execute(token, new FindContactsImpl.Parameters { SearchCriteria = new ContactSearchCriteriaData { Id = "" } }));
 
             var updated = new UpdateContactImpl().Execute(token, new UpdateContactImpl.Parameters { Id = id, Contact = new ContactData { Id = id, UpdateAction = "Update", ContactEntityType = "Person", UserFirmScope = "Firm", JobTitle = "Counsel" } });
             Assert.Equal(0, updated.ErrorCode);

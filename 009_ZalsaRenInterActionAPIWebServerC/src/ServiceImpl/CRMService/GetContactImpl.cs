@@ -15,10 +15,15 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.CRMService
     {
         public FindContactsResponse Execute(string token, FindContactsImpl.Parameters request)
         {
+            // An empty id is refused here as missing, before Substring reads its first letter.
+            if (string.IsNullOrEmpty(request.SearchCriteria.Id))
+            {
+                MissingArgumentException.Throw("Id");
+            }
             FindContactsImpl impl = new FindContactsImpl();
             request.ReturnOptions = new ContactReturnOptionsData();
             // An id starting with "F" asks for a firm preference update. Any other id asks for
-            // none. An empty id makes Substring throw.
+            // none.
             if (request.SearchCriteria.Id.Substring(0, 1) == "F")
             {
                 request.ReturnOptions.UserFirmPreference = UserFirmPreferenceIndicator.UpdateFirmPreferenceNeeded.ToString();
