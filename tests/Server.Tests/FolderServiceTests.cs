@@ -32,6 +32,7 @@ namespace Server.Tests
             var members = new List<string> { director.AddContact(new ContactModel { LastName = "Litt", ContactEntityType = ContactEntityTypeIndicator.Person }, ContactHookUp.None).FirmContactId.ToString(),
                 director.AddContact(new ContactModel { CompanyName = "Litt LLP", ContactEntityType = ContactEntityTypeIndicator.Company }, ContactHookUp.None).FirmContactId.ToString() };
             new AddContactsToFolderImpl().Execute(token, new AddContactsToFolderImpl.Parameters { FolderId = id, FirmContactIds = members });
+            Assert.Equal("FolderId", Assert.Throws<MissingArgumentException>(() => new AddContactToFolderImpl().Execute(token, new AddContactToFolderImpl.Parameters { FirmContactId = members[0] })).ArgumentName);
             var inFolder = new FindContactsImpl.Parameters { SearchCriteria = new ContactSearchCriteriaData { FolderId = id, ContactEntityType = "Company" } };
             Assert.Equal(members[1], new FindContactsImpl().Execute(token, inFolder).Contacts.Single().Id);
             Assert.Equal("Public People", new GetPublicPeopleFolderImpl().Execute(token, new FindFoldersImpl.Parameters()).Folders.Single().Name);

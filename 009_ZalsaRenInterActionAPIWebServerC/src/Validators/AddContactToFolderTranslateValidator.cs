@@ -7,12 +7,11 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Validators
       {
             public void Validate(Parameters parameters)
             {
-                  // Both ids are optional here, unlike the multi-contact folder request where they
-                  // are required.
+                  // Both ids are required, as in the multi-contact folder request.
                   ValidateDomainIdArgument(parameters.FirmContactId, "ContactId",
-                        Interface.Foundation.Common.DomainId.IdType.CompanyContactId, RequiredIndicator.Optional);
+                        Interface.Foundation.Common.DomainId.IdType.CompanyContactId, RequiredIndicator.Required);
                   ValidateDomainIdArgument(parameters.FolderId, "FolderId",
-                        Interface.Foundation.Common.DomainId.IdType.AddressBookId, RequiredIndicator.Optional);
+                        Interface.Foundation.Common.DomainId.IdType.AddressBookId, RequiredIndicator.Required);
             }
       }
 }
