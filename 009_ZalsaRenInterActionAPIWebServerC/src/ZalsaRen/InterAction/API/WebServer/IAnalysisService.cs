@@ -27,8 +27,7 @@ namespace ZalsaRen.InterAction.API.WebServer
         FindClientAnalysisStatisticsResponse FindClientAnalysisStatistics(ClientStatisticsSearchCriteriaData searchCriteria);
 
         /// <summary>
-        /// The verb is written "Delete" instead of "DELETE". The cutoff comes in as a raw string
-        /// from the query.
+        /// The cutoff comes in as a raw string from the query.
         /// </summary>
         [OperationContract]
         [WebInvoke(
