@@ -55,5 +55,19 @@ namespace AddIn.Tests
             Assert.Equal("Acme Ltd\rAttention:\tBen Jones\rDear Sirs\r", document.Content.Text);
             Assert.Equal("AttnLine", ((Style)document.Paragraphs[2].get_Style()).NameLocal);
         }
+
+        [Fact]
+        public void A_local_contact_whose_author_no_longer_exists_is_kept_as_picked()
+        {
+            server.Answers["GetAuthor"] = q => (200, "{\"StatusCode\":404,\"Message\":\"author not found\",\"Data\":null}");
+
+            var picked = new ObservableCollection<SelectedContact>();
+            var local = new LocalContactSource();
+            local.AddSelected(new List<LocalContact> { new LocalContact { Id = 13, FullName = "Carl Brown", FirstName = "Carl", LastName = "Brown" } }, picked);
+
+            Assert.Empty(local.UpdateContact(picked[0]));
+            Assert.Equal(13, picked[0].Id);
+            Assert.Equal("Carl Brown", picked[0].FullName);
+        }
     }
 }

@@ -54,22 +54,25 @@ namespace SoldeTo.Contacts
         }
 
         /// <summary>
-        /// The author lookup result is used without a null check, and no alternate addresses are
-        /// ever offered: the returned list is always empty.
+        /// The contact is left unchanged when the author lookup returns nothing, and no alternate
+        /// addresses are ever offered: the returned list is always empty.
         /// </summary>
         public List<AuthorAddressDTO> UpdateContact(SelectedContact selectedContact)
         {
             var authorWithPathsDTO = AdminPanelWebApi.GetAuthor(selectedContact.Id, MsoLanguageID.msoLanguageIDNone);
 
-            selectedContact.Id = authorWithPathsDTO.Id;
-            selectedContact.Prefix = authorWithPathsDTO.Prefix;
-            selectedContact.Suffix = authorWithPathsDTO.Suffix;
-            selectedContact.FirstName = authorWithPathsDTO.FirstName;
-            selectedContact.LastName = authorWithPathsDTO.LastName;
-            selectedContact.Addresses = authorWithPathsDTO.Addresses;
-            selectedContact.Companies = authorWithPathsDTO.Companies;
-            selectedContact.Department = authorWithPathsDTO.Department;
-            selectedContact.ContactInformations = authorWithPathsDTO.ContactInformations;
+            if (authorWithPathsDTO != null)
+            {
+                selectedContact.Id = authorWithPathsDTO.Id;
+                selectedContact.Prefix = authorWithPathsDTO.Prefix;
+                selectedContact.Suffix = authorWithPathsDTO.Suffix;
+                selectedContact.FirstName = authorWithPathsDTO.FirstName;
+                selectedContact.LastName = authorWithPathsDTO.LastName;
+                selectedContact.Addresses = authorWithPathsDTO.Addresses;
+                selectedContact.Companies = authorWithPathsDTO.Companies;
+                selectedContact.Department = authorWithPathsDTO.Department;
+                selectedContact.ContactInformations = authorWithPathsDTO.ContactInformations;
+            }
 
             return new List<AuthorAddressDTO>();
         }
