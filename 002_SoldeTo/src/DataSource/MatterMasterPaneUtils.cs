@@ -597,7 +597,7 @@ namespace SoldeTo.DataSource
                     fieldRange2.Font.Reset();
                     for (var company = company2; company != null; company = company.NextCompany)
                     {
-                        AddSigningLinesLawyerCompanyToDocument(options, lawSocietyNumberLabel, company2, fieldRange2);
+                        AddSigningLinesLawyerCompanyToDocument(options, lawSocietyNumberLabel, company, fieldRange2);
                     }
 
                     if (company2.PartyNames?.Count > 0)
