@@ -91,7 +91,8 @@ namespace SoldeTo
                 var templateCompanyId = (int?)authorSettings.CompanyId ?? DocumentPropertyUtil.GetTemplateCompanyID();
                 if (templateCompanyId is int id && id != 0)
                 {
-                    locationId = AdminPanelWebApi.GetCompanyDetails(id).Id;
+                    var companyDetails = AdminPanelWebApi.GetCompanyDetails(id);
+                    locationId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
                 }
             }
             if (locationId >= 0)
