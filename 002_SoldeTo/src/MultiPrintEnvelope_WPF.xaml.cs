@@ -57,7 +57,8 @@ namespace SoldeTo
                 // A company id of 0 is treated as no company.
                 if (contactCompanyId != null && contactCompanyId != 0)
                 {
-                    locationId = AdminPanelWebApi.GetCompanyDetails((int)contactCompanyId, MsoLanguageID.msoLanguageIDNone).Id;
+                    var companyDetails = AdminPanelWebApi.GetCompanyDetails((int)contactCompanyId, MsoLanguageID.msoLanguageIDNone);
+                    locationId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
                 }
             }
             if (locationId >= 0)

@@ -153,7 +153,10 @@ namespace SoldeTo.TaskPaneControls.WordDa
             } else {
                 int? companyID = defaultsec.CompanyId ?? DocumentPropertyUtil.GetTemplateCompanyID();
                 if (companyID != null && companyID != 0)
-                    officeLocationId = AdminPanelWebApi.GetCompanyDetails(companyID.Value).Id;
+                {
+                    var companyDetails = AdminPanelWebApi.GetCompanyDetails(companyID.Value);
+                    officeLocationId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
+                }
             }
 
             if (officeLocationId >= 0)

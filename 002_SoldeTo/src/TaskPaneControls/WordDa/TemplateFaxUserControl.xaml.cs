@@ -121,7 +121,8 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 var cid = currentAuthorSettings.CompanyId ?? DocumentPropertyUtil.GetTemplateCompanyID();
                 if (cid.HasValue && cid != 0)
                 {
-                    locationId = AdminPanelWebApi.GetCompanyDetails(cid.Value).Id;
+                    var companyDetails = AdminPanelWebApi.GetCompanyDetails(cid.Value);
+                    locationId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
                 }
             }
 

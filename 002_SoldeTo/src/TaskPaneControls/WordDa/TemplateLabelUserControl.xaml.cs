@@ -172,7 +172,8 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 var companyId = currentAuthorSettings.CompanyId ?? DocumentPropertyUtil.GetTemplateCompanyID();
                 if (companyId.HasValue && companyId != 0)
                 {
-                    locationId = AdminPanelWebApi.GetCompanyDetails(companyId.Value, Microsoft.Office.Core.MsoLanguageID.msoLanguageIDNone).Id;
+                    var companyDetails = AdminPanelWebApi.GetCompanyDetails(companyId.Value, Microsoft.Office.Core.MsoLanguageID.msoLanguageIDNone);
+                    locationId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
                 }
             }
             if (locationId >= 0)

@@ -147,7 +147,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 if (companyId != null && companyId != 0)
                 {
                     var companyDetailsForDefaultAssistant = AdminPanelWebApi.GetCompanyDetails(companyId.Value);
-                    defaultLocationId = companyDetailsForDefaultAssistant.Id;
+                    defaultLocationId = (companyDetailsForDefaultAssistant.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetailsForDefaultAssistant.Addresses.FirstOrDefault())?.Id ?? -1;
                 }
             }
             // A negative value means no default was found, so the selection is left empty.

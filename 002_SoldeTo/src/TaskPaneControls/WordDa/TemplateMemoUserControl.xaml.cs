@@ -183,11 +183,15 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
     }
     else
     {
-      // With no location for the author, the company's id is used as the location id, taken from
-      // the author settings first and the template second. A company id of 0 counts as none.
+      // With no location for the author, the company's default office (else its first) is used
+      // as the location, the company taken from the author settings first and the template
+      // second. A company id of 0 counts as none.
       int? companyId = currentAuthorSettings.CompanyId ?? DocumentPropertyUtil.GetTemplateCompanyID();
       if (companyId.HasValue && companyId.Value != 0)
-        locationId = AdminPanelWebApi.GetCompanyDetails(companyId.Value, MsoLanguageID.msoLanguageIDNone).Id;
+      {
+        ACompanyWithPathsDTO companyDetails = AdminPanelWebApi.GetCompanyDetails(companyId.Value, MsoLanguageID.msoLanguageIDNone);
+        locationId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
+      }
     }
     // -1 means nothing was found, and the combo keeps its default selection.
     if (locationId >= 0)
