@@ -300,8 +300,10 @@ namespace SoldeTo
 					{
 						string styleName = item.NameLocal?.ToLower();
 						Style baseStyle = item.get_BaseStyle() as Style;
-						string baseStyleName = baseStyle?.NameLocal?.ToLower();
-						if (styleName == null || baseStyle == null || baseStyleName == null)
+						// Normal has no base style; it is still changed, so a missing base
+						// style counts as an empty name here.
+						string baseStyleName = baseStyle?.NameLocal?.ToLower() ?? string.Empty;
+						if (styleName == null)
 						{
 							continue;
 						}

@@ -156,6 +156,8 @@ namespace AddIn.Tests
 
             Assert.Equal(new object[] { "Arial", 12f, "Arial", 16f }, new object[] { bodyText.Font.Name, bodyText.Font.Size, heading.Font.Name, heading.Font.Size });
             Assert.NotEqual("Arial", quote.Font.Name);
+            // Normal itself, which has no base style, is changed too.
+            Assert.Equal(new object[] { "Arial", 12f }, new object[] { document.Styles["Normal"].Font.Name, document.Styles["Normal"].Font.Size });
         }
     }
 }
