@@ -31,12 +31,12 @@ namespace SoldeTo.ToolsForStyles
 
             if (allowOnlySmartQuotes)
             {
-                StraightToSmart.IsEnabled = false;
+                SmartToStraight.IsEnabled = false;
                 ChevronToStraight.IsEnabled = false;
             }
             if (allowOnlyStraightQuotes)
             {
-                SmartToStraight.IsEnabled = false;
+                StraightToSmart.IsEnabled = false;
                 ChevronToSmart.IsEnabled = false;
             }
         }
