@@ -233,5 +233,24 @@ namespace AddIn.Tests
             Assert.True(ListTemplateUtil.CheckIfStyleIsContinuationStyle("Agr_L3 Cont"));
             Assert.False(ListTemplateUtil.CheckIfStyleIsParagraphNumberingLevelStyle("Heading 1"));
         }
+
+        [Fact]
+        public void Level_opened_and_saved_unchanged_keeps_no_values_of_its_own()
+        {
+            var doc = app.Documents.Add();
+            Style levelStyle = doc.Styles.Add("Agr_L1"), continuationStyle = doc.Styles.Add("Agr_L1 Cont");
+            levelStyle.Font.Bold = -1;
+            levelStyle.ParagraphFormat.SpaceAfter = 12;
+            continuationStyle.ParagraphFormat.SpaceBefore = 6;
+            var level = new ParagraphNumberingLevel { Index = 1 };
+            level.ContinuationParagraphFormat.MirrorNumberingParagraphFormat = false;
+            ParagraphNumberingLevelBaseStyleCombined.CachedStyles.Clear();
+
+            // The level's dialog opened on Normal as base style and saved unchanged.
+            ParagraphNumberingLevelBaseStyleCombined.CreateFromLevel(level, "Normal", "Agr_L1", "Agr_L1 Cont").UpdateOriginal();
+
+            Assert.Equal(new object[] { null, null, null },
+                new object[] { level.ParagraphFormat.FontPreferences.IsBold, level.ParagraphFormat.SpacingAfter, level.ContinuationParagraphFormat.SpacingBefore });
+        }
     }
 }

@@ -48,14 +48,14 @@ namespace SoldeTo.Windows.ParagraphNumbering
             result.OriginalLevel = level;
 
             // The level's own values are copied before the defaults are filled in, so any value
-            // the level sets itself wins over the base style.
+            // the level sets itself wins over the level and continuation styles.
             result.Copy(level);
             result.LevelStyleName = levelStyle;
             result.ContinuationStyleName = continuationStyle;
             result.BaseStyleName = baseStyle;
 
             // This must run after Copy and after the style names are set. Only values still null
-            // or empty after the copy are filled from the base style.
+            // or empty after the copy are filled from the level and continuation styles.
             result.SetBaseStyleValuesWhereNull();
 
             return result;
@@ -63,176 +63,177 @@ namespace SoldeTo.Windows.ParagraphNumbering
         #endregion
         #region Values setters
         /// <summary>
-        /// If level does not have its own value, take it from the base style
+        /// If level does not have its own value, take it from the level style (the continuation
+        /// style for the continuation paragraph), the styles UpdateOriginal compares against
         /// </summary>
         public void SetBaseStyleValuesWhereNull()
         {
             /*** paragraph style properties ***/
             if (!ParagraphFormat.FontPreferences.Size.HasValue)
-                ParagraphFormat.FontPreferences.Size = BaseStyle.FontPreferences.Size;
+                ParagraphFormat.FontPreferences.Size = LevelStyle.FontPreferences.Size;
             // Each property is filled for the level paragraph and then for the continuation
-            // paragraph. Both take the base style's value, not the level or continuation style's
-            // value.
+            // paragraph. The level paragraph takes the level style's value and the continuation
+            // paragraph the continuation style's, so an unchanged value is cleared again on save.
             if (!this.ContinuationParagraphFormat.FontPreferences.Size.HasValue)
-                this.ContinuationParagraphFormat.FontPreferences.Size = BaseStyle.FontPreferences.Size;
+                this.ContinuationParagraphFormat.FontPreferences.Size = ContinuationStyle.FontPreferences.Size;
             // The name counts as missing when it is null or empty, so an empty name is also
             // replaced. NameBi below is replaced only when null, and an empty NameBi is kept.
             if (string.IsNullOrEmpty(ParagraphFormat.FontPreferences.Name))
-                ParagraphFormat.FontPreferences.Name = BaseStyle.FontPreferences.Name;
+                ParagraphFormat.FontPreferences.Name = LevelStyle.FontPreferences.Name;
             if (string.IsNullOrEmpty(this.ContinuationParagraphFormat.FontPreferences.Name))
-                ContinuationParagraphFormat.FontPreferences.Name = BaseStyle.FontPreferences.Name;
+                ContinuationParagraphFormat.FontPreferences.Name = ContinuationStyle.FontPreferences.Name;
             if (!ParagraphFormat.FontPreferences.IsItalic.HasValue)
-                ParagraphFormat.FontPreferences.IsItalic = BaseStyle.FontPreferences.IsItalic;
+                ParagraphFormat.FontPreferences.IsItalic = LevelStyle.FontPreferences.IsItalic;
             if (!ContinuationParagraphFormat.FontPreferences.IsItalic.HasValue)
-                ContinuationParagraphFormat.FontPreferences.IsItalic = BaseStyle.FontPreferences.IsItalic;
+                ContinuationParagraphFormat.FontPreferences.IsItalic = ContinuationStyle.FontPreferences.IsItalic;
             if (!ParagraphFormat.FontPreferences.IsBold.HasValue)
-                ParagraphFormat.FontPreferences.IsBold = BaseStyle.FontPreferences.IsBold;
+                ParagraphFormat.FontPreferences.IsBold = LevelStyle.FontPreferences.IsBold;
             if (!ContinuationParagraphFormat.FontPreferences.IsBold.HasValue)
-                ContinuationParagraphFormat.FontPreferences.IsBold = BaseStyle.FontPreferences.IsBold;
+                ContinuationParagraphFormat.FontPreferences.IsBold = ContinuationStyle.FontPreferences.IsBold;
             if (!ParagraphFormat.FontPreferences.IsAllCaps.HasValue)
-                ParagraphFormat.FontPreferences.IsAllCaps = BaseStyle.FontPreferences.IsAllCaps;
+                ParagraphFormat.FontPreferences.IsAllCaps = LevelStyle.FontPreferences.IsAllCaps;
             if (!ContinuationParagraphFormat.FontPreferences.IsAllCaps.HasValue)
-                ContinuationParagraphFormat.FontPreferences.IsAllCaps = BaseStyle.FontPreferences.IsAllCaps;
+                ContinuationParagraphFormat.FontPreferences.IsAllCaps = ContinuationStyle.FontPreferences.IsAllCaps;
             if (!ParagraphFormat.FontPreferences.IsSmallCaps.HasValue)
-                ParagraphFormat.FontPreferences.IsSmallCaps = BaseStyle.FontPreferences.IsSmallCaps;
+                ParagraphFormat.FontPreferences.IsSmallCaps = LevelStyle.FontPreferences.IsSmallCaps;
             if (!ContinuationParagraphFormat.FontPreferences.IsSmallCaps.HasValue)
-                ContinuationParagraphFormat.FontPreferences.IsSmallCaps = BaseStyle.FontPreferences.IsSmallCaps;
+                ContinuationParagraphFormat.FontPreferences.IsSmallCaps = ContinuationStyle.FontPreferences.IsSmallCaps;
             if (ParagraphFormat.FontPreferences.NameBi == null)
-                ParagraphFormat.FontPreferences.NameBi = BaseStyle.FontPreferences.NameBi;
+                ParagraphFormat.FontPreferences.NameBi = LevelStyle.FontPreferences.NameBi;
             if (this.ContinuationParagraphFormat.FontPreferences.NameBi == null)
-                ContinuationParagraphFormat.FontPreferences.NameBi = BaseStyle.FontPreferences.NameBi;
+                ContinuationParagraphFormat.FontPreferences.NameBi = ContinuationStyle.FontPreferences.NameBi;
             if (!ParagraphFormat.FontPreferences.SizeBi.HasValue)
-                ParagraphFormat.FontPreferences.SizeBi = BaseStyle.FontPreferences.SizeBi;
+                ParagraphFormat.FontPreferences.SizeBi = LevelStyle.FontPreferences.SizeBi;
             if (!ContinuationParagraphFormat.FontPreferences.SizeBi.HasValue)
-                ContinuationParagraphFormat.FontPreferences.SizeBi = BaseStyle.FontPreferences.SizeBi;
+                ContinuationParagraphFormat.FontPreferences.SizeBi = ContinuationStyle.FontPreferences.SizeBi;
             if (!ParagraphFormat.FontPreferences.IsBoldBi.HasValue)
-                ParagraphFormat.FontPreferences.IsBoldBi = BaseStyle.FontPreferences.IsBoldBi;
+                ParagraphFormat.FontPreferences.IsBoldBi = LevelStyle.FontPreferences.IsBoldBi;
             if (!ContinuationParagraphFormat.FontPreferences.IsBoldBi.HasValue)
-                ContinuationParagraphFormat.FontPreferences.IsBoldBi = BaseStyle.FontPreferences.IsBoldBi;
+                ContinuationParagraphFormat.FontPreferences.IsBoldBi = ContinuationStyle.FontPreferences.IsBoldBi;
             if (!ParagraphFormat.FontPreferences.IsItalicBi.HasValue)
-                ParagraphFormat.FontPreferences.IsItalicBi = BaseStyle.FontPreferences.IsItalicBi;
+                ParagraphFormat.FontPreferences.IsItalicBi = LevelStyle.FontPreferences.IsItalicBi;
             if (!ContinuationParagraphFormat.FontPreferences.IsItalicBi.HasValue)
-                ContinuationParagraphFormat.FontPreferences.IsItalicBi = BaseStyle.FontPreferences.IsItalicBi;
+                ContinuationParagraphFormat.FontPreferences.IsItalicBi = ContinuationStyle.FontPreferences.IsItalicBi;
             if (!ParagraphFormat.FontPreferences.UnderlineType.HasValue)
-                ParagraphFormat.FontPreferences.UnderlineType = BaseStyle.FontPreferences.UnderlineType;
+                ParagraphFormat.FontPreferences.UnderlineType = LevelStyle.FontPreferences.UnderlineType;
             if (!ContinuationParagraphFormat.FontPreferences.UnderlineType.HasValue)
-                ContinuationParagraphFormat.FontPreferences.UnderlineType = BaseStyle.FontPreferences.UnderlineType;
+                ContinuationParagraphFormat.FontPreferences.UnderlineType = ContinuationStyle.FontPreferences.UnderlineType;
             if (ParagraphFormat.FontPreferences.HexColor == null)
-                ParagraphFormat.FontPreferences.HexColor = BaseStyle.FontPreferences.HexColor;
+                ParagraphFormat.FontPreferences.HexColor = LevelStyle.FontPreferences.HexColor;
             if (ContinuationParagraphFormat.FontPreferences.HexColor == null)
-                ContinuationParagraphFormat.FontPreferences.HexColor = BaseStyle.FontPreferences.HexColor;
+                ContinuationParagraphFormat.FontPreferences.HexColor = ContinuationStyle.FontPreferences.HexColor;
             // Spacing, line spacing, indentation and pagination flags are filled only where the
             // level has no value of its own.
             if (!ParagraphFormat.SpacingBefore.HasValue)
-                ParagraphFormat.SpacingBefore = BaseStyle.SpacingBefore;
+                ParagraphFormat.SpacingBefore = LevelStyle.SpacingBefore;
             if (!ContinuationParagraphFormat.SpacingBefore.HasValue)
-                ContinuationParagraphFormat.SpacingBefore = BaseStyle.SpacingBefore;
+                ContinuationParagraphFormat.SpacingBefore = ContinuationStyle.SpacingBefore;
             if (!ParagraphFormat.SpacingBefore.HasValue)
-                ParagraphFormat.SpacingBefore = BaseStyle.SpacingBefore;
+                ParagraphFormat.SpacingBefore = LevelStyle.SpacingBefore;
             if (!ContinuationParagraphFormat.SpacingBefore.HasValue)
-                ContinuationParagraphFormat.SpacingBefore = BaseStyle.SpacingBefore;
+                ContinuationParagraphFormat.SpacingBefore = ContinuationStyle.SpacingBefore;
             if (!ParagraphFormat.SpacingAfter.HasValue)
-                ParagraphFormat.SpacingAfter = BaseStyle.SpacingAfter;
+                ParagraphFormat.SpacingAfter = LevelStyle.SpacingAfter;
             if (!ContinuationParagraphFormat.SpacingAfter.HasValue)
-                ContinuationParagraphFormat.SpacingAfter = BaseStyle.SpacingAfter;
+                ContinuationParagraphFormat.SpacingAfter = ContinuationStyle.SpacingAfter;
             if (!ParagraphFormat.LineSpacingValue.HasValue)
-                ParagraphFormat.LineSpacingValue = BaseStyle.LineSpacingValue;
+                ParagraphFormat.LineSpacingValue = LevelStyle.LineSpacingValue;
             if (!ContinuationParagraphFormat.LineSpacingValue.HasValue)
-                ContinuationParagraphFormat.LineSpacingValue = BaseStyle.LineSpacingValue;
+                ContinuationParagraphFormat.LineSpacingValue = ContinuationStyle.LineSpacingValue;
             if (!ParagraphFormat.LineSpacingType.HasValue)
-                ParagraphFormat.LineSpacingType = BaseStyle.LineSpacingType;
+                ParagraphFormat.LineSpacingType = LevelStyle.LineSpacingType;
             if (!ContinuationParagraphFormat.LineSpacingType.HasValue)
-                ContinuationParagraphFormat.LineSpacingType = BaseStyle.LineSpacingType;
+                ContinuationParagraphFormat.LineSpacingType = ContinuationStyle.LineSpacingType;
             if (!ParagraphFormat.RightIndent.HasValue)
-                ParagraphFormat.RightIndent = BaseStyle.RightIndent;
+                ParagraphFormat.RightIndent = LevelStyle.RightIndent;
             if (!ContinuationParagraphFormat.RightIndent.HasValue)
-                ContinuationParagraphFormat.RightIndent = BaseStyle.RightIndent;
+                ContinuationParagraphFormat.RightIndent = ContinuationStyle.RightIndent;
             if (!ParagraphFormat.NoSpaceBetweenParagraphsOfSameStyle.HasValue)
-                ParagraphFormat.NoSpaceBetweenParagraphsOfSameStyle = BaseStyle.NoSpaceBetweenParagraphsOfSameStyle;
+                ParagraphFormat.NoSpaceBetweenParagraphsOfSameStyle = LevelStyle.NoSpaceBetweenParagraphsOfSameStyle;
             if (!ContinuationParagraphFormat.NoSpaceBetweenParagraphsOfSameStyle.HasValue)
-                ContinuationParagraphFormat.NoSpaceBetweenParagraphsOfSameStyle = BaseStyle.NoSpaceBetweenParagraphsOfSameStyle;
+                ContinuationParagraphFormat.NoSpaceBetweenParagraphsOfSameStyle = ContinuationStyle.NoSpaceBetweenParagraphsOfSameStyle;
             if (!ParagraphFormat.WindowControl.HasValue)
-                ParagraphFormat.WindowControl = BaseStyle.WindowControl;
+                ParagraphFormat.WindowControl = LevelStyle.WindowControl;
             if (!ContinuationParagraphFormat.WindowControl.HasValue)
-                ContinuationParagraphFormat.WindowControl = BaseStyle.WindowControl;
+                ContinuationParagraphFormat.WindowControl = ContinuationStyle.WindowControl;
             if (!ParagraphFormat.KeepWithNext.HasValue)
-                ParagraphFormat.KeepWithNext = BaseStyle.KeepWithNext;
+                ParagraphFormat.KeepWithNext = LevelStyle.KeepWithNext;
             if (!ContinuationParagraphFormat.KeepWithNext.HasValue)
-                ContinuationParagraphFormat.KeepWithNext = BaseStyle.KeepWithNext;
+                ContinuationParagraphFormat.KeepWithNext = ContinuationStyle.KeepWithNext;
             if (!ParagraphFormat.KeepLinesTogether.HasValue)
-                ParagraphFormat.KeepLinesTogether = BaseStyle.KeepLinesTogether;
+                ParagraphFormat.KeepLinesTogether = LevelStyle.KeepLinesTogether;
             if (!ContinuationParagraphFormat.KeepLinesTogether.HasValue)
-                ContinuationParagraphFormat.KeepLinesTogether = BaseStyle.KeepLinesTogether;
+                ContinuationParagraphFormat.KeepLinesTogether = ContinuationStyle.KeepLinesTogether;
             if (!ParagraphFormat.PageBreakBefore.HasValue)
-                ParagraphFormat.PageBreakBefore = BaseStyle.PageBreakBefore;
+                ParagraphFormat.PageBreakBefore = LevelStyle.PageBreakBefore;
             if (!ContinuationParagraphFormat.PageBreakBefore.HasValue)
-                ContinuationParagraphFormat.PageBreakBefore = BaseStyle.PageBreakBefore;
+                ContinuationParagraphFormat.PageBreakBefore = ContinuationStyle.PageBreakBefore;
             // Alignment is filled only for the level paragraph. The continuation paragraph's
             // alignment flags are left as copied from the level, even when they are null.
             if (!ParagraphFormat.IsCenterAligned.HasValue)
-                ParagraphFormat.IsCenterAligned = BaseStyle.IsCenterAligned;
+                ParagraphFormat.IsCenterAligned = LevelStyle.IsCenterAligned;
             // Each alignment flag is filled on its own. If the level set one flag and left the
-            // others null, the rest come from the base style.
+            // others null, the rest come from the level style.
             if (!ParagraphFormat.IsLeftAligned.HasValue)
-                ParagraphFormat.IsLeftAligned = BaseStyle.IsLeftAligned;
+                ParagraphFormat.IsLeftAligned = LevelStyle.IsLeftAligned;
             if (!ParagraphFormat.IsRightAligned.HasValue)
-                ParagraphFormat.IsRightAligned = BaseStyle.IsRightAligned;
+                ParagraphFormat.IsRightAligned = LevelStyle.IsRightAligned;
             if (!ParagraphFormat.IsJustifiedAligned.HasValue)
-                ParagraphFormat.IsJustifiedAligned = BaseStyle.IsJustifiedAligned;
+                ParagraphFormat.IsJustifiedAligned = LevelStyle.IsJustifiedAligned;
             // Border details are filled only when the level had no border flag at all. A level
             // that set the flag, whether true or false, keeps its own border details untouched.
             if (!ParagraphFormat.BordersAreEnabled.HasValue)
             {
-                    ParagraphFormat.BordersAreEnabled = BaseStyle.BordersAreEnabled;
-                    // Border details are copied from the base style only when the base style turns
-                    // borders on. If the base has borders off, the flag becomes false and the
+                    ParagraphFormat.BordersAreEnabled = LevelStyle.BordersAreEnabled;
+                    // Border details are copied from the level style only when the level style
+                    // turns borders on. If it has borders off, the flag becomes false and the
                     // details stay as they were.
                     if (ParagraphFormat.BordersAreEnabled == true)
                     {
-                        ParagraphFormat.LeftBorderLineStyle = BaseStyle.LeftBorderLineStyle;
-                        ParagraphFormat.LeftBorderLineWidth = BaseStyle.LeftBorderLineWidth;
-                        ParagraphFormat.LeftBorderColor = BaseStyle.LeftBorderColor;
-                        ParagraphFormat.TopBorderLineStyle = BaseStyle.TopBorderLineStyle;
-                        ParagraphFormat.TopBorderLineWidth = BaseStyle.TopBorderLineWidth;
-                        ParagraphFormat.TopBorderColor = BaseStyle.TopBorderColor;
-                        ParagraphFormat.RightBorderLineStyle = BaseStyle.RightBorderLineStyle;
-                        ParagraphFormat.RightBorderLineWidth = BaseStyle.RightBorderLineWidth;
-                        ParagraphFormat.RightBorderColor = BaseStyle.RightBorderColor;
-                        ParagraphFormat.BottomBorderLineStyle = BaseStyle.BottomBorderLineStyle;
-                        ParagraphFormat.BottomBorderLineWidth = BaseStyle.BottomBorderLineWidth;
-                        ParagraphFormat.BottomBorderColor = BaseStyle.BottomBorderColor;
-                        ParagraphFormat.BorderHasShadow = BaseStyle.BorderHasShadow;
-                        ParagraphFormat.BorderDistanceFromLeft = BaseStyle.BorderDistanceFromLeft;
-                        ParagraphFormat.BorderDistanceFromTop = BaseStyle.BorderDistanceFromTop;
-                        ParagraphFormat.BorderDistanceFromRight = BaseStyle.BorderDistanceFromRight;
-                        ParagraphFormat.BorderDistanceFromBottom = BaseStyle.BorderDistanceFromBottom;
+                        ParagraphFormat.LeftBorderLineStyle = LevelStyle.LeftBorderLineStyle;
+                        ParagraphFormat.LeftBorderLineWidth = LevelStyle.LeftBorderLineWidth;
+                        ParagraphFormat.LeftBorderColor = LevelStyle.LeftBorderColor;
+                        ParagraphFormat.TopBorderLineStyle = LevelStyle.TopBorderLineStyle;
+                        ParagraphFormat.TopBorderLineWidth = LevelStyle.TopBorderLineWidth;
+                        ParagraphFormat.TopBorderColor = LevelStyle.TopBorderColor;
+                        ParagraphFormat.RightBorderLineStyle = LevelStyle.RightBorderLineStyle;
+                        ParagraphFormat.RightBorderLineWidth = LevelStyle.RightBorderLineWidth;
+                        ParagraphFormat.RightBorderColor = LevelStyle.RightBorderColor;
+                        ParagraphFormat.BottomBorderLineStyle = LevelStyle.BottomBorderLineStyle;
+                        ParagraphFormat.BottomBorderLineWidth = LevelStyle.BottomBorderLineWidth;
+                        ParagraphFormat.BottomBorderColor = LevelStyle.BottomBorderColor;
+                        ParagraphFormat.BorderHasShadow = LevelStyle.BorderHasShadow;
+                        ParagraphFormat.BorderDistanceFromLeft = LevelStyle.BorderDistanceFromLeft;
+                        ParagraphFormat.BorderDistanceFromTop = LevelStyle.BorderDistanceFromTop;
+                        ParagraphFormat.BorderDistanceFromRight = LevelStyle.BorderDistanceFromRight;
+                        ParagraphFormat.BorderDistanceFromBottom = LevelStyle.BorderDistanceFromBottom;
                     }
             }
 
-            // The continuation paragraph gets the same border rule, again taken from the base
+            // The continuation paragraph gets the same border rule, taken from the continuation
             // style.
             if (!ContinuationParagraphFormat.BordersAreEnabled.HasValue)
             {
-                    ContinuationParagraphFormat.BordersAreEnabled = BaseStyle.BordersAreEnabled;
+                    ContinuationParagraphFormat.BordersAreEnabled = ContinuationStyle.BordersAreEnabled;
                     if (ContinuationParagraphFormat.BordersAreEnabled == true)
                     {
-                        ContinuationParagraphFormat.LeftBorderLineStyle = BaseStyle.LeftBorderLineStyle;
-                        ContinuationParagraphFormat.LeftBorderLineWidth = BaseStyle.LeftBorderLineWidth;
-                        ContinuationParagraphFormat.LeftBorderColor = BaseStyle.LeftBorderColor;
-                        ContinuationParagraphFormat.TopBorderLineStyle = BaseStyle.TopBorderLineStyle;
-                        ContinuationParagraphFormat.TopBorderLineWidth = BaseStyle.TopBorderLineWidth;
-                        ContinuationParagraphFormat.TopBorderColor = BaseStyle.TopBorderColor;
-                        ContinuationParagraphFormat.RightBorderLineStyle = BaseStyle.RightBorderLineStyle;
-                        ContinuationParagraphFormat.RightBorderLineWidth = BaseStyle.RightBorderLineWidth;
-                        ContinuationParagraphFormat.RightBorderColor = BaseStyle.RightBorderColor;
-                        ContinuationParagraphFormat.BottomBorderLineStyle = BaseStyle.BottomBorderLineStyle;
-                        ContinuationParagraphFormat.BottomBorderLineWidth = BaseStyle.BottomBorderLineWidth;
-                        ContinuationParagraphFormat.BottomBorderColor = BaseStyle.BottomBorderColor;
-                        ContinuationParagraphFormat.BorderHasShadow = BaseStyle.BorderHasShadow;
-                        ContinuationParagraphFormat.BorderDistanceFromLeft = BaseStyle.BorderDistanceFromLeft;
-                        ContinuationParagraphFormat.BorderDistanceFromTop = BaseStyle.BorderDistanceFromTop;
-                        ContinuationParagraphFormat.BorderDistanceFromRight = BaseStyle.BorderDistanceFromRight;
-                        ContinuationParagraphFormat.BorderDistanceFromBottom = BaseStyle.BorderDistanceFromBottom;
+                        ContinuationParagraphFormat.LeftBorderLineStyle = ContinuationStyle.LeftBorderLineStyle;
+                        ContinuationParagraphFormat.LeftBorderLineWidth = ContinuationStyle.LeftBorderLineWidth;
+                        ContinuationParagraphFormat.LeftBorderColor = ContinuationStyle.LeftBorderColor;
+                        ContinuationParagraphFormat.TopBorderLineStyle = ContinuationStyle.TopBorderLineStyle;
+                        ContinuationParagraphFormat.TopBorderLineWidth = ContinuationStyle.TopBorderLineWidth;
+                        ContinuationParagraphFormat.TopBorderColor = ContinuationStyle.TopBorderColor;
+                        ContinuationParagraphFormat.RightBorderLineStyle = ContinuationStyle.RightBorderLineStyle;
+                        ContinuationParagraphFormat.RightBorderLineWidth = ContinuationStyle.RightBorderLineWidth;
+                        ContinuationParagraphFormat.RightBorderColor = ContinuationStyle.RightBorderColor;
+                        ContinuationParagraphFormat.BottomBorderLineStyle = ContinuationStyle.BottomBorderLineStyle;
+                        ContinuationParagraphFormat.BottomBorderLineWidth = ContinuationStyle.BottomBorderLineWidth;
+                        ContinuationParagraphFormat.BottomBorderColor = ContinuationStyle.BottomBorderColor;
+                        ContinuationParagraphFormat.BorderHasShadow = ContinuationStyle.BorderHasShadow;
+                        ContinuationParagraphFormat.BorderDistanceFromLeft = ContinuationStyle.BorderDistanceFromLeft;
+                        ContinuationParagraphFormat.BorderDistanceFromTop = ContinuationStyle.BorderDistanceFromTop;
+                        ContinuationParagraphFormat.BorderDistanceFromRight = ContinuationStyle.BorderDistanceFromRight;
+                        ContinuationParagraphFormat.BorderDistanceFromBottom = ContinuationStyle.BorderDistanceFromBottom;
                     }
             }
 
