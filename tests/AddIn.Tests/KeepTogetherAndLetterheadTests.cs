@@ -82,5 +82,19 @@ namespace AddIn.Tests
             Assert.Equal("letterhead", Utils.GetDocumentVariable(document, "PaperType"));
             Assert.Equal(LetterheadToggler.TRUE, DocumentPropertyUtil.ReadProperty("LX-LETTERHEAD-ON"));
         }
+
+        [Fact]
+        public void Letterhead_whose_insertion_fails_is_not_marked_as_on()
+        {
+            document.Content.Text = "Dear Sir";
+            server.Answers["ConvertTOOOXMLAndDownloadTemplate"] = q => (200, "\"<w:document xmlns:w='http://schemas.openxmlformats.org/wordprocessingml/2006/main'><w:body>\"");
+            OfflineModeManager.ClearCache("");
+
+            // As the letterhead window's OK does, with a design whose XML cannot be inserted.
+            new LetterheadToggler().InsertLetterhead(true, 43, 0, true, false);
+
+            Assert.NotEqual("letterhead", Utils.GetDocumentVariable(document, "PaperType"));
+            Assert.NotEqual(LetterheadToggler.TRUE, DocumentPropertyUtil.ReadProperty("LX-LETTERHEAD-ON"));
+        }
     }
 }

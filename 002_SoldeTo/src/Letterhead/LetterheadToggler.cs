@@ -239,7 +239,12 @@ namespace SoldeTo.Letterhead
                     }
                     catch (Exception ex)
                     {
+                        // Logged; the compatibility-mode error goes on to its handler below, and
+                        // any other failure leaves before the letterhead is marked as on.
                         Logger.LogException(ex);
+                        if (ex is NotImplementedException)
+                            throw;
+                        return;
                     }
                     finally
                     {
