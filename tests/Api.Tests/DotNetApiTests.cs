@@ -371,7 +371,9 @@ namespace Api.Tests
                 AppointmentStartDateTime = DateTime.Now, AppointmentEndDateTime = DateTime.Now.AddHours(1), AccessRightsExtendedData = new ActivityAccessRights { Visibility = ActivityVisibilityIndicator.Private } };
 
             DomainId id = connection.Reserved.Appointments.AddAppointment(appointment, new[] { contact });
-            Assert.Equal(id, connection.Appointments.FindAppointments(new AppointmentSearchCriteria { Contact = contact }, new AppointmentReturnOptions(), new PageContext(PagingMode.StandardPaging)).Single().Id);
+            var found = connection.Appointments.FindAppointments(new AppointmentSearchCriteria { Contact = contact }, new AppointmentReturnOptions(), new PageContext(PagingMode.StandardPaging)).Single();
+            Assert.Equal(id, found.Id);
+            Assert.Equal(ZalsaRen.InterAction.API.Common.Enumeration.Data.ActivityClassType.Appointment, found.ActivityClassIndicator);
         }
 
         [Fact]

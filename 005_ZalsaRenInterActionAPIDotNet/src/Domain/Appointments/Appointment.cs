@@ -15,10 +15,10 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.Appointments
 
         private User m_Owner;
         /// <summary>
-        /// New appointments start with the activity class set to Email and the link state set to
-        /// FullyLinked until a caller or the server changes them.
+        /// New appointments start with the activity class set to Appointment and the link state set
+        /// to FullyLinked until a caller or the server changes them.
         /// </summary>
-        private ActivityClassType m_ActivityClassIndicator = ActivityClassType.Email;
+        private ActivityClassType m_ActivityClassIndicator = ActivityClassType.Appointment;
         private string m_ExchangeServerID;
         private DateTime? m_appointmentStartDateTime;
         private DateTime? m_appointmentEndDateTime;
