@@ -374,6 +374,7 @@ namespace Api.Tests
             var found = connection.Appointments.FindAppointments(new AppointmentSearchCriteria { Contact = contact }, new AppointmentReturnOptions(), new PageContext(PagingMode.StandardPaging)).Single();
             Assert.Equal(id, found.Id);
             Assert.Equal(ZalsaRen.InterAction.API.Common.Enumeration.Data.ActivityClassType.Appointment, found.ActivityClassIndicator);
+            Assert.Empty(connection.Appointments.FindAppointments(new AppointmentSearchCriteria { Contact = contact, ActivityClassIndicator = ZalsaRen.InterAction.API.Common.Enumeration.Data.ActivityClassType.PendingChange }, new AppointmentReturnOptions(), new PageContext(PagingMode.StandardPaging)));
         }
 
         [Fact]

@@ -185,6 +185,12 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria
             {
                 transportQueryFields.Organizer = this.Organizer;
             }
+            // The class is sent as text only when one was chosen; the default Activity class, which
+            // no appointment has, leaves the filter off.
+            if (this.ActivityClassIndicator != ActivityClassType.Activity)
+            {
+                transportQueryFields.ActivityClassIndicator = this.GetValueAsString(this.ActivityClassIndicator);
+            }
         }
     }
 }
