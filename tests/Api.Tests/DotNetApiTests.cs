@@ -114,9 +114,14 @@ namespace Api.Tests
             DotNetAPIException e = Assert.Throws<DotNetAPIException>(() => connection.Contacts.FindContacts(null, ContactReturnOptions.EasyOptions.NoPhonesAndAddresses, page));
             Assert.Equal(ErrorCode.DotNetNullManagerMethodParameter, e.ErrorCode);
 
-            ContactSearchCriteria criteria = new ContactSearchCriteria { ContactTypeId = new DomainId(7), Folder = new Folder() };
+            ContactSearchCriteria criteria = new ContactSearchCriteria { ContactTypeId = new DomainId(7), Folder = new Folder { ContactTypeInformation = new ContactTypeInformation { ContactTypeId = new DomainId(8) } } };
             e = Assert.Throws<DotNetAPIException>(() => connection.Contacts.FindContacts(criteria, ContactReturnOptions.EasyOptions.NoPhonesAndAddresses, page));
             Assert.Equal(ErrorCode.DotNetCannotSpecifyMultipleFoldersOnFindContacts, e.ErrorCode);
+
+            // a general core contact folder narrowed to one contact type
+            connection = SignIn();
+            criteria = new ContactSearchCriteria { ContactTypeId = new DomainId(7), Folder = connection.Folders.GetPublicPeopleFolder() };
+            Assert.NotNull(connection.Contacts.FindContacts(criteria, ContactReturnOptions.EasyOptions.NoPhonesAndAddresses, page));
         }
 
         [Fact]

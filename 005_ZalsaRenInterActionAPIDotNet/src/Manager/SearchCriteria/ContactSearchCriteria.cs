@@ -168,18 +168,15 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.SearchCriteria
 
 		protected override void PopulateTransportQueryFields(ContactSearchCriteriaData transportQueryFields)
 		{
-			// With a ContactTypeId and a Folder, the folder must carry contact type information
-			// with the same type id. Any mismatch throws before any transport field is set.
-			// Without a Folder, ContactTypeId is sent unchecked.
+			// With a ContactTypeId and a Folder that carries contact type information, that
+			// information must hold the same type id. Any mismatch throws before any transport
+			// field is set. A folder of no contact type (such as a general core contact folder),
+			// or no Folder at all, is narrowed by ContactTypeId unchecked.
 			if (this.ContactTypeId != null)
 			{
-				if (this.Folder != null)
+				if (this.Folder != null && this.Folder.ContactTypeInformation != null)
 				{
-					if (this.Folder.ContactTypeInformation == null)
-					{
-						throw new DotNetAPIException(ErrorCode.DotNetCannotSpecifyMultipleFoldersOnFindContacts, ErrorCode.GetMeaning(ErrorCode.DotNetCannotSpecifyMultipleFoldersOnFindContacts));
-					}
-					else if (this.Folder.ContactTypeInformation.ContactTypeId == null)
+					if (this.Folder.ContactTypeInformation.ContactTypeId == null)
 					{
 						throw new DotNetAPIException(ErrorCode.DotNetCannotSpecifyMultipleFoldersOnFindContacts, ErrorCode.GetMeaning(ErrorCode.DotNetCannotSpecifyMultipleFoldersOnFindContacts));
 					}
