@@ -109,5 +109,21 @@ namespace Api.Tests
             Assert.Equal("FromDateTime=[2026-01-02], ToDateTime=[<null>]",
                 new ZalsaRen.InterAction.API.Transport.Requests.SimpleDateRangeData { FromDate = "2026-01-02" }.ToString());
         }
+
+        [Fact]
+        public void NoteTravelsAsJsonWithItsExternalSystem()
+        {
+            var serializer = new DataContractJsonSerializer(typeof(NoteData));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, new NoteData { Body = "Met at the fair", IsExternalSystemManaged = true, ExternalSystemId = "12", ExternalSystemSourceId = "3" });
+            stream.Position = 0;
+
+            var read = (NoteData)serializer.ReadObject(stream);
+
+            Assert.Equal("Met at the fair", read.Body);
+            Assert.True(read.IsExternalSystemManaged);
+            Assert.Equal("12", read.ExternalSystemId);
+            Assert.Equal("3", read.ExternalSystemSourceId);
+        }
     }
 }

@@ -3,10 +3,7 @@ using System.Runtime.Serialization;
 namespace ZalsaRen.InterAction.API.Transport.Objects
 {
     /// <summary>
-    /// Data contract for a note attached to a contact or folder. IsExternalSystemManaged,
-    /// ExternalSystemId and ExternalSystemSourceId carry no DataMember attribute, so under this
-    /// data contract they are never serialized and arrive at the other side with their default
-    /// values.
+    /// Data contract for a note attached to a contact or folder.
     /// </summary>
     [DataContract(Name = "NoteData", Namespace = "http://www.interaction.com/v1.0/API/Transport")]
     public class NoteData : TransportDataObject
@@ -96,6 +93,7 @@ namespace ZalsaRen.InterAction.API.Transport.Objects
         /// <summary>
         ///     Gets or sets whether the note is managed by an external system.
         /// </summary>
+        [DataMember(Order = 1)]
         public bool IsExternalSystemManaged { get; set; }
 
         /// <summary>
@@ -104,11 +102,13 @@ namespace ZalsaRen.InterAction.API.Transport.Objects
         /// <value>
         ///     The external system reference identifier.
         /// </value>
+        [DataMember(Order = 1)]
         public string ExternalSystemId { get; set; }
 
         /// <summary>
         ///     Gets or sets the external system source identifier.
         /// </summary>
+        [DataMember(Order = 1)]
         public string ExternalSystemSourceId { get; set; }
 
         /// <summary>
