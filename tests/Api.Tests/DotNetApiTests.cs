@@ -290,6 +290,12 @@ namespace Api.Tests
             Assert.Equal("555-0100", found.Phones.Single().PhoneNumber);
             Assert.Equal("Leeds", found.Addresses.Single().City);
             Assert.Equal("ada@example.com", found.ElectronicAddresses.Single().AddressText);
+            // a new copy of a saved one is equal to it, and so found by its hash too
+            var email = new ElectronicAddress(new DomainId(1), new DomainId(1)) { AddressText = "ada@example.com" };
+            Assert.True(email.Equals(found.ElectronicAddresses.Single()));
+            Assert.True(new System.Collections.Generic.HashSet<ElectronicAddress>(found.ElectronicAddresses).Contains(email));
+            var phone = new Phone(new DomainId(1), new DomainId(1)) { PhoneNumber = "555-0100" };
+            Assert.True(new System.Collections.Generic.HashSet<Phone>(found.Phones).Contains(phone));
         }
 
         [Fact]

@@ -185,13 +185,10 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses {
         }
 
         /// <summary>
-        /// An address with an Id hashes on the Id alone; otherwise on the same formatted text and
-        /// location type that Equals compares.
+        /// An address hashes on the same formatted text and location type that Equals compares,
+        /// with or without an Id; only an address missing one of them hashes on its Id.
         /// </summary>
         public override int GetHashCode() {
-            if (Id != null) {
-                return Id.GetHashCode();
-            }
             if (FormattedAddress != null && LocationType != null) {
                 // Unchecked integer arithmetic, so the multiply by 23 may wrap around on overflow
                 // without an error.
@@ -199,6 +196,9 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses {
                 hash = hash*23 + FormattedAddress.GetHashCode();
                 hash = hash*23 + LocationType.GetHashCode();
                 return hash;
+            }
+            if (Id != null) {
+                return Id.GetHashCode();
             }
             return base.GetHashCode();
         }

@@ -125,18 +125,19 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses {
         }
 
         /// <summary>
-        /// Must use the same fields as Equals so equal objects without an Id give equal hashes.
+        /// Must use the same fields as Equals so equal objects, with or without an Id, give equal
+        /// hashes; only an address missing one of them hashes on its Id.
         /// </summary>
         public override int GetHashCode() {
-            if (Id != null) {
-                return Id.GetHashCode();
-            }
             if (AddressText != null && LocationType != null && ElectronicAddressType != null) {
                 int hash = 37;
                 hash = hash*23 + AddressText.GetHashCode();
                 hash = hash*23 + LocationType.GetHashCode();
                 hash = hash*23 + ElectronicAddressType.GetHashCode();
                 return hash;
+            }
+            if (Id != null) {
+                return Id.GetHashCode();
             }
             return base.GetHashCode();
         }

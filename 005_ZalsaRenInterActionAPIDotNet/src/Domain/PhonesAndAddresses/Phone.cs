@@ -131,19 +131,19 @@ namespace ZalsaRen.InterAction.API.DotNet.Domain.PhonesAndAddresses {
         }
 
         /// <summary>
-        /// Hashes on the same three fields Equals compares when there is no Id, keeping equal
-        /// phones in the same bucket.
+        /// Hashes on the same three fields Equals compares, with or without an Id, keeping equal
+        /// phones in the same bucket; only a phone missing one of them hashes on its Id.
         /// </summary>
         public override int GetHashCode() {
-            if (Id != null) {
-                return Id.GetHashCode();
-            }
             if (PhoneNumber != null && LocationType != null && PhoneType != null) {
                 int hash = 37;
                 hash = hash*23 + PhoneNumber.GetHashCode();
                 hash = hash*23 + LocationType.GetHashCode();
                 hash = hash*23 + PhoneType.GetHashCode();
                 return hash;
+            }
+            if (Id != null) {
+                return Id.GetHashCode();
             }
             return base.GetHashCode();
         }
