@@ -29,11 +29,12 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
 
             unknown.CompanyName = this.CurrentContactData.CompanyName;
             // Scope is compared as the enum's name string, so the transport value must match that
-            // spelling exactly.
-            if (contactData.UserFirmScope == UserFirmScopeIndicator.UserOnly.ToString())
+            // spelling exactly. Only an exact "Firm" scope takes this branch, as for persons and
+            // companies; any other value is handled as a user contact.
+            if (contactData.UserFirmScope == UserFirmScopeIndicator.Firm.ToString())
             {
-                // User-only data may come without firm extended data; the relationship and
-                // language builders run only when it is present.
+                // Firm data may come without firm extended data; the relationship and language
+                // builders run only when it is present.
                 if (this.CurrentContactData.FirmContactExtendedData != null)
                 {
                     this.BuildMyKnowsRelationshipDomain(unknown, contactData);
@@ -46,7 +47,7 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
             }
             else
             {
-                // To make sure to always load the UserContactExtendedData even when the UserFirmScope is Firm Only
+                // To make sure to always load the UserContactExtendedData of a user contact
 
                 if (!string.IsNullOrEmpty(contactData.UserContactExtendedData.AssociatedId) && LazyLoadStrategy.GetCurrentLazyLoadStrategyValue() == LazyLoadStrategy.LazyLoadOff)
                 {
