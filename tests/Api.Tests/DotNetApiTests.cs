@@ -299,6 +299,21 @@ namespace Api.Tests
         }
 
         [Fact]
+        public void UnknownContactIsFoundUnchanged()
+        {
+            Connection connection = SignIn();
+            foreach (UserFirmScopeIndicator scope in new[] { UserFirmScopeIndicator.Firm, UserFirmScopeIndicator.User })
+            {
+                DomainId id = connection.Contacts.AddContact(new UnknownContact { FirstName = "Wren", JobTitle = "Clerk", CompanyName = "Hale & Co" }, scope);
+
+                UnknownContact found = (UnknownContact)connection.Contacts.GetContact(id);
+                Assert.Equal("Wren", found.FirstName);
+                Assert.Equal("Clerk", found.JobTitle);
+                Assert.False(found.IsUpdateNeeded());
+            }
+        }
+
+        [Fact]
         public void PhonesOfAContactAfterOneIsRemoved()
         {
             Connection connection = SignIn();

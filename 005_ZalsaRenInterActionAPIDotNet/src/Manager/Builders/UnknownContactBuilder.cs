@@ -28,6 +28,14 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
             this.SetContactListItemsForDomainObject(unknown);
 
             unknown.CompanyName = this.CurrentContactData.CompanyName;
+            unknown.FirstName = contactData.FirstName;
+            unknown.JobTitle = contactData.JobTitle;
+            unknown.AssistantName = contactData.AssistantName;
+            unknown.Department = contactData.Department;
+            unknown.MiddleName = contactData.MiddleName;
+            unknown.Suffix = contactData.Suffix;
+            unknown.Title = contactData.Title;
+            unknown.GoesBy = contactData.GoesBy;
             // Scope is compared as the enum's name string, so the transport value must match that
             // spelling exactly. Only an exact "Firm" scope takes this branch, as for persons and
             // companies; any other value is handled as a user contact.
@@ -41,8 +49,8 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
                     this.BuildAlternateLanguageVersionsDomain(unknown, contactData);
                 }
 
-                // Marked loaded before the name fields are copied below, so those assignments
-                // happen on an already loaded object.
+                // Marked loaded after the name fields are copied above, so those assignments are
+                // not tracked as pending edits.
                 unknown.MarkLoaded();
             }
             else
@@ -61,15 +69,6 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
                 // freshly loaded contact does not look changed.
                 unknown.UserContactInformation.UserContactHelper.ResetPendingAction();
             }
-
-            unknown.FirstName = contactData.FirstName;
-            unknown.JobTitle = contactData.JobTitle;
-            unknown.AssistantName = contactData.AssistantName;
-            unknown.Department = contactData.Department;
-            unknown.MiddleName = contactData.MiddleName;
-            unknown.Suffix = contactData.Suffix;
-            unknown.Title = contactData.Title;
-            unknown.GoesBy = contactData.GoesBy;
         }
 
         public override ContactData BuildTransportObject(Contact source)
