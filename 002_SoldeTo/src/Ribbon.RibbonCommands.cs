@@ -259,10 +259,10 @@ namespace SoldeTo
 					{
 						string styleName = item.NameLocal?.ToLower();
 						Style baseStyle = item.get_BaseStyle() as Style;
-						string baseStyleName = baseStyle?.NameLocal?.ToLower();
-						// Styles with no base style are skipped entirely, so base styles
-						// themselves are never changed here.
-						if (styleName == null || baseStyle == null || baseStyleName == null)
+						// Normal has no base style and is changed too, its missing base style
+						// counting as an empty name; other styles with no base style are skipped.
+						string baseStyleName = baseStyle?.NameLocal?.ToLower() ?? string.Empty;
+						if (styleName == null || (baseStyle == null && styleName != Utils.GetLocalizedStyleNameFromBuiltInStyle(WdBuiltinStyle.wdStyleNormal).ToLower()))
 						{
 							continue;
 						}

@@ -158,6 +158,10 @@ namespace AddIn.Tests
             Assert.NotEqual("Arial", quote.Font.Name);
             // Normal itself, which has no base style, is changed too.
             Assert.Equal(new object[] { "Arial", 12f }, new object[] { document.Styles["Normal"].Font.Name, document.Styles["Normal"].Font.Size });
+
+            // With "All styles" chosen, Normal is changed as well.
+            new Ribbon.RibbonCommands().ApplyDocumentFont("Georgia", 11, true);
+            Assert.Equal(new object[] { "Georgia", 11f }, new object[] { document.Styles["Normal"].Font.Name, document.Styles["Normal"].Font.Size });
         }
     }
 }
