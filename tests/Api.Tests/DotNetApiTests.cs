@@ -311,6 +311,13 @@ namespace Api.Tests
                 Assert.Equal("Clerk", found.JobTitle);
                 Assert.False(found.IsUpdateNeeded());
             }
+
+            // a firm unknown contact is sent with its source folder
+            Folder folder = connection.Folders.GetPublicPeopleFolder();
+            var filed = new UnknownContact { FirstName = "Ivo", CompanyName = "Hale & Co" };
+            filed.FirmContactInformation.SourceFolder = folder;
+            Contact got = connection.Contacts.GetContact(connection.Contacts.AddContact(filed, UserFirmScopeIndicator.Firm));
+            Assert.Equal(folder.Id, got.FirmContactInformation.SourceFolder.Id);
         }
 
         [Fact]

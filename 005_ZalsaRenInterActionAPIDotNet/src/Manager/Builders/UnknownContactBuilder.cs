@@ -90,9 +90,9 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager.Builders
         {
             UnknownContact unknown = (UnknownContact)contact;
             contactData.CompanyName = unknown.CompanyName;
-            // Firm source folder and relationships are sent for UserOnly and Both, but not for
-            // firm-only scope.
-            if (contactData.UserFirmScope == UserFirmScopeIndicator.UserOnly.ToString() ||
+            // Firm source folder and relationships are sent for Firm and Both scopes, as for
+            // companies; a user scope has no firm block to carry them.
+            if (contactData.UserFirmScope == UserFirmScopeIndicator.Firm.ToString() ||
                 contactData.UserFirmScope == UserFirmScopeIndicator.Both.ToString())
             {
                 if (unknown.FirmContactInformation.SourceFolderInternal != null)
