@@ -57,8 +57,7 @@ namespace SoldeTo
                 // A company id of 0 is treated as no company.
                 if (contactCompanyId != null && contactCompanyId != 0)
                 {
-                    var companyDetails = AdminPanelWebApi.GetCompanyDetails((int)contactCompanyId, MsoLanguageID.msoLanguageIDNone);
-                    locationId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
+                    locationId = BaseUtils.GetCompanyOfficeId(AdminPanelWebApi.GetCompanyDetails((int)contactCompanyId, MsoLanguageID.msoLanguageIDNone));
                 }
             }
             if (locationId >= 0)

@@ -91,8 +91,7 @@ namespace SoldeTo
                 var templateCompanyId = (int?)authorSettings.CompanyId ?? DocumentPropertyUtil.GetTemplateCompanyID();
                 if (templateCompanyId is int id && id != 0)
                 {
-                    var companyDetails = AdminPanelWebApi.GetCompanyDetails(id);
-                    locationId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
+                    locationId = BaseUtils.GetCompanyOfficeId(AdminPanelWebApi.GetCompanyDetails(id));
                 }
             }
             if (locationId >= 0)

@@ -380,6 +380,15 @@ namespace SoldeTo.Common
         }
 
         /// <summary>
+        /// The office a company is placed at: the id of its default address, else of its first;
+        /// -1 when it has none.
+        /// </summary>
+        public static int GetCompanyOfficeId(ACompanyWithPathsDTO company)
+        {
+            return (company.Addresses.FirstOrDefault(a => a.IsDefault) ?? company.Addresses.FirstOrDefault())?.Id ?? -1;
+        }
+
+        /// <summary>
         /// The attention line of a contact: the name, the job title after a comma (same row) or on
         /// a line of its own (next row), and the department after a comma when asked for.
         /// </summary>

@@ -244,8 +244,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 // A company id of 0 is treated as none, leaving the combo box unselected.
                 if (companyId.HasValue && companyId.Value != 0)
                 {
-                    var companyDetails = AdminPanelWebApi.GetCompanyDetails(companyId.Value);
-                    locId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
+                    locId = BaseUtils.GetCompanyOfficeId(AdminPanelWebApi.GetCompanyDetails(companyId.Value));
                 }
             }
             // if none of the previous is defined then the combobox will be not selected

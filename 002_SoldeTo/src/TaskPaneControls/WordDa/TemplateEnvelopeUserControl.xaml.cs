@@ -153,10 +153,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
             } else {
                 int? companyID = defaultsec.CompanyId ?? DocumentPropertyUtil.GetTemplateCompanyID();
                 if (companyID != null && companyID != 0)
-                {
-                    var companyDetails = AdminPanelWebApi.GetCompanyDetails(companyID.Value);
-                    officeLocationId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
-                }
+                    officeLocationId = BaseUtils.GetCompanyOfficeId(AdminPanelWebApi.GetCompanyDetails(companyID.Value));
             }
 
             if (officeLocationId >= 0)

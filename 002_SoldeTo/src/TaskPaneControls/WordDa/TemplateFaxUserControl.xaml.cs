@@ -121,8 +121,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 var cid = currentAuthorSettings.CompanyId ?? DocumentPropertyUtil.GetTemplateCompanyID();
                 if (cid.HasValue && cid != 0)
                 {
-                    var companyDetails = AdminPanelWebApi.GetCompanyDetails(cid.Value);
-                    locationId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
+                    locationId = BaseUtils.GetCompanyOfficeId(AdminPanelWebApi.GetCompanyDetails(cid.Value));
                 }
             }
 

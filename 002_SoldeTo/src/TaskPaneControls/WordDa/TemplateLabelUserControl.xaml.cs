@@ -172,8 +172,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 var companyId = currentAuthorSettings.CompanyId ?? DocumentPropertyUtil.GetTemplateCompanyID();
                 if (companyId.HasValue && companyId != 0)
                 {
-                    var companyDetails = AdminPanelWebApi.GetCompanyDetails(companyId.Value, Microsoft.Office.Core.MsoLanguageID.msoLanguageIDNone);
-                    locationId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
+                    locationId = BaseUtils.GetCompanyOfficeId(AdminPanelWebApi.GetCompanyDetails(companyId.Value, Microsoft.Office.Core.MsoLanguageID.msoLanguageIDNone));
                 }
             }
             if (locationId >= 0)

@@ -146,8 +146,7 @@ namespace SoldeTo.TaskPaneControls.WordDa
                 int? companyId = defaultAssistant.CompanyId ?? DocumentPropertyUtil.GetTemplateCompanyID();
                 if (companyId != null && companyId != 0)
                 {
-                    var companyDetailsForDefaultAssistant = AdminPanelWebApi.GetCompanyDetails(companyId.Value);
-                    defaultLocationId = (companyDetailsForDefaultAssistant.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetailsForDefaultAssistant.Addresses.FirstOrDefault())?.Id ?? -1;
+                    defaultLocationId = BaseUtils.GetCompanyOfficeId(AdminPanelWebApi.GetCompanyDetails(companyId.Value));
                 }
             }
             // A negative value means no default was found, so the selection is left empty.

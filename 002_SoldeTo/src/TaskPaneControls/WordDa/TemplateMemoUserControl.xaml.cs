@@ -188,10 +188,7 @@ public partial class TemplateMemoUserControl : UserControl, IRefreshData
       // second. A company id of 0 counts as none.
       int? companyId = currentAuthorSettings.CompanyId ?? DocumentPropertyUtil.GetTemplateCompanyID();
       if (companyId.HasValue && companyId.Value != 0)
-      {
-        ACompanyWithPathsDTO companyDetails = AdminPanelWebApi.GetCompanyDetails(companyId.Value, MsoLanguageID.msoLanguageIDNone);
-        locationId = (companyDetails.Addresses.FirstOrDefault(x => x.IsDefault) ?? companyDetails.Addresses.FirstOrDefault())?.Id ?? -1;
-      }
+        locationId = BaseUtils.GetCompanyOfficeId(AdminPanelWebApi.GetCompanyDetails(companyId.Value, MsoLanguageID.msoLanguageIDNone));
     }
     // -1 means nothing was found, and the combo keeps its default selection.
     if (locationId >= 0)
