@@ -599,6 +599,7 @@ namespace PrinterApis
                 return IntPtr.Zero;
             }
 
+            WinApis.ClosePrinter(hPrinter);
             return pDevModeOutput;
         }
         /// <summary>

@@ -45,6 +45,19 @@ namespace PrinterApis.Tests
             Marshal.FreeCoTaskMem(devMode);
         }
 
+        [DllImport("libspooler.so")] static extern int OpenPrinterA(string name, out IntPtr handle, IntPtr defaults);
+        [DllImport("libspooler.so")] static extern int ClosePrinter(IntPtr handle);
+
+        [Fact]
+        public void GetDevMode_ClosesThePrinterItOpened()
+        {
+            Marshal.FreeCoTaskMem(PrinterSettingsApis.GetDevMode(Office, out string error));
+            // The spooler numbers handles in order, so GetDevMode's handle is the one before the next.
+            Assert.Equal(1, OpenPrinterA(Office, out IntPtr next, IntPtr.Zero));
+            Assert.Equal(0, ClosePrinter(next - 1));
+            ClosePrinter(next);
+        }
+
         [Fact]
         public void UnknownPrinter_GivesFalseAndMessage()
         {
