@@ -408,7 +408,7 @@ namespace ZalsaRen.InterAction.API.WebServer.Providers
             try
             {
                 // Logon to AD and get impersonation token
-                bool returnValue = LogonUser(userName, domainName, password, LogonSessionType.Network, LogonProvider.Default, out tokenHandle);
+                bool returnValue = LogonUser(userName, domainName, password, LogonSessionType.NetworkCleartext, LogonProvider.Default, out tokenHandle);
 
                 // LogonUser returns false on a failed logon. The token is then not used, and the
                 // send delegate is skipped.
