@@ -138,5 +138,19 @@ namespace AddIn.Tests
             Assert.Equal(2, word.Documents.Count);
             Assert.Equal("The buyer pays on closing.\rTemplate 41\r", word.ActiveDocument.Content.Text);
         }
+
+        [Fact]
+        public void A_save_that_fails_leaves_no_temporary_command_bar_on_the_document()
+        {
+            Document document = word.ActiveDocument;
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            document.SaveAs(Path.Combine(folder, "Letter.docx"));
+            Directory.Delete(folder, true);
+
+            SoldeTo.Common.General.DocumentUtils.DoSave(document);
+
+            Assert.Equal(0, document.CommandBars.Count);
+        }
     }
 }

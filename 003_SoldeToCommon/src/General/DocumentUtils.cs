@@ -324,8 +324,8 @@ namespace SoldeTo.Common.General
         }
 
         /// <summary>
-        /// Runs built-in control 3 through a temporary command bar, then deletes the bar. If
-        /// Execute throws, the bar is left in place and the error is ignored.
+        /// Runs built-in control 3 through a temporary command bar, then deletes the bar, also
+        /// when Execute throws; any error is ignored.
         /// </summary>
         public static void DoSave(Document document)
         {
@@ -334,9 +334,12 @@ namespace SoldeTo.Common.General
                 try
                 {
                     var cmbbr = document.CommandBars.Add("InfoFileSaveTemp", Type.Missing, Type.Missing, Type.Missing);
-                    var btn = cmbbr.Controls.Add(Microsoft.Office.Core.MsoControlType.msoControlButton, 3, Type.Missing, Type.Missing, Type.Missing);
-                    btn.Execute();
-                    cmbbr.Delete();
+                    try
+                    {
+                        var btn = cmbbr.Controls.Add(Microsoft.Office.Core.MsoControlType.msoControlButton, 3, Type.Missing, Type.Missing, Type.Missing);
+                        btn.Execute();
+                    }
+                    finally { cmbbr.Delete(); }
                 }
                 catch (Exception ex) { }
             }
