@@ -168,6 +168,16 @@ namespace Api.Tests
         }
     
         [Fact]
+        public void ProjectTypeGhostLoadsInsideItsModule()
+        {
+            var type = DomainObject.Instance<ProjectType>(new DomainId(5101), SignIn());
+            type.ModuleId = InterActionConstants.ProjectModuleId.Matters;
+
+            Assert.Equal("Litigation", type.Name);
+            Assert.Equal(InterActionConstants.ProjectModuleId.Matters, type.ModuleId);
+        }
+
+        [Fact]
         public void UsersAndTheUsersWhoMayActForMe()
         {
             Connection connection = new Connection("DotNetApiTests", ServerUrl);

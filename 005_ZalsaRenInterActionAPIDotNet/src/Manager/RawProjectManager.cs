@@ -849,9 +849,10 @@ namespace ZalsaRen.InterAction.API.DotNet.Manager
                 "RawProjectManager.FindProjectTypes(ProjectTypeSearchCriteria, DomainId)",
                 delegate()
                 {
-                    // The moduleId parameter is not used. The module comes from criteria.ModuleId
-                    // inside the overload it calls.
-                    projectTypes = FindProjectTypes(criteria, new ProjectTypeReturnOptions());
+                    ManagerArgumentValidator.ValidateArguments(criteria);
+
+                    // The types are built with the moduleId argument, not criteria.ModuleId.
+                    projectTypes = RetrieveProjectTypes(criteria, new ProjectTypeReturnOptions(), moduleId);
                 });
             return projectTypes;
         }
