@@ -373,12 +373,14 @@ namespace Server.Tests
 
             Assert.Contains("<result name=\"client\" value=\"4711\" />", call().XMLResult);
             Assert.Contains("methodname=\"getMatterList\"", call().XMLResult);
+            // One command the app server refuses (a path it does not serve) fails alone; the next one still runs.
+            ZalsaRen.InterAction.API.Data.CoreDataStore.GetSection("AppServer")["Url"] = url.Replace("IAAppServer", "Missing");
+            Assert.Equal(ErrorCode.IaAppServerNonZeroReturnCode, call().ErrorCode);
+            ZalsaRen.InterAction.API.Data.CoreDataStore.GetSection("AppServer")["Url"] = url;
+            Assert.Contains("<result name=\"client\" value=\"4711\" />", call().XMLResult);
 
             server.Stop();
             Assert.Equal(ErrorCode.IaAppServerNonZeroReturnCode, call().ErrorCode);
-            // Once down, the service answers an empty result without an error code.
-            Assert.Equal(0, call().ErrorCode);
-            Assert.Equal("", call().XMLResult);
             ZalsaRen.InterAction.API.WebServer.AppServerStatus.IsApplicationServerRunning = running;
         }
 

@@ -90,13 +90,8 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.IAAppServer
             {
                 response.ErrorCode = ErrorCode.IaAppServerNonZeroReturnCode;
                 response.ErrorText = ex.Message;
-                // If failed, assume the app server disconnected and cannot be reconnected
-                if (AppServerStatus.IsApplicationServerRunning)
-                {
-                    // After any failure, the shared flag is cleared. Every later call then returns
-                    // the unavailable error until something sets the flag back.
-                    AppServerStatus.IsApplicationServerRunning = false;
-                }
+                // A failed command fails only this request; the shared running flag is left to
+                // AppServerStatus, since a failed command cannot be told apart from a lost connection.
             }
 
             // Failures are reported in the response body rather than thrown.
