@@ -9,6 +9,7 @@ using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Transport.Objects;
 using ZalsaRen.InterAction.API.Transport.Requests;
 using ZalsaRen.InterAction.API.WebServer.CoreAdapter.ServiceImpl.ProjectService;
+using ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object;
 using static Server.Tests.CoreSignIn;
 
 namespace Server.Tests
@@ -91,6 +92,23 @@ namespace Server.Tests
             new SaveMyProjectForecastSearchCriteriaImpl().Execute(token, new SaveMyProjectForecastSearchCriteriaImpl.Parameters { ProjectForecastSearchCriteria = criteria });
             Assert.Equal(criteria.StartDate, new FindMyProjectForecastSearchCriteriaImpl().Execute(token, null).ProjectForecastSearchCriteria.StartDate);
             Assert.True(new FindProjectForecastImpl().Execute(token, new FindProjectForecastImpl.Parameters { SearchCriteria = criteria }).ProjectForecast.ProjectForecastStages.Single(stage => stage.StageName == "Litigation").NumberOfProjects >= 2);
+        }
+
+        [Fact]
+        public void UnitOfMeasureFieldReadIsTakenBackUnchanged()
+        {
+            var request = new CoreRequest(CoreSessionCache.Instance.GetByToken(SignIn()));
+            var definition = new ProjectCustomFieldDefinitionModel { Id = 5702, Name = "Budget", DataType = ProjectFieldDataType.UnitOfMeasure };
+            var project = new ProjectModel { Id = 40999 };
+            var field = project.Fields[definition.Id] = new ProjectFieldModel { Definition = definition, Project = project };
+            field.Values.Add(new ProjectFieldValueModel(definition) { Id = 1, StringValue = "1200", CreateId = 1001, LastEditId = 1001, RelatedId = 2 });
+            var translator = new ProjectFieldDataTranslator(project, request);
+
+            ProjectFieldData read = translator.TranslateToTransport(field);
+            read.Values.Single().UpdateAction = "Update";
+            translator.TranslateToModel(read);
+
+            Assert.Equal("2", field.Values.Single().GetRelatedId().ToString());
         }
 
         [Fact]

@@ -10,6 +10,7 @@ using ZalsaRen.InterAction.API.Core.Models;
 using ZalsaRen.InterAction.API.Core.Translators;
 using ZalsaRen.InterAction.API.Data.DataSets;
 using ZalsaRen.InterAction.API.Transport.Objects;
+using ZalsaRen.InterAction.API.Transport.Requests;
 using static ZalsaRen.InterAction.API.Data.DataSets.ProjectCustomFieldValueDataSet;
 
 namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
@@ -45,8 +46,8 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
 
             foreach (var value in source.Values)
             {
-                // RelatedData always holds the related id as a string. For a unit-of-measure field
-                // that is an id, while TranslateToModel expects an ISO code here.
+                // RelatedData always holds the related id as a string; for a unit-of-measure field
+                // that is the unit's id, which TranslateToModel takes back.
                 string relatedData = value.GetRelatedId().ToString();
                 FieldValueData fieldValue = new FieldValueData
                 {
@@ -263,9 +264,9 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
                     case Common.Enumeration.ProjectFieldDataType.UNIT_OF_MEASURE:
                         {
                             UnitOfMeasureDirector director = m_requestContext.Directors.UnitOfMeasureDirector;
-                            // On input RelatedData is treated as an ISO unit code, not as an id.
-                            // An unknown code throws, and the value's related id is not changed.
-                            DomainId uomInstanceId = director.FindUnitOfMeasureIdByIsoCode(transportFieldValue.RelatedData);
+                            // On input RelatedData is the unit's id, as on output.
+                            // An unknown id throws, and the value's related id is not changed.
+                            DomainId uomInstanceId = director.FindUnitsOfMeasure(new UnitOfMeasureSearchCriteriaModel(new UnitOfMeasureSearchCriteriaData { Id = transportFieldValue.RelatedData })).FirstOrDefault()?.Id;
                             if (uomInstanceId == null)
                             {
                                 InvalidArgumentException.Throw("Could not find appopriate unit of measure based on Id.");
