@@ -266,7 +266,7 @@ namespace ZalsaRen.InterAction.API.WebServer.CoreAdapter.Translators.Object
                             UnitOfMeasureDirector director = m_requestContext.Directors.UnitOfMeasureDirector;
                             // On input RelatedData is the unit's id, as on output.
                             // An unknown id throws, and the value's related id is not changed.
-                            DomainId uomInstanceId = director.FindUnitsOfMeasure(new UnitOfMeasureSearchCriteriaModel(new UnitOfMeasureSearchCriteriaData { Id = transportFieldValue.RelatedData })).FirstOrDefault()?.Id;
+                            DomainId uomInstanceId = director.FindUnitsOfMeasure(new UnitOfMeasureSearchCriteriaModel(new UnitOfMeasureSearchCriteriaData { IncludeInactive = true })).FirstOrDefault(unit => unit.Id.ToString() == transportFieldValue.RelatedData)?.Id;
                             if (uomInstanceId == null)
                             {
                                 InvalidArgumentException.Throw("Could not find appopriate unit of measure based on Id.");
