@@ -38,12 +38,6 @@ namespace ZalsaRen.InterAction.API.Core.Directors
                 && (criteria.IsSearchable == null || u.IsSearchable == criteria.IsSearchable)))
             .ToList();
         }
-
-        /// <summary>Null when no active unit has the code.</summary>
-        public DomainId FindUnitOfMeasureIdByIsoCode(string isoCode)
-        {
-            return FindUnitsOfMeasure(null).FirstOrDefault(u => u.IsActive && string.Equals(u.ISOCode, isoCode, StringComparison.OrdinalIgnoreCase))?.Id;
-        }
     }
 
     public class TaskGroupDirector
